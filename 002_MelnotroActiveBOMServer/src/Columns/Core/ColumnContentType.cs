@@ -1,0 +1,12 @@
+namespace Melnotro.ActiveBOM.Server.Columns.Core
+{
+    /// <summary>
+    /// Kind of values a column shows.
+    /// </summary>
+    public enum ColumnContentType
+    {
+        Numbers,
+        Money,
+        Misc
+    }
+}

@@ -1,0 +1,11 @@
+namespace Melnotro.ActiveBOM.Server.EdpCommon
+{
+    /// <summary>
+    /// How an item's revision is picked.
+    /// </summary>
+    public enum ItemManagerAction
+    {
+        UpdateToLatestRevision,
+        ChooseManually
+    }
+}

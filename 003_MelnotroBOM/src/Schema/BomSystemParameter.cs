@@ -1,0 +1,20 @@
+using System;
+
+namespace Melnotro.BOM.Schema
+{
+    /// <summary>
+    /// Always uses the System source and is flagged as a system parameter.
+    /// </summary>
+    internal sealed class BomSystemParameter<TParamType> : BomParameter<TParamType>
+    {
+        public BomSystemParameter(string name, TParamType value) : 
+            base(name, value, BomParameterSource.System, isSystem: true)
+        {
+        }
+
+        public BomSystemParameter(string name, Func<TParamType> valueFactory) :
+            base(name, valueFactory, BomParameterSource.System, isSystem: true)
+        {
+        }
+    }
+}

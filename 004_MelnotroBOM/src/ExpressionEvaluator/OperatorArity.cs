@@ -1,0 +1,11 @@
+namespace Melnotro.BOM.ExpressionEvaluator
+{
+    /// <summary>
+    /// Number of operands an operator takes.
+    /// </summary>
+    public enum OperatorArity
+    {
+        Unary = 0,
+        Binary = 1,
+    }
+}

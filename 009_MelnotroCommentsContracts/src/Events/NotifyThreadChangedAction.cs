@@ -1,0 +1,15 @@
+namespace Melnotro.Comments.Contracts.Events
+{
+    using Model;
+
+    /// <summary>
+    /// Tells listeners how the thread collection changed; Reset means reload everything.
+    /// </summary>
+    public enum NotifyThreadChangedAction
+    {
+        Add,
+        Remove,
+        Update,
+        Reset
+    }
+}

@@ -1,0 +1,8 @@
+namespace Melnotro.Designer.PcbDrawing.Contracts
+{
+    public enum DxfImportUnits
+    {
+        Millimeters,
+        Mils
+    }
+}

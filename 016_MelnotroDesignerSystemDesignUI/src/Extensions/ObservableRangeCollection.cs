@@ -1,0 +1,79 @@
+namespace Melnotro.Designer.SystemDesign.UI.Extensions
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Collections.Specialized;
+
+    /// <summary>
+    /// Bulk operations write to Items directly and raise one Reset, not an event per item.
+    /// </summary>
+    public class ObservableRangeCollection<T> : ObservableCollection<T>
+    {
+        public ObservableRangeCollection()
+        {
+        }
+
+        public ObservableRangeCollection(IEnumerable<T> collection)
+            : base(collection)
+        {
+        }
+
+        public void AddRange(IEnumerable<T> collection)
+        {
+            if (collection == null)
+            {
+                throw new ArgumentNullException(nameof(collection));
+            }
+
+            foreach (var i in collection)
+            {
+                // Only CollectionChanged is raised; no PropertyChanged for Count or the indexer.
+                this.Items.Add(i);
+            }
+
+            // Reset is raised even when the input is empty.
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        public void RemoveRange(IEnumerable<T> collection)
+        {
+            if (collection == null)
+            {
+                throw new ArgumentNullException(nameof(collection));
+            }
+
+            foreach (var i in collection)
+            {
+                // Each element removes only its first match; elements that are absent are ignored.
+                this.Items.Remove(i);
+            }
+
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        public void Replace(T item)
+        {
+            // Leaves the collection holding just this one item.
+            this.ReplaceRange(new [] { item });
+        }
+
+        public void ReplaceRange(IEnumerable<T> collection)
+        {
+            if (collection == null)
+            {
+                throw new ArgumentNullException(nameof(collection));
+            }
+
+            // The collection is cleared first, so an empty input leaves it empty.
+            this.Items.Clear();
+
+            foreach (var i in collection)
+            {
+                this.Items.Add(i);
+            }
+
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+    }
+}

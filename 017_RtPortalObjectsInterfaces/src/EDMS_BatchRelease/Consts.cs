@@ -1,0 +1,10 @@
+namespace EDMS_BatchRelease
+{
+    /// <summary>
+    /// This class holds no members. Its namespace keeps it separate from the other classes named
+    /// Consts.
+    /// </summary>
+    public class Consts
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RT_DotNetHelperFactory
+{
+	/// <summary>
+	/// Has no members; each script namespace here declares a Consts class.
+	/// </summary>
+	public class Consts
+	{
+	}
+}

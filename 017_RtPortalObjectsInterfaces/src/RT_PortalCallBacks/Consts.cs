@@ -1,0 +1,13 @@
+namespace RT_PortalCallBacks
+{
+    /// <summary> Constants </summary>
+    public class Consts
+    {
+        /// <summary>
+        /// Explicit parameterless constructor; the class has no other members.
+        /// </summary>
+        public Consts()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RT_ProjectDialogs
+{
+    /// <summary> Constants </summary>
+    public class Consts
+    {
+    }
+}

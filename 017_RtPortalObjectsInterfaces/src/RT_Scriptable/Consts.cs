@@ -1,0 +1,7 @@
+namespace RT_Scriptable
+{
+    /// <summary> Constants </summary>
+    public class Consts
+    {
+    }
+}

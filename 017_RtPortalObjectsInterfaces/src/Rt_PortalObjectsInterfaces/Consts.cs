@@ -1,0 +1,7 @@
+namespace Rt_PortalObjectsInterfaces
+{
+    /// <summary> Constants </summary>
+    public class Consts
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using System.Runtime.InteropServices;
+
+namespace Rt_PortalObjectsInterfaces
+{
+    /// <summary>
+    /// IUnknown-only interface. Compiled COM clients call its members by vtable slot in declaration
+    /// order, so any reordering, insertion or removal breaks them. The Guid must stay fixed for the
+    /// same reason.
+    /// </summary>
+    [ComVisible(true)]
+    [Guid("E8F66D3A-6AC7-4C24-8680-908C26687103")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IResult_GetLIC_LicenseRightsSnapshots : IPRT_Result, IPortalObject
+    {
+        [return: MarshalAs(UnmanagedType.Interface)]
+        new IPortalObject Replicate();
+
+        new void CopyTo([MarshalAs(UnmanagedType.Interface)] IPortalObject argSerializable);
+
+        new nint ObjectAddress();
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        new string GetClassName();
+
+        new void SetMessage([MarshalAs(UnmanagedType.BStr)] string argValue);
+
+        /// <summary>
+        /// Marshalled as a one-byte bool rather than the four-byte Win32 BOOL.
+        /// </summary>
+        new void SetSuccess([MarshalAs(UnmanagedType.I1)] bool argValue);
+
+        [return: MarshalAs(UnmanagedType.BStr)]
+        new string GetMessage();
+
+        [return: MarshalAs(UnmanagedType.I1)]
+        new bool GetSuccess();
+
+        new void SetExecutionDate(double argValue);
+
+        new double GetExecutionDate();
+
+        new int GetRecordsCount();
+
+        /// <summary>
+        /// Returns the record at argIndex typed as a rights snapshot.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        new ILIC_LicenseRightsSnapshot GetRecords(int argIndex);
+
+        new void ClearRecords();
+
+        new void AddRecords([MarshalAs(UnmanagedType.Interface)] IPortalObject argP);
+
+        new void DeleteRecords(int argIndex);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
+{
+    public interface IManagedComponentInfo
+    {
+        bool IsOnline { get; }
+    }
+}

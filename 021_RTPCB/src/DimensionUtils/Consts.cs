@@ -1,0 +1,11 @@
+using Basic;
+
+namespace DimensionUtils
+{
+    /// <summary>
+    /// This namespace declares no constants.
+    /// </summary>
+    public class Consts
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PCB3DMovieMakerInterfaces
+{
+    /// <summary>
+    /// This namespace declares no constants.
+    /// </summary>
+    public class Consts
+    {
+    }
+}

@@ -1,0 +1,25 @@
+namespace RT_InteractiveProcess
+{
+    /// <summary>
+    /// Byte-sized with implicit values from zero; append new members so existing numbers keep their
+    /// meaning.
+    /// </summary>
+    public enum TInteractiveProcessId : byte
+    {
+        pidUndefined,
+        pidPcbInteractiveRouting,
+        pidPcbInteractiveLengthTuning,
+        pidPcbInteractiveDiffPairRouting,
+        pidPcbInteractiveMultiRouting,
+        pidPcbInteractiveDiffPairLengthTuning,
+        pidPcbInteractiveLineRouting,
+        pidPcbInteractiveSliding,
+        pidPcbInteractiveViaDragging
+    }
+
+    public enum TInteractiveProcessType : byte
+    {
+        iptGeneralProcess = 0,
+        iptPlacement = 1
+    }
+}

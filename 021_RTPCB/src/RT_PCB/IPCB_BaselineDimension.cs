@@ -1,0 +1,319 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace RT_PCB
+{
+    /// <summary>
+    /// COM interface for a baseline dimension. InterfaceIsIUnknown means calls go through the
+    /// vtable in declaration order, so every method here must stay in exactly this order and
+    /// signature; inserting, removing or reordering a member shifts every slot after it and makes
+    /// calls land on the wrong native method.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("AA826B6B-7576-4107-83BB-B1AE68CAD5CE")]
+    public interface IPCB_BaselineDimension : IPCB_Dimension, IPCB_Group, IPCB_Primitive
+    {
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Board GetState_Board();
+        TObjectId GetState_ObjectID();
+        TV6_Layer GetState_Layer();
+        /// <summary>
+        /// Booleans cross as one byte (I1); the default four-byte marshalling would read stray
+        /// bytes from the native side and could turn false into true.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Selected();
+        void SetState_Selected([MarshalAs(UnmanagedType.I1)] bool argb);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsPreRoute();
+        void SetState_IsPreRoute([MarshalAs(UnmanagedType.I1)] bool argb);
+        /// <summary>
+        /// argIndex picks one selection memory slot; the range accepted is set by the native side.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InSelectionMemory(int argIndex);
+        void SetState_InSelectionMemory(int argIndex, [MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_PadCacheRobotFlag();
+        void SetState_PadCacheRobotFlag([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled();
+        void SetState_Enabled([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_Direct();
+        void SetState_Enabled_Direct([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_vNet();
+        void SetState_Enabled_vNet([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_vPolygon();
+        void SetState_Enabled_vPolygon([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_vComponent();
+        void SetState_Enabled_vComponent([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_vCoordinate();
+        void SetState_Enabled_vCoordinate([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Enabled_vDimension();
+        void SetState_Enabled_vDimension([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Used();
+        void SetState_Used([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_DRCError();
+        void SetState_DRCError([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_MiscFlag1();
+        void SetState_MiscFlag1([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_MiscFlag2();
+        void SetState_MiscFlag2([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_MiscFlag3();
+        void SetState_MiscFlag3([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_EnableDraw();
+        void SetState_EnableDraw([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Moveable();
+        void SetState_Moveable([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_UserRouted();
+        void SetState_UserRouted([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_TearDrop();
+        void SetState_TearDrop([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsTenting();
+        void SetState_IsTenting([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsTenting_Top();
+        void SetState_IsTenting_Top([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsTenting_Bottom();
+        void SetState_IsTenting_Bottom([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsTestPoint_Top();
+        void SetState_IsTestPoint_Top([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsTestPoint_Bottom();
+        void SetState_IsTestPoint_Bottom([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsAssyTestPoint_Top();
+        void SetState_IsAssyTestPoint_Top([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsAssyTestPoint_Bottom();
+        void SetState_IsAssyTestPoint_Bottom([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsKeepout();
+        void SetState_IsKeepout([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_AllowGlobalEdit();
+        void SetState_AllowGlobalEdit([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_PolygonOutline();
+        void SetState_PolygonOutline([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InBoard();
+        void SetState_InBoard([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InPolygon();
+        void SetState_InPolygon([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InComponent();
+        void SetState_InComponent([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InNet();
+        void SetState_InNet([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InCoordinate();
+        void SetState_InCoordinate([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_InDimension();
+        void SetState_InDimension([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_DrawAsPreview();
+        void SetState_DrawAsPreview([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_IsElectricalPrim();
+        void SetState_Board([MarshalAs(UnmanagedType.Interface)] IPCB_Board argBoard);
+        void SetState_Layer(TV6_Layer argLayer);
+        string GetState_ObjectIDString();
+        string GetState_Identifier();
+        string GetState_DescriptorString();
+        string GetState_DetailString();
+        string GetState_UniqueId();
+        string GetState_Handle();
+        void SetState_UniqueID([In] string argValue);
+        ushort GetState_Index();
+        void SetState_Index(ushort argIndex);
+        int GetState_UnionIndex();
+        void SetState_UnionIndex(int argValue);
+        TPlaneConnectStyle GetState_PowerPlaneConnectStyle();
+        int GetState_ReliefConductorWidth();
+        int GetState_ReliefEntries();
+        int GetState_ReliefAirGap();
+        int GetState_PasteMaskExpansion();
+        int GetState_SolderMaskExpansion();
+        int GetState_PowerPlaneClearance();
+        int GetState_PowerPlaneReliefExpansion();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Net GetState_Net();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Component GetState_Component();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Polygon GetState_Polygon();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Coordinate GetState_Coordinate();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Dimension GetState_Dimension();
+        TViewableObjectID GetState_ViewableObjectID();
+        void SetState_Net([MarshalAs(UnmanagedType.Interface)] IPCB_Net argValue);
+        void SetState_Component([MarshalAs(UnmanagedType.Interface)] IPCB_Component argValue);
+        void SetState_Polygon([MarshalAs(UnmanagedType.Interface)] IPCB_Polygon argValue);
+        void SetState_Coordinate([MarshalAs(UnmanagedType.Interface)] IPCB_Coordinate argValue);
+        void SetState_Dimension([MarshalAs(UnmanagedType.Interface)] IPCB_Dimension argValue);
+        /// <summary>
+        /// Returns the raw native object address; it stays valid only while the native object lives
+        /// and is not tracked by the garbage collector.
+        /// </summary>
+        IntPtr I_ObjectAddress();
+        Basic.TCoordRect BoundingRectangle();
+        Basic.TCoordRect BoundingRectangleForSelection();
+        Basic.TCoordRect BoundingRectangleForPainting();
+        [return: MarshalAs(UnmanagedType.I1)] bool IsHidden();
+        [return: MarshalAs(UnmanagedType.I1)] bool IsFreePrimitive();
+        [return: MarshalAs(UnmanagedType.I1)] bool IsSaveable(TAdvPCBFileFormatVersion argVer);
+        void MoveByXY(int argX, int argY);
+        void MoveToXY(int argX, int argY);
+        void RotateBy(double argngle);
+        void FlipXY(int argxis, TMirrorOperation argMirrOp);
+        void Mirror(int argxis, TMirrorOperation argMirrOp);
+        void SwapLayerPairs();
+        void GraphicallyInvalidate();
+        /// <summary>
+        /// Changes to the object are expected between BeginModify and EndModify, or CancelModify to
+        /// abandon them, so one Begin is matched by exactly one of the other two.
+        /// </summary>
+        void BeginModify();
+        void EndModify();
+        void CancelModify();
+        /// <summary>
+        /// The StringBuilder is passed as a wide-character buffer the native side writes into, so
+        /// its capacity must be at least RequiredParamterSpace before the call or the output can be
+        /// cut short.
+        /// </summary>
+        void Export_ToParameters([MarshalAs(UnmanagedType.LPWStr)] System.Text.StringBuilder argParams);
+        int RequiredParamterSpace();
+        void SetState_V7Layer(Basic.TV7_Layer argL);
+        Basic.TV7_Layer GetState_V7Layer();
+        Basic.TCoordRect BoundingRectangleChildren();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Primitive Replicate();
+        /// <summary>
+        /// argColor is a packed colour value and argOpacity a float, both handed through unchanged;
+        /// argEnable turns the preview on or off.
+        /// </summary>
+        void SetState_Preview([MarshalAs(UnmanagedType.I1)] bool argEnable, uint argColor, float argOpacity, int argz, int argHeight, float argsx, float argsy, float argSZ);
+        int GetState_XLocation();
+        int GetState_YLocation();
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_PrimitiveLock();
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_LayerUsed(TV6_Layer argL);
+        void SetState_XLocation(int argX);
+        void SetState_YLocation(int argY);
+        void SetState_PrimitiveLock([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_LayerUsed(TV6_Layer argL, [MarshalAs(UnmanagedType.I1)] bool argValue);
+        void FreePrimitives();
+        /// <summary>
+        /// argI is an index among children of the kind given by argObjectId, so it counts from zero
+        /// within that kind and not within all children.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Primitive GetPrimitiveAt(int argI, TObjectId argObjectId);
+        int GetPrimitiveCount(TObjectSet argObjectSet);
+        [return: MarshalAs(UnmanagedType.I1)] bool SetState_XSizeYSize();
+        [return: MarshalAs(UnmanagedType.I1)] bool FastSetState_XSizeYSize();
+        void SetState_LayersUsedArray();
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_GroupIterator GroupIterator_Create();
+        /// <summary>
+        /// Passed by ref so the native side can release the iterator and clear the caller's
+        /// reference; every iterator from GroupIterator_Create should be given back here.
+        /// </summary>
+        void GroupIterator_Destroy([MarshalAs(UnmanagedType.Interface)] ref IPCB_GroupIterator argIterator);
+        void AddPCBObject([MarshalAs(UnmanagedType.Interface)] IPCB_Primitive argPCBObject);
+        void RemovePCBObject([MarshalAs(UnmanagedType.Interface)] IPCB_Primitive argPCBObject);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Primitive ReplicateWithChildren();
+        TDimensionKind GetState_DimensionKind();
+        int GetState_TextX();
+        int GetState_TextY();
+        int GetState_X1Location();
+        int GetState_Y1Location();
+        int GetState_Size();
+        int GetState_LineWidth();
+        int GetState_TextHeight();
+        int GetState_TextWidth();
+        int GetState_TextFont();
+        int GetState_TextLineWidth();
+        TDimensionTextPosition GetState_TextPosition();
+        int GetState_TextGap();
+        string GetState_TextFormat();
+        TDimensionUnit GetState_TextDimensionUnit();
+        int GetState_TextPrecision();
+        string GetState_TextPrefix();
+        string GetState_TextSuffix();
+        float GetState_TextValue();
+        int GetState_ArrowSize();
+        int GetState_ArrowLineWidth();
+        int GetState_ArrowLength();
+        TDimensionArrowPosition GetState_ArrowPosition();
+        int GetState_ExtensionOffset();
+        int GetState_ExtensionLineWidth();
+        int GetState_ExtensionPickGap();
+        TUnitStyle GetState_Style();
+        /// <summary>
+        /// argI indexes the reference list from zero up to GetState_References_Count minus one.
+        /// </summary>
+        TDimensionReference GetState_References(int argI);
+        int GetState_References_Count();
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_UseTTFonts();
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Bold();
+        [return: MarshalAs(UnmanagedType.I1)] bool GetState_Italic();
+        string GetState_FontName();
+        void SetState_DimensionKind(TDimensionKind argValue);
+        void SetState_TextX(int argValue);
+        void SetState_TextY(int argValue);
+        void SetState_X1Location(int argValue);
+        void SetState_Y1Location(int argValue);
+        void SetState_Size(int argValue);
+        void SetState_LineWidth(int argValue);
+        void SetState_TextHeight(int argValue);
+        void SetState_TextWidth(int argValue);
+        void SetState_TextFont(int argValue);
+        void SetState_TextLineWidth(int argValue);
+        void SetState_TextPosition(TDimensionTextPosition argValue);
+        void SetState_TextGap(int argValue);
+        void SetState_TextFormat(string argValue);
+        void SetState_TextDimensionUnit(TDimensionUnit argValue);
+        void SetState_TextPrecision(int argValue);
+        void SetState_TextPrefix(string argValue);
+        void SetState_TextSuffix(string argValue);
+        void SetState_TextValue(float argValue);
+        void SetState_ArrowSize(int argValue);
+        void SetState_ArrowLineWidth(int argValue);
+        void SetState_ArrowLength(int argValue);
+        void SetState_ArrowPosition(TDimensionArrowPosition argValue);
+        void SetState_ExtensionOffset(int argValue);
+        void SetState_ExtensionLineWidth(int argValue);
+        void SetState_ExtensionPickGap(int argValue);
+        void SetState_Style(TUnitStyle argValue);
+        /// <summary>
+        /// Replaces an existing reference at argI; References_Add appends one instead.
+        /// </summary>
+        void SetState_References(int argI, TDimensionReference argValue);
+        void SetState_UseTTFonts([MarshalAs(UnmanagedType.I1)] bool argUseTTFonts);
+        void SetState_Bold([MarshalAs(UnmanagedType.I1)] bool argBold);
+        void SetState_Italic([MarshalAs(UnmanagedType.I1)] bool argItalic);
+        void SetState_FontName(string argFontName);
+        void MoveTextByXY(int argX, int argY);
+        void MoveTextToXY(int argX, int argY);
+        void RotateAroundXY(int argX, int argY, double argngle);
+        void References_Add(TDimensionReference argr);
+        void References_Delete(int argIndex);
+        void References_DeleteLast();
+        /// <summary>
+        /// argIndex is a second input alongside the primitive, used to tell apart references to the
+        /// same primitive.
+        /// </summary>
+        int References_IndexOf([MarshalAs(UnmanagedType.Interface)] IPCB_Primitive argP, int argIndex);
+        [return: MarshalAs(UnmanagedType.I1)] bool References_Validate();
+        void ResetPrefixIfNeeded();
+        double GetState_Angle();
+        /// <summary>
+        /// Text locations form their own list, indexed from zero up to GetState_TextLocationsCount
+        /// minus one; SetState_TextLocationsCount resizes it directly.
+        /// </summary>
+        TCoordPoint GetState_TextLocations(int argI);
+        int GetState_TextLocationsCount();
+        void SetState_Angle(double argValue);
+        void SetState_TextLocations(int argI, TCoordPoint argValue);
+        void SetState_TextLocationsCount(int argValue);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Text Text();
+        /// <summary>
+        /// The argI overloads of the text and track getters address one entry per reference or text
+        /// location, while Text returns the single main text object.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Text Texts(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Arrow1_Track1(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Arrow1_Track2(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Arrow2_Track1(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Arrow2_Track2(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Line_Track1(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Line_Track2(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Extension1_Track(int argI);
+        [return: MarshalAs(UnmanagedType.Interface)] IPCB_Track Extension2_Track(int argI);
+        /// <summary>
+        /// TextLocations_Add, Delete, DeleteLast and Clear change the same list that the count and
+        /// indexed getters read.
+        /// </summary>
+        void TextLocations_Add(TCoordPoint argPoint);
+        void TextLocations_Delete(int argIndex);
+        void TextLocations_DeleteLast();
+        void TextLocations_Clear();
+    }
+}

@@ -1,0 +1,9 @@
+namespace RT_SupplyChain
+{
+    /// <summary>
+    /// Empty for now.
+    /// </summary>
+    public class Consts
+    {
+    }
+}

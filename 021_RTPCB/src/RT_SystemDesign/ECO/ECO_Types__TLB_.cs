@@ -1,0 +1,2 @@
+namespace RT_SystemDesign.ECO {
+}

@@ -1,0 +1,9 @@
+namespace Rt_TreeListAdapter
+{
+    /// <summary>
+    /// Empty for now.
+    /// </summary>
+    public class Consts
+    {
+    }
+}

@@ -1,0 +1,335 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SCHInterfaces
+{
+    /// <summary>
+    /// The interface is IUnknown-based, so callers bind to members by vtable slot, not by name. The
+    /// order of declarations is the binary contract: inserting, removing or reordering any member
+    /// shifts every later slot.
+    /// </summary>
+    [Guid("81CD3EA1-4F98-4819-B43E-68ADB84C617C")]
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchHarnessEntry: IBasicEntry, IGraphicalObject, IBasicContainer
+    {
+        // Methods
+        void SetState_GeneralField(ushort argValue);
+        /// <summary>
+        /// .NET COM interop does not place base-interface methods in a derived interface's vtable.
+        /// The members of IBasicEntry, IGraphicalObject and IBasicContainer are therefore declared
+        /// again here, in their base order, ahead of the harness-entry members.
+        /// </summary>
+        void SetState_GeneralField2(ushort argValue);
+        void SetState_LongGeneralField(int argValue);
+        void SetState_LongGeneralField2(int argValue);
+        void SetState_GraphicalObjectField([MarshalAs(UnmanagedType.Interface)] IGraphicalObject argValue);
+        /// <summary>
+        /// UnmanagedType.I1 passes the bool as a single byte. Without it the marshaler would send a
+        /// four-byte Win32 BOOL, and the native side would read the wrong size.
+        /// </summary>
+        void SetState_IsAccessible([MarshalAs(UnmanagedType.I1)] bool argValue);
+        /// <summary>
+        /// Strings cross as BSTRs. [In] marshals them inbound only, so native changes to the buffer
+        /// do not come back to the caller.
+        /// </summary>
+        void SetState_Text([In] [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_TextForFindReplace([In] [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_IndexInSheetForSave(int argValue);
+        void SetState_OwnerIndexForSave(int argValue);
+        void SetState_OwnerIndexForSaveAdditionalList([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_IndexAtDeletion(int argValue);
+        void SetState_UniqueId([In] [MarshalAs(UnmanagedType.BStr)] string argS);
+        /// <summary>
+        /// The object id comes back as a struct by value, so changing the returned copy does not
+        /// change the entry.
+        /// </summary>
+        Rt_Schematic.TObjectId GetState_ObjectId();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer GetState_Original();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer GetState_Container();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer GetState_OriginalContainer();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer GetState_TopMostContainer();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer GetState_OriginalTopMostContainer();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IsInContainer();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchParameter GetState_ParameterByName([In] [MarshalAs(UnmanagedType.BStr)] string argName);
+        int GetState_ParameterCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_ParameterString();
+        ushort GetState_GeneralField();
+        ushort GetState_GeneralField2();
+        int GetState_LongGeneralField();
+        int GetState_LongGeneralField2();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IGraphicalObject GetState_GraphicalObjectField();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IsAccessible();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_Text();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_TextForFindReplace();
+        int GetState_IndexInSheetForSave();
+        int GetState_OwnerIndexForSave();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_OwnerIndexForSaveAdditionalList();
+        int GetState_IndexAtDeletion();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IGraphicalObject GetState_GraphicalContainer();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IgnoreOnLoad();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IsEditable();
+        void SetState_IgnoreOnLoad([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_UniqueId();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_Handle();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer I_Replicate_SetOriginal();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer I_Replicate_ForgetOriginal();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IBasicContainer I_Replicate_TransferOriginal();
+        void I_RestoreFromCopy([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argCopyContainer);
+        void I_CopyTo_ForgetOriginal([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
+        void I_CopyTo_KeepOriginal([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
+        int I_IndexOfObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void AddContainedObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void RemoveContainedObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void InsertObjectAt([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject, int argi);
+        void RestoreOriginal();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsContainedIn([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ContainsAsFieldObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void DeleteAll();
+        void FreeAllContainedObjects();
+        /// <summary>
+        /// The object set is passed by reference, but [In] limits marshaling to the inbound
+        /// direction.
+        /// </summary>
+        void RemoveAndFreeChildObjects([In] ref Rt_Schematic.TObjectSet argObjectSet);
+        /// <summary>
+        /// Both flags are one-byte booleans, like every bool in this interface. A parameter
+        /// declared without I1 would break the call frame.
+        /// </summary>
+        void SetState_Default(Rt_Schematic.TUnitSystem argUnit, [MarshalAs(UnmanagedType.I1)] bool argIsNewObject, [MarshalAs(UnmanagedType.I1)] bool argByDataObject);
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchParameter AddParameter();
+        /// <summary>
+        /// Overloads are fine in C#, but each one takes its own vtable slot. The parameterless
+        /// AddParameter must stay directly before this one.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchParameter AddParameter(Rt_Schematic.TParameterType argParamType, [In] [MarshalAs(UnmanagedType.BStr)] string argName, [In] [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void RemoveParameter([In] [MarshalAs(UnmanagedType.Interface)] ISchParameter argParameter);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Import_FromUser();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Import_FromUser_ReadOnly();
+        void PreProcess_Import_FromUser();
+        void PostProcess_Import_FromUser();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_IdentifierString();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_DescriptionString();
+        void IncrementString([In] [MarshalAs(UnmanagedType.BStr)] string argIncStringA, [In] [MarshalAs(UnmanagedType.BStr)] string argIncStringB, [MarshalAs(UnmanagedType.I1)] bool argRemoveLeadingZero);
+        void ResetUniqueIds();
+        int ObjectsCount();
+        int ObjectsCount_AllLevels();
+        void MoveObjectToIndex([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject, int argIndex);
+        void MoveObjectToEnd([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void MoveObjectToBeginning([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void MoveObjectBehindReference([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argReferenceObject);
+        void MoveObjectBeforeReference([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argReferenceObject);
+        void SetOwnerContainerForFieldObjects();
+        void GetIteratedObjects(Rt_Schematic.TIterationDepth argIterationDepth, [MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argList);
+        void AddAllToListForSave([MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argOldObjectsList, [MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argNewObjectsList);
+        void AddAllToListForSave_Additional([MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argList);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ObjectAttributesSame([MarshalAs(UnmanagedType.Interface)] IBasicContainer argG, [In] [MarshalAs(UnmanagedType.I1)] bool argSkipServerParameters);
+        /// <summary>
+        /// The diff description is a ref BSTR, marshaled in both directions, so the callee can
+        /// replace the caller's string.
+        /// </summary>
+        int ReportAttributesDifferences([MarshalAs(UnmanagedType.Interface)] IBasicContainer argG, [MarshalAs(UnmanagedType.I1)] bool argIgnoreSpatialAttributes, [MarshalAs(UnmanagedType.BStr)] ref string argDiffDescription);
+        void ExportToDebug();
+        void SetOwnerContainerFor([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
+        void BeforeRemoveAsContainedObject();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchDocument GetDocument();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchDocument GetOwnerDocumentExt();
+        void CopyUniqueIds([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argSourceContainer);
+        void DestroyObject();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        RT_SchDataModel.ISchDataContainer GetSchDataContainer();
+        void SetIndexAtDeletion(int argIndex);
+        int GetIndexAtDeletion();
+        rt_basic.TLocation GetState_Location();
+        /// <summary>
+        /// Colors cross as unsigned 32-bit values and are passed through unchanged.
+        /// </summary>
+        uint GetState_Color();
+        uint GetState_AreaColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_Selection();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_EnableDraw();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_Disabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_Dimmed();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_Thickened();
+        int GetState_OwnerPartId();
+        byte GetState_OwnerPartDisplayMode();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_LiveHighlightValue();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_PopupString();
+        RT_Workspace.TErrorKind GetState_ErrorKind();
+        uint GetState_ErrorColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_DisplayError();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_ErrorString();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_CompilationMasked();
+        byte GetState_SelectionMemoryFlags();
+        /// <summary>
+        /// The memory index is passed as given, with no range check on this side.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_InSelectionMemory(int argMemoryIndex);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_EnableAddToHotSpots();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_ContextHelpTopicName();
+        int GetState_UnionIndex();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_GraphicallyLocked();
+        void SetState_Location(rt_basic.TLocation argLocation);
+        void SetState_Color(uint argColor);
+        void SetState_AreaColor(uint argColor);
+        void SetState_Selection([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetState_EnableDraw([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetState_Disabled([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetState_Dimmed([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetState_Thickened([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetState_OwnerPartId(int argValue);
+        void SetState_OwnerPartDisplayMode(byte argValue);
+        void SetState_LiveHighlightValue([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_ErrorKind(RT_Workspace.TErrorKind argValue);
+        void SetState_ErrorColor(uint argValue);
+        void SetState_DisplayError([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_ErrorString([In] [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_CompilationMasked([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_SelectionMemoryFlags(byte argValue);
+        void SetState_InSelectionMemory(int argMemoryIndex, [MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_EnableAddToHotSpots([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_UnionIndex(int argValue);
+        void SetState_GraphicallyLocked([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ChangesEffectOwnerContainer();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_OwnDisableStatus();
+        void SetState_xSizeySize();
+        void SetEnableDraw([MarshalAs(UnmanagedType.I1)] bool argB);
+        Basic.TCoordRect GetState_OwnBoundingRectangle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HasOwnBoundingRectangle();
+        void GraphicallyInvalidate();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_LocationString();
+        rt_basic.TLocation GetState_CenterLocation();
+        void ResetErrorFields();
+        void RotateBy90(rt_basic.TLocation argCenter, Rt_Schematic.TRotationBy90 arg);
+        void MoveByXY(int argX, int argY);
+        void MoveToXY(int argX, int argY);
+        void Mirror(rt_basic.TLocation argxis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool SetState_FromParameters([MarshalAs(UnmanagedType.BStr)] string argParameters);
+        void InitiatePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argGraphicalObject);
+        void FinalizePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argGraphicalObject);
+        void SetState_SelectionFlag([MarshalAs(UnmanagedType.I1)] bool argB);
+        void SetSelectionWithHitLocation([MarshalAs(UnmanagedType.I1)] bool argValue, rt_basic.TLocation argLocation);
+        void ShiftPositionByXY(int argX, int argY);
+        void UpdateHighlightedSpots();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool CanDragWires();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsBusObject();
+        void MarkFontEntryInFontTable();
+        void MarkStyleEntryInStyleTable();
+        void AfterUndoRedoPlace();
+        void AfterUndoRedoModify();
+        void AfterUndoRedoDelete();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool CanDelete();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Import_FromUserInPhysicalDocument();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsEditableInPhysicalDocument();
+        void InvalidateBoundsRect([MarshalAs(UnmanagedType.I1)] bool argWithChildren);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHash();
+        void PushOwnerContainer();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool PopOwnerContainer();
+        /// <summary>
+        /// The members from here on are specific to the harness entry. They must stay after all
+        /// redeclared inherited members to keep their slot positions.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_Name();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_HarnessType();
+        Rt_Schematic.TLeftRightSide GetState_Side();
+        int GetState_DistanceFromTop();
+        uint GetState_TextColor();
+        int GetState_TextFontID();
+        Rt_Schematic.TBusTextStyle GetState_TextStyle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_OverrideDisplayString();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IRectangularEntryContainer GetState_OwnerEntryContainer();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_DisplayString();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_HarnessTypeInferred();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IsHarnessObject();
+        int GetState_SymbolWidth();
+        void SetState_Name([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_HarnessType([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_Side(Rt_Schematic.TLeftRightSide argValue);
+        void SetState_DistanceFromTop(int argValue);
+        void SetState_TextColor(uint argValue);
+        void SetState_TextFontID(int argValue);
+        void SetState_TextStyle(Rt_Schematic.TBusTextStyle argValue);
+        void SetState_OverrideDisplayString([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetState_HarnessTypeInferred([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetState_IsHarnessObject([MarshalAs(UnmanagedType.I1)] bool argValue);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsVertical();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsBusSheetEntry();
+        /// <summary>
+        /// The entries container is passed as an explicit argument rather than taken from the
+        /// entry's own owner.
+        /// </summary>
+        void SetLocationFromSideAndDistanceFromTop([MarshalAs(UnmanagedType.Interface)] IRectangularEntryContainer argEntriesContainer);
+        void SwapSide();
+        void ToggleIOType();
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ISchHarnessConnector GetState_OwnerHarnessConnector();
+        void SetState_FromHarnessDefinitionEntry([MarshalAs(UnmanagedType.BStr)] string argHarnessDefinitionEntry);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices.ComTypes;
+
+namespace UnionPCBPanelUtils
+{
+	/// <summary>
+	/// Holds no constants.
+	/// </summary>
+	public class Consts
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace UpdateOptions.Interfaces
+{
+	/// <summary>
+	/// Holds no constants.
+	/// </summary>
+	public class Consts
+	{
+	}
+}

@@ -1,0 +1,24 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Melnotro.Edp.Search.Common.View.ViewModels.Filters.Comparers
+{
+    /// <summary>
+    /// Adapts a typed comparer for APIs that take IComparer; an argument that is not a T throws
+    /// InvalidCastException.
+    /// </summary>
+    public class NonGenericComparer<T> : IComparer
+    {
+        private IComparer<T> сomparer;
+
+        public NonGenericComparer(IComparer<T> сomparer)
+        {
+            this.сomparer = сomparer;
+        }
+
+        public int Compare(object a, object b)
+        {
+            return сomparer.Compare((T)a, (T)b);
+        }
+    }
+}

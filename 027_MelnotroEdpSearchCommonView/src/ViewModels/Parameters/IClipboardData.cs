@@ -1,0 +1,7 @@
+namespace Melnotro.Edp.Search.Common.View.ViewModels.Parameters
+{
+    public interface IClipboardData
+    {
+        string GetClipboardData();
+    }
+}

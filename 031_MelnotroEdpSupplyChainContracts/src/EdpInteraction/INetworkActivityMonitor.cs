@@ -1,0 +1,17 @@
+namespace Melnotro.Edp.SupplyChain.Contracts.EdpInteraction
+{
+    public enum NetworkArea
+    {
+        MelnotroPortal,
+        Suppliers
+    }
+    
+    public interface INetworkActivityMonitor
+    {
+        /// <summary>
+        /// The isSilent flag is passed along with the area, so one area can be answered differently
+        /// for silent and non-silent checks.
+        /// </summary>
+        bool IsAllowedInPreferences(NetworkArea area, bool isSilent);
+    }
+}

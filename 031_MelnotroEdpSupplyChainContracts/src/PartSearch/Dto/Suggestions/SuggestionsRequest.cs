@@ -1,0 +1,12 @@
+namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Suggestions
+{
+    /// <summary>
+    /// Plain data; nothing here checks SearchString or Size.
+    /// </summary>
+    public class SuggestionsRequest
+    {
+        public string SearchString { get; set; }
+
+        public int Size { get; set; }
+    }
+}

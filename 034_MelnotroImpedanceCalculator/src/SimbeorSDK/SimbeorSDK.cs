@@ -1,0 +1,8 @@
+namespace Melnotro.ImpedanceCalculator.SimbeorSDK
+{
+	#region SDK Constants
+	#endregion
+
+	#region SDK Structures
+	#endregion
+}

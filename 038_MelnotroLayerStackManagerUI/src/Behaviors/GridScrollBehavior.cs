@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Input;
+using DevExpress.Xpf.Grid;
+using Melnotro.Controls.Wpf;
+using System.Windows.Controls;
+
+namespace Melnotro.LayerStackManager.UI.Behaviors
+{
+    /// <summary>
+    /// Static mouse-wheel handlers that turn Shift plus the wheel into horizontal scrolling.
+    /// Without Shift they return before touching the event, so normal vertical scrolling goes on.
+    /// </summary>
+    public static class GridScrollBehavior
+    {
+        public static void GridMouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            if ((Keyboard.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift)
+                return;
+
+            var grid = sender as Melnotro.Controls.Wpf.Grid;
+            var hscroll = (ScrollViewer)grid.View?.ScrollContentPresenter?.TemplatedParent;
+
+            if (hscroll != null)
+            {
+                // A positive delta (wheel moved away from the user) scrolls left. One line step
+                // runs per unit of delta, so a usual notch of 120 makes 120 line steps.
+                Action act = e.Delta > 0 ? (Action)hscroll.LineLeft : hscroll.LineRight;
+
+                for (int i = 0; i < Math.Abs(e.Delta); i++)
+                {
+                    act();
+                }
+            }
+
+            // The event is marked handled even when no ScrollViewer was found, so the grid never
+            // also scrolls vertically while Shift is held.
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Same as GridMouseWheel, but the sender itself is the ScrollViewer.
+        /// </summary>
+        public static void DxArrangerMouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            if ((Keyboard.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift)
+                return;
+
+            var arranger = sender as ScrollViewer;
+
+            if (arranger != null)
+            {
+                Action act = e.Delta > 0 ? (Action)arranger.LineLeft : arranger.LineRight;
+
+                for (int i = 0; i < Math.Abs(e.Delta); i++)
+                {
+                    act();
+                }
+            }
+
+            e.Handled = true;
+        }
+    }
+}

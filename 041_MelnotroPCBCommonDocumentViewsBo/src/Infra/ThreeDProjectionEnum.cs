@@ -1,0 +1,11 @@
+namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra
+{
+    /// <summary>
+    /// Values are stored as 0 and 1; do not renumber.
+    /// </summary>
+    public enum ThreeDProjectionEnum
+    {
+        Orthographic = 0,
+        Perspective  = 1
+    }
+}

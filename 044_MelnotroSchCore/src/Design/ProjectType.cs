@@ -1,0 +1,12 @@
+namespace Melnotro.Sch.Core.Design;
+
+/// <summary>
+/// eUnknown is the first member, so it is the default value.
+/// </summary>
+public enum ProjectType
+{
+    eUnknown,
+    eRegular,
+    eFreeDocuments,
+    eTemporary
+}

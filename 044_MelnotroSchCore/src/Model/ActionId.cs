@@ -1,0 +1,12 @@
+namespace Melnotro.Sch.Core.Model
+{
+    /// <summary>
+    /// Identifies a compilation callback so unique registration can avoid duplicates.
+    /// </summary>
+    public enum ActionId
+    {
+        eCommonAction = 0,
+        eStructureChanged = 1,
+        eUniqueIdsFixesMessage = 2
+    };
+}

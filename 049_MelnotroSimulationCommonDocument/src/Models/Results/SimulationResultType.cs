@@ -1,0 +1,14 @@
+namespace Melnotro.Simulation.Common.DocumentViews.Models.Results
+{
+  /// <summary>
+  /// None means there is no result yet.
+  /// </summary>
+  public enum SimulationResultType
+  {
+    None,
+    OperationPoint,
+    DCSweep,
+    Transient,
+    ACSweep
+  }
+}

@@ -1,0 +1,24 @@
+using DXP = Melnotro.Dxp.Interfaces.DXP;
+using EDP = Melnotro.Dxp.Interfaces.EDP;
+using RT_CommonInterfaces = Melnotro.Dxp.Interfaces.RT_CommonInterfaces;
+using rt_basic = Melnotro.Dxp.Interfaces.rt_basic;
+using RT_Workspace = Melnotro.Dxp.Interfaces.RT_Workspace;
+using Rt_EDMS = Melnotro.Dxp.Interfaces.Rt_EDMS;
+using Melnotro.TemplateManager.Common;
+using Melnotro.TemplateManager.DataInfo;
+using Melnotro.Dxp.Classes;
+
+namespace Melnotro.TemplateManager.DataProviders
+{
+    public class DataProviderFootprint : DataProviderBase
+    {
+        protected override string[] FileTemplateExtensions { get { return Consts.FileTemplateExtensionsPCBLibrary; } }
+        public override RT_Workspace.TTemplateKind Kind { get { return RT_Workspace.TTemplateKind.Footprint; } }        
+        public override string ContentTypeGuid { get { return "CB09A478-E317-11DF-B822-12313F0024A2"; } }
+        /// <summary>
+        /// Footprint templates are not offered from the server for editing, and this provider adds
+        /// no server fill of its own.
+        /// </summary>
+        public override bool IsSupportedGetServerTemplatesForEditing { get { return false; } }
+    }
+}

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Autofac;
+using MELMELIA.AppsCommon.BusinessLayer.Controllers;
+using MELMELIA.AppsCommon.PresentationLayer.Explorer;
+using MELMELIA.AppsCommon.Properties;
+using MELMELIA.Common;
+using MELMELIA.ProjectClasses;
+
+namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
+{
+	/// <summary>
+	/// One instance per project scope, so the last parent or provider passed to Create decides
+	/// where clicks go for every button it built.
+	/// </summary>
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Project)]
+	internal class ExploreChainToolStripButtonFactory : IExploreChainToolStripButtonFactory
+	{
+		private readonly IChainRoutesController m_chainRoutesController;
+		private readonly IJtagChainNameCollection m_jtagChainNameCollection;
+		private ExplorerForm m_parent;
+		private IExplorerProvider m_provider;
+
+		public ExploreChainToolStripButtonFactory(IChainRoutesController chainRoutesController, IJtagChainNameCollection jtagChainNameCollection)
+		{
+			m_chainRoutesController = chainRoutesController;
+			m_jtagChainNameCollection = jtagChainNameCollection;
+		}
+
+		public ToolStripItem Create(ExplorerForm parent)
+		{
+			m_parent = parent;
+			return CreateItem();
+		}
+
+		public ToolStripItem Create(IExplorerProvider provider)
+		{
+			m_provider = provider;
+			return CreateItem();
+		}
+
+		/// <summary>
+		/// Returns null when no route has pins, a single menu item when only one chain qualifies,
+		/// and a drop-down holding every chain otherwise.
+		/// </summary>
+		private ToolStripItem CreateItem()
+		{
+			// The query is lazy and is run again by each Count and by ToArray, building new items
+			// each time; only the items finally returned are shown.
+			IEnumerable<ToolStripItem> itemList = m_chainRoutesController.GetAllRoutes()
+				.Where(r => r.Value.Count > 0)
+				.Select(r => new {r, name = m_jtagChainNameCollection[r.Key]})
+				.Select(a => CreateChainToolStripItem(a.name, a.r.Value));
+
+			if (itemList.Count() == 0)
+			{
+				return null;
+			}
+			else if (itemList.Count() == 1)
+			{
+				var item = itemList.First();
+				item.Image = Resources.chainview;
+				return item;
+			}
+			else
+			{
+				var item = new ToolStripDropDownButton {Text = "JTAG Chains"};
+				item.DropDownItems.AddRange(itemList.ToArray());
+				item.Image = Resources.chainview;
+				return item;
+			}
+		}
+
+		private ToolStripItem CreateChainToolStripItem(string name, List<PinDescriptor> list)
+		{
+			// The route's pin list rides in Tag so the shared click handler can recover it.
+			var item = new ToolStripMenuItem(name) {Tag = list};
+			item.Click += ChainClick;
+			return item;
+		}
+
+		private void ChainClick(object sender, System.EventArgs e)
+		{
+			// The form takes precedence over the provider when both have been set.
+			if (sender is ToolStripMenuItem item && item.Tag is List<PinDescriptor> list)
+			{
+				if (m_parent != null)
+					m_parent.ResetCurrentView(list);
+				else if (m_provider != null)
+					m_provider.Show(list);
+			}
+		}
+	}
+}

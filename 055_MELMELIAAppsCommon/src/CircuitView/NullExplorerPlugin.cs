@@ -1,0 +1,19 @@
+using MELMELIA.Common;
+
+namespace MELMELIA.AppsCommon.CircuitView
+{
+    internal class NullExplorerPlugin : NullPlugin, IExplorerPlugin
+    {
+        public void ViewNet(NetDescriptor net)
+        {
+        }
+
+        public void ViewDevice(DeviceDescriptor device)
+        {
+        }
+
+        public void ViewPin(PinDescriptor pin)
+        {
+        }
+    }
+}

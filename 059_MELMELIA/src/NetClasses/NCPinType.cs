@@ -1,0 +1,77 @@
+namespace MELMELIA.NetClasses
+{
+	public enum NCPinType
+	{
+		None                = 0,
+		Signal              = 0x1,
+		TckComponent        = 0x0008,
+		TckConstant         = 0x0010,
+		TmsComponent        = 0x0020,
+		TmsConstant         = 0x0040,
+		TdiComponent        = 0x0080,
+		TdiConstant         = 0x0100,
+		TdiToTdo            = 0x0200,
+		TdiR7_58            = 0x0400,
+		TdoComponent        = 0x0800,
+		TdoConstant         = 0x1000,
+		TrstStImplied       = 0x2000,
+		TrstComponent       = 0x4000,
+		TrstConstant        = 0x8000,
+		TrstPD              = 0x00010000,
+
+		/// <summary>
+		/// Combined values let a single flag test cover both the component and constant form of a
+		/// TAP signal.
+		/// </summary>
+		Tck                 = TckComponent | TckConstant,
+		Tms                 = TmsComponent | TmsConstant,
+		Tdi                 = TdiComponent | TdiConstant,
+		Tdo                 = TdoComponent | TdoConstant,
+		Trst                = TrstStImplied | TrstComponent | TrstConstant,
+
+		/// <summary>
+		/// Any TAP bit makes IsTap true, including the Dot7 combinations below, since they carry a
+		/// TAP constant bit.
+		/// </summary>
+		TapMask             = Tck | Tms | Tdi | Tdo | Trst,
+
+		Grouped             = 0x40000,
+		TristateNoBsc       = 0x80000,
+		Gnd                 = 0x100000,
+		Reference           = 0x200000,
+		Dot7                = 0x400000,
+
+		/// <summary>
+		/// Dot7 types are Dot7 plus one constant or pull-down bit; IsDot7 matches only these exact
+		/// values, not Dot7 alone.
+		/// </summary>
+		TCKC   = Dot7 | TckConstant,
+		TDIC   = Dot7 | TdiConstant,
+		TMSC   = Dot7 | TmsConstant,
+		TDOC   = Dot7 | TdoConstant,
+		TRSTPD = Dot7 | TrstPD,
+	}
+
+	public static class NCPinTypeExtensions
+	{
+		public static string BsdlDescription(this NCPinType type)
+		{
+			if (type == NCPinType.None)
+			{
+				return "NON-JTAG";
+			}
+
+			if (type.IsTap())
+			{
+				return "TAP";
+			}
+
+			// Non-TAP combinations format via Enum.ToString, so unnamed mixes give numbers or
+			// comma lists.
+			return type.ToString().ToUpperInvariant();
+		}
+		public static bool IsTap(this NCPinType type) => ((type & NCPinType.TapMask) != 0);
+
+		public static bool IsDot7(this NCPinType type) => (type == NCPinType.TCKC || type == NCPinType.TDIC || type == NCPinType.TMSC || type == NCPinType.TDOC || type == NCPinType.TRSTPD);
+	}
+}

@@ -1,0 +1,13 @@
+namespace MELMELIA.FileDebug
+{
+    /// <summary>
+    /// Sets whether file debug recording is off, replaying or recording.
+    /// </summary>
+    public enum FDMode
+    {
+        Normal = 0, // No file debug
+        Playback,   // Playback
+        Record,     // Record
+        Simulation, // Simulation
+    }
+}

@@ -1,0 +1,13 @@
+namespace LibraryMigrator.Engine
+{
+    /// <summary>
+    /// Library kind a model belongs to.
+    /// </summary>
+    public enum ModelLibraryType
+    {
+        Undefined,
+        Sch,
+        Pcb,
+        Simulation
+    }
+}

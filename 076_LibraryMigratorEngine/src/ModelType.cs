@@ -1,0 +1,12 @@
+namespace LibraryMigrator.Engine
+{
+    /// <summary>
+    /// Kind of model attached to a component.
+    /// </summary>
+    public enum ModelType
+    {
+        Symbol,
+        Footprint,
+        Simulation
+    }
+}

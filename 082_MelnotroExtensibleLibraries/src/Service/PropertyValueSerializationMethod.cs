@@ -1,0 +1,13 @@
+namespace Melnotro.ExtensibleLibraries.Service
+{
+    /// <summary>
+    /// Describes how a property value has been serialized to a string.
+    /// </summary>
+    public enum PropertyValueSerializationMethod
+    {
+        Conversion = 0,
+        Xml = 1,
+        DataContract = 2,
+        Binary = 3,
+    }
+}

@@ -1,0 +1,7 @@
+namespace VaultExplorer.Plugins
+{
+    public interface IFolderAspectFactory
+    {
+        object CreateAspect(string name, DXP.IClient client);
+    }
+}

@@ -1,0 +1,24 @@
+using FPGA.PinMapper.DataTranslators;
+using FPGA.PinMapper.PinInfoDataStorage;
+using FPGA.PinMapper.ViewModel;
+using Rt_PinInfo.Interfaces;
+using System.Collections.Generic;
+
+namespace FPGA.PinMapper.PinReport.Exporters
+{
+    public class IsePinReportFileExporter : CsvPinReportFileExporter
+    {
+        protected override DataTranslator DataTranslator { get; } = new DataTranslatorIse();
+        public IsePinReportFileExporter() { }
+        #region Abstract member overloads
+
+        protected override TPinReportFileKind FileKind => TPinReportFileKind.XilinxISE;
+
+        protected override IEnumerable<string> GetDefaultFieldDefs()
+        {
+            yield return PinNameFieldName;
+            yield return NetNameFieldName;
+        }
+        #endregion
+    }
+}

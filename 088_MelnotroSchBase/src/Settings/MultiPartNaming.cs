@@ -1,0 +1,13 @@
+namespace Melnotro.Sch.Base.Settings
+{
+  /// <summary>
+  /// How the parts of a multi-part component are suffixed: by letter, or by number after a dot or
+  /// colon.
+  /// </summary>
+  public enum MultiPartNaming
+  {
+    eAlpha,
+    eNumericDotSeparated,
+    eNumericColonSeparated,
+  }
+}

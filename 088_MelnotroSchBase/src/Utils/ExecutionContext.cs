@@ -1,0 +1,23 @@
+namespace Melnotro.Sch.Base.Utils
+{
+  /// <summary>
+  /// Execution context for delegate
+  /// </summary>
+  public enum ExecutionContext
+  {
+    /// <summary>
+    /// On calling thread
+    /// </summary>
+    OnCallingThread,
+
+    /// <summary>
+    /// On main thread
+    /// </summary>
+    OnMainThread,
+
+    /// <summary>
+    /// Only if on main thread
+    /// </summary>
+    OnlyIfOnMainThread,
+  }
+}

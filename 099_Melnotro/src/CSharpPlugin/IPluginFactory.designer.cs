@@ -1,0 +1,7 @@
+namespace CSharpPlugin
+{
+    public interface IPluginFactory
+    {
+        object InvokePluginFactory(RT_ClientServerInterface.IClient client);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Melnotro.LayerStackManager.Integrations
+{
+    using System;
+
+    /// <summary>
+    /// Byte-backed enum so that values stay compact.
+    /// </summary>
+    public enum NotificationType : Byte
+    {
+        SelectionChanged,
+        EntityChanged,
+    }
+}

@@ -1,0 +1,25 @@
+using Melnotro.Infrastructure;
+using Melnotro.Infrastructure.Collections;
+using Melnotro.Infrastructure.Validation;
+
+namespace Melnotro.LayerStackManager.Services
+{
+    /// <summary>
+    /// Determines the direction in which the layer/branch section stack will be inserted.
+    /// </summary>
+    public enum LayerStackInsertDirection
+    {
+        /// <summary>
+        /// Insert the layer/branch section stack before the first layer of the stack.
+        /// </summary>
+        Before,
+        /// <summary>
+        /// Insert the layer/branch section stack after the last layer of the stack.
+        /// </summary>
+        After,
+        /// <summary>
+        /// Insert the layer/branch section stack as new stack having substacks. 
+        /// </summary>
+        In
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Windows.Media.Imaging;
+
+namespace Melnotro.Vcs.Git.Contracts.Interfaces.Services
+{
+    public enum ImageLocations
+    {
+        IlRoot,
+        IlButtons,
+        IlDocImages,
+        IlPlugins,
+        IlHelp
+    }
+
+    /// <summary>
+    /// FindFileImage searches all locations when none are given.
+    /// </summary>
+    public interface IIconService
+    {
+        BitmapImage GetImageFromFileName(String fileName, Boolean checkForTextFiles);
+        String FindFileImage(String fileName, ImageLocations[] locations = null);
+    }
+}

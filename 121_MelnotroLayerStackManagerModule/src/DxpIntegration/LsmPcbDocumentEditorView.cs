@@ -1,0 +1,38 @@
+using Melnotro.Infrastructure.Composition;
+using Melnotro.Infrastructure.Wpf.Composition;
+using Melnotro.LayerStackManager.Integrations;
+using Melnotro.LayerStackManager.Messages;
+using Melnotro.LayerStackManager.Module.IppIntegration;
+using Melnotro.LayerStackManager.Services;
+using RT_ClientServerInterface;
+using Melnotro.Infrastructure.Messaging;
+using RT_DXP_Messaging;
+
+using Melnotro.LayerStackManager.Module.Component;
+using Melnotro.LayerStackManager.Module.IppIntegration;
+
+using IStackupDocument = Melnotro.LayerStackManager.Services.IStackupDocument;
+using Messenger = Melnotro.Infrastructure.Messaging.GalaSoft.GalaSoftMessenger;
+
+namespace Melnotro.LayerStackManager.Module.DxpIntegration
+{
+	/// <summary>
+	/// Editor view for board files. It shares the base lifecycle and only swaps in the
+	/// board-specific WPF view.
+	/// </summary>
+	public class LsmPcbDocumentEditorView : LsmDocumentEditorViewBase
+	{
+		public LsmPcbDocumentEditorView(LsmDocumentEditorForm argForm, string argViewName, IServerDocument argOwnerDocument)
+			: base(argForm, argViewName, argOwnerDocument)
+		{
+		}
+
+		/// <summary>
+		/// A new WPF view is built on every call, so a view is never shared between attaches.
+		/// </summary>
+		protected override System.Windows.UIElement CreateView()
+		{
+			return new Views.LsmPcbDocumentEditorView();
+		}
+	}
+}

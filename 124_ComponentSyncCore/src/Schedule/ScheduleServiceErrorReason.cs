@@ -1,0 +1,13 @@
+namespace ComponentSync.Core.Schedule
+{
+	/// <summary>
+	/// Reasons a schedule operation can fail.
+	/// </summary>
+	public enum ScheduleServiceErrorReason
+	{
+		MoreThanOneTask,
+		IncompatibleTask,
+		PasswordIncorrect,
+		Unexpected
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace MELMELIA.Hwif.XJLink2
+{
+    internal partial class IoQueuePlayback : IoQueue
+    {
+        private bool m_inDequeue;
+        private int m_nextMergeSize;
+
+        internal IoQueuePlayback(IXJLink2IoProvider provider, BufferCache buffers, EventWaitHandle abortTimers) 
+            : base(provider, buffers, abortTimers)
+        {
+        }
+
+        /// <summary>
+        /// The playback log sees the submission before the normal submission path runs.
+        /// </summary>
+        public override DataSet SubmitRequest(AsyncRequest request, [MarshalAs(UnmanagedType.U1)] bool needReplacement)
+        {
+            RecPlay.PlaybackAsyncSubmit(request);
+            return base.SubmitRequest(request, needReplacement);
+        }
+
+        private void ProcessCompletedIo()
+        {
+            object[] arguments;
+            // Peeks at recorded events: 51 queues a completed write, 52 a completed read, and
+            // anything else ends the loop. Handlers go through BeginInvoke and are not run here.
+            while (true)
+            {
+                int next = (int)RecPlay.PlaybackPeekNext2();
+                if (next != 51)
+                {
+                    if (next != 52)
+                        break;
+                    arguments = new object[0];
+                    BeginInvoke(new Action(PlaybackCompletedRead), arguments);
+                }
+                else
+                {
+                    arguments = new object[0];
+                    BeginInvoke(new Action(PlaybackCompletedWrite), arguments);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using CSharpPlugin;
+
+namespace CSharpPlugin.Operations
+{
+    
+}

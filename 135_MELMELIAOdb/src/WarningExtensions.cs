@@ -1,0 +1,21 @@
+using System;
+using MELMELIA.Common;
+using MELMELIA.Errors;
+
+namespace MELMELIA.Odb
+{
+    internal static class WarningExtensions
+    {
+        /// <summary>
+        /// The original message is appended after the prefix via FormattableMessage.
+        /// </summary>
+        public static Warning WithMessagePrefix(
+            this Warning warning,
+            FormattableString prefix)
+        {
+            Guard.AgainstNull(warning, nameof(warning));
+            Guard.AgainstNull(prefix, nameof(prefix));
+            return warning.Modify(message: m => FormattableMessage.Construct(prefix, m));
+        }
+    }
+}

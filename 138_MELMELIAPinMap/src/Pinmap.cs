@@ -1,0 +1,143 @@
+#pragma warning disable 1591
+using System;
+using System.Diagnostics.CodeAnalysis;
+using MELMELIA.Common;
+using MELMELIA.PinMap.Sequences;
+using MELMELIA.Preamble;
+namespace MELMELIA.PinMap
+{
+	/// <summary>
+	/// EnumPassthru makes protobuf-net carry the underlying number, so renumbering a member changes
+	/// what stored data means.
+	/// </summary>
+	[ProtoBuf.ProtoContract(EnumPassthru=true)]
+	public enum DriveStrength : uint
+	{
+		/// <summary>
+		/// Each value is the resistance in its name, e.g. Term82R = 82 for 82R.
+		/// </summary>
+		[EnumString("50R"), OutputFormat("TERM_50R")] Term50R = 50,
+		[EnumString("56R"), OutputFormat("TERM_56R")] Term56R = 56,
+		[EnumString("58R"), OutputFormat("TERM_58R")] Term58R = 58,
+		[EnumString("68R"), OutputFormat("TERM_68R")] Term68R = 68,
+		[EnumString("75R"), OutputFormat("TERM_75R")] Term75R = 75,
+		[EnumString("82R"), OutputFormat("TERM_82R")] Term82R = 82,
+		[EnumString("100R"), OutputFormat("TERM_100R")] Term100R = 100,
+		[EnumString("135R"), OutputFormat("TERM_135R")] Term135R = 135,
+		[EnumString("150R"), OutputFormat("TERM_150R")] Term150R = 150,
+		[EnumString("160R"), OutputFormat("TERM_160R")] Term160R = 160,
+		[EnumString("180R"), OutputFormat("TERM_180R")] Term180R = 180,
+		[EnumString("200R"), OutputFormat("TERM_200R")] Term200R = 200,
+		[EnumString("300R"), OutputFormat("TERM_300R")] Term300R = 300,
+		/// <summary>
+		/// The remaining members sit at the top of the uint range, above any resistance value.
+		/// </summary>
+		[EnumString("None"), OutputFormat("TERM_NONE")] TermNone = 0xfffffffc,
+		[OutputFormat("HI")]High = 0xfffffffd,
+		[OutputFormat("LO")]Low = 0xfffffffe,
+		None = 0xffffffff,
+	}
+
+	/// <summary>
+	/// I_3V3 is 0, so an unset field reads as 3.3V logic rather than None.
+	/// </summary>
+	public enum PinInputVoltage
+	{
+		[EnumString("3.3V Logic"), OutputFormat("I_3V3")]I_3V3 = 0,
+		[EnumString("1.8V Logic"), OutputFormat("I_1V8")]I_1V8,
+		[EnumString("1.5V Logic"), OutputFormat("I_1V5")]I_1V5,
+		[EnumString("1.2V Logic"), OutputFormat("I_1V2")]I_1V2,
+		[EnumString("Bank Input Voltage"), OutputFormat("I_USE_BANK")]Use_Bank_Input,
+		/// <summary>
+		/// The last two members carry no EnumString or OutputFormat.
+		/// </summary>
+		Use_Bank_Output,
+		None
+	}
+
+	/// <summary>
+	/// Only Input, TDO, TDI, TMS, TCK, GND, VCC and PIO carry SupportsXJLink1; PIO alone lacks
+	/// PreambleOutput.
+	/// </summary>
+	public enum PinUsage
+	{
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("INPUT"), OutputFormat("Input")] Input = 0,
+		[SupportsXJLink2, PreambleOutput("VREF_GLOBAL"), OutputFormat("VREF")] VRef,
+		[SupportsXJLink2, PreambleOutput("VREF1"), OutputFormat("VREF1")] VRef1,
+		[SupportsXJLink2, PreambleOutput("VREF2"), OutputFormat("VREF2")] VRef2,
+		[SupportsXJLink2, PreambleOutput("RUN_BUTTON"), OutputFormat("Run Button")] RunButton,
+		[SupportsXJLink2, PreambleOutput("SOFT_GND"), OutputFormat("Soft GND")] SoftGround,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDO"), OutputFormat("TDO")] TDO,
+		[SupportsXJLink2, PreambleOutput("TDO2"), OutputFormat("TDO2")] TDO2,
+		[SupportsXJLink2, PreambleOutput("TDO3"), OutputFormat("TDO3")] TDO3,
+		[SupportsXJLink2, PreambleOutput("TDO4"), OutputFormat("TDO4")] TDO4,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] TDI,
+		[SupportsXJLink2, PreambleOutput("TDI2"), OutputFormat("TDI2")] TDI2,
+		[SupportsXJLink2, PreambleOutput("TDI3"), OutputFormat("TDI3")] TDI3,
+		[SupportsXJLink2, PreambleOutput("TDI4"), OutputFormat("TDI4")] TDI4,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TMS"), OutputFormat("TMS")] TMS,
+		[SupportsXJLink2, PreambleOutput("TMSb"), OutputFormat("TMSb")] TMSb,
+		[SupportsXJLink2, PreambleOutput("TMSc"), OutputFormat("TMSc")] TMSc,
+		[SupportsXJLink2, PreambleOutput("TMSd"), OutputFormat("TMSd")] TMSd,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TCK"), OutputFormat("TCK")] TCK,
+		[SupportsXJLink2, PreambleOutput("TCKb"), OutputFormat("TCKb")] TCKb,
+		[SupportsXJLink2, PreambleOutput("TCKc"), OutputFormat("TCKc")] TCKc,
+		[SupportsXJLink2, PreambleOutput("TCKd"), OutputFormat("TCKd")] TCKd,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("LOW"), OutputFormat("Low")] GND,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("HIGH"), OutputFormat("High")] VCC,
+		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] PIO,
+		[SupportsXJLink2, PreambleOutput("LED_PASS"), OutputFormat("Pass LED")] LedPass,
+		[SupportsXJLink2, PreambleOutput("LED_FAIL"), OutputFormat("Fail LED")] LedFail,
+		[SupportsXJLink2, PreambleOutput("LED_RUNNING"), OutputFormat("Running LED")] LedRunning,
+		[SupportsXJLink2, PreambleOutput("RTCK"), OutputFormat("RTCK")] RTCK,
+		[SupportsXJLink2, PreambleOutput("SIG_GEN"), OutputFormat("Oscillator Output")] SIG_GEN,
+	}
+
+	/// <summary>
+	/// Pin1 | Pin11 is 3, meaning both pins; Default is 255, so every flag test on it succeeds.
+	/// </summary>
+	[Flags]
+	public enum PowerFromUsb : byte
+	{
+		Neither = 0,
+		Pin1 = 1,
+		Pin11 = 2,
+		Default = byte.MaxValue
+	}
+
+	/// <summary>
+	/// Fast is 0, so an unset field means Fast, not None.
+	/// </summary>
+	public enum SlewRate
+	{
+		[OutputFormat("FAST")] Fast = 0,
+		[OutputFormat("MED")] Medium,
+		[OutputFormat("SLOW")] Slow,
+		None
+	}
+
+	/// <summary>
+	/// None is 4, just past the four drivers; an unset field reads as Tck.
+	/// </summary>
+	public enum TdiTckDriver : uint
+	{
+		[EnumString("TCK"), OutputFormat("TCK")] Tck = 0,
+		[EnumString("TCKb"), OutputFormat("TCKb")] Tckb = 1,
+		[EnumString("TCKc"), OutputFormat("TCKc")] Tckc = 2,
+		[EnumString("TCKd"), OutputFormat("TCKd")] Tckd = 3,
+		None = 4,
+	}
+
+	/// <summary>
+	/// Numbered like TdiTckDriver: Tms is 0 and None is 4.
+	/// </summary>
+	public enum TdiTmsDriver : uint
+	{
+		[EnumString("TMS"), OutputFormat("TMS")] Tms = 0,
+		[EnumString("TMSb"), OutputFormat("TMSb")] Tmsb = 1,
+		[EnumString("TMSc"), OutputFormat("TMSc")] Tmsc = 2,
+		[EnumString("TMSd"), OutputFormat("TMSd")] Tmsd = 3,
+		None = 4
+	}
+
+}

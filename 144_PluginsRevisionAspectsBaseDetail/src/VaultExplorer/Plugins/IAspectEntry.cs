@@ -1,0 +1,12 @@
+namespace VaultExplorer.Plugins
+{
+    using DXP = Melnotro.SDK.Interfaces.DXP;
+
+    internal interface IAspectEntry
+    {
+        /// <summary>
+        /// Builds the aspect identified by aspectGUID for the given client.
+        /// </summary>
+        object CreateAspect(DXP.IClient client, string aspectGUID);
+    }
+}

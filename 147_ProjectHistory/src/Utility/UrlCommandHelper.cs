@@ -1,0 +1,28 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace ProjectHistory.Utility
+{
+    public static class UrlCommandHelper
+    {
+        /// <summary>
+        /// Captures name and optional value pairs; a name without "=" gets an empty value.
+        /// </summary>
+        private static readonly Regex QueryParametersParser = new Regex("([^?=&]+)(=([^&]*))?", RegexOptions.Compiled);
+
+        public static IDictionary<string, string> ParseParameters(string parametersStr)
+        {
+            // The whole string is unescaped before splitting, so an encoded "&" or "=" inside a
+            // value becomes a separator; a repeated name makes ToDictionary throw.
+            parametersStr = Uri.UnescapeDataString(parametersStr);
+            var parameters = QueryParametersParser.Matches(parametersStr)
+                .Cast<Match>()
+                .ToDictionary(m => m.Groups[1].Value, m => m.Groups[3].Value);
+
+            return parameters;
+        }
+    }
+}

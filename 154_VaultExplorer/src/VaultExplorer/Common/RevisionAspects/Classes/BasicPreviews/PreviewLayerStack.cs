@@ -1,0 +1,162 @@
+using Melnotro.PCB;
+using Melnotro.MelnotroApplication;
+
+using Melnotro.OleNativeInterfaces;
+using Melnotro.StaticFactories;
+
+using Melnotro.Utilities;
+using System;
+using System.IO;
+using VaultExplorer.Common.Managers;
+
+using PCB = Melnotro.PCB;
+
+namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
+{
+    /// <summary>
+    /// Layer stack preview. Paints a stackup document opened through the client into a PCB painter
+    /// form that is created once per instance and reused across updates.
+    /// </summary>
+    public class PreviewLayerStack : PreviewBaseClass
+    {
+        /// <summary>
+        /// Form for painting layer stack
+        /// </summary>
+        private Melnotro.OleNativeInterfaces.IExternalForm painterForm = null;
+
+        /// <summary>
+        /// IServerDocument for layer stackup document for preview by server
+        /// </summary>
+        private Melnotro.OleNativeInterfaces.IServerDocument serverDocument;
+
+
+        protected override Melnotro.OleNativeInterfaces.IExternalForm CurrentExternalForm
+        {
+            get
+            {
+                // The painter is created lazily and only when the PCB server is available; until
+                // then this returns null, and callers treat null as "preview not started".
+                if (Server != null && painterForm == null)
+                {
+                    painterForm = PCB.IPCB_ServerInterfaceHelper.CreateLayerStackupPainter(Server) as IExternalForm;
+                }
+
+                return painterForm;
+            }
+        }
+
+        private PCB.IPCB_LayerStackupDocumentPainterView PainterView
+        {
+            get
+            {
+                return painterForm as PCB.IPCB_LayerStackupDocumentPainterView;
+            }
+        }
+
+        private PCB.IPCB_ServerInterface Server
+        {
+            get
+            {
+                return Melnotro.PCB.GlobalVars.PCBServer;
+            }
+        }
+
+        protected override string PreviewName
+        {
+            get { return "layer stackup"; }
+        }
+
+        /// <summary>
+        /// Prepeares class instance parameters
+        /// </summary>
+        /// <param name="serverName"></param>
+        public PreviewLayerStack(string serverName) : base(serverName, null)
+        {
+        }
+
+        /// <summary>
+        /// Updates the view with input values
+        /// </summary>
+        /// <param name="modelPath"></param>
+        /// <param name="componentName"></param>
+        public override void UpdateView(string modelPath, string componentName)
+        {
+            base.UpdateView(modelPath, componentName);
+
+            // Without the PCB server, an existing file and an attached external component there is
+            // nothing to paint, so the view is left as it is.
+            if (Server == null || !System.IO.File.Exists(modelPath) || !InitialiseExternalFormComponent())
+            {
+                return;
+            }
+
+            // Clearing first closes the previously opened stackup document before a new one is
+            // opened, so each preview keeps at most one document of its own open.
+            ClearView();
+
+            // Called again after ClearView so ModelPath and the component name are set for the new
+            // file.
+            base.UpdateView(modelPath, componentName);
+
+            //open document for preview
+            serverDocument = IClientHelper.OpenDocument(Melnotro.MelnotroApplication.GlobalVars.Client,
+                Melnotro.MelnotroApplication.GlobalVars.Client.GetDocumentKindFromDocumentPath(ModelPath), ModelPath);
+
+            if (serverDocument != null)
+            {
+
+                var painterView = this.PainterView;
+                if (painterView != null)
+                {
+                    //set document
+                    painterView.SetState_DocumentToPaint(serverDocument);
+
+                    //show the model
+                    painterView.Refresh();
+
+                    //travel form to component
+                    CurrentExternalComponent.SetExternalForm(CurrentExternalForm);
+                }
+            }
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+
+        public override void ClearView()
+        {
+            try
+            {
+                if (CurrentExternalComponent == null)
+                {
+                    return;
+                }
+
+                // The painter is detached from the document before the document may be closed, so
+                // it never paints a closed document.
+                this.PainterView.SetState_DocumentToPaint(null);
+                CurrentExternalComponent.SetExternalForm(CurrentExternalForm);
+
+                if (serverDocument != null)
+                {
+                    // A document the user already has open in the editor is left open; only
+                    // documents opened just for this preview are closed.
+                    if (!serverDocument.GetIsShown())
+                    {
+                        Melnotro.MelnotroApplication.GlobalVars.Client.CloseDocument(serverDocument);
+                    }
+
+                    serverDocument = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Failures while clearing are logged and swallowed so that switching previews
+                // continues.
+                Logger.Debug(ex);
+            }
+        }
+    }
+}

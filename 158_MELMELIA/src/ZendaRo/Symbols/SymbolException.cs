@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace MELMELIA.ZendaRo.Symbols
+{
+	[Serializable]
+	public class SymbolException : Exception
+	{
+		public SymbolException() { }
+		public SymbolException(string message) : base(message) { }
+		public SymbolException(string message, Exception inner) : base(message, inner) { }
+		protected SymbolException(
+			SerializationInfo info,
+			StreamingContext context) : base(info, context) { }
+	}
+}

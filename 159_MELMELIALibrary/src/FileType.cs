@@ -1,0 +1,19 @@
+using MELMELIA.Common;
+
+namespace MELMELIA.Library
+{
+    /// <summary>
+    /// The numeric values are stored in the File.Type column, so they must not be renumbered.
+    /// </summary>
+    public enum FileType
+    {
+        Device = 0,
+        /// <summary>
+        /// Display text for this member, since its name has no space.
+        /// </summary>
+        [EnumString("Additional Code")]
+        AdditionalCode = 1,
+        Pdd = 2,
+        Module = 3
+    }
+}

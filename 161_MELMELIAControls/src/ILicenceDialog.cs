@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+
+namespace MELMELIA.Controls
+{
+	/// <summary>
+	/// Interface for LicenceDialog
+	/// </summary>
+	public interface ILicenceDialog : IDisposable
+	{
+		/// <summary>
+		/// Modal licence dialog; the caller owns it and must dispose it.
+		/// </summary>
+		DialogResult ShowDialog();
+
+		DialogResult ShowDialog(IWin32Window owner);
+	}
+}

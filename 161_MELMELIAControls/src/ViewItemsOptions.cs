@@ -1,0 +1,18 @@
+using System;
+
+namespace MELMELIA.Controls
+{
+    /// <summary>
+    /// Flags that can be combined; All sets every view bit, 0b_1111.
+    /// </summary>
+    [Flags]
+    public enum ViewItemsOptions
+    {
+        None           = 0b_0000,
+        Analyser       = 0b_0001,
+        Explorer       = 0b_0010,
+        SchematicViewer = 0b_0100,
+        LayoutViewer   = 0b_1000,
+        All            = 0b_1111,
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autofac;
+using MELMELIA.AppsCommon;
+using MELMELIA.Melnotro.BusinessLayer;
+using MELMELIA.Controls;
+using MELMELIA.Controls.Controllers;
+using MELMELIA.Common.Container;
+using MELMELIA.Common.Reflection;
+using MELMELIA.Melnotro.BusinessLayer.Controllers;
+using MELMELIA.Melnotro.PresentationLayer;
+
+namespace MELMELIA.Melnotro
+{
+    /// <summary>
+    ///     Autofac module that defines how to create Melnotro instances of the various classes defined
+    ///     in the DeveloperCommon, Controls or AppsCommon assemblies.
+    /// </summary>
+    internal class MelnotroModule : Module
+    {
+        /// <summary>
+        /// Register concrete types carrying LifetimeAttribute first, then the explicit
+        /// registrations below.
+        /// </summary>
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+
+            // Register all the types with lifetime attributes:
+            var types = new List<Type>(GetType().Assembly.GetTypes());
+            // Abstract types are skipped because they cannot be instantiated. Any concrete type
+            // with the attribute is picked up without being listed here.
+            var componentTypes = types.Where(t => !t.IsAbstract && t.HasAttribute<LifetimeAttribute>());
+            foreach (var type in componentTypes)
+                builder.RegisterAndConfigureType(type);
+
+            builder.RegisterType<ProjectScopeManager>().AsSelf().ApplyLifetime();
+            builder.RegisterType<ProjectController>().AsSelf().ApplyLifetime();
+            builder.RegisterType<CategorisationController>().AsSelf().ApplyLifetime();
+            builder.RegisterType<NotificationController>().AsSelf().ApplyLifetime();
+
+            // IProjectState comes from the ProjectController of the same Project scope. Resolving
+            // it outside a scope tagged Project fails.
+            builder.Register<IProjectState>(c => c.Resolve<ProjectController>().ProjectState).InstancePerMatchingLifetimeScope(LifetimeScope.Project);
+
+            builder.RegisterType<AddJtagDeviceDialog>().AsSelf().WithParameter(TypedResolvedParameter.Get<INetlistElementController, DevicesNetlistElementController>());
+            builder.Register<IFileDialogFactory>(c => new FileDialogFactory()).InstancePerMatchingLifetimeScope(LifetimeScope.Application);
+
+            builder.RegisterType<NonPersistentProjectSettings>().AsSelf().ApplyLifetime();
+            // IProjectSettings resolves through the NonPersistentProjectSettings registration and
+            // is shared once per Application scope.
+            builder.Register<IProjectSettings>(c => c.Resolve<NonPersistentProjectSettings>()).InstancePerMatchingLifetimeScope(LifetimeScope.Application);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// Receives the same command name that was passed to CommandExecStart.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _ZDG_LibAppEvents_CommandExecStartEventHandler([In][MarshalAs(UnmanagedType.BStr)] string cmdName);
+}

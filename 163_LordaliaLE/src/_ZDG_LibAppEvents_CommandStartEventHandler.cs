@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// Receives the same command name that was passed to CommandStart.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _ZDG_LibAppEvents_CommandStartEventHandler([In][MarshalAs(UnmanagedType.BStr)] string cmdName);
+}

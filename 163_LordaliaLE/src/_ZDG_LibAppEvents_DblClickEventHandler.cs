@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// The parameter types short, int and int must match DblClick so the call can be forwarded as
+	/// is.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _ZDG_LibAppEvents_DblClickEventHandler([In] short button, [In] int posX, [In] int posY);
+}

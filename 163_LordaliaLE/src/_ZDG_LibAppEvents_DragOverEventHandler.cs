@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// Receives the drop data as a COM interface pointer, as DragOver declares it.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _ZDG_LibAppEvents_DragOverEventHandler([In][MarshalAs(UnmanagedType.Interface)] IZDG_DropTargetData pIData);
+}

@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// Takes no arguments, matching TextEditStart on the interface.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void _ZDG_LibAppEvents_TextEditStartEventHandler();
+}

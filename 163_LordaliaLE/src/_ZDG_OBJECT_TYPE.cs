@@ -1,0 +1,29 @@
+namespace Lordalia.LE
+{
+	/// <summary>
+	/// Numbering starts at 1, so a zero value matches no object type.
+	/// </summary>
+	public enum _ZDG_OBJECT_TYPE
+	{
+		ZDG_TYPE_CIRCUIT = 1,
+		ZDG_TYPE_SHEET_NODE = 2,
+		ZDG_TYPE_BLOCK_NODE = 3,
+		ZDG_TYPE_SCHEMA_SHEET = 4,
+		ZDG_TYPE_SYMBOL_SHEET = 5,
+		ZDG_TYPE_PROPERTY = 6,
+		ZDG_TYPE_PROPERTY_VIEWER = 7,
+		ZDG_TYPE_COMPONENT = 8,
+		ZDG_TYPE_COMPONENT_PIN = 9,
+		ZDG_TYPE_NET = 10,
+		ZDG_TYPE_NET_SEGMENT = 11,
+		ZDG_TYPE_NET_POINT = 12,
+		ZDG_TYPE_CIRCLE = 13,
+		ZDG_TYPE_POLYLINE = 14,
+		ZDG_TYPE_POLYGON = 15,
+		ZDG_TYPE_TEXT = 16,
+		ZDG_TYPE_FRAME = 17,
+		ZDG_TYPE_GRID = 18,
+		ZDG_TYPE_ZONE = 19,
+		ZDG_TYPE_SYMBOL_PIN = 20
+	}
+}
