@@ -10,6 +10,11 @@ namespace Melnotro.SystemBOM
         Production,
         NRND,
         EOL,
-        Obsolete
+        Obsolete,
+        // States the System BOM exporter maps the catalog's lifecycle states to.
+        ActiveProduction,
+        ObsoleteDiscontinued,
+        UnverifiedPreferred,
+        Preferred
     }
 }

@@ -48,7 +48,7 @@ namespace PartSource.Odbc
 
         public int PartSourceType
         {
-            get { return (int)Interface.PartSourceType.Odbc; }
+            get { return (int)Interface.Data.PartSourceType.Odbc; }
         }
 
         public string PartSourceGuid

@@ -94,6 +94,13 @@ namespace ConstantSpace
         };
         public static string it_board = "Board_filename";
         public static string asm_filename = "Обозначение";
+        // Names in tags_attributes that the sorting and list code index rows by.
+        public static string CONFIG = "Конфигурация";
+        public static string NOTATION = "Обозначение";
+        public static string NOMEN = "Наименование";
+        public static string FITTED = "Fitted";
+        public static string DM_PD = "DM_PhysicalDesignator";
+        public static string POSITION = "Позиция";
         public XMLConstants() { }
     }
     

@@ -256,6 +256,13 @@ namespace SpisokSpace
             this.elements = new List<string[]>();
         }
         #endregion
+
+        #region Constructors
+        public SP(Spisok[] variants) : base(variants)
+        {
+            create_all_configuration();
+        }
+        #endregion
     }//SP class
 
     /// <summary>
