@@ -23,7 +23,7 @@ namespace Melnotro.Comments.Contracts.Model
         /// <summary>
         /// MentionType will be one of: User, Group, Project, BoardDesign
         /// </summary>
-        public Sdk.Common.AclTrusteeType MentionType { get; set; }
+        public Sdk::Common.AclTrusteeType MentionType { get; set; }
 
         /// <summary>
         /// Use for future extension options
@@ -37,7 +37,7 @@ namespace Melnotro.Comments.Contracts.Model
     /// </summary>
     public class GroupMentionInfo:MentionMemberInfo
     {
-        public GroupMentionInfo(string id, string groupName, Sdk.Common.AclTrusteeType memberType, bool isTennantMember)
+        public GroupMentionInfo(string id, string groupName, Sdk::Common.AclTrusteeType memberType, bool isTennantMember)
         {
             ID = id;
             MemberName = groupName;
@@ -57,7 +57,7 @@ namespace Melnotro.Comments.Contracts.Model
         {
             UserInfo = userProfileInfo;
             IsTennantMember = isTennantMember;
-            MemberType =  Sdk.Common.AclTrusteeType.User;
+            MemberType =  Sdk::Common.AclTrusteeType.User;
         }
         public UserProfileInfo UserInfo { get; }
         /// <summary>
@@ -103,7 +103,7 @@ namespace Melnotro.Comments.Contracts.Model
         /// <summary>
         /// User or group
         /// </summary>
-        public Sdk.Common.AclTrusteeType MemberType { get; set; }
+        public Sdk::Common.AclTrusteeType MemberType { get; set; }
     }
 
 
@@ -115,7 +115,7 @@ namespace Melnotro.Comments.Contracts.Model
     public class ShareMember
     {
         // provide parameterized ctor so we are guaranteed to have a valid object
-        public ShareMember(Sdk.Common.AclTrusteeType aclTrustee, bool isExternal, string trusteeGuid, string trusteeName)
+        public ShareMember(Sdk::Common.AclTrusteeType aclTrustee, bool isExternal, string trusteeGuid, string trusteeName)
         {
             AclTrustee = aclTrustee;
             IsExternal = isExternal;
@@ -123,7 +123,7 @@ namespace Melnotro.Comments.Contracts.Model
             TrusteeName = trusteeName;
         }
 
-        public Sdk.Common.AclTrusteeType AclTrustee { get; }
+        public Sdk::Common.AclTrusteeType AclTrustee { get; }
 
         public bool IsExternal { get; }
 

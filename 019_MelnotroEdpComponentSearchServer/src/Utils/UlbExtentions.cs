@@ -1,4 +1,5 @@
 using Melnotro.Sdk.DxpAppServer;
+using VaultServiceProxy = Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Rt_EDesignData;
 using Rt_EDMS;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Melnotro.Edp.ComponentSearch.Interfaces.WhereUsed;
 using Melnotro.Sdk.DxpAppServer;
+using VaultServiceProxy = Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Melnotro.Sdk.DxpAppServer.Exceptions;
 using Melnotro.Sdk.DxpAppServer.Extentions;
 

@@ -2,6 +2,7 @@ namespace Melnotro.Edp.SupplyChain.Afs.Wrappers
 {
   using System.Collections.Generic;
   using Melnotro.Sdk.DxpAppServer;
+  using PartCatalog2ServiceProxy = Melnotro.Sdk.DxpAppServer.PartCatalog2ServiceProxy;
 
   /// <summary>Defines part catalog client that targets to interactive with portal's PartCatalog.</summary>
   /// <seealso cref="PartCatalog2ServiceProxy.PartCatalogService"/>

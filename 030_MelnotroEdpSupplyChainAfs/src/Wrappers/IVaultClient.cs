@@ -2,6 +2,7 @@ namespace Melnotro.Edp.SupplyChain.Afs.Wrappers
 {
   using System.Collections.Generic;
   using Melnotro.Sdk.DxpAppServer;
+  using VaultServiceProxy = Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 
   /// <summary>Defines vault client that targets to interactive with portal's Vault.</summary>
   /// <seealso cref="VaultServiceProxy.IVaultService"/>

@@ -6,6 +6,7 @@ namespace Melnotro.Edp.SupplyChain.Afs.Wrappers
   using System.Runtime.ExceptionServices;
   using System.Threading.Tasks;
   using Melnotro.Sdk.DxpAppServer;
+  using PartCatalog2ServiceProxy = Melnotro.Sdk.DxpAppServer.PartCatalog2ServiceProxy;
 
   /// <inheritdoc />
   internal class PartCatalogClientWrapper : IPartCatalogClient

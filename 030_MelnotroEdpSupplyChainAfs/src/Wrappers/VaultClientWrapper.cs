@@ -3,6 +3,7 @@ namespace Melnotro.Edp.SupplyChain.Afs.Wrappers
   using System.Collections.Generic;
   using System.Linq;
   using Melnotro.Sdk.DxpAppServer;
+  using VaultServiceProxy = Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 
   /// <inheritdoc />
   internal class VaultClientWrapper : IVaultClient
