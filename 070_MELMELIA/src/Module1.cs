@@ -24,109 +24,109 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void* EncodePointer(void* _Ptr);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetLastError", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern uint GetLastError();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetCurrentProcess", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void* GetCurrentProcess();
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetCurrentProcessId", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern uint GetCurrentProcessId();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("dbghelp.dll", EntryPoint = "MiniDumpWriteDump", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int MiniDumpWriteDump(void* p0, uint p1, void* p2, _MINIDUMP_TYPE p3, _MINIDUMP_EXCEPTION_INFORMATION* p4, _MINIDUMP_USER_STREAM_INFORMATION* p5, _MINIDUMP_CALLBACK_INFORMATION* p6);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetCurrentThreadId", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern uint GetCurrentThreadId();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void* malloc(ulong p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetEnvironmentStrings", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe sbyte* GetEnvironmentStrings();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "FormatMessageA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe uint FormatMessageA(uint p0, void* p1, uint p2, uint p3, sbyte* p4, uint p5, sbyte** p6);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "strrchr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe sbyte* strrchr(sbyte* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetCommandLineA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe sbyte* GetCommandLineA();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "SetErrorMode", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern uint SetErrorMode(uint p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "IsDebuggerPresent", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern int IsDebuggerPresent();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__CxxUnregisterExceptionObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__CxxQueryExceptionSize", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern int __CxxQueryExceptionSize();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__CxxDetectRethrow", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int __CxxDetectRethrow(void* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__CxxRegisterExceptionObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__CxxExceptionFilter", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetModuleHandleA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe HINSTANCE__* GetModuleHandleA(sbyte* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetVersionExA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int GetVersionExA(_OSVERSIONINFOA* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "VerifyVersionInfoW", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int VerifyVersionInfoW(_OSVERSIONINFOEXW* p0, uint p1, ulong p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "VerSetConditionMask", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern ulong VerSetConditionMask(ulong p0, uint p1, byte p2);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -134,32 +134,32 @@ internal partial class Module1
 	internal static extern unsafe int CompareNativeStrings(sbyte* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "ExitProcess", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void ExitProcess(uint p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "_cexit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void _cexit();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "free", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void free(void* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("user32.dll", EntryPoint = "MessageBoxA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "__acrt_iob_func", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe _iobuf* __acrt_iob_func(uint p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("psapi.dll", EntryPoint = "GetModuleBaseNameA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint GetModuleBaseNameA(void* p0, HINSTANCE__* p1, sbyte* p2, uint p3);
 
@@ -168,7 +168,7 @@ internal partial class Module1
 	internal static extern int IsSystemInitialised();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "_kbhit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern int _kbhit();
 
@@ -180,24 +180,24 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void stringBufSetLen(STRINGBUF* p0, ulong p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetTickCount", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern uint GetTickCount();
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "fflush", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int fflush(_iobuf* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "LoadLibraryA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe HINSTANCE__* LoadLibraryA(sbyte* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "DebugBreak", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern void DebugBreak();
 
 	[SuppressUnmanagedCodeSecurity]
@@ -206,7 +206,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__std_exception_copy", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -215,7 +215,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__std_exception_destroy", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -223,41 +223,41 @@ internal partial class Module1
 	internal static extern unsafe void DeleteUnsized(void* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "SetInformationJobObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int SetInformationJobObject(void* p0, _JOBOBJECTINFOCLASS p1, void* p2, uint p3);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "CreateJobObjectA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void* CreateJobObjectA(_SECURITY_ATTRIBUTES* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "OpenProcess", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* OpenProcess(uint p0, int p1, uint p2);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "QueryInformationJobObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int QueryInformationJobObject(void* p0, _JOBOBJECTINFOCLASS p1, void* p2, uint p3, uint *p4);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "calloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* calloc(ulong p0, ulong p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "TerminateJobObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int TerminateJobObject(void* p0, uint p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetProcessId", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe uint GetProcessId(void* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "WaitForSingleObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint WaitForSingleObject(void* p0, uint p1);
@@ -268,26 +268,26 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetExitCodeProcess", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int GetExitCodeProcess(void* p0, uint *p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "WaitForMultipleObjectsEx", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe uint WaitForMultipleObjectsEx(uint p0, void** p1, int p2, uint p3, int p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "ResumeThread", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe uint ResumeThread(void* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "CloseHandle", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int CloseHandle(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "AssignProcessToJobObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int AssignProcessToJobObject(void* p0, void* p1);
 
@@ -296,68 +296,68 @@ internal partial class Module1
 	internal static extern unsafe sbyte* ErrorWindowsMessage(uint p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "CreateProcessA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int CreateProcessA(sbyte* p0, sbyte* p1, _SECURITY_ATTRIBUTES* p2, _SECURITY_ATTRIBUTES* p3, int p4, uint p5, void* p6, sbyte* p7, _STARTUPINFOA* p8, _PROCESS_INFORMATION* p9);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetStdHandle", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* GetStdHandle(uint p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "MapViewOfFile", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* MapViewOfFile(void* p0, uint p1, uint p2, uint p3, ulong p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "CreateFileMappingA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void* CreateFileMappingA(void* p0, _SECURITY_ATTRIBUTES* p1, uint p2, uint p3, uint p4, sbyte* p5);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("advapi32.dll", EntryPoint = "RegCloseKey", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int RegCloseKey(HKEY__* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("advapi32.dll", EntryPoint = "RegQueryValueExA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int RegQueryValueExA(HKEY__* p0, sbyte* p1, uint *p2, uint *p3, byte* p4, uint *p5);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("advapi32.dll", EntryPoint = "RegOpenKeyExA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int RegOpenKeyExA(HKEY__* p0, sbyte* p1, uint p2, uint p3, HKEY__** p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("user32.dll", EntryPoint = "EnumDisplaySettingsA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int EnumDisplaySettingsA(sbyte* p0, uint p1, _devicemodeA* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("user32.dll", EntryPoint = "GetGuiResources", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe uint GetGuiResources(void* p0, uint p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GlobalMemoryStatusEx", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int GlobalMemoryStatusEx(_MEMORYSTATUSEX* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetTickCount64", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern ulong GetTickCount64();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetLocaleInfoA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int GetLocaleInfoA(uint p0, uint p1, sbyte* p2, int p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetSystemDefaultUILanguage", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern ushort GetSystemDefaultUILanguage();
 
 	[SuppressUnmanagedCodeSecurity]
@@ -401,7 +401,7 @@ internal partial class Module1
 	internal static extern unsafe _RSA_DATA* RSAPrivateBase32Create(uint p0, sbyte* p1, sbyte* p2);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetModuleFileNameA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe uint GetModuleFileNameA(HINSTANCE__* p0, sbyte* p1, uint p2);
 
@@ -411,7 +411,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "realloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe void* realloc(void* p0, ulong p1);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -422,12 +422,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void DynamicArrayExpand(_DYNAMIC_ARRAY* p0, uint p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "InitializeCriticalSection", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "DeleteCriticalSection", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
@@ -440,22 +440,22 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe _DYNAMIC_ARRAY* DynamicArrayCreate(int p0, ulong p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "_fileno", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int _fileno(_iobuf* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "_setmode", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern int _setmode(int p0, int p1);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "setvbuf", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int setvbuf(_iobuf* p0, sbyte* p1, int p2, ulong p3);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "LeaveCriticalSection", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void LeaveCriticalSection(_RTL_CRITICAL_SECTION* p0);
@@ -464,24 +464,24 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void DynamicArrayDestroy(_DYNAMIC_ARRAY* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "EnterCriticalSection", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void EnterCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "SetConsoleTextAttribute", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int SetConsoleTextAttribute(void* p0, ushort p1);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetConsoleScreenBufferInfo", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int GetConsoleScreenBufferInfo(void* p0, _CONSOLE_SCREEN_BUFFER_INFO* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "fputs", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int fputs(sbyte* p0, _iobuf* p1);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -497,26 +497,26 @@ internal partial class Module1
 	internal static extern unsafe STRINGBUF* stringBufCreate(ulong p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "strncpy", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe sbyte* strncpy(sbyte* p0, sbyte* p1, ulong p2);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "CreateFileA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* CreateFileA(sbyte* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "_strdup", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe sbyte* strdup(sbyte* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetTempFileNameA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe uint GetTempFileNameA(sbyte* p0, sbyte* p1, uint p2, sbyte* p3);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "GetTempPathA", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint GetTempPathA(uint p0, sbyte* p1);
@@ -527,20 +527,20 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "UnmapViewOfFile", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	internal static extern unsafe int UnmapViewOfFile(void* p0);
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* _getFiberPtrId();
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("kernel32.dll", EntryPoint = "Sleep", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void Sleep(uint p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "abort", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void abort();
 
@@ -548,23 +548,23 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void __security_init_cookie();
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__FrameUnwindFilter", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__current_exception_context", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void** __current_exception_context();
 
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("ucrtbase.dll", EntryPoint = "terminate", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern void terminate();
 
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	[DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("vcruntime140.dll", EntryPoint = "__current_exception", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void** __current_exception();
 

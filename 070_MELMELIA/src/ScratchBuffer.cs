@@ -1,6 +1,6 @@
 using System;
 
-internal static class ScratchBuffer
+internal static partial class ScratchBuffer
 {
     /// <summary>
     /// Each thread has its own copy of these fields; a static initialiser would only set them on

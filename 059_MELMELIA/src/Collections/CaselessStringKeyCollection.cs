@@ -1,4 +1,5 @@
 using ProtoBuf;
+using MELMELIA.Common;
 
 namespace MELMELIA.Collections
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using MELMELIA.IO;
+using MELMELIA.Common;
 
 namespace MELMELIA.Collections
 {

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using MELMELIA.Common;
 
 namespace MELMELIA.Collections
 {

@@ -1,4 +1,5 @@
 using System;
+using MELMELIA.Errors;
 
 namespace MELMELIA.Common
 {

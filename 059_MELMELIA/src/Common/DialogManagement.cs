@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using MELMELIA.Test.Ui;
 
 namespace MELMELIA.Common
 {

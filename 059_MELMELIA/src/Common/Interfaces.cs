@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using MELMELIA.Errors;
 
 namespace MELMELIA.Common
 {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using MELMELIA.Collections;
+using MELMELIA.IO;
 
 namespace MELMELIA.Common
 {

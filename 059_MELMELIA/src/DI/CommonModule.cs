@@ -1,6 +1,7 @@
 using Autofac;
 using MELMELIA.Common;
 using MELMELIA.Settings;
+using MELMELIA.Common.Container;
 
 namespace MELMELIA.DI
 {

@@ -1,5 +1,6 @@
 using System;
 using Autofac;
+using MELMELIA.Common.Container;
 
 namespace MELMELIA.DI
 { 

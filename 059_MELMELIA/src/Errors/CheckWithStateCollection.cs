@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MELMELIA.Common;
 
 namespace MELMELIA.Errors
 {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using MELMELIA.Common;
 
 namespace MELMELIA.IO
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using MELMELIA.FileDebug;
+using MELMELIA.Common;
 
 namespace MELMELIA.IO {
    

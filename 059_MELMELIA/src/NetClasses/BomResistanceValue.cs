@@ -1,3 +1,4 @@
+using MELMELIA.Common;
 namespace MELMELIA.NetClasses
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Linq;
 using MELMELIA.Common;
+using MELMELIA.Collections;
 
 namespace MELMELIA.NetClasses
 {

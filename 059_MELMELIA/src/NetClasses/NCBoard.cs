@@ -3,6 +3,7 @@ using MELMELIA.Collections;
 using MELMELIA.Errors;
 using System;
 using System.Linq;
+using MELMELIA.Common;
 
 namespace MELMELIA.NetClasses
 {

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using static MELMELIA.Common.Guard;
 using System.Linq;
+using MELMELIA.Common;
 
 namespace MELMELIA.NetClasses
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Collections;
 using MELMELIA.Errors;
+using MELMELIA.Common;
 
 namespace MELMELIA.NetClasses
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Collections;
+using MELMELIA.Common;
 
 namespace MELMELIA.Reflection
 {

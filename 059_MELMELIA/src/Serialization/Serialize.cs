@@ -4,6 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
 using System.Xml.Serialization;
 using MELMELIA.IO;
+using MELMELIA.Common;
 
 namespace MELMELIA.Serialization
 {

@@ -1,4 +1,5 @@
 using System;
+using MELMELIA.DI;
 
 namespace MELMELIA.Common.Container
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using MELMELIA.Common.Serialization;
+using MELMELIA.Collections;
 
 namespace MELMELIA.Common.Help
 {

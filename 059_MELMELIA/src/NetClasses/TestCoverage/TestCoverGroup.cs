@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MELMELIA.Collections;
+using MELMELIA.Common;
 
 namespace MELMELIA.NetClasses.TestCoverage
 {

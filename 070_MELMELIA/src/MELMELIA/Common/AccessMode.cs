@@ -14,5 +14,7 @@ namespace MELMELIA.Common
         /// </summary>
         Read = 0x4,
         Write = 0x2,
+        // Name the newer callers use for Exists.
+        Exist = Exists,
     }
 }

@@ -15,7 +15,7 @@ namespace MELMELIA.Common
 			base.Close();
 			if (m_buf != null)
 			{
-				MELMELIA.Common.Module1.free(m_buf);
+				Module1.free(m_buf);
 				m_buf = null;
 			}
 		}

@@ -46,7 +46,11 @@ namespace MELMELIA.Common
         None = 0,
         X86 = 1,
         X64 = 2,
-        AnyCPU = 3
+        AnyCPU = 3,
+        // Names the newer callers use for the same values.
+        Unknown = None,
+        Universal = AnyCPU,
+        Agnostic = AnyCPU
     };
 
     /// <summary>

@@ -7,6 +7,8 @@ namespace MELMELIA.FileDebug
     {
         Success,
         FileNotFound,
-        IoFailure
+        IoFailure,
+        // Name the newer callers use for Success.
+        Ok = Success
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using MELMELIA.Common.XJString;
+using MELMELIA.IO;
 
 namespace MELMELIA.Common.XJInteger
 {

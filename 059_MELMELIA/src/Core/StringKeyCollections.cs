@@ -1,0 +1,122 @@
+using System.Collections;
+using System.Collections.Generic;
+using MELMELIA.Common;
+using ProtoBuf;
+
+namespace MELMELIA.Collections
+{
+    /// <summary>
+    /// Items keyed by their <see cref="IHasKey.Key"/>; derived collections change how keys compare
+    /// by overriding <see cref="ConvertKey"/>, which is applied to stored and looked-up keys alike.
+    /// </summary>
+    [ProtoContract(ImplicitFields = ImplicitFields.AllFields, SkipConstructor = true)]
+    public class StringKeyCollection<T> : KeyedCollection<string, T> where T : IHasKey
+    {
+        public StringKeyCollection()
+        {
+            SelectKey = item => ConvertKey(item.Key);
+        }
+
+        public StringKeyCollection(IEnumerable<T> items)
+            : this()
+        {
+            AddRange(items);
+        }
+
+        protected virtual string ConvertKey(string key) => key;
+
+        public override T this[string key] => base[ConvertKey(key)];
+
+        public override bool ContainsKey(string key) => base.ContainsKey(ConvertKey(key));
+
+        public override bool RemoveKey(string key) => base.RemoveKey(ConvertKey(key));
+
+        public override bool TryGetValue(string key, out T value) => base.TryGetValue(ConvertKey(key), out value);
+    }
+
+    /// <summary>A list in insertion order whose items can also be found by key.</summary>
+    public class StringKeyList<T> : IList<T> where T : IHasKey
+    {
+        private readonly List<T> m_items = new List<T>();
+        private readonly Dictionary<string, T> m_byKey = new Dictionary<string, T>();
+
+        public T this[int index]
+        {
+            get => m_items[index];
+            set
+            {
+                m_byKey.Remove(m_items[index].Key);
+                m_items[index] = value;
+                m_byKey[value.Key] = value;
+            }
+        }
+
+        public T this[string key] => m_byKey.TryGetValue(key, out var item) ? item : default;
+
+        public int Count => m_items.Count;
+
+        public bool IsReadOnly => false;
+
+        public bool ContainsKey(string key) => m_byKey.ContainsKey(key);
+
+        public void Add(T item)
+        {
+            m_byKey.Add(item.Key, item);
+            m_items.Add(item);
+        }
+
+        public void Insert(int index, T item)
+        {
+            m_byKey.Add(item.Key, item);
+            m_items.Insert(index, item);
+        }
+
+        public bool Remove(T item)
+        {
+            m_byKey.Remove(item.Key);
+            return m_items.Remove(item);
+        }
+
+        public void RemoveAt(int index) => Remove(m_items[index]);
+
+        public void Clear()
+        {
+            m_items.Clear();
+            m_byKey.Clear();
+        }
+
+        public bool Contains(T item) => m_items.Contains(item);
+
+        public int IndexOf(T item) => m_items.IndexOf(item);
+
+        public void CopyTo(T[] array, int arrayIndex) => m_items.CopyTo(array, arrayIndex);
+
+        public IEnumerator<T> GetEnumerator() => m_items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>Read-only keyed view of a dictionary (see <see cref="DictionaryProperty{TKey,TValue}"/>).</summary>
+    public class ReadonlyDictionaryProperty<TKey, TValue> : IEnumerable<TValue> where TValue : class
+    {
+        private readonly Dictionary<TKey, TValue> m_dictionary;
+
+        public ReadonlyDictionaryProperty(Dictionary<TKey, TValue> dictionary)
+        {
+            m_dictionary = dictionary;
+        }
+
+        /// <summary>The value for the key, or null.</summary>
+        public TValue this[TKey key] => m_dictionary.TryGetValue(key, out var value) ? value : null;
+
+        public int Count => m_dictionary.Count;
+
+        public IEnumerable<TKey> Keys => m_dictionary.Keys;
+
+        public bool ContainsKey(TKey key) => m_dictionary.ContainsKey(key);
+
+        public IEnumerator<TValue> GetEnumerator() => m_dictionary.Values.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}

@@ -1,0 +1,154 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace MELMELIA.Win32
+{
+    /// <summary>RECT: edges in pixels.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct Rect
+    {
+        public int Left;
+        public int Top;
+        public int Right;
+        public int Bottom;
+
+        public int Width => Right - Left;
+        public int Height => Bottom - Top;
+    }
+
+    /// <summary>POINT.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct NativePoint
+    {
+        public int X;
+        public int Y;
+
+        public NativePoint(int x, int y)
+        {
+            X = x;
+            Y = y;
+        }
+    }
+
+    /// <summary>MSG.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct Msg
+    {
+        public IntPtr Hwnd;
+        public uint Message;
+        public UIntPtr WParam;
+        public IntPtr LParam;
+        public uint Time;
+        public NativePoint Point;
+    }
+
+    /// <summary>LOGFONT (Unicode).</summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+    public struct LogFont
+    {
+        public int Height;
+        public int Width;
+        public int Escapement;
+        public int Orientation;
+        public int Weight;
+        public byte Italic;
+        public byte Underline;
+        public byte StrikeOut;
+        public byte CharSet;
+        public byte OutPrecision;
+        public byte ClipPrecision;
+        public byte Quality;
+        public byte PitchAndFamily;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+        public string FaceName;
+    }
+
+    /// <summary>SW_* values of ShowWindow and WINDOWPLACEMENT.</summary>
+    public enum ShowWindowCommand
+    {
+        Hide = 0,
+        Normal = 1,
+        ShowMinimized = 2,
+        Maximize = 3,
+        ShowNoActivate = 4,
+        Show = 5,
+        Minimize = 6,
+        Restore = 9
+    }
+
+    /// <summary>Virtual-key code of a console key event.</summary>
+    public enum VirtualKey : ushort
+    {
+        None = 0
+    }
+
+    /// <summary>Modifier state of a console key event.</summary>
+    [Flags]
+    public enum ControlKeyState : uint
+    {
+        None = 0,
+        RightAlt = 0x1,
+        LeftAlt = 0x2,
+        RightCtrl = 0x4,
+        LeftCtrl = 0x8,
+        Shift = 0x10,
+        NumLock = 0x20,
+        ScrollLock = 0x40,
+        CapsLock = 0x80,
+        Enhanced = 0x100
+    }
+
+    /// <summary>ASSOCF flags of AssocQueryString.</summary>
+    [Flags]
+    public enum AssocFlag : uint
+    {
+        None = 0,
+        InitDefaultToStar = 0x4,
+        NoTruncate = 0x20,
+        Verify = 0x40
+    }
+
+    /// <summary>ASSOCSTR values of AssocQueryString.</summary>
+    public enum AssocString
+    {
+        Command = 1,
+        Executable = 2,
+        FriendlyDocName = 3,
+        FriendlyAppName = 4
+    }
+
+    /// <summary>Extended window styles (WS_EX_*).</summary>
+    [Flags]
+    public enum WindowStyleEx : uint
+    {
+        None = 0,
+        TopMost = 0x8,
+        ToolWindow = 0x80,
+        AppWindow = 0x40000
+    }
+
+    /// <summary>QUERY_USER_NOTIFICATION_STATE of SHQueryUserNotificationState.</summary>
+    public enum QueryUserNotificationState
+    {
+        NotPresent = 1,
+        Busy = 2,
+        RunningD3dFullScreen = 3,
+        PresentationMode = 4,
+        AcceptsNotifications = 5,
+        QuietTime = 6,
+        App = 7
+    }
+
+    /// <summary>Window messages that the code sends (WM_* and TDM_* values).</summary>
+    public enum WindowsMessage : uint
+    {
+        SetText = 0x000C,
+        Quit = 0x0012,
+        TdmNavigatePage = 0x0465,
+        TdmClickButton = 0x0466,
+        TdmSetElementText = 0x0468,
+        TdmEnableButton = 0x046F,
+        TdmSetButtonElevationRequiredState = 0x0473,
+        TdmUpdateIcon = 0x0474
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MELMELIA.Common;
+using MELMELIA.Common.XJInteger;
+using MELMELIA.FileDebug;
+using MELMELIA.IO;
+using MELMELIA.Serialization;
+using MELMELIA.Settings;
+using MELMELIA.Switches;
+using ProtoBuf;
+using Xunit;
+
+namespace MelCore.Tests
+{
+    public class TestSettings
+    {
+        public string Name { get; set; }
+        public int Count { get; set; }
+    }
+
+    [ProtoContract]
+    public class Recorded
+    {
+        [ProtoMember(1)] public FileLocation Where { get; set; }
+        [ProtoMember(2)] public IntValue Value { get; set; }
+    }
+
+    public class TestSwitches : SwitchesDefBase
+    {
+        [SwitchDef(ShortSwitch = "-a", LongSwitch = "--appname")]
+        public string AppName { get; set; }
+
+        [SwitchDef(ShortSwitch = "-D")]
+        public bool Debug { get; set; }
+
+        [SwitchDef(ShortSwitch = "-f")]
+        public IList<string> Files { get; set; }
+    }
+
+    public sealed class TempFolder : IDisposable
+    {
+        public string Path { get; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "melcore-" + Guid.NewGuid().ToString("N"));
+
+        public TempFolder() => Directory.CreateDirectory(Path);
+
+        public void Dispose() => Directory.Delete(Path, true);
+    }
+
+    public class CommonServicesTests
+    {
+        [Fact]
+        public void SettingsFileSavesAndLoadsPerVersion()
+        {
+            using (var temp = new TempFolder())
+            {
+                var folder = new SettingsStoreContainer(temp.Path).OpenFolder(FolderId.Developer);
+                var file = folder.OpenFile<TestSettings>(new SettingsFileId("Layout"));
+                file.Save(new TestSettings { Name = "chain", Count = 3 });
+
+                var loaded = folder.OpenFile<TestSettings>(new SettingsFileId("Layout")).Load();
+
+                Assert.Equal("chain", loaded.Name);
+                Assert.Equal(3, loaded.Count);
+                Assert.True(File.Exists(Path.Combine(temp.Path, "Developer", SettingsFileVersioning.GetThisVersionFilename("Layout"))));
+            }
+        }
+
+        [Fact]
+        public void RuntimeSerializerRoundTripsSurrogateTypes()
+        {
+            var original = new Recorded
+            {
+                Where = new FileLocation("main.xje", 12).WithSubLocation(new FileLocation("lib.xje", 4)),
+                Value = new IntValue(0x1234, 20)
+            };
+
+            var copy = RuntimeSerializer.RoundTrip(original);
+
+            Assert.Equal(original.Where, copy.Where);
+            Assert.Equal("lib.xje(4)", copy.Where.SubLocation.ToString());
+            Assert.Equal(20u, copy.Value.Width);
+            Assert.Equal(0x1234ul, copy.Value.Value);
+        }
+
+        [Fact]
+        public void SwitchesParseIntoProperties()
+        {
+            var switches = new TestSwitches();
+            switches.Parse(new[] { "--appname=Runner", "-D", "-f", "a.log", "-f", "b.log", "project.xjp" });
+
+            Assert.Equal("Runner", switches.AppName);
+            Assert.True(switches.Debug);
+            Assert.Equal(new[] { "a.log", "b.log" }, switches.Files);
+            Assert.Equal(new[] { "project.xjp" }, switches.ExtraArguments);
+        }
+
+        [Fact]
+        public void SwitchesRejectUnknownAndMissingValues()
+        {
+            Assert.Throws<CommandLineArgsException>(() => new TestSwitches().Parse(new[] { "-x" }));
+            Assert.Throws<CommandLineArgsException>(() => new TestSwitches().Parse(new[] { "-a" }));
+        }
+
+        [Fact]
+        public void FileDebugPlaysBackRecordedTimeStamps()
+        {
+            using (var temp = new TempFolder())
+            {
+                var io = new BaseIoContext(temp.Path);
+                FileDebugSystem.Initialise(io, FileDebugConfig.GetRecording("run.dbg", false));
+                ulong recorded = FileDebugSystem.GetTimeStamp();
+                FileDebugSystem.Finish();
+
+                FileDebugSystem.Initialise(io, FileDebugConfig.GetPlayback("run.dbg"));
+                try
+                {
+                    Assert.Equal(FDMode.Playback, FileDebugSystem.CurrentMode);
+                    Assert.Equal(recorded, FileDebugSystem.GetTimeStamp());
+                    Assert.Throws<FileDebugException>(() => FileDebugSystem.GetTimeStamp());
+                }
+                finally
+                {
+                    FileDebugSystem.Finish();
+                }
+            }
+        }
+    }
+}
