@@ -489,17 +489,17 @@ namespace Melnotro.BOM
         {
             foreach (var component in Repository.ComponentsForPhysicalDocument())
             {
-                IBomComponent tempComp = Catalog[component];
+                IBomCatalogItem catalogItem = Catalog.Items.Find(component);
                 // Components with no catalog entry or with no Primary are left out of the BOM
                 // without any message.
-                if ((tempComp == null) || (tempComp.Primary == null))
+                if (catalogItem == null)
                 {
                     continue;
                 }
 
                 // Each component is copied into the new schema, so later transforms never change
                 // the catalog's own items.
-                IBomComponent transformedComp = tempComp.CreateCopy(schema);
+                IBomComponent transformedComp = schema.Factory.CreateComponent(schema, catalogItem, component);
 
                 yield return transformedComp;
             }
@@ -517,17 +517,17 @@ namespace Melnotro.BOM
             get
             {
                 // 1. by the option set, filter
-                if (!String.IsNullOrEmpty(Options.FilterString))
+                if (!String.IsNullOrEmpty(Options.Filter))
                 {
                     // The filter runs first, so grouping sees only the components that pass the
                     // filter and group counts leave out the filtered ones.
-                    yield return FilterTransform.Filter(Options.FilterString);
+                    yield return FilterTransform.Filter(Options.Filter);
                 }
 
                 // 2. if not a flat BOM, group
-                if (!Options.FlatBOM)
+                if (Options.AutoGroup)
                 {
-                    yield return GroupTransform.Parameters(Options.GroupParameters);
+                    yield return GroupTransform.Parameters(Options.GroupParameters.CheckParameterNames);
                 }
             }
         }

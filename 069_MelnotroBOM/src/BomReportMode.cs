@@ -39,6 +39,16 @@ namespace Melnotro.BOM
         /// <summary>
         /// Publish to the PDF file format.
         /// </summary>
-        PDF
+        PDF,
+
+        // Names used by the exporters and the Active BOM document options.
+        Csv = CSV,
+        Txt = TabText,
+        Html = HTML,
+        Xml = XML,
+        Pdf = PDF,
+        Default = CSV,
+        Project = 7,
+        ExcelApplicationFiles = 8
     }
 }

@@ -1,6 +1,6 @@
 namespace Melnotro.BOM
 {
-    public static class Consts
+    public static partial class Consts
     {
         /// <summary>
         /// The sub-delimiter is a broken bar, a different character from the pipe, so one cannot

@@ -223,7 +223,7 @@ namespace Melnotro.ActiveBOM
                 }
                 else if (!Options.SortOrder.NullOrNothing())
                 {
-                    yield return SortTransform.Parameters(Options.SortOrder.ParameterTuples,
+                    yield return SortTransform.Parameters(Options.SortOrder,
                                                           Options.VisibleOrder.AsSortOrder());
                 }
 

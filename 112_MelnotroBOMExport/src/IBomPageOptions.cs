@@ -158,6 +158,12 @@ namespace Melnotro.BOM.Export
         /// Black and white print.
         /// </summary>
         Monochrome = 2,
+
+        // Names used by the spreadsheet exporters for the same kinds.
+        Color = FullColor,
+        Grayscale = GrayScale,
+        ColorReproduce = GrayScale,
+        BlackAndWhite = Monochrome,
     }
 
     /// <summary>
@@ -200,5 +206,16 @@ namespace Melnotro.BOM.Export
         /// Print specified in extends scale mode.
         /// </summary>
         FitPageWidth = 2,
+
+        // Names used by the exporters and the output job for the same modes.
+        Percent = Standard,
+        Custom = Standard,
+        Scaled = Standard,
+        SpecificSize = Extents,
+        FitToPage = Extents,
+        Fit = Extents,
+        Default = Extents,
+        PageWidth = FitPageWidth,
+        FitToWidth = FitPageWidth,
     }
 }

@@ -44,7 +44,7 @@ namespace Melnotro.BOM.Schema
         /// <param name="catalogItem">The catalog item information.</param>
         /// <param name="quantity">The quantity.</param>
         /// <param name="baseComponent">The source component for the this component.</param>
-        public BomComponent(IBomSchema schema, IBomCatalogItem catalogItem, int quantity, IBomComponent baseComponent = null)
+        public BomComponent(IBomSchema schema, IBomCatalogItem catalogItem, int quantity = 1, IBomComponent baseComponent = null)
         {
             this.schema = schema;
             this.catalogItem = catalogItem;

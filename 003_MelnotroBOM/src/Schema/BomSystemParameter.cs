@@ -8,12 +8,12 @@ namespace Melnotro.BOM.Schema
     internal sealed class BomSystemParameter<TParamType> : BomParameter<TParamType>
     {
         public BomSystemParameter(string name, TParamType value) : 
-            base(name, value, BomParameterSource.System, isSystem: true)
+            base(name, value, BomParameterSource.System, null, isSystem: true)
         {
         }
 
         public BomSystemParameter(string name, Func<TParamType> valueFactory) :
-            base(name, valueFactory, BomParameterSource.System, isSystem: true)
+            base(name, valueFactory, BomParameterSource.System, null, isSystem: true)
         {
         }
     }

@@ -7,5 +7,7 @@ namespace Melnotro.BOM.ExpressionEvaluator
     {
         Unary = 0,
         Binary = 1,
+        // Name used by the filter operators for a prefix unary operator.
+        UnaryPrefix = Unary,
     }
 }

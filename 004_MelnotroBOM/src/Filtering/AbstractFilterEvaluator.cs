@@ -221,7 +221,7 @@ namespace Melnotro.BOM.Filtering
                 // The first parameter must be a ConstantExpression, or this cast throws. Only the
                 // text "AND", in any casing, selects AndAlso. Any other value selects OrElse, so
                 // "and" gives AND while "XOR" or "Or" both give OR.
-                var operatorType = string.Equals(((ConstantExpression)paramExpr[0]).Value.ToString(), "AND", StringComparison.OrdinalIgnoreCase)
+                var operatorType = string.Equals(((System.Linq.Expressions.ConstantExpression)paramExpr[0]).Value.ToString(), "AND", StringComparison.OrdinalIgnoreCase)
                     ? ExpressionType.AndAlso
                     : ExpressionType.OrElse;
 
@@ -281,7 +281,7 @@ namespace Melnotro.BOM.Filtering
             public override Expression CompileExpression(Expression[] paramExpr, ParameterExpression context)
             {
                 // Contains is case-sensitive and ordinal.
-                MethodInfo method = typeof(string).GetMethod("Contains");
+                MethodInfo method = typeof(string).GetMethod("Contains", new[] { typeof(string) });
                 return Expression.Call(
                         paramExpr[0].EnsureType<string>(),
                         method,

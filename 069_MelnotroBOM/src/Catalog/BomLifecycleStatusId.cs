@@ -26,6 +26,21 @@ namespace Melnotro.BOM.Catalog
         EOL = 4,
 
         [EnumMember(Value = "Obsolete")]
-        Obsolete = 5
+        Obsolete = 5,
+
+        // Names used by the Active BOM, the repository and the exporters.
+        None = Unknown,
+        Eol = EOL,
+        EndOfLife = EOL,
+        Nrfnd = NRND,
+        Active = Production,
+        ActiveProduction = Production,
+        ObsoleteDiscontinued = Obsolete,
+        NotRecommended = 6,
+        NonRecommended = NotRecommended,
+        Preliminary = 7,
+        Preview = Preliminary,
+        UnverifiedPreferred = 8,
+        Preferred = 9
     }
 }

@@ -46,7 +46,34 @@ namespace Melnotro.BOM.Schema
         /// <summary>
         /// Parameter is an artifact of Bom Manager. Computed or added by rules.
         /// </summary>
-        BOM = 7
+        BOM = 7,
+
+        // Names used by the BOM engine, the Active BOM and the repository. Every one of them falls into one of
+        // the eight sources above, which are the eight priority classes the engine ranks parameter sources by.
+        CalculatedField = BOM,
+        System = BOM,
+        Generated = BOM,
+        Synced = BOM,
+        Internal = BOM,
+        Bom = BOM,
+        PcbData = PCB,
+        VaultData = Vault,
+        Server = Vault,
+        SchematicData = SCH,
+        Schematic = SCH,
+        Component = SCH,
+        LibrarySymbol = Cloud,
+        Data = Cloud,
+        CloudOrSolutions = Cloud,
+        SupplierPartChoice = Cloud,
+        LibraryModel = DB,
+        Database = DB,
+        ProjectData = Manual,
+        Custom = Manual,
+        User = Manual,
+        Bom_UserDefined = Manual,
+        ProjectFile = Document,
+        None = Document
     }
 
     /// <summary>
@@ -74,6 +101,15 @@ namespace Melnotro.BOM.Schema
         /// A floating point parameter.
         /// </summary>
         Float = 3,
+
+        // Names used by the BOM engine and the exporters for the same types.
+        Number = Integer,
+        Int = Integer,
+        NumberInt = Integer,
+        Double = Float,
+        NumberFloat = Float,
+        Numeric = Float,
+        Money = Float,
     }
 
     /// <summary>
@@ -82,7 +118,7 @@ namespace Melnotro.BOM.Schema
     /// <remarks>
     /// User parameters which attributes collide with auxiliary attributes names defined by <see cref="IBomRepository"/> may cause problems. Avoid such names.
     /// </remarks>
-    public interface IBomParameterDefinition
+    public interface IBomParameterDefinition : System.IEquatable<IBomParameterDefinition>
     {
         /// <summary>
         /// Stores the parameter name.
@@ -119,7 +155,7 @@ namespace Melnotro.BOM.Schema
     /// <summary>
     /// A parameter for a BOM component. Contains both a definition and value.
     /// </summary>
-    public interface IBomParameter : IBomParameterDefinition
+    public interface IBomParameter : IBomParameterDefinition, System.IEquatable<IBomParameter>, System.IComparable<IBomParameter>
     {
         /// <summary>
         /// Returns the value. Uses the default value if there is no value.

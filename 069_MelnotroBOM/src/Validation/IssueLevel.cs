@@ -13,6 +13,10 @@ namespace Melnotro.BOM.Validation
 		[EnumMember] Undefined,
 		[EnumMember] Warning,
 		[EnumMember] Error,
-		[EnumMember] FatalError
+		[EnumMember] FatalError,
+		// Names used by the Active BOM checks and the output generator.
+		Critical = FatalError,
+		[EnumMember] Info,
+		[EnumMember] Debug
 	}
 }

@@ -63,7 +63,7 @@ namespace Melnotro.ActiveBOM.Catalog
             return items.GetEnumerator();
         }
 
-        IEnumerator<IActiveBomCatalogItem> IEnumerable<IActiveBomCatalogItem>.GetEnumerator()
+        public IEnumerator<IActiveBomCatalogItem> GetEnumerator()
         {
             return items.GetEnumerator();
         }
@@ -371,7 +371,7 @@ namespace Melnotro.ActiveBOM.Catalog
             return items.GetEnumerator();
         }
 
-        IEnumerator<IActiveBomPartChoice> IEnumerable<IActiveBomPartChoice>.GetEnumerator()
+        public IEnumerator<IActiveBomPartChoice> GetEnumerator()
         {
             return items.GetEnumerator();
         }

@@ -54,7 +54,7 @@ namespace Melnotro.ActiveBOM.Catalog
         /// The later checks win: the legacy flags are applied in order, then an explicit
         /// PartChoiceType overrides them all. Without any of them, the current type is kept.
         /// </summary>
-        public override void ImportFrom(IParameterList parameters)
+        public void ImportFrom(IParameterList parameters)
         {
             if (parameters.Get("Automatic", false))
             {
@@ -128,7 +128,7 @@ namespace Melnotro.ActiveBOM.Catalog
             }
         }
 
-        public override void ExportTo(IParameterList parameters)
+        public void ExportTo(IParameterList parameters)
         {
             parameters.Set("PartChoiceType", PartChoiceType);
             parameters.Set("SupplierSource", SupplierSource);

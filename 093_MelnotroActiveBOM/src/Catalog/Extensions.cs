@@ -86,7 +86,7 @@ namespace Melnotro.ActiveBOM.Catalog
             // Compared in normalized form, so part numbers differing only in formatting that
             // NormalizePartNumber removes still match.
             var manufacturerPartNoNormalized = NormalizationUtils.NormalizePartNumber(manufacturerPartNo).Intern();
-            return partChoices.Where(p => manufacturerNames.Overlaps(p.ManufacturerNames) && string.Equals(p.ManufacturerPartNoNormalized, manufacturerPartNoNormalized, StringComparison.OrdinalIgnoreCase));
+            return ((IEnumerable<IActiveBomPartChoice>)partChoices).Where(p => manufacturerNames.Overlaps(p.ManufacturerNames) && string.Equals(p.ManufacturerPartNoNormalized, manufacturerPartNoNormalized, StringComparison.OrdinalIgnoreCase));
         }
 
         public static ISet<string> GetManufacturerNames(this IActiveBomPartChoiceCollection partChoices, string manufacturer)
@@ -99,7 +99,7 @@ namespace Melnotro.ActiveBOM.Catalog
                 // Both the raw and normalized names are used as seeds, and the result gathers all
                 // names from choices that share either one.
                 var addManufacturers = new[] { manufacturer, NormalizationUtils.NormalizeCompanyName(manufacturer).Intern() };
-                manufacturers.AddRange(partChoices.Where(p => p.HasManufacturerData() && p.ManufacturerNames.Overlaps(addManufacturers)).SelectMany(p => p.ManufacturerNames));
+                manufacturers.AddRange(((IEnumerable<IActiveBomPartChoice>)partChoices).Where(p => p.HasManufacturerData() && p.ManufacturerNames.Overlaps(addManufacturers)).SelectMany(p => p.ManufacturerNames));
             }
             return manufacturers;
         }

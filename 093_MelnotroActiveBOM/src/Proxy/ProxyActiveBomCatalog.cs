@@ -61,7 +61,7 @@ namespace Melnotro.ActiveBOM.Proxy
         {
             // Numbering counts existing items of the same type, so with two custom rows already
             // present the new one becomes "Custom row 3"; after a deletion a number can repeat.
-            var ic = catalog.Items.Count(c => c.ItemType == itemType);
+            var ic = ((System.Collections.Generic.IEnumerable<IActiveBomCatalogItem>)catalog.Items).Count(c => c.ItemType == itemType);
             var comment = $"{prefix} {ic + 1}";
             target.Comment = comment;
             // Comment and design item id start out identical.

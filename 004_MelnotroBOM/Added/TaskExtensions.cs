@@ -1,0 +1,25 @@
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace Melnotro.BOM
+{
+    public static class TaskExtensions
+    {
+        /// <summary>
+        /// Waits for the task. On a UI (STA) thread window messages keep being processed meanwhile, so the
+        /// UI does not freeze; elsewhere it is a plain wait. Task errors surface as AggregateException.
+        /// </summary>
+        public static void WaitAndProcessMessages(this Task task)
+        {
+            if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+            {
+                task.Wait();
+                return;
+            }
+            while (!task.Wait(20))
+                Application.DoEvents();
+            task.Wait();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Linq;
+using Melnotro.BOM;
+using Melnotro.BOM.ExpressionEvaluator;
+using Melnotro.BOM.Filtering;
+using Xunit;
+
+namespace Bom.Tests
+{
+    public class FilterTests
+    {
+        [Fact]
+        public void Filter_text_parses_prints_back_and_evaluates_on_lines()
+        {
+            var repository = new TestRepository();
+            repository.Add("R1", "RES", "10k", "Resistor");
+            repository.Add("C1", "CAP", "100n", "Capacitor");
+            var lines = new BomManager(repository).Schema.Components;
+
+            var expression = ConvertFilter.FromStringToExpression("Group(AND, Not ([Quantity] > 5), Contains([Comment], 'k'))");
+
+            Assert.Equal("Group(\"AND\", Not ([Quantity] > 5), Contains([Comment], \"k\"))", ConvertFilter.FromExpressionToString(expression));
+            var evaluator = new BomFilterEvaluator();
+            Assert.Equal(new[] { "R1" }, lines.Where(c => evaluator.Evaluate(expression, c)).Select(c => c.Parameters.StrValue["Designator"]));
+        }
+
+        [Fact]
+        public void Unknown_operator_is_a_parser_error()
+        {
+            Assert.Throws<ExpressionParserException>(() => ConvertFilter.FromStringToExpression("[Quantity] <> 5"));
+        }
+    }
+}
