@@ -15,7 +15,7 @@ namespace Melnotro.Alnevio
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
 
-    public class AlnevioClient : IAlnevioClient, IDisposable
+    public partial class AlnevioClient : IAlnevioClient, IDisposable
     {
         private const int AlnevioApiConnectionLimit = 1000;
         private const string IdsAccessDeniedErrorMessage = "Access denied! User login required for this service";

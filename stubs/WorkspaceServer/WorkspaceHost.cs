@@ -22,6 +22,7 @@ namespace WorkspaceServer
         private readonly string statePath;
         private readonly object stateLock = new object();
         private readonly Dictionary<string, Func<Call, JToken>> operations = new Dictionary<string, Func<Call, JToken>>(StringComparer.OrdinalIgnoreCase);
+        private readonly AlnevioService alnevio;
         private Thread thread;
 
         public WorkspaceHost(int port, string statePath = null)
@@ -37,6 +38,7 @@ namespace WorkspaceServer
 
             VaultService.Register(this);
             WorkspaceServices.Register(this);
+            alnevio = new AlnevioService(this);
         }
 
         public string BaseUrl { get; }
@@ -103,6 +105,19 @@ namespace WorkspaceServer
                     body = reader.ReadToEnd();
                 }
 
+                if (path.StartsWith(AlnevioService.Prefix + "/", StringComparison.OrdinalIgnoreCase))
+                {
+                    lock (stateLock)
+                    {
+                        alnevio.Serve(context, path.Substring(AlnevioService.Prefix.Length), body);
+                        if (statePath != null)
+                        {
+                            File.WriteAllText(statePath, State.ToString(Formatting.None));
+                        }
+                    }
+                    return;
+                }
+
                 if (!operations.TryGetValue(operation, out var handler))
                 {
                     Write(response, 404, new JObject { ["Error"] = $"'{operation}' is not served by this stand-in." });
@@ -156,7 +171,7 @@ namespace WorkspaceServer
             response.Close();
         }
 
-        private static void Write(HttpListenerResponse response, int status, JToken json)
+        internal static void Write(HttpListenerResponse response, int status, JToken json)
         {
             var bytes = Encoding.UTF8.GetBytes(json.ToString(Formatting.None));
             response.StatusCode = status;

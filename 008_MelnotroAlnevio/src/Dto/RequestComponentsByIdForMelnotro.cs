@@ -16,6 +16,10 @@ namespace Melnotro.Alnevio.Dto
         [Description("List of Id manufacturer component.")]
         public List<long> ManufacturerComponentIds { get; set; }
 
+        public bool ExactMatch { get; set; }
+
+        public List<string> Include { get; set; }
+
         #region Response
 
         public string Metadata { get; set; }

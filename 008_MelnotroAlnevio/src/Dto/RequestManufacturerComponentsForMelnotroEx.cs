@@ -46,7 +46,9 @@ namespace Melnotro.Alnevio.Dto
     public enum MelnotroFilterMode
     {
         Layer,
-        All
+        All,
+        None,
+        HasAtLeastOneModel
     }
 
 }

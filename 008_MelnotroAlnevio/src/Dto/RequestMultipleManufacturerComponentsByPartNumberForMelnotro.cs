@@ -20,6 +20,8 @@ namespace Melnotro.Alnevio.Dto
         public List<string> Include { get; set; }
 
         public string Metadata { get; set; }
+
+        public MelnotroFilterMode? FilterMode { get; set; }
     }
 
     #endregion Request Parameters

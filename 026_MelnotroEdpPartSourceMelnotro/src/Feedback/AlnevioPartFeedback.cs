@@ -1,4 +1,4 @@
-using Melnotro.Edp.PartSource.Melnotro.SearchManager.Alnevio;
+using static Melnotro.Edp.PartSource.Melnotro.SearchManager.Alnevio;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Feedback;
 using Melnotro.Alnevio.Dto;

@@ -74,7 +74,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.PartSource
                 Metadata = MetadataHelper.TryParseMetadata(request.Options)
             };
 
-            var inStock = request.Filter.HasFlag(SearchFilters.InStock);
+            var inStock = request.Filter.HasFlag(PartItemFilter.InStock);
             searchRequest.InStock = inStock;
 
             try

@@ -234,7 +234,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
             int suggestionPartIndex = 1;
             var searchResult = new SearchResult
             {
-                ManufacturerParts = response.ManufacturerComponents.Skip(suggestionPartIndex).Select(ToDto).ToList(),
+                ManufacturerParts = response.ManufacturerComponents.Skip(suggestionPartIndex).Select(ToDto).Cast<Contracts.Dto.ManufacturerPart>().ToList(),
                 TotalFound = response.Total,
                 SearchSuggestion = response.ManufacturerComponents.FirstOrDefault()?.ManufacturerPartNumber
             };
@@ -258,7 +258,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
 
                 var searchResult = new FacetedSearchResult
                 {
-                    ManufacturerParts = response.ManufacturerComponents.Select(ToDto).ToList(),
+                    ManufacturerParts = response.ManufacturerComponents.Select(ToDto).Cast<Contracts.Dto.ManufacturerPart>().ToList(),
                     TotalFound = response.Total,
                     AttributeFilters = ToDto(response.AttributeFilters, response.ManufacturerFilters, response.CategoryFilters),
                     ParameterGroups = ToDto(response.AttributeGroups),
@@ -627,7 +627,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
         /// </summary>
         private static IDictionary<string, IList<string>> ToDto(IEnumerable<AttributeGroup> source)
         {
-            return source?.ToDictionarySkipDuplicates(item => item.Name, item => item.AttributeNames);
+            return source?.ToDictionarySkipDuplicates(item => item.Name, item => (IList<string>)item.AttributeNames);
         }
 
         /// <summary>
@@ -1285,6 +1285,8 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
                 return result;
             }
 
+            protected override List<MelnotroManufacturerComponent> Execute(RequestComponentsByIdForMelnotro request) => client.GetManufacturerComponentsByIdForMelnotroRequest(request);
+
             protected override IEnumerable<KeyValuePair<Contracts.Dto.PartDescriptor, Contracts.Dto.PartsResult>> ParseResponse(IEnumerable<Contracts.Dto.PartDescriptor> descriptors, List<MelnotroManufacturerComponent> response)
             {
                 var result = new List<KeyValuePair<Contracts.Dto.PartDescriptor, Contracts.Dto.PartsResult>>();
@@ -1363,6 +1365,8 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
                 return base.ValidateRequest(request) && request.QueryItems.Any();
             }
 
+            protected override List<List<MelnotroManufacturerComponent>> Execute(RequestMultipleManufacturerComponentsByPartNumberForMelnotro request) => client.GetMultipleManufacturerComponentsByPartNumberForMelnotro(request);
+
             protected override IEnumerable<KeyValuePair<Contracts.Dto.PartDescriptor, Contracts.Dto.PartsResult>> ParseResponse(IEnumerable<Contracts.Dto.PartDescriptor> descriptors, List<List<MelnotroManufacturerComponent>> response)
             {
                 var result = new List<KeyValuePair<Contracts.Dto.PartDescriptor, Contracts.Dto.PartsResult>>();
@@ -1417,6 +1421,8 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
 
                 return request;
             }
+
+            protected override List<List<ComponentManufactureSupplierPair>> Execute(RequestMultipleSupplierComponentsByPartNumberForMelnotro request) => client.GetSupplierComponentsByMultiplePartNumbersForMelnotro(request);
 
             protected override IEnumerable<KeyValuePair<Contracts.Dto.SupplierPartDescriptor, Contracts.Dto.PartsResult>> ParseResponse(IEnumerable<Contracts.Dto.SupplierPartDescriptor> descriptors, List<List<ComponentManufactureSupplierPair>> response)
             {
@@ -1516,6 +1522,8 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
             /// actually fetched still depends on the include list. Ids with no supplier items
             /// produce no entry.
             /// </summary>
+            protected override List<MelnotroSupplierComponent> Execute(RequestSupplierComponentsForMelnotro request) => client.GetSupplierComponentsByManufacturerComponentIdsForMelnotro(request);
+
             protected override IEnumerable<KeyValuePair<string, List<Contracts.Dto.SupplierPart>>> ParseResponse(IEnumerable<string> ids, List<MelnotroSupplierComponent> response)
             {
                 return response.GroupBy(item => item.ManufacturerComponentId).Select(

@@ -8,5 +8,14 @@ namespace Melnotro.Edp.SupplyChain.Contracts.Dto
         NRND = 3,
         EOL = 4,
         Obsolete = 5,
+        LastTimeBuy = 6,
+
+        // Other names callers use for the same states.
+        None = Unknown,
+        PreProduction = New,
+        Preliminary = New,
+        Active = Production,
+        NotRecommended = NRND,
+        EndOfLife = EOL,
     }
 }

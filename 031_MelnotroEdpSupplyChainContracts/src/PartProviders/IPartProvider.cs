@@ -12,6 +12,10 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartProviders
         Unknown = 0,
         PartCatalog = 1,
         Melnotro = 2,
+
+        // The vault part catalog is the internal provider; the Melnotro provider is the cloud one.
+        Internal = PartCatalog,
+        Cloud = Melnotro,
     }
 
     public enum PartSourceType
@@ -20,6 +24,8 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartProviders
         Alnevio = 1,
         Odbc = 2,
         Internal = 3,
+
+        Cloud = Alnevio,
     }
 
     public enum PartChoiceType
@@ -27,7 +33,9 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartProviders
         Alnevio = 1,
         OdbcInternalId = 2,
         OdbcMpn = 3,
-        UnlinkedMpn = 4
+        UnlinkedMpn = 4,
+
+        Service = Alnevio
     }
 
     public interface IPartProvider

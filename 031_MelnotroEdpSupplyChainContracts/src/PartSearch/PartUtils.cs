@@ -10,7 +10,7 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch
         /// months on. Null gives an empty string. Compared with UtcNow, so the date is expected in
         /// UTC.
         /// </summary>
-        public static string ConvertDate(DateTime? date)
+        public static string ConvertDate(this DateTime? date)
         {
             if (!date.HasValue)
             {

@@ -10,5 +10,10 @@ namespace Melnotro.Edp.SupplyChain.Contracts.Dto.Categories
         /// </summary>
         public Dictionary<int, CategoriesTreeItem> Items { get; set; } = new Dictionary<int, CategoriesTreeItem>();
         public List<CategoriesTreeItem> RootItems { get; set; } = new List<CategoriesTreeItem>();
+
+        /// <summary>
+        /// Categories by name, for providers that name their categories rather than number them.
+        /// </summary>
+        public List<CategoryInfo> Categories { get; set; }
     }
 }

@@ -16,6 +16,8 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto
 
         public SupplierPartDescriptor Descriptor { get; set; }
 
+        public bool Exact { get; set; }
+
         public override void Validate()
         {
             base.Validate();

@@ -11,6 +11,11 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto
 
         public PartDescriptor Descriptor { get; set; }
 
+        /// <summary>
+        /// Only parts whose part number matches exactly.
+        /// </summary>
+        public bool Exact { get; set; }
+
         public static PartsRequest CreateFromId(PartProviderInfo providerInfo, string id)
         {
             return new PartsRequest

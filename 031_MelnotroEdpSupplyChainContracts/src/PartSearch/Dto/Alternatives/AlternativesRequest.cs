@@ -8,6 +8,8 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Alternatives
     {
         public int Size { get; set; }
 
+        public string Id => Descriptor?.Id;
+
         public static AlternativesRequest Create(
             PartProviderInfo providerInfo, string id, int size)
         {

@@ -7,6 +7,12 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Alternatives
     {
         public IList<AlternativePart> Parts { get; set; }
 
+        public IList<AlternativePart> AlternativeParts
+        {
+            get => Parts;
+            set => Parts = value;
+        }
+
         /// <summary>
         /// One shared instance; adding to its Parts list affects every later use.
         /// </summary>

@@ -7,8 +7,6 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
     {
         public IReadOnlyCollection<SelectedAttributeFilter> AttributeFilters { get; set; }
 
-        public FacetsSearchMode FacetsSearchMode { get; set; }
-
         /// <summary>
         /// Shallow copy: categories, attribute filters, filters and search context are shared with
         /// the original.

@@ -11,6 +11,10 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
 
         FullFacetsOnly,
 
-        NoFacets
+        NoFacets,
+
+        RelevantOnly = RelevantFacetsOnly,
+
+        FullOnly = FullFacetsOnly
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
 {
@@ -25,6 +26,21 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
         public SearchFilters Filters { get; set; }
 
         public ISearchContext SearchContext { get; set; }
+
+        /// <summary>
+        /// The words of SearchData.
+        /// </summary>
+        public List<string> KeyWords => (SearchData ?? string.Empty).Split((char[])null, StringSplitOptions.RemoveEmptyEntries).ToList();
+
+        public FacetsSearchMode FacetsSearchMode { get; set; }
+
+        public bool AllowShadowComponents { get; set; }
+
+        public PartSubjects Subjects { get; set; }
+
+        public string Sort { get; set; }
+
+        public string SortOrder { get; set; }
 
         public SearchRequest()
         {

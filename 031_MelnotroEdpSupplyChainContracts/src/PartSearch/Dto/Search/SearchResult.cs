@@ -10,6 +10,11 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
         public IDictionary<string, IList<string>> ParameterGroups { get; set; }
 
         /// <summary>
+        /// Part number the provider suggests for the search text.
+        /// </summary>
+        public string SearchSuggestion { get; set; }
+
+        /// <summary>
         /// A new instance with an empty list and a zero total on each call; SearchContext and
         /// ParameterGroups stay null.
         /// </summary>

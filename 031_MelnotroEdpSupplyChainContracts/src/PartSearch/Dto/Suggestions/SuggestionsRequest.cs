@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Suggestions
 {
     /// <summary>
@@ -8,5 +10,13 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Suggestions
         public string SearchString { get; set; }
 
         public int Size { get; set; }
+
+        public string Query
+        {
+            get => SearchString;
+            set => SearchString = value;
+        }
+
+        public IDictionary<string, string> Metadata { get; set; }
     }
 }
