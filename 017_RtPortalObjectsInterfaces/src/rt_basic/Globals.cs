@@ -48,6 +48,12 @@ public enum TFieldType : byte
     ftWideMemo  = 39,
     ftOraTimeStamp  = 40,
     ftOraInterval  = 41,
+    // Names the callers use for these members.
+    dkBLOB = ftBlob,
+    dkBoolean = ftBoolean,
+    dkDate = ftDate,
+    dkNumber = 42,
+    dkString = ftString,
 }
 
 public enum TFontStyle : byte
@@ -60,6 +66,11 @@ public enum TFontStyle : byte
     fsItalic  = 1,
     fsUnderline  = 2,
     fsStrikeOut  = 3,
+    // Names the callers use for these members.
+    Bold = fsBold,
+    Italic = fsItalic,
+    StrikeOut = fsStrikeOut,
+    Underline = fsUnderline,
 }
 
 public enum TLibraryScope : byte
@@ -171,6 +182,10 @@ public enum TShiftStateEnum : byte
     ssRight  = 4,
     ssMiddle  = 5,
     ssDouble  = 6,
+    // Names the callers use for these members.
+    SS_ALT = ssAlt,
+    SS_CTRL = ssCtrl,
+    SS_SHIFT = ssShift,
 }
 
 public enum TSimViewChartType : byte
@@ -178,6 +193,8 @@ public enum TSimViewChartType : byte
     eSimViewChartType_XYscatter  = 0,
     eSimViewChartType_Table  = 1,
     eSimViewChartType_PoleZero  = 2,
+    // Names the callers use for these members.
+    svct_Fourier = 3,
 }
 
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1)]

@@ -8,7 +8,9 @@ namespace BasicTypes
     public enum TChartView : byte
     {
         eAllPlots,
-        ePlot
+        ePlot,
+        // Names the callers use for these members.
+        cvSweeps = 2,
     }
 
     public enum TCommandType : byte
@@ -83,7 +85,22 @@ namespace BasicTypes
         eAverageBtoA,
         eAcRmsBtoA,
         eRmsBtoA,
-        eFrequency
+        eFrequency,
+        // Names the callers use for these members.
+        dtACRMS = 7,
+        dtAvg = 8,
+        dtBMinusA = 9,
+        dtDeltaIntegralY = 10,
+        dtDeltaMaxY = 11,
+        dtDeltaMeanY = 12,
+        dtDeltaMinY = 13,
+        dtDeltaRMSY = eRmsBtoA,
+        dtDeltaRate = 14,
+        dtDeltaXY = 15,
+        dtFreq = eFrequency,
+        dtMax = eMaxBtoA,
+        dtMin = eMinBtoA,
+        dtRMS = eRmsBtoA,
     }
 
     public enum TGenerationType : byte
@@ -149,7 +166,10 @@ namespace BasicTypes
     public enum TScaleMode : byte
     {
         eLinear,
-        eLog
+        eLog,
+        // Names the callers use for these members.
+        smLinear = eLinear,
+        smLog = eLog,
     }
 
     public enum TScrollArrowDirection : byte

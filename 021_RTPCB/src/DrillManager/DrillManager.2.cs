@@ -47,7 +47,13 @@ namespace DrillManager
 		hsFilterPlating = 1,
 		hsFilterOwnerShip = 2,
 		hsFilterHoleType = 3,
-		hsFilterSelection = 4
+		hsFilterSelection = 4,
+		// Names the callers use for these members.
+		filterHoleType = hsFilterHoleType,
+		filterOwnership = hsFilterOwnerShip,
+		filterPlated = 5,
+		filterPrimitiveType = 6,
+		filterSelection = hsFilterSelection,
 	}
 
 	/// <summary>
@@ -67,7 +73,15 @@ namespace DrillManager
 		cfHoleCombinedTolerance = 9,
 		cfHolePositiveTolerance = 10,
 		cfHoleNegativeTolerance = 11,
-		cfDrillType = 12
+		cfDrillType = 12,
+		// Names the callers use for these members.
+		cfDescription = cfTemplateDescription,
+		cfHoleMinusTolerance = 13,
+		cfHolePlusTolerance = 14,
+		cfHoleTolerance = 15,
+		cfPair = cfLayerPairIndex,
+		cfTemplate = 16,
+		cfViaPad = 17,
 	}
 
 

@@ -1,8 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
-using Melnotro.AD4.Interfaces.Basic;
-using Melnotro.AD4.Interfaces.RT_PCB;
+using Basic;
+using RT_PCB;
 using RT_ThreeStatesSettingStorage;
 
 namespace PCBInterfaces

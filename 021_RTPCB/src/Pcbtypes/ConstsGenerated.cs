@@ -1,3 +1,5 @@
+using RT_PCB;
+
 namespace Pcbtypes
 {
     /// <summary>

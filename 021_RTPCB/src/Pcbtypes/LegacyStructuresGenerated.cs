@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 
 using Basic;
 using RT_Core;
+using RT_PCB;
 
 namespace Pcbtypes
 {

@@ -45,7 +45,7 @@ namespace RT_IntegratedLibrary
         /// These three strings are input only, so nothing written to them by the callee is copied
         /// back.
         /// </summary>
-        void DrawModelToMetaFile([In] [MarshalAs(UnmanagedType.BStr)] string argFileName, [In] [MarshalAs(UnmanagedType.BStr)] string argModelName, [In] [MarshalAs(UnmanagedType.BStr)] string argDatafilePath, Rt_Util.TPaintColorMode argPaintColorMode, Rt_Util.TPaintScaleMode argPaintScaleMode);
+        void DrawModelToMetaFile([In] [MarshalAs(UnmanagedType.BStr)] string argFileName, [In] [MarshalAs(UnmanagedType.BStr)] string argModelName, [In] [MarshalAs(UnmanagedType.BStr)] string argDatafilePath, Rt_Util.TPaintColorMode argPaintColorMode, rt_basic.TPaintScaleMode argPaintScaleMode);
 
         /// <summary>
         /// Second EditModel overload; COM has no overloading, so this occupies its own later vtable

@@ -103,7 +103,7 @@ namespace RT_IntegratedLibrary
         /// <summary>
         /// Inputs are marked In only, so the callee's changes to these strings are not copied back.
         /// </summary>
-        void DrawModelToMetaFile([In, MarshalAs(UnmanagedType.BStr)] string argFileName, [In, MarshalAs(UnmanagedType.BStr)] string argModelName, [In, MarshalAs(UnmanagedType.BStr)] string argDatafilePath, Rt_Util.TPaintColorMode argPaintColorMode, Rt_Util.TPaintScaleMode argPaintScaleMode);
+        void DrawModelToMetaFile([In, MarshalAs(UnmanagedType.BStr)] string argFileName, [In, MarshalAs(UnmanagedType.BStr)] string argModelName, [In, MarshalAs(UnmanagedType.BStr)] string argDatafilePath, Rt_Util.TPaintColorMode argPaintColorMode, rt_basic.TPaintScaleMode argPaintScaleMode);
 
         /// <summary>
         /// A second EditModel overload; in C# it resolves by parameter types, but on the COM side
@@ -138,7 +138,10 @@ namespace RT_IntegratedLibrary
         eModelEditContext_Schematic,
         eModelEditContext_Library,
         eModelEditContext_MelnotroLibrary,
-        eModelEditContext_DesignItemManager
+        eModelEditContext_DesignItemManager,
+        // Names the callers use for these members.
+        IsSch = 4,
+        IsSchLib = 5,
     }
 
     /// <summary>
@@ -468,6 +471,32 @@ namespace RT_IntegratedLibrary
         eLibVault,
         eLibSimLib,
         eLibSimMdl,
-        eLibSimCkt
+        eLibSimCkt,
+        // Names the callers use for these members.
+        INTEGRATEDLIBRARY_LIBRARY = 12,
+        INTLIB_LIBRARY_TYPE_MIXEDSIM = 13,
+        INTLIB_LIBRARY_TYPE_POWERSIM = 14,
+        INTLIB_LIBRARY_TYPE_SIMULATION = eLibSimLib,
+        Intlib = 15,
+        LT_BOMLibrary = 16,
+        LibraryTypeComponent = 17,
+        LibraryTypeDatabase = eLibDatabase,
+        LibraryTypeDatafile = eLibDatafile,
+        LibraryTypeIntegrated = eLibIntegrated,
+        LibraryTypeSimulation = eLibSimLib,
+        LibraryTypeSimulationSource = 18,
+        LibraryTypeSource = eLibSource,
+        Pcblib = 19,
+        Schlib = 20,
+        TLibraryType_Database = 21,
+        TLibraryType_Integrated = 22,
+        Xsilib = 23,
+        eDatabaseLib = eLibDatabase,
+        ePcbLib = 24,
+        eltDatabase = eLibDatabase,
+        ltDatabase = eLibDatabase,
+        ltLocalDbLib = 25,
+        ltLocalLib = 26,
+        ltLocalSVNDbLib = 27,
     }
 }

@@ -20,6 +20,9 @@ namespace RT_InteractiveProcess
     public enum TInteractiveProcessType : byte
     {
         iptGeneralProcess = 0,
-        iptPlacement = 1
+        iptPlacement = 1,
+        // Names the callers use for these members.
+        LOCATION_CHANGE = 2,
+        eInteractiveObjectProcess = 3,
     }
 }

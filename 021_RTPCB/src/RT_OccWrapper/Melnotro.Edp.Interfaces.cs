@@ -539,7 +539,7 @@ namespace RT_Outputs {
         /// <summary>
         /// The file list is passed as an interface, and this call only adds names to it.
         /// </summary>
-        void PredictOutputFileNames([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] RT_Workspace.IStrings argFiles);
+        void PredictOutputFileNames([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] RT_CommonInterfaces.IStrings argFiles);
         
         void SetCurrentOutputjobFileFullPath([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string argFullPath);
         

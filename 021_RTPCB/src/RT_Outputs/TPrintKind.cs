@@ -8,5 +8,9 @@ namespace RT_Outputs
     ePrintKind_FullColor,
     ePrintKind_GrayScale,
     ePrintKind_Monochrome,
+    // Names the callers use for these members.
+    PartialCurrentSheet = 3,
+    WYPIWYF = 4,
+    WYPIWYS = 5,
   }
 }

@@ -8,5 +8,9 @@ namespace RT_Outputs
     ePrintStandard,
     ePrintExtents,
     ePrintFitPageWidth,
+    // Names the callers use for these members.
+    Default = 3,
+    Fit = ePrintFitPageWidth,
+    Scaled = 4,
   }
 }

@@ -480,7 +480,7 @@ namespace RT_PCB
         /// The enum comes from another assembly. Its underlying size must stay equal to the native
         /// type for the slot to marshal.
         /// </summary>
-        RT_ClientServerInterface.TLiveHighlightMode GetState_LiveHighlightMode();
+        rt_basic.TLiveHighlightMode GetState_LiveHighlightMode();
 
         void SetState_Color(uint argColor);
 
@@ -494,7 +494,7 @@ namespace RT_PCB
 
         void SetState_DifferentialPair(IntPtr argValue);
 
-        void SetState_LiveHighlightMode(RT_ClientServerInterface.TLiveHighlightMode argValue);
+        void SetState_LiveHighlightMode(rt_basic.TLiveHighlightMode argValue);
 
         void Rebuild();
 

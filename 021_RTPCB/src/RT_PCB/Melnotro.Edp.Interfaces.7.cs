@@ -221,7 +221,14 @@ public enum TComponentPlacementType : byte
     /// BodyUp = 1 and BodyDown = 2 follow None = 0.
     /// </summary>
     eComponentPlacement_BodyUp = 1,
-    eComponentPlacement_BodyDown = 2
+    eComponentPlacement_BodyDown = 2,
+    // Names the callers use for these members.
+    COMPONENT_PLACEMENT_BOTTOM = 3,
+    COMPONENT_PLACEMENT_TOP = 4,
+    COMPONENT_PLACEMENT_UNKNOWN = 5,
+    eComponentPlaceSMD = 6,
+    eComponentPlacement_Bottom = 7,
+    eComponentPlacement_Top = 8,
 }
 
 
@@ -240,7 +247,11 @@ public enum TComponentStyle : byte
     eComponentStyle_SMDIP = 7,
     eComponentStyle_LCC = 8,
     eComponentStyle_BGA = 9,
-    eComponentStyle_PGA = 10
+    eComponentStyle_PGA = 10,
+    // Names the callers use for these members.
+    eComponentStyle_SMT_SIP = eComponentStyle_SMSIP,
+    eComponentStyle_SMT_Small = eComponentStyle_SmallSMT,
+    eComponentStyle_SOIC = 11,
 }
 
 
@@ -255,7 +266,15 @@ public enum TComponentType : byte
     eDiode = 3,
     eIC = 4,
     eInductor = 5,
-    eResistor = 6
+    eResistor = 6,
+    // Names the callers use for these members.
+    ctBipolarTransistor = 7,
+    ctCapacitor = 8,
+    ctConnector = eConnector,
+    ctDiode = eDiode,
+    ctInductor = eInductor,
+    ctIntegratedCircuit = 9,
+    ctResistor = eResistor,
 }
 
 
@@ -408,7 +427,10 @@ public enum TCornerStyle : byte
 {
     eCornerStyle_90 = 0,
     eCornerStyle_45 = 1,
-    eCornerStyle_Round = 2
+    eCornerStyle_Round = 2,
+    // Names the callers use for these members.
+    eCornerStyle_45Degrees = 3,
+    eCornerStyle_90Degrees = 4,
 }
 
 
@@ -458,7 +480,11 @@ public enum TDaisyChainStyle : byte
 {
     eDaisyChainLoad = 0,
     eDaisyChainTerminator = 1,
-    eDaisyChainSource = 2
+    eDaisyChainSource = 2,
+    // Names the callers use for these members.
+    eDaisyChain_Load = eDaisyChainLoad,
+    eDaisyChain_Source = eDaisyChainSource,
+    eDaisyChain_Terminator = eDaisyChainTerminator,
 }
 
 
@@ -537,7 +563,15 @@ public enum TDielectricType : byte
     eCore = 1,
     ePrePreg = 2,
     eSurfaceMaterial = 3,
-    eFilm = 4
+    eFilm = 4,
+    // Names the callers use for these members.
+    ePrepreg = ePrePreg,
+    // Names the callers use for these members.
+    eDielectric_BikiniCoverlay = 5,
+    eDielectric_Core = eCore,
+    eDielectric_NoDielectric = eNoDielectric,
+    eDielectric_Prepreg = ePrepreg,
+    eDielectric_SolderMask = 6,
 }
 
 
@@ -547,7 +581,10 @@ public enum TDielectricType : byte
 public enum TDimensionArrowPosition : byte
 {
     eInside = 0,
-    eOutside = 1
+    eOutside = 1,
+    // Names the callers use for these members.
+    eArrowPosition_Inside = eInside,
+    eArrowPosition_Outside = eOutside,
 }
 
 
@@ -601,7 +638,18 @@ public enum TDimensionTextPosition : byte
     eTextInsideRight = 6,
     eTextInsideLeft = 7,
     eTextUniDirectional = 8,
-    eTextManual = 9
+    eTextManual = 9,
+    // Names the callers use for these members.
+    eTextPosition_Aligned_Bottom = 10,
+    eTextPosition_Aligned_Center = 11,
+    eTextPosition_Aligned_InsideLeft = 12,
+    eTextPosition_Aligned_InsideRight = 13,
+    eTextPosition_Aligned_Left = 14,
+    eTextPosition_Aligned_Right = 15,
+    eTextPosition_Aligned_Top = 16,
+    eTextPosition_Automatic = eTextAuto,
+    eTextPosition_Manual = eTextManual,
+    eTextPosition_Unidirectional = eTextUniDirectional,
 }
 
 
@@ -616,7 +664,15 @@ public enum TDimensionUnit : byte
     eCentimeters = 3,
     eDegrees = 4,
     eRadians = 5,
-    eAutomaticUnit = 6
+    eAutomaticUnit = 6,
+    // Names the callers use for these members.
+    eDimUnit_Automatic = 7,
+    eDimUnit_Centimeters = 8,
+    eDimUnit_Degrees = 9,
+    eDimUnit_Inches = 10,
+    eDimUnit_Millimeters = 11,
+    eDimUnit_Mils = 12,
+    eDimUnit_Radians = 13,
 }
 
 
@@ -682,7 +738,18 @@ public enum TDrawModeEx : byte
     eViewDrawFull = 0,
     eViewDrawDraft = 1,
     eViewDrawHidden = 2,
-    eViewDrawMultiple = 3
+    eViewDrawMultiple = 3,
+    // Names the callers use for these members.
+    eDrawMode_Draft = eViewDrawDraft,
+    eDrawMode_Final = 4,
+    eDrawMode_Hidden = eViewDrawHidden,
+    eDrawMode_Multiple = eViewDrawMultiple,
+    // Names the callers use for these members.
+    eDrawMode_Normal = 5,
+    eDrawNone = 6,
+    eDraw_Detailed = 7,
+    eDraw_Draft = eDrawMode_Draft,
+    eNone = 8,
 }
 
 
@@ -693,7 +760,12 @@ public enum TDrillLayerPairType : byte
 {
     Regular = 0,
     MicroViaDrill = 1,
-    Backdrill = 2
+    Backdrill = 2,
+    // Names the callers use for these members.
+    eBackDrillLayerPairType = Backdrill,
+    eLayerPair_FullStack = 3,
+    eMechanicalLayerPairType = 4,
+    eRegularLayerPairType = Regular,
 }
 
 
@@ -777,7 +849,12 @@ public enum TExtendedDrillType : byte
     eDrilledHole = 0,
     ePunchedHole = 1,
     eLaserDrilledHole = 2,
-    ePlasmaDrilledHole = 3
+    ePlasmaDrilledHole = 3,
+    // Names the callers use for these members.
+    edtDrilled = eDrilledHole,
+    edtLaserDrilled = eLaserDrilledHole,
+    edtPlasmaDrilled = ePlasmaDrilledHole,
+    edtPunched = ePunchedHole,
 }
 
 
@@ -788,7 +865,11 @@ public enum TExtendedHoleType : byte
 {
     eRoundHole = 0,
     eSquareHole = 1,
-    eSlotHole = 2
+    eSlotHole = 2,
+    // Names the callers use for these members.
+    ehtRound = eRoundHole,
+    ehtSlot = eSlotHole,
+    ehtSquare = eSquareHole,
 }
 
 
@@ -868,7 +949,9 @@ public enum TGeometryLayerType : byte
     ///  Arbitrary Mesh Layer
     /// </summary>
     rltArbitraryMeshLayer = 4,
-    rltBoardPlaningLayer = 5
+    rltBoardPlaningLayer = 5,
+    // Names the callers use for these members.
+    eBoardPrimitive = 6,
 }
 
 
@@ -975,7 +1058,11 @@ public enum TLayerClassID : byte
     eLayerClass_InternalPlane = 6,
     eLayerClass_SolderMask = 7,
     eLayerClass_Overlay = 8,
-    eLayerClass_PasteMask = 9
+    eLayerClass_PasteMask = 9,
+    // Names the callers use for these members.
+    eLayerClassAll = eLayerClass_All,
+    eLayerClassDielectric = eLayerClass_Dielectric,
+    eLayerClassSignal = eLayerClass_Signal,
 }
 
 
@@ -1096,7 +1183,109 @@ public enum TLayerConstant : byte
     cInternalPlaneLayers = 90,
     cElectricalLayers = 91,
     cMechanicalLayers = 92,
-    cDielectricLayers = 93
+    cDielectricLayers = 93,
+    // Names the callers use for these members.
+    MECHANICAL1 = cMechanical1,
+    MECHANICAL2 = cMechanical2,
+    eAllLayers = cAllLayers,
+    eBackGroundLayer = cBackGroundLayer,
+    eBottomLayer = cBottomLayer,
+    eBottomOverlay = cBottomOverlay,
+    eBottomPadLayer = cBottomPadMasterPlot,
+    eBottomPaste = cBottomPaste,
+    eBottomSolder = cBottomSolder,
+    eConnectLayer = cConnectLayer,
+    eDRCDetailLayer = cDRCDetailLayer,
+    eDRCErrorLayer = cDRCErrorLayer,
+    eDrillDrawing = cDrillDrawing,
+    eDrillGuide = cDrillGuide,
+    eElectricalLayers = cElectricalLayers,
+    eGridColor1 = cGridColor1,
+    eGridColor10 = cGridColor10,
+    eHighlightLayer = cHighlightLayer,
+    eIgnoreLayer = cIgnoreLayer,
+    eInternalPlane1 = cInternalPlane1,
+    eInternalPlane10 = cInternalPlane10,
+    eInternalPlane11 = cInternalPlane11,
+    eInternalPlane12 = cInternalPlane12,
+    eInternalPlane13 = cInternalPlane13,
+    eInternalPlane14 = cInternalPlane14,
+    eInternalPlane15 = cInternalPlane15,
+    eInternalPlane16 = cInternalPlane16,
+    eInternalPlane2 = cInternalPlane2,
+    eInternalPlane3 = cInternalPlane3,
+    eInternalPlane4 = cInternalPlane4,
+    eInternalPlane5 = cInternalPlane5,
+    eInternalPlane6 = cInternalPlane6,
+    eInternalPlane7 = cInternalPlane7,
+    eInternalPlane8 = cInternalPlane8,
+    eInternalPlane9 = cInternalPlane9,
+    eInternalPlaneLayers = cInternalPlaneLayers,
+    eKeepOutLayer = cKeepOutLayer,
+    eLayerConstant_CommentDisplaySystemColor = 94,
+    eLayerConstant_DefaultRatColor = 95,
+    eLayerConstant_DesignatorDisplaySystemColor = 96,
+    eLayerConstant_ErrorMarkerColor = 97,
+    eLayerConstant_SelectionMask = 98,
+    eLayerConstant_ViolationMarkerColor = 99,
+    eMechanical1 = cMechanical1,
+    eMechanical10 = cMechanical10,
+    eMechanical11 = cMechanical11,
+    eMechanical12 = cMechanical12,
+    eMechanical13 = cMechanical13,
+    eMechanical14 = cMechanical14,
+    eMechanical15 = cMechanical15,
+    eMechanical16 = cMechanical16,
+    eMechanical2 = cMechanical2,
+    eMechanical3 = cMechanical3,
+    eMechanical4 = cMechanical4,
+    eMechanical5 = cMechanical5,
+    eMechanical6 = cMechanical6,
+    eMechanical7 = cMechanical7,
+    eMechanical8 = cMechanical8,
+    eMechanical9 = cMechanical9,
+    eMechanicalLayers = cMechanicalLayers,
+    eMidLayer1 = cMidLayer1,
+    eMidLayer10 = cMidLayer10,
+    eMidLayer11 = cMidLayer11,
+    eMidLayer12 = cMidLayer12,
+    eMidLayer13 = cMidLayer13,
+    eMidLayer14 = cMidLayer14,
+    eMidLayer15 = cMidLayer15,
+    eMidLayer16 = cMidLayer16,
+    eMidLayer17 = cMidLayer17,
+    eMidLayer18 = cMidLayer18,
+    eMidLayer19 = cMidLayer19,
+    eMidLayer2 = cMidLayer2,
+    eMidLayer20 = cMidLayer20,
+    eMidLayer21 = cMidLayer21,
+    eMidLayer22 = cMidLayer22,
+    eMidLayer23 = cMidLayer23,
+    eMidLayer24 = cMidLayer24,
+    eMidLayer25 = cMidLayer25,
+    eMidLayer26 = cMidLayer26,
+    eMidLayer27 = cMidLayer27,
+    eMidLayer28 = cMidLayer28,
+    eMidLayer29 = cMidLayer29,
+    eMidLayer3 = cMidLayer3,
+    eMidLayer30 = cMidLayer30,
+    eMidLayer4 = cMidLayer4,
+    eMidLayer5 = cMidLayer5,
+    eMidLayer6 = cMidLayer6,
+    eMidLayer7 = cMidLayer7,
+    eMidLayer8 = cMidLayer8,
+    eMidLayer9 = cMidLayer9,
+    eMidLayers = cV7_MidLayers,
+    eMultiLayer = cMultiLayer,
+    eNoLayer = cNoLayer,
+    ePadHoleLayer = cPadHoleLayer,
+    eSignalLayers = cSignalLayers,
+    eTopLayer = cTopLayer,
+    eTopOverlay = cTopOverlay,
+    eTopPadLayer = cTopPadMasterPlot,
+    eTopPaste = cTopPaste,
+    eTopSolder = cTopSolder,
+    eViaHoleLayer = cViaHoleLayer,
 }
 
 
@@ -1149,7 +1338,65 @@ public enum TLayerPartition : byte
     eV7_DRCDetailLayer = 26,
     eMidDielectricLayers = 27,
     eTopCoverlayOutlineLayers = 28,
-    eBottomCoverlayOutlineLayers = 29
+    eBottomCoverlayOutlineLayers = 29,
+    // Names the callers use for these members.
+    eConductor = 30,
+    eConductor_M1 = 31,
+    eConductor_M2 = 32,
+    eConductor_M3 = 33,
+    eConductor_Top = eV7_TopLayer,
+    eDrillDrawing = eV7_DrillDrawing,
+    eDrillGuide = eV7_DrillGuide,
+    eKeepOut = eV7_KeepOutLayer,
+    eMechanical1 = 34,
+    eMechanical10 = 35,
+    eMechanical11 = 36,
+    eMechanical12 = 37,
+    eMechanical13 = 38,
+    eMechanical14 = 39,
+    eMechanical15 = 40,
+    eMechanical16 = 41,
+    eMechanical2 = 42,
+    eMechanical3 = 43,
+    eMechanical4 = 44,
+    eMechanical5 = 45,
+    eMechanical6 = 46,
+    eMechanical7 = 47,
+    eMechanical8 = 48,
+    eMechanical9 = 49,
+    eMultiLayer = eV7_MultiLayer,
+    ePartBackground = 50,
+    ePartBottom = 51,
+    ePartBottomCoverlayOutline = 52,
+    ePartBottomOverlay = 53,
+    ePartBottomPad = 54,
+    ePartBottomPaste = 55,
+    ePartBottomSolder = 56,
+    ePartConnectLayer = 57,
+    ePartDRCDetail = 58,
+    ePartDRCError = 59,
+    ePartDrillDrawing = 60,
+    ePartDrillGuide = 61,
+    ePartGridColor1 = 62,
+    ePartGridColor10 = 63,
+    ePartHighlight = 64,
+    ePartKeepOut = 65,
+    ePartMechanicalFamily = 66,
+    ePartMid = 67,
+    ePartMultilayer = 68,
+    ePartNone = 69,
+    ePartPadHole = 70,
+    ePartPlaneFamily = 71,
+    ePartTop = 72,
+    ePartTopCoverlayOutline = 73,
+    ePartTopOverlay = 74,
+    ePartTopPad = 75,
+    ePartTopPaste = 76,
+    ePartTopSolder = 77,
+    ePartUnknown = 78,
+    ePartViaHole = 79,
+    eSilkscreen_Bottom = eV7_BottomLayer,
+    eSilkscreen_Top = eV7_TopLayer,
 }
 
 
@@ -1177,7 +1424,10 @@ public enum TLayerStackType : byte
     /// <summary>
     ///  Board Region Layer Stack, are used when routing
     /// </summary>
-    eBoardRegionLayerStack = 1
+    eBoardRegionLayerStack = 1,
+    // Names the callers use for these members.
+    eLayerStack_Normal = 2,
+    eLayerStack_Temp = 3,
 }
 
 
@@ -1189,7 +1439,12 @@ public enum TLengthenerStyle : byte
     eLengthenerStyle_90 = 0,
     eLengthenerStyle_45 = 1,
     eLengthenerStyle_Round = 2,
-    eLengthenerStyle_Mitered90 = 3
+    eLengthenerStyle_Mitered90 = 3,
+    // Names the callers use for these members.
+    eLengthener45Degrees = 4,
+    eLengthener90Degrees = 5,
+    eLengthenerMitered = eLengthenerStyle_Mitered90,
+    eLengthenerRound = eLengthenerStyle_Round,
 }
 
 
@@ -1280,7 +1535,94 @@ public enum TMechanicalLayerKind : byte
     mlSolderTop = 33,
     mlSolderBottom = 34,
     mlPasteTop = 35,
-    mlPasteBottom = 36
+    mlPasteBottom = 36,
+    // Names the callers use for these members.
+    eMKBottomAssemblyLayer = 37,
+    eMKBottomDrillDrawing = 38,
+    eMKBottomDrillLayer = 39,
+    eMKTopAssemblyLayer = 40,
+    eMKTopDrillDrawing = 41,
+    eMKTopDrillLayer = 42,
+    eMechanicalLayerKind_3DBodyBottom = ml3DBodyBottom,
+    eMechanicalLayerKind_3DBodyTop = ml3DBodyTop,
+    eMechanicalLayerKind_3DBottomBody = ml3DBodyBottom,
+    eMechanicalLayerKind_3DTopBody = ml3DBodyTop,
+    eMechanicalLayerKind_AssemblyNotes = mlAssemblyNotes,
+    eMechanicalLayerKind_Board = mlBoard,
+    eMechanicalLayerKind_BoardShape = mlBoardShape,
+    eMechanicalLayerKind_BootomSolder = 43,
+    eMechanicalLayerKind_BottomAssembly = mlAssemblyBottom,
+    eMechanicalLayerKind_BottomCoating = mlCoatingBottom,
+    eMechanicalLayerKind_BottomComponentCenter = mlComponentCenterBottom,
+    eMechanicalLayerKind_BottomComponentOutline = mlComponentOutlineBottom,
+    eMechanicalLayerKind_BottomCourtyard = mlCourtyardBottom,
+    eMechanicalLayerKind_BottomDesignator = mlDesignatorBottom,
+    eMechanicalLayerKind_BottomDimensions = mlDimensionsBottom,
+    eMechanicalLayerKind_BottomGluePoints = mlGluePointsBottom,
+    eMechanicalLayerKind_BottomGoldPlating = mlGoldPlatingBottom,
+    eMechanicalLayerKind_BottomOverlay = mlOverlayBottom,
+    eMechanicalLayerKind_BottomValue = mlValueBottom,
+    eMechanicalLayerKind_BottompPaste = mlPasteBottom,
+    eMechanicalLayerKind_Dimensions = mlDimensions,
+    eMechanicalLayerKind_FabricationNotes = mlFabNotes,
+    eMechanicalLayerKind_None = 44,
+    eMechanicalLayerKind_Route = mlRouteToolPath,
+    eMechanicalLayerKind_Sheet = mlSheet,
+    eMechanicalLayerKind_Signal = 45,
+    eMechanicalLayerKind_TopAssembly = mlAssemblyTop,
+    eMechanicalLayerKind_TopCoating = mlCoatingTop,
+    eMechanicalLayerKind_TopComponentCenter = mlComponentCenterTop,
+    eMechanicalLayerKind_TopComponentOutline = mlComponentOutlineTop,
+    eMechanicalLayerKind_TopCourtyard = mlCourtyardTop,
+    eMechanicalLayerKind_TopDesignator = mlDesignatorTop,
+    eMechanicalLayerKind_TopDimensions = mlDimensionsTop,
+    eMechanicalLayerKind_TopGluePoints = mlGluePointsTop,
+    eMechanicalLayerKind_TopGoldPlating = mlGoldPlatingTop,
+    eMechanicalLayerKind_TopOverlay = mlOverlayTop,
+    eMechanicalLayerKind_TopPaste = mlPasteTop,
+    eMechanicalLayerKind_TopSolder = mlSolderTop,
+    eMechanicalLayerKind_TopValue = mlValueTop,
+    eMechanicalLayerKind_V_Cut = mlVCut,
+    eMechanicalLayerKind_ValueBottom = mlValueBottom,
+    eMechanicalLayerKind_ValueTop = mlValueTop,
+    eMechanicalLayer_3DBodyBottom = ml3DBodyBottom,
+    eMechanicalLayer_3DBodyTop = ml3DBodyTop,
+    eMechanicalLayer_AssemblyBottom = mlAssemblyBottom,
+    eMechanicalLayer_AssemblyNotes = mlAssemblyNotes,
+    eMechanicalLayer_AssemblyTop = mlAssemblyTop,
+    eMechanicalLayer_Board = mlBoard,
+    eMechanicalLayer_BoardShape = mlBoardShape,
+    eMechanicalLayer_CoatingBottom = mlCoatingBottom,
+    eMechanicalLayer_CoatingTop = mlCoatingTop,
+    eMechanicalLayer_ComponentCenterBottom = mlComponentCenterBottom,
+    eMechanicalLayer_ComponentCenterTop = mlComponentCenterTop,
+    eMechanicalLayer_ComponentOutlineBottom = mlComponentOutlineBottom,
+    eMechanicalLayer_ComponentOutlineTop = mlComponentOutlineTop,
+    eMechanicalLayer_CourtyardBottom = mlCourtyardBottom,
+    eMechanicalLayer_CourtyardTop = mlCourtyardTop,
+    eMechanicalLayer_DesignatorBottom = mlDesignatorBottom,
+    eMechanicalLayer_DesignatorTop = mlDesignatorTop,
+    eMechanicalLayer_Dimensions = mlDimensions,
+    eMechanicalLayer_DimensionsBottom = mlDimensionsBottom,
+    eMechanicalLayer_DimensionsTop = mlDimensionsTop,
+    eMechanicalLayer_FabNotes = mlFabNotes,
+    eMechanicalLayer_GlueBottom = mlGluePointsBottom,
+    eMechanicalLayer_GluePointsBottom = mlGluePointsBottom,
+    eMechanicalLayer_GluePointsTop = mlGluePointsTop,
+    eMechanicalLayer_GlueTop = mlGluePointsTop,
+    eMechanicalLayer_GoldBottom = mlGoldPlatingBottom,
+    eMechanicalLayer_GoldPlatingBottom = mlGoldPlatingBottom,
+    eMechanicalLayer_GoldPlatingTop = mlGoldPlatingTop,
+    eMechanicalLayer_GoldTop = mlGoldPlatingTop,
+    eMechanicalLayer_LinkToSheet = 46,
+    eMechanicalLayer_Other = 47,
+    eMechanicalLayer_RouteToolPath = mlRouteToolPath,
+    eMechanicalLayer_Sheet = mlSheet,
+    eMechanicalLayer_Undefined = mlUndefined,
+    eMechanicalLayer_Unknown = 48,
+    eMechanicalLayer_VCut = mlVCut,
+    eMechanicalLayer_ValueBottom = mlValueBottom,
+    eMechanicalLayer_ValueTop = mlValueTop,
 }
 
 
@@ -1322,7 +1664,47 @@ public enum TMechanicalLayerPairKind : byte
     mlp3DBody = 11,
     mlpOverlay = 12,
     mlpSolder = 13,
-    mlpPaste = 14
+    mlpPaste = 14,
+    // Names the callers use for these members.
+    e3DBodyPair = mlp3DBody,
+    eAssemblyPair = mlpAssembly,
+    eCoatingPair = mlpCoating,
+    eComponentCenterPair = mlpComponentCenter,
+    eComponentOutlinePair = mlpComponentOutline,
+    eCourtyardPair = mlpCourtyard,
+    eDesignatorPair = mlpDesignator,
+    eDimensionsPair = mlpDimensions,
+    eEpoxySpotPair = 15,
+    eGoldPlatingPair = mlpGoldPlating,
+    eMLPK_LayerPair = 16,
+    eMLPK_LayerSet = 17,
+    eMLPK_Undefined = mlpUndefined,
+    eMaskSolderPair = 18,
+    eMechanicalLayerPairKind_NonElectrical = 19,
+    eMechanicalLayerPairNone = 20,
+    eMechanicalLayerPairOther = 21,
+    ePair3DBody = mlp3DBody,
+    ePairAssembly = mlpAssembly,
+    ePairCarbon = 22,
+    ePairCoating = mlpCoating,
+    ePairComponentCenter = mlpComponentCenter,
+    ePairComponentOutline = mlpComponentOutline,
+    ePairCourtyard = mlpCourtyard,
+    ePairDesignator = mlpDesignator,
+    ePairDimensionDrawingLayers = 23,
+    ePairDimensions = mlpDimensions,
+    ePairGlue = mlpGluePoints,
+    ePairGold = mlpGoldPlating,
+    ePairKind_Drill = 24,
+    ePairKind_Holes = 25,
+    ePairKind_Top_Bottom = 26,
+    ePairKind_Unspecified = 27,
+    ePairPasteMask = 28,
+    ePairUnknown = 29,
+    ePairValue = mlpValue,
+    ePastePair = mlpPaste,
+    ePrimitivesPair = 30,
+    eValuePair = mlpValue,
 }
 
 
@@ -1434,7 +1816,11 @@ public enum TNetScope : byte
     eNetScope_SameNetOnly = 1,
     eNetScope_AnyNet = 2,
     eNetScope_DifferentDiffPairsOnly = 3,
-    eNetScope_SameDiffPairOnly = 4
+    eNetScope_SameDiffPairOnly = 4,
+    // Names the callers use for these members.
+    eNetScope_DifferentNets = eNetScope_DifferentNetsOnly,
+    eNetScope_DifferentPairs = eNetScope_DifferentDiffPairsOnly,
+    eNetScope_SameDiffPairs = eNetScope_SameDiffPairOnly,
 }
 
 
@@ -1449,7 +1835,11 @@ public enum TNetTopology : byte
     eNetTopology_DaisyChain_Simple = 3,
     eNetTopology_DaisyChain_MidDriven = 4,
     eNetTopology_DaisyChain_Balanced = 5,
-    eNetTopology_Starburst = 6
+    eNetTopology_Starburst = 6,
+    // Names the callers use for these members.
+    eNetTopology_Daisy_Balanced = eNetTopology_DaisyChain_Balanced,
+    eNetTopology_Daisy_MidDriven = eNetTopology_DaisyChain_MidDriven,
+    eNetTopology_Daisy_Simple = eNetTopology_DaisyChain_Simple,
 }
 
 

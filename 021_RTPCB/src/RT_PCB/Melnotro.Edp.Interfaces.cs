@@ -35,8 +35,8 @@ namespace RT_PCB
    void SetState_ExportHolesOption(RT_PCB.TBoard3DModelExportHolesOptions argValue);
    RT_PCB.TBoard3DModelExportCopperOptions GetState_ExportCopperOption();
    void SetState_ExportCopperOption(RT_PCB.TBoard3DModelExportCopperOptions argValue);
-   RT_PCB.Basic.TV7_Layer GetState_ExportCopperLayer();
-   void SetState_ExportCopperLayer(RT_PCB.Basic.TV7_Layer argValue);
+   Basic.TV7_Layer GetState_ExportCopperLayer();
+   void SetState_ExportCopperLayer(Basic.TV7_Layer argValue);
    [return:MarshalAs(UnmanagedType.I1)]
    bool GetState_CanSelectPrimitives();
    void SetState_CanSelectPrimitives([MarshalAs(UnmanagedType.I1)] bool argValue);
@@ -177,7 +177,7 @@ namespace RT_PCB
    bool SaveRulesToFile(string argFilename);
    RT_PCB.TRuleSet LoadRulesFromFile(string argFilename);
    [return:MarshalAs(UnmanagedType.Interface)]
-   RT_PCB.IPCB_Region GetVoidsOnPlaneLayer(RT_PCB.Basic.TV7_Layer argLayer);
+   RT_PCB.IPCB_Region GetVoidsOnPlaneLayer(Basic.TV7_Layer argLayer);
 }
 }
 
@@ -230,7 +230,7 @@ namespace RT_PCB
    /// </summary>
    void DoNotUse_AddFilter_LayerSet_7();
    void AddFilter_IPCB_LayerSet([MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayerSet);
-   void AddFilter_LayerSetA(RT_PCB.Basic.TV7_Layer[] argLayerSet);
+   void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
    /// <summary>
    /// Area corners are given as two integer points in board coordinates.
    /// </summary>
@@ -272,7 +272,7 @@ namespace RT_PCB
    /// manager's list.
    /// </summary>
    int NewLayerSet([In]  string argSetName, [In] ref RT_PCB.TV6_LayerSet argLayers, [In]  RT_PCB.TV6_Layer argActive, [In] [MarshalAs(UnmanagedType.I1)] bool argLocked, [In] [MarshalAs(UnmanagedType.I1)] bool argCurrent, [In]  int argPosition);
-   int NewLayerSetV7([In]  string argSetName, [In] [MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayers, [In]  RT_PCB.Basic.TV7_Layer argActive, [In] [MarshalAs(UnmanagedType.I1)] bool argLocked, [In] [MarshalAs(UnmanagedType.I1)] bool argCurrent, [In]  int argPosition);
+   int NewLayerSetV7([In]  string argSetName, [In] [MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayers, [In]  Basic.TV7_Layer argActive, [In] [MarshalAs(UnmanagedType.I1)] bool argLocked, [In] [MarshalAs(UnmanagedType.I1)] bool argCurrent, [In]  int argPosition);
    /// <summary>
    /// Unlike NewLayerSet, UpdateLayerSet takes the active layer before the layer set; callers must
    /// follow this order.
@@ -280,7 +280,7 @@ namespace RT_PCB
    [return:MarshalAs(UnmanagedType.I1)]
    bool UpdateLayerSet([In]  string argSetName, [In]  RT_PCB.TV6_Layer argActive, [In] ref RT_PCB.TV6_LayerSet argLayers, [In] [MarshalAs(UnmanagedType.I1)] bool argFromBot);
    [return:MarshalAs(UnmanagedType.I1)]
-   bool UpdateLayerSetV7([In]  string argSetName, [In]  RT_PCB.Basic.TV7_Layer argActive, [In] [MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayers, [In] [MarshalAs(UnmanagedType.I1)] bool argFromBot);
+   bool UpdateLayerSetV7([In]  string argSetName, [In]  Basic.TV7_Layer argActive, [In] [MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayers, [In] [MarshalAs(UnmanagedType.I1)] bool argFromBot);
    int MakeCurrent([In]  int argPos);
    /// <summary>
    /// Index range follows GetState_Count.

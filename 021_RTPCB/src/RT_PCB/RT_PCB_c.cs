@@ -69,6 +69,13 @@ namespace RT_PCB
 		eReliefConnectToPlane = 0x0,
 		eDirectConnectToPlane = 0x1,
 		eNoConnect = 0x2,
+		// Names the callers use for these members.
+		ePCS_Direct = eDirectConnectToPlane,
+		ePCS_NoConnect = eNoConnect,
+		ePCS_Relief = eReliefConnectToPlane,
+		ePlaneConnectStyle_Direct = eDirectConnectToPlane,
+		ePlaneConnectStyle_NoConnect = eNoConnect,
+		ePlaneConnectStyle_Relief = eReliefConnectToPlane,
 	}
 
 
@@ -76,6 +83,13 @@ namespace RT_PCB
 		ePlaneNoConnect = 0x0,
 		ePlaneReliefConnect = 0x1,
 		ePlaneDirectConnect = 0x2,
+		// Names the callers use for these members.
+		eDirectConnect = ePlaneDirectConnect,
+		eNoConnect = ePlaneNoConnect,
+		ePlaneConnection_Direct = ePlaneDirectConnect,
+		ePlaneConnection_NoConnect = ePlaneNoConnect,
+		ePlaneConnection_Relief = ePlaneReliefConnect,
+		eReliefConnect = ePlaneReliefConnect,
 	}
 
 
@@ -87,6 +101,10 @@ namespace RT_PCB
 		ePlaneDrawoOutlineLayerColoured = 0x0,
 		ePlaneDrawOutlineNetColoured = 0x1,
 		ePlaneDrawInvertedNetColoured = 0x2,
+		// Names the callers use for these members.
+		ePlaneDrawMode_OutlinedLayerColored = ePlaneDrawoOutlineLayerColoured,
+		ePlaneDrawMode_OutlinedNetColored = ePlaneDrawOutlineNetColoured,
+		ePlaneDrawMode_SolidNetColored = 3,
 	}
 
 
@@ -126,6 +144,13 @@ namespace RT_PCB
 		ePolyHHatch = 0x3,
 		ePolyNoHatch = 0x4,
 		ePolySolid = 0x5,
+		// Names the callers use for these members.
+		ePolyHatch_45Degree = 6,
+		ePolyHatch_90Degree = 7,
+		ePolyHatch_Horizontal = 8,
+		ePolyHatch_None = 9,
+		ePolyHatch_Solid = ePolySolid,
+		ePolyHatch_Vertical = 10,
 	}
 	#region TPolySegment
 	/// <summary>
@@ -207,6 +232,10 @@ namespace RT_PCB
 		eSignalLayerPolygon = 0x0,
 		eSplitPlanePolygon = 0x1,
 		eCoverlayOutlinePolygon = 0x2,
+		// Names the callers use for these members.
+		ePolygonType_Coverlay_Outline = eCoverlayOutlinePolygon,
+		ePolygonType_Polygon = 3,
+		ePolygonType_Split_Plane = eSplitPlanePolygon,
 	}
 
 
@@ -252,6 +281,19 @@ namespace RT_PCB
 		eRLRoute_45_Down = 0x9,
 		eRLRouteFanout = 0xA,
 		eRLRouteAuto = 0xB,
+		// Names the callers use for these members.
+		eRouteLayer_1_OClock = eRLRoute_1_OClock,
+		eRouteLayer_2_OClock = eRLRoute_2_OClock,
+		eRouteLayer_45_Down = eRLRoute_45_Down,
+		eRouteLayer_45_Up = eRLRoute_45_Up,
+		eRouteLayer_4_OClock = eRLRoute_4_OClock,
+		eRouteLayer_5_OClock = eRLRoute_5_OClock,
+		eRouteLayer_Any = 12,
+		eRouteLayer_Automatic = eRLRouteAuto,
+		eRouteLayer_Fan_Out = 13,
+		eRouteLayer_Horizontal = eRLRouteHorizontal,
+		eRouteLayer_Not_Used = eRLLayerNotUsed,
+		eRouteLayer_Vertical = eRLRouteVertical,
 	}
 
 
@@ -260,6 +302,11 @@ namespace RT_PCB
 		eViaBlindBuriedPair = 0x1,
 		eViaBlindBuriedAny = 0x2,
 		eViaNone = 0x3,
+		// Names the callers use for these members.
+		eRouteVia_Blind_Buried_Adjacent_Layers = 4,
+		eRouteVia_Blind_Buried_Any_Layer_Pair = 5,
+		eRouteVia_MicroVia = 6,
+		eRouteVia_ThroughHole = 7,
 	}
 
 
@@ -357,12 +404,68 @@ namespace RT_PCB
 		eRule_BackDrilling = 0x40,
 		eRule_Creepage = 0x41,
 		eRule_ReturnPath = 0x42,
+		// Names the callers use for these members.
+		eRule_AssemblyTestPointStyle = 67,
+		eRule_AssemblyTestPointUsage = 68,
+		eRule_ComponentOrientations = 69,
+		eRule_FlightTimeFalling = eRule_FlightTime_FallingEdge,
+		eRule_FlightTimeRising = eRule_FlightTime_RisingEdge,
+		eRule_MaxMinHoleToHoleClearance = 70,
+		eRule_OvershootFalling = eRule_Overshoot_FallingEdge,
+		eRule_OvershootRising = eRule_Overshoot_RisingEdge,
+		eRule_PCAD = 71,
+		eRule_PlaneClearance = eRule_PowerPlaneClearance,
+		eRule_PlaneConnect = eRule_PowerPlaneConnectStyle,
+		eRule_PolygonConnect = eRule_PolygonConnectStyle,
+		eRule_RoomDefinition = 72,
+		eRule_RoutingCorners = eRule_RoutingCornerStyle,
+		eRule_RoutingVias = eRule_RoutingViaStyle,
+		eRule_SMDEntryControl = 73,
+		eRule_SilkToSilkConstraint = 74,
+		eRule_SilkToSolderMaskConstraint = 75,
+		eRule_SlewRateFalling = 76,
+		eRule_SlewRateRising = 77,
+		eRule_UnRoutedNet = 78,
+		eRule_UndershootFalling = eRule_Undershoot_FallingEdge,
+		eRule_UndershootRising = eRule_Undershoot_RisingEdge,
+		eRule_UnpouredPolygon = 79,
+		// Names the callers use for these members.
+		eRule_AssemblyTestpointStyle = eRule_AssemblyTestPointStyle,
+		eRule_AssemblyTestpointUsage = eRule_AssemblyTestPointUsage,
+		eRule_CreepageDistance = 80,
+		eRule_DiffPairsRouting = eRule_DifferentialPairsRouting,
+		eRule_FabricationTestpointStyle = 81,
+		eRule_FabricationTestpointUsage = 82,
+		eRule_Flight_Time_Falling_Edge = eRule_FlightTime_FallingEdge,
+		eRule_Flight_Time_Rising_Edge = eRule_FlightTime_RisingEdge,
+		eRule_Height = eRule_MaxMinHeight,
+		eRule_ImpedanceConstraint = 83,
+		eRule_Layer_Stack = eRule_LayerStack,
+		eRule_Length = eRule_MatchedLengths,
+		eRule_MatchedNetLengths = 84,
+		eRule_MaxViaCount = eRule_MaximumViaCount,
+		eRule_MinimizeSolderMaskSlivers = 85,
+		eRule_PinHoleNotConnected = 86,
+		eRule_Plane = 87,
+		eRule_PlanePowerConnectStyle = eRule_PowerPlaneConnectStyle,
+		eRule_SMDEntry = eRule_SMDPADEntry,
+		eRule_Signal_Base_Value = eRule_SignalBaseValue,
+		eRule_Signal_Top_Value = eRule_SignalTopValue,
+		eRule_SilkToBoardRegionClearance = 88,
+		eRule_Slope_Falling_Edge = eRule_MaxSlope_FallingEdge,
+		eRule_Slope_Rising_Edge = eRule_MaxSlope_RisingEdge,
+		eRule_Supply_Nets = eRule_SupplyNets,
+		eRule_Testpoint = 89,
+		eRule_Width = eRule_MaxMinWidth,
 	}
 
 
 	public enum TRuleLayerKind : byte {
 		eRuleLayerKind_SameLayer = 0x0,
 		eRuleLayerKind_AdjacentLayer = 0x1,
+		// Names the callers use for these members.
+		eRuleKind_AdjacentLayers = 2,
+		eRuleKind_SameLayer = eRuleLayerKind_SameLayer,
 	}
 
 
@@ -447,6 +550,15 @@ namespace RT_PCB
 		eRuleObject_Fill = 0x5,
 		eRuleObject_Polygon = 0x6,
 		eRuleObject_KeepOut = 0x7,
+		// Names the callers use for these members.
+		eScopeObjectFill = eRuleObject_Fill,
+		eScopeObjectKeepOut = eRuleObject_KeepOut,
+		eScopeObjectNone = eRuleObject_None,
+		eScopeObjectPin = eRuleObject_Pin,
+		eScopeObjectPolygon = eRuleObject_Polygon,
+		eScopeObjectSmd = eRuleObject_Smd,
+		eScopeObjectVia = eRuleObject_Via,
+		eScopeObjectWire = eRuleObject_Wire,
 	}
 	#region TSerialParameters
 	/// <summary>
@@ -650,6 +762,17 @@ namespace RT_PCB
 		eRoundRectShape = 0x7,
 		eRotatedRectShape = 0x8,
 		eRoundedRectangular = 0x9,
+		// Names the callers use for these members.
+		eShape_Arc = eArcShape,
+		eShape_Circle = eCircleShape,
+		eShape_NoShape = eNoShape,
+		eShape_Octagonal = eOctagonal,
+		eShape_Rectangular = eRectangular,
+		eShape_RotatedRect = eRotatedRectShape,
+		eShape_Round = eRounded,
+		eShape_RoundRect = eRoundRectShape,
+		eShape_RoundedRectangle = eRoundedRectangular,
+		eShape_Terminator = eTerminator,
 	}
 
 
@@ -790,6 +913,9 @@ namespace RT_PCB
 	public enum TTestpointAllowedSide : byte {
 		eAllowTopSide = 0x0,
 		eAllowBottomSide = 0x1,
+		// Names the callers use for these members.
+		eAllow_Bottom = eAllowBottomSide,
+		eAllow_Top = eAllowTopSide,
 	}
 
 
@@ -829,6 +955,15 @@ namespace RT_PCB
 		eAutoPos_TopRight = 0x7,
 		eAutoPos_CenterRight = 0x8,
 		eAutoPos_BottomRight = 0x9,
+		// Names the callers use for these members.
+		eAutoPos_CenterBottom = eAutoPos_BottomCenter,
+		eAutoPos_CenterTop = eAutoPos_TopCenter,
+		eAutoPos_LeftBottom = eAutoPos_BottomLeft,
+		eAutoPos_LeftCenter = eAutoPos_CenterLeft,
+		eAutoPos_LeftTop = eAutoPos_TopLeft,
+		eAutoPos_RightBottom = eAutoPos_BottomRight,
+		eAutoPos_RightCenter = eAutoPos_CenterRight,
+		eAutoPos_RightTop = eAutoPos_TopRight,
 	}
 
 
@@ -849,6 +984,10 @@ namespace RT_PCB
 		trdRule = 0x0,
 		trdUser = 0x1,
 		trdDefault = 0x2,
+		// Names the callers use for these members.
+		eDefaultReliefProfile = 3,
+		eRuleDefinedReliefProfile = 4,
+		eUserDefinedReliefProfile = 5,
 	}
 
 
@@ -866,6 +1005,12 @@ namespace RT_PCB
 	public enum TUnit : byte {
 		eMetric = 0x0,
 		eImperial = 0x1,
+		// Names the callers use for these members.
+		eUnit_mil = 2,
+		eUnit_mm = 3,
+		// Names the callers use for these members.
+		Imperial = eImperial,
+		Metric = eMetric,
 	}
 
 
@@ -994,6 +1139,103 @@ namespace RT_PCB
 		eV6_GridColor10 = 0x50,
 		eV6_PadHoleLayer = 0x51,
 		eV6_ViaHoleLayer = 0x52,
+		// Names the callers use for these members.
+		eBackGroundLayer = eV6_BackGroundLayer,
+		eBottomLayer = eV6_BottomLayer,
+		eBottomOverlay = eV6_BottomOverlay,
+		eBottomPaste = eV6_BottomPaste,
+		eBottomSolder = eV6_BottomSolder,
+		eConnectLayer = eV6_ConnectLayer,
+		eDRCErrorLayer = eV6_DRCErrorLayer,
+		eDrillDrawing = eV6_DrillDrawing,
+		eDrillGuide = eV6_DrillGuide,
+		eGridColor1 = eV6_GridColor1,
+		eGridColor10 = eV6_GridColor10,
+		eHighlightLayer = eV6_HighlightLayer,
+		eInternalPlane1 = eV6_InternalPlane1,
+		eInternalPlane10 = eV6_InternalPlane10,
+		eInternalPlane11 = eV6_InternalPlane11,
+		eInternalPlane12 = eV6_InternalPlane12,
+		eInternalPlane13 = eV6_InternalPlane13,
+		eInternalPlane14 = eV6_InternalPlane14,
+		eInternalPlane15 = eV6_InternalPlane15,
+		eInternalPlane16 = eV6_InternalPlane16,
+		eInternalPlane2 = eV6_InternalPlane2,
+		eInternalPlane3 = eV6_InternalPlane3,
+		eInternalPlane4 = eV6_InternalPlane4,
+		eInternalPlane5 = eV6_InternalPlane5,
+		eInternalPlane6 = eV6_InternalPlane6,
+		eInternalPlane7 = eV6_InternalPlane7,
+		eInternalPlane8 = eV6_InternalPlane8,
+		eInternalPlane9 = eV6_InternalPlane9,
+		eKeepOutLayer = eV6_KeepOutLayer,
+		eMechanical1 = eV6_Mechanical1,
+		eMechanical10 = eV6_Mechanical10,
+		eMechanical11 = eV6_Mechanical11,
+		eMechanical12 = eV6_Mechanical12,
+		eMechanical13 = eV6_Mechanical13,
+		eMechanical14 = eV6_Mechanical14,
+		eMechanical15 = eV6_Mechanical15,
+		eMechanical16 = eV6_Mechanical16,
+		eMechanical2 = eV6_Mechanical2,
+		eMechanical3 = eV6_Mechanical3,
+		eMechanical4 = eV6_Mechanical4,
+		eMechanical5 = eV6_Mechanical5,
+		eMechanical6 = eV6_Mechanical6,
+		eMechanical7 = eV6_Mechanical7,
+		eMechanical8 = eV6_Mechanical8,
+		eMechanical9 = eV6_Mechanical9,
+		eMidLayer1 = eV6_MidLayer1,
+		eMidLayer10 = eV6_MidLayer10,
+		eMidLayer11 = eV6_MidLayer11,
+		eMidLayer12 = eV6_MidLayer12,
+		eMidLayer13 = eV6_MidLayer13,
+		eMidLayer14 = eV6_MidLayer14,
+		eMidLayer15 = eV6_MidLayer15,
+		eMidLayer16 = eV6_MidLayer16,
+		eMidLayer17 = eV6_MidLayer17,
+		eMidLayer18 = eV6_MidLayer18,
+		eMidLayer19 = eV6_MidLayer19,
+		eMidLayer2 = eV6_MidLayer2,
+		eMidLayer20 = eV6_MidLayer20,
+		eMidLayer21 = eV6_MidLayer21,
+		eMidLayer22 = eV6_MidLayer22,
+		eMidLayer23 = eV6_MidLayer23,
+		eMidLayer24 = eV6_MidLayer24,
+		eMidLayer25 = eV6_MidLayer25,
+		eMidLayer26 = eV6_MidLayer26,
+		eMidLayer27 = eV6_MidLayer27,
+		eMidLayer28 = eV6_MidLayer28,
+		eMidLayer29 = eV6_MidLayer29,
+		eMidLayer3 = eV6_MidLayer3,
+		eMidLayer30 = eV6_MidLayer30,
+		eMidLayer4 = eV6_MidLayer4,
+		eMidLayer5 = eV6_MidLayer5,
+		eMidLayer6 = eV6_MidLayer6,
+		eMidLayer7 = eV6_MidLayer7,
+		eMidLayer8 = eV6_MidLayer8,
+		eMidLayer9 = eV6_MidLayer9,
+		eMultiLayer = eV6_MultiLayer,
+		eNoLayer = eV6_NoLayer,
+		ePadHoleLayer = eV6_PadHoleLayer,
+		eTopLayer = eV6_TopLayer,
+		eTopOverlay = eV6_TopOverlay,
+		eTopPaste = eV6_TopPaste,
+		eTopSolder = eV6_TopSolder,
+		eViaHoleLayer = eV6_ViaHoleLayer,
+		// Names the callers use for these members.
+		eBackground = 83,
+		eDRCErrorMarkers = 84,
+		eSelectLayer = 85,
+		eV6_KeepOut = 86,
+		eV6_Melnotro_Layer_33 = 87,
+		eV6_Melnotro_Layer_34 = 88,
+		eV6_Melnotro_Layer_35 = 89,
+		eV6_Melnotro_Layer_36 = 90,
+		eV6_Melnotro_Layer_37 = 91,
+		eV6_Melnotro_Layer_38 = 92,
+		eVisibleGridOne = 93,
+		eVisibleGridTwo = 94,
 	}
 	#region TV6_PadCache
 	/// <summary>

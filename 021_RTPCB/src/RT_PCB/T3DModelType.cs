@@ -8,6 +8,8 @@ namespace RT_PCB
 		e3DModelType_Extruded,
 		e3DModelType_Generic,
 		e3DModelType_Cylinder,
-		e3DModelType_Sphere
+		e3DModelType_Sphere,
+		// Names the callers use for these members.
+		e3DModelType_Extrude = e3DModelType_Extruded,
 	}
 }

@@ -7,6 +7,10 @@ namespace RT_PCB
 	{
 		asMittered45DegreeLines,
 		asMitteredArcs,
-		asRounded
+		asRounded,
+		// Names the callers use for these members.
+		eAccordionStyle_MiteredWithArcs = 3,
+		eAccordionStyle_MiteredWithLines = 4,
+		eAccordionStyle_Rounded = asRounded,
 	}
 }

@@ -12,5 +12,11 @@ namespace RT_PCB
         BackdrillHole = 4,
         MicroVia = 5,
         SkipVia = 6,
+        // Names the callers use for these members.
+        eBlindAndBuriedVia = 7,
+        eMechanicalVia = 8,
+        eMicroVia = MicroVia,
+        eNestedMicroVia = 9,
+        eSingleLayerMode = 10,
     }
 }

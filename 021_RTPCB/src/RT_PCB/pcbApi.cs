@@ -284,7 +284,7 @@ namespace RT_PCB
         IntPtr GetState_DifferentialPair();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_InDifferentialPair();
-        RT_ClientServerInterface.TLiveHighlightMode GetState_LiveHighlightMode();
+        rt_basic.TLiveHighlightMode GetState_LiveHighlightMode();
         void SetState_Color(                UInt32 argColor);
         void SetState_Name(                 string argName);
         void SetState_ConnectsVisible(      [MarshalAs(UnmanagedType.I1)] bool argValue);
@@ -295,7 +295,7 @@ namespace RT_PCB
         void SetState_IsHighlighted(        [MarshalAs(UnmanagedType.I1)] bool argDummy);
         void SetState_LoopRemoval(          [MarshalAs(UnmanagedType.I1)] bool argValue);
         void SetState_DifferentialPair(     IntPtr argValue);
-        void SetState_LiveHighlightMode(    RT_ClientServerInterface.TLiveHighlightMode argValue);
+        void SetState_LiveHighlightMode(    rt_basic.TLiveHighlightMode argValue);
         void Rebuild();
         void HideNetConnects();
         void ShowNetConnects();

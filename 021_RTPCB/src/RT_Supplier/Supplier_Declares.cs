@@ -48,7 +48,14 @@ namespace RT_Supplier
         eLifecycleStatus_Production,
         eLifecycleStatus_NRND,
         eLifecycleStatus_EOL,
-        eLifecycleStatus_Obsolete
+        eLifecycleStatus_Obsolete,
+        // Names the callers use for these members.
+        tslsEOL = eLifecycleStatus_EOL,
+        tslsNewProduct = 6,
+        tslsNotRecForNewDesign = 7,
+        tslsObsolete = eLifecycleStatus_Obsolete,
+        tslsUnknown = eLifecycleStatus_Unknown,
+        tslsVolumeProduction = 8,
     }
 
     /// <summary>

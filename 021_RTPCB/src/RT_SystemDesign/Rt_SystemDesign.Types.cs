@@ -13,7 +13,25 @@ namespace Rt_SystemDesign
     public enum ObjectType : byte
     {
         Unknown, Module, ModuleEntry, Connection, FunctionalBlock, LinkedProperty, Line, Circle, Rectangle, Picture, Text,
-        Note, Document, DrawingObjects, ConnectionEntry, Arc, Region
+        Note, Document, DrawingObjects, ConnectionEntry, Arc, Region,
+        // Names the callers use for these members.
+        ASSEMBLY = 17,
+        BaseConnectionGroup = 18,
+        IDeDXMeGeometry = 19,
+        LineStyle = 20,
+        MODULE_ENTRY = 21,
+        NOTE_ELEMENT = 22,
+        ObjectSchipp = 23,
+        PICTURE = Picture,
+        RECTANGLE = Rectangle,
+        StringGraphic = 24,
+        eIDrawingObjectNote = 25,
+        eIDrawingObjectPicture = 26,
+        eIDrawingObjectRectangle = 27,
+        eIDrawingObjectText = 28,
+        eLineObject = Line,
+        eRegionObject = Region,
+        ellipse = 29,
     }
 
     /// <summary>
@@ -28,5 +46,12 @@ namespace Rt_SystemDesign
     }
 
     public enum SheetSizingMode { Standard, Custom, Template }
-    public enum SourceType { Local, Managed }
+    public enum SourceType { Local, Managed,
+    // Names the callers use for these members.
+    ExternalFile = 2,
+    File = 3,
+    ManagedDocument = 4,
+    Project = 5,
+    Version = 6,
+}
 }

@@ -207,5 +207,10 @@ namespace Rt_SystemDesign {
     public enum EntryType : int {
         Male = 0,
         Female = 1,
+        // Names the callers use for these members.
+        Input = 2,
+        Output = 3,
+        Plug = 4,
+        Socket = 5,
     }
 }

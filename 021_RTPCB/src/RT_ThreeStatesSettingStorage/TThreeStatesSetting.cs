@@ -12,6 +12,10 @@ namespace RT_ThreeStatesSettingStorage
 		/// </summary>
 		tssUserDefined,
 		tssAllOn,
-		tssAllOff
+		tssAllOff,
+		// Names the callers use for these members.
+		eAll_Off = tssAllOff,
+		eAll_On = tssAllOn,
+		eCustom = 3,
 	}
 }

@@ -3,6 +3,7 @@
 namespace RT_Workspace
 {
 	using System;
+	using RT_CommonInterfaces;
 	using System.Runtime.InteropServices;
 
 	/// <summary>

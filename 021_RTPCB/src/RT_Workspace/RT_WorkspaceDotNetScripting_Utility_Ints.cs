@@ -16,7 +16,10 @@ namespace RT_Workspace
         {
         eAddRemoveYes,
         eAddRemoveNo,
-        eAddRemoveBlankConditional
+        eAddRemoveBlankConditional,
+        // Names the callers use for these members.
+        eAdd = 3,
+        eRemove = 4,
         };
 
     public enum TChannelRoomNamingStyle
@@ -25,13 +28,23 @@ namespace RT_Workspace
         eChannelRoomNamingStyle_FlatAlphaWithNames,
         eChannelRoomNamingStyle_NumericNamePath,
         eChannelRoomNamingStyle_AlphaNamePath,
-        eChannelRoomNamingStyle_MixedNamePath
+        eChannelRoomNamingStyle_MixedNamePath,
+        // Names the callers use for these members.
+        csNaming_Both_AlphaNumeric = 5,
+        csNaming_PowerPort_AlphaNumeric = 6,
+        csNaming_PowerPort_AlphaNumeric_Alternating = 7,
+        csNaming_Separate_Numeric = 8,
+        eGenerateHierarchically = 9,
+        sCHANNEL_ROOM_NAMING_STYLE_COMPONENT_DESIGNATOR = 10,
+        sCHANNEL_ROOM_NAMING_STYLE_FULL_PATH = 11,
         };
 
     public enum TCompilationStage
         {
         eCompilationStage_Compiling,
-        eCompilationStage_Flattening
+        eCompilationStage_Flattening,
+        // Names the callers use for these members.
+        NoCompilationStage = 2,
         };
 
     /// <summary>
@@ -42,7 +55,9 @@ namespace RT_Workspace
         eCompile_None,
         eCompile_Document,
         eCompile_All,
-        eCompile_Smart
+        eCompile_Smart,
+        // Names the callers use for these members.
+        COMPILE_MODE_SINGLE_DOCUMENT = 4,
         };
 
     public enum TComponentKind
@@ -56,7 +71,17 @@ namespace RT_Workspace
         eComponentKind_NetTie_BOM,
         eComponentKind_NetTie_NoBOM,
         eComponentKind_Standard_NoBOM,
-        eComponentKind_Jumper
+        eComponentKind_Jumper,
+        // Names the callers use for these members.
+        TCK_Graphical = eComponentKind_Graphical,
+        dkComponentGraphical = eComponentKind_Graphical,
+        dkComponentMechanical = eComponentKind_Mechanical,
+        dkComponentNet = eComponentKind_NetTie_BOM,
+        eComponentKind_HarnessConnector = 7,
+        eComponentKind_JumperG = 8,
+        eComponentKind_Normal = 9,
+        eComponentKind_SignalHarness = 10,
+        eModeComponent = 11,
         };
 
     /// <summary>
@@ -84,7 +109,28 @@ namespace RT_Workspace
         eCC_SheetEntryBidirectional,
         eCC_SheetEntryUnspecified,
 
-        eCC_UnConnected
+        eCC_UnConnected,
+        // Names the callers use for these members.
+        CONNECTION_ALLOWED = 17,
+        ctBusConnect = 18,
+        ctNonBusConnectB = 19,
+        ctNonBusConnectC = 20,
+        ctNonBusConnectE = 21,
+        ctNonBusConnectI = 22,
+        ctNonBusConnectO = 23,
+        ctNonBusConnectP = 24,
+        ctNonBusConnectR = 25,
+        ctNonBusConnectZ = 26,
+        ctNonBusTristateB = 27,
+        ctNonBusTristateI = 28,
+        ctNonBusTristateO = 29,
+        ctNonBusTristateU = 30,
+        ctUnidirectionalBidir = 31,
+        ctUnidirectionalInput = 32,
+        ctUnidirectionalOutput = 33,
+        ctUnidirectionalUnknown = 34,
+        eConnMatWhiteSpace = 35,
+        eInvalidCode = 36,
         };
 
     /// <summary>
@@ -265,14 +311,19 @@ namespace RT_Workspace
         {
         eDocAnnotationScope_All,
         eDocAnnotationScope_IgnoreSelected,
-        eDocAnnotationScope_OnlySelected
+        eDocAnnotationScope_OnlySelected,
+        // Names the callers use for these members.
+        eScopeAll = eDocAnnotationScope_All,
         }
 
     public enum TDocAutoNetClassScope
         {
         eDocAutoNetClassScope_None,
         eDocAutoNetClassScope_LocalOnly,
-        eDocAutoNetClassScope_All
+        eDocAutoNetClassScope_All,
+        // Names the callers use for these members.
+        DocAutoNetClassScope_Project = 3,
+        DocAutoNetClassScope_SheetOnly = 4,
         }
 
 
@@ -291,7 +342,14 @@ namespace RT_Workspace
         {
         eECO_PerformAction,
         eECO_ValidateAction,
-        eECO_CheckSupportForAction
+        eECO_CheckSupportForAction,
+        // Names the callers use for these members.
+        Check = eECO_CheckSupportForAction,
+        DM_ALLOW = 3,
+        DM_COMMIT = 4,
+        DM_TEST = 5,
+        Perform = eECO_PerformAction,
+        Validation = eECO_ValidateAction,
         }
 
     /// <summary>
@@ -481,6 +539,146 @@ namespace RT_Workspace
         /// <summary>
         /// Last member; new error kinds go after this one to keep existing values fixed.
         /// </summary>
-        eError_FloatingDirectiveObject
+        eError_FloatingDirectiveObject,
+        // Names the callers use for these members.
+        BusSliceShortedWithNet = 125,
+        DuplicateComponentID = 126,
+        ERROR_UNKNOWN_ERROK_KIND = 127,
+        MULTIPLE_NET_NAMES = 128,
+        MULTIPLE_NET_NAMES_ON_NET = 129,
+        NETS_WITH_DIFFERENT_CONNECTION_CODES = 130,
+        NoCommonBusSliceWithBusSliceObject = 131,
+        NoCommonBusSliceWithWire = 132,
+        NonPartCompilesGenericUniqueIDAttachedObject = 133,
+        None = 134,
+        Ok = 135,
+        eAllMask = 136,
+        eErrKind_AcdObjectDirective = 137,
+        eErrKind_AmbiguousDeviceSheetPathResolution = 138,
+        eErrKind_AutomaticDesignatorToPhysicalPortDeviceReassignment = 139,
+        eErrKind_BROnNetAddToNet = 140,
+        eErrKind_BROnNetAddToSheet = 141,
+        eErrKind_BadComponentModelParameters = 142,
+        eErrKind_BadHiddenPinConnections = 143,
+        eErrKind_Bus_ContainsHarness = 144,
+        eErrKind_Bus_ElectricalType = 145,
+        eErrKind_Bus_GenericFirstIndex = 146,
+        eErrKind_Bus_GenericSecondIndex = 147,
+        eErrKind_Bus_IllegalDefinition = 148,
+        eErrKind_Bus_IndexOutOfRange = 149,
+        eErrKind_Bus_LabelOrder = 150,
+        eErrKind_Bus_Labeling = 151,
+        eErrKind_Bus_RangeValueError = 152,
+        eErrKind_Bus_SectionIndexOrder = 153,
+        eErrKind_Bus_SyntaxError = 154,
+        eErrKind_Bus_Width = 155,
+        eErrKind_CannotAddAlternateItem = 156,
+        eErrKind_CircularDocumentDependency = 157,
+        eErrKind_ComponentDeleted = 158,
+        eErrKind_ConflictingConstraints = 159,
+        eErrKind_ConnectorInstanceCreationFailure = 160,
+        eErrKind_ConstraintBoardInstanceNotFound = 161,
+        eErrKind_ConstraintConfigurationHasDuplicateBoardInstance = 162,
+        eErrKind_ConstraintHarnessConnectorWithoutConnector = 163,
+        eErrKind_DiffPairDuplicateNet = 164,
+        eErrKind_DiffPairMissingNegativeNet = 165,
+        eErrKind_DiffPairMissingPositiveNet = 166,
+        eErrKind_DiffPairNetNotConnectToDiffPairPin = 167,
+        eErrKind_DiffPairNotProperlyConnectedToDevice = 168,
+        eErrKind_DiffPairPolarityInversion = 169,
+        eErrKind_DifferentNetNames = 170,
+        eErrKind_DuplicateCodeEntryNames = 171,
+        eErrKind_DuplicateComponentImplementationPinsUsage = 172,
+        eErrKind_DuplicateComponentImplementations = 173,
+        eErrKind_DuplicateComponentModelName = 174,
+        eErrKind_DuplicateNetNames = 175,
+        eErrKind_DuplicatePartDesignator = 176,
+        eErrKind_DuplicatePins = 177,
+        eErrKind_DuplicatePortNames = 178,
+        eErrKind_DuplicateSheetEntries = 179,
+        eErrKind_DuplicateSheetSymbolName = 180,
+        eErrKind_DuplicateSubParts = 181,
+        eErrKind_EntryIsEmpty = 182,
+        eErrKind_ErrNetClosenessPossibleConflict = 183,
+        eErrKind_ErrNetInputFloat = 184,
+        eErrKind_ErrNetMultipleNames = 185,
+        eErrKind_ErrNetMultipleObjs = 186,
+        eErrKind_ErrNetNoDriver = 187,
+        eErrKind_ErrUnConnectedObjsInNet = 188,
+        eErrKind_ErrUnConnectedWires = 189,
+        eErrKind_ExternalNetNameAndSchematicNetNameAreNotMatched = 190,
+        eErrKind_ExtraPinInDisplayMode = 191,
+        eErrKind_FloatingNetLabel = 192,
+        eErrKind_FloatingPowerObject = 193,
+        eErrKind_FsmEngine_DuplicateStates = 194,
+        eErrKind_FsmEngine_MultipleTransitionBetweenStates = 195,
+        eErrKind_FsmEngine_NoDefaultStateSpecified = 196,
+        eErrKind_FsmEngine_NoInputTransitionToState = 197,
+        eErrKind_FsmEngine_NoOutputTransitionFromState = 198,
+        eErrKind_FsmEngine_TransitionWithNoCondition = 199,
+        eErrKind_FsmEngine_UnreachableStates = 200,
+        eErrKind_FsmEngine_UnusedPorts = 201,
+        eErrKind_GenericComponent = 202,
+        eErrKind_Harness_ConflictingDefinition = 203,
+        eErrKind_Harness_ConnectorLabelSyntax = 204,
+        eErrKind_Harness_ContainsBus = 205,
+        eErrKind_Harness_ContainsHarness = 206,
+        eErrKind_Harness_MissingHarnessType = 207,
+        eErrKind_Harness_MultipleHarnessType = 208,
+        eErrKind_Harness_UnknownHarnessType = 209,
+        eErrKind_HdlIdentifierIllegalCharRenamed = 210,
+        eErrKind_IdentifierCaseMismatch = 211,
+        eErrKind_InapplicableComponentRevisionState = 212,
+        eErrKind_IncoherentProjectVariantLinkError = 213,
+        eErrKind_MisconnectedBusWireObject = 214,
+        eErrKind_MisconnectedComponentImplementationPins = 215,
+        eErrKind_MismatchedPinVisibility = 216,
+        eErrKind_MissingComponentImplementationPins = 217,
+        eErrKind_MissingComponentModel = 218,
+        eErrKind_MissingComponentModelParameters = 219,
+        eErrKind_MissingComponentModels = 220,
+        eErrKind_MissingExportedFunction = 221,
+        eErrKind_MissingExportedFunctions = 222,
+        eErrKind_MissingModelEditor = 223,
+        eErrKind_MissingPinInDisplayMode = 224,
+        eErrKind_MissingTarget = 225,
+        eErrKind_ModelsFoundInDifferentModelLocations = 226,
+        eErrKind_MultiValueParameterKinds = 227,
+        eErrKind_MultiValueParameters = 228,
+        eErrKind_MultipleGlobalPowerObjectScope = 229,
+        eErrKind_MultipleOutputs = 230,
+        eErrKind_MultipleTargets = 231,
+        eErrKind_MultipleTopDocuments = 232,
+        eErrKind_Net_Param_IdMustNotBeNaN = 233,
+        eErrKind_Net_Param_ValueMustNotBeNaN = 234,
+        eErrKind_NoError = 235,
+        eErrKind_NoInput = 236,
+        eErrKind_NoMatedPart = 237,
+        eErrKind_NoNet = 238,
+        eErrKind_NoOutput = 239,
+        eErrKind_ObsoleteComponentRevision = 240,
+        eErrKind_Obus_ArbiterLoop = 241,
+        eErrKind_Obus_CascadedInterconnect = 242,
+        eErrKind_Obus_ForbiddenLink = 243,
+        eErrKind_Obus_IncorrectDataAddrWidth = 244,
+        eErrKind_OffGrid = 245,
+        eErrKind_OnePinNet = 246,
+        eErrKind_OutOfDateComponentRevision = 247,
+        eErrKind_OutsideSheet = 248,
+        eErrKind_PortLinkedToMissingParent = 249,
+        eErrKind_ReservedCodeEntryName = 250,
+        eErrKind_SheetEntry_LinkedTo_MissingSheet = 251,
+        eErrKind_SheetFileMultipleUsage = 252,
+        eErrKind_SheetNamesClash = 253,
+        eErrKind_SheetSymbolMissingChildHdlEntityPort = 254,
+        eErrKind_SheetSymbolMissingChildProject = 255,
+        eErrKind_SheetSymbolMissingChildSheet = 256,
+        eErrKind_UnDesignatedPart = 257,
+        eErrKind_UniqueIdError = 258,
+        eErrKind_UnresolvedConflict = 259,
+        eErrKind_UnsupportedId_MultiChannel_Alternate_Item = 260,
+        eErrKind_UnusedSubpartInComponent = 261,
+        eHasNoError = 262,
+        eNoError = eError_NoError,
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using rt_basic = Rt_Basic;
 using RT_Workspace;
 
 namespace Rt_Schematic

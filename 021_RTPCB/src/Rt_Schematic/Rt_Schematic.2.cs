@@ -47,6 +47,51 @@ namespace Rt_Schematic {
         eRotate180 = 2,
         
         eRotate270 = 3,
+        // Names the callers use for these members.
+        NO_ROTATION = 4,
+        R0 = 5,
+        R180 = 6,
+        R270 = 7,
+        R90 = 8,
+        ROTATE_BY_180_DEGREE = 9,
+        ROTATE_BY_270_DEGREE = 10,
+        ROTATE_BY_90_DEGREE = 11,
+        Rotate0 = eRotate0,
+        RotateBy90_eRotate0 = 12,
+        Rotated0 = eRotate0,
+        Rotated180 = eRotate180,
+        Rotated270 = eRotate270,
+        Rotated90 = eRotate90,
+        SCH_ROTATE90_180 = eRotate180,
+        SCH_ROTATE90_270 = eRotate270,
+        SCH_ROTATE90_90 = eRotate90,
+        T_180 = eRotate180,
+        T_270 = eRotate270,
+        T_90 = 13,
+        _R0 = 14,
+        _R180 = 15,
+        _R270 = 16,
+        _R90 = 17,
+        e0Degrees = 18,
+        e0Rotate = eRotate0,
+        e180Degrees = 19,
+        e270Degrees = 20,
+        e90Degrees = 21,
+        eRotate90DegreesClockwise = 22,
+        eRotate90DegreesCounterClockwise = 23,
+        eRotateBy180 = eRotate180,
+        eRotateBy180Degrees = 24,
+        eRotateBy270 = eRotate270,
+        eRotateBy90 = eRotate90,
+        eRotateBy90_CurrentPlus180 = 25,
+        eRotateBy90_CurrentPlus270 = 26,
+        eRotateBy90_CurrentPlus90 = 27,
+        e_Rotate0 = eRotate0,
+        e_Rotate90 = eRotate90,
+        r0 = eRotate0,
+        r180 = eRotate180,
+        smR0 = 28,
+        smR90 = 29,
     }
     
     public enum TSchCommandType : int {
@@ -72,6 +117,10 @@ namespace Rt_Schematic {
         eComponentUpdate = 9,
         
         eFlipSheetSymbol = 10,
+        // Names the callers use for these members.
+        MOVE = 11,
+        eSchCommandTypeRouting = 12,
+        sctNone = 13,
     }
     
     public enum TSchDropAction : int {
@@ -123,6 +172,13 @@ namespace Rt_Schematic {
         eSheetStandard = 0,
         
         eSheetAnsi = 1,
+        // Names the callers use for these members.
+        SDBS_BorderStyle = 2,
+        SheetDocumentBorderStyle_MELNOTRO_A = 3,
+        eBorderLine = 4,
+        eBorderStyle_BothDigits = 5,
+        eDocumentBorderStyle_BorderOnly = 6,
+        eSheetBorder = 7,
     }
     
     public enum TSheetOrientation : int {
@@ -130,6 +186,12 @@ namespace Rt_Schematic {
         eLandscape = 0,
         
         ePortrait = 1,
+        // Names the callers use for these members.
+        Orientation_90Degrees = 2,
+        SO_Landscape = eLandscape,
+        eHORIZONTAL = 3,
+        eSheetOrientation_Landscape = eLandscape,
+        eSheet_Portrait = ePortrait,
     }
     
     public enum TSheetReferenceZoneStyle : int {
@@ -137,6 +199,10 @@ namespace Rt_Schematic {
         eSheetReferenceZone_Default = 0,
         
         eSheetReferenceZone_ASME = 1,
+        // Names the callers use for these members.
+        eRefZoneBorder = 2,
+        eReferenceZoneStyle_ARdotA0dots20 = 3,
+        eSheetReferenceZoneStyle_Zipzone = 4,
     }
     
     /// <summary>
@@ -180,6 +246,39 @@ namespace Rt_Schematic {
         eSheetOrcadD = 16,
         
         eSheetOrcadE = 17,
+        // Names the callers use for these members.
+        cSheetStyleA = eSheetA,
+        cSheetStyleARibbon = 18,
+        cSheetStyleB = eSheetB,
+        cSheetStyleBRibbon = 19,
+        cSheetStyleC = eSheetC,
+        cSheetStyleCRibbon = 20,
+        cSheetStyleD = eSheetD,
+        cSheetStyleDRibbon = 21,
+        cSheetStyleE = eSheetE,
+        cSheetStyleERibbon = 22,
+        cSheetStyleFRibbon = 23,
+        cSheetStyleGRibbon = 24,
+        cSheetStyleHRibbon = 25,
+        eSheetSizeA4 = 26,
+        ssA = eSheetA,
+        ssA0 = eSheetA0,
+        ssA1 = eSheetA1,
+        ssA2 = eSheetA2,
+        ssA3 = eSheetA3,
+        ssA4 = eSheetA4,
+        ssB = eSheetB,
+        ssC = eSheetC,
+        ssD = eSheetD,
+        ssE = eSheetE,
+        ssLegal = eSheetLegal,
+        ssLetter = eSheetLetter,
+        ssOrCadA = 27,
+        ssOrCadB = 28,
+        ssOrCadC = 29,
+        ssOrCadD = 30,
+        ssOrCadE = 31,
+        ssTabloid = eSheetTabloid,
     }
     
     public enum TSheetSymbolType : int {
@@ -189,6 +288,19 @@ namespace Rt_Schematic {
         eSheetSymbolType_DeviceSheet = 1,
         
         eSheetSymbolType_DesignItem = 2,
+        // Names the callers use for these members.
+        DEVICE_SHEET_SYMBOL = 3,
+        IMAGE_SHEET_SYMBOL = 4,
+        Normal = eSheetSymbolType_Normal,
+        TSheetSymbolType_DeviceSheet = 5,
+        TSheetSymbolType_ManagedSheet = 6,
+        TSheetSymbolType_Normal = 7,
+        TSheetSymbolType_TRegular = 8,
+        eAsVaultManagedChildSheet = 9,
+        eDeviceSheet = eSheetSymbolType_DeviceSheet,
+        eDeviceSheet_Bold = 10,
+        eVHRDL = 11,
+        sstInvalid = 12,
     }
     
     public enum TShowCutterBoxMode : int {
@@ -273,6 +385,9 @@ namespace Rt_Schematic {
         ePowerLayer3 = 20,
         
         ePowerLayer4 = 21,
+        // Names the callers use for these members.
+        BOTTOM_LAYER = 22,
+        TOP_LAYER = 23,
     }
     
     public enum TSize : int {
@@ -284,6 +399,23 @@ namespace Rt_Schematic {
         eMedium = 2,
         
         eLarge = 3,
+        // Names the callers use for these members.
+        Large = eLarge,
+        Normal = 4,
+        Small = eSmall,
+        Smallest = eSmall,
+        TSize_Small = eSmall,
+        _Large = eLarge,
+        _Medium = eMedium,
+        _Small = eSmall,
+        _Smallest = eSmall,
+        eJunctionMedium = 5,
+        eJunctionSmall = 6,
+        eMediumSize = eMedium,
+        eNoSize = 7,
+        eSmallSize = eSmall,
+        eZero = eZeroSize,
+        sMedium = eMedium,
     }
     
     public enum TSourceChangeAction : int {
@@ -295,6 +427,9 @@ namespace Rt_Schematic {
         eSkip = 2,
         
         eSelectNew = 3,
+        // Names the callers use for these members.
+        eDoNothing = 4,
+        eNone = 5,
     }
     
     /// <summary>
@@ -320,6 +455,8 @@ namespace Rt_Schematic {
         eStdLogic_Weak1 = 7,
         
         eStdLogic_DontCare = 8,
+        // Names the callers use for these members.
+        eStdLogic_U = 9,
     }
     
     public enum TStringIncrementStyle : int {
@@ -338,6 +475,8 @@ namespace Rt_Schematic {
         eSuperScript_Always = 1,
         
         eSuperScript_Smart = 2,
+        // Names the callers use for these members.
+        eNotationMode_Proposed = 3,
     }
     
     public enum TTemplateUpdateAction : int {
@@ -372,6 +511,13 @@ namespace Rt_Schematic {
         eTextHorzAnchor_Left = 2,
         
         eTextHorzAnchor_Right = 3,
+        // Names the callers use for these members.
+        eBottomAnchor = 4,
+        eCenterAnchor = 5,
+        eHorzAnchorLeft = eTextHorzAnchor_Left,
+        eLeftAnchor = eTextHorzAnchor_Left,
+        eRightAnchor = eTextHorzAnchor_Right,
+        eTextHAnchor_Left = 6,
     }
     
     /// <summary>
@@ -397,6 +543,10 @@ namespace Rt_Schematic {
         eJustify_TopCenter = 7,
         
         eJustify_TopRight = 8,
+        // Names the callers use for these members.
+        eBottomCenter = eJustify_BottomCenter,
+        eBottomLeft = eJustify_BottomLeft,
+        eTextJustify_BottomLeft = 9,
     }
     
     public enum TTextVertAnchor : int {
@@ -408,6 +558,13 @@ namespace Rt_Schematic {
         eTextVertAnchor_Top = 2,
         
         eTextVertAnchor_Bottom = 3,
+        // Names the callers use for these members.
+        eCenterAnchor = 4,
+        eFullJustify = 5,
+        eLeftAnchor = 6,
+        eRightAnchor = 7,
+        eTextVAnchor_Top = 8,
+        eVertAnchorBaseline = 9,
     }
     
     /// <summary>
@@ -431,6 +588,25 @@ namespace Rt_Schematic {
         eAutoImperial = 6,
         
         eAutoMetric = 7,
+        // Names the callers use for these members.
+        Mils = eMil,
+        cuMils = eMil,
+        cuMm = eMM,
+        eImperial = eAutoImperial,
+        eMetric = eAutoMetric,
+        eUnitAny = 8,
+        eUnit_AutoImperial = eAutoImperial,
+        eUnit_DXP = eDXP,
+        eUnit_IMPERIAL = eAutoImperial,
+        eUnit_Inch = 9,
+        eUnit_METRIC = eAutoMetric,
+        eUnit_MIL = eMil,
+        eUnit_MM = eMM,
+        eUnit_Mil = eMil,
+        eUnit_None = 10,
+        eUnit_SI_FACTOR10 = 11,
+        eUnit_SI_MILS = 12,
+        eUnit_SI_TENTHS = 13,
     }
     
     public enum TUnitSystem : int {
@@ -438,6 +614,14 @@ namespace Rt_Schematic {
         eImperial = 0,
         
         eMetric = 1,
+        // Names the callers use for these members.
+        Mils = 2,
+        cusImperial = eImperial,
+        eUnitImperial = eImperial,
+        eUnitMetric = eMetric,
+        eUnitSystem_Imperial = eImperial,
+        eUnitSystem_Metric = eMetric,
+        eUnitSystem_mils = 3,
     }
     
     public enum TUpdatePartTarget : int {
@@ -472,5 +656,7 @@ namespace Rt_Schematic {
         eDotGrid = 0,
         
         eLineGrid = 1,
+        // Names the callers use for these members.
+        eVGridLines = 2,
     }
 }

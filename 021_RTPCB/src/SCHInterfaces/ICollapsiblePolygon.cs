@@ -3,6 +3,7 @@ namespace SCHInterfaces
     using Basic;
     using rt_basic;
     using Rt_Schematic;
+    using TSize = Rt_Schematic.TSize;
     using RT_SafeInterfaceList;
     using RT_SchDataModel;
     using RT_Workspace;

@@ -8,6 +8,7 @@ namespace SCHInterfaces
   using RT_Workspace;
   using Basic;
   using Rt_Schematic;
+  using TSize = Rt_Schematic.TSize;
 
   /// <summary>
   /// The IID is fixed for COM clients; changing it breaks every native caller bound to this

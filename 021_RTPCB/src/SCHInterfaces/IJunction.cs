@@ -2,6 +2,7 @@ namespace SCHInterfaces
 {
   using System.Runtime.InteropServices;
   using Rt_Schematic;
+  using TSize = Rt_Schematic.TSize;
   using rt_basic;
 
   /// <summary>

@@ -11,7 +11,7 @@ namespace SCHInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("05B5327D-BCAC-4D0D-BD43-C260D9719661")]
     public interface IRectangle
-      : rt_basic.IGraphicalObject, Rt_Schematic.IBasicContainer
+      : IGraphicalObject, IBasicContainer
     {
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace SCHInterfaces
         void SetState_GeneralField2([In] [MarshalAs(UnmanagedType.U2)] UInt16 argValue);
         void SetState_LongGeneralField([In] [MarshalAs(UnmanagedType.I4)] Int32 argValue);
         void SetState_LongGeneralField2([In] [MarshalAs(UnmanagedType.I4)] Int32 argValue);
-        void SetState_GraphicalObjectField([In] [MarshalAs(UnmanagedType.Interface)] rt_basic.IGraphicalObject argValue);
+        void SetState_GraphicalObjectField([In] [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argValue);
         /// <summary>
         /// I1 marshals bool as a single byte, not the default 4-byte Win32 BOOL. Every bool in this
         /// interface uses the same width so both sides agree.
@@ -49,15 +49,15 @@ namespace SCHInterfaces
         /// </summary>
         Rt_Schematic.TObjectId GetState_ObjectId();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer GetState_Original();
+        IBasicContainer GetState_Original();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer GetState_Container();
+        IBasicContainer GetState_Container();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer GetState_OriginalContainer();
+        IBasicContainer GetState_OriginalContainer();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer GetState_TopMostContainer();
+        IBasicContainer GetState_TopMostContainer();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer GetState_OriginalTopMostContainer();
+        IBasicContainer GetState_OriginalTopMostContainer();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_IsInContainer();
         /// <summary>
@@ -73,7 +73,7 @@ namespace SCHInterfaces
         Int32 GetState_LongGeneralField();
         Int32 GetState_LongGeneralField2();
         [return: MarshalAs(UnmanagedType.Interface)]
-        rt_basic.IGraphicalObject GetState_GraphicalObjectField();
+        IGraphicalObject GetState_GraphicalObjectField();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_IsAccessible();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -86,7 +86,7 @@ namespace SCHInterfaces
         bool GetState_OwnerIndexForSaveAdditionalList();
         Int32 GetState_IndexAtDeletion();
         [return: MarshalAs(UnmanagedType.Interface)]
-        rt_basic.IGraphicalObject GetState_GraphicalContainer();
+        IGraphicalObject GetState_GraphicalContainer();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_IgnoreOnLoad();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -97,27 +97,27 @@ namespace SCHInterfaces
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetState_Handle();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer I_Replicate_SetOriginal();
+        IBasicContainer I_Replicate_SetOriginal();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer I_Replicate_ForgetOriginal();
+        IBasicContainer I_Replicate_ForgetOriginal();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.IBasicContainer I_Replicate_TransferOriginal();
+        IBasicContainer I_Replicate_TransferOriginal();
         /// <summary>
         /// Interface arguments travel as COM pointers, so the object passed in must itself be
         /// COM-visible.
         /// </summary>
-        void I_RestoreFromCopy([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argCopyContainer);
-        void I_CopyTo_ForgetOriginal([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argContainer);
-        void I_CopyTo_KeepOriginal([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argContainer);
-        Int32 I_IndexOfObject([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
-        void AddContainedObject([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
-        void RemoveContainedObject([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
-        void InsertObjectAt([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject, [In] [MarshalAs(UnmanagedType.I4)] Int32 argi);
+        void I_RestoreFromCopy([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argCopyContainer);
+        void I_CopyTo_ForgetOriginal([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
+        void I_CopyTo_KeepOriginal([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
+        Int32 I_IndexOfObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void AddContainedObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void RemoveContainedObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void InsertObjectAt([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject, [In] [MarshalAs(UnmanagedType.I4)] Int32 argi);
         void RestoreOriginal();
         [return: MarshalAs(UnmanagedType.I1)]
-        bool IsContainedIn([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
+        bool IsContainedIn([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
         [return: MarshalAs(UnmanagedType.I1)]
-        bool ContainsAsFieldObject([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
+        bool ContainsAsFieldObject([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
         void DeleteAll();
         void FreeAllContainedObjects();
         /// <summary>
@@ -144,31 +144,31 @@ namespace SCHInterfaces
         void ResetUniqueIds();
         Int32 ObjectsCount();
         Int32 ObjectsCount_AllLevels();
-        void MoveObjectToIndex([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject, [In] [MarshalAs(UnmanagedType.I4)] Int32 argIndex);
-        void MoveObjectToEnd([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
-        void MoveObjectToBeginning([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObject);
-        void MoveObjectBehindReference([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argReferenceObject);
-        void MoveObjectBeforeReference([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argReferenceObject);
+        void MoveObjectToIndex([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject, [In] [MarshalAs(UnmanagedType.I4)] Int32 argIndex);
+        void MoveObjectToEnd([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void MoveObjectToBeginning([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObject);
+        void MoveObjectBehindReference([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argReferenceObject);
+        void MoveObjectBeforeReference([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argObjectToMove, [In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argReferenceObject);
         void SetOwnerContainerForFieldObjects();
         void GetIteratedObjects([In] Rt_Schematic.TIterationDepth argIterationDepth,
       [In] [MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argList);
         void AddAllToListForSave([MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argOldObjectsList, [MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argNewObjectsList);
         void AddAllToListForSave_Additional([MarshalAs(UnmanagedType.Interface)] RT_SafeInterfaceList.ISafeInterfaceList argList);
         [return: MarshalAs(UnmanagedType.I1)]
-        bool ObjectAttributesSame([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argG, [In] [MarshalAs(UnmanagedType.I1)] bool argSkipServerParameters);
+        bool ObjectAttributesSame([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argG, [In] [MarshalAs(UnmanagedType.I1)] bool argSkipServerParameters);
         /// <summary>
         /// The string is passed by reference so the callee can write the difference text back. The
         /// Int32 return is the result count or code from the native side.
         /// </summary>
-        Int32 ReportAttributesDifferences([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argG, [In] [MarshalAs(UnmanagedType.I1)] bool argIgnoreSpatialAttributes, [MarshalAs(UnmanagedType.BStr)] ref string argDiffDescription);
+        Int32 ReportAttributesDifferences([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argG, [In] [MarshalAs(UnmanagedType.I1)] bool argIgnoreSpatialAttributes, [MarshalAs(UnmanagedType.BStr)] ref string argDiffDescription);
         void ExportToDebug();
-        void SetOwnerContainerFor([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argContainer);
+        void SetOwnerContainerFor([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argContainer);
         void BeforeRemoveAsContainedObject();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.ISchDocument GetDocument();
+        ISchDocument GetDocument();
         [return: MarshalAs(UnmanagedType.Interface)]
-        Rt_Schematic.ISchDocument GetOwnerDocumentExt();
-        void CopyUniqueIds([In] [MarshalAs(UnmanagedType.Interface)] Rt_Schematic.IBasicContainer argSourceContainer);
+        ISchDocument GetOwnerDocumentExt();
+        void CopyUniqueIds([In] [MarshalAs(UnmanagedType.Interface)] IBasicContainer argSourceContainer);
         void DestroyObject();
         /// <summary>
         /// Last member of the container block. The graphical-object block starts at the next
@@ -290,8 +290,8 @@ namespace SCHInterfaces
         void Mirror([In] rt_basic.TLocation argxis);
         [return: MarshalAs(UnmanagedType.I1)]
         bool SetState_FromParameters([In] [MarshalAs(UnmanagedType.BStr)] string argParameters);
-        void InitiatePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] rt_basic.IGraphicalObject argGraphicalObject);
-        void FinalizePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] rt_basic.IGraphicalObject argGraphicalObject);
+        void InitiatePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argGraphicalObject);
+        void FinalizePlacementProcess([In] [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argGraphicalObject);
         void SetState_SelectionFlag([In] [MarshalAs(UnmanagedType.I1)] bool argB);
         void SetSelectionWithHitLocation([In] [MarshalAs(UnmanagedType.I1)] bool argValue, [In] rt_basic.TLocation argLocation);
         void ShiftPositionByXY([In] [MarshalAs(UnmanagedType.I4)] Int32 argX, [In] [MarshalAs(UnmanagedType.I4)] Int32 argY);

@@ -67,6 +67,8 @@ namespace SCHInterfaces {
         mkInfo,
         mkWarning,
         mkError,
+        // Names the callers use for these members.
+        eMessageKind_Warning = mkWarning,
     }
     
     /// <summary>

@@ -144,6 +144,13 @@ namespace xPCBTypes
         eNetNamesDisplay_DoNotDisplay = 0,
         eNetNamesDisplay_SingleAndCentered = 1,
         eNetNamesDisplay_Repeated = 2,
+        // Names the callers use for these members.
+        eDisplayNetNamesOnTracksKind_DoNotDisplay = eNetNamesDisplay_DoNotDisplay,
+        eDisplayNetNamesOnTracksKind_Repeated = eNetNamesDisplay_Repeated,
+        eDisplayNetNamesOnTracksKind_SingleAndCentered = eNetNamesDisplay_SingleAndCentered,
+        // Names the callers use for these members.
+        eShowNetNamesOnTracksKind_Repeated = 3,
+        eShowNetNamesOnTracksKind_Single = 4,
     }
 
     public enum TDrawGridMode : byte
@@ -417,6 +424,10 @@ namespace xPCBTypes
         eGraphicalView_Normal = 0,
         eGraphicalView_Masked = 1,
         eGraphicalView_Dim = 2,
+        // Names the callers use for these members.
+        eMaskHighlightKind_Dim = 3,
+        eMaskHighlightKind_Mask = 4,
+        eMaskHighlightKind_Normal = 5,
     }
 
     /// <summary>

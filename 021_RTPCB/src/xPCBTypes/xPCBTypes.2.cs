@@ -90,7 +90,11 @@ namespace xPCBTypes
         /// </summary>
         eViewUnits_Imperial = 0,
         eViewUnits_Metric = 1,
-        eViewUnits_Both = 2
+        eViewUnits_Both = 2,
+        // Names the callers use for these members.
+        eBoth = eViewUnits_Both,
+        eImperial = eViewUnits_Imperial,
+        eMetric = eViewUnits_Metric,
     }
 
     public enum TViewState : byte

@@ -7,4 +7,7 @@ public enum TMBAMateOrientation : byte
 {
     moOutsideOutside,
     moOutsideInside,
+    // Names the callers use for these members.
+    MCMA_Orientation_Horizontal = 2,
+    MCMA_Orientation_Vertical = 3,
 }

@@ -26,4 +26,11 @@ public enum TMBAObjectKind : byte
     okMate,
     okMatingItem,
     okFace,
+    // Names the callers use for these members.
+    Group = 20,
+    MBAOK_FOOTPRINT = okFootprint,
+    Part = okPart,
+    _MBA_ObjectKind_Undefined_ = 21,
+    ePart = okPart,
+    kObject2Document = 22,
 }

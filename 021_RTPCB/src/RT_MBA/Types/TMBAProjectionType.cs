@@ -7,4 +7,8 @@ public enum TMBAProjectionType : byte
 {
     ptPerspective,
     ptOrthographic,
+    // Names the callers use for these members.
+    ProjectionType_Ortho = ptOrthographic,
+    ProjectionType_Persp = ptPerspective,
+    clptOrthogal = ptOrthographic,
 }

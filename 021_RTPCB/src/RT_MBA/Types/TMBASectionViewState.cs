@@ -8,4 +8,9 @@ public enum TMBASectionViewState : byte
     svOn,
     svFixed,
     svOff,
+    // Names the callers use for these members.
+    Available = 3,
+    Changing = 4,
+    Disable = 5,
+    clvsFullBoard = 6,
 }

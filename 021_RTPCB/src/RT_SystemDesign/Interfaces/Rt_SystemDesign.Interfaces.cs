@@ -26,7 +26,9 @@ namespace Rt_SystemDesign.Interfaces
     /// </summary>
     public enum TSdConflictKind
     {
-        sdckConflict_PinNetName = 0
+        sdckConflict_PinNetName = 0,
+        // Names the callers use for these members.
+        Conflict_PinNetName = sdckConflict_PinNetName,
     }
 
     /// <summary>

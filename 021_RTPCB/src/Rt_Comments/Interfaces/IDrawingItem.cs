@@ -8,6 +8,8 @@ namespace Rt_Comments.Interfaces
         /// Values start at 1; zero is not a defined item type.
         /// </summary>
         ditPolyline = 1,
+        // Names the callers use for these members.
+        eDrawingItemType_Polyline = ditPolyline,
     };
 
     public enum TDrawingLineSize
@@ -19,6 +21,8 @@ namespace Rt_Comments.Interfaces
         dlsSmall = 1,
         dlsMedium = 2,
         dlsLarge = 3,
+        // Names the callers use for these members.
+        dlsNormal = 4,
     };
 
 /// <summary>

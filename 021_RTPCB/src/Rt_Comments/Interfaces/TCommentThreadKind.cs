@@ -13,5 +13,12 @@ namespace Rt_Comments.Interfaces
         ctkPoint = 1,
         ctkArea = 2,
         ctkObject = 3,
+        // Names the callers use for these members.
+        CTKT_Component = 4,
+        CTKT_Wire = 5,
+        ctkDesign = 6,
+        ctkObjectSchematic = 7,
+        ctkText = 8,
+        eThreadKind_Graphical = 9,
     };
 }

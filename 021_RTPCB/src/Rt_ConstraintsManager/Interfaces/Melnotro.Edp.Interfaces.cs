@@ -128,6 +128,9 @@ namespace Rt_ComponentLibrary
     {
         eSystemModel_SchLib = 0,
         eSystemModel_PcbLib = 1,
+        // Names the callers use for these members.
+        eModel_PCBLIB = eSystemModel_PcbLib,
+        eModel_SCHLIB = eSystemModel_SchLib,
     }
     /// <summary>
     /// One-byte enum; the numbers 0 and 1 are the values passed across the boundary.
@@ -136,6 +139,9 @@ namespace Rt_ComponentLibrary
     {
         eSystemParameter_Comment = 0,
         eSystemParameter_Description = 1,
+        // Names the callers use for these members.
+        eComment = eSystemParameter_Comment,
+        eDescription = eSystemParameter_Description,
     }
     /// <summary>
     /// Sequential layout with Pack = 8 must match the native record; the order and number of the

@@ -16,7 +16,9 @@ public enum TLayerStackDocumentFormat
   /// integers. The same holds for every enum in these declarations.
   /// </summary>
   dfDefault = 0,
-  dfXml = 1
+  dfXml = 1,
+  // Names the callers use for these members.
+  lsdfXml = dfXml,
 }
 
 
@@ -324,7 +326,17 @@ public enum TPinReportFileKind
   prfk_Melnotro = 1,
   prfk_Altera = 2,
   prfk_Xilinx = 3,
-  prfk_ISE = 4
+  prfk_ISE = 4,
+  // Names the callers use for these members.
+  Altera = prfk_Altera,
+  CSV_Melnotro = prfk_Melnotro,
+  ISE = prfk_ISE,
+  Melnotro = prfk_Melnotro,
+  Undefined = 5,
+  Unknown = prfk_Unknown,
+  Xilinx = prfk_Xilinx,
+  XilinxISE = 6,
+  eKind_Unknown = prfk_Unknown,
 }
 
 
@@ -341,7 +353,30 @@ public enum TPinReportFileFieldKind
   prff_VrefPin = 8,
   prff_ClkPin = 9,
   prff_ConfigPin = 10,
-  prff_SpecialPin = 11
+  prff_SpecialPin = 11,
+  // Names the callers use for these members.
+  BankNumber = 12,
+  CurrentStrength = 13,
+  DefaultIoStandard = 14,
+  DiffPair = prff_DiffPair,
+  DifferentialPair = prff_DiffPair,
+  IoBank = prff_IoBank,
+  IoStandard = prff_IoStandard,
+  Location = 15,
+  MelnotroPinType_CLK = 16,
+  MelnotroPinType_Config = 17,
+  MelnotroPinType_IOPin = 18,
+  MelnotroPinType_Special = 19,
+  MelnotroPinType_VREF = 20,
+  NetName = prff_NetName,
+  NetNameMapped = 21,
+  Pin = 22,
+  PinName = prff_NetName,
+  PullResistor = 23,
+  Slew = prff_SlewRate,
+  SlewRate = prff_SlewRate,
+  Strength = prff_DriveStrength,
+  VccVolt = 24,
 }
 
 

@@ -1,6 +1,7 @@
 using System;
 using EdpParameterManagerInterface;
 using Rt_Schematic;
+using TObjectId = Rt_Schematic.TObjectId;
 using Pcbtypes;
 using RT_PCB;
 using RT_Workspace;

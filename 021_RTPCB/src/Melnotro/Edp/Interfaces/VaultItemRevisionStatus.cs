@@ -24,6 +24,11 @@ namespace Melnotro.Edp.Interfaces
         /// <summary>
         /// Revision is unknown for the current setup
         /// </summary>
-        Unknown
+        Unknown,
+        // Names the callers use for these members.
+        Latest = 4,
+        NotApplicable = 5,
+        NotFound = 6,
+        Obsoleted = 7,
     }
 }

@@ -13,7 +13,17 @@ namespace Melnotro.Edp.Interfaces.WorkspaceManager {
 	{
 		eNTUnknown,
 		eNTPositiveNet,
-		eNTNegativeNet
+		eNTNegativeNet,
+		// Names the callers use for these members.
+		eDiffPairNetType_Negative = eNTNegativeNet,
+		eDiffPairNetType_Positive = eNTPositiveNet,
+		eDiffPairNetType_Unknown = eNTUnknown,
+		// Names the callers use for these members.
+		DIFF_NEGATIVE = eDiffPairNetType_Negative,
+		DIFF_NOT = 3,
+		DIFF_POSITIVE = eDiffPairNetType_Positive,
+		eDPNT_DiffN = 4,
+		eDPNT_DiffP = 5,
 	}
 public enum TDocumentMode : byte
 {
@@ -31,7 +41,12 @@ public enum TModificationGroup : byte
 	eModificationGroup_Net,
 	eModificationGroup_Parameter,
 	eModificationGroup_ClassCluster,
-	eModificationGroup_SystemLevel
+	eModificationGroup_SystemLevel,
+	// Names the callers use for these members.
+	eModificationGroup_Components = eModificationGroup_Component,
+	eModificationGroup_Nets = eModificationGroup_Net,
+	eModificationGroup_Parameters = eModificationGroup_Parameter,
+	eModificationGroup_StructureClasses = 5,
 }
 
 public enum TModificationLevel : byte

@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of RT_NetworkActivityMonitor that the parts refer to; members are those the code calls.
+namespace RT_NetworkActivityMonitor
+{
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface INetworkActivityMonitor
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool AllowedInPreferences(RT_NetworkActivityMonitor.TAllowedNetworkArea argAna_VCS, [MarshalAs(UnmanagedType.I1)] bool argValue1);
+    }
+
+    public enum TAllowedNetworkArea
+    {
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of RT_MBA.Controller that the parts refer to; members are those the code calls.
+namespace RT_MBA.Controller
+{
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMBA_DocumentController
+    {
+        RT_MBA.Controller.IMBA_ObjectStateController GetObjectStateController();
+        RT_MBA.Controller.IMBA_SelectionController GetSelectionController();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMBA_ObjectStateController
+    {
+        void SetState(System.Guid argSourceId, object argMsk_IsLocked, [MarshalAs(UnmanagedType.I1)] bool argIsLocked);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMBA_SelectionController
+    {
+        RT_MBA.Controller.TMBAControllerResult SetModuleEntrySelected([MarshalAs(UnmanagedType.BStr)] string argModuleID, [MarshalAs(UnmanagedType.BStr)] string argModuleEntryID, [MarshalAs(UnmanagedType.I1)] bool argSelected);
+        RT_MBA.Controller.TMBAControllerResult SetModuleSelected([MarshalAs(UnmanagedType.BStr)] string argModuleID, [MarshalAs(UnmanagedType.I1)] bool argSelected);
+        RT_MBA.Controller.TMBAControllerResult ClearSelection();
+    }
+
+    public enum TMBAObjectStateKind
+    {
+        Lock = 0,
+        TMBA_STATE_OUTOFDATE = 1,
+        Visibility = 2,
+        msk_IsLocked = 3,
+        msk_IsVisible = 4,
+    }
+
+    public enum TMBAControllerResult
+    {
+        MBA_CR_OK,
+        MBA_CR_ERROR,
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of RT_PCB that the parts refer to; members are those the code calls.
+namespace RT_PCB
+{
+    /// <summary>
+    /// The PCB document: board outline, layers, primitives and their iterators.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_Board
+    {
+        RT_PCB.IPCB_BoardIterator BoardIterator_Create();
+        void BoardIterator_Destroy(ref RT_PCB.IPCB_BoardIterator argIterator);
+        object ElectricalLayerIterator();
+        System.Collections.Generic.IEnumerable<RT_PCB.IPCB_Primitive> GetBoardPrimitives();
+        RT_PCB.IPCB_PadViaTemplate GetPadViaTemplateForPrimitive(RT_PCB.IPCB_Primitive argPrimitive);
+        RT_PCB.TUnit GetState_DisplayUnit();
+        int GetState_DrillLayerPairsCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_FileName();
+        RT_PCB.IPCB_DrillLayerPair GetState_LayerPair(int argI);
+        RT_PCB.IPCB_LayerStack GetState_LayerStack();
+        RT_PCB.IPCB_MasterLayerStack GetState_MasterStack();
+        object GetState_PadViaCache();
+        object GetState_PadViaLibrary();
+        int GetState_ViewConfigColor3D(Basic.TV7_Layer argLayer);
+        int GetState_XOrigin();
+        int GetState_YOrigin();
+        void GetState_ZTopBottom(out float argZ_Top, out float argZ_Bottom);
+        System.IntPtr I_ObjectAddress();
+        object InternalPlaneLayerIterator();
+        object LayerIterator();
+        object LayerIterator_IncludeNonEditable();
+        object MechanicalLayerIterator();
+        object SignalLayerIterator();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_PadViaTemplate
+    {
+        RT_PCB.IPCB_Primitive CreatePrimitive();
+        System.IntPtr I_ObjectAddress();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_PadViaTemplateLink
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_PadViaLibrary
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_PadViaLibraryManager
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNeedUpdate();
+        void LockUpdates();
+        void SetNeedUpdate([MarshalAs(UnmanagedType.I1)] bool argNeedUpdate);
+        void UnlockUpdates();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_PadViaPainterView
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_DrillLayerPair
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_IsBackdrill();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_AccordionMakerSettings
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_ModelProperties_Base
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_3DBodyHitInfo
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_ColorID
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_Texture
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_ExpressionManager
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCB_AbstractObject
+    {
+    }
+
+}

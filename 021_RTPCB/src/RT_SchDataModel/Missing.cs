@@ -1,0 +1,1289 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of RT_SchDataModel that the parts refer to; members are those the code calls.
+namespace RT_SchDataModel
+{
+    /// <summary>
+    /// Base of every object of the schematic data model.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataObject
+    {
+        void CreateHandle();
+        void DestroyHandle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHandle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIgnoreOnLoad();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetInContainer();
+        int GetIndexInSheetForSave();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsAccessible();
+        Rt_Schematic.TObjectId GetObjectID();
+        Rt_Schematic.ISch_BasicContainer GetOwner();
+        RT_SchDataModel.ISchDataObject GetOwnerContainer();
+        int GetOwnerIndexForSave();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetOwnerIndexForSaveAdditionalList();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HandleNeeded();
+        RT_SchDataModel.ISchDataObject Replicate();
+        void SetDefault(Rt_Schematic.TUnitSystem argUnit);
+        void SetHandle([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetIgnoreOnLoad([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetInContainer([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetIndexInSheetForSave(int argValue);
+        void SetIsAccessible([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetOwner(Rt_Schematic.ISch_BasicContainer argValue);
+        void SetOwnerContainer(RT_SchDataModel.ISchDataObject argObj);
+        void SetOwnerIndexForSave(int argValue);
+        void SetOwnerIndexForSaveAdditionalList([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void UpdateOwner(RT_SchDataModel.ISchDataObjectList argList);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataObjectList
+    {
+        void Add(RT_SchDataModel.ISchDataObject argObject);
+        void Clear();
+        int Count();
+        void Delete(int argIndex);
+        RT_SchDataModel.ISchDataObject Get(int argIndex);
+        int IndexOf(RT_SchDataModel.ISchDataObject argObject);
+        void Insert(int argIndex, RT_SchDataModel.ISchDataObject argObject);
+        void Update(int argIndex, RT_SchDataModel.ISchDataObject argObject);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataComplexText : ISchDataGraphicalObject, ISchDataObject
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsHidden();
+        void SetAutoPosition([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetIsHidden([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetTextHorzAnchor(Rt_Schematic.TTextHorzAnchor argValue);
+        void SetTextVertAnchor(Rt_Schematic.TTextVertAnchor argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataLabel : ISchDataGraphicalObject, ISchDataObject
+    {
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFormulaText();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsMirrored();
+        Rt_Schematic.TTextJustification GetJustification();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetText();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUrl();
+        void SetFontID(int argValue);
+        void SetFormulaText([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetIsMirrored([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetJustification(Rt_Schematic.TTextJustification argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+        void SetText([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetUrl([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void UpdateFontIDFromOrientation([MarshalAs(UnmanagedType.I1)] bool argDisplayAsRotated);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataParameter : ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataObject
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAllowDatabaseSynchronize();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAllowLibrarySynchronize();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAutoPosition();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDescription();
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFormulaText();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsHidden();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsMirrored();
+        Rt_Schematic.TTextJustification GetJustification();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        Rt_Schematic.TParameterType GetParamType();
+        Rt_Schematic.TParameter_ReadOnlyState GetReadOnlyState();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetText();
+        Rt_Schematic.TTextHorzAnchor GetTextHorzAnchor();
+        Rt_Schematic.TTextVertAnchor GetTextVertAnchor();
+        void SetAllowDatabaseSynchronize([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetAllowLibrarySynchronize([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetAutoPosition([MarshalAs(UnmanagedType.I1)] bool argLBoolean5);
+        void SetDescription([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetFontID(int argFontID_);
+        void SetFormulaText([MarshalAs(UnmanagedType.BStr)] string argText_);
+        void SetIsHidden([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetIsMirrored([MarshalAs(UnmanagedType.I1)] bool argLBoolean6);
+        void SetJustification(Rt_Schematic.TTextJustification argLTTextJustification);
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argLTRotationBy);
+        void SetParamType(Rt_Schematic.TParameterType argValue);
+        void SetReadOnlyState(Rt_Schematic.TParameter_ReadOnlyState argValue);
+        void SetShowName([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetText([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        void SetTextHorzAnchor(Rt_Schematic.TTextHorzAnchor argLTTextHorzAnchor);
+        void SetTextVertAnchor(Rt_Schematic.TTextVertAnchor argLTTextVertAnchor);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataParametrizedGroup : ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataAliasList
+    {
+        void Add([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void Assign(RT_SchDataModel.ISchDataAliasList argSource);
+        void Clear();
+        void Delete(int argIndex);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetCommaText();
+        int GetCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetValue(int argIndex);
+        void Remove([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCommaText([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetValue(int argIndex, [MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataLine : ISchDataGraphicalObject, ISchDataObject
+    {
+        rt_basic.TLocation GetCorner();
+        Rt_Schematic.TLineStyle GetLineStyle();
+        Rt_Schematic.TSize GetLineWidth();
+        void SetCorner(rt_basic.TLocation argValue);
+        void SetLineStyle(Rt_Schematic.TLineStyle argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPolygon : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        Rt_Schematic.TSize GetLineWidth();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetTransparent();
+        RT_SchDataModel.ISchDataVertices GetVertices();
+        void SetIsSolid([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetLineStyle(Rt_Schematic.TLineStyle argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetTransparent([MarshalAs(UnmanagedType.I1)] bool argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPower : ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFormulaText();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsCrossSheetConnector();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsMirrored();
+        Rt_Schematic.TTextJustification GetJustification();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowNetName();
+        Rt_Schematic.TPowerObjectStyle GetStyle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetText();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUrl();
+        void SetFontID(int argLValue);
+        void SetFormulaText([MarshalAs(UnmanagedType.BStr)] string argText_);
+        void SetIsCrossSheetConnector([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argLTRotationBy);
+        void SetShowNetName([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetStyle(Rt_Schematic.TPowerObjectStyle argValue);
+        void SetText([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRectangularGroup : ISchDataGraphicalObject, ISchDataObject
+    {
+        void SetXSize(int argValue);
+        void SetYSize(int argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRectangularEntryContainer : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+        Rt_Schematic.TSize GetLineWidth();
+        int GetXSize();
+        int GetYSize();
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetXSize(int argLValue);
+        void SetYSize(int argLValue2);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataEvent
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataVertices
+    {
+        void Add(rt_basic.TLocation argLocation);
+        void Assign(RT_SchDataModel.ISchDataVertices argSource);
+        void Clear();
+        int Count();
+        void ExportToFile(RT_SchDataModel.ISchDataSerializer argSerializer);
+        rt_basic.TLocation GetLocation(int argIndex);
+        void ImportFromFile(RT_SchDataModel.ISchDataSerializer argSerializer, [MarshalAs(UnmanagedType.I1)] bool argIncludeExLocations);
+        void Insert(int argIndex, rt_basic.TLocation argLocation);
+        void Remove(int argIndex);
+        void SetCount(int argValue);
+        void SetLocation(int argIndex, rt_basic.TLocation argValue);
+        void CopyFrom(RT_SchDataModel.ISchDataVertices argSource, int argStartIndex, int argCount);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSheet : ISchDataContainer, ISchDataObject
+    {
+        uint GetAreaColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetBorderOn();
+        uint GetColor();
+        int GetCustomMarginWidth();
+        int GetCustomX();
+        int GetCustomXZones();
+        int GetCustomY();
+        int GetCustomYZones();
+        Rt_Schematic.TUnit GetDisplayUnit();
+        Rt_Schematic.TSheetDocumentBorderStyle GetDocumentBorderStyle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetHotSpotGridOn();
+        int GetHotSpotGridSize();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetItemRevisionGUID();
+        int GetMinorVersion();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetPropsRevisionGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetPropsVaultGUID();
+        Rt_Schematic.TSheetReferenceZoneStyle GetReferenceZoneStyle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetReferenceZonesOn();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetReleaseItemGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetReleaseVaultGUID();
+        int GetSheetNumberSpaceSize();
+        Rt_Schematic.TSheetStyle GetSheetStyle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowHiddenPins();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowTemplateGraphics();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetSnapGridOn();
+        int GetSnapGridSize();
+        int GetSystemFont();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateFileName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateItemGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateRevisionGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateRevisionHRID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateVaultGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTemplateVaultHRID();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetTitleBlockOn();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetUseCustomSheet();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetVisibleGridOn();
+        int GetVisibleGridSize();
+        Rt_Schematic.TSheetOrientation GetWorkspaceOrientation();
+        void MarkFontEntryInFontTable();
+        void MoveSpecialObjectsToTop();
+        void ResetPartsGeneralField();
+        void SetAreaColor(uint argAreaColor);
+        void SetBorderOn([MarshalAs(UnmanagedType.I1)] bool argBorderOn);
+        void SetColor(uint argColor);
+        void SetCustomMarginWidth(int argCustomMarginWidth);
+        void SetCustomX(int argCustomX);
+        void SetCustomXZones(int argCustomXZones);
+        void SetCustomY(int argCustomY);
+        void SetCustomYZones(int argCustomYZones);
+        void SetDataFormat([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        void SetDisplayUnit(Rt_Schematic.TUnit argValue);
+        void SetDocumentBorderStyle(Rt_Schematic.TSheetDocumentBorderStyle argBorderStyle);
+        void SetHotSpotGridOn([MarshalAs(UnmanagedType.I1)] bool argHotSpotGridOn);
+        void SetHotSpotGridSize(int argHotSpotGridSize);
+        void SetItemRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argArgS);
+        void SetMinorVersion(int argMinorVersionNumber);
+        void SetPropsRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argLString11);
+        void SetPropsVaultGUID([MarshalAs(UnmanagedType.BStr)] string argLString10);
+        void SetReferenceZoneStyle(Rt_Schematic.TSheetReferenceZoneStyle argLTSheetReferenceZoneStyle);
+        void SetReferenceZonesOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean13);
+        void SetReleaseItemGUID([MarshalAs(UnmanagedType.BStr)] string argLString2);
+        void SetReleaseVaultGUID([MarshalAs(UnmanagedType.BStr)] string argLString);
+        void SetSheetStyle(Rt_Schematic.TSheetStyle argInputSheetStyle);
+        void SetShowHiddenPins([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetShowTemplateGraphics([MarshalAs(UnmanagedType.I1)] bool argLBoolean14);
+        void SetSnapGridOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean7);
+        void SetSnapGridSize(int argLValue4);
+        void SetSystemFont(int argLValue2);
+        void SetTemplateFileName([MarshalAs(UnmanagedType.BStr)] string argFileName);
+        void SetTemplateItemGUID([MarshalAs(UnmanagedType.BStr)] string argLString6);
+        void SetTemplateRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argLString7);
+        void SetTemplateRevisionHRID([MarshalAs(UnmanagedType.BStr)] string argLString9);
+        void SetTemplateVaultGUID([MarshalAs(UnmanagedType.BStr)] string argLString5);
+        void SetTemplateVaultHRID([MarshalAs(UnmanagedType.BStr)] string argLString8);
+        void SetTitleBlockOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean5);
+        void SetUseCustomSheet([MarshalAs(UnmanagedType.I1)] bool argLBoolean11);
+        void SetVisibleGridOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean9);
+        void SetVisibleGridSize(int argLValue5);
+        void SetWorkspaceOrientation(Rt_Schematic.TSheetOrientation argWorkspaceOrientation);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataDocument : ISchDataContainer, ISchDataObject
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GenerateUniqueId();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsLoading();
+        int GetMinorVersion();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsIdUnique([MarshalAs(UnmanagedType.BStr)] string argValue, RT_SchDataModel.ISchDataObject argObj);
+        void MarkFontEntryInFontTable();
+        void SetDataFormat([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetItemRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetReleaseItemGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetReleaseVaultGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataModelDatafileLinkList
+    {
+        Rt_Schematic.ISch_ModelDatafileLink AddNew();
+        void Assign(RT_SchDataModel.ISchDataModelDatafileLinkList argSource);
+        void Clear();
+        int GetCount();
+        Rt_Schematic.ISch_ModelDatafileLink GetItem(int argIndex);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataImplementationMap
+    {
+        void Add(RT_SchDataModel.ISchDataObject argValue0);
+        void AddMapDefiner(RT_SchDataModel.ISchDataMapDefiner argMapDefiner);
+        void Clear();
+        Rt_Schematic.ISch_BasicContainer GetOwner();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IDataModelEventHandler
+    {
+        void FinalizeStatus();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HandleEvent(int argCode, RT_SchDataModel.ISchDataEvent argEvent);
+        void InitializeStatus([MarshalAs(UnmanagedType.BStr)] string argInfo, int argTotalCount);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool SupportsAfterImportDocumentEvent();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IFileFormat
+    {
+        void ExportToFile(RT_SchDataModel.ISchDataSerializer argSerializer, RT_SchDataModel.ISchDataObject argObject);
+        void ImportFromFile(RT_SchDataModel.ISchDataSerializer argSerializer, RT_SchDataModel.ISchDataObject argObject);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataBlanket
+    {
+        uint GetAreaColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCollapsed();
+        uint GetColor();
+        rt_basic.TLocation GetCorner();
+        Rt_Schematic.TLineStyle GetLineStyle();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        RT_SchDataModel.ISchDataVertices GetVertices();
+        void SetAreaColor(uint argLColor2);
+        void SetCollapsed([MarshalAs(UnmanagedType.I1)] bool argLBoolean);
+        void SetColor(uint argLColor);
+        void SetCorner(rt_basic.TLocation argPCorner);
+        void SetLineStyle(Rt_Schematic.TLineStyle argLTLineStyle);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argPLocation);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataBus
+    {
+        uint GetColor();
+        Rt_Schematic.TSize GetLineWidth();
+        uint GetUnderlineColor();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        RT_SchDataModel.ISchDataVertices GetVertices();
+        void SetColor(uint argColor_);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetUnderlineColor(uint argLColor2);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataBusEntry
+    {
+        uint GetColor();
+        rt_basic.TLocation GetCorner();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        void SetColor(uint argColor_);
+        void SetCorner(rt_basic.TLocation argCorner_);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argLocation_);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCompileMask
+    {
+        uint GetAreaColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCollapsed();
+        uint GetColor();
+        rt_basic.TLocation GetCorner();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        void SetAreaColor(uint argLColor2);
+        void SetCollapsed([MarshalAs(UnmanagedType.I1)] bool argLBoolean);
+        void SetColor(uint argLColor);
+        void SetCorner(rt_basic.TLocation argLTLocation2);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataEllipse
+    {
+        uint GetAreaColor();
+        uint GetColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        int GetRadius();
+        int GetSecondaryRadius();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetTransparent();
+        void SetAreaColor(uint argAreaColor_);
+        void SetColor(uint argColor_);
+        void SetIsSolid([MarshalAs(UnmanagedType.I1)] bool argLBoolean);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetRadius(int argLValue);
+        void SetSecondaryRadius(int argValue);
+        void SetTransparent([MarshalAs(UnmanagedType.I1)] bool argLBoolean2);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataEllipticalArc
+    {
+        uint GetColor();
+        double GetEndAngle();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        int GetRadius();
+        int GetSecondaryRadius();
+        double GetStartAngle();
+        void SetColor(uint argColor_);
+        void SetEndAngle(double argEndAngle_);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetRadius(int argLValue);
+        void SetSecondaryRadius(int argValue);
+        void SetStartAngle(double argLLongInt);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataHarnessEntry
+    {
+        int GetDistanceFromTop();
+        void SetLocation(rt_basic.TLocation argHarnessEntryLocation);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataHighLevelCodeSymbol
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataHyperlink
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataImage
+    {
+        void ClearData();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DataExists();
+        uint GetColor();
+        rt_basic.TLocation GetCorner();
+        byte[] GetData();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetEmbedImage();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFileName();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetKeepAspect();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        Rt_Schematic.ISch_BasicContainer GetOwner();
+        void SetColor(uint argColor_);
+        void SetCorner(rt_basic.TLocation argCorner_);
+        void SetEmbedImage([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetFileName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetIsSolid([MarshalAs(UnmanagedType.I1)] bool argLBoolean);
+        void SetKeepAspect([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataIterator
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataLibrary
+    {
+        void AddComponent(RT_SchDataModel.ISchDataComponent argValue);
+        void AddToListForSave(RT_SchDataModel.ISchDataObjectList argBaseList, RT_SchDataModel.ISchDataObjectList argAdditionalList);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAlwaysShowCD();
+        uint GetAreaColor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetBorderOn();
+        uint GetColor();
+        RT_SchDataModel.ISchDataObjectList GetComponentList();
+        RT_SchDataModel.ISchDataComponent GetCurrentComponent();
+        int GetCustomX();
+        int GetCustomY();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDescription();
+        Rt_Schematic.TUnit GetDisplayUnit();
+        Rt_Schematic.TSheetDocumentBorderStyle GetDocumentBorderStyle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFolderGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetLifeCycleDefinitionGUID();
+        int GetMinorVersion();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetReferenceZonesOn();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetReleaseVaultGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetRevisionNamingSchemeGUID();
+        int GetSheetNumberSpaceSize();
+        Rt_Schematic.TSheetStyle GetSheetStyle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowHiddenPins();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetSnapGridOn();
+        int GetSnapGridSize();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetTitleBlockOn();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetUseCustomSheet();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetVisibleGridOn();
+        int GetVisibleGridSize();
+        Rt_Schematic.TSheetOrientation GetWorkspaceOrientation();
+        void MarkFontEntryInFontTable();
+        void SetAlwaysShowCD([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetAreaColor(uint argLColor2);
+        void SetBorderOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean);
+        void SetColor(uint argLColor);
+        void SetDataFormat([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        void SetDescription([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDisplayUnit(Rt_Schematic.TUnit argValue);
+        void SetDocumentBorderStyle(Rt_Schematic.TSheetDocumentBorderStyle argLTSheetDocumentBorderStyle);
+        void SetFolderGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetLifeCycleDefinitionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetMinorVersion(int argMinorversion);
+        void SetOwnershipFields(RT_SchDataModel.ISchDataObject argObj);
+        void SetReferenceZonesOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean12);
+        void SetReleaseVaultGUID([MarshalAs(UnmanagedType.BStr)] string argLString2);
+        void SetRevisionNamingSchemeGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetSheetStyle(Rt_Schematic.TSheetStyle argLTSheetStyle);
+        void SetShowHiddenPins([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetSnapGridOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean6);
+        void SetSnapGridSize(int argLValue2);
+        void SetTitleBlockOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean4);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argUniqueId);
+        void SetUseCustomSheet([MarshalAs(UnmanagedType.I1)] bool argLBoolean10);
+        void SetVisibleGridOn([MarshalAs(UnmanagedType.I1)] bool argLBoolean8);
+        void SetVisibleGridSize(int argLValue3);
+        void SetWorkspaceOrientation(Rt_Schematic.TSheetOrientation argLTSheetOrientation);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataLibraryIterator
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataModel
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataModelEventProcessor
+    {
+        void HandleObjEvent(Rt_Schematic.ISch_BasicContainer argObjOwner, int argCode, RT_SchDataModel.ISchDataEvent argEventForHandling);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataModelHelper
+    {
+        void AddLocationTo_GlobalNetLabelLocationsToInvalidate(rt_basic.TLocation argValue0);
+        void CalculateWireCrossOvers(SCHInterfaces.ISchVirtualParametersContainer argThis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Component_EditPinsWithSelection(SCHInterfaces.ISchVirtualParametersContainer argThis, RT_SafeInterfaceList.ISafeInterfaceList argSelectedPins);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Component_Import_FromUser(SCHInterfaces.ISchVirtualParametersContainer argThis);
+        Rt_Schematic.TSourceChangeAction Component_RunComponentSourceChangedDialog([MarshalAs(UnmanagedType.I1)] bool argAllowSelectNew);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Document_ChooseLocationInteractively(ref rt_basic.TLocation argLocation, [MarshalAs(UnmanagedType.BStr)] string argPrompt);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Document_ChooseRectangleInteractively(ref Basic.TCoordRect argRect, [MarshalAs(UnmanagedType.BStr)] string argPrompt1, [MarshalAs(UnmanagedType.BStr)] string argPrompt2);
+        System.IntPtr Document_CreateExpressionEngine(SCHInterfaces.IBasicContainer argThis);
+        Rt_Schematic.ISch_HitTest Document_CreateHitTest(SCHInterfaces.IBasicContainer argThis, Rt_Schematic.THitTestMode argTestMode, rt_basic.TLocation argLocation);
+        void Document_CreateLibraryFromProject(SCHInterfaces.IBasicContainer argThis, [MarshalAs(UnmanagedType.I1)] bool argLibToProject, [MarshalAs(UnmanagedType.BStr)] string argFileName, [MarshalAs(UnmanagedType.I1)] bool argRunQuiet);
+        SCHInterfaces.IViewNotifier Document_CreateLibraryViewNotifier(Rt_Schematic.ISch_BasicContainer argThis);
+        SCHInterfaces.ISch_SelectionFilter Document_CreateSelectionFilter();
+        SCHInterfaces.ISchExpressionManager Document_GetExpressionManager(SCHInterfaces.IBasicContainer argThis);
+        void Document_Navigate_Clear(SCHInterfaces.IBasicContainer argThis);
+        void Document_RedrawTo(SCHInterfaces.IBasicContainer argThis, object argGraphicCanvas, int argPrintKind, int argPrintWhat);
+        void Document_RedrawToDC(SCHInterfaces.IBasicContainer argThis, System.IntPtr argDC, int argPrintKind, int argPrintWhat);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Document_UpdatePartsToLatestRevision(SCHInterfaces.IBasicContainer argThis, Rt_Schematic.TUpdatePartTarget argTarget, object argContextObject, [MarshalAs(UnmanagedType.I1)] bool argNeedConfirm, [MarshalAs(UnmanagedType.I1)] bool argClearMessages, out int argUpdatedCount, out int argCurrentCount, out int argErrorCount);
+        void Document_Zoom_Underlined(SCHInterfaces.IBasicContainer argThis, object argWire, uint argUnderlineColor);
+        void FileCache_CacheDDBLibraryDocument([MarshalAs(UnmanagedType.BStr)] string argLibraryPath, [MarshalAs(UnmanagedType.BStr)] ref string argFilePath);
+        void FreeObject(System.IntPtr argExpressionEngine);
+        void FreeWrapper(object argWrapper);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCoord(ref int argTemp, Rt_Schematic.TUnit argValue1, [MarshalAs(UnmanagedType.BStr)] string argValue2);
+        Rt_Schematic.TFileKind GetFileKindFromFileName([MarshalAs(UnmanagedType.BStr)] string argFilePath);
+        object GetHarnessNetFromHarnessNetObject(Rt_Schematic.ISch_GraphicalObject argThis);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetNetNameForObject(Rt_Schematic.ISch_GraphicalObject argConnectedObject);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Image_InsertPicture([MarshalAs(UnmanagedType.BStr)] string argEmpty);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Implementation_Map_Import_FromUser(Rt_Schematic.ISch_BasicContainer argThis, [MarshalAs(UnmanagedType.I1)] bool argAllowOneToMany);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool MapDefiner_Import_FromUser(SCHInterfaces.IBasicContainer argThis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool NoERC_Import_FromUser(SCHInterfaces.IBasicContainer argThis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Polyline_Import_FromUser(SCHInterfaces.IBasicContainer argThis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Polyline_Import_FromUser_Vertex(SCHInterfaces.IBasicContainer argThis, int argVertexIndex);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Polyline_Import_FromUser_VertexReadOnly(SCHInterfaces.IBasicContainer argThis);
+        void ResetAllDocumentsNetColorsCache(object argProject);
+        Rt_Schematic.ISch_LibraryValidator SchLib_CreateLibraryValidator(Rt_Schematic.ISch_BasicContainer argThis);
+        SCHInterfaces.ISch_SelectionFilter SchLib_CreateSelectionFilter();
+        Rt_Schematic.ISch_LibraryRuleChecker SchLib_LibraryRuleChecker_Create(Rt_Schematic.ISch_BasicContainer argThis);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool SchLib_ShowLibraryEditorWorkSpace(Rt_Schematic.ISch_BasicContainer argThis, [MarshalAs(UnmanagedType.I1)] bool argForceLinkToVault);
+        void ServerDocument_ClearUndoRedoStacks(SCHInterfaces.ISCH_DocumentInterface argServerDocument);
+        void SetCommandShowStatus([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool SheetSymbol_SelectSchSheetFileName(SCHInterfaces.IBasicContainer argThis, object argPath, [MarshalAs(UnmanagedType.BStr)] out string argFileName);
+        void TIntelligentWire_GetHotObjectsFromHotSpots(SCHInterfaces.ISchDocument argDocument, SCHInterfaces.IHotSpotArray argValue1, rt_basic.IInterfaceList argHotWireArray, rt_basic.IInterfaceList argHotBusArray, rt_basic.IInterfaceList argHotWireObjectArray, rt_basic.IInterfaceList argHotBusObjectArray, rt_basic.IInterfaceList argHotBusOnBusEntryArray, rt_basic.IInterfaceList argHotBusEntryArray);
+        SCHInterfaces.IGraphicalObject TIntelligentWire_GetObjectAtInitialVertex(SCHInterfaces.IBasicContainer argThis, SCHInterfaces.ISchDocument argSchDocument);
+        void TIntelligentWire_SetStateFromStartLocation(SCHInterfaces.IBasicContainer argThis, SCHInterfaces.ISchDocument argSchDocument);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool VFS_FileExists([MarshalAs(UnmanagedType.BStr)] string argLibraryPath);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool gv_DocumentLineList_GetLinesByLocation(rt_basic.TLocation argIndex, rt_basic.IInterfaceList argLines, [MarshalAs(UnmanagedType.I1)] bool argValue2);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataNoERC
+    {
+        uint GetColor();
+        RT_SchDataModel.ISchDataConnectionPairArray GetConnectionPairsToSuppress();
+        RT_Workspace.TErrorKindSet GetErrorKindSetToSuppress();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsActive();
+        rt_basic.TLocation GetLocation();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetSuppressAll();
+        Rt_Schematic.TNoERCSymbol GetSymbol();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        void SetColor(uint argColor_);
+        void SetErrorKindSetToSuppress(ref RT_Workspace.TErrorKindSet argValue);
+        void SetIsActive([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetLocation(rt_basic.TLocation argLocation_);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+        void SetSuppressAll([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetSymbol(Rt_Schematic.TNoERCSymbol argValue);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPin
+    {
+        uint GetColor();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDefaultValue();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDescription();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDesignator();
+        uint GetDesignatorCustomColor();
+        int GetDesignatorCustomFontID();
+        int GetDesignatorCustomPositionMargin();
+        Rt_Schematic.TPinTextRotationAnchor GetDesignatorCustomRotationAnchor();
+        Rt_Schematic.TRotationBy90 GetDesignatorCustomRotationRelative();
+        Rt_Schematic.TPinItemMode GetDesignatorFontMode();
+        Rt_Schematic.TPinItemMode GetDesignatorPositionMode();
+        RT_Workspace.TPinElectrical GetElectrical();
+        Rt_Schematic.TStdLogicState GetFormalType();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetGraphicallyLocked();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHiddenNetName();
+        object GetIntegerId(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsAccessible();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsHidden();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        uint GetNameCustomColor();
+        int GetNameCustomFontID();
+        int GetNameCustomPositionMargin();
+        Rt_Schematic.TPinTextRotationAnchor GetNameCustomRotationAnchor();
+        Rt_Schematic.TRotationBy90 GetNameCustomRotationRelative();
+        Rt_Schematic.TPinItemMode GetNameFontMode();
+        Rt_Schematic.TPinItemMode GetNamePositionMode();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        int GetOwnerIndexForSave();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetOwnerIndexForSaveAdditionalList();
+        byte GetOwnerPartDisplayMode();
+        int GetOwnerPartId();
+        int GetPinLength();
+        int GetPinPackageLength();
+        double GetPropagationDelay();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowDesignator();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSwapIdPair();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSwapIdPartAndPartPin();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSwapIdPin();
+        Rt_Schematic.TIeeeSymbol GetSymbolInner();
+        Rt_Schematic.TIeeeSymbol GetSymbolInnerEdge();
+        Rt_Schematic.TSize GetSymbolLineWidth();
+        Rt_Schematic.TIeeeSymbol GetSymbolOuter();
+        Rt_Schematic.TIeeeSymbol GetSymbolOuterEdge();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        void MoveByXY(int argX, int argY);
+        void Remove(RT_SchDataModel.ISchDataObject argChild);
+        void SetColor(uint argColor_);
+        void SetDefaultValue([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDescription([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDesignator([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDesignatorCustomColor(uint argValue);
+        void SetDesignatorCustomFontID(int argValue);
+        void SetDesignatorCustomPositionMargin(int argValue);
+        void SetDesignatorCustomRotationAnchor(Rt_Schematic.TPinTextRotationAnchor argValue);
+        void SetDesignatorCustomRotationRelative(Rt_Schematic.TRotationBy90 argValue);
+        void SetDesignatorFontMode(Rt_Schematic.TPinItemMode argValue);
+        void SetDesignatorPositionMode(Rt_Schematic.TPinItemMode argValue);
+        void SetElectrical(RT_Workspace.TPinElectrical argValue);
+        void SetFormalType(Rt_Schematic.TStdLogicState argValue);
+        void SetGraphicallyLocked([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetHandle([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        void SetHiddenNetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetIsAccessible([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetIsHidden([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetNameCustomColor(uint argValue);
+        void SetNameCustomFontID(int argValue);
+        void SetNameCustomPositionMargin(int argValue);
+        void SetNameCustomRotationAnchor(Rt_Schematic.TPinTextRotationAnchor argValue);
+        void SetNameCustomRotationRelative(Rt_Schematic.TRotationBy90 argValue);
+        void SetNameFontMode(Rt_Schematic.TPinItemMode argValue);
+        void SetNamePositionMode(Rt_Schematic.TPinItemMode argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+        void SetOwnerIndexForSave(int argLLongInt2);
+        void SetOwnerIndexForSaveAdditionalList([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetOwnerPartDisplayMode(byte argLByte2);
+        void SetOwnerPartId(int argLShortInt2);
+        void SetPinLength(int argValue);
+        void SetPinPackageLength(int argValue);
+        void SetPropagationDelay(double argValue);
+        void SetSelectionMemoryFlags(byte argResult);
+        void SetShowDesignator([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetShowName([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetSwapIdPair([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetSwapIdPartAndPartPin([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetSwapIdPin([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetSymbolInner(Rt_Schematic.TIeeeSymbol argValue);
+        void SetSymbolInnerEdge(Rt_Schematic.TIeeeSymbol argValue);
+        void SetSymbolLineWidth(Rt_Schematic.TSize argValue);
+        void SetSymbolOuter(Rt_Schematic.TIeeeSymbol argValue);
+        void SetSymbolOuterEdge(Rt_Schematic.TIeeeSymbol argValue);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString21);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPort
+    {
+        Rt_Schematic.THorizontalAlign GetAlignment();
+        uint GetAreaColor();
+        System.Func<int, RT_SchDataModel.ISchDataObject> GetAt { get;
+    }
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAutoSize();
+        Rt_Schematic.TSize GetBorderWidth();
+        uint GetColor();
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHarnessType();
+        int GetHeight();
+        Rt_Schematic.TPortIO GetIOType();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        Rt_Schematic.TPortArrowStyle GetStyle();
+        uint GetTextColor();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        int GetWidth();
+        void SetAlignment(Rt_Schematic.THorizontalAlign argValue);
+        void SetAreaColor(uint argAreaColor_);
+        void SetAutoSize([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetBorderWidth(Rt_Schematic.TSize argValue);
+        void SetColor(uint argColor_);
+        void SetFontID(int argValue);
+        void SetHarnessType([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetHeight(int argValue);
+        void SetIOType(Rt_Schematic.TPortIO argValue);
+        void SetLocation(rt_basic.TLocation argLocation_);
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetStyle(Rt_Schematic.TPortArrowStyle argValue);
+        void SetTextColor(uint argValue);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString3);
+        void SetWidth(int argValue);
+}
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPreferences
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataProbe
+    {
+        System.Func<int, RT_SchDataModel.ISchDataObject> GetAt { get;
+    }
+        uint GetColor();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        void SetColor(uint argLColor);
+        void SetLocation(rt_basic.TLocation argPLocation);
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argLString);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argLTRotationBy);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString2);
+}
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRectangle
+    {
+        uint GetAreaColor();
+        uint GetColor();
+        rt_basic.TLocation GetCorner();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        Rt_Schematic.TSize GetLineWidth();
+        rt_basic.TLocation GetLocation();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetTransparent();
+        void SetAreaColor(uint argAreaColor_);
+        void SetColor(uint argColor_);
+        void SetCorner(rt_basic.TLocation argValue);
+        void SetIsSolid([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetLocation(rt_basic.TLocation argLTLocation);
+        void SetTransparent([MarshalAs(UnmanagedType.I1)] bool argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSerializer
+    {
+        void DoFinalize();
+        void EndStream();
+        void ExportDistanceFromTop(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyByte(byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyColor(uint argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyCoord(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyDouble(double argValue, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyFontID(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ASCIIOnlyString([MarshalAs(UnmanagedType.BStr)] string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Angle(double argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Binary(byte[] argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Boolean([MarshalAs(UnmanagedType.I1)] bool argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Boolean_WithDefault([MarshalAs(UnmanagedType.I1)] bool argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Byte(byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Color(uint argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Coord(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_DisplayMode(byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_DisplayUnit(Rt_Schematic.TUnit argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_DynamicString([MarshalAs(UnmanagedType.BStr)] string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ErrorKindSet(ref RT_Workspace.TErrorKindSet argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_FontID(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_HorizontalAlign(Rt_Schematic.THorizontalAlign argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_IeeeSymbol(Rt_Schematic.TIeeeSymbol argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Instruction(byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_InstructionEx(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_LeftRightSide(Rt_Schematic.TLeftRightSide argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_LineShape(Rt_Schematic.TLineShape argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_LineStyle(Rt_Schematic.TLineStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_LongInt(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_NoERCSymbol(Rt_Schematic.TNoERCSymbol argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ParameterKind(Rt_Schematic.TParameterType argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ParameterReadOnlyState(Rt_Schematic.TParameter_ReadOnlyState argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ParameterSetStyle(Rt_Schematic.TParameterSetStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_PinElectrical(RT_Workspace.TPinElectrical argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_PortArrowStyle(Rt_Schematic.TPortArrowStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_PortIO(Rt_Schematic.TPortIO argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_PowerObjectStyle(Rt_Schematic.TPowerObjectStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ReferenceZoneStyle(Rt_Schematic.TSheetReferenceZoneStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_RotationBy90(Rt_Schematic.TRotationBy90 argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_SheetDocumentBorderStyle(Rt_Schematic.TSheetDocumentBorderStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_SheetOrientation(Rt_Schematic.TSheetOrientation argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_ShortInt(int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Size(Rt_Schematic.TSize argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_String([MarshalAs(UnmanagedType.BStr)] string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_Text([MarshalAs(UnmanagedType.BStr)] string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_TextHorizontalAnchor(Rt_Schematic.TTextHorzAnchor argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_TextJustification(Rt_Schematic.TTextJustification argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Export_TextVerticalAnchor(Rt_Schematic.TTextVertAnchor argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void FindCloseStream();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool FindFirstStream([MarshalAs(UnmanagedType.BStr)] string argName);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool FindNextStream();
+        void Flush();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetBreakLongLines();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsBOC();
+        RT_SchDataModel.TSerializerType GetSerializerType();
+        void ImportDistanceFromTop(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyByte(ref byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyColor(ref uint argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyCoord(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyDouble(ref double argValue, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyFontID(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ASCIIOnlyString([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Angle(ref double argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Binary(out byte[] argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Boolean([MarshalAs(UnmanagedType.I1)] ref bool argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Boolean_WithDefault([MarshalAs(UnmanagedType.I1)] ref bool argN, [MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.I1)] bool argDefault);
+        void Import_Byte(ref byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Color(ref uint argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Coord(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Coord_WithDefault(out int argN, [MarshalAs(UnmanagedType.BStr)] string argName, int argDefault);
+        void Import_DisplayMode(ref byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_DisplayUnit(ref Rt_Schematic.TUnit argN, [MarshalAs(UnmanagedType.BStr)] string argName, Rt_Schematic.TUnit argDefault);
+        void Import_DynamicString([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ErrorKindSet_WithDefault(ref RT_Workspace.TErrorKindSet argN, [MarshalAs(UnmanagedType.BStr)] string argName, ref RT_Workspace.TErrorKindSet argDefault);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool Import_FontID(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_FullLine([MarshalAs(UnmanagedType.BStr)] out string argData, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_HorizontalAlign(ref Rt_Schematic.THorizontalAlign argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_IeeeSymbol(ref Rt_Schematic.TIeeeSymbol argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Instruction(ref byte argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_InstructionEx(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_LeftRightSide(ref Rt_Schematic.TLeftRightSide argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_LineShape(ref Rt_Schematic.TLineShape argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_LineStyle(ref Rt_Schematic.TLineStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_LongInt(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_NoERCSymbol(ref Rt_Schematic.TNoERCSymbol argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ParameterKind(ref Rt_Schematic.TParameterType argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ParameterReadOnlyState(ref Rt_Schematic.TParameter_ReadOnlyState argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ParameterSetStyle(ref Rt_Schematic.TParameterSetStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_PinElectrical(ref RT_Workspace.TPinElectrical argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_PortArrowStyle(ref Rt_Schematic.TPortArrowStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_PortIO(ref Rt_Schematic.TPortIO argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_PowerObjectStyle(ref Rt_Schematic.TPowerObjectStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ReferenceZoneStyle(ref Rt_Schematic.TSheetReferenceZoneStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName, Rt_Schematic.TSheetReferenceZoneStyle argDefault);
+        void Import_RotationBy90(ref Rt_Schematic.TRotationBy90 argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_SheetDocumentBorderStyle(ref Rt_Schematic.TSheetDocumentBorderStyle argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_SheetOrientation(ref Rt_Schematic.TSheetOrientation argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_ShortInt(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_Size(ref Rt_Schematic.TSize argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_String([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_StringWithSpaces([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_String_WithDefault([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argDefault);
+        void Import_Text([MarshalAs(UnmanagedType.BStr)] ref string argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_TextHorizontalAnchor(ref Rt_Schematic.TTextHorzAnchor argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_TextJustification(ref Rt_Schematic.TTextJustification argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Import_TextVerticalAnchor(ref Rt_Schematic.TTextVertAnchor argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        void Peek_Instruction(ref int argN, [MarshalAs(UnmanagedType.BStr)] string argName);
+        int Position();
+        void Seek(int argPosition);
+        void SetBreakLongLines([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetIsBOC([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetUseMBCS([MarshalAs(UnmanagedType.I1)] bool argValue);
+        int Size();
+        void StartStream([MarshalAs(UnmanagedType.BStr)] string argSection, [MarshalAs(UnmanagedType.BStr)] string argName);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool StreamExists([MarshalAs(UnmanagedType.BStr)] string argSection, [MarshalAs(UnmanagedType.BStr)] string argName);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataWire
+    {
+        uint GetColor();
+        Rt_Schematic.TSize GetLineWidth();
+        Rt_Schematic.ISch_BasicContainer GetOwner();
+        uint GetUnderlineColor();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUniqueId();
+        RT_SchDataModel.ISchDataVertices GetVertices();
+        void SetColor(uint argColor_);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetUnderlineColor(uint argValue);
+        void SetUniqueId([MarshalAs(UnmanagedType.BStr)] string argLString);
+    }
+
+    public enum TFileFormatVersion
+    {
+        FileFormatVersion50 = 0,
+        NON_FILE_SPECIFIC = 1,
+        Sch = 2,
+        Version4 = 3,
+        _4 = 4,
+        _V4 = 5,
+        _V5 = 6,
+        cSchFileFormatVersionNone = 7,
+        eDesignerPcb = 8,
+        eDocumentSaveFormat = 9,
+        eFFV_AD12 = 10,
+        eFFV_AD13 = 11,
+        eFF_V5 = 12,
+        eFileFormatVersion5 = 13,
+        eFileFormatVersion_1_0 = 14,
+        eFileFormatVersion_2_0 = 15,
+        eFileFormatVersion_3_0 = 16,
+        eFileFormatVersion_Cylelor99Se = 17,
+        eFileFormat_Flint = 18,
+        eLatest = 19,
+        eSchV4 = 20,
+        eV5 = 21,
+        eVersion4 = 22,
+        eVersion5 = 23,
+        eVersionV4 = 24,
+        efvSchV5 = 25,
+        file_format_9_3_1_8915 = 26,
+        sffvSchPublic = 27,
+        v05 = 28,
+    }
+
+    public enum TLookupDepth
+    {
+        LD_ChildAll = 0,
+        LOOKUP_Simple = 1,
+        PartEx = 2,
+        RETURN_THIS_OBJECT = 3,
+        RootUnderPort = 4,
+        This = 5,
+        cSchDataLookupDepthOne = 6,
+        cSchDataLookupDepthThree = 7,
+        eAllChildren = 8,
+        eAllOwners = 9,
+        eAnyChild = 10,
+        eChildObjects = 11,
+        eChildren = 12,
+        eDIRECT = 13,
+        eDepGetImmediateChildren = 14,
+        eDepLookIntoChildObject = 15,
+        eDepthEqualsOne = 16,
+        eDepthWhole = 17,
+        eDirectChildren = 18,
+        eExcludeRecursiveOwner = 19,
+        eFILTERED = 20,
+        eImmediateChildren = 21,
+        eLD_Children = 22,
+        eLD_DirectedChildren = 23,
+        eLegacy_OnlyImmediateChildren = 24,
+        eLookDepthChild = 25,
+        eLookDepthCurrent = 26,
+        eLookIn = 27,
+        eLookupAllLevels = 28,
+        eLookupChildren = 29,
+        eLookupDeep = 30,
+        eLookupDepth_All = 31,
+        eLookupDepth_Children = 32,
+        eLookupDepth_DirectChildrenOnly = 33,
+        eLookupFilteredLevels = 34,
+        eLookupFirstLevel = 35,
+        eLookupTopLevel = 36,
+        eOnlyImmediateChildren = 37,
+        eRECURSIVE = 38,
+        eSelf = 39,
+        eSimpleChildren = 40,
+        eThisObject = 41,
+        eTopLevel = 42,
+        ifheAll = 43,
+        ifheNone = 44,
+        ifheOne = 45,
+        smDefault = 46,
+    }
+
+    public enum TSerializerType
+    {
+        AOJSONB = 0,
+        AOXML = 1,
+        LibData = 2,
+        LibPackage = 3,
+        Pickle = 4,
+        ST_ASCII = 5,
+        ST_AsciiDelphi = 6,
+        ST_AsciiNet = 7,
+        ST_Binary = 8,
+        ST_JSON = 9,
+        ST_Json = 10,
+        ST_Param = 11,
+        SchAsciiSerializer = 12,
+        SchParamSerializer = 13,
+        SchStandardSerializer = 14,
+        eAscii = 15,
+        eBinary = 16,
+        eJson = 17,
+        eParameters = 18,
+        eParametersAscii = 19,
+        eSerializerBinary = 20,
+        eSerializerText = 21,
+        eSerializer_Binary = 22,
+        eSerializer_XML = 23,
+        efsLib = 24,
+        stAscii = 25,
+        stBinary = 26,
+        stJson = 27,
+        stText = 28,
+        uBinary = 29,
+        uJSON = 30,
+        uXML = 31,
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataMapDefiner
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDesignatorInterface();
+        RT_SchDataModel.ISchDataImplementationDesignatorList GetImplementationDesignatorList();
+        void SetDesignatorInterface([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of Rt_ComponentLibrary that the parts refer to; members are those the code calls.
+namespace Rt_ComponentLibrary
+{
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IAbstractObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IAbstractObjectList : IAbstractObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IComponentSet : IAbstractObject
+    {
+        RT_InterfaceListAdapter.IInterfaceListAdapter RequiredPartChoices();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IComponentLibraryDocument
+    {
+        Rt_ComponentLibrary.IPartChoiceData CreatePartChoiceData();
+        object CreateRequiredPartChoice();
+        Rt_ComponentLibrary.IComponentSet GetComponentSet();
+        RT_SchDataModel.ISchDataObjectList GetSelectedComponents();
+        void Refresh(System.Text.StringBuilder argValue0);
+        void SetModified([MarshalAs(UnmanagedType.I1)] bool argValue0);
+    }
+
+    public enum TReservationStatus
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IComponentLibraryManager
+    {
+        Rt_ComponentLibrary.IComponentTemplate CreateTemplate();
+        Rt_ComponentLibrary.IComponentTemplateComponentType CreateTemplateComponentType();
+        Rt_ComponentLibrary.IComponentTemplateParameter CreateTemplateParameter();
+        object GetComponentTypeComponentTemplatePairList(); // return type not evident from the callers
+    }
+}

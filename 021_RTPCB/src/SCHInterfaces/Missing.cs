@@ -1,0 +1,155 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of SCHInterfaces that the parts refer to; members are those the code calls.
+namespace SCHInterfaces
+{
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCH_GraphicalViewInterface
+    {
+        void AutopanByArrowKeys(Rt_Schematic.TCursorMove argDirection, [MarshalAs(UnmanagedType.I1)] bool argArgShiftKeyPressed);
+        void BeginClickAndHoldDrag();
+        void BeginClickAndHoldZoom();
+        void BeginScreenUpdate([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        SCHInterfaces.ICmdRunner CmdRunner();
+        void ContinueClickAndHoldDrag();
+        void ContinueClickAndHoldZoom();
+        void CursorOff(Rt_Schematic.TCursorShape argValue0);
+        void CursorOn(Rt_Schematic.TCursorShape argValue0);
+        void Draw(SCHInterfaces.IGraphicalObject argGraphicalObject);
+        void DrawHotSpots_Inverted();
+        System.Action<SCHInterfaces.IGraphicalObject> DrawInverted(SCHInterfaces.IGraphicalObject argObjectHandle);
+        void EndClickAndHoldDrag();
+        void EndClickAndHoldZoom();
+        void EndScreenUpdate();
+        nint GetHandle();
+        RT_ClientServerInterface.IServerDocument GetOwnerDocument();
+        Rt_Schematic.ISch_HitTest GetPopupMenuHitTest();
+        Basic.TCoordRect GetState_ClientRect();
+        rt_basic.TLocation GetState_Cursor();
+        int GetState_CursorClickPositionX();
+        int GetState_CursorClickPositionY();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_CursorCurrentlyOn();
+        int GetState_CursorX();
+        int GetState_CursorY();
+        int GetState_GriddedCursorX();
+        int GetState_GriddedCursorY();
+        int GetState_HorizontalSysFontId();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_PhysicalSheetName();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_SnapGridOn();
+        int GetState_SnapGridSize();
+        int GetState_VerticalSysFontId();
+        Basic.TCoordRect GetState_VirtualRect();
+        void GetStringMaxMin(rt_basic.TLocation argEdgeLocation1, [MarshalAs(UnmanagedType.BStr)] string argStringblock, int argValue2, ref Basic.TCoordRect argRect);
+        void HidePopupHint();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool InMouseZoom();
+        void Invalidate();
+        SCHInterfaces.IObjectGraphicalEditor ObjectEditor();
+        void PaintNow(rt_basic.TMsg argArgMsg);
+        void ProcessMouseWheelDown();
+        void ProcessMouseWheelUp();
+        void ReceiveNotification(RT_ClientServerInterface.INotification argNotification);
+        void Redraw();
+        void SetState_CursorX(int argX);
+        void SetState_CursorY(int argY);
+        void SetState_HorizontalSysFontId(int argValue0);
+        void SetState_HotSpotGridOn([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetState_HotSpotGridSize(int argValue0);
+        void SetState_MovableAreaMargin(int argValue0, int argValue1, int argValue2, int argValue3);
+        void SetState_PhysicalCursorXY(int argX, int argY);
+        void SetState_SnapGridOn([MarshalAs(UnmanagedType.I1)] bool argValue0);
+        void SetState_SnapGridSize(int argValue0);
+        void SetState_VerticalSysFontId(int argValue0);
+        void UpdateLogicalCursorPosition();
+        void UpdateNow();
+        void UpdateStatusBar();
+        void ZoomIn();
+        void ZoomOut();
+        void ZoomPan();
+        int GetState_ContextMenuObjectsCount(Rt_Schematic.TObjectId argPossibleObject);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCH_DocumentInterface
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDocumentName();
+        SCHInterfaces.ISCH_GraphicalViewInterface GetFirstGraphicalView();
+        SCHInterfaces.ISchDocument GetIData();
+        Rt_Schematic.ISch_Sheet GetISchSheet();
+        Rt_Schematic.ISch_Sheet GetISchSheetWrapped();
+        int GetLocalWindowKind();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool LinkDocumentToReleaseVault([MarshalAs(UnmanagedType.BStr)] string argParameters, [MarshalAs(UnmanagedType.BStr)] ref string argErrorMsg);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ReleaseDocument([MarshalAs(UnmanagedType.BStr)] string argParameters, [MarshalAs(UnmanagedType.BStr)] ref string argErrorMsg);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IOpenBusGroup
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IHarnessDefinition
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_GetState_Entry(int argI);
+        int DM_GetState_EntryCount();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentThreadNote
+    {
+        Basic.TCoordRect GetState_CollapseButtonRectangle();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetState_Collapsed();
+        Basic.TCoordRect GetState_OwnBoundingRectangle();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IObjectGraphicalEditor
+    {
+        void PlaceObject(Rt_Schematic.TObjectId argEComponent, System.Text.StringBuilder argBad, Rt_Schematic.TPlacementMode argPLACEMENT_INSERT, SCHInterfaces.ISchDocument argSchDocument, SCHInterfaces.ISCH_GraphicalViewInterface argValue, ref SCHInterfaces.IGraphicalObject argNewObj, SCHInterfaces.IGraphicalObject argSch_component, int argValue7);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCHHitTester
+    {
+        Rt_Schematic.THitTestResult GetState_HitTestResult(SCHInterfaces.IGraphicalObject argDrawObj, int argX, int argY);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCHPainter
+    {
+        void ClearTempGroups([MarshalAs(UnmanagedType.I1)] bool argInverted, [MarshalAs(UnmanagedType.I1)] bool argCursor, [MarshalAs(UnmanagedType.I1)] bool argOverlay);
+        void GetStringWidthAndHeight(ref int argWidth, ref int argHeight, [MarshalAs(UnmanagedType.BStr)] string argS, int argFontId, [MarshalAs(UnmanagedType.I1)] bool argUseCurrentZoom);
+        int ZoomCorrectCoordX(int argX);
+        int ZoomCorrectCoordY(int argY);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCHPainterFactory
+    {
+        SCHInterfaces.ISCHPainter CreatePainter(SCHInterfaces.IHotSpotArrayFactory argHotSpotArrayFactory, Rt_Schematic.ISch_FontManager argFontManager);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Object
+    {
+    }
+}

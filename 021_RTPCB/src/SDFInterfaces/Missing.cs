@@ -1,0 +1,145 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Host types of SDFInterfaces that the parts refer to; members are those the code calls.
+namespace SDFInterfaces
+{
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IObjectInterface
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPrimitive
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPrimitiveList
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IChart : IPrimitive, IObjectInterface
+    {
+        SDFInterfaces.IPlot GetPlotByWave(object argWave);
+        SDFInterfaces.IPlottedWave GetProperty_ActiveWave();
+        rt_basic.TSimViewChartType GetProperty_ChartType();
+        int GetProperty_CursorCount();
+        SDFInterfaces.IMeasurementCursor GetProperty_CursorInterface(int argIndex);
+        object GetProperty_DocumentOptions(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetProperty_FourierFlag();
+        int GetProperty_LogScaleBase();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProperty_Name();
+        object GetProperty_Painter(); // return type not evident from the callers
+        int GetProperty_PlottedWaveCount();
+        SDFInterfaces.ISourceWave GetProperty_SourceWave(int argI);
+        SDFInterfaces.ISourceWave GetProperty_SourceWaveByName([MarshalAs(UnmanagedType.BStr)] string argName);
+        int GetProperty_SourceWaveCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProperty_UniqueId();
+        BasicTypes.TChartView GetProperty_View();
+        double GetProperty_XMax();
+        double GetProperty_XMin();
+        BasicTypes.TScaleMode GetProperty_XScaleMode();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProperty_XUnits();
+        void SetState_InitialGridX();
+        void ShowWave(SDFInterfaces.IPlottedWave argPlottedWave, [MarshalAs(UnmanagedType.I1)] bool argValue1, [MarshalAs(UnmanagedType.I1)] bool argValue2, [MarshalAs(UnmanagedType.I1)] bool argValue3);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPlot : IPrimitive, IObjectInterface
+    {
+        SDFInterfaces.IPlotAxis GetAxisForWave(SDFInterfaces.IPlottedWave argWave);
+        SDFInterfaces.IMeasurementCursorData GetProperty_MeasurementCursorData();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IScrollArrow : IPrimitive, IObjectInterface
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPlottedWaveList
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMeasurementCursor
+    {
+        SDFInterfaces.IPlottedWave GetProperty_WaveInterface();
+        double GetProperty_XVal();
+        double GetProperty_YVal();
+        void SetProperty_XVal(double argYValue);
+        void SetProperty_YVal(double argXValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPlottedWave
+    {
+        void CreateWaveFromRef();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetLineValues(BasicTypes.TCoord argBoundsCoordSmallest, BasicTypes.TCoord argBoundsCoordLargest, ref double argBaseLineValue, ref double argTopLineValue);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetMaximum(BasicTypes.TCoord argBoundsCoordSmallest, BasicTypes.TCoord argBoundsCoordLargest, ref BasicTypes.TCoord argMinItem);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetMinimum(BasicTypes.TCoord argBoundsCoordSmallest, BasicTypes.TCoord argBoundsCoordLargest, ref BasicTypes.TCoord argMinItem);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProperty_Name();
+        int GetProperty_PointCount();
+        double GetProperty_XReal(int argValue0);
+        object GetProperty_XValue(double argYValue); // return type not evident from the callers
+        double GetProperty_YPlot(int argI);
+        object GetProperty_YValue(double argValue0); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetRiseFallTime(BasicTypes.TCoord argBoundsCoordSmallest, BasicTypes.TCoord argBoundsCoordLargest, ref double argRiseTime, ref double argFallTime);
+        void GetState_MinMax(ref double argCurLWave, ref double argCurRWave, ref double argCurTWave, ref double argCurBWave);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISDFDocument
+    {
+        object GetProperty_ChartCollection(); // return type not evident from the callers
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISourceWave
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProperty_Name();
+        int GetProperty_PointCount();
+        float GetProperty_XReal(int argI);
+        float GetProperty_YReal(int argValue0);
+        SDFInterfaces.IPlottedWave MakeCopy();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPlotAxis
+    {
+        SDFInterfaces.IPlot GetProperty_ParentPlot();
+        void GetScaleDetails(ref double argY, ref double argY_);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetUnitsString(SDFInterfaces.IPlottedWave argWave);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMeasurementCursorData
+    {
+    }
+}
