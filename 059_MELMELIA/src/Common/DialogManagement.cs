@@ -32,5 +32,9 @@ namespace MELMELIA.Common
         /// <returns>True to avoid calling Form.ShowDialog() (or equivalent), for example when using the
         /// stored result from an earlier dialog run.</returns>
         bool GetFileDialogResult(IFileDialog dialog, ref DialogResult result);
+
+        PopupWindowType Suppress { get; }
+        bool GetDialogResult(ref string result);
+        bool GetColourDialogResult(ColorDialog dialog, ref DialogResult dialogResult);
     }
 }

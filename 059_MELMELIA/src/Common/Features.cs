@@ -32,7 +32,7 @@ namespace MELMELIA.Common
             XDocument doc = ReadXml();
             XElement root = doc.Root;
             if (root.Name != "Features")
-                throw MakeParseException("Invalid root element: " + root.Name, null);
+                throw MakeParseException("Invalid root element: " + root.Name, (Exception)null);
             // ParseCore is lazy, so errors in Feature elements surface only when the result is
             // enumerated.
             return ParseCore(root);

@@ -161,7 +161,7 @@ namespace MELMELIA.Common
     /// <summary>
     /// A check with a result and a way to reset that result.
     /// </summary>
-    public interface ICheck
+    public interface ICheck : IErrorAndWarningObservable
     {
         bool Check();
         void ClearCheck();

@@ -21,3 +21,24 @@ namespace MELMELIA.Common
         NameValueCollection AppSettings { get; }
     }
 }
+
+namespace MELMELIA.Collections
+{
+    /// <summary>
+    /// Equality by a comparison function. Items that the function calls equal need not hash alike,
+    /// so every item gets the same hash and the function decides.
+    /// </summary>
+    public sealed class LambdaEqualityComparer<T> : IEqualityComparer<T>
+    {
+        private readonly System.Func<T, T, bool> m_equals;
+
+        public LambdaEqualityComparer(System.Func<T, T, bool> equals)
+        {
+            m_equals = equals;
+        }
+
+        public bool Equals(T x, T y) => m_equals(x, y);
+
+        public int GetHashCode(T obj) => 0;
+    }
+}

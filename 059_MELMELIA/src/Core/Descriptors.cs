@@ -6,6 +6,8 @@ namespace MELMELIA.Common
     public interface IDescriptor
     {
         string Key { get; }
+
+        string ToString(bool includeBoardName);
     }
 
     /// <summary>Double dispatch over the kinds of descriptor.</summary>
@@ -37,6 +39,8 @@ namespace MELMELIA.Common
         public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(BoardName ?? "");
 
         public override string ToString() => BoardName;
+
+        public string ToString(bool includeBoardName) => BoardName;
 
         void IDescriptorAccepter.Accept(Action<DeviceDescriptor> deviceAction, Action<NetDescriptor> netAction,
             Action<PinDescriptor> pinAction, Action<BoardDescriptor> boardAction) => boardAction(this);

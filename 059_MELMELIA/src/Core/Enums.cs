@@ -1,20 +1,35 @@
 // Enums of the circuit model and common code, written from the members their callers use.
 namespace MELMELIA.NetClasses
 {
+    /// <summary>The categories of a component, as flags (a JTAG test device is JTAG | Test); Invalid (0) is uncategorised.</summary>
+    [System.Flags]
     public enum NCCompType
     {
-        JTAG,
-        External,
-        Test,
-        Logic,
-        Connect,
-        ConnectPdd,
-        Ignore,
-        Unfitted,
-        Exclude,
-        Invalid,
-        MulticoreJtag,
-        Uncategorised,
+        Invalid = 0,
+        JTAG = 0x1,
+        External = 0x2,
+        Test = 0x4,
+        Logic = 0x8,
+        Connect = 0x10,
+        ConnectPdd = 0x20,
+        Ignore = 0x40,
+        Unfitted = 0x80,
+        Exclude = 0x100,
+        MulticoreJtag = 0x200,
+        FunctionallyTested = 0x400,
+        UI_ONLY = 0x800,
+        Emulation = 0x1000,
+        MCDCorePin = 0x2000,
+        Board = 0x4000,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Invalid")] Uncategorised = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] None = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Unknown = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Unset = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] NCCOMPTYPE_UNCATEGORISED = Invalid,
+        [MELMELIA.Common.EnumString("ConnectPdd")] ConnectPDD = ConnectPdd,
+        [MELMELIA.Common.EnumString("ConnectPdd")] PDDFile = ConnectPdd,
     }
 
     public enum NCLogicBlockIOType
@@ -23,6 +38,9 @@ namespace MELMELIA.NetClasses
         BiDir,
         Input,
         Output,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("BiDir")] Bidirectional = BiDir,
     }
 
     public enum NetAccessibility
@@ -32,6 +50,9 @@ namespace MELMELIA.NetClasses
         Controllable,
         Partial,
         NoAccess,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("NoAccess")] Internal = NoAccess,
     }
 
     public enum NetCategory
@@ -43,8 +64,48 @@ namespace MELMELIA.NetClasses
         TerminationRef,
         TAP,
         Unclassified,
+        PowerGround,
+        Pullup,
+        Pulldown,
+        Pull,
+        Floating,
+        NoDrive,
+        DrivenHigh,
+        DrivenLow,
+        Constant,
+        Bus,
+        Logic,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Ground")] GROUND = Ground,
+        [MELMELIA.Common.EnumString("Ground")] Gnd = Ground,
+        [MELMELIA.Common.EnumString("Ground")] GroundNet = Ground,
+        [MELMELIA.Common.EnumString("Ground")] Grounded = Ground,
+        [MELMELIA.Common.EnumString("Ground")] NegOrGnd = Ground,
+        [MELMELIA.Common.EnumString("Ground")] IMPORTED_GND_NET = Ground,
+        [MELMELIA.Common.EnumString("Power")] POWER = Power,
+        [MELMELIA.Common.EnumString("Power")] Powered = Power,
+        [MELMELIA.Common.EnumString("Power")] PositiveSupplyNet = Power,
+        [MELMELIA.Common.EnumString("Power")] Pos = Power,
+        [MELMELIA.Common.EnumString("Power")] IMPORTED_PWR_NET = Power,
+        [MELMELIA.Common.EnumString("TAP")] Tap = TAP,
+        [MELMELIA.Common.EnumString("TAP")] TapNet = TAP,
+        [MELMELIA.Common.EnumString("TAP")] JTAG_Tap = TAP,
+        [MELMELIA.Common.EnumString("NotConnected")] NoConnect = NotConnected,
+        [MELMELIA.Common.EnumString("NotConnected")] Disconnected = NotConnected,
+        [MELMELIA.Common.EnumString("NotConnected")] Unused = NotConnected,
+        [MELMELIA.Common.EnumString("Unclassified")] Unknown = Unclassified,
+        [MELMELIA.Common.EnumString("Unclassified")] NotPredefined = Unclassified,
+        [MELMELIA.Common.EnumString("Unclassified")] UNTESTED = Unclassified,
+        [MELMELIA.Common.EnumString("Normal")] Signal = Normal,
+        [MELMELIA.Common.EnumString("Normal")] SignalNet = Normal,
+        [MELMELIA.Common.EnumString("Normal")] Net = Normal,
+        [MELMELIA.Common.EnumString("PowerGround")] Power_Ground = PowerGround,
+        [MELMELIA.Common.EnumString("Pullup")] PassivePullup = Pullup,
+        [MELMELIA.Common.EnumString("Pulldown")] PassivePulldown = Pulldown,
     }
 
+    /// <summary>Kinds of test coverage of a pin, as flags; All has every bit, so ANDing with it keeps a cover as it is.</summary>
     [System.Flags]
     public enum NcTestCoverage
     {
@@ -57,21 +118,63 @@ namespace MELMELIA.NetClasses
         Short = 0x20,
         Stuck1 = 0x40,
         Stuck0 = 0x80,
-        All = 0x100,
+        Input = 0x100,
+        Output = 0x200,
+        Outputz = 0x400,
+        Bidir = 0x800,
+        Gnd = 0x1000,
+        Pin = 0x2000,
+        ControlQuiescence = 0x4000,
+        Integrity = 0x8000,
+        TestDevice = 0x10000,
+        Net = 0x20000,
+        PropagationHigh = 0x40000,
+        PropagationLow = 0x80000,
+        All = 0xFFFFF,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Open")] Opens = Open,
+        [MELMELIA.Common.EnumString("Open")] XJEaseOpen = Open,
+        [MELMELIA.Common.EnumString("Short")] Shorts = Short,
+        [MELMELIA.Common.EnumString("Short")] XJEaseShort = Short,
+        [MELMELIA.Common.EnumString("Stuck1")] StuckHigh = Stuck1,
+        [MELMELIA.Common.EnumString("Stuck1")] High = Stuck1,
+        [MELMELIA.Common.EnumString("Stuck0")] StuckLow = Stuck0,
+        [MELMELIA.Common.EnumString("Stuck0")] Low = Stuck0,
+        Stuck = Stuck1 | Stuck0,
+        Connection = Open | Short | Stuck1 | Stuck0,
+        [MELMELIA.Common.EnumString("Untestable")] Unjtagable = Untestable,
+        [MELMELIA.Common.EnumString("Jtag")] Btap = Jtag,
+        FunctionalPowerPin = Functional | Power,
+        [MELMELIA.Common.EnumString("None")] NoCover = None,
+        [MELMELIA.Common.EnumString("None")] Untested = None,
     }
 
+    /// <summary>Where test coverage comes from, as flags (a provider can be marked with several sources).</summary>
+    [System.Flags]
     public enum CoverageSourceType
     {
-        XJEaseTestMax,
-        XJEaseTest,
-        ConnectionTestMax,
-        ConnectionTest,
-        DotSix,
-        SinglePinOpensCover,
+        XJEaseTestMax = 0x1,
+        XJEaseTest = 0x2,
+        ConnectionTestMax = 0x4,
+        ConnectionTest = 0x8,
+        DotSix = 0x10,
+        SinglePinOpensCover = 0x20,
+        XJEaseFunctionalTest = 0x40,
+        TargetFile = 0x80,
+        NcSource = 0x100,
+        Device = 0x200,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("ConnectionTestMax")] Max = ConnectionTestMax,
+        [MELMELIA.Common.EnumString("ConnectionTestMax")] CommonLinkMax = ConnectionTestMax,
+        [MELMELIA.Common.EnumString("SinglePinOpensCover")] StubNetsHeuristic = SinglePinOpensCover,
+        ProvidesXJEaseTestOrMore = XJEaseTestMax | XJEaseTest,
     }
 
     public enum NCInstruction
     {
+        None,
         EXTEST_PULSE,
         EXTEST,
         EXTEST_TRAIN,
@@ -90,6 +193,17 @@ namespace MELMELIA.NetClasses
         INIT_SETUP,
         INIT_SETUP_CLAMP,
         User,
+        BypassFreeze,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("None")] Invalid = None,
+        [MELMELIA.Common.EnumString("None")] Unknown = None,
+        [MELMELIA.Common.EnumString("EXTEST")] Extest = EXTEST,
+        [MELMELIA.Common.EnumString("EXTEST_PULSE")] Ac_Extest_Pulse = EXTEST_PULSE,
+        [MELMELIA.Common.EnumString("EXTEST_TRAIN")] Ac_Extest_Train = EXTEST_TRAIN,
+        [MELMELIA.Common.EnumString("SAMPLE")] PRELOAD = SAMPLE,
+        [MELMELIA.Common.EnumString("SAMPLE")] SampleAndPreload = SAMPLE,
+        [MELMELIA.Common.EnumString("CLAMP_HOLD")] HOLD = CLAMP_HOLD,
     }
 
     public enum NCCellDatasource
@@ -98,6 +212,9 @@ namespace MELMELIA.NetClasses
         X,
         PI,
         UNSUPPORTED,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("PO")] CellOutput = PO,
     }
 
     public enum NCCellContext
@@ -121,6 +238,7 @@ namespace MELMELIA.NetClasses
         Bidir,
         Output2,
         Output3,
+        Control,
     }
 
     public enum NCCellTypeStatus
@@ -135,40 +253,104 @@ namespace MELMELIA.NetClasses
         Pull1,
     }
 
+    /// <summary>Where a net goes when nothing drives it.</summary>
     public enum FloatValue
     {
+        None,
         Pulldown,
         Pullup,
-        None,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("None")] NoFloat = None,
+        [MELMELIA.Common.EnumString("None")] Nothing = None,
+        [MELMELIA.Common.EnumString("None")] Undefined = None,
+        [MELMELIA.Common.EnumString("None")] Highz = None,
+        [MELMELIA.Common.EnumString("Pulldown")] Down = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] PullDown = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] Pull0 = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] Logic0 = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] Zero = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] PulledLow = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] Low = Pulldown,
+        [MELMELIA.Common.EnumString("Pulldown")] Lowz = Pulldown,
+        [MELMELIA.Common.EnumString("Pullup")] Up = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] PullUp = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] Pull1 = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] Logic1 = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] One = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] PulledHigh = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] High = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] FloatHigh = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] Float1 = Pullup,
     }
 
     public enum FloatSource
     {
-        Internal,
         None,
+        Internal,
         External,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Internal")] FLOATSOURCE_DEVICE = Internal,
     }
 
+    /// <summary>The kind of a board. External hardware types have the ExternalMask bit set and are numbered after it.</summary>
     public enum BoardType
     {
-        MulticoreDevice,
-        Normal,
-        ExternalMask,
-        TestFixture,
-        XJLink2,
-        Simple,
+        Normal = 0,
+        MulticoreDevice = 1,
+        TestFixture = 2,
+        Simple = 3,
+        Hidden = 4,
+        Library = 5,
+        Composite = 6,
+        Static = 7,
+        Virtual = 8,
+        Jtag = 9,
+        SystemBoard = 10,
+        Testplan = 11,
+        FMUT = 12,
+        Emulation = 13,
+        Nano22Boundary = 14,
+        Nano53Boundary = 15,
+        InterBC = 16,
+        OFFBOARD = 17,
+        ExternalMask = 0x40000000,
+        XJLink2 = 0x40000001,
+        Spea_BedOfNails = 0x40000002,
+        Spea_FlyingProbe = 0x40000003,
+        Takaya_FlyingProbe = 0x40000004,
+        Tester = 0x40000005,
+        CicTester = 0x40000006,
+        XJLINK2 = 0x40000007,
+        XJLink2_Pins = 0x40000008,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("MulticoreDevice")] MultiCoreDevice = MulticoreDevice,
+        [MELMELIA.Common.EnumString("MulticoreDevice")] Multicore = MulticoreDevice,
+        [MELMELIA.Common.EnumString("MulticoreDevice")] MCDBoard = MulticoreDevice,
+        [MELMELIA.Common.EnumString("MulticoreDevice")] McdBoard = MulticoreDevice,
+        [MELMELIA.Common.EnumString("MulticoreDevice")] Mcd = MulticoreDevice,
+        [MELMELIA.Common.EnumString("MulticoreDevice")] VirtualMulticore = MulticoreDevice,
+        [MELMELIA.Common.EnumString("ExternalMask")] Any = ExternalMask,
+        [MELMELIA.Common.EnumString("ExternalMask")] ExternalHardware = ExternalMask,
     }
 
     public enum SafeValue
     {
         Low,
         High,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Low")] MakeZero = Low,
+        [MELMELIA.Common.EnumString("High")] MakeOne = High,
     }
 
 }
 
 namespace MELMELIA.Common
 {
+    /// <summary>A truth-table value: One, Zero and Hi_Z are values the block outputs; Hi, Lo and X are values it reads (X: any).</summary>
     public enum TTPinVal
     {
         X,
@@ -177,6 +359,80 @@ namespace MELMELIA.Common
         One,
         Lo,
         Zero,
+        Link,
+        OutputMatchAcInput,
+        OptionalDrive,
+        ProductDrive,
+        NotProductDrive,
+        BackwardsSignal,
+        CompatibleOutput,
+        DrivingOutput,
+        NoConnect,
+        TT_NOT0,
+        TT_NOT1,
+        Missing,
+        RELEASE,
+        Output,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("One")] OutputHigh = One,
+        [MELMELIA.Common.EnumString("One")] DriveHigh = One,
+        [MELMELIA.Common.EnumString("One")] DDriveHigh = One,
+        [MELMELIA.Common.EnumString("One")] ActiveOutput1 = One,
+        [MELMELIA.Common.EnumString("One")] ONE = One,
+        [MELMELIA.Common.EnumString("One")] TTV_EXPECTVAL_1 = One,
+        [MELMELIA.Common.EnumString("One")] STUCK_HIGH = One,
+        [MELMELIA.Common.EnumString("One")] CurrentHigh = One,
+        [MELMELIA.Common.EnumString("One")] ConstHigh = One,
+        [MELMELIA.Common.EnumString("One")] ActiveHigh = One,
+        [MELMELIA.Common.EnumString("One")] Float1 = One,
+        [MELMELIA.Common.EnumString("One")] U = One,
+        [MELMELIA.Common.EnumString("Zero")] OutputLow = Zero,
+        [MELMELIA.Common.EnumString("Zero")] DDriveLow = Zero,
+        [MELMELIA.Common.EnumString("Zero")] ActiveOutput0 = Zero,
+        [MELMELIA.Common.EnumString("Zero")] ZERO = Zero,
+        [MELMELIA.Common.EnumString("Zero")] TTV_EXPECTVAL_0 = Zero,
+        [MELMELIA.Common.EnumString("Zero")] STUCK_LOW = Zero,
+        [MELMELIA.Common.EnumString("Zero")] Float0 = Zero,
+        [MELMELIA.Common.EnumString("Zero")] D = Zero,
+        [MELMELIA.Common.EnumString("Hi_Z")] OutputZ = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] OutputHighImp = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] HighImpedance = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] HighZ = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] Hiz = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] Z = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] TT_Z = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] ONE_Z = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] TTV_EXPECTVAL_Z = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] OutputFloating = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] Passive = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] NoDrive = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] Undriven = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] UZ = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi_Z")] DZ = Hi_Z,
+        [MELMELIA.Common.EnumString("Hi")] InputHigh = Hi,
+        [MELMELIA.Common.EnumString("Hi")] ActiveInput1 = Hi,
+        [MELMELIA.Common.EnumString("Hi")] High = Hi,
+        [MELMELIA.Common.EnumString("Hi")] HIGH = Hi,
+        [MELMELIA.Common.EnumString("Hi")] H = Hi,
+        [MELMELIA.Common.EnumString("Hi")] Logic1 = Hi,
+        [MELMELIA.Common.EnumString("Hi")] LogicOne = Hi,
+        [MELMELIA.Common.EnumString("Hi")] LogicHigh = Hi,
+        [MELMELIA.Common.EnumString("Hi")] TTV_1 = Hi,
+        [MELMELIA.Common.EnumString("Hi")] TT_1 = Hi,
+        [MELMELIA.Common.EnumString("Lo")] ActiveInput0 = Lo,
+        [MELMELIA.Common.EnumString("Lo")] Low = Lo,
+        [MELMELIA.Common.EnumString("Lo")] LOW = Lo,
+        [MELMELIA.Common.EnumString("Lo")] L = Lo,
+        [MELMELIA.Common.EnumString("Lo")] Logic0 = Lo,
+        [MELMELIA.Common.EnumString("Lo")] LogicZero = Lo,
+        [MELMELIA.Common.EnumString("Lo")] LogicLow = Lo,
+        [MELMELIA.Common.EnumString("Lo")] TTV_0 = Lo,
+        [MELMELIA.Common.EnumString("Lo")] TT_0 = Lo,
+        [MELMELIA.Common.EnumString("X")] DontCare = X,
+        [MELMELIA.Common.EnumString("X")] WildCard = X,
+        [MELMELIA.Common.EnumString("X")] TT_X = X,
+        [MELMELIA.Common.EnumString("X")] Unknown = X,
     }
 
     public enum TTOutputType
@@ -184,6 +440,20 @@ namespace MELMELIA.Common
         DrivingOutput,
         InputOrZ,
         Input,
+        BiDirectional,
+        Any,
+        InputOnly,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("DrivingOutput")] Drive = DrivingOutput,
+        [MELMELIA.Common.EnumString("DrivingOutput")] Output = DrivingOutput,
+        [MELMELIA.Common.EnumString("DrivingOutput")] OutputOnly = DrivingOutput,
+        [MELMELIA.Common.EnumString("DrivingOutput")] Enabled = DrivingOutput,
+        [MELMELIA.Common.EnumString("DrivingOutput")] IsNotHiZ = DrivingOutput,
+        [MELMELIA.Common.EnumString("InputOrZ")] HighImpedance = InputOrZ,
+        [MELMELIA.Common.EnumString("InputOrZ")] IsHiZ = InputOrZ,
+        [MELMELIA.Common.EnumString("InputOrZ")] Floating = InputOrZ,
+        [MELMELIA.Common.EnumString("Input")] ReadSignal = Input,
     }
 
     public enum TTBuiltInGateType
@@ -192,22 +462,100 @@ namespace MELMELIA.Common
         Or,
         Nand,
         Nor,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("And")] AND = And,
+        [MELMELIA.Common.EnumString("Or")] OR = Or,
+        [MELMELIA.Common.EnumString("Nand")] NAND = Nand,
+        [MELMELIA.Common.EnumString("Nor")] NOR = Nor,
     }
 
+    /// <summary>A constant value of a net or pin: driven High or Low, Input (not driven: high impedance), or Invalid (no constant).</summary>
     public enum DriveValue
     {
         Invalid,
         High,
         Low,
         Input,
+        DontCare,
+        Bidir,
+        UseFloatSetting,
+        Resistive,
+        NoneOrBoth,
+        Pull0,
+        Pull1,
+        Free,
+        Disable,
+        Normal,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("High")] One = High,
+        [MELMELIA.Common.EnumString("High")] Drive1 = High,
+        [MELMELIA.Common.EnumString("High")] VALUE1 = High,
+        [MELMELIA.Common.EnumString("Input")] Hi = Input,
+        [MELMELIA.Common.EnumString("High")] H = High,
+        [MELMELIA.Common.EnumString("High")] LogicHigh = High,
+        [MELMELIA.Common.EnumString("High")] DriveHigh = High,
+        [MELMELIA.Common.EnumString("High")] OutputHigh = High,
+        [MELMELIA.Common.EnumString("High")] Digi1 = High,
+        [MELMELIA.Common.EnumString("High")] UP = High,
+        [MELMELIA.Common.EnumString("High")] Vhigh = High,
+        [MELMELIA.Common.EnumString("Low")] Zero = Low,
+        [MELMELIA.Common.EnumString("Low")] Drive0 = Low,
+        [MELMELIA.Common.EnumString("Low")] VALUE0 = Low,
+        [MELMELIA.Common.EnumString("Low")] L = Low,
+        [MELMELIA.Common.EnumString("Low")] LogicLow = Low,
+        [MELMELIA.Common.EnumString("Low")] DriveLow = Low,
+        [MELMELIA.Common.EnumString("Low")] OutputLow = Low,
+        [MELMELIA.Common.EnumString("Low")] Digi0 = Low,
+        [MELMELIA.Common.EnumString("Low")] DN = Low,
+        [MELMELIA.Common.EnumString("Low")] Vlow = Low,
+        [MELMELIA.Common.EnumString("Input")] Z = Input,
+        [MELMELIA.Common.EnumString("Input")] HiZ = Input,
+        [MELMELIA.Common.EnumString("Input")] Hiz = Input,
+        [MELMELIA.Common.EnumString("Input")] HighImpedance = Input,
+        [MELMELIA.Common.EnumString("Input")] DriveHighZ = Input,
+        [MELMELIA.Common.EnumString("Input")] IN = Input,
+        [MELMELIA.Common.EnumString("Input")] I = Input,
+        [MELMELIA.Common.EnumString("Input")] dv_tristate = Input,
+        [MELMELIA.Common.EnumString("Input")] NoDrive = Input,
+        [MELMELIA.Common.EnumString("Input")] Undriven = Input,
+        [MELMELIA.Common.EnumString("Input")] LOWZ = Input,
+        [MELMELIA.Common.EnumString("Input")] Off = Input,
+        [MELMELIA.Common.EnumString("Invalid")] None = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] NONE = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Undefined = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] NotSet = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] NoConstant = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Unknown = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Void = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] NotApplicable = Invalid,
+        [MELMELIA.Common.EnumString("DontCare")] X = DontCare,
+        [MELMELIA.Common.EnumString("Disable")] DISABLE = Disable,
+        [MELMELIA.Common.EnumString("Disable")] dv_disabled = Disable,
     }
 
+    /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>
     public enum ConstProviderPriority
     {
-        ComplianceConst,
-        None,
-        TRSTConst,
-        ExcludedOrUncategorised,
+        None = 0,
+        NetDontCare = 1,
+        ttk = 2,
+        SetDefaultXJEase = 3,
+        ExcludedOrUncategorised = 4,
+        TRSTConst = 5,
+        FromConstantPinSetting = 6,
+        ComplianceConst = 7,
+        Limits = 8,
+        HighPriority = 9,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("NetDontCare")] DefaultForNet = NetDontCare,
+        [MELMELIA.Common.EnumString("NetDontCare")] NCNetDefaultState = NetDontCare,
+        [MELMELIA.Common.EnumString("ExcludedOrUncategorised")] Exclusion = ExcludedOrUncategorised,
+        [MELMELIA.Common.EnumString("TRSTConst")] TRSTNetCategory = TRSTConst,
+        [MELMELIA.Common.EnumString("TRSTConst")] TrstSequence = TRSTConst,
+        [MELMELIA.Common.EnumString("HighPriority")] Higher = HighPriority,
     }
 
     public enum RangeComparison
@@ -225,15 +573,16 @@ namespace MELMELIA.Common
         Cancelled,
     }
 
+    /// <summary>The kinds of BOM field; each predefined field is named by its output format.</summary>
     public enum BomDataType
     {
-        Value,
-        Description,
-        None,
-        Reference,
-        Footprint,
-        PartNumber,
-        Unfitted,
+        [OutputFormat("Value")] Value,
+        [OutputFormat("Description")] Description,
+        [OutputFormat("None")] None,
+        [OutputFormat("Reference")] Reference,
+        [OutputFormat("Footprint")] Footprint,
+        [OutputFormat("Part Number")] PartNumber,
+        [OutputFormat("Unfitted")] Unfitted,
     }
 
     public enum EncodingBom
@@ -254,10 +603,22 @@ namespace MELMELIA.Common
         ColourDialog,
     }
 
+    /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>
     [System.Flags]
     public enum WaveformScanEvents
     {
         None = 0,
+        FirstEvent = 0x1,
+        Reset = 0x2,
+        Init = 0x4,
+        Conntest = 0x8,
+        Svf = 0x10,
+        Stapl = 0x20,
+        Swd = 0x40,
+        Sleep = 0x80,
+        NanoSleep = 0x100,
+        ExternalSafe = 0x200,
+        MODULE_SCAN = 0x400,
     }
 
     public enum ScreenId

@@ -193,6 +193,19 @@ namespace MELMELIA.FileDebug
             WriteValue((uint)bytes.Length);
             Write(bytes);
         }
+        /// <summary>Records a key the running test read from the keyboard.</summary>
+        public static void Keypress(int key)
+        {
+            WriteValue(FDEvent.KeyPress);
+            WriteValue(key);
+        }
+
+        /// <summary>Records whether a key was waiting when the running test asked.</summary>
+        public static void KeyAvailable(bool available)
+        {
+            WriteValue(FDEvent.KeyAvailable);
+            WriteValue(available);
+        }
     }
 
     /// <summary>Reads a record file back, checking that events come in the recorded order.</summary>
@@ -268,6 +281,20 @@ namespace MELMELIA.FileDebug
         {
             int length = (int)GetUint();
             return Encoding.UTF8.GetString(Read(length));
+        }
+
+        /// <summary>The key that was read at this point of the recording.</summary>
+        public static int GetKeypress()
+        {
+            VerifyEventType(FDEvent.KeyPress);
+            return GetInt();
+        }
+
+        /// <summary>Whether a key was waiting at this point of the recording.</summary>
+        public static bool IsKeyAvailable()
+        {
+            VerifyEventType(FDEvent.KeyAvailable);
+            return GetBool();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace MELMELIA.Common
     /// (<see cref="SubLocation"/>). The default value is the empty location.
     /// </summary>
     [Serializable]
-    public struct FileLocation : IEquatable<FileLocation>
+    public struct FileLocation : IEquatable<FileLocation>, IFormattable
     {
         private readonly FileLocation[] m_sub;
 
@@ -78,5 +78,8 @@ namespace MELMELIA.Common
             string text = LineNumber > 0 ? $"{FileName}({LineNumber})" : FileName;
             return HasSubLocation ? text + " -> " + SubLocation : text;
         }
+
+        /// <summary>A location has one text form, so the format is not used.</summary>
+        public string ToString(string format, IFormatProvider formatProvider) => ToString();
     }
 }

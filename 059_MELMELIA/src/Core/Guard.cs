@@ -6,7 +6,7 @@ namespace MELMELIA.Common
     /// <summary>Argument checks that throw the standard argument exceptions and return the checked value.</summary>
     public static class Guard
     {
-        public static T AgainstNull<T>(T value, string paramName) where T : class
+        public static T AgainstNull<T>(this T value, string paramName) where T : class
         {
             if (value == null)
                 throw new ArgumentNullException(paramName);
@@ -50,5 +50,27 @@ namespace MELMELIA.Common
                 throw new ArgumentOutOfRangeException(paramName, value, $"Value must be between {min} and {max}.");
             return value;
         }
+    }
+}
+
+namespace MELMELIA.Common
+{
+    public static class ObjectExtensions
+    {
+        /// <summary>Whether the value equals any of the given ones.</summary>
+        public static bool In<T>(this T value, params T[] values) => Array.IndexOf(values, value) >= 0;
+    }
+}
+
+namespace MELMELIA.Common
+{
+    /// <summary>The I/O exception wrapping of <see cref="MELMELIA.IO.IoHelpers"/>, under the name older code calls it by.</summary>
+    public static class Utils
+    {
+        public static void WrapIoExceptions(Action action, string filenameBeingAccessed = null) =>
+            MELMELIA.IO.IoHelpers.WrapIoExceptions(action, filenameBeingAccessed);
+
+        public static T WrapIoExceptions<T>(Func<T> action, string filenameBeingAccessed = null) =>
+            MELMELIA.IO.IoHelpers.WrapIoExceptions(action, filenameBeingAccessed);
     }
 }

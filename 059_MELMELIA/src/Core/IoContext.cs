@@ -61,6 +61,8 @@ namespace MELMELIA.IO
         IPrimitiveFile OpenPrimitive(string filename, FileMode mode, FileAccessMode access, OpenOptions options);
         IIoContext GetIoContext(string filename);
         string GetMelmeliaFileFilePath();
+        /// <summary>The directory context that project files made through this context are relative to.</summary>
+        BaseIoContext BaseContext { get; }
     }
 
     /// <summary>The context at the root of a tree of contexts: a directory or a pack file.</summary>
@@ -71,6 +73,8 @@ namespace MELMELIA.IO
         public RootIoContext Root => this;
 
         bool IIoContext.IsDisposed => false;
+
+        BaseIoContext IIoContext.BaseContext => this as BaseIoContext;
 
         void IDisposable.Dispose()
         {

@@ -162,12 +162,14 @@ namespace MELMELIA.Common.Container
 namespace MELMELIA.IO
 {
     /// <summary>
-    /// Writes to a temporary file beside the target and moves it over the target when disposed, so
-    /// the target is never left half written.
+    /// Writes to a temporary file beside the target. The target is replaced only if
+    /// <see cref="Commit"/> was called before the stream is disposed; otherwise the temporary file
+    /// is deleted and the target is left as it was.
     /// </summary>
     public sealed class SafeFileWriterStream : FileStream
     {
         private readonly string m_target;
+        private bool m_committed;
         private bool m_disposed;
 
         public SafeFileWriterStream(string filename)
@@ -176,15 +178,29 @@ namespace MELMELIA.IO
             m_target = filename;
         }
 
+        /// <summary>Marks the content as complete, so that disposing moves it over the target.</summary>
+        public void Commit()
+        {
+            Flush();
+            m_committed = true;
+        }
+
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
             if (disposing && !m_disposed)
             {
                 m_disposed = true;
-                if (File.Exists(m_target))
-                    File.Delete(m_target);
-                File.Move(m_target + ".tmp", m_target);
+                if (m_committed)
+                {
+                    if (File.Exists(m_target))
+                        File.Delete(m_target);
+                    File.Move(m_target + ".tmp", m_target);
+                }
+                else
+                {
+                    File.Delete(m_target + ".tmp");
+                }
             }
         }
     }

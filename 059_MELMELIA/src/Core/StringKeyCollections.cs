@@ -32,6 +32,9 @@ namespace MELMELIA.Collections
         public override bool RemoveKey(string key) => base.RemoveKey(ConvertKey(key));
 
         public override bool TryGetValue(string key, out T value) => base.TryGetValue(ConvertKey(key), out value);
+
+        /// <summary>A live read-only view that looks keys up the way this collection does.</summary>
+        public new ReadOnlyStringKeyCollection<T> AsReadOnly() => new ReadOnlyStringKeyCollection<T>(this, ConvertKey);
     }
 
     /// <summary>A list in insertion order whose items can also be found by key.</summary>
@@ -58,6 +61,11 @@ namespace MELMELIA.Collections
         public bool IsReadOnly => false;
 
         public bool ContainsKey(string key) => m_byKey.ContainsKey(key);
+
+        public bool Contains(string key) => m_byKey.ContainsKey(key);
+
+        /// <summary>A live read-only view of the list.</summary>
+        public ReadOnlyStringKeyList<T> AsReadOnly() => new ReadOnlyStringKeyList<T>(this);
 
         public void Add(T item)
         {

@@ -180,6 +180,12 @@ namespace MELMELIA.Errors
 		[DisplayPriority( 44 )]
 		CompactLibMismatch,
 
+		/// <summary>
+		/// Logic blocks that cannot be analysed
+		/// </summary>
+		[DisplayPriority( 38 )]
+		Logic,
+
 
 		/// <summary>
 		/// Should always be last item in the enumeration

@@ -18,6 +18,7 @@ namespace MELMELIA.IO
         /// </summary>
         public string BaseDir { get; }
         public RootIoContext Root { get { return m_parent.Root; } }
+        public BaseIoContext BaseContext => m_parent.BaseContext;
         public bool IsDisposed { get; private set; }
 
         /// <summary>

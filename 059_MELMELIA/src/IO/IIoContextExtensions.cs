@@ -24,7 +24,7 @@ namespace MELMELIA.IO {
       /// <param name="type"><see cref="IMelmeliaFile.Type"/> of the the file</param>
       /// <returns>New file (not a directory)</returns>
       public static MelmeliaFile CreateFile(this IIoContext context, string filename, MelmeliaFileType type) {
-         return new MelmeliaFile(filename, type, context);
+         return new MelmeliaFile(filename, context.GetMelmeliaFileFilePath(), type, context.BaseContext);
       }
 
       /// <summary>

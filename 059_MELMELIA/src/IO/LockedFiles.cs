@@ -22,9 +22,7 @@ namespace MELMELIA.IO {
                 var finalPath = GetFinalPath(path);
 
                 var handleTool = 
-                    new CommandLineAppRunner {
-                        Application = "handle64.exe",
-                        Arguments = new[] { finalPath, "/accepteula" },
+                    new CommandLineAppRunner("handle64.exe", finalPath, "/accepteula") {
                         CreateWindow = false
                     };
 
@@ -50,7 +48,7 @@ namespace MELMELIA.IO {
 
         private static SafeFileHandle OpenHandle(string path) {
             // Directories can be opened only with backup semantics.
-            var fileType = Directory.Exists(path) ? CreateFileFlags.BackupSemantics : CreateFileFlags.Attribute_Normal;
+            var fileType = Directory.Exists(path) ? CreateFileFlags.BackupSemantics : CreateFileFlags.Normal;
             // Query access with shared read/write lets the open succeed while other processes hold
             // the file.
             var handle = Kernel.CreateFile(path, CreateFileAccess.QueryAccess, FileShare.ReadWrite,

@@ -827,7 +827,7 @@ namespace MELMELIA.NetClasses
     {
         public static bool IsCategorisationRequired(this NCComponent cpt)
         {
-            if (cpt.ComponentType != NCComponentType.Component)
+            if (cpt.ComponentType != NCCompType.Invalid)
             {
                 return false;
             }

@@ -3387,7 +3387,7 @@ namespace MELMELIA.NetClasses
 			}
 		}
 
-		internal void CheckDefaultDriverAndConstantNet(PendingChecksCollection<NCNetBase> state)
+		internal void CheckDefaultDriverAndConstantNet(PendingChecksCollection<NCNetBase> state = null)
 		{
 			if (SuperNet == this)
 			{

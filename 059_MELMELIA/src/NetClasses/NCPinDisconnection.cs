@@ -66,7 +66,7 @@ namespace MELMELIA.NetClasses
 
 		protected virtual void ApplyCore()
 		{
-			m_disconnectNet = new NCNet(m_pin.Component.Reference + "." + m_pin.PinNum, isFromDsn: false);
+			m_disconnectNet = new NCNet(m_pin.Component.Reference + "." + m_pin.PinNum, isAutoCreated: true);
 			m_disconnectNet.EnableChecks(); // Disable checks in constructor option doesn't seem to work.
 
 			m_board.AddNet(m_disconnectNet);

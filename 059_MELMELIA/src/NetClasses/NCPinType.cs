@@ -50,6 +50,22 @@ namespace MELMELIA.NetClasses
 		TMSC   = Dot7 | TmsConstant,
 		TDOC   = Dot7 | TdoConstant,
 		TRSTPD = Dot7 | TrstPD,
+
+		// BSDL port directions
+		In                  = 0x2,
+		Out                 = 0x4,
+		InOut               = In | Out,
+		Buffer              = 0x800000,
+		Linkage             = 0x1000000,
+
+		// Names of the TAP pin types
+		TCK = Tck,
+		TMS = Tms,
+		TDI = Tdi,
+		TDO = Tdo,
+		TRST = Trst,
+		TAP = TapMask,
+		NonJTAG = None,
 	}
 
 	public static class NCPinTypeExtensions

@@ -128,7 +128,7 @@ namespace MELMELIA.Reflection
 		///   Color myColour = typeof(Colors).GetAttribute&lt;Color&gt;(c);
 		///  </code>
 		/// </summary>
-		public static T GetAttribute<T>(object enumValue) where T : Attribute
+		public static T GetAttribute<T>(this object enumValue) where T : Attribute
 		{
 			MELMELIA.Common.Guard.AgainstNull(enumValue, nameof(enumValue));
 

@@ -166,7 +166,7 @@ namespace MELMELIA.Common.Reflection
         /// </summary>
         /// <typeparam name="T">The attribute type</typeparam>
         /// <param name="enumValue">The enum value</param>
-        public static T GetAttribute<T>(System.Enum enumValue)
+        public static T GetAttribute<T>(this System.Enum enumValue)
             where T : Attribute
         {
             Guard.AgainstNull(enumValue, "enumValue");

@@ -22,7 +22,8 @@ namespace MELMELIA.Common
         /// None has value 2, above All, so comparing levels numerically does not order them by
         /// verbosity.
         /// </summary>
-        None = 2
+        None = 2,
+        HideAll = None
     }
 
     /// <summary>
@@ -32,7 +33,11 @@ namespace MELMELIA.Common
     {
         Normal = 0,
         PreCatchAll = 1,
-        CatchAll = 2
+        CatchAll = 2,
+        /// <summary>Before every other handler.</summary>
+        First = -1,
+        /// <summary>After every other handler: the catch-all.</summary>
+        Last = CatchAll
     }
 
     /// <summary>

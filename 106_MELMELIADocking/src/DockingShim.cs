@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
+using Lib = WeifenLuo.WinFormsUI.Docking;
+
+namespace MELMELIA.Docking
+{
+    /// <summary>
+    /// The dock panel of the MELMELIA applications: the DockPanel Suite panel, with the layout
+    /// persistence the applications use (several panels' layouts in one XML node).
+    /// </summary>
+    public class DockPanel : Lib.DockPanel
+    {
+        private const string LayoutsElement = "DockPanels";
+        private const string LayoutElement = "Layout";
+        private const string NameAttribute = "Name";
+
+        /// <summary>
+        /// The id part of a persist string: the content's type name without its namespace, as the
+        /// default persist string of a content is its full type name.
+        /// </summary>
+        public static string NormalisePersistId(string persistId)
+        {
+            if (string.IsNullOrEmpty(persistId))
+                return persistId;
+            string id = persistId.Trim();
+            int dot = id.LastIndexOf('.');
+            return dot >= 0 ? id.Substring(dot + 1) : id;
+        }
+
+        /// <summary>Saving the layouts of panels.</summary>
+        public static class Persistor
+        {
+            /// <summary>The layouts of the panels, one element per panel named after it; null when there are no panels.</summary>
+            public static XmlNode GetXml(IList<DockPanel> panels)
+            {
+                if (panels == null || panels.Count == 0)
+                    return null;
+
+                var root = new XElement(LayoutsElement);
+                foreach (DockPanel panel in panels)
+                {
+                    using (var stream = new MemoryStream())
+                    {
+                        panel.SaveAsXml(stream, System.Text.Encoding.UTF8, true);
+                        stream.Position = 0;
+                        root.Add(new XElement(LayoutElement, new XAttribute(NameAttribute, panel.Name ?? ""), XElement.Load(stream)));
+                    }
+                }
+
+                var doc = new XmlDocument();
+                using (XmlReader reader = root.CreateReader())
+                    doc.Load(reader);
+                return doc.DocumentElement;
+            }
+        }
+
+        /// <summary>
+        /// Restores this panel's layout from XML made by <see cref="Persistor.GetXml"/> (possibly
+        /// wrapped in other elements): the layout saved under this panel's name, else the first one.
+        /// False if the XML holds no layout.
+        /// </summary>
+        public bool LoadFromXElement(XElement element, Lib.DeserializeDockContent deserializeContent)
+        {
+            var layouts = element.DescendantsAndSelf(LayoutElement).ToList();
+            XElement layout = layouts.FirstOrDefault(l => (string)l.Attribute(NameAttribute) == (Name ?? ""))
+                ?? layouts.FirstOrDefault();
+            XElement panelXml = layout?.Elements().FirstOrDefault();
+            if (panelXml == null)
+                return false;
+
+            using (var stream = new MemoryStream())
+            {
+                panelXml.Save(stream);
+                stream.Position = 0;
+                LoadFromXml(stream, deserializeContent);
+            }
+            return true;
+        }
+    }
+
+    /// <summary>A dockable window of the MELMELIA applications.</summary>
+    public class DockContent : Lib.DockContent
+    {
+        /// <summary>Whether the window is docked in an auto-hide strip (shown only while hovered).</summary>
+        public bool IsAutoHidden => Lib.DockHelper.IsDockStateAutoHide(DockState);
+    }
+
+    // The skin classes the form designers name in this namespace.
+    public class DockPanelSkin : Lib.DockPanelSkin { }
+    public class AutoHideStripSkin : Lib.AutoHideStripSkin { }
+    public class DockPaneStripSkin : Lib.DockPaneStripSkin { }
+    public class DockPanelGradient : Lib.DockPanelGradient { }
+    public class TabGradient : Lib.TabGradient { }
+    public class DockPaneStripGradient : Lib.DockPaneStripGradient { }
+    public class DockPaneStripToolWindowGradient : Lib.DockPaneStripToolWindowGradient { }
+}

@@ -1,0 +1,62 @@
+using System.Linq;
+using MELMELIA.FileDebug;
+using MELMELIA.IO;
+using MELMELIA.NetClasses;
+using MELMELIA.NetClasses.TestCoverage;
+using Xunit;
+
+namespace MelCore.Tests
+{
+    public class CircuitModelTests
+    {
+        [Fact]
+        public void XjlinkBoardGetsTheConnectorPinsAndCountsAsExternalHardware()
+        {
+            var circuit = new NCCircuit();
+            NCBoard board = circuit.AddBoard(new NCBoard("XJLINK", BoardType.XJLink2));
+
+            Assert.Same(board, circuit.XJLinkBoard);
+            Assert.True(board.IsExternalHardware);
+            var pins = board.GetComponent("PINS").Pins;
+            Assert.Equal(20, pins.Count);
+            Assert.NotNull(pins["20"]);
+        }
+
+        [Fact]
+        public void LogicValidityLimitsACoverOnlyOnThePinsItNames()
+        {
+            var board = new NCBoard("B1");
+            NCPin limited = NCFactory.CreatePin(board, "U1", "1");
+            NCPin free = NCFactory.CreatePin(board, "U1", "2");
+            var provider = new BusTestCoverProvider("U1", "DATA", NcTestCoverage.Open | NcTestCoverage.Short);
+            provider.LogicValidity[limited] = NcTestCoverage.Open | NcTestCoverage.Stuck0;
+
+            Assert.Equal(NcTestCoverage.Open, provider.ValidCover(limited));
+            Assert.Equal(NcTestCoverage.Open | NcTestCoverage.Short, provider.ValidCover(free));
+        }
+
+        [Fact]
+        public void KeysReadByATestPlayBackInRecordedOrder()
+        {
+            using (var temp = new TempFolder())
+            {
+                var io = new BaseIoContext(temp.Path);
+                FileDebugSystem.Initialise(io, FileDebugConfig.GetRecording("keys.dbg", false));
+                FileDebugSystem.RecordAction(Playback.IsKeyAvailable, Recording.KeyAvailable, () => true);
+                FileDebugSystem.RecordAction(Playback.GetKeypress, Recording.Keypress, () => 'q');
+                FileDebugSystem.Finish();
+
+                FileDebugSystem.Initialise(io, FileDebugConfig.GetPlayback("keys.dbg"));
+                try
+                {
+                    Assert.True(FileDebugSystem.RecordAction(Playback.IsKeyAvailable, Recording.KeyAvailable, () => false));
+                    Assert.Throws<FileDebugException>(() => FileDebugSystem.RecordAction(Playback.IsKeyAvailable, Recording.KeyAvailable, () => false));
+                }
+                finally
+                {
+                    FileDebugSystem.Finish();
+                }
+            }
+        }
+    }
+}
