@@ -16,7 +16,7 @@ namespace Melnotro.Edp.Search.Common.AFS
     {
         Task<ComponentDetails> GetRevisionDetailsAsync(VaultClient vaultClient, string revisionGuid);
         Task<ALU_ItemRevision> GetRevisionAsync(VaultClient vaultClient, string revisionGuid);
-        Task<List<(ALU_ItemRevisionLink link, ALU_ItemRevision targetRevision)>> GetChildRevisionLinksWithRevisionsAsync(VaultClient vaultClient, string revisionGuid);
+        Task<List<(ALU_ItemRevisionLink Link, ALU_ItemRevision Revision)>> GetChildRevisionLinksWithRevisionsAsync(VaultClient vaultClient, string revisionGuid);
         Task<_ALU_LifeCycleStateList> GetLifecycleStatesAsync(VaultClient vaultClient);
         Task<ALU_Folder> GetFolderForPlacementAsync(VaultClient vaultClient, string folderGuid);
         Task<VaultItemLinkList> GetItemLinksAsync(VaultClient vaultClient, string itemGuid);
@@ -29,7 +29,7 @@ namespace Melnotro.Edp.Search.Common.AFS
         /// <summary>
         /// Each footprint revision comes paired with the file extension to use for it.
         /// </summary>
-        List<PcbPreview> GetFootprints(VaultClient vaultClient, List<(ALU_ItemRevision rev, string fileExtension)> revisionsEx, _ALU_LifeCycleStateList lifeCycleStates);
+        List<PcbPreview> GetFootprints(VaultClient vaultClient, List<(ALU_ItemRevision Revision, string Data)> revisionsEx, _ALU_LifeCycleStateList lifeCycleStates);
         List<SimPreview> GetSimulations(VaultClient vaultClient, List<ALU_ItemRevision> revisions, _ALU_LifeCycleStateList lifeCycleStates);
         List<OtherModel> GetOtherPreviews(VaultClient vaultClient, List<ALU_ItemRevision> revisions, _ALU_LifeCycleStateList lifeCycleStates);
         /// <summary>

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Melnotro.Infrastructure.Collections;
+
+namespace Melnotro.Infrastructure.Extensions
+{
+    public static class CollectionExtensions
+    {
+        public static TValue GetOrDefault<TKey, TValue>(this IReadOnlyDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) =>
+            key != null && dictionary != null && dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+
+        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) =>
+            key != null && dictionary != null && dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+
+        public static TValue GetOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) =>
+            key != null && dictionary != null && dictionary.TryGetValue(key, out var value) ? value : defaultValue;
+
+        public static int FirstIndexWhere<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            int index = 0;
+            foreach (var item in source)
+            {
+                if (predicate(item))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
+
+        public static int LastIndexWhere<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            int index = 0, found = -1;
+            foreach (var item in source)
+            {
+                if (predicate(item))
+                    found = index;
+                index++;
+            }
+            return found;
+        }
+
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+                collection.Add(item);
+        }
+
+        public static void Foreach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+                action(item);
+        }
+
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source) => source == null || !source.Any();
+
+        /// <summary>Disposes the disposable items, then empties the collection.</summary>
+        public static void ClearAndDispose<T>(this ICollection<T> collection)
+        {
+            var items = collection.ToList();
+            collection.Clear();
+            foreach (var item in items.OfType<IDisposable>())
+                item.Dispose();
+        }
+
+        /// <summary>
+        /// Makes the target list hold, in the order of the source, one item per source item:
+        /// matching items are kept and updated, the others are created; unmatched target items are
+        /// removed (and passed to <paramref name="remove"/>).
+        /// </summary>
+        public static void SynchronizeWith<TSource, TTarget>(this IList<TTarget> target, IEnumerable<TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
+        {
+            Synchronize(target.ToList(), source, match, create, remove, update,
+                index => target.RemoveAt(index), (index, item) => target.Insert(index, item),
+                (from, to) => { var item = target[from]; target.RemoveAt(from); target.Insert(to, item); }, () => target.ToList());
+        }
+
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, IEnumerable<TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
+        {
+            Synchronize(target.ToList(), source, match, create, remove, update,
+                index => target.RemoveAt(index), (index, item) => target.Insert(index, item), (from, to) => target.Move(from, to), () => target.ToList());
+        }
+
+        /// <summary>Synchronizes a keyed collection with the values of a dictionary (kept in the dictionary order).</summary>
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, IDictionary<TKey, TSource> source,
+            Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
+        {
+            target.SynchronizeWith<TKey, TSource, TTarget>(source.Values,
+                match ?? ((src, dst) => target.KeySelector(dst).Equals(source.First(p => Equals(p.Value, src)).Key)),
+                create ?? (src => (TTarget)(object)src), remove, update);
+        }
+
+        /// <summary>
+        /// Makes the target dictionary hold the keys of the source: values of new keys are created
+        /// (or taken as they are), values of kept keys are updated (or replaced when they do not
+        /// match), and keys missing in the source are removed.
+        /// </summary>
+        public static void SynchronizeWith<TKey, TTarget, TSource>(this IDictionary<TKey, TTarget> target, IEnumerable<KeyValuePair<TKey, TSource>> source,
+            Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
+        {
+            var sourceList = source.ToList();
+            var keys = new HashSet<TKey>(sourceList.Select(p => p.Key));
+            foreach (var key in target.Keys.Where(k => !keys.Contains(k)).ToList())
+            {
+                var old = target[key];
+                target.Remove(key);
+                remove?.Invoke(old);
+            }
+            foreach (var pair in sourceList)
+            {
+                if (target.TryGetValue(pair.Key, out var existing) && (match == null ? update != null || Equals(existing, pair.Value) : match(pair.Value, existing)))
+                {
+                    update?.Invoke(pair.Value, existing);
+                    continue;
+                }
+                var created = create != null ? create(pair.Value) : (TTarget)(object)pair.Value;
+                target[pair.Key] = created;
+                update?.Invoke(pair.Value, created);
+            }
+        }
+
+        /// <summary>
+        /// View-model variant of SynchronizeWith: removed view models are disposed.
+        /// </summary>
+        public static void SynchronizeVMWith<TSource, TTarget>(this IList<TTarget> target, IEnumerable<TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TSource, TTarget> update = null)
+        {
+            target.SynchronizeWith(source, match, create, item => (item as IDisposable)?.Dispose(), update);
+        }
+
+        /// <summary>
+        /// Runs an update of the list and returns the selection to restore: the selected item
+        /// when it is still in the list, else the item at its former position, else null.
+        /// </summary>
+        public static T UpdateListAndRestoreSelection<T>(this IList<T> list, T selectedItem, Action update) where T : class
+        {
+            int index = selectedItem == null ? -1 : list.IndexOf(selectedItem);
+            update();
+            if (selectedItem != null && list.Contains(selectedItem))
+                return selectedItem;
+            if (index < 0 || list.Count == 0)
+                return null;
+            return list[Math.Min(index, list.Count - 1)];
+        }
+
+        private static void Synchronize<TSource, TTarget>(List<TTarget> existing, IEnumerable<TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TTarget> remove, Action<TSource, TTarget> update,
+            Action<int> removeAt, Action<int, TTarget> insert, Action<int, int> move, Func<List<TTarget>> current)
+        {
+            var sourceList = source.ToList();
+            var kept = new List<TTarget>();
+            var pairs = new List<KeyValuePair<TSource, TTarget>>();
+            foreach (var src in sourceList)
+            {
+                var found = existing.FirstOrDefault(dst => !kept.Contains(dst) && match(src, dst));
+                bool isFound = existing.Any(dst => !kept.Contains(dst) && match(src, dst));
+                if (isFound)
+                    kept.Add(found);
+                pairs.Add(new KeyValuePair<TSource, TTarget>(src, isFound ? found : default(TTarget)));
+            }
+
+            var items = current();
+            for (int i = items.Count - 1; i >= 0; i--)
+            {
+                if (!kept.Contains(items[i]))
+                {
+                    var old = items[i];
+                    removeAt(i);
+                    remove?.Invoke(old);
+                }
+            }
+
+            for (int i = 0; i < pairs.Count; i++)
+            {
+                var pair = pairs[i];
+                if (kept.Contains(pair.Value) && pair.Value != null)
+                {
+                    int at = current().IndexOf(pair.Value);
+                    if (at != i)
+                        move(at, i);
+                    update?.Invoke(pair.Key, pair.Value);
+                }
+                else
+                {
+                    var created = create(pair.Key);
+                    insert(i, created);
+                    update?.Invoke(pair.Key, created);
+                }
+            }
+        }
+    }
+}
