@@ -7,6 +7,9 @@ namespace Melnotro.Comments.Contracts.Model
     {
         all,
         my,
-        none
+        none,
+        // The same choices under the names the data provider (010) and the UI (012) use.
+        AllInboundComments = all,
+        FollowingProject = my
     }
 }

@@ -7,6 +7,13 @@ namespace Melnotro.Comments.Contracts.Model
     {
         all,
         my,
-        from
+        from,
+        // The same choices under the names the data provider (010) and the UI (012) use; no user filter is "all".
+        AnyUser = all,
+        None = all,
+        All = all,
+        Me = my,
+        AnotherUser = from,
+        Custom = from
     }
 }

@@ -6,7 +6,7 @@ using Melnotro.Comments.Utils;
 using Melnotro.Sdk.DxpAppServer.Contracts.Comments.DTO;
 using Newtonsoft.Json;
 using Rt_Comments.Interfaces;
-using Rt_Comments.Interfaces.Consts;
+using static Rt_Comments.Interfaces.Consts;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

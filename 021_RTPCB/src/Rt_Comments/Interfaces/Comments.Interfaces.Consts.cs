@@ -37,6 +37,11 @@ namespace Rt_Comments.Interfaces
                     {TCommentThreadKind.ctkPoint, "POINT"},
                     {TCommentThreadKind.ctkArea, "AREA"},
                     {TCommentThreadKind.ctkObject, "OBJECT"},
+                    // The kinds the comments data provider (010) and contracts (009) give threads.
+                    {TCommentThreadKind.ctkDesign, "DESIGN"},
+                    {TCommentThreadKind.ctkObjectSchematic, "OBJECTSCHEMATIC"},
+                    {TCommentThreadKind.ctkText, "TEXT"},
+                    {TCommentThreadKind.eThreadKind_Graphical, "GRAPHICAL"},
                 }
         );
     }

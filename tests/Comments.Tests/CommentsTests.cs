@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Melnotro.Comments.Contracts.Events;
+using Melnotro.Comments.Contracts.Model;
+using Melnotro.Sdk.DxpAppServer.Common;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Rt_Comments.Interfaces;
+using Xunit;
+
+namespace Comments.Tests
+{
+    /// <summary>Comment threads on a project's documents, kept by the workspace server, through the data provider (010).</summary>
+    public class CommentsTests : IDisposable
+    {
+        private readonly CommentsHost host = new CommentsHost();
+        private readonly string ann;
+
+        public CommentsTests()
+        {
+            ann = host.SignIn("ann@example.test");
+        }
+
+        public void Dispose() => host.Dispose();
+
+        /// <summary>A comment placed on a document, as the host hands it over before it is posted.</summary>
+        private static CommentThreadGraphical Placed(string document, string text)
+        {
+            var thread = CommentThreadGraphical.CreateNew();
+            thread.EntityId = CommentsHost.ProjectGuid;
+            thread.DocumentUniqueId = document;
+            thread.Text = text;
+            thread.AreaLeft = 100;
+            thread.AreaTop = 200;
+            thread.AreaRight = 300;
+            thread.AreaBottom = 50;
+            return thread;
+        }
+
+        private static Task<CommentThread> Post(Plugin plugin, CommentThread placed)
+        {
+            plugin.Project.OnCreateCommentThread(placed);
+            return plugin.Project.CreateCommentThreadAsync(placed);
+        }
+
+        [Fact]
+        public async Task AddThread_PostsThePlacedCommentAndCachesTheServersThread()
+        {
+            var plugin = new Plugin(host, ann);
+            var changes = new List<NotifyThreadChangedAction>();
+            plugin.Project.ThreadChanged += (s, e) => changes.Add(e.Action);
+            var placed = Placed("DOC-1", "Check C5");
+
+            var thread = (CommentThreadGraphical)await Post(plugin, placed);
+
+            Assert.Equal("1", thread.Number);
+            Assert.Null(plugin.Project.GetCommentThread(placed.Guid));
+            Assert.Same(thread, plugin.Project.GetCommentThread(thread.Guid));
+            Assert.Equal(new[] { NotifyThreadChangedAction.Add, NotifyThreadChangedAction.Remove, NotifyThreadChangedAction.Add }, changes.ToArray());
+            Assert.Equal(("DOC-1", "Check C5", TCommentThreadKind.eThreadKind_Graphical), (thread.DocumentUniqueId, thread.Text, thread.Kind));
+            Assert.Equal((100, 200, 300, 50), (thread.AreaLeft, thread.AreaTop, thread.AreaRight, thread.AreaBottom));
+            var comment = Assert.Single(thread.Comments);
+            Assert.Equal(("Check C5", host.UserOf(ann)), (comment.Text, comment.CreatedByGuid));
+        }
+
+        [Fact]
+        public async Task ListThreads_LoadsTheThreadsOfTheProjectsDocuments()
+        {
+            var first = new Plugin(host, ann);
+            await Post(first, Placed("DOC-1", "R1"));
+            await Post(first, Placed("DOC-2", "R2"));
+            await Post(first, Placed("DOC-X", "on a document outside the project"));
+
+            var project = new Plugin(host, ann).Project;
+            var all = await project.GetCommentThreads();
+            var second = await project.GetCommentThreads("doc-2");
+
+            Assert.True(project.IsLoaded);
+            Assert.Equal(new[] { "R1", "R2" }, all.Select(t => t.Text).OrderBy(t => t));
+            Assert.Equal("R2", Assert.Single(second).Text);
+        }
+
+        [Fact]
+        public async Task Reply_AddsTheCommentWithItsMentionToTheThread()
+        {
+            var plugin = new Plugin(host, ann);
+            var thread = await Post(plugin, Placed("DOC-1", "Check C5"));
+            var bob = host.UserOf(host.SignIn("bob@example.test"));
+
+            await plugin.Project.CreateCommentAsync(thread.Guid, "Done, @bob", new[] { new Mention { MentionGuid = bob, MentionType = AclTrusteeType.User, OperationType = "add" } });
+
+            Assert.Equal(2, plugin.Project.GetCommentThread(thread.Guid).Comments.Count());
+            var later = new Plugin(host, ann).Project;
+            var reply = (await later.GetCommentThreads()).Single().Comments.Single(c => c.Text == "Done, @bob");
+            Assert.Equal(bob, reply.Mentions.Single().MentionGuid);
+            Assert.Contains(bob, later.GetUserIDs());
+        }
+
+        [Fact]
+        public async Task Resolve_KeepsTheStatusAndTheUnresolvedFilterHidesTheThread()
+        {
+            var plugin = new Plugin(host, ann);
+            var thread = await Post(plugin, Placed("DOC-1", "Check C5"));
+
+            thread.Status = CommentThreadStatus.Resolved;
+            await plugin.Project.UpdateCommentThreadStatusAsync(thread);
+
+            var later = new Plugin(host, ann).Project;
+            Assert.Equal(CommentThreadStatus.Resolved, (await later.GetCommentThreads()).Single().Status);
+            later.CommentsFilter.IsFilterEnabled = true;
+            Assert.Empty(await later.GetCommentThreads());
+        }
+
+        [Fact]
+        public async Task Filter_ByUserKeepsTheThreadsOfTheSignedInUser()
+        {
+            var plugin = new Plugin(host, ann);
+            await Post(plugin, Placed("DOC-1", "ann's"));
+            plugin.Session = host.SignIn("bob@example.test");
+            await Post(plugin, Placed("DOC-1", "bob's"));
+            var later = new Plugin(host, ann).Project;
+            await later.GetCommentThreads();
+
+            later.CommentsFilter.IsFilterEnabled = true;
+            Assert.Equal(2, (await later.GetCommentThreads()).Count);
+            later.CommentsFilter.UserFrom = UsersFilter.Me;
+            Assert.Equal("ann's", (await later.GetCommentThreads()).Single().Text);
+        }
+
+        [Fact]
+        public async Task FilterSettings_AreKeptOnTheServerAndAppliedOnTheNextStart()
+        {
+            var project = new Plugin(host, ann).Project;
+            await project.GetCommentThreads();
+
+            project.CommentsFilter.UserFrom = UsersFilter.Me;
+            project.CommentsFilter.UnresolvedOnly = false;
+            project.CommentsFilter.CurrentDocumentOnly = true;
+            Assert.NotNull(host.StoredSettings(ann, 3));
+
+            var later = new Plugin(host, ann).Project;
+            await later.GetCommentThreads();
+            Assert.Equal((UsersFilter.Me, false, true), (later.CommentsFilter.UserFrom, later.CommentsFilter.UnresolvedOnly, later.CommentsFilter.CurrentDocumentOnly));
+        }
+
+        [Fact]
+        public async Task PushedDeletions_RemoveTheCommentThenTheThreadFromTheLoadedProject()
+        {
+            var plugin = new Plugin(host, ann);
+            var guid = (await Post(plugin, Placed("DOC-1", "Check C5"))).Guid;
+            await plugin.Project.CreateCommentAsync(guid, "Done", null);
+            await plugin.Project.GetCommentThreads();
+            var reply = plugin.Project.GetCommentThread(guid).Comments.Single(c => c.Text == "Done");
+
+            Assert.False(plugin.Push("Vault changed"));
+            Assert.True(plugin.Push(Message("CommentDeleted", guid, reply.Guid)));
+            Assert.Equal("Check C5", plugin.Project.GetCommentThread(guid).Comments.Single().Text);
+            Assert.True(plugin.Push(Message("CommentThreadDeleted", guid, null)));
+            Assert.Null(plugin.Project.GetCommentThread(guid));
+        }
+
+        private static string Message(string action, string threadGuid, string commentGuid) => new JObject
+        {
+            ["Action"] = action,
+            ["Data"] = new JObject
+            {
+                ["ProjectGUID"] = CommentsHost.ProjectGuid,
+                ["ThreadGUID"] = threadGuid,
+                ["ThreadDATE"] = "03/07/2024 14:00:00",
+                ["CommentGUID"] = commentGuid,
+                ["CommentAUTHOR"] = "bob",
+                ["CommentDATE"] = "03/07/2024 14:05:09"
+            }
+        }.ToString(Formatting.None);
+
+        [Fact]
+        public async Task WithoutASession_NothingIsSentOrLoaded()
+        {
+            var project = new Plugin(host, null).Project;
+
+            Assert.Null(await project.CreateCommentThreadAsync(Placed("DOC-1", "Check C5")));
+            Assert.Empty(await project.GetCommentThreads());
+            Assert.False(project.IsLoaded);
+            Assert.Null(host.Server.State["CommentThreads"]);
+        }
+    }
+}
