@@ -289,6 +289,7 @@ namespace RT_ClientServerInterface
     [Guid("4A034642-D79F-4203-B159-9B53757CEEB6")]
     public interface INotificationHandler
     {
+        void HandleNotification(RT_ClientServerInterface.INotification argNotification);
     }
 
     [ComVisible(true)]
@@ -568,6 +569,39 @@ namespace RT_ClientServerInterface
     public interface IDXPWorkspacePreferences
     {
         RT_ClientServerInterface.TFileOwnershipWarningLevel GetFileOwnership_WarningLevelSave();
+        RT_ClientServerInterface.TFileOwnershipWarningLevel GetFileOwnership_WarningLevelOpen();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetFileOwnership_Enabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetFileOwnership_EnabledOutputDirectory();
+    }
+
+    /// <summary>
+    /// Licence side of a server: whether the running licence covers a technology set.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IServerSecurity
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool IsTechnologySetSupported([MarshalAs(UnmanagedType.BStr)] string argTechnologySet);
+    }
+
+    /// <summary>
+    /// One entry of a primitive-defaults options page.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPrimitiveDefaultsItem
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetCaption();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetGroupName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetImageSource();
+        object GetPrimitive();
+        int GetUnitSystem();
     }
 
 
@@ -598,6 +632,34 @@ namespace RT_ClientServerInterface
 
     public enum TSnippetCreationMode
     {
+    }
+
+    /// <summary>
+    /// Answer of a No/Yes/Cancel confirmation.
+    /// </summary>
+    public enum TDialogResult
+    {
+        eDialogResult_Yes,
+        eDialogResult_No,
+        eDialogResult_Cancel,
+    }
+
+    /// <summary>
+    /// ResultOptionIndex written back by "WorkspaceManager:RunTaskDialog": the command button
+    /// chosen, counted from 100 (2 is Cancel).
+    /// </summary>
+    public enum TaskSubDialogResult
+    {
+        eMSG_FIRST_AND_ONLY = 100,
+        eMSG_SECOND,
+        eMSG_THIRD,
+        eMSG_FOURTH,
+        eMSG_FIFTH,
+        eMSG_SIXTH,
+        eMSG_SEVENTH,
+        eMSG_EIGTH,
+        eMSG_NINETH,
+        eMSG_TENTH,
     }
 
     public delegate void TInstallationChangeHandler();
@@ -745,7 +807,7 @@ namespace RT_ClientServerInterface
     {
         [return: MarshalAs(UnmanagedType.I1)]
         bool ConfirmNoYes([MarshalAs(UnmanagedType.BStr)] string argArgText, [MarshalAs(UnmanagedType.BStr)] string argArgCaption);
-        object ConfirmNoYesCancel([MarshalAs(UnmanagedType.BStr)] string argArgText, [MarshalAs(UnmanagedType.BStr)] string argLCaption); // return type not evident from the callers
+        RT_ClientServerInterface.TDialogResult ConfirmNoYesCancel([MarshalAs(UnmanagedType.BStr)] string argArgText, [MarshalAs(UnmanagedType.BStr)] string argLCaption);
         [return: MarshalAs(UnmanagedType.I1)]
         bool ConfirmOKCancel([MarshalAs(UnmanagedType.BStr)] string argArgText, [MarshalAs(UnmanagedType.BStr)] string argLCaption);
         void ShowError([MarshalAs(UnmanagedType.BStr)] string argArgText, [MarshalAs(UnmanagedType.BStr)] string argLCaption);
@@ -773,5 +835,57 @@ namespace RT_ClientServerInterface
     public interface IDXPWorkspace
     {
         RT_ClientServerInterface.IDXPProject DM_FreeDocumentsProject();
+    }
+
+    /// <summary>
+    /// Creates the managed WebSocket clients the host uses for its server connections.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IClientWebSocketFactory
+    {
+        RT_ClientServerInterface.IClientWebSocket GetNewClientWebSocketProvider(RT_ClientServerInterface.IClient argClient, [MarshalAs(UnmanagedType.BStr)] string arguri, [MarshalAs(UnmanagedType.BStr)] string argSessionID, [MarshalAs(UnmanagedType.BStr)] string argclientId, RT_ClientServerInterface.IClientWebSocketCallBackManager argcallBackManager);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IClientWebSocket
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCanReceiveOrSend();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetFullDataProcess();
+        void SetFullDataProcess([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetCallBackManager(RT_ClientServerInterface.IClientWebSocketCallBackManager argCallBackManager);
+        void Start();
+        void Close(int argCloseCode, [MarshalAs(UnmanagedType.BStr)] string argCloseReason);
+        void Send([MarshalAs(UnmanagedType.BStr)] string argMessage);
+    }
+
+    /// <summary>
+    /// The host's receiver of WebSocket events.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IClientWebSocketCallBackManager
+    {
+        void HandleOnOpen();
+        void HandleOnRead([MarshalAs(UnmanagedType.BStr)] string argMessage);
+        void HandleOnClose(int argCode, [MarshalAs(UnmanagedType.BStr)] string argReason, [MarshalAs(UnmanagedType.I1)] bool argWasClean);
+        void HandleOnTimeout();
+    }
+
+    /// <summary>
+    /// A database library kept in an SVN repository (a workspace manager document).
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("2AC1B26E-4DCF-4966-834A-3D97FF9C5D25")]
+    public interface IDXPSVNDatabaseLibDocument
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetRepositoryURL();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetLibrarySearchPath();
     }
 }

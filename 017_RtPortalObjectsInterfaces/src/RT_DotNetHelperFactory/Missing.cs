@@ -8,7 +8,8 @@ namespace RT_DotNetHelperFactory
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDotNetHelperFactory
     {
-        RT_InterfaceListAdapter.IInterfaceListAdapter CreateInterfaceListAdapter(rt_basic.IInterfaceList argList);
+        /// <summary>Without a list, the adapter holds a new empty one.</summary>
+        RT_InterfaceListAdapter.IInterfaceListAdapter CreateInterfaceListAdapter(rt_basic.IInterfaceList argList = null);
         RT_DotNetHelperFactory.IScreenAdapter CreateScreenAdapter();
     }
 

@@ -8,12 +8,14 @@ namespace RT_InterfaceListAdapter
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IInterfaceListAdapter
     {
-        int Add(Rt_EDMS.IULB_Folder argReleaseEntityData);
+        int Add(object argItem);
         rt_basic.IInterfaceList AsInterfaceList();
         void Clear();
         void Delete(int argArgIndex);
         void Exchange(int argArgIndex1, int argArgIndex2);
         object Get(int argArgIndex);
+        object First();
+        object Last();
         int GetCapacity();
         int GetCount();
         int IndexOf(object argArgItem);

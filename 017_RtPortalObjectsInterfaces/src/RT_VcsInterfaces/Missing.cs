@@ -70,6 +70,16 @@ namespace RT_VcsInterfaces
         [return: MarshalAs(UnmanagedType.I1)]
         bool RunPropertiesForm(RT_VCSFileNames.IVcsFileNames argNames, [MarshalAs(UnmanagedType.I1)] bool argCreateNew);
         void SetName([MarshalAs(UnmanagedType.BStr)] string argNewName);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetRepositoryAddress();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetActivated();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Status();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string CommitCreation();
     }
 
     [ComVisible(true)]
@@ -298,6 +308,8 @@ namespace RT_VcsInterfaces
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsUnderVersionControl([MarshalAs(UnmanagedType.BStr)] string argProjectPath);
         void ReloadOptions();
+        int RegisteredDesignVaultCount();
+        RT_ClientServerInterface.IOptionsPage GetOptionPage();
     }
 
     [ComVisible(true)]

@@ -871,4 +871,17 @@ namespace Rt_EDMS
         [return: MarshalAs(UnmanagedType.I1)]
         bool StrictFeatureAllowed([MarshalAs(UnmanagedType.BStr)] string argValue0);
     }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDMS_VaultStatistic
+    {
+        void SendTypedStatisticUseItemRevision([MarshalAs(UnmanagedType.BStr)] string argItemRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argType);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDM_ShareManager
+    {
+    }
 }

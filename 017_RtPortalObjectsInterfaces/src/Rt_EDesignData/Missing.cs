@@ -50,6 +50,8 @@ namespace Rt_EDesignData
         [return: MarshalAs(UnmanagedType.I1)]
         bool ReleaseEntityListExt(Rt_EDMS.IEDMS_Vault argVault, rt_basic.IInterfaceList argEntityDataList, [MarshalAs(UnmanagedType.BStr)] string argCEntityKind, [MarshalAs(UnmanagedType.BStr)] string argLifeCycleDefinitionGuid, [MarshalAs(UnmanagedType.BStr)] string argRevisionNamingSchemeGuid, out rt_basic.IInterfaceList argRltList, [MarshalAs(UnmanagedType.BStr)] out string argReleasedDatasheetsGuidList);
         void ShowInVaultExplorer([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argValue2, [MarshalAs(UnmanagedType.BStr)] string argValue3);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ChooseRevision([MarshalAs(UnmanagedType.BStr)] ref string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] ref string argItemGuid, [MarshalAs(UnmanagedType.BStr)] ref string argRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argContentTypeGuid);
     }
 
     [ComVisible(true)]

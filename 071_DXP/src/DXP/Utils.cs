@@ -14,7 +14,7 @@ using Rt_EDMS;
 
 namespace DXP
 {
-    public static class Utils
+    public static partial class Utils
     {
         public const string LockedFilesRecordName = "LockedFiles.loc";
         public const string SectionName = "LockedFile";
@@ -100,7 +100,7 @@ namespace DXP
         {
             if (GlobalVars.Client != null)
             {
-                return new IntPtr(GlobalVars.Client.GetRealMainWindowHandle());
+                return GlobalVars.Client.GetRealMainWindowHandle();
             }
 
             return IntPtr.Zero;

@@ -160,7 +160,7 @@ namespace ComponentSync.Core.Schedule
                             {
                                 WeeksInterval = syncTaskInfo.Interval ?? 1,
                                 StartBoundary = syncTaskInfo.ExecuteAtTime.Value,
-                                DaysOfWeek = syncTaskInfo.DaysOfExecution.Value
+                                DaysOfWeek = (DaysOfTheWeek)syncTaskInfo.DaysOfExecution.Value
                             });
                         break;
                 }
@@ -256,7 +256,7 @@ namespace ComponentSync.Core.Schedule
             Trigger trigger = winTask.Definition.Triggers[0];
             // A task stored with password logon is treated as running even when the user is logged
             // off; any other logon type counts as logged-on only.
-            var syncTaskExecutionType = (winTask.Definition.Principal.LogonType == TaskLogonType.Password) ? SyncTaskExecutionType.RunEvenIfUserIsLoggedOff : SyncTaskExecutionType.RunOnlyIfUserLoggedOn;
+            var syncTaskExecutionType = (winTask.Definition.Principal.LogonType == TaskLogonType.Password) ? SyncTaskExecutionType.RunIfUserLoggedOnAndNot : SyncTaskExecutionType.RunOnlyIfUserLoggedOn;
 
             switch (trigger.TriggerType)
             {
@@ -265,7 +265,7 @@ namespace ComponentSync.Core.Schedule
                     return SyncTaskInfo.CreateDaily(dailyTrigger.StartBoundary, dailyTrigger.DaysInterval, syncTaskExecutionType, null);
                 case TaskTriggerType.Weekly:
                     var weeklyTrigger = (WeeklyTrigger)trigger;
-                    return SyncTaskInfo.CreateWeekly(weeklyTrigger.StartBoundary, weeklyTrigger.WeeksInterval, weeklyTrigger.DaysOfWeek, syncTaskExecutionType, null);
+                    return SyncTaskInfo.CreateWeekly(weeklyTrigger.StartBoundary, weeklyTrigger.WeeksInterval, (SyncTaskDaysOfWeek)weeklyTrigger.DaysOfWeek, syncTaskExecutionType, null);
                 case TaskTriggerType.Logon:
                     return SyncTaskInfo.CreateOnLogon();
                 default:

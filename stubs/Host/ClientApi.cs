@@ -1,0 +1,364 @@
+// Stand-in for the CAD host: the client API (folders, dialogs, status bar, product data, portal, analytics) the plug-ins call.
+using System;
+using System.IO;
+using RT_ClientServerInterface;
+
+namespace Melnotro.HostStandIn
+{
+    /// <summary>
+    /// Special folders come from section [Folders] of the options file; otherwise they are
+    /// folders under the host's data folder (the system folder is "System" beside Host.exe).
+    /// </summary>
+    public class ClientApi : IClientAPI_Interface
+    {
+        private readonly HostClient client;
+        private readonly IniFile options;
+        private readonly OptionsReader reader;
+
+        public ClientApi(HostClient client, IniFile options)
+        {
+            this.client = client;
+            this.options = options;
+            reader = new OptionsReader(options, string.Empty);
+        }
+
+        private string Folder(string name, string defaultPath)
+        {
+            var path = reader.ReadString("Folders", name, defaultPath);
+            return path.EndsWith(Path.DirectorySeparatorChar.ToString()) ? path : path + Path.DirectorySeparatorChar;
+        }
+
+        private string DataFolder(string name)
+        {
+            return Folder(name, Path.Combine(client.DataFolder, name));
+        }
+
+        public RT_AnalyticsMonitorInterface.IAnalyticsMonitor GetAnalyticsMonitor()
+        {
+            return new AnalyticsMonitor();
+        }
+
+        public RT_LoggerInterfaces.ILogManager GetLogManager()
+        {
+            return null;
+        }
+
+        public RT_NetworkActivityMonitor.INetworkActivityMonitor GetNetworkActivityMonitor()
+        {
+            return new NetworkActivityMonitor(reader);
+        }
+
+        public IOptionsManager GetOptionsManager()
+        {
+            return client.GetOptionsManager();
+        }
+
+        public string GetPrevSettings_SpecialFolder_MelnotroApplicationData(int argPreviousVersionIndex)
+        {
+            return string.Empty;
+        }
+
+        public string GetPrevSettings_SpecialKey_SoftwareMelnotroAppDXP(int argArgPreviousVersionIndex)
+        {
+            return string.Empty;
+        }
+
+        public IUIDialogManager GetUIDialogManager()
+        {
+            return new DialogManager(client);
+        }
+
+        public bool IsMelnotroViewer()
+        {
+            return reader.ReadBoolean("Product", "Viewer", false);
+        }
+
+        public string SpecialFolder_DesignTemplates() { return DataFolder("Templates"); }
+        public string SpecialFolder_ExportPreferences() { return DataFolder("Preferences"); }
+        public string SpecialFolder_MelnotroApplicationData() { return DataFolder("ApplicationData"); }
+        public string SpecialFolder_MelnotroExtensions() { return DataFolder("Extensions"); }
+        public string SpecialFolder_MelnotroHelp() { return DataFolder("Help"); }
+        public string SpecialFolder_MelnotroSystem() { return Folder("System", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System")); }
+        public string SpecialFolder_MelnotroSystemButtons() { return Folder("SystemButtons", Path.Combine(SpecialFolder_MelnotroSystem(), "Buttons")); }
+        public string SpecialFolder_MelnotroSystemDocumentImages() { return Folder("SystemDocumentImages", Path.Combine(SpecialFolder_MelnotroSystem(), "DocumentImages")); }
+        public string SpecialFolder_MelnotroSystemTemplates() { return Folder("SystemTemplates", Path.Combine(SpecialFolder_MelnotroSystem(), "Templates")); }
+        public string SpecialFolder_MyDocuments() { return DataFolder("Documents"); }
+        public string SpecialFolder_MelnotroAllUserApplicationData() { return DataFolder("AllUsers"); }
+        public string SpecialFolder_MyDesigns() { return DataFolder("Designs"); }
+
+        public string GetContractedEnvironmentPath(string argPath)
+        {
+            return argPath;
+        }
+
+        public string GetExpandedEnvironmentPath(string argGlobalRepositoryPath)
+        {
+            return Environment.ExpandEnvironmentVariables(argGlobalRepositoryPath);
+        }
+
+        /// <summary>
+        /// No licence features: the stand-in hands out no feature checker.
+        /// </summary>
+        public object GetFeatureChecker()
+        {
+            return null;
+        }
+
+        public string SpecialKey_SoftwareMelnotroAppDXP()
+        {
+            return reader.ReadString("Product", "RegistryKey", string.Empty);
+        }
+    }
+
+    /// <summary>
+    /// Questions and notices go to the output; nobody is there to answer, so every question is
+    /// answered No (Cancel where there is one).
+    /// </summary>
+    public class DialogManager : IUIDialogManager
+    {
+        private readonly HostClient client;
+
+        public DialogManager(HostClient client)
+        {
+            this.client = client;
+        }
+
+        public bool ConfirmNoYes(string argArgText, string argArgCaption)
+        {
+            client.Report("confirm", argArgText + " -> No");
+            return false;
+        }
+
+        public TDialogResult ConfirmNoYesCancel(string argArgText, string argLCaption)
+        {
+            client.Report("confirm", argArgText + " -> Cancel");
+            return TDialogResult.eDialogResult_Cancel;
+        }
+
+        public bool ConfirmOKCancel(string argArgText, string argLCaption)
+        {
+            client.Report("confirm", argArgText + " -> Cancel");
+            return false;
+        }
+
+        public void ShowError(string argArgText, string argLCaption)
+        {
+            client.Report("error-dialog", argArgText);
+        }
+
+        public void ShowInfo(string argArgText, string argLCaption)
+        {
+            client.Report("info-dialog", argArgText);
+        }
+
+        public void ShowWarning(string argArgText, string argCaption)
+        {
+            client.Report("warning-dialog", argArgText);
+        }
+    }
+
+    /// <summary>
+    /// The status bar: texts are kept per panel and written to the output.
+    /// </summary>
+    public class GuiManager : IGUIManager
+    {
+        private readonly HostClient client;
+        private readonly string[] panels = new string[5];
+
+        public GuiManager(HostClient client)
+        {
+            this.client = client;
+        }
+
+        public bool AddKeyToBuffer(ushort argKeyID, bool argLAlt, bool argLShift, bool argLCtrl) { return false; }
+        public void BeginDragDrop(object argDragList) { }
+        public bool CanResizePanel(string argViewName) { return false; }
+        public IProcessLauncherInfo GetActivePLByCommand(string argDocumentKind, string argProcessLauncherId, string argParameters) { return null; }
+
+        public bool GetPanelIsOpen(string argViewName)
+        {
+            return client.IsViewShown(argViewName);
+        }
+
+        public void LaunchCurrentHotkey() { }
+        public void ResizePanel(string argViewName, int argWidth, int argHeight) { }
+        public void SetPanelDockedWidth(string argViewName, int argSHADOW_OFFSET) { }
+
+        public void SetPanelVisibleInCurrentForm(string argViewName, bool argVisible)
+        {
+            client.ShowView(argViewName, argVisible);
+        }
+
+        public string StatusBar_GetState(int argIndex)
+        {
+            return argIndex >= 0 && argIndex < panels.Length ? panels[argIndex] ?? string.Empty : string.Empty;
+        }
+
+        /// <summary>
+        /// Panel indexes 1..4 set a text; negative indexes are the SDK's status-bar commands.
+        /// </summary>
+        public void StatusBar_SetState(int argIndex, string argText)
+        {
+            if (argIndex >= 0 && argIndex < panels.Length)
+            {
+                panels[argIndex] = argText;
+            }
+            if (!string.IsNullOrEmpty(argText))
+            {
+                client.Report("status", argText);
+            }
+        }
+
+        public void SetPanelActiveInCurrentForm(string argPanelId)
+        {
+            client.ShowView(argPanelId, true);
+        }
+
+        public void ShowTreeAsPopup(string argShowTreeAsPopupMenuKey) { }
+        public object ShowTreeAsPopupAt(string argContextMenuResourceId, Basic.TPoint argValue1) { return null; }
+    }
+
+    /// <summary>
+    /// Product data from the options file: section [Product] and sections named after the data
+    /// group (e.g. [URLs]).
+    /// </summary>
+    public class ProductInfo : IProductInfo
+    {
+        private readonly OptionsReader reader;
+
+        public ProductInfo(IniFile options)
+        {
+            reader = new OptionsReader(options, string.Empty);
+        }
+
+        public string GetPCBDocumentKind()
+        {
+            return reader.ReadString("Product", "PCBDocumentKind", "PCB");
+        }
+
+        public string GetValue(string argValue0, string argName)
+        {
+            return reader.ReadString(argValue0, argName, string.Empty);
+        }
+
+        public bool SupportsUIFeature(string argValue0, bool argValue1)
+        {
+            return reader.ReadBoolean("UIFeatures", argValue0, argValue1);
+        }
+
+        public bool TryGetValue(string argValue0, string argMelnotro365UrlLocalizationResourceName, out string argA365Url)
+        {
+            argA365Url = reader.ReadString(argValue0, argMelnotro365UrlLocalizationResourceName, null);
+            return argA365Url != null;
+        }
+    }
+
+    /// <summary>
+    /// Nobody is signed in to the portal; service addresses come from section [PortalServices].
+    /// </summary>
+    public class Portal : IDXPMelnotroPortal
+    {
+        private readonly OptionsReader reader;
+
+        public Portal(IniFile options)
+        {
+            reader = new OptionsReader(options, string.Empty);
+        }
+
+        public string GetPRT_GlobalServiceUrl(string argServiceName)
+        {
+            return reader.ReadString("PortalServices", argServiceName, string.Empty);
+        }
+
+        public bool LoggedIn() { return false; }
+        public object Password() { return string.Empty; }
+        public string PortalSessionHandle() { return string.Empty; }
+    }
+
+    /// <summary>
+    /// Analytics are off in the stand-in: nothing is recorded or sent.
+    /// </summary>
+    public class AnalyticsMonitor : RT_AnalyticsMonitorInterface.IAnalyticsMonitor
+    {
+        public bool GetEnabled() { return false; }
+        public void TrackFeature(string argScope, string argSuffix) { }
+        public void TrackFeatureBoolean(string argScope, string argName, bool argValue) { }
+        public void TrackFeatureCancel(string argScope, string argName) { }
+        public void TrackFeatureStart(string argScope, string argName) { }
+        public void TrackFeatureStop(string argScope, string argName) { }
+        public void TrackFeatureValue(string argScope, string argName, int argValue) { }
+    }
+
+    /// <summary>
+    /// Which network areas the user allows: section [NetworkActivity], else the caller's default.
+    /// </summary>
+    public class NetworkActivityMonitor : RT_NetworkActivityMonitor.INetworkActivityMonitor
+    {
+        private readonly OptionsReader reader;
+
+        public NetworkActivityMonitor(OptionsReader reader)
+        {
+            this.reader = reader;
+        }
+
+        public bool AllowedInPreferences(RT_NetworkActivityMonitor.TAllowedNetworkArea argArea, bool argDefault)
+        {
+            return reader.ReadBoolean("NetworkActivity", argArea.ToString(), argDefault);
+        }
+    }
+
+    /// <summary>
+    /// Destinations "Server:Process?Params" (after an optional "DXP://") or a document path.
+    /// </summary>
+    public class NavigationSystem : INavigationSystem
+    {
+        private const string Scheme = "DXP://";
+
+        public void ParseDestinationString(string argUrl, ref string argEditorKind, ref string argParameters, ref string argDocumentPath)
+        {
+            var destination = argUrl ?? string.Empty;
+            if (destination.StartsWith(Scheme, StringComparison.OrdinalIgnoreCase))
+            {
+                destination = destination.Substring(Scheme.Length);
+                var query = destination.IndexOf('?');
+                argEditorKind = query < 0 ? destination : destination.Substring(0, query);
+                argParameters = query < 0 ? string.Empty : destination.Substring(query + 1);
+                argDocumentPath = string.Empty;
+                return;
+            }
+            argEditorKind = string.Empty;
+            argParameters = string.Empty;
+            argDocumentPath = destination;
+        }
+    }
+
+    /// <summary>
+    /// The stand-in keeps no document previews.
+    /// </summary>
+    public class DocumentPreviewManager : IDocumentPreviewManager
+    {
+        public void SavePreview(IServerDocument2 argThis, bool argValue1)
+        {
+        }
+    }
+
+    public class WindowKind : IServerWindowKind
+    {
+        private readonly string kind;
+
+        public WindowKind(string kind)
+        {
+            this.kind = kind;
+        }
+
+        public string GetIconName()
+        {
+            return kind;
+        }
+
+        public string GetWindowKindDescription()
+        {
+            return kind;
+        }
+    }
+}

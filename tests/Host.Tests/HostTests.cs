@@ -1,0 +1,96 @@
+using System.IO;
+using System.Text;
+using RT_ClientServerInterface;
+using Xunit;
+
+namespace Host.Tests
+{
+    /// <summary>
+    /// The host stand-in starts a plug-in server from the output folder and runs a command of it.
+    /// </summary>
+    public class HostTests
+    {
+        private static string Run(params string[] args)
+        {
+            var output = new StringWriter();
+            Melnotro.HostStandIn.Program.Run(args, output);
+            return output.ToString();
+        }
+
+        [Fact]
+        public void LayerStackLoader_TakesTheLegacyEditorWhenTheOptionIsTrue()
+        {
+            var options = Path.GetTempFileName();
+            File.WriteAllText(options, "[Internal]\nLegacy.PCB.LSM=True\n");
+
+            var output = Run("CSharpPlugin.dll", "LayerStackManager", "OpenPcbLayerStack", "--options", options, "--exit");
+
+            // The editor plug-in is not in the output folder, so the start fails naming the path tried.
+            Assert.Contains(@"\LayerStackManager\Melnotro.LayerStackManager.Module.dll", output);
+        }
+
+        [Fact]
+        public void LayerStackLoader_TakesTheNewEditorWhenTheOptionIsFalse()
+        {
+            var output = Run("CSharpPlugin.dll", "LayerStackManager", "OpenPcbLayerStack", "--option", "Legacy.PCB.LSM=false", "--exit");
+
+            Assert.Contains(@"\LayerStackManager2\Melnotro.LayerStackManager.Module.dll", output);
+        }
+
+        [Fact]
+        public void Host_RunsAPluginCommandByNameAndReportsTheParametersItWroteBack()
+        {
+            var output = Run(typeof(GreeterFactory).Assembly.Location, "Greeter", "Greet", "Name=Ada", "--exit");
+
+            Assert.Contains("[result] Name=Ada|Greeting=Hello Ada", output);
+        }
+
+        [Fact]
+        public void ServerDocument_AnnouncesARenameButNotToOrFromATemporaryName()
+        {
+            var output = new StringWriter();
+            DXP.GlobalVars.Client = new Melnotro.HostStandIn.HostClient(new Melnotro.HostStandIn.IniFile(null), output);
+            var document = new DXP.ServerDocument(null, "PCB", "a.PcbDoc");
+
+            document.SetFileName("a.$$$");
+            document.SetFileName("b.PcbDoc");
+            document.SetFileName("c.PcbDoc");
+
+            // Code 4 (name changing) carries the old name.
+            Assert.Equal("[notification] melnotro.dxp.document code=4 file=b.PcbDoc" + output.NewLine, output.ToString());
+        }
+    }
+
+    /// <summary>
+    /// A plug-in as the host finds one: a factory handed the client, returning a server module
+    /// whose command reads and writes the host's parameter string.
+    /// </summary>
+    public class GreeterFactory
+    {
+        public object InvokePluginFactory(IClient client)
+        {
+            return new GreeterModule(client);
+        }
+    }
+
+    public class GreeterModule : DXP.ServerModule
+    {
+        public GreeterModule(IClient client) : base(client, "Greeter")
+        {
+        }
+
+        protected override void InitializeCommands()
+        {
+            CommandLauncher.RegisterCommand("Greet", Greet);
+        }
+
+        private static void Greet(IServerDocumentView view, StringBuilder parameters)
+        {
+            var name = string.Empty;
+            DXP.Utils.GetParamterValue(parameters.ToString(), "Name", ref name);
+            var result = parameters.ToString();
+            DXP.Utils.SetParamterValue(ref result, "Greeting", "Hello " + name);
+            parameters.Clear().Append(result);
+        }
+    }
+}
