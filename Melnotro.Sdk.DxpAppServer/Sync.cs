@@ -11,7 +11,7 @@ using Melnotro.Sdk.DxpAppServer.ServiceDiscoveryProxy;
 
 namespace Melnotro.Sdk.DxpAppServer
 {
-    public static class ClientUtils
+    public static partial class ClientUtils
     {
         /// <summary>The proxy for a service address: none for the local machine, else the system's.</summary>
         public static IWebProxy GetClienWebProxy(Uri uri)

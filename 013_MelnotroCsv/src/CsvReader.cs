@@ -26,7 +26,7 @@ namespace Melnotro.Csv
         {
             // Null before Open or after Close instead of throwing; index comes from the header
             // order captured when fields were defined.
-            get => this.csvReader?.CurrentRecord?[field.Index];
+            get => this.csvReader?.Context?.Record?[field.Index];
 
             set
             {
@@ -84,7 +84,7 @@ namespace Melnotro.Csv
             }
 
             this.textReader = File.OpenText(this.FileName);
-            var config = new CsvConfiguration
+            var config = new Configuration
                              {
                                  HasHeaderRecord = true,
                                  Delimiter = this.Delimiter,
@@ -94,6 +94,9 @@ namespace Melnotro.Csv
                              };
             
             this.csvReader = new CsvHelper.CsvReader(this.textReader, config);
+            // CsvHelper 12 reads the header row only when asked.
+            this.csvReader.Read();
+            this.csvReader.ReadHeader();
 
             // Reads the first record at once so the header is parsed, fields are defined and Eof
             // is valid right after Open.
@@ -136,7 +139,7 @@ namespace Melnotro.Csv
             // list.
             if (this.FieldDefs.Count == 0)
             {
-                this.DefineFields(this.csvReader.FieldHeaders);
+                this.DefineFields(this.csvReader.Context.HeaderRecord);
             }
         }
     }

@@ -40,7 +40,7 @@ namespace Melnotro.Csv
             }
 
             this.textWriter = File.CreateText(this.FileName);
-            var config = new CsvConfiguration { Delimiter = this.Delimiter, Quote = this.QuoteChar };
+            var config = new Configuration { Delimiter = this.Delimiter, Quote = this.QuoteChar };
             this.csvWriter = new CsvHelper.CsvWriter(this.textWriter, config);
         }
 

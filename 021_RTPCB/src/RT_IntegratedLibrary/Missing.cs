@@ -58,4 +58,11 @@ namespace RT_IntegratedLibrary
         void Clear();
         void RegisterLibrary([MarshalAs(UnmanagedType.BStr)] string argLibraryFilePath);
     }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ILibraryServer
+    {
+        RT_IntegratedLibrary.ILibraryDataReader GetDataReader();
+    }
 }

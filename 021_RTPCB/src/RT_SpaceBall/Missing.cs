@@ -10,6 +10,14 @@ namespace RT_SpaceBall
     {
     }
 
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISpaceBall
+    {
+        void AddListener(RT_SpaceBall.ISpaceBallListener argListener);
+        void RemoveListener(RT_SpaceBall.ISpaceBallListener argListener);
+    }
+
     public enum TSpaceBallVector
     {
     }

@@ -510,4 +510,22 @@ namespace RT_Workspace
         SCHInterfaces.IHarnessDefinition DM_GetState_HarnessDefinition_ByType([MarshalAs(UnmanagedType.BStr)] string argHarnessType);
         void DM_LoadHarnessDefinitions();
     }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IWorkspaceHelper
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IProjectParameter
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetValue();
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetValue([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
 }

@@ -24,4 +24,17 @@ namespace Rt_CsvFile.Interfaces
         void SetAsString([MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICsvWriter : ICsvBase
+    {
+        void Open();
+        void Close();
+        void DefineFields([MarshalAs(UnmanagedType.Interface)] RT_CommonInterfaces.IStrings argFieldNames);
+        [return: MarshalAs(UnmanagedType.Interface)]
+        ICsvField FieldByName([MarshalAs(UnmanagedType.BStr)] string argFieldName);
+        void AddRow();
+        void WriteRow();
+        void WriteLine([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
 }

@@ -8,7 +8,7 @@ using Rt_EDMS;
 
 namespace Melnotro.Edp.Classes.DataHelpers
 {
-    public class VaultHelperService : IVaultHelperService
+    public partial class VaultHelperService : IVaultHelperService
     {
         /// <summary>
         /// Handle of the loaded interface library; it is loaded once for each instance and never

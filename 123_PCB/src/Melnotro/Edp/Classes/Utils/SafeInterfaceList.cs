@@ -10,7 +10,7 @@ namespace Melnotro.Edp.Classes.Utils {
     /// Wraps a caller-supplied list so the host can read and edit it through both COM list
     /// interfaces; edits go straight to that list rather than to a copy.
     /// </summary>
-    public class SafeInterfaceList : ISafeInterfaceList, IInterfaceList {
+    public partial class SafeInterfaceList : ISafeInterfaceList, IInterfaceList {
         private readonly List<object> objectList;
         private Mutex mutex;
 
