@@ -96,14 +96,14 @@ namespace MELMELIA.Bsdl
 			public void Add(NCCellInstr instr, bool none, bool pi, bool po,
 					bool capture, bool update, bool zero, bool one, bool x)
 			{
-				this[instr, NCCellDatasource.Unknown]       = none;
-				this[instr, NCCellDatasource.PrimaryInput]  = pi;
-				this[instr, NCCellDatasource.PrimaryOutput] = po;
-				this[instr, NCCellDatasource.Capture]       = capture;
-				this[instr, NCCellDatasource.Update]        = update;
-				this[instr, NCCellDatasource.Zero]          = zero;
-				this[instr, NCCellDatasource.One]           = one;
-				this[instr, NCCellDatasource.HighZ]         = x;
+				this[instr, NCCellDatasource.NONE]       = none;
+				this[instr, NCCellDatasource.PI]  = pi;
+				this[instr, NCCellDatasource.PO] = po;
+				this[instr, NCCellDatasource.CAP]       = capture;
+				this[instr, NCCellDatasource.UPD]        = update;
+				this[instr, NCCellDatasource.ZERO]          = zero;
+				this[instr, NCCellDatasource.ONE]           = one;
+				this[instr, NCCellDatasource.X]         = x;
 			}
 
 			// We have to "implement" this to make the collection-ish initialiser syntax work
@@ -146,100 +146,100 @@ namespace MELMELIA.Bsdl
 		}
 
 		private static readonly ContextValidSources m_isValidInput = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Clamp,        true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Extest,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.SAMPLE,        true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.INTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		/// <summary>
-		/// This differs from the 1990 output table only in allowing PrimaryOutput under Clamp.
+		/// This differs from the 1990 output table only in allowing PrimaryOutput under SAMPLE.
 		/// </summary>
 		private static readonly ContextValidSources m_isValidOutput_2001 = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Clamp,        true,  true,  true , false, false, false, false, false },
-			{ NCCellInstr.Extest,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.SAMPLE,        true,  true,  true , false, false, false, false, false },
+			{ NCCellInstr.INTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		private static readonly ContextValidSources m_isValidOutput_1990 = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Clamp,        true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Extest,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.SAMPLE,        true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.INTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		/// <summary>
-		/// Under Extest a control cell may capture only none, PI or Update.
+		/// Under INTEST a control cell may capture only none, PI or Update.
 		/// </summary>
 		private static readonly ContextValidSources m_isValidControl = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Clamp,        true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Extest,       true,  true,  false, false, true,  false, false, false },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.SAMPLE,        true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.INTEST,       true,  true,  false, false, true,  false, false, false },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		private static readonly ContextValidSources m_isValidInternal = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Clamp,        true,  true,  true , true,  true,  true,  true,  true  },
-			{ NCCellInstr.Extest,       true,  true,  true,  true,  true,  true,  true,  true  },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.SAMPLE,        true,  true,  true , true,  true,  true,  true,  true  },
+			{ NCCellInstr.INTEST,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		/// <summary>
-		/// In 2013, ObserveOnly cells may also capture a constant Zero, One or HighZ under Clamp.
+		/// In 2013, ObserveOnly cells may also capture a constant Zero, One or HighZ under SAMPLE.
 		/// </summary>
 		private static readonly ContextValidSources m_isValidObserveOnly_2013 = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Clamp,        true,  true,  false, false, false, true,  true , true  },
-			{ NCCellInstr.Extest,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.SAMPLE,        true,  true,  false, false, false, true,  true , true  },
+			{ NCCellInstr.INTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		private static readonly ContextValidSources m_isValidObserveOnly_1990 = new ContextValidSources {
-			{ NCCellInstr.Bypass,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Clamp,        true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Extest,       true,  true,  false, false, false, false, false, false },
-			{ NCCellInstr.Sample,       true,  true,  true,  true,  true,  true,  true,  true  },
+			{ NCCellInstr.EXTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.SAMPLE,        true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.INTEST,       true,  true,  false, false, false, false, false, false },
+			{ NCCellInstr.RUNBIST,       true,  true,  true,  true,  true,  true,  true,  true  },
 		};
 
 		private static readonly ValidSources m_captureDesc1990 = new ValidSources {
-			{ NCCellContext.InputPin,    m_isValidInput      },
-			{ NCCellContext.OutputPin,   m_isValidOutput_1990},
-			{ NCCellContext.OutputEnable,m_isValidOutput_1990},
-			{ NCCellContext.Internal,    m_isValidInternal   },
-			{ NCCellContext.Control,     m_isValidControl    },
-			{ NCCellContext.ControlR,    m_isValidControl    },
-			{ NCCellContext.InFunc,      m_isValidInput      },
-			{ NCCellContext.OutFunc,     m_isValidInput      },
-			{ NCCellContext.OutIdfunc,   m_isValidOutput_1990},
-			{ NCCellContext.ObserveOnly, m_isValidObserveOnly_1990 },
+			{ NCCellContext.INPUT,    m_isValidInput      },
+			{ NCCellContext.OUTPUT2,   m_isValidOutput_1990},
+			{ NCCellContext.OUTPUT3,m_isValidOutput_1990},
+			{ NCCellContext.INTERNAL,    m_isValidInternal   },
+			{ NCCellContext.CONTROL,     m_isValidControl    },
+			{ NCCellContext.CONTROLR,    m_isValidControl    },
+			{ NCCellContext.CLOCK,      m_isValidInput      },
+			{ NCCellContext.BIDIR_IN,     m_isValidInput      },
+			{ NCCellContext.BIDIR_OUT,   m_isValidOutput_1990},
+			{ NCCellContext.OBSERVE_ONLY, m_isValidObserveOnly_1990 },
 		};
 
 		private static readonly ValidSources m_captureDesc2001 = new ValidSources {
-			{ NCCellContext.InputPin,    m_isValidInput      },
-			{ NCCellContext.OutputPin,   m_isValidOutput_2001},
-			{ NCCellContext.OutputEnable,m_isValidOutput_2001},
-			{ NCCellContext.Internal,    m_isValidInternal   },
-			{ NCCellContext.Control,     m_isValidControl    },
-			{ NCCellContext.ControlR,    m_isValidControl    },
-			{ NCCellContext.InFunc,      m_isValidInput      },
-			{ NCCellContext.OutFunc,     m_isValidInput      },
-			{ NCCellContext.OutIdfunc,   m_isValidOutput_2001},
-			{ NCCellContext.ObserveOnly, m_isValidObserveOnly_1990 },
+			{ NCCellContext.INPUT,    m_isValidInput      },
+			{ NCCellContext.OUTPUT2,   m_isValidOutput_2001},
+			{ NCCellContext.OUTPUT3,m_isValidOutput_2001},
+			{ NCCellContext.INTERNAL,    m_isValidInternal   },
+			{ NCCellContext.CONTROL,     m_isValidControl    },
+			{ NCCellContext.CONTROLR,    m_isValidControl    },
+			{ NCCellContext.CLOCK,      m_isValidInput      },
+			{ NCCellContext.BIDIR_IN,     m_isValidInput      },
+			{ NCCellContext.BIDIR_OUT,   m_isValidOutput_2001},
+			{ NCCellContext.OBSERVE_ONLY, m_isValidObserveOnly_1990 },
 		};
 
 		private static readonly ValidSources m_captureDesc2013 = new ValidSources {
-			{ NCCellContext.InputPin,    m_isValidInput      },
-			{ NCCellContext.OutputPin,   m_isValidOutput_2001},
-			{ NCCellContext.OutputEnable,m_isValidOutput_2001},
-			{ NCCellContext.Internal,    m_isValidInternal   },
-			{ NCCellContext.Control,     m_isValidControl    },
-			{ NCCellContext.ControlR,    m_isValidControl    },
-			{ NCCellContext.InFunc,      m_isValidInput      },
-			{ NCCellContext.OutFunc,     m_isValidInput      },
-			{ NCCellContext.OutIdfunc,   m_isValidOutput_2001},
-			{ NCCellContext.ObserveOnly, m_isValidObserveOnly_2013 },
+			{ NCCellContext.INPUT,    m_isValidInput      },
+			{ NCCellContext.OUTPUT2,   m_isValidOutput_2001},
+			{ NCCellContext.OUTPUT3,m_isValidOutput_2001},
+			{ NCCellContext.INTERNAL,    m_isValidInternal   },
+			{ NCCellContext.CONTROL,     m_isValidControl    },
+			{ NCCellContext.CONTROLR,    m_isValidControl    },
+			{ NCCellContext.CLOCK,      m_isValidInput      },
+			{ NCCellContext.BIDIR_IN,     m_isValidInput      },
+			{ NCCellContext.BIDIR_OUT,   m_isValidOutput_2001},
+			{ NCCellContext.OBSERVE_ONLY, m_isValidObserveOnly_2013 },
 		};
 	}
 }

@@ -5,6 +5,7 @@ using System.Reactive.Linq;
 using MELMELIA.Odb.Archive;
 using MELMELIA.Errors;
 using MELMELIA.Odb.Features;
+using MELMELIA.Odb.Parsers.Features;
 
 namespace MELMELIA.Odb
 {

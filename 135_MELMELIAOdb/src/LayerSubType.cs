@@ -5,7 +5,7 @@ namespace MELMELIA.Odb
     /// <summary>
     /// Sub-type of the layer, more narrowly defining LayerType
     /// </summary>
-    internal enum LayerSubType
+    public enum LayerSubType
     {
         /// <summary>
         /// Returned by Parse for any unknown sub-type text.

@@ -6,7 +6,7 @@ namespace MELMELIA.Odb
     /// Each EnumString text below matches the case Parse accepts, so a parsed value writes back the
     /// same text.
     /// </summary>
-    enum LayerType
+    public enum LayerType
     {
         None,
 

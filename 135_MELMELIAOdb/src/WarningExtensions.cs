@@ -15,7 +15,7 @@ namespace MELMELIA.Odb
         {
             Guard.AgainstNull(warning, nameof(warning));
             Guard.AgainstNull(prefix, nameof(prefix));
-            return warning.Modify(message: m => FormattableMessage.Construct(prefix, m));
+            return warning.Modify(newMessage: m => FormattableMessage.Construct(prefix, m));
         }
     }
 }

@@ -389,57 +389,57 @@ namespace MELMELIA.Bsdl.Parser
                 yygotominor.yyLineNo = yymsp[yyidx - 6].minor.yyLineNo;
             }
                     break;
-                case 11: /* cellContext ::= CLOCK */
-            {
-                yygotominor.yy21 = NCCellContext.CLOCK;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 12: /* cellContext ::= CONTROL */
-            {
-                yygotominor.yy21 = NCCellContext.CONTROL;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 13: /* cellContext ::= CONTROLR */
-            {
-                yygotominor.yy21 = NCCellContext.CONTROLR;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 14: /* cellContext ::= INPUT */
+                case 11: /* cellContext ::= INPUT */
             {
                 yygotominor.yy21 = NCCellContext.INPUT;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 15: /* cellContext ::= INTERNAL */
-            {
-                yygotominor.yy21 = NCCellContext.INTERNAL;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 16: /* cellContext ::= OUTPUT2 */
+                case 12: /* cellContext ::= OUTPUT2 */
             {
                 yygotominor.yy21 = NCCellContext.OUTPUT2;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 17: /* cellContext ::= OUTPUT3 */
+                case 13: /* cellContext ::= OUTPUT3 */
             {
                 yygotominor.yy21 = NCCellContext.OUTPUT3;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 18: /* cellContext ::= PI */
+                case 14: /* cellContext ::= INTERNAL */
             {
-                yygotominor.yy21 = NCCellContext.PI;
+                yygotominor.yy21 = NCCellContext.INTERNAL;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 19: /* cellContext ::= PO */
+                case 15: /* cellContext ::= CONTROL */
             {
-                yygotominor.yy21 = NCCellContext.PO;
+                yygotominor.yy21 = NCCellContext.CONTROL;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 16: /* cellContext ::= CONTROLR */
+            {
+                yygotominor.yy21 = NCCellContext.CONTROLR;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 17: /* cellContext ::= CLOCK */
+            {
+                yygotominor.yy21 = NCCellContext.CLOCK;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 18: /* cellContext ::= BIDIR_IN */
+            {
+                yygotominor.yy21 = NCCellContext.BIDIR_IN;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 19: /* cellContext ::= BIDIR_OUT */
+            {
+                yygotominor.yy21 = NCCellContext.BIDIR_OUT;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
@@ -454,15 +454,15 @@ namespace MELMELIA.Bsdl.Parser
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 21: /* captureInstr ::= BIDIR */
+                case 21: /* captureInstr ::= EXTEST */
             {
-                yygotominor.yy54 = NCCellInstr.BIDIR;
+                yygotominor.yy54 = NCCellInstr.EXTEST;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 22: /* captureInstr ::= EXTEST */
+                case 22: /* captureInstr ::= SAMPLE */
             {
-                yygotominor.yy54 = NCCellInstr.EXTEST;
+                yygotominor.yy54 = NCCellInstr.SAMPLE;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
@@ -482,45 +482,45 @@ namespace MELMELIA.Bsdl.Parser
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 25: /* dataSource ::= ALL */
-            {
-                yygotominor.yy117 = NCCellDatasource.ALL;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 26: /* dataSource ::= PI */
+                case 25: /* dataSource ::= PI */
             {
                 yygotominor.yy117 = NCCellDatasource.PI;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 27: /* dataSource ::= PO */
+                case 26: /* dataSource ::= PO */
             {
                 yygotominor.yy117 = NCCellDatasource.PO;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 28: /* dataSource ::= CONTROL */
+                case 27: /* dataSource ::= CAP */
             {
-                yygotominor.yy117 = NCCellDatasource.CONTROL;
+                yygotominor.yy117 = NCCellDatasource.CAP;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 29: /* dataSource ::= ONE */
-            {
-                yygotominor.yy117 = NCCellDatasource.ONE;
-                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
-            }
-                    break;
-                case 30: /* dataSource ::= UPD */
+                case 28: /* dataSource ::= UPD */
             {
                 yygotominor.yy117 = NCCellDatasource.UPD;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;
-                case 31: /* dataSource ::= ZERO */
+                case 29: /* dataSource ::= ZERO */
             {
                 yygotominor.yy117 = NCCellDatasource.ZERO;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 30: /* dataSource ::= ONE */
+            {
+                yygotominor.yy117 = NCCellDatasource.ONE;
+                yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
+            }
+                    break;
+                case 31: /* dataSource ::= X */
+            {
+                yygotominor.yy117 = NCCellDatasource.X;
                 yygotominor.yyLineNo = yymsp[yyidx].minor.yyLineNo;
             }
                     break;

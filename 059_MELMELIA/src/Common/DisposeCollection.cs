@@ -29,7 +29,10 @@ namespace MELMELIA.Common
         {
             foreach (var item in items)
             {
-                Add(item);
+                if (item != null)
+                {
+                    m_items.Add(item);
+                }
             }
         }
 

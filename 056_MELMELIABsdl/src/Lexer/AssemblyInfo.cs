@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The package parser and lexer are internal; their tests reach them directly.
+[assembly: InternalsVisibleTo("MelFormats.Tests")]

@@ -1,0 +1,57 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using MELMELIA.Bsdl.Parser;
+using MELMELIA.NetClasses;
+using Xunit;
+
+namespace MelFormats.Tests
+{
+    public class BsdlTests
+    {
+        private const string Package =
+@"-- A user cell package
+package MY_CELLS is
+  use STD_1149_1_2001.all;
+  constant BC_X : CELL_INFO;
+end MY_CELLS;
+
+package body MY_CELLS is
+  use STD_1149_1_2001.all;
+  constant BC_X : CELL_INFO :=
+    ((INPUT,   EXTEST, PI),
+     (INPUT,   SAMPLE, PI),
+     (OUTPUT2, EXTEST, PI),
+     (OUTPUT2, SAMPLE, PI));
+end MY_CELLS;
+";
+
+        private static PackageParseResult Parse(string text, bool strict)
+        {
+            using (var stream = new MemoryStream(Encoding.ASCII.GetBytes(text)))
+            using (var parser = new PackageParser(stream, "my_cells.bsd", strict))
+            {
+                return parser.Parse();
+            }
+        }
+
+        [Fact]
+        public void ParsesAndChecksAUserCellPackage()
+        {
+            var result = Parse(Package, strict: true);
+
+            Assert.Empty(result.Errors);
+            var cell = result.CellTypes.Single();
+            Assert.Equal("BC_X", cell.Name);
+        }
+
+        [Fact]
+        public void CellWithAForbiddenDataSourceIsReported()
+        {
+            var result = Parse(Package.Replace("(OUTPUT2, SAMPLE, PI)", "(OUTPUT2, SAMPLE, ONE)"), strict: true);
+
+            Assert.Empty(result.CellTypes);
+            Assert.Contains(result.Errors, e => e.Location.LineNumber == 9);
+        }
+    }
+}
