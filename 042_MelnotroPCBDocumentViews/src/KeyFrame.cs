@@ -1,5 +1,6 @@
 using System;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using RT_PCB3DMovieMakerInterface;
 
 namespace Melnotro.PCB.DocumentViews

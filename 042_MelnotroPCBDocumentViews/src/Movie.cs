@@ -1,5 +1,6 @@
 using System.Linq;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using RT_MSO_I2_I2_ItemCollectionInterface;
 using RT_PCB3DMovieMakerInterface;
 using RT_PCBInterface;

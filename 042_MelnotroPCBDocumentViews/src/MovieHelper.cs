@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using RT_PCB3DMovieMakerInterface;
 
 namespace Melnotro.PCB.DocumentViews

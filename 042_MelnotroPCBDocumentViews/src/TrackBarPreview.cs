@@ -1,4 +1,5 @@
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using System;
 
 namespace Melnotro.PCB.DocumentViews

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using Melnotro.VersionControl.Contracts.Models;
 
 namespace Melnotro.VersionControl.Contracts.Interfaces

@@ -1,4 +1,5 @@
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 using RT_ClientServerInterface;

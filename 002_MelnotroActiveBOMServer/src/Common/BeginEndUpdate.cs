@@ -1,6 +1,7 @@
 namespace Melnotro.ActiveBOM.Server.Common
 {
     using System;
+    using TryFinally = Melnotro.Controls.Wpf.TryFinally;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using BOM;

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Grid;
 using Melnotro.BOM;
+using TryFinally = Melnotro.Controls.Wpf.TryFinally;
 using RT_Workspace;
 
 namespace Melnotro.ActiveBOM.Server.Common

@@ -11,6 +11,7 @@ using Melnotro.BOM.Common;
 using Melnotro.BOM.Common.UI.Dialogs.Core;
 using Melnotro.BOM.Schema;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using DevExpress.Mvvm;
 using InteractiveProperties.Contracts;
 using RT_ClientServerInterface;

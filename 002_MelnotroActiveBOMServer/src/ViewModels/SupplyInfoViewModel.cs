@@ -4,6 +4,7 @@ using System.Linq;
 using Melnotro.BOM;
 using Melnotro.BOM.Catalog;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using DevExpress.Xpf.Bars;
 
 namespace Melnotro.ActiveBOM.Server.ViewModels

@@ -8,6 +8,7 @@ using Autofac;
 using DXP;
 using System;
 using System.Windows;
+using Melnotro.Controls.Wpf;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using Point = System.Windows.Point;

@@ -1,4 +1,5 @@
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using Melnotro.Pcb.Common.Helpers;
 using RT_PCB;
 

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using DevExpress.Mvvm.Native;
 using DXP = Melnotro.Dxp.Interfaces;
 using PCBInterfaces = Melnotro.Pcb.Common.Interfaces;

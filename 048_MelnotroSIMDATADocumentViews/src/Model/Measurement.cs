@@ -1,5 +1,6 @@
 namespace Melnotro.SimData.DocumentViews.Model {
     using Melnotro.Dxp.Classes.Wpf;
+    using Melnotro.Controls.Wpf;
     using Common;
 
     /// <summary>

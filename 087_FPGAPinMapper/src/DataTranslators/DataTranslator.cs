@@ -5,7 +5,6 @@ using FPGA.PinMapper.DataTranslators.Resolvers;
 using FPGA.PinMapper.Helpers;
 using FPGA.PinMapper.PinInfoDataStorage;
 using FPGA.PinMapper.PinInfoDataStorage.Groups.DifferentialPairs;
-using Rt_PinInfo = Melnotro.Edp.Rt_PinInfo;
 
 namespace FPGA.PinMapper.DataTranslators
 {

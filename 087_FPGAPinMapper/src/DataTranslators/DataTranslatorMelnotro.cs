@@ -4,7 +4,6 @@ using System.Linq;
 using FPGA.PinMapper.DataTranslators.FieldMaps;
 using FPGA.PinMapper.Helpers;
 
-using Rt_PinInfo = Melnotro.Edp.Rt_PinInfo;
 
 namespace FPGA.PinMapper.DataTranslators
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using FPGA.PinMapper.DataTranslators.FieldMaps;
 using FPGA.PinMapper.Helpers;
 using FPGA.PinMapper.PinInfoDataStorage;
-using Rt_PinInfo = Melnotro.Edp.Rt_PinInfo;
 
 namespace FPGA.PinMapper.DataTranslators
 {

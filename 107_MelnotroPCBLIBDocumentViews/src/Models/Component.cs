@@ -4,6 +4,7 @@ namespace Melnotro.PCBLIB.DocumentViews.Models
     using System.Collections.ObjectModel;
 
     using Melnotro.Dxp.Classes.Wpf;
+    using Melnotro.Controls.Wpf;
     using Melnotro.Pcb.Common;
 
     using RT_PCB;

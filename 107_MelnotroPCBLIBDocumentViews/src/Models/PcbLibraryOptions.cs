@@ -6,6 +6,7 @@ namespace Melnotro.PCBLIB.DocumentViews.Models
     using System.Windows;
 
     using Melnotro.Dxp.Classes.Wpf;
+    using Melnotro.Controls.Wpf;
 
     using xPCBTypes;
 

@@ -4,6 +4,7 @@ namespace Melnotro.PCBLIB.DocumentViews.Models
 
     using Melnotro.Controls.Wpf.Helpers;
     using Melnotro.Dxp.Classes.Wpf;
+    using Melnotro.Controls.Wpf;
     using Melnotro.Pcb.Common.Helpers;
 
     using RT_PCB;

@@ -1,6 +1,7 @@
 using System;
 
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 

@@ -23,7 +23,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
     /// handler. While the panel is suspended it keeps document and version-control events and
     /// replays them on the next Refresh.
     /// </summary>
-    public class StorageManagerViewModel : Dxp.Classes.Wpf.NotifyPropertyChangedBase, IStorageManagerViewModel, DxpClient.INotificationHandler, IStorageManagerCommandProxy
+    public class StorageManagerViewModel : global::Melnotro.Controls.Wpf.NotifyPropertyChangedBase, IStorageManagerViewModel, DxpClient.INotificationHandler, IStorageManagerCommandProxy
     {
         #region Private fields
 

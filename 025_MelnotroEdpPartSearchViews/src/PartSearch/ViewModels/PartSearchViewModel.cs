@@ -10,7 +10,7 @@ using System.Windows.Threading;
 using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.Extensions;
 using Melnotro.Controls.Wpf.Settings;
-using Melnotro.Controls.Wpf.Settings.SettingsService;
+using static Melnotro.Controls.Wpf.Settings.SettingsService;
 using Melnotro.Edp.PartSearch.Engine.Interfaces;
 using Melnotro.Edp.PartSearch.Engine.Interfaces.EdpInteraction;
 using Melnotro.Edp.PartSearch.Engine.Interfaces.EdpInteraction.ComponentPlacement;

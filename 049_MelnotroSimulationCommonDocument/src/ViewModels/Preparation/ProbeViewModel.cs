@@ -1,5 +1,6 @@
 using System;
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using System.Windows.Input;
 using Melnotro.Simulation.Common.DocumentViews.Models.Preparation;
 using DXP;

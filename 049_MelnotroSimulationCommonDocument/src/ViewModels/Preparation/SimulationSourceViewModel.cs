@@ -1,4 +1,5 @@
 using Melnotro.Dxp.Classes.Wpf;
+using Melnotro.Controls.Wpf;
 using System.Windows.Input;
 using Melnotro.Simulation.Common.DocumentViews.Models.Preparation;
 using DXP;

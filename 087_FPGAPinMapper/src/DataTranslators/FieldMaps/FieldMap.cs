@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Rt_PinInfo = Melnotro.Edp.Rt_PinInfo;
 
 namespace FPGA.PinMapper.DataTranslators.FieldMaps
 {

@@ -1,7 +1,6 @@
 using FPGA.PinMapper.Helpers;
 using FPGA.PinMapper.PinInfoDataStorage;
 using FPGA.PinMapper.PinInfoDataStorage.Groups.DifferentialPairs;
-using Rt_PinInfo = Melnotro.Edp.Rt_PinInfo;
 
 namespace FPGA.PinMapper.DataTranslators.Resolvers
 {

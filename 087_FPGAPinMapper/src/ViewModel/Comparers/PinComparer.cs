@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Melnotro.Dxp.Classes;
 using FPGA.PinMapper.Model;
+using Melnotro.Controls.Wpf;
 
 namespace FPGA.PinMapper.ViewModel.Comparers
 {

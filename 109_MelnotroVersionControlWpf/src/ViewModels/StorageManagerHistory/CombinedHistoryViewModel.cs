@@ -16,7 +16,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels.StorageManagerHistory
     /// View model for the history timeline of one file; it keeps the items, the current selection
     /// and the commands that act on them.
     /// </summary>
-    public class CombinedHistoryViewModel : global::Melnotro.Dxp.Classes.Wpf.NotifyPropertyChangedBase,
+    public class CombinedHistoryViewModel : global::Melnotro.Controls.Wpf.NotifyPropertyChangedBase,
                                             ICombinedHistoryViewModel,
                                             IContextMenuHandler,
                                             INotificationHandler,

@@ -12,7 +12,12 @@ namespace Melnotro.VersionControl.Contracts.Models
         OpenDocument,
         HistoryFile,
         SavedFile,
-        Revision
+        Revision,
+        // Names the history services use.
+        LocalHistory,
+        Autobackup,
+        VCSCommit = Revision,
+        VcsRevision = Revision
     }
 
     /// <summary>
@@ -24,7 +29,9 @@ namespace Melnotro.VersionControl.Contracts.Models
     /// Purge everything, entries older than a number of days, or entries before a date.
     /// </summary>
     public enum PurgeType
-    { All, ByDays, ByDate }
+    { All, ByDays, ByDate,
+      // Names the local history service and the purge dialog use.
+      DeleteDaysOld = ByDays, DeleteSinceDate = ByDate, BeforeDate = ByDate }
 
     public enum DpiScaling
     {
@@ -33,6 +40,8 @@ namespace Melnotro.VersionControl.Contracts.Models
         /// </summary>
         DpiNormal = 0,
         DpiScale2 = 1,
+        Default = DpiNormal,
+        Large = DpiScale2,
     }
 
     public enum ImageLocations
@@ -41,6 +50,12 @@ namespace Melnotro.VersionControl.Contracts.Models
         IlButtons,
         IlDocImages,
         IlPlugins,
-        IlHelp
+        IlHelp,
+        // Names the icon service uses.
+        MelnotroSystem = IlRoot,
+        TheButtons = IlButtons,
+        DocumentImages = IlDocImages,
+        PlugIn = IlPlugins,
+        MelnotroHelp = IlHelp
     }
 }

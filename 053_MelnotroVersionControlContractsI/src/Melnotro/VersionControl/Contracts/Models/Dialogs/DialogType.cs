@@ -7,6 +7,8 @@ namespace Melnotro.VersionControl.Contracts.Models.Dialogs
     {
         Add,
         Commit,
-        Update
+        Update,
+        UpdateProject = Update,
+        AddProject = Add
     }
 }

@@ -9,6 +9,9 @@ namespace Melnotro.VersionControl.Contracts.Models.Dialogs
         None,
         YesToAll,
         Yes,
-        No
+        No,
+        // Names the file service uses.
+        YesAll = YesToAll,
+        NoAll
     }
 }

@@ -1,0 +1,2 @@
+// Namespaces the callers import without using a type from them.
+namespace Melnotro.Common.Wpf.Models { internal class NsPlaceholder { } }

@@ -1,0 +1,29 @@
+namespace Melnotro.Controls.Wpf.ColumnSettings
+{
+    /// <summary>A grid column in the column chooser: hidden columns have a negative VisibleIndex.</summary>
+    public class ColumnVisibilityViewModel : NotifyPropertyChangedBase
+    {
+        private string header;
+        private int visibleIndex = -1;
+
+        public string FieldName { get; set; }
+
+        public string Header
+        {
+            get => header;
+            set => Set(ref header, value);
+        }
+
+        public int VisibleIndex
+        {
+            get => visibleIndex;
+            set
+            {
+                if (Set(ref visibleIndex, value))
+                    OnPropertyChanged(nameof(IsVisible));
+            }
+        }
+
+        public bool IsVisible => VisibleIndex >= 0;
+    }
+}
