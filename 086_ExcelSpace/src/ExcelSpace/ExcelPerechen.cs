@@ -81,7 +81,7 @@ namespace ExcelSpace
         {
             // A source file that is not .xls is saved beside itself as name_ПЭ3.xls. An .xls input
             // is overwritten in place.
-            if (!Path.GetExtension(xml_path).ToLower().Equals(".xls")) { xls_path = Path.GetDirectoryName(xml_path) + "\\" + Path.GetFileNameWithoutExtension(xml_path) + "_ПЭ3.xls"; }
+            if (!Path.GetExtension(xml_path).ToLower().Equals(".xls")) { xls_path = Path.Combine(Path.GetDirectoryName(xml_path), Path.GetFileNameWithoutExtension(xml_path) + "_ПЭ3.xls"); }
             else { xls_path = xml_path; }
 
             VedomostResource.PerechenTemplate template = new VedomostResource.PerechenTemplate("perechen.xls");

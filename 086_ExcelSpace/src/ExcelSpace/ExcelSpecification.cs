@@ -149,7 +149,7 @@ namespace ExcelSpace
             // old binary format.
             if (Path.GetExtension(xls_path).ToLower().Equals(".xls") == false)
             {
-                xls_path = Path.GetDirectoryName(xls_path) + @"\" + Path.GetFileNameWithoutExtension(xls_path) + ".xls";
+                xls_path = Path.Combine(Path.GetDirectoryName(xls_path), Path.GetFileNameWithoutExtension(xls_path) + ".xls");
             }
             SpecificationTemplate specTemplate = new SpecificationTemplate("specification.xls");
             // When the template cannot be opened, workbook stays null and the constructor writes

@@ -88,7 +88,7 @@ namespace ExcelSpace
             properties = new ProjectProperties((razdels[0] as Variant).Properties);
 
             if (!Path.GetExtension(path).ToLower().Equals(".xls"))
-                this.xls_path = Path.GetDirectoryName(path) + @"\" + Path.GetFileNameWithoutExtension(path) + "_ВП.xls";
+                this.xls_path = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_ВП.xls");
             else this.xls_path = path;
 
             this.variant_names = variant_names;

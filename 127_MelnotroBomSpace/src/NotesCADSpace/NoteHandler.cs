@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using ProjectPropertiesSpace;
 using WpfNotes;
+using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 
 namespace NotesCADSpace
 {

@@ -15,7 +15,7 @@ namespace GOSTBOM2.Config
         /// <summary>
         /// Cancel is the default, so closing with Escape or the title bar counts as a cancel.
         /// </summary>
-        private DialogResult dial_result = DialogResult.Cancel;
+        private DialogResult dial_result = System.Windows.Forms.DialogResult.Cancel;
         public DialogResult DialogResultat { get { return dial_result; } }
 
         public Configuration GetConfiguration()
@@ -47,7 +47,7 @@ namespace GOSTBOM2.Config
 
         private void OnClickOk(object sender, RoutedEventArgs e)
         {
-            dial_result = DialogResult.OK;
+            dial_result = System.Windows.Forms.DialogResult.OK;
             results.Clear();
             // A null (indeterminate) state counts as unchecked. Indexes are always stored in the
             // order 0, 1, 2, whatever order the boxes were clicked in.
@@ -69,7 +69,7 @@ namespace GOSTBOM2.Config
 
         private void ClickCancel(object sender, RoutedEventArgs e)
         {
-            dial_result = DialogResult.Cancel;
+            dial_result = System.Windows.Forms.DialogResult.Cancel;
             this.Close();
         }
 
