@@ -888,4 +888,11 @@ namespace RT_ClientServerInterface
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetLibrarySearchPath();
     }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("158208C1-A9F9-4D1E-B676-56A36C33CDE7")]
+    public interface IReadonlySupportDocument
+    {
+    }
 }

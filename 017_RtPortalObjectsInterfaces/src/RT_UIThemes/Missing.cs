@@ -16,4 +16,10 @@ namespace RT_UIThemes
         string GetLayoutId();
     }
 
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IUIThemeManager
+    {
+        RT_UIThemes.IUITheme CurrentUITheme();
+    }
 }

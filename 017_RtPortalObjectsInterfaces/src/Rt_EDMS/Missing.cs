@@ -707,6 +707,7 @@ namespace Rt_EDMS
         // Names the callers use for these members.
         eTEDMS_VaultGetByGUID = 4,
         vfCompleteBrowse = 5,
+        eEDMS_VaultFlagNone = 6,
     }
 
     public enum TEDMS_InUseUserAction

@@ -425,8 +425,6 @@ namespace RT_SchDataModel
         [return: MarshalAs(UnmanagedType.I1)]
         bool HandleEvent(int argCode, RT_SchDataModel.ISchDataEvent argEvent);
         void InitializeStatus([MarshalAs(UnmanagedType.BStr)] string argInfo, int argTotalCount);
-        [return: MarshalAs(UnmanagedType.I1)]
-        bool SupportsAfterImportDocumentEvent();
     }
 
     [ComVisible(true)]
@@ -810,7 +808,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataPin
+    public interface ISchDataPin : ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -832,7 +830,6 @@ namespace RT_SchDataModel
         bool GetGraphicallyLocked();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetHiddenNetName();
-        object GetIntegerId(); // return type not evident from the callers
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetIsAccessible();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -926,12 +923,10 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataPort
+    public interface ISchDataPort : ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         Rt_Schematic.THorizontalAlign GetAlignment();
         uint GetAreaColor();
-        System.Func<int, RT_SchDataModel.ISchDataObject> GetAt { get;
-    }
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetAutoSize();
         Rt_Schematic.TSize GetBorderWidth();
@@ -974,10 +969,8 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataProbe
+    public interface ISchDataProbe : ISchDataParameterSet, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
-        System.Func<int, RT_SchDataModel.ISchDataObject> GetAt { get;
-    }
         uint GetColor();
         rt_basic.TLocation GetLocation();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -1285,5 +1278,239 @@ namespace RT_SchDataModel
         string GetDesignatorInterface();
         RT_SchDataModel.ISchDataImplementationDesignatorList GetImplementationDesignatorList();
         void SetDesignatorInterface([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCircle : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataClipBoardContainer : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataStraightPolygon : ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCollapsiblePolygon : ISchDataStraightPolygon, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCollapsibleRectangle : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataColorPreferences
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCommentThread : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCommentThreadChild
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataCommentThreadNote : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataImportExportEvent : ISchDataEvent
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataUpdateComponentListEvent : ISchDataEvent
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataIteratorFilter
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataJunction : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataNetLabel : ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataTextFrame : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataNote : ISchDataTextFrame, ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataOpenBusDesignator : ISchDataParameter, ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataOpenBusLink : ISchDataBezier, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataOpenBusPinGroup : ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataOpenBusPort : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataParameterList : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataParameterSet : ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPie : ISchDataArc, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataPolyline : ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRTFLink : ISchDataRectangularEntryContainer, ISchDataRectangularGroup, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRichTextDocument : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataRoundRectangle : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSchGrid : ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSheetEntry : ISchDataBasicEntry, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSheetFileName : ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSheetName : ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSheetSymbol : ISchDataRectangularEntryContainer, ISchDataRectangularGroup, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSignalHarness : ISchDataBus, ISchDataWire, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataSymbol : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataTaskHolder : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataTemplate : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchDataVirtualParameter : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchStringPair
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISchStringPairArray
+    {
     }
 }

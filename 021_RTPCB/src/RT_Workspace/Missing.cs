@@ -207,7 +207,7 @@ namespace RT_Workspace
         RT_ProjectDialogs.IProjectDialogsFactory DM_GetProjectDialogsFactory();
         RT_Workspace.IProject DM_GetProjectFromPath([MarshalAs(UnmanagedType.BStr)] string argFullPath);
         int DM_NavigationZoomPrecision();
-        void DM_OpenProject([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.I1)] bool argValue1);
+        RT_Workspace.IProject DM_OpenProject([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.I1)] bool argValue1);
         RT_Workspace.IWorkspacePreferences DM_Preferences();
         int DM_ProjectCount();
         RT_Workspace.IProject DM_Projects(int argIndex);

@@ -12,6 +12,8 @@ namespace Rt_Schematic
     public interface ISch_GraphicalObject : ISch_BasicContainer
     {
         Basic.TCoordRect BoundingRectangle_Full();
+        void SetState_EnableDraw([MarshalAs(UnmanagedType.I1)] bool argB);
+        void GraphicallyInvalidate();
     }
 
     [ComVisible(true)]
@@ -292,8 +294,11 @@ namespace Rt_Schematic
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISch_Pin
+    public interface ISch_Pin : ISch_GraphicalObject, ISch_BasicContainer
     {
+        rt_basic.TLocation GetState_Location();
+        Rt_Schematic.TRotationBy90 GetState_Orientation();
+        int GetState_PinLength();
         void Add_Parameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue, out object argParameter);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetState_Designator();
@@ -319,7 +324,7 @@ namespace Rt_Schematic
         void EnableScrapCompile();
         object GetSchDocumentByPath([MarshalAs(UnmanagedType.BStr)] string argValue0); // return type not evident from the callers
         Rt_Schematic.ISch_FontManager GetState_FontManager();
-        object GetState_RobotManager(); // return type not evident from the callers
+        Rt_Schematic.ISch_RobotManager GetState_RobotManager();
         Rt_Schematic.ISch_Preferences GetState_SchPreferences();
         Rt_Schematic.ISch_Component LoadComponent(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] string argLibIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId);
         Rt_Schematic.ISch_Component LoadComponentFromLibrary([MarshalAs(UnmanagedType.BStr)] string argLibReference, [MarshalAs(UnmanagedType.BStr)] string argLibName);
@@ -346,5 +351,175 @@ namespace Rt_Schematic
     public enum TPortStyle
     {
         eVHHeight = 0,
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_HarnessConnectorType : ISch_ComplexText, ISch_Label, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_NoERC : ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_TextFrame : ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Note : ISch_TextFrame, ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_ParametrizedGroup : ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_OpenBusGroup : ISch_ParametrizedGroup, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_ParameterSet : ISch_ParametrizedGroup, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Probe : ISch_ParameterSet, ISch_ParametrizedGroup, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Pie : ISch_Arc, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Polyline : ISch_BasicPolyline, ISch_Polygon, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_RectangularGroup : ISch_ParametrizedGroup, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_RoundRectangle : ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Symbol : ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Template : ISch_GraphicalObject, ISch_BasicContainer
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Voltage
+    {
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IOpenBus_PinGroup : ISch_BasicContainer
+    {
+    }
+
+    public static class Rt_SchematicDefines
+    {
+        /// <summary>
+        /// Data model event codes passed to IDataModelEventHandler.HandleEvent.
+        /// </summary>
+        public enum ESCH_EVENT
+        {
+            ESCH_EVENT_IMPORT_EXPORT = 3,
+            ESCH_EVENT_AFTER_IMPORT_DOCUMENT = 8,
+        }
+
+        /// <summary>
+        /// Record codes of the binary schematic file format (the same numbers as the
+        /// BinaryFileCode constants of the data model).
+        /// </summary>
+        public enum ESCH_BYTE_RECORD_CODE
+        {
+            ESCH_BYTE_RT_COMPONENT = 1,
+            ESCH_BYTE_RT_PIN = 2,
+            ESCH_BYTE_RT_SYMBOL = 3,
+            ESCH_BYTE_RT_LABEL = 4,
+            ESCH_BYTE_RT_BEZIER = 5,
+            ESCH_BYTE_RT_POLYLINE = 6,
+            ESCH_BYTE_RT_POLYGON = 7,
+            ESCH_BYTE_RT_ELLIPSE = 8,
+            ESCH_BYTE_RT_PIE = 9,
+            ESCH_BYTE_RT_ROUND_RECTANGLE = 10,
+            ESCH_BYTE_RT_ELLIPTICAL_ARC = 11,
+            ESCH_BYTE_RT_ARC = 12,
+            ESCH_BYTE_RT_LINE = 13,
+            ESCH_BYTE_RT_RECTANGLE = 14,
+            ESCH_BYTE_RT_SHEET_SYMBOL = 15,
+            ESCH_BYTE_RT_SHEET_ITEM = 16,
+            ESCH_BYTE_RT_POWER = 17,
+            ESCH_BYTE_RT_I_PORT = 18,
+            ESCH_BYTE_RT_NO_ERC = 22,
+            ESCH_BYTE_RT_INFO_MARKER = 23,
+            ESCH_BYTE_RT_NET_LABEL = 25,
+            ESCH_BYTE_RT_BUS = 26,
+            ESCH_BYTE_RT_WIRE = 27,
+            ESCH_BYTE_RT_TEXT_FRAME = 28,
+            ESCH_BYTE_RT_JUNCTION = 29,
+            ESCH_BYTE_RT_IMAGE = 30,
+            ESCH_BYTE_RT_SHEET_ID = 31,
+            ESCH_BYTE_RT_SHEET_NAME = 32,
+            ESCH_BYTE_RT_SHEET_FILE_NAME = 33,
+            ESCH_BYTE_RT_DESIGNATOR = 34,
+            ESCH_BYTE_RT_BUS_ENTRY = 37,
+            ESCH_BYTE_RT_SHEET_TEMPLATE = 39,
+            ESCH_BYTE_RT_COMPONENT_PARAMETER = 41,
+            ESCH_BYTE_RT_COMPONENT_PARAMETERS_SET = 43,
+            ESCH_BYTE_RT_COMPONENT_IMPLEMENTATION_LIST = 44,
+            ESCH_BYTE_RT_COMPONENT_IMPLEMENTATION = 45,
+            ESCH_BYTE_RT_COMPONENT_IMPLEMENTATION_MAP = 46,
+            ESCH_BYTE_RT_COMPONENT_MAP_DEFINER = 47,
+            ESCH_BYTE_RT_COMPONENT_PARAMETER_LIST = 48,
+            ESCH_BYTE_RT_NOTE = 209,
+            ESCH_BYTE_RT_PROBE = 210,
+            ESCH_BYTE_RT_COMPILE_MASK = 211,
+            ESCH_BYTE_RT_HARNESS_CONNECTOR = 215,
+            ESCH_BYTE_RT_HARNESS_ENTRY = 216,
+            ESCH_BYTE_RT_HARNESS_CONNECTOR_POSITION = 217,
+            ESCH_BYTE_RT_SIGNAL_HARNESS = 218,
+            ESCH_BYTE_RT_SHEET_SYMBOL_V5 = 220,
+            ESCH_BYTE_RT_SHEET_ITEM_V5 = 221,
+            ESCH_BYTE_RT_SHEET_ITEM_NAME = 222,
+            ESCH_BYTE_RT_SHEET_ITEM_FILE_NAME = 223,
+            ESCH_BYTE_RT_HARNESS_BLANKET = 225,
+            ESCH_BYTE_RT_HYPERLINK = 226,
+            ESCH_BYTE_RT_RICH_TEXT_FRAME = 240,
+            ESCH_BYTE_RT_RTF_LINK = 241,
+        }
     }
 }

@@ -152,4 +152,11 @@ namespace SCHInterfaces
     public interface ISch_Object
     {
     }
+
+    /// <summary>
+    /// What to do with a component whose designator collides with one already on the document.
+    /// </summary>
+    public enum DesignatorCollisionRenamePolicy
+    {
+    }
 }

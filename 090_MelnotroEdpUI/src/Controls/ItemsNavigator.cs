@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
+using Button = System.Windows.Controls.Button;
 using Melnotro.Controls.Wpf;
 
 namespace Melnotro.Edp.UI.Controls

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
+using Button = System.Windows.Controls.Button;
 using System.Windows.Input;
 using System.Windows.Media;
 using RT_ClientServerInterface;

@@ -3,7 +3,7 @@ namespace Melnotro.Edp.UI.Controls
     /// <summary>
     /// Immutable name and description pair for a single footprint choice.
     /// </summary>
-    public class PcbFootprintData
+    public partial class PcbFootprintData
     {
         public PcbFootprintData(string name, string description)
         {
@@ -11,8 +11,8 @@ namespace Melnotro.Edp.UI.Controls
             Description = description;
         }
 
-        public string Name { get; }
+        public string Name { get; set; }
 
-        public string Description { get; }
+        public string Description { get; set; }
     }
 }

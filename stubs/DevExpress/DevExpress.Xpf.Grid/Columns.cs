@@ -65,8 +65,8 @@ namespace DevExpress.Xpf.Grid
         public BaseEditSettings EditSettings { get => (BaseEditSettings)GetValue(EditSettingsProperty); set => SetValue(EditSettingsProperty, value); }
         public DataTemplate CellTemplate { get => (DataTemplate)GetValue(CellTemplateProperty); set => SetValue(CellTemplateProperty, value); }
         public DataTemplateSelector CellTemplateSelector { get => (DataTemplateSelector)GetValue(CellTemplateSelectorProperty); set => SetValue(CellTemplateSelectorProperty, value); }
-        public DataTemplate DisplayTemplate { get; set; }
-        public DataTemplate EditTemplate { get; set; }
+        public ControlTemplate DisplayTemplate { get; set; }
+        public ControlTemplate EditTemplate { get; set; }
         public BindingBase Binding { get; set; }
         public UnboundColumnType UnboundType { get; set; }
 

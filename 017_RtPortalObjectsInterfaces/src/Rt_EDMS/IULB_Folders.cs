@@ -1,0 +1,14 @@
+using System.Collections;
+
+namespace Rt_EDMS
+{
+    /// <summary>
+    /// A list of vault folders (the result of a folder search), enumerable as IULB_Folder.
+    /// </summary>
+    public interface IULB_Folders : IEnumerable
+    {
+        int GetCount();
+
+        IULB_Folder GetItem(int argIndex);
+    }
+}
