@@ -139,6 +139,9 @@ namespace Melnotro.Data.Dimensional
         public static DimValue operator /(DimValue a, double b) => new DimValue(a.Value / b, a.DimUnitId);
         public static double operator /(DimValue a, DimValue b) => a.Value / a.ValueIn(b);
 
+        /// <summary>A number is a dimensionless value.</summary>
+        public static implicit operator DimValue(double value) => new DimValue(value, DimensionlessUnit.None);
+
         public int CompareTo(DimValue other)
         {
             if (other.Dimension != Dimension)

@@ -201,7 +201,7 @@ namespace Melnotro.Data.Dimensional
     [Serializable]
     public partial struct LengthValue : IDimValue, IComparable, IComparable<LengthValue>, IEquatable<LengthValue>
     {
-        public static readonly LengthUnit DefaultUnit = LengthUnit.Meter;
+        public static readonly LengthUnit DefaultUnit = LengthUnit.Mil; // the stack-up code keeps lengths in mils
         public static readonly LengthValue Zero = new LengthValue(0d, DefaultUnit);
         private readonly double value;
         private readonly LengthUnit unit;

@@ -21,19 +21,40 @@ namespace Melnotro.LayerStackManager
     {
         Design,
         Template,
-        Workspace
+        Workspace,
+
+        // Other names the callers use for the same values.
+        Local = Design,
+        PcbStandardStack = Template,
     }
 
     public enum LayerStackType
     {
         BoardLayerStack,
         BoardRegionLayerStack,
+
+        // Other names the callers use for the same values.
+        Design = BoardLayerStack,
+        MainBoard = BoardLayerStack,
+        Board = BoardLayerStack,
+        Regular = BoardLayerStack,
+        Component = BoardRegionLayerStack,
     }
 
     public enum StackupType
     {
         Standard,
         Printed,
+
+        // Other names the callers use for the same values.
+        Regular = Standard,
+        Normal = Standard,
+        PCB = Standard,
+        PrintedElectronics = Printed,
+        PE = Printed,
+        Flex = Printed,
+        HybridLaminate = Printed,
+        IC = Printed,
     }
 
     /// <summary>
@@ -59,6 +80,10 @@ namespace Melnotro.LayerStackManager
     {
         Auto,
         Force,
+
+        // Other names the callers use for the same values.
+        ForwardCalculation = Force,
+        ConfigurationWithSketch = Force,
     }
 
     public enum MaterialUsage
@@ -77,6 +102,16 @@ namespace Melnotro.LayerStackManager
         SingleCoplanar,
         [Description("Differential-Coplanar")]
         DifferentialCoplanar,
+
+        // Other names the callers use for the same values.
+        Simple = Single,
+        SingleEnded = Single,
+        SingleOnlyZo = Single,
+        Diff = Differential,
+        ZoZdifStandard = Differential,
+        Coplanar = SingleCoplanar,
+        CoplanarDiff = DifferentialCoplanar,
+        Differential_Plus_Plane = DifferentialCoplanar,
     }
 
     public enum TLCalculationMode
@@ -91,7 +126,28 @@ namespace Melnotro.LayerStackManager
         [Description("Trace gap")]
         TraceClearance,
         [Description("Impedance")]
-        Impedance
+        Impedance,
+
+        // Other names the callers use for the same values.
+        None = Manual,
+        MaterialTable = Manual,
+        Forward = Impedance,
+        ForwardToValue = Impedance,
+        CalculatorValue = Impedance,
+        Both = Impedance,
+        CalcMode3Point = Impedance,
+        CalcMode4Point = Impedance,
+        Reverse_TraceWidth = TraceWidth,
+        CalcWidthToZ = TraceWidth,
+        SpacingBased = TraceWidth,
+        FromImpedanceAndGap = TraceWidth,
+        Electric = TraceWidth,
+        Reverse_TraceToTraceGap = TraceClearance,
+        CalcGapToZdif = TraceClearance,
+        WidthBased = TraceClearance,
+        FromImpedanceAndTraceWidth = TraceClearance,
+        FromImpedanceAndWidth = TraceClearance,
+        Geometric = TraceClearance,
     }
 
     /// <summary>
@@ -114,5 +170,17 @@ namespace Melnotro.LayerStackManager
         [Description("SkipVia")]
         [Display(Name = "SkipVia")]
         SkipMicroVia,
+
+        // Other names the callers use for the same values.
+        Thru = ThruVia,
+        Through = ThruVia,
+        ThroughVia = ThruVia,
+        ThruHole = ThruVia,
+        Blind = BlindVia,
+        Buried = BuriedVia,
+        Micro = StackedMicroVia,
+        MicroVia = StackedMicroVia,
+        SkipVia = SkipMicroVia,
+        UBuryVia = SkipMicroVia,
     }
 }

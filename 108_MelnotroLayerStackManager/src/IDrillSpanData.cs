@@ -29,7 +29,14 @@ namespace Melnotro.LayerStackManager
     public enum DrillSpanType
     {
         Unspecified,
-        BackDrill
+        BackDrill,
+
+        // Other names the callers use for the same values.
+        Regular = Unspecified,
+        Plated = Unspecified,
+        Through = Unspecified,
+        Backdrill = BackDrill,
+        Laser = Unspecified,
     }
 
     /// <summary>

@@ -11,6 +11,8 @@ namespace Melnotro.LayerStackManager
     public interface IStackup : IStackupData
     {
         IReadOnlyHashedList<Guid, ILayerStack>              Stacks { get; }
+        /// <summary>The main (design) stack, or the first one.</summary>
+        ILayerStack                                         DefaultStack { get; }
         IReadOnlyHashedList<Guid, IImpedanceProfile>        ImpedanceProfiles { get; }
         IReadOnlyHashedList<Guid, IBranch>                  Branches { get; }
         IReadOnlyHashedCollection<TransmissionLineId, ITransmissionLine> TransmissionLines { get; }
@@ -31,11 +33,11 @@ namespace Melnotro.LayerStackManager
         /// skipDisabled and filter work as they do on ILayer, here scoped by stack id or from a
         /// given layer.
         /// </summary>
-        IEnumerable<ILayer>                                 GetLayersOfStack(Guid stackId, Boolean skipDisabled, Func<ILayer, Boolean> filter = null);
-        IEnumerable<ILayer>                                 GetLayersAbove(LayerId layerId, Boolean skipDisabled, Func<ILayer, Boolean> filter = null);
-        ILayer                                              GetLayerAbove(LayerId layerId, Boolean skipDisabled, Func<ILayer, Boolean> filter = null);
-        IEnumerable<ILayer>                                 GetLayersBelow(LayerId layerId, Boolean skipDisabled, Func<ILayer, Boolean> filter = null);
-        ILayer                                              GetLayerBelow(LayerId layerId, Boolean skipDisabled, Func<ILayer, Boolean> filter = null);
+        IEnumerable<ILayer>                                 GetLayersOfStack(Guid stackId, Boolean skipDisabled = false, Func<ILayer, Boolean> filter = null);
+        IEnumerable<ILayer>                                 GetLayersAbove(LayerId layerId, Boolean skipDisabled = false, Func<ILayer, Boolean> filter = null);
+        ILayer                                              GetLayerAbove(LayerId layerId, Boolean skipDisabled = false, Func<ILayer, Boolean> filter = null);
+        IEnumerable<ILayer>                                 GetLayersBelow(LayerId layerId, Boolean skipDisabled = false, Func<ILayer, Boolean> filter = null);
+        ILayer                                              GetLayerBelow(LayerId layerId, Boolean skipDisabled = false, Func<ILayer, Boolean> filter = null);
         IViaSpan                                            GetViaSpan(ViaSpanId viaSpanId);
         IDrillSpan                                          GetDrillSpan(DrillSpanId drillSpanId);
         /// <summary>

@@ -13,6 +13,8 @@ using Melnotro.LayerStackManager.Services;
 
 namespace Melnotro.LayerStackManager
 {
+    // Repeats the interface built from src/IBranchData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IBranchData
     {
         Guid Id { get; }
@@ -21,6 +23,7 @@ namespace Melnotro.LayerStackManager
         String Description { get; }
         IReadOnlyHashedList<Guid, IBranchSectionData> BranchSections { get; }
     }
+#endif
 
 	public class BranchData : IBranchData
     {
@@ -41,6 +44,8 @@ namespace Melnotro.LayerStackManager
         public HashedList<Guid, BranchSectionData> BranchSections { get; } = new HashedList<Guid, BranchSectionData>(l => l.Id);
 	}
 
+    // Repeats the interface built from src/IBranchSectionData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IBranchSectionData
     {
         Guid Id { get; }
@@ -48,6 +53,7 @@ namespace Melnotro.LayerStackManager
         String Name { get; }
         IReadOnlyHashedList<Guid, IBranchSectionStackData> Stacks { get; }
     }
+#endif
 
     public class BranchSectionData : IBranchSectionData
     {
@@ -98,6 +104,8 @@ namespace Melnotro.LayerStackManager
         public override Int32 GetHashCode() => Id.GetHashCode() ^ BranchId.GetHashCode();
     }
 
+    // Repeats the interface built from src/IBranchSectionStackData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IBranchSectionStackData
     {
         Guid Id { get; }
@@ -114,6 +122,7 @@ namespace Melnotro.LayerStackManager
         LengthValue IntrusionRightBottom { get; }
         LengthValue IntrusionRightTop { get; }
     }
+#endif
 
     /// <summary>
     /// Stack entry inside a branch section; ParentLayerId, LayerId and LayerStackId are all
@@ -242,6 +251,8 @@ namespace Melnotro.LayerStackManager
         public String FilterString { get; }
     }
 
+    // Repeats the interface built from src/IDrillSpanData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IDrillSpanData : ILayerSpanData
     {
         Guid Id { get; }
@@ -250,6 +261,7 @@ namespace Melnotro.LayerStackManager
         DrillSpanType Type { get; }
         Boolean IsSymmetric { get; }
     }
+#endif
 
     public class DrillSpanData : LayerSpanData, IDrillSpanData
     {
@@ -287,11 +299,14 @@ namespace Melnotro.LayerStackManager
 		public override Int32 GetHashCode() => Id.GetHashCode() ^ StackId.GetHashCode();
     }
 
+    // Repeats the interface built from src/ILayerSpanData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface ILayerSpanData
     {
         Guid? StartLayerId { get; }
         Guid? StopLayerId { get; }
     }
+#endif
 
     /// <summary>
     /// Start and stop layer Ids may each be null, meaning that end of the span is not set.
@@ -312,6 +327,8 @@ namespace Melnotro.LayerStackManager
         public Guid? StopLayerId { get; set; }
     }
 
+    // Repeats the interface built from src/IDrillSpanData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IImpedanceProfileData
     {
         Guid Id { get; }
@@ -321,6 +338,7 @@ namespace Melnotro.LayerStackManager
         ElectricResistanceValue Impedance { get; }
         RelativePercentValue Tolerance { get; }
     }
+#endif
 
     public class ImpedanceProfileData : IImpedanceProfileData
     {
@@ -362,6 +380,8 @@ namespace Melnotro.LayerStackManager
         public override Int32 GetHashCode() => Id.GetHashCode() ^ StackId.GetHashCode();
     }
 
+    // Repeats the interface built from src/ILayerStackData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface ILayerStackData
     {
         Guid Id { get; }
@@ -376,6 +396,7 @@ namespace Melnotro.LayerStackManager
         IReadOnlyHashedList<Guid, IViaSpanData> ViaSpans { get; }
         IReadOnlyHashedList<Guid, IDrillSpanData> DrillSpans { get; }
     }
+#endif
 
     /// <summary>
     /// Layers, ViaSpans and DrillSpans are each keyed by their own Id, so Ids must be unique within
@@ -401,6 +422,8 @@ namespace Melnotro.LayerStackManager
         public HashedList<Guid, DrillSpanData> DrillSpans { get; } = new HashedList<Guid, DrillSpanData>(ds => ds.Id);
 	}
 
+    // Repeats the interface built from src/ILayerData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface ILayerData : IEntityDefinition
     {
         Guid Id { get; }
@@ -410,6 +433,7 @@ namespace Melnotro.LayerStackManager
         Boolean HasPrimitives { get; }
         Guid TypeId { get; }
     }
+#endif
 
 	/// <summary>
 	/// Properties is exposed to IEntityDefinition as a read-only dictionary view of the same
@@ -521,6 +545,8 @@ namespace Melnotro.LayerStackManager
         }
     }
 
+    // Repeats the interface built from src/IStackupDocumentData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IStackupDocumentData
     {
         Version Version { get; }
@@ -534,6 +560,7 @@ namespace Melnotro.LayerStackManager
         IEnumerable<ITypeExtensionMetadata> LayerTypeExtensions { get; }
         IStackupData Stackup { get; }
     }
+#endif
 
     /// <summary>
     /// Vault GUIDs and the editable collections are on the class only; the interface exposes
@@ -567,6 +594,8 @@ namespace Melnotro.LayerStackManager
         public HashedCollection<Guid, ITypeExtensionMetadata> LayerTypeExtensions { get; } = new HashedCollection<Guid, ITypeExtensionMetadata>(te => te.Id);
     }
 
+    // Repeats the interface built from src/IStackupData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IStackupData
     {
         StackupType Type { get; }
@@ -579,6 +608,7 @@ namespace Melnotro.LayerStackManager
         IReadOnlyHashedCollection<TransmissionLineId, ITransmissionLineData> TransmissionLines { get; }
         IReadOnlyHashedList<Guid, ILayerStackData> StackTemplates { get; }
     }
+#endif
 
     /// <summary>
     /// Each collection is keyed by its items' Id; TransmissionLines uses the three-part
@@ -609,6 +639,8 @@ namespace Melnotro.LayerStackManager
         public HashedList<Guid, LayerStackData> StackTemplates { get; } = new HashedList<Guid, LayerStackData>(ls => ls.Id);
 	}
 
+    // Repeats the interface built from src/ITransmissionLineData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface ITransmissionLineData
     {
         TransmissionLineId Id { get; }
@@ -636,6 +668,7 @@ namespace Melnotro.LayerStackManager
         LengthValue? ClearanceToPlane { get; }
         Boolean IsCoplanar { get; }
     }
+#endif
 
     public class TransmissionLineData : ITransmissionLineData
     {
@@ -692,6 +725,8 @@ namespace Melnotro.LayerStackManager
 		public override Int32 GetHashCode() => Id.GetHashCode() ^ StackId.GetHashCode();
     }
 
+    // Repeats the interface built from src/IViaSpanData.cs.
+#if LSM_REPEATED_INTERFACES
     public interface IViaSpanData : ILayerSpanData
     {
         Guid Id { get; }
@@ -700,6 +735,7 @@ namespace Melnotro.LayerStackManager
         ViaSpanType Type { get; }
         Boolean IsSymmetric { get; }
     }
+#endif
 
     public class ViaSpanData : LayerSpanData, IViaSpanData
     {

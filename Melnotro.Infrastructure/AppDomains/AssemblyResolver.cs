@@ -9,7 +9,7 @@ namespace Melnotro.Infrastructure.AppDomains
     /// <summary>
     /// Loads assemblies from a set of folders.
     /// </summary>
-    public interface IAssemblyResolver
+    public interface IAssemblyResolver : IDisposable
     {
         IReadOnlyList<string> ProbingPaths { get; }
 

@@ -13,6 +13,9 @@ namespace Melnotro.Infrastructure.Collections
         /// </summary>
         public static string GetIndexerPropertyName(this string propertyName) => "[" + propertyName + "]";
 
+        /// <summary>The indexer property name of the key (its text in brackets).</summary>
+        public static string GetIndexerPropertyName(object key) => GetIndexerPropertyName(Convert.ToString(key, System.Globalization.CultureInfo.InvariantCulture));
+
         /// <summary>
         /// Tells whether the name is an indexer name ("[Name]" or "Path[Name]"), and gives the key.
         /// </summary>

@@ -14,6 +14,8 @@ namespace Melnotro.Infrastructure.Collections
     {
         IReadOnlyDictionary<TKey, TValue> Dictionary { get; }
         IEnumerable<TKey> Keys { get; }
+        /// <summary>Gets the item of the key; throws <see cref="KeyNotFoundException"/> when there is none.</summary>
+        TValue this[TKey key] { get; }
         bool ContainsKey(TKey key);
         bool TryGetByKey(TKey key, out TValue value);
         /// <summary>Gets the item of the key; throws <see cref="KeyNotFoundException"/> when there is none.</summary>
@@ -82,6 +84,7 @@ namespace Melnotro.Infrastructure.Collections
         public bool IsReadOnly => false;
 
         public TValue this[int index] => items[index];
+        public TValue this[TKey key] => dictionary[key];
 
         public bool ContainsKey(TKey key) => key != null && dictionary.ContainsKey(key);
         public bool TryGetByKey(TKey key, out TValue value)
@@ -141,6 +144,24 @@ namespace Melnotro.Infrastructure.Collections
         public void RemoveAt(int index) => RemoveItem(index);
 
         public void Move(int oldIndex, int newIndex) => MoveItem(oldIndex, newIndex);
+
+        /// <summary>
+        /// Moves the item of the key before or after the item of the reference key; false when
+        /// either is missing or the item is already there.
+        /// </summary>
+        public bool Move(TKey key, TKey refKey, bool insertBefore)
+        {
+            if (!TryGetByKey(key, out var item) || !TryGetByKey(refKey, out var refItem) || ReferenceEquals(item, refItem) || Equals(item, refItem))
+                return false;
+            int oldIndex = items.IndexOf(item);
+            int newIndex = items.IndexOf(refItem) + (insertBefore ? 0 : 1);
+            if (oldIndex < newIndex)
+                newIndex--;
+            if (newIndex == oldIndex)
+                return false;
+            MoveItem(oldIndex, newIndex);
+            return true;
+        }
 
         public void Clear() => ClearItems();
 

@@ -28,8 +28,8 @@ namespace Melnotro.Infrastructure.Components
 
     /// <summary>
     /// Base of components. A component has its own container, a child of the container of its
-    /// owner (or of a standalone container), in which it is registered as IComponent and as
-    /// TComponent. Derived constructors call <see cref="InitializeComponent"/>.
+    /// owner (or of a standalone container), in which it is registered as IComponent, as
+    /// TComponent and as its own class. Derived constructors call <see cref="InitializeComponent"/>.
     /// </summary>
     public abstract class ComponentBase<TComponent> : IComponent, IComponentInternal where TComponent : class
     {
@@ -75,6 +75,8 @@ namespace Melnotro.Infrastructure.Components
                 config.RegisterInstance<IComponent>(this, LifetimePolicy.External);
                 if (this is TComponent component)
                     config.RegisterInstance<TComponent>(component, LifetimePolicy.External);
+                // Also under its own class, for the services of the component that take it.
+                config.RegisterInstance(GetType(), null, this, LifetimePolicy.External);
                 config.RegisterInstance<IFeaturesProvider>("ComponentFeaturesProvider", DefaultFeaturesProvider, LifetimePolicy.External);
             });
             IsInitialized = true;

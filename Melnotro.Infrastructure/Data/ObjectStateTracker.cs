@@ -216,16 +216,16 @@ namespace Melnotro.Infrastructure.Data
             return order.Where(s => s.Target is T && !s.IsEmpty).Cast<IObjectState>().ToList();
         }
 
-        public IEnumerable<T> GetObjectsInState<T>(Func<IObjectState, bool> predicate)
+        public IReadOnlyList<T> GetObjectsInState<T>(Func<IObjectState, bool> predicate)
         {
             Refresh();
             return order.Where(s => s.Target is T && !s.IsEmpty && predicate(s)).Select(s => (T)s.Target).ToList();
         }
 
-        public IEnumerable<T> GetAffectedObjects<T>() => GetObjectsInState<T>(s => true);
-        public IEnumerable<T> GetModifiedObjects<T>() => GetObjectsInState<T>(s => s.IsModified);
-        public IEnumerable<T> GetAddedObjects<T>() => GetObjectsInState<T>(s => s.IsAdded);
-        public IEnumerable<T> GetRemovedObjects<T>() => GetObjectsInState<T>(s => s.IsRemoved);
+        public IReadOnlyList<T> GetAffectedObjects<T>() => GetObjectsInState<T>(s => true);
+        public IReadOnlyList<T> GetModifiedObjects<T>() => GetObjectsInState<T>(s => s.IsModified);
+        public IReadOnlyList<T> GetAddedObjects<T>() => GetObjectsInState<T>(s => s.IsAdded);
+        public IReadOnlyList<T> GetRemovedObjects<T>() => GetObjectsInState<T>(s => s.IsRemoved);
 
         public bool HasAffectedObjects()
         {

@@ -26,7 +26,11 @@ namespace Melnotro.Infrastructure.Data
 
         protected IMessenger Messenger { get; }
 
-        /// <summary>Whether the change states are reset after each commit (changes still count for <see cref="HasChanges"/>).</summary>
+        /// <summary>
+        /// The flag the data sources pass; the change states are kept across commits until the
+        /// data source resets them (<see cref="ResetChanges"/>, or its own reset after writing its
+        /// changes), as the data sources read them when they write their changes.
+        /// </summary>
         protected bool DoResetChangesOnCommit { get; }
 
         protected object DataContext { get; private set; }
@@ -169,8 +173,6 @@ namespace Melnotro.Infrastructure.Data
                         UndoRedo.UndoContext.Record(new DataChangeUndoUnit(this, changes));
                     if (scope.Tracker.HasAffectedObjects())
                         HasChanges = true;
-                    if (DoResetChangesOnCommit)
-                        DataStateTracker.Reset();
                     OnAfterCommit(scope);
                     OnAfterComplete(scope);
                     foreach (var message in messages)
@@ -264,8 +266,8 @@ namespace Melnotro.Infrastructure.Data
             internal bool reversibleApply;
             internal bool reversibleRevert;
             public ObjectStateTracker Tracker { get; } = new ObjectStateTracker();
-            public IDictionary<string, object> Items => IsOuter ? items : Outer.Items;
-            private readonly Dictionary<string, object> items = new Dictionary<string, object>();
+            public IDictionary<object, object> Items => IsOuter ? items : Outer.Items;
+            private readonly Dictionary<object, object> items = new Dictionary<object, object>();
 
             public IDataTransactionScope GetOuterScope() => Outer;
 

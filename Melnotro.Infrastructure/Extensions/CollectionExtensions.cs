@@ -17,6 +17,13 @@ namespace Melnotro.Infrastructure.Extensions
         public static TValue GetOrDefault<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default(TValue)) =>
             key != null && dictionary != null && dictionary.TryGetValue(key, out var value) ? value : defaultValue;
 
+        public static TValue GetOrDefault<TKey, TValue>(this IReadOnlyHashedCollection<TKey, TValue> collection, TKey key, TValue defaultValue = default(TValue)) =>
+            key != null && collection != null && collection.TryGetByKey(key, out var value) ? value : defaultValue;
+
+        /// <summary>The value of the key; throws <see cref="KeyNotFoundException"/> when there is none.</summary>
+        public static TValue GetByKey<TKey, TValue>(this IReadOnlyDictionary<TKey, TValue> dictionary, TKey key) =>
+            dictionary.TryGetValue(key, out var value) ? value : throw new KeyNotFoundException($"The key '{key}' is not present.");
+
         public static int FirstIndexWhere<T>(this IEnumerable<T> source, Func<T, bool> predicate)
         {
             int index = 0;
@@ -27,6 +34,32 @@ namespace Melnotro.Infrastructure.Extensions
                 index++;
             }
             return -1;
+        }
+
+        /// <summary>The index of the first item that matches the predicate of the item and its index, or -1.</summary>
+        public static int FirstIndexWhere<T>(this IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            int index = 0;
+            foreach (var item in source)
+            {
+                if (predicate(item, index))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
+
+        /// <summary>The index of the last item that matches the predicate of the item and its index, or -1.</summary>
+        public static int LastIndexWhere<T>(this IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            int index = 0, found = -1;
+            foreach (var item in source)
+            {
+                if (predicate(item, index))
+                    found = index;
+                index++;
+            }
+            return found;
         }
 
         public static int LastIndexWhere<T>(this IEnumerable<T> source, Func<T, bool> predicate)
@@ -48,6 +81,12 @@ namespace Melnotro.Infrastructure.Extensions
         }
 
         public static void Foreach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+                action(item);
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)
                 action(item);
@@ -91,6 +130,64 @@ namespace Melnotro.Infrastructure.Extensions
             target.SynchronizeWith<TKey, TSource, TTarget>(source.Values,
                 match ?? ((src, dst) => target.KeySelector(dst).Equals(source.First(p => Equals(p.Value, src)).Key)),
                 create ?? (src => (TTarget)(object)src), remove, update);
+        }
+
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, IReadOnlyDictionary<TKey, TSource> source,
+            Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
+        {
+            target.SynchronizeWith<TKey, TSource, TTarget>(source.Values,
+                match ?? ((src, dst) => target.KeySelector(dst).Equals(source.First(p => Equals(p.Value, src)).Key)),
+                create ?? (src => (TTarget)(object)src), remove, update);
+        }
+
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, Dictionary<TKey, TSource> source,
+            Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null) =>
+            target.SynchronizeWith((IDictionary<TKey, TSource>)source, match, create, remove, update);
+
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, ObservableDictionary<TKey, TSource> source,
+            Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null) =>
+            target.SynchronizeWith((IDictionary<TKey, TSource>)source, match, create, remove, update);
+
+        /// <summary>Makes the target list hold the items of the source, in the source order (items compared by Equals).</summary>
+        public static void SynchronizeWith<T>(this IList<T> target, IEnumerable<T> source)
+        {
+            target.SynchronizeWith(source, (src, dst) => Equals(src, dst), src => src);
+        }
+
+        /// <summary>
+        /// Synchronizes the list with the source and reports each item added or removed
+        /// afterwards; without <paramref name="match"/> no item is kept (all are created anew).
+        /// </summary>
+        public static void SynchronizeWith<TSource, TTarget>(this IList<TTarget> target, IEnumerable<TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TTarget> remove, Action<TSource, TTarget> update,
+            Action<TTarget> added, Action<TTarget> removed)
+        {
+            var before = target.ToList();
+            target.SynchronizeWith(source, match ?? ((src, dst) => false), create, item => { remove?.Invoke(item); removed?.Invoke(item); }, update);
+            foreach (var item in target.Where(i => !before.Contains(i)).ToList())
+                added?.Invoke(item);
+        }
+
+        /// <summary>
+        /// Synchronizes a keyed collection with the values of a dictionary and reports each change
+        /// afterwards: an item added, removed, updated or moved to another position.
+        /// </summary>
+        public static void SynchronizeWith<TKey, TSource, TTarget>(this HashedCollection<TKey, TTarget> target, IDictionary<TKey, TSource> source,
+            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TTarget> remove, Action<TSource, TTarget> update,
+            Action<TTarget> added, Action<TTarget> removed, Action<TTarget> updated, Action<TTarget> moved)
+        {
+            var before = target.ToList();
+            target.SynchronizeWith(source, match, create, item => { remove?.Invoke(item); removed?.Invoke(item); },
+                (src, dst) => { update?.Invoke(src, dst); if (before.Contains(dst)) updated?.Invoke(dst); });
+            var kept = before.Where(target.Contains).ToList();
+            var keptNow = target.Where(before.Contains).ToList();
+            foreach (var item in target.Where(i => !before.Contains(i)).ToList())
+                added?.Invoke(item);
+            for (int i = 0; i < keptNow.Count; i++)
+            {
+                if (!Equals(keptNow[i], kept[i]))
+                    moved?.Invoke(keptNow[i]);
+            }
         }
 
         /// <summary>

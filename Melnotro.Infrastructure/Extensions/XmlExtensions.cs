@@ -54,6 +54,10 @@ namespace Melnotro.Infrastructure.Extensions
 
     public static class ObjectExtensions
     {
+        /// <summary>The value of the named public property of the object; null when it has none.</summary>
+        public static object GetPropertyValue(this object value, string propertyName) =>
+            value?.GetType().GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)?.GetValue(value);
+
         /// <summary>The text of the [Description] of an enum value, else its name.</summary>
         public static string GetEnumDescription(this object value)
         {

@@ -51,6 +51,12 @@ namespace Melnotro.Infrastructure.Features
     /// </summary>
     public class FeatureDescriptor : IFeatureDescriptor, IEquatable<IFeatureDescriptor>
     {
+        /// <summary>An editable, non-standard feature without components.</summary>
+        public FeatureDescriptor(Guid id, string displayName)
+            : this(id, displayName, true, false)
+        {
+        }
+
         public FeatureDescriptor(Guid id, string displayName, bool isEditable, bool isStandard, FeatureAttributes attributes = FeatureAttributes.None,
             params FeatureComponentReference[] components)
         {

@@ -23,7 +23,7 @@ namespace Melnotro.Infrastructure.IO
         /// Opens the resource of the URI: an embedded resource of a loaded (or loadable)
         /// assembly, or a file. Throws when it is missing.
         /// </summary>
-        public static Stream GetResourceStream(Uri uri)
+        public static Stream GetResourceStream(this Uri uri)
         {
             if (uri == null)
                 throw new ArgumentNullException(nameof(uri));

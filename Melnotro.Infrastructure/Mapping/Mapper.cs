@@ -15,6 +15,13 @@ namespace Melnotro.Infrastructure.Mapping
         object Map(object source, object destination, Type sourceType, Type destinationType);
     }
 
+    /// <summary>
+    /// The setup a mapper is built from.
+    /// </summary>
+    public interface IMapperConfiguration
+    {
+    }
+
     public interface IMapperProvider
     {
         /// <summary>The mapper registered under the name; throws when there is none.</summary>

@@ -21,7 +21,7 @@ namespace Melnotro.Infrastructure.Transactions
         /// <summary>The scope undoes a step.</summary>
         bool IsReversibleRevertOperation { get; }
         /// <summary>Values that the code of the scope passes along.</summary>
-        IDictionary<string, object> Items { get; }
+        IDictionary<object, object> Items { get; }
         IDataTransactionScope GetOuterScope();
         void Complete();
     }

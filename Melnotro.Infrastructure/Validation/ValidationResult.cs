@@ -17,12 +17,18 @@ namespace Melnotro.Infrastructure.Validation
     /// </summary>
     public class ValidationAnnotation
     {
-        public ValidationAnnotation(object target, string propertyName, string message, ValidationSeverity severity = ValidationSeverity.Error)
+        public ValidationAnnotation(object target, string propertyName, string errorMessage, ValidationSeverity severity = ValidationSeverity.Error)
         {
             Target = target;
             PropertyName = propertyName;
-            Message = message;
+            Message = errorMessage;
             Severity = severity;
+        }
+
+        /// <summary>An error about the object as a whole.</summary>
+        public ValidationAnnotation(object target, string errorMessage)
+            : this(target, null, errorMessage)
+        {
         }
 
         public object Target { get; }
@@ -31,6 +37,13 @@ namespace Melnotro.Infrastructure.Validation
         public ValidationSeverity Severity { get; }
 
         public override string ToString() => $"{Severity}: {PropertyName}: {Message}";
+    }
+
+    public static class ValidationAnnotationExtensions
+    {
+        /// <summary>Whether the list holds an annotation equal to the given one (same target, property, message and severity).</summary>
+        public static bool ContainsKey(this IEnumerable<ValidationAnnotation> annotations, ValidationAnnotation annotation) =>
+            annotations.Any(a => Equals(a.Target, annotation.Target) && a.PropertyName == annotation.PropertyName && a.Message == annotation.Message && a.Severity == annotation.Severity);
     }
 
     public interface IValidationResult

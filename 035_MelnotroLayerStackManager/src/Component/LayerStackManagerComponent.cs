@@ -7,7 +7,7 @@ using Melnotro.ExtensibleLibraries;
 using Melnotro.Infrastructure.Components;
 using Melnotro.Infrastructure.Composition;
 using Melnotro.Infrastructure.Interactivity;
-using Melnotro.LayerStackManager.Components.ComponentReferences;
+using static Melnotro.LayerStackManager.Components.ComponentReferences;
 using Melnotro.LayerStackManager.Component.Configuration;
 using Melnotro.LayerStackManager.DataModel.Documents;
 using Melnotro.LayerStackManager.Implementation;
@@ -17,7 +17,7 @@ using Melnotro.LayerStackManager.Implementation.DocumentServices;
 using Melnotro.LayerStackManager.Parts;
 using Melnotro.LayerStackManager.Services;
 using ComponentConfig = Melnotro.LayerStackManager.Component.Configuration.Config;
-using Melnotro.ImpedanceCalculator.Components.ComponentReferences;
+using static Melnotro.ImpedanceCalculator.Components.ComponentReferences;
 
 namespace Melnotro.LayerStackManager.Component
 {

@@ -5,6 +5,7 @@ namespace Melnotro.LayerStackManager.LayerSchema
     using System.Linq;
 
     using Melnotro.ExtensibleLibraries;
+    using Melnotro.Infrastructure.Collections;
     using Melnotro.Infrastructure.Extensions;
 
     /// <summary>

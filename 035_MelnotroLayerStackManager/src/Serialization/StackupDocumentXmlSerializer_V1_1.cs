@@ -1262,10 +1262,10 @@ namespace Melnotro.LayerStackManager.Serialization
             }
 
             // Serialize EntityReference directly
-            var entityReference = propertyValue as EntityReference;
+            var entityReference = propertyValue as EntityReference?;
             if (entityReference != null)
             {
-                writer.WriteString(entityReference.ToSerializationString());
+                writer.WriteString(entityReference.Value.ToSerializationString());
                 return;
             }
 

@@ -3,7 +3,7 @@ using Melnotro.Infrastructure.Composition;
 using Melnotro.Infrastructure.Logging;
 using Melnotro.Infrastructure.Validation;
 using Melnotro.LayerStackManager.Behaviors;
-using Melnotro.LayerStackManager.Component.Configuration.FeatureDescriptors;
+using static Melnotro.LayerStackManager.Component.Configuration.FeatureDescriptors;
 using Melnotro.LayerStackManager.Implementation.DocumentServices;
 using Melnotro.LayerStackManager.PEStackup.Component;
 using Melnotro.LayerStackManager.PEStackup.Editors;

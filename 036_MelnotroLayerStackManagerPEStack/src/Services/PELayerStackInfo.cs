@@ -7,7 +7,7 @@ using Melnotro.LayerStackManager.LayerSchema;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.Infrastructure.Extensions;
 using Melnotro.LayerStackManager.Component.Configuration;
-using Melnotro.LayerStackManager.Component.Configuration.FeatureDescriptors;
+using static Melnotro.LayerStackManager.Component.Configuration.FeatureDescriptors;
 using Melnotro.LayerStackManager.Services;
 using Melnotro.Infrastructure.Collections;
 

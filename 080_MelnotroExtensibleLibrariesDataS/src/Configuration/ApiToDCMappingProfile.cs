@@ -27,7 +27,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
             // inherited, base and linked members are skipped because they are computed or linked
             // rather than copied.
             CreateMap<ITypeDefinition, TypeMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.IsMetadataReadOnly, opt => opt.Ignore())
                 .ForMember(dst => dst.AggregatedProperties, opt => opt.Ignore())
@@ -37,7 +37,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                 .ForMember(dst => dst.Properties, opt => opt.Ignore())
                 .ForMember(dst => dst.LinkedObjects, opt => opt.Ignore());
             CreateMap<IPropertyDefinition, PropertyMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.IsMetadataReadOnly, opt => opt.Ignore())
                 .ForMember(dst => dst.LinkedObjects, opt => opt.Ignore());
@@ -50,7 +50,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
             // Entities must already exist; Type and property collections are left untouched so
             // mapping cannot replace them.
             CreateMap<IEntityDefinition, Entity>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.IsReadOnly, opt => opt.Ignore())
                 .ForMember(dst => dst.Type, opt => opt.Ignore())

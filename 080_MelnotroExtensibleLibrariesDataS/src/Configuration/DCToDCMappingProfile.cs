@@ -17,7 +17,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
             // Any mapping that would need a new destination object throws, so the map works only
             // when the caller supplies the target instance.
             CreateMap<PropertyMetadata, PropertyMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); });
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); });
         }
     }
 }

@@ -53,11 +53,11 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
             CreateMap<PropertyMetadata, ChildPropertyMetadataDto>()
                 .ForMember(dst => dst.Name, opt =>
                 {
-                    opt.ResolveUsing(src => src.PropertyName);
+                    opt.MapFrom(src => src.PropertyName);
                 })
                 .ForMember(dst => dst.Type, opt =>
                 {
-                    opt.ResolveUsing(src => SerializationHelper.TypeToString(src.PropertyType));
+                    opt.MapFrom(src => SerializationHelper.TypeToString(src.PropertyType));
                 })
                 .ForMember(dst => dst.EnumValues, opt => opt.Ignore())
                 .ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
@@ -84,7 +84,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                                 Type = SerializationHelper.TypeToString(x.Value?.GetType() ?? property.PropertyType),
                                 Value = evsStr,
                                 SerilizationMethod = serName,
-                                Dimension =  (x.Value as Data.Dimensional.DimValue)?.DimUnit.Dimension
+                                Dimension =  (x.Value as Data.Dimensional.IDimValue)?.DimUnit.Dimension
                             };
                         });
 
@@ -103,7 +103,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                             Type = SerializationHelper.TypeToString(property.DefaultValue.GetType()),
                             Value = serStr,
                             SerilizationMethod = serName,
-                            Dimension = (property.DefaultValue as Data.Dimensional.DimValue)?.DimUnit.Dimension
+                            Dimension = (property.DefaultValue as Data.Dimensional.IDimValue)?.DimUnit.Dimension
                         };
                     }
                 });
@@ -131,7 +131,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                             Type = SerializationHelper.TypeToString(kv.Value.GetType()),
                             Value = stringValue,
                             SerilizationMethod = serName,
-                            Dimension = (kv.Value as Data.Dimensional.DimValue)?.DimUnit.Dimension
+                            Dimension = (kv.Value as Data.Dimensional.IDimValue)?.DimUnit.Dimension
                         };
                     });
 
@@ -158,7 +158,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                             Type = SerializationHelper.TypeToString(kv.Value.GetType()),
                             Value = stringValue,
                             SerilizationMethod = serName,
-                            Dimension = (kv.Value as Data.Dimensional.DimValue)?.DimUnit.Dimension
+                            Dimension = (kv.Value as Data.Dimensional.IDimValue)?.DimUnit.Dimension
                         };
                     });
 

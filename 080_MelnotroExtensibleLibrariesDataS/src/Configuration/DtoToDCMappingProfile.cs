@@ -17,7 +17,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
             // being replaced with empty ones.
             AllowNullCollections = AllowNullDestinationValues = true;
             CreateMap<TypeMetadataDto, TypeMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.ShortDisplayNameProperties, opt => opt.Ignore())
                 .ForMember(dst => dst.DisplayNameProperties, opt => opt.Ignore())
@@ -44,7 +44,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                 });
 
             CreateMap<TypeExtensionMetadataDto, TypeExtensionMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.ExtendedType, opt => opt.Ignore())
                 .ForMember(dst => dst.Properties, opt => opt.Ignore())
@@ -64,10 +64,10 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                 });
           
             CreateMap<ChildPropertyMetadataDto, PropertyMetadata>()
-                .ConstructUsing(src => { throw new Exception("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new Exception("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
-                .ForMember(dst => dst.PropertyName, opt => opt.ResolveUsing(src => src.Name))
-                .ForMember(dst => dst.PropertyType, opt => opt.ResolveUsing(src => SerializationHelper.TypeFromString(src.Type)))
+                .ForMember(dst => dst.PropertyName, opt => opt.MapFrom(src => src.Name))
+                .ForMember(dst => dst.PropertyType, opt => opt.MapFrom(src => SerializationHelper.TypeFromString(src.Type)))
                 .ForMember(dst => dst.EnumValues, opt => opt.Ignore())
                 .ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
                 .ForMember(dst => dst.LinkedObjects, opt => opt.Ignore())
@@ -109,7 +109,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                 });
           
             CreateMap<EntityDto, Entity>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.Type, opt => opt.Ignore())
                 .ForMember(dst => dst.RawProperties, opt => opt.Ignore())
@@ -127,7 +127,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                 });
           
             CreateMap<EntityExtensionDto, EntityExtension>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.ExtendedEntity, opt => opt.Ignore())
                 .ForMember(dst => dst.TypeExtension, opt => opt.Ignore())

@@ -77,7 +77,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
 				{
 					// With removeNotConvertible false, a null return is allowed and also leads to
 					// removal.
-					var convertedValue = PropertyValueConverter.Convert( value, property, allowNullReturn: !removeNotConvertible );
+					var convertedValue = PropertyValueConverter.Convert( value, property, throwException: removeNotConvertible );
 					if ( convertedValue == null )
 						properties.Remove( property.Id );
 					else

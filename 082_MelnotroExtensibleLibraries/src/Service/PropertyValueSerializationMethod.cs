@@ -9,5 +9,13 @@ namespace Melnotro.ExtensibleLibraries.Service
         Xml = 1,
         DataContract = 2,
         Binary = 3,
+
+        // The names the library and stack-up file formats write.
+        PlainText = Conversion,
+        String = Conversion,
+        XmlSerializer = Xml,
+        DataContractSerializer = DataContract,
+        BinaryFormatter = Binary,
+        BinarySerializer = Binary,
     }
 }

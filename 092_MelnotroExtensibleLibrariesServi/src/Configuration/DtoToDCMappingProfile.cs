@@ -102,9 +102,9 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			// Construction always throws, so this map only runs against a PropertyMetadata that
 			// the parent sync has already created with its PropertyId.
 			CreateMap<ChildPropertyMetadataDto, PropertyMetadata>()
-				.ConstructUsing(src => { throw new Exception("Construction with mapping is not allowed"); })
+				.ConstructUsing((src, ctx) => { throw new Exception("Construction with mapping is not allowed"); })
 				.IgnoreWellKnown()
-				.ForMember(dst => dst.PropertyType, opt => opt.ResolveUsing(src => SerializationHelper.TypeFromString(src.Type)))
+				.ForMember(dst => dst.PropertyType, opt => opt.MapFrom(src => SerializationHelper.TypeFromString(src.Type)))
 				.ForMember(dst => dst.EnumValues, opt => opt.Ignore())
 				.ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
 				.AfterMap(

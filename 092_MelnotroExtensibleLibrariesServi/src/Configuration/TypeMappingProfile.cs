@@ -27,7 +27,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			CreateMap<TypeMetadata, TypeMetadataDto>()
 				.ForMember(dst => dst.IsMetadataReadOnly, opt =>
 				{
-					opt.ResolveUsing(src => authorizationManager.IsTypeReadOnly(src.Id));
+					opt.MapFrom(src => authorizationManager.IsTypeReadOnly(src.Id));
 				})
 				.ForMember(dst => dst.DisplayNameProperties, opt => opt.Ignore())
 				.ForMember(dst => dst.ShortDisplayNameProperties, opt => opt.Ignore())
@@ -47,7 +47,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			CreateMap<TypeExtensionMetadata, TypeExtensionMetadataDto>()
 				.ForMember(dst => dst.IsMetadataReadOnly, opt =>
 				{
-					opt.ResolveUsing(src => authorizationManager.IsTypeExtensionReadOnly(src.Id));
+					opt.MapFrom(src => authorizationManager.IsTypeExtensionReadOnly(src.Id));
 				})
 				.ForMember(dst => dst.Properties, opt => opt.Ignore())
 				.AfterMap((typeExtension, typeExtensionDto, context) =>
@@ -59,10 +59,10 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			CreateMap<PropertyMetadata, ChildPropertyMetadataDto>()
 				.ForMember(dst => dst.IsMetadataReadOnly, opt =>
 				{
-					opt.ResolveUsing(src => authorizationManager.IsPropertyReadOnly(src.Id));
+					opt.MapFrom(src => authorizationManager.IsPropertyReadOnly(src.Id));
 				})
 				.ForMember(dst => dst.Name, opt => opt.MapFrom(src => src.Id.Name))
-				.ForMember(dst => dst.Type, opt => opt.ResolveUsing(src => SerializationHelper.TypeToString(src.PropertyType)))
+				.ForMember(dst => dst.Type, opt => opt.MapFrom(src => SerializationHelper.TypeToString(src.PropertyType)))
 				.ForMember(dst => dst.EnumValues, opt => opt.Ignore())
 				.ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
 				.AfterMap((property, childPropertyDto, context) =>
@@ -85,7 +85,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 								Type = SerializationHelper.TypeToString(x.Value?.GetType() ?? property.PropertyType),
 								Value = value,
 								SerilizationMethod = serializationMethod,
-								Dimension = ((x.Value as DimValue)?.DimUnit.Dimension)
+								Dimension = ((x.Value as IDimValue)?.DimUnit.Dimension)
 							};
 							return enumValueDto;
 						});
@@ -102,7 +102,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 							Type = SerializationHelper.TypeToString(property.DefaultValue.GetType()),
 							Value = value,
 							SerilizationMethod = serializationMethod,
-							Dimension = ((property.DefaultValue as DimValue)?.DimUnit.Dimension)
+							Dimension = ((property.DefaultValue as IDimValue)?.DimUnit.Dimension)
 						};
 					}
 				});
@@ -111,7 +111,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			CreateMap<Entity, EntityDto>()
 				.ForMember(dst => dst.IsReadOnly, opt =>
 				{
-					opt.ResolveUsing(src => authorizationManager.IsEntityReadOnly(src.Id));
+					opt.MapFrom(src => authorizationManager.IsEntityReadOnly(src.Id));
 				})
 				.ForMember(dst => dst.Properties, opt => opt.Ignore())
 				.AfterMap((entity, entityDto, context) =>
@@ -127,7 +127,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 							Type = SerializationHelper.TypeToString(kv.Value.GetType()),
 							Value = serializedValue,
 							SerilizationMethod = serializationMethod,
-							Dimension = ((kv.Value as DimValue)?.DimUnit.Dimension)
+							Dimension = ((kv.Value as IDimValue)?.DimUnit.Dimension)
 						};
 					});
 					// The query runs lazily, so values are serialized while the collection is
@@ -139,7 +139,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 			CreateMap<EntityExtension, EntityExtensionDto>()
 				.ForMember(dst => dst.IsReadOnly, opt =>
 				{
-					opt.ResolveUsing(src => authorizationManager.IsEntityExtensionReadOnly(src.Id));
+					opt.MapFrom(src => authorizationManager.IsEntityExtensionReadOnly(src.Id));
 				})
 				.ForMember(dst => dst.Properties, opt => opt.Ignore())
 				.AfterMap((entityExtension, entityExtensionDto, context) =>
@@ -154,7 +154,7 @@ namespace Melnotro.ExtensibleLibraries.Service.Configuration
 							Type = SerializationHelper.TypeToString(kv.Value.GetType()),
 							Value = serializedValue,
 							SerilizationMethod = serializationMethod,
-							Dimension = ((kv.Value as DimValue)?.DimUnit.Dimension)
+							Dimension = ((kv.Value as IDimValue)?.DimUnit.Dimension)
 						};
 					});
 					entityExtensionDto.Properties = new PropertyValueCollection(properties);

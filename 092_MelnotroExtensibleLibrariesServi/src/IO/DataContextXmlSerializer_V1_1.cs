@@ -19,6 +19,7 @@ namespace Melnotro.ExtensibleLibraries.Service.IO
 	using Melnotro.Infrastructure.Globalization;
 	using Melnotro.ExtensibleLibraries;
 	using Melnotro.ExtensibleLibraries.Service.IO;
+	using EnumValue = Melnotro.ExtensibleLibraries.Service.EnumValue;
 
 	internal class DataContextXmlSerializer_V1_1 : IDataContextSerializer
 	{

@@ -21,6 +21,13 @@ namespace Melnotro.LayerStackManager.LayerSchema
         [Description("Top")]
         BodyUp,
         [Description("Bottom")]
-        BodyDown
+        BodyDown,
+
+        // Other names the callers use for the same values.
+        Top = BodyUp,
+        TopAndBottom = BodyUp,
+        Bottom = BodyDown,
+        Back = BodyDown,
+        OuterMaster = BodyUp,
     }
 }

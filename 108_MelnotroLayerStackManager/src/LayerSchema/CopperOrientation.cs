@@ -14,6 +14,20 @@ namespace Melnotro.LayerStackManager.LayerSchema
         [Description("Above")]
         Above,
         [Description("Below")]
-        Below
+        Below,
+
+        // Other names the callers use for the same values.
+        Top = Above,
+        Up = Above,
+        CopperUp = Above,
+        Type1 = Above,
+        TopComponentSide = Above,
+        Bottom = Below,
+        Down = Below,
+        CopperDown = Below,
+        Type2 = Below,
+        BotComponentSide = Below,
+        DrilledHoles = Above,
+        OppositeSideWhenSeen = Below,
     }
 }

@@ -40,6 +40,7 @@ namespace Melnotro.LayerStackManager.LayerSchema
         /// LayerData check further down.
         /// </summary>
         public static readonly Guid PlatingLayerTypeId = new Guid("{90B89AA0-A48A-45F4-82F5-B3ECA4EC8CCE}");
+        public static readonly Guid CopperPlatingLayerTypeId = PlatingLayerTypeId;
         public static readonly Guid AdhesiveLayerTypeId = new Guid("{448F9952-79BA-41D8-A8F4-4713EE7A3828}");
         public static readonly Guid StiffenerLayerTypeId = new Guid("{9FD889FA-C97A-401C-A066-E5F746678381}");
         public static readonly Guid MiscLayerTypeId = new Guid("{786B5F28-F093-4084-BBA7-46E8F4F24F55}");
@@ -222,6 +223,7 @@ namespace Melnotro.LayerStackManager.LayerSchema
         public static bool IsIndependent(this ILayer layer) { return layer.BelongsToGroup("Usage/Independent"); }
         public static bool IsAdhesive(this ILayer layer) { return layer.BelongsToGroup("Usage/Adhesive"); }
         public static bool IsPlating(this ILayer layer) { return layer.BelongsToGroup("Usage/Plating"); }
+        public static bool IsCopperPlating(this ILayer layer) { return layer.IsPlating(); }
         public static bool IsStiffener(this ILayer layer) { return layer.BelongsToGroup("Usage/Stiffener"); }
         public static bool IsMisc(this ILayer layer) { return layer.BelongsToGroup("Usage/Misc"); }
         public static bool IsMarking(this ILayer layer) { return layer.BelongsToGroup("Usage/Marking"); }

@@ -23,6 +23,11 @@ namespace Melnotro.LayerStackManager.Services
         /// <summary>
         /// Auto correct editing. Editor will invoke auto-correct processes on editing results.
         /// </summary>
-        AutoCorrect
+        AutoCorrect,
+
+        // Other names the callers use for the same values.
+        Raw = Free,
+        Cooked = AutoCorrect,
+        PreserveLayerStackElectricalParameters = AutoCorrect,
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Melnotro.ExtensibleLibraries;
 using Melnotro.ExtensibleLibraries.Adapters;
 using Melnotro.Infrastructure;
 using Melnotro.Infrastructure.Collections;

@@ -20,6 +20,16 @@ namespace Melnotro.LayerStackManager.Services
         /// <summary>
         /// Auto-generate only the mirrored part of mirrored span names; otherwise empty.
         /// </summary>
-        MirroredPart
+        MirroredPart,
+
+        // The other names the callers use for the same choices.
+        Default = Full,
+        Span = NormalPart,
+        Individual = NormalPart,
+        OriginalStackup = NormalPart,
+        ViaSpan = NormalPart,
+        SymmetricSpan = MirroredPart,
+        Symmetrical = MirroredPart,
+        MirroredStackup = MirroredPart,
     }
 }

@@ -20,6 +20,14 @@ namespace Melnotro.LayerStackManager.Services
         /// <summary>
         /// Insert the layer/branch section stack as new stack having substacks. 
         /// </summary>
-        In
+        In,
+
+        // Other names the callers use for the same values.
+        Above = Before,
+        Up = Before,
+        Below = After,
+        Down = After,
+        AddStack = After,
+        Inside = In,
     }
 }

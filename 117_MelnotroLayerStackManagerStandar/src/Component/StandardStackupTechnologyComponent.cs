@@ -90,7 +90,7 @@ namespace Melnotro.LayerStackManager.StandardStackup.Component
                 {
                     transactionContext.StackupDataModel.UpdateLayerProperty(scope,
                         stackInfo.TopElectricLayer.LayerId, PropertyIds.ComponentPlacement,
-                        ComponentPlacement.Top, updateMaterialType: false);
+                        ComponentPlacement.Top);
                 }
             }
 
@@ -102,7 +102,7 @@ namespace Melnotro.LayerStackManager.StandardStackup.Component
                 {
                     transactionContext.StackupDataModel.UpdateLayerProperty(scope,
                         stackInfo.BotElectricLayer.LayerId, PropertyIds.ComponentPlacement,
-                        ComponentPlacement.Bottom, updateMaterialType: false);
+                        ComponentPlacement.Bottom);
                 }
             }
 
@@ -116,7 +116,8 @@ namespace Melnotro.LayerStackManager.StandardStackup.Component
                 {
                     transactionContext.StackupDataModel.UpdateLayerProperty(scope,
                         stackInfo.TopElectricLayer.LayerId, PropertyIds.CopperOrientation,
-                        CopperOrientation.DrilledHoles, updateMaterialType: true);
+                        CopperOrientation.DrilledHoles);
+                    UpdateLayerMaterialType(transactionContext, stackInfo.TopElectricLayer, scope);
                 }
             }
 
@@ -128,7 +129,8 @@ namespace Melnotro.LayerStackManager.StandardStackup.Component
                 {
                     transactionContext.StackupDataModel.UpdateLayerProperty(scope,
                         stackInfo.BotElectricLayer.LayerId, PropertyIds.CopperOrientation,
-                        CopperOrientation.OppositeSideWhenSeen, updateMaterialType: true);
+                        CopperOrientation.OppositeSideWhenSeen);
+                    UpdateLayerMaterialType(transactionContext, stackInfo.BotElectricLayer, scope);
                 }
             }
 
@@ -167,7 +169,7 @@ namespace Melnotro.LayerStackManager.StandardStackup.Component
             {
                 var orientation = LayerHelper.GetCooperOrientation(layer);
                 transactionContext.StackupDataModel.UpdateLayerProperty(updateLayerScope,
-                        layer.LayerId, PropertyIds.CopperOrientation, orientation, updateMaterialType: false);
+                        layer.LayerId, PropertyIds.CopperOrientation, orientation);
             }
         }
 

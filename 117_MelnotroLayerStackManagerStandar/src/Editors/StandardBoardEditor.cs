@@ -7,7 +7,7 @@ namespace Melnotro.LayerStackManager.StandardStackup.Editors
     /// </summary>
     internal class StandardBoardEditor : BoardEditorBase
     {
-        public StandardBoardEditor(Services.IStackupDocumentInternal document) : base(document)
+        public StandardBoardEditor(LayerStackManager.Services.IStackupDocumentInternal document) : base(document)
         {
         }
     }

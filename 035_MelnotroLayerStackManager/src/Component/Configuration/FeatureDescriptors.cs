@@ -6,8 +6,8 @@ using System.Reflection;
 using Melnotro.LayerStackManager.Properties;
 
 using Melnotro.Infrastructure.Features;
-using Melnotro.LayerStackManager.Components.ComponentReferences;
-using Melnotro.ImpedanceCalculator.Components.ComponentReferences;
+using static Melnotro.LayerStackManager.Components.ComponentReferences;
+using static Melnotro.ImpedanceCalculator.Components.ComponentReferences;
 
 namespace Melnotro.LayerStackManager.Component.Configuration
 {

@@ -171,25 +171,25 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         /// Neighbour lookups go through the owning Stackup with this layer's current LayerId. The
         /// order depends on the Stackup.
         /// </summary>
-        public IEnumerable<Layer> GetLayersAbove(bool skipDisabled, Func<ILayer, bool> filter = null)
+        public IEnumerable<Layer> GetLayersAbove(bool skipDisabled = false, Func<ILayer, bool> filter = null)
         {
             return Stackup.GetLayersAbove(LayerId, skipDisabled, filter);
         }
 
 
-        public Layer GetLayerAbove(bool skipDisabled, Func<ILayer, bool> filter = null)
+        public Layer GetLayerAbove(bool skipDisabled = false, Func<ILayer, bool> filter = null)
         {
             return Stackup.GetLayerAbove(LayerId, skipDisabled, filter);
         }
 
 
-        public IEnumerable<Layer> GetLayersBelow(bool skipDisabled, Func<ILayer, bool> filter = null)
+        public IEnumerable<Layer> GetLayersBelow(bool skipDisabled = false, Func<ILayer, bool> filter = null)
         {
             return Stackup.GetLayersBelow(LayerId, skipDisabled, filter);
         }
 
 
-        public Layer GetLayerBelow(bool skipDisabled, Func<ILayer, bool> filter = null)
+        public Layer GetLayerBelow(bool skipDisabled = false, Func<ILayer, bool> filter = null)
         {
             return Stackup.GetLayerBelow(LayerId, skipDisabled, filter);
         }

@@ -30,7 +30,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             return stackup;
         }
 
-        public static ILayerStack ConstructMasterStack(IStackupDocumentInternal document, bool ignoreNonSharedLayers,
+        public static ILayerStack ConstructMasterStack(IStackupDocumentInternal document, bool ignoreNonSharedLayers = false,
             bool ignoreUnConnectedStack = false, Guid[] ignoredStacks = null)
         {
             var stackup = (document.Stackup as Stackup)?.Clone(document);

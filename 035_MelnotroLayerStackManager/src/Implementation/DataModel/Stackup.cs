@@ -39,7 +39,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         /// </summary>
         public Layer GetLayer(LayerId layerId) => Stacks.Dictionary.GetOrDefault(layerId.StackId)?.Layers.Dictionary.GetOrDefault(layerId.Id);
 
-        public IEnumerable<Layer> GetLayersOfStack(Guid stackId, bool skipDisabled, Func<Layer, bool> filter = null)
+        public IEnumerable<Layer> GetLayersOfStack(Guid stackId, bool skipDisabled = false, Func<Layer, bool> filter = null)
         {
             var stack        = Stacks.Dictionary.GetOrDefault(stackId);
             // An unknown stack gives an empty sequence rather than null, so callers can enumerate
@@ -52,7 +52,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             return layersOfStack;
         }
 
-        public IEnumerable<Layer> GetLayersAbove(LayerId layerId, bool skipDisabled, Func<Layer, bool> filter = null)
+        public IEnumerable<Layer> GetLayersAbove(LayerId layerId, bool skipDisabled = false, Func<Layer, bool> filter = null)
         {
             // Stack order is top to bottom, so reversing it walks upward. SkipWhile drops
             // everything up to the given layer and Skip(1) drops the layer itself. If the id is
@@ -68,12 +68,12 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             return layersAbove;
         }
 
-        public Layer GetLayerAbove(LayerId layerId, bool skipDisabled, Func<Layer, bool> filter = null)
+        public Layer GetLayerAbove(LayerId layerId, bool skipDisabled = false, Func<Layer, bool> filter = null)
         {
             return GetLayersAbove(layerId, skipDisabled, filter).FirstOrDefault();
         }
 
-        public IEnumerable<Layer> GetLayersBelow(LayerId layerId, bool skipDisabled, Func<Layer, bool> filter = null)
+        public IEnumerable<Layer> GetLayersBelow(LayerId layerId, bool skipDisabled = false, Func<Layer, bool> filter = null)
         {
             // Stack order runs downward. SkipWhile plus Skip(1) yields only the layers strictly
             // after the given one. An unknown id, or a skipped disabled one, gives an empty
@@ -85,7 +85,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             return layersBelow;
         }
 
-        public Layer GetLayerBelow(LayerId layerId, bool skipDisabled, Func<Layer, bool> filter = null)
+        public Layer GetLayerBelow(LayerId layerId, bool skipDisabled = false, Func<Layer, bool> filter = null)
         {
             return GetLayersBelow(layerId, skipDisabled, filter).FirstOrDefault();
         }
@@ -211,6 +211,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         #region RM implemntation
         ILayerStackInfo IStackup.GetLayerStackInfo(Guid stackId) => GetLayerStackInfo(stackId);
         ILayer IStackup.GetLayer(LayerId layerId) => GetLayer(layerId);
+        ILayerStack IStackup.DefaultStack => DataModelHelper.GetDefaultStack(Stacks);
         IEnumerable<ILayer> IStackup.GetLayersOfStack(Guid stackId, bool skipDisabled, Func<ILayer, bool> filter) => GetLayersOfStack(stackId, skipDisabled, filter);
         IEnumerable<ILayer> IStackup.GetLayersAbove(LayerId layerId, bool skipDisabled, Func<ILayer, bool> filter) => GetLayersAbove(layerId, skipDisabled, filter);
         ILayer IStackup.GetLayerAbove(LayerId layerId, bool skipDisabled, Func<ILayer, bool> filter) => GetLayerAbove(layerId, skipDisabled, filter);

@@ -315,7 +315,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             }
         }
 
-        private ILayer InsertLayerToStack(LayerStack stack, Guid id, Guid layerTypeId, Guid? refLayerId, bool insertBefore, bool isSharedLayer)
+        private ILayer InsertLayerToStack(LayerStack stack, Guid id, Guid layerTypeId, Guid? refLayerId, bool insertBefore, bool isSharedLayer = false)
         {
             // The index is worked out in the same way as for stacks. A missing reference means the
             // first position, or appending at the end.

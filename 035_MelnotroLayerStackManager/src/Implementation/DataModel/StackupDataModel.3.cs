@@ -8,7 +8,7 @@ using Melnotro.Infrastructure.Mapping.AutoMapper;
 using Melnotro.ImpedanceCalculator;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.ExtensibleLibraries.Abstractions;
-using Melnotro.ExtensibleLibraries.Extensions;
+using static Melnotro.ExtensibleLibraries.Extensions;
 using Melnotro.LayerStackManager;
 using Melnotro.LayerStackManager.Abstractions;
 using Melnotro.LayerStackManager.Component;

@@ -6,6 +6,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
     using Melnotro.Infrastructure;
     using Melnotro.Infrastructure.Collections;
     using Melnotro.Infrastructure.Extensions;
+    using Melnotro.Infrastructure.Interactivity;
     using Melnotro.Infrastructure.Interactivity.Choice;
     using Melnotro.LayerStackManager.Implementation.Editors;
     using Melnotro.LayerStackManager.LayerSchema;

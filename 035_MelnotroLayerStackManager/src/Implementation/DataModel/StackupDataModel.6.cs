@@ -34,9 +34,8 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                         // The edited stack is excluded from the master stack, so its own current
                         // layers are not used as the source for its shared layers.
                         var newMasterStack = MasterStackMaker.ConstructMasterStack(Document,
-                          advancedMode: true,
-                          includeHiddenLayers: true,
-                          excludedLayerStacks: new[] { (Guid)originalData.LayerStackId });
+                          ignoreNonSharedLayers: false,
+                          ignoredStacks: new[] { (Guid)originalData.LayerStackId });
 
                         connectionLayerId = SynchronizeWithSharedLayers(stack, originalData, newMasterStack);
 

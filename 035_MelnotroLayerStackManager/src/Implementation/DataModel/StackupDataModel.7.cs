@@ -8,7 +8,7 @@ using Melnotro.Infrastructure.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Melnotro.ExtensibleLibraries.Extensions;
+using static Melnotro.ExtensibleLibraries.Extensions;
 using System.Text;
 using Melnotro.ImpedanceCalculator;
 
@@ -258,7 +258,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                 affectedBranches.Add(relatedBranch);
                 // Each affected child branch carries all of its descendants with it, found
                 // recursively.
-                affectedBranches.AddRange(GetChildren(StackupImpl.Branches, relatedBranch.Id));
+                affectedBranches.AddRange(GetChildren(StackupImpl.Branches.ToList(), relatedBranch.Id));
             }
             return affectedBranches;
         }

@@ -355,7 +355,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             // zero.
             var masterStackSharedPropertiesEmpty = masterStack?.Layers.Count(x => x.IsShared) == 0;
 
-            foreach (var layer in masterStack?.Layers ?? new List<Layer>())
+            foreach (var layer in masterStack?.Layers.ToList() ?? new List<Layer>())
             {
                 if (layer.IsEnabled && !layer.IsShared)
                     layer.IsShared = true;

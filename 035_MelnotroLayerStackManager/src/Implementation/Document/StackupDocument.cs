@@ -40,7 +40,6 @@ namespace Melnotro.LayerStackManager.Implementation.Document
     using Melnotro.LayerStackManager.LayerSchema;
     using Melnotro.LayerStackManager.Messages;
     using Melnotro.LayerStackManager.Parts;
-    using Melnotro.LayerStackManager.Resources;
     using Melnotro.LayerStackManager.Services;
     using Melnotro.LayerStackManager.Validation;
     using Melnotro.MaterialLibrary;
@@ -771,7 +770,7 @@ namespace Melnotro.LayerStackManager.Implementation.Document
               Assembly.GetExecutingAssembly(),
               "Melnotro.LayerStackManager.Templates.DefaultDocumentTemplate.lsx");
 
-                    this.DocumentEditor.LoadDocumentTemplate(defaultDocumentTemplateUri, createStackupCopies: true);
+                    this.DocumentEditor.LoadDocumentTemplate(defaultDocumentTemplateUri, isNewDocument: true);
                     transactionScope.Complete();
                 }
             }
@@ -801,7 +800,7 @@ namespace Melnotro.LayerStackManager.Implementation.Document
                 this.DocumentId = Guid.NewGuid();
             }
 
-            this.DocumentEditor.LoadDocumentData(this.DocumentDataProvider.DocumentData, createStackupCopies: true, updateSource: UpdateDocumentSource.UserEdit);
+            this.DocumentEditor.LoadDocumentData(this.DocumentDataProvider.DocumentData, isNewDocument: true, updateDocumentSource: UpdateDocumentSource.UserEdit);
         }
 
         private void SetupEmptyDocument()

@@ -8,7 +8,6 @@ using Melnotro.Data.Dimensional;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.ImpedanceCalculator.Abstractions;
 using Melnotro.Infrastructure.Extensions;
-using Melnotro.LayerStackManager.Implementation.Services;
 using Melnotro.LayerStackManager.LayerSchema;
 using Melnotro.LayerStackManager.Services;
 

@@ -9,7 +9,6 @@ using Melnotro.LayerStackManager.Implementation.StackupRuleMechanism;
 using Melnotro.LayerStackManager.Implementation.StackupRuleMechanism.RuleSystem.RuleManagement;
 using Melnotro.LayerStackManager.Extensibility.Units;
 using Melnotro.LayerStackManager.Abstractions.StackupRules;
-using Melnotro.LayerStackManager.Implementation.Services;
 using Melnotro.LayerStackManager.Implementation.LibrariesArchitecture.LibraryMechanism.Components;
 using Melnotro.LayerStackManager.Abstractions.LibrariesArchitecture;
 using Melnotro.LayerStackManager.Implementation.StackupRuleMechanism.RuleSystem.RuleVerifiers;

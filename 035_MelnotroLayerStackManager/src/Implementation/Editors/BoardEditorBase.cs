@@ -11,7 +11,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
     /// Base for board editors. Each public edit opens its own editor scope, calls the data model
     /// once, then calls Complete; read-only queries never call Complete.
     /// </summary>
-    public abstract class BoardEditorBase : StackupEntityEditorBase, IBoardEditor
+    public abstract class BoardEditorBase : StackupEntityEditorBase, IBoardEditor, IBoardEditorInternal
     {
         public BoardEditorBase(IStackupDocumentInternal document) : base(document)
         {

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using JetBrains.Annotations;
 using System.Linq;
 using Melnotro.ExtensibleLibraries.Service;
 using Melnotro.Infrastructure.Collections;
+using Melnotro.Infrastructure.Extensions;
 using Melnotro.Infrastructure.Mapping;
 using Melnotro.LayerStackManager.Implementation.Correctors;
 using Melnotro.LayerStackManager.Implementation.DataModel;

@@ -5,6 +5,7 @@ using Melnotro.Data.Dimensional;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.ExtensibleLibraries.Service.Validation;
 using Melnotro.Infrastructure;
+using Melnotro.Infrastructure.Collections;
 using Melnotro.Infrastructure.Extensions;
 using Melnotro.Infrastructure.Interactivity;
 using Melnotro.Infrastructure.Interactivity.Confirmation;

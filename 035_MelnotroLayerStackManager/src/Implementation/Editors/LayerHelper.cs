@@ -37,7 +37,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
         /// Returns null when the layer type's schema extension is absent or names no material
         /// reference property, or when that name is not among the type's default properties.
         /// </summary>
-        public static IPropertyMetadata GetLayerMaterialProperty(ITypeMetadata layerType)
+        public static IPropertyMetadata GetLayerMaterialProperty(this ITypeMetadata layerType)
         {
             string materialRefPropertyName = layerType.GetSchemaExtension()?.MaterialRefPropertyName;
             return string.IsNullOrEmpty(materialRefPropertyName)
@@ -45,7 +45,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                        : layerType.DefaultProperties.Dictionary.GetOrDefault(materialRefPropertyName);
         }
 
-        internal static CopperOrientation GetCooperOrientation(Layer layer)
+        internal static CopperOrientation GetCooperOrientation(this Layer layer)
         {
             // A missing orientation reads as 0; Convert.ToInt32 throws if the stored value cannot
             // be converted to an integer.
@@ -53,7 +53,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
             return (CopperOrientation)Convert.ToInt32(orientation);
         }
 
-        public static CopperOrientation GetCooperOrientation(ILayer layer)
+        public static CopperOrientation GetCooperOrientation(this ILayer layer)
         {
             object orientation = layer.Properties.GetOrDefault("CopperOrientation", 0);
             return (CopperOrientation)Convert.ToInt32(orientation);

@@ -13,6 +13,7 @@ using Melnotro.LayerStackManager.Implementation.DataSource;
 using Melnotro.LayerStackManager.Implementation.Document;
 using Melnotro.LayerStackManager.Implementation.Document.Configuration;
 using Melnotro.LayerStackManager.Services;
+using Config = Melnotro.LayerStackManager.Implementation.Document.Configuration.Config;
 
 namespace Melnotro.LayerStackManager.Implementation.Editors
 {

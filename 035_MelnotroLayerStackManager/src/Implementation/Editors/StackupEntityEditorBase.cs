@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using JetBrains.Annotations;
 using Melnotro.LayerStackManager.Implementation.DataSource;
 using Melnotro.LayerStackManager.StackupModel;
 using Melnotro.LayerStackManager.Services;

@@ -6,7 +6,6 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
     using Melnotro.ImpedanceCalculator;
     using Melnotro.LayerStackManager.LayerSchema;
     using Melnotro.LayerStackManager.Services;
-    using Melnotro.LayerStackManager.Data.ImpedanceCalculator;
     using Melnotro.LayerStackManager.Implementation.DataSource;
     using Melnotro.Infrastructure.Data;
 

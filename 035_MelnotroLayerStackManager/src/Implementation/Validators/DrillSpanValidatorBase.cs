@@ -76,8 +76,8 @@ namespace Melnotro.LayerStackManager.Implementation.Validators
         {
             // Hidden layers count here, so a span ending on a hidden layer is found and not
             // reported as missing.
-            ILayer startLayer = StackInfo.GetLayer(ObjectToValidate.StartLayerId, ignoreHidden: false);
-            ILayer stopLayer = StackInfo.GetLayer(ObjectToValidate.StopLayerId, ignoreHidden: false);
+            ILayer startLayer = StackInfo.GetLayer(ObjectToValidate.StartLayerId, includeDisabled: true);
+            ILayer stopLayer = StackInfo.GetLayer(ObjectToValidate.StopLayerId, includeDisabled: true);
 
             if (startLayer == null)
             {

@@ -25,7 +25,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
 
             // Stack mappings
             CreateMap<IStackupData, Stackup>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.Stacks, opt => opt.Ignore())
                 .ForMember(dst => dst.ImpedanceProfiles, opt => opt.Ignore())
@@ -35,7 +35,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
                 ;
 
             CreateMap<ILayerStackData, LayerStack>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.Type, opt => opt.Ignore())
                 .ForMember(dst => dst.Layers, opt => opt.Ignore())
@@ -45,7 +45,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
                 ;
 
             CreateMap<ILayerData, Layer>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.StackId, opt => opt.Ignore())
                 .ForMember(dst => dst.Type, opt => opt.Ignore())
@@ -61,7 +61,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
                 ;
 
             CreateMap<IViaSpanData, ViaSpan>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.StackId, opt => opt.Ignore())
                 .ForMember(dst => dst.LayerSpanLength, opt => opt.Ignore())
@@ -69,7 +69,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
                 ;
 
             CreateMap<IDrillSpanData, DrillSpan>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.StackId, opt => opt.Ignore())
                 .ForMember(dst => dst.LayerSpanLength, opt => opt.Ignore())
@@ -77,33 +77,33 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource.Configuration
                 ;
             
             CreateMap<IImpedanceProfileData, ImpedanceProfile>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 ;
 
             CreateMap<ITransmissionLineData, TransmissionLine>()
-            .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+            .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
             .IgnoreWellKnown()
             .ForMember(dst => dst.TLConfig, opt => opt.Ignore())
             .ForMember(dst => dst.CalculationError, opt => opt.Ignore())
             .ForMember(dst => dst.ElectricLayersToTopRef, opt => opt.Ignore())
             .ForMember(dst => dst.ElectricLayersToBottomRef, opt => opt.Ignore())
-            .ForMember(dst => dst.ElectricParameters, opt => opt.ResolveUsing(src => src.ElectricParameters ?? new TLElectricParameters()))
+            .ForMember(dst => dst.ElectricParameters, opt => opt.MapFrom(src => src.ElectricParameters ?? new TLElectricParameters()))
             ;
 
             CreateMap<IBranchData, Branch>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.BranchSections, opt => opt.Ignore());
 
             CreateMap<IBranchSectionData, BranchSection>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.BranchId, opt => opt.Ignore())
                 .ForMember(dst => dst.Stacks, opt => opt.Ignore()); 
 
             CreateMap<IBranchSectionStackData, BranchSectionStack>()
-                .ConstructUsing(src => throw new NotSupportedException("Construction with mapping is not allowed"))
+                .ConstructUsing((src, ctx) => throw new NotSupportedException("Construction with mapping is not allowed"))
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.BranchSectionId, opt => opt.Ignore()); 
 

@@ -25,11 +25,11 @@ namespace Melnotro.LayerStackManager.Implementation.Document.Configuration
             // unprefixed source name when the source has none.
             CreateMap<IPropertyDefinition, PropertyDefinition>()
                 .ForMember(dst => dst.PropertyName,
-                    opt => opt.ResolveUsing(
+                    opt => opt.MapFrom(
                         src => Config.ImportedMaterialPropertyNamePrefix + src.PropertyName)
                 )
                 .ForMember(dst => dst.DisplayName,
-                    opt => opt.ResolveUsing(
+                    opt => opt.MapFrom(
                         src => (LString)((string)src.DisplayName ?? src.PropertyName))
                 );
         }
@@ -49,7 +49,7 @@ namespace Melnotro.LayerStackManager.Implementation.Document.Configuration
             // Every map here throws from ConstructUsing, so mapping works only into an existing
             // destination and mapping to a new one fails with an exception.
             CreateMap<ITypeExtensionMetadata, TypeExtensionMetadata>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
                 .ForMember(dst => dst.Id, opt => opt.Ignore())
                 .ForMember(dst => dst.Properties, opt => opt.Ignore())
@@ -60,14 +60,14 @@ namespace Melnotro.LayerStackManager.Implementation.Document.Configuration
                     (srcProp, dstProp) => ctx.Mapper.Map(srcProp, dstProp)));
 
             CreateMap<IPropertyDefinition, PropertyMetadata>()
-                .ConstructUsing(src => { throw new Exception("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new Exception("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown();
 
             // Document identity, the stackup, the feature set and the vault identifiers are left
             // untouched, so mapping never changes which document or stored item the destination
             // refers to.
             CreateMap<IStackupDocumentData, StackupDocumentData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.DocumentId,  opt => opt.Ignore())
                 .ForMember(dst => dst.Stackup,     opt => opt.Ignore())
                 .ForMember(dst => dst.FeatureSet,  opt => opt.Ignore())
@@ -78,7 +78,7 @@ namespace Melnotro.LayerStackManager.Implementation.Document.Configuration
             // Child collections are ignored here so the existing child objects are kept rather
             // than replaced by the mapper.
             CreateMap<IStackupData, StackupData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Stacks,             opt => opt.Ignore())
                 .ForMember(dst => dst.ImpedanceProfiles,  opt => opt.Ignore())
                 .ForMember(dst => dst.TransmissionLines,  opt => opt.Ignore())
@@ -86,48 +86,48 @@ namespace Melnotro.LayerStackManager.Implementation.Document.Configuration
                 .ForMember(dst => dst.Branches,           opt => opt.Ignore());
 
             CreateMap<ILayerStackData, LayerStackData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,          opt => opt.Ignore())
                 .ForMember(dst => dst.Layers,      opt => opt.Ignore())
                 .ForMember(dst => dst.ViaSpans,    opt => opt.Ignore())
                 .ForMember(dst => dst.DrillSpans,  opt => opt.Ignore());
 
             CreateMap<IDrillSpanData, DrillSpanData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore());
             
             CreateMap<IImpedanceProfileData, ImpedanceProfileData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore());
 
             // Layer ids stay fixed; properties are synchronized from the source seen as an
             // IEntityDefinition, so the source is expected to implement that interface as well.
             CreateMap<ILayerData, LayerData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,         opt => opt.Ignore())
                 .ForMember(dst => dst.Properties, opt => opt.Ignore())
                 .AfterMap((src, dst) => dst.Properties.SynchronizeWith(((IEntityDefinition)src).Properties));
 
             CreateMap<ITransmissionLineData, TransmissionLineData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore());
             
             CreateMap<IViaSpanData, ViaSpanData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore());
 
             CreateMap<IBranchData, BranchData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,         opt => opt.Ignore())
                 .ForMember(dst => dst.BranchSections, opt => opt.Ignore());
 
             CreateMap<IBranchSectionData, BranchSectionData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore())
                 .ForMember(dst => dst.Stacks, opt => opt.Ignore());
 
             CreateMap<IBranchSectionStackData, BranchSectionStackData>()
-                .ConstructUsing(src => { throw new NotSupportedException("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new NotSupportedException("Construction with mapping is not allowed"); })
                 .ForMember(dst => dst.Id,     opt => opt.Ignore());
         }
     }

@@ -58,9 +58,9 @@ namespace Melnotro.LayerStackManager.Implementation.TypeExtensionService.Configu
             // Construction throws, so a PropertyMetadata can only be mapped onto an existing
             // instance, such as one created by the synchronization above.
             CreateMap<ChildPropertyMetadataDto, PropertyMetadata>()
-                .ConstructUsing(src => { throw new Exception("Construction with mapping is not allowed"); })
+                .ConstructUsing((src, ctx) => { throw new Exception("Construction with mapping is not allowed"); })
                 .IgnoreWellKnown()
-                .ForMember(dst => dst.PropertyType, opt => opt.ResolveUsing(src => SerializationHelper.TypeFromString(src.Type)))
+                .ForMember(dst => dst.PropertyType, opt => opt.MapFrom(src => SerializationHelper.TypeFromString(src.Type)))
                 .ForMember(dst => dst.EnumValues, opt => opt.Ignore())
                 .ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
                 .AfterMap((childPropertyDto, property, context) =>

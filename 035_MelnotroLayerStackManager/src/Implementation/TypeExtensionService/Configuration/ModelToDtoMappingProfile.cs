@@ -45,7 +45,7 @@ namespace Melnotro.LayerStackManager.Implementation.TypeExtensionService.Configu
             CreateMap<PropertyMetadata, ChildPropertyMetadataDto>()
                 .ForMember(dst => dst.IsMetadataReadOnly, opt => opt.Ignore())
                 .ForMember(dst => dst.Name, opt => opt.MapFrom(src => src.Id.Name))
-                .ForMember(dst => dst.Type, opt => opt.ResolveUsing(src => SerializationHelper.TypeToString(src.PropertyType)))
+                .ForMember(dst => dst.Type, opt => opt.MapFrom(src => SerializationHelper.TypeToString(src.PropertyType)))
                 .ForMember(dst => dst.EnumValues, opt => opt.Ignore())
                 .ForMember(dst => dst.DefaultValue, opt => opt.Ignore())
                 .AfterMap((property, propertyDto, context) =>

@@ -1,0 +1,9 @@
+namespace Melnotro.LayerStackManager
+{
+    /// <summary>
+    /// An impedance profile of the stack-up.
+    /// </summary>
+    public interface IImpedanceProfile : IImpedanceProfileData
+    {
+    }
+}

@@ -1,0 +1,4 @@
+// Namespaces the files import (using) but take no type from; declared here so the imports resolve.
+namespace Melnotro.Infrastructure.ComponentModel { }
+namespace Melnotro.LayerStackManager.Implementation.Units { }
+namespace Melnotro.LayerStackManager.Implementation.Geometry { }

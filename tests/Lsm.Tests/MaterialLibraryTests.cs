@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melnotro.Data.Dimensional;
+using Melnotro.ExtensibleLibraries;
+using Melnotro.ExtensibleLibraries.DataSource;
+using Melnotro.ExtensibleLibraries.Service;
+using Melnotro.Infrastructure.Composition;
+using Melnotro.Infrastructure.Composition.Unity;
+using Melnotro.Infrastructure.Messaging;
+using Melnotro.Infrastructure.Validation;
+using Melnotro.Infrastructure.Messaging.GalaSoft;
+using Xunit;
+
+namespace Lsm.Tests
+{
+    public class MaterialLibraryTests
+    {
+        private static readonly Guid MaterialTypeId = new Guid("{0B1F7C3A-5D2E-4A61-9C8B-3E4F5A6B7C8D}");
+
+        internal static ExtensibleLibraryDataSource OpenLibrary(string path)
+        {
+            var container = new UnityContainerAdapter();
+            container.Configure(config =>
+            {
+                config.RegisterType<IMessenger, GalaSoftMessenger>(LifetimePolicy.Singleton);
+                config.RegisterType<IServiceClientFactory, DefaultServiceClientFactory>();
+                config.RegisterType<IExtensibleLibraryService, ExtensibleLibraryService>(NamedImplementations.ExtensibleLibraryServiceFromFile,
+                    new CtorParameterOverride("storageFilePath", "storageFilePath parameter must be overriden"),
+                    new CtorParameterOverride("isReadOnly", true));
+            });
+            var library = new ExtensibleLibraryDataSource(container);
+            library.SetSources(new[] { new SourceDefinition("Library", new Uri(path), false) });
+            return library;
+        }
+
+        [Fact]
+        public void MaterialSavedToLibraryFileIsReadBack()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var materialId = Guid.NewGuid();
+            try
+            {
+                var library = OpenLibrary(path);
+                var type = new TypeDefinition { Id = MaterialTypeId, TypeName = "Core", DisplayName = "Core" };
+                type.Properties.Add(new PropertyDefinition { PropertyName = "Thickness", PropertyType = typeof(LengthValue), Dimension = Dimension.Length, IsOptional = true });
+                library.AddType(type, "Library");
+                var material = new EntityDefinition { Id = materialId, TypeId = MaterialTypeId };
+                material.Properties["Thickness"] = new LengthValue(0.2, LengthUnit.Millimeter);
+                library.AddEntity(material, "Library");
+                library.CommitChangesToSources();
+                Assert.True(File.Exists(path));
+
+                var reopened = OpenLibrary(path);
+                var loaded = reopened.GetEntity(materialId);
+                Assert.Equal("Core", reopened.GetTypeMetadata(MaterialTypeId).TypeName);
+                Assert.Equal(0.2, ((IDimValue)loaded.Properties["Thickness"]).ConvertTo(LengthUnit.Millimeter).Value, 6);
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(Path.ChangeExtension(path, ".bak"));
+            }
+        }
+
+        [Fact]
+        public void UnreadableLibraryFileIsReadFromItsBackup()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                var library = OpenLibrary(path);
+                library.AddType(new TypeDefinition { Id = MaterialTypeId, TypeName = "Core" }, "Library");
+                library.CommitChangesToSources();
+                library.AddType(new TypeDefinition { Id = Guid.NewGuid(), TypeName = "Prepreg" }, "Library");
+                library.CommitChangesToSources();
+                File.WriteAllText(path, "not a library");
+
+                var reopened = OpenLibrary(path);
+
+                Assert.Equal("Core", reopened.GetTypeMetadata(MaterialTypeId).TypeName);
+                Assert.DoesNotContain(reopened.GetDerivedTypes(Guid.Empty), t => t.TypeName == "Prepreg");
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(Path.ChangeExtension(path, ".bak"));
+            }
+        }
+
+        [Fact]
+        public void ValueOfAnotherTypeIsRefused()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                var library = OpenLibrary(path);
+                var type = new TypeDefinition { Id = MaterialTypeId, TypeName = "Core" };
+                type.Properties.Add(new PropertyDefinition { PropertyName = "Thickness", PropertyType = typeof(LengthValue), Dimension = Dimension.Length, IsOptional = true });
+                library.AddType(type, "Library");
+                var material = new EntityDefinition { Id = Guid.NewGuid(), TypeId = MaterialTypeId };
+                material.Properties["Thickness"] = new MassValue(1, MassUnit.Gram);
+
+                Assert.Throws<ValidationException>(() => library.AddEntity(material, "Library"));
+                Assert.Null(library.GetEntity(material.Id));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}

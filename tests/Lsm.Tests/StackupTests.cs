@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using Melnotro.Data.Dimensional;
+using Melnotro.ExtensibleLibraries;
+using Melnotro.Infrastructure.Composition;
+using Melnotro.LayerStackManager;
+using Melnotro.LayerStackManager.LayerSchema;
+using Melnotro.MaterialLibrary;
+using Xunit;
+
+namespace Lsm.Tests
+{
+    public class StackupTests
+    {
+        private static string[] Names(IStackupDocument document) => document.Stackup.DefaultStack.Layers.Select(l => l.Name).ToArray();
+
+        private static double TotalMillimeters(IStackupDocument document) =>
+            document.Stackup.DefaultStack.Layers.Aggregate(LengthValue.Zero, (sum, l) => sum + l.Thickness).ConvertTo(LengthUnit.Millimeter).Value;
+
+        [Fact]
+        public void NewDocumentHasTheLayersOfTheDefaultTemplate()
+        {
+            using (var host = new LsmHost())
+            using (var document = host.Lsm.CreateNewStackupDocument())
+            {
+                Assert.Equal(new[] { "Top Solder", "Top Layer", "Dielectric 1", "Bottom Layer", "Bottom Solder" }, Names(document));
+                Assert.Contains(host.Lsm.GetStackupTemplates(), t => t.IsDefault && t.DisplayName == "2 Layers");
+                Assert.Equal(1.59, TotalMillimeters(document), 3);
+                // The technology components are found by their ids and loaded with the manager.
+                var technologies = host.Lsm.GetStackupTechnologyComponents().Select(c => c.GetType().Name).ToList();
+                Assert.Contains("StandardStackupTechnologyComponent", technologies);
+                Assert.Contains("PEStackupTechnologyComponent", technologies);
+            }
+        }
+
+        [Fact]
+        public void LayersAreInsertedMovedAndDeleted()
+        {
+            using (var host = new LsmHost())
+            using (var document = host.Lsm.CreateNewStackupDocument())
+            {
+                var stack = document.Stackup.DefaultStack;
+                var editor = document.DocumentEditor.LayerEditor;
+                var core = stack.Layers.Single(l => l.Name == "Dielectric 1");
+
+                var prepreg = editor.InsertDefaultLayer(StandardLayerSchemaTypes.PrepregLayerTypeId, stack.Id, core.Id, false);
+                Assert.Equal(new[] { core.Id, prepreg.Id }, stack.Layers.Skip(2).Take(2).Select(l => l.Id));
+
+                editor.MoveLayer(prepreg.LayerId, core.Id, true);
+                Assert.Equal(new[] { prepreg.Id, core.Id }, stack.Layers.Skip(2).Take(2).Select(l => l.Id));
+
+                editor.DeleteLayer(prepreg.LayerId);
+                Assert.Equal(new[] { "Top Solder", "Top Layer", "Dielectric 1", "Bottom Layer", "Bottom Solder" }, Names(document));
+            }
+        }
+
+        [Fact]
+        public void MaterialSetsTheLayerThicknessAndTheTotal()
+        {
+            var libraryPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var materialTypeId = Guid.NewGuid();
+            var materialId = Guid.NewGuid();
+            try
+            {
+                var library = MaterialLibraryTests.OpenLibrary(libraryPath);
+                var type = new TypeDefinition { Id = materialTypeId, TypeName = "CoreMaterial", DisplayName = "Core material" };
+                type.Properties.Add(new PropertyDefinition { PropertyName = "Thickness", PropertyType = typeof(LengthValue), Dimension = Dimension.Length, IsOptional = true });
+                type.Properties.Add(new PropertyDefinition { PropertyName = "DielectricConstant", PropertyType = typeof(DimensionlessValue), Dimension = Dimension.Dimensionless, IsOptional = true });
+                library.AddType(type, "Library");
+                var material = new EntityDefinition { Id = materialId, TypeId = materialTypeId };
+                material.Properties["Thickness"] = new LengthValue(0.8, LengthUnit.Millimeter);
+                material.Properties["DielectricConstant"] = new DimensionlessValue(4.5);
+                library.AddEntity(material, "Library");
+
+                using (var host = new LsmHost(config => config.RegisterInstance<IMaterialLibrary>(new HostMaterialLibrary(library))))
+                using (var document = host.Lsm.CreateNewStackupDocument())
+                {
+                    var core = document.Stackup.DefaultStack.Layers.Single(l => l.Name == "Dielectric 1");
+                    document.DocumentEditor.LayerEditor.EditLayerMaterialProperty(core.LayerId, materialId);
+
+                    core = document.Stackup.DefaultStack.Layers.Single(l => l.Name == "Dielectric 1");
+                    Assert.Equal(materialId, ((EntityReference)core.Properties["Material"]).Id);
+                    Assert.Equal(0.8, core.Thickness.ConvertTo(LengthUnit.Millimeter).Value, 3);
+                    Assert.Equal(0.89, TotalMillimeters(document), 3);
+                }
+            }
+            finally
+            {
+                File.Delete(libraryPath);
+            }
+        }
+
+        [Fact]
+        public void SavedDocumentOpensWithItsLayers()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".stackupx");
+            try
+            {
+                using (var host = new LsmHost())
+                {
+                    Guid prepregId;
+                    using (var document = host.Lsm.CreateNewStackupDocument(path))
+                    {
+                        var stack = document.Stackup.DefaultStack;
+                        var core = stack.Layers.Single(l => l.Name == "Dielectric 1");
+                        prepregId = document.DocumentEditor.LayerEditor.InsertDefaultLayer(StandardLayerSchemaTypes.PrepregLayerTypeId, stack.Id, core.Id, false).Id;
+                        document.SaveSilentToFile(StackupDocumentFormats.Xml_1_1);
+                        Assert.False(document.HasChanges);
+                    }
+
+                    using (var reopened = host.Lsm.OpenStackupDocument(path, true))
+                    {
+                        var layers = reopened.Stackup.DefaultStack.Layers;
+                        Assert.Equal(6, layers.Count);
+                        Assert.Equal(prepregId, layers[3].Id);
+                        Assert.Equal(StandardLayerSchemaTypes.PrepregLayerTypeId, layers[3].TypeId);
+                        Assert.Equal(1.5, layers[2].Thickness.ConvertTo(LengthUnit.Millimeter).Value, 3);
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
