@@ -99,7 +99,7 @@ namespace Melnotro.HostStandIn
         /// <summary>
         /// No licence features: the stand-in hands out no feature checker.
         /// </summary>
-        public object GetFeatureChecker()
+        public IFeatureChecker GetFeatureChecker()
         {
             return null;
         }
@@ -268,6 +268,11 @@ namespace Melnotro.HostStandIn
         public string GetPRT_GlobalServiceUrl(string argServiceName)
         {
             return reader.ReadString("PortalServices", argServiceName, string.Empty);
+        }
+
+        public string GetContentVaultServiceUrl()
+        {
+            return reader.ReadString("PortalServices", "ContentVault", null);
         }
 
         public bool LoggedIn() { return false; }

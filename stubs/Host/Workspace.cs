@@ -182,9 +182,25 @@ namespace Melnotro.HostStandIn
             return string.Empty;
         }
 
-        public object DM_WriteAccessState()
+        /// <summary>
+        /// A project of the stand-in is never a managed project, so it is fully writable.
+        /// </summary>
+        public TWriteAccessState DM_WriteAccessState()
         {
-            return null;
+            return TWriteAccessState.WriteAccessFull;
+        }
+
+        /// <summary>
+        /// The focused project is the active one.
+        /// </summary>
+        public bool DM_IsActive()
+        {
+            return client.Workspace.DM_FocusedProject() == this;
+        }
+
+        public bool DM_IsSharedWithMe()
+        {
+            return false;
         }
     }
 

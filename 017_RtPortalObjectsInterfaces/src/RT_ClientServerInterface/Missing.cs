@@ -360,7 +360,7 @@ namespace RT_ClientServerInterface
         string GetContractedEnvironmentPath([MarshalAs(UnmanagedType.BStr)] string argPath);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetExpandedEnvironmentPath([MarshalAs(UnmanagedType.BStr)] string argGlobalRepositoryPath);
-        object GetFeatureChecker(); // return type not evident from the callers
+        IFeatureChecker GetFeatureChecker();
         [return: MarshalAs(UnmanagedType.BStr)]
         string SpecialFolder_MelnotroAllUserApplicationData();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -527,7 +527,19 @@ namespace RT_ClientServerInterface
         void DM_RefreshInWorkspaceForm();
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_VaultHRID();
-        object DM_WriteAccessState(); // return type not evident from the callers
+        TWriteAccessState DM_WriteAccessState();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_IsActive();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_IsSharedWithMe();
+    }
+
+    /// <summary>What the user may do with a managed project on its server.</summary>
+    public enum TWriteAccessState
+    {
+        WriteAccessFull,
+        WriteAccessRead,
+        WriteAccessNone,
     }
 
     [ComVisible(true)]
@@ -671,6 +683,8 @@ namespace RT_ClientServerInterface
     {
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetPRT_GlobalServiceUrl([MarshalAs(UnmanagedType.BStr)] string argServiceName);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetContentVaultServiceUrl();
         [return: MarshalAs(UnmanagedType.I1)]
         bool LoggedIn();
         object Password(); // return type not evident from the callers
@@ -741,6 +755,24 @@ namespace RT_ClientServerInterface
         void ParseDestinationString([MarshalAs(UnmanagedType.BStr)] string argUrl, [MarshalAs(UnmanagedType.BStr)] ref string argEditorKind, [MarshalAs(UnmanagedType.BStr)] ref string argParameters, [MarshalAs(UnmanagedType.BStr)] ref string argDocumentPath);
     }
 
+    /// <summary>An installed plug-in: where it is and how its start went.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("CE44E5EE-C225-46F2-A040-C1E5E977583A")]
+    public interface IPluginsRegistryItem
+    {
+        TPluginsStatus GetStatus();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetPath();
+    }
+
+    public enum TPluginsStatus
+    {
+        NOT_INITIALIZED,
+        INITIALIZED_OK,
+        INITIALIZATION_FAILED,
+    }
+
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("EE591CB7-B83E-4606-9FD0-AD65E977C055")]
@@ -748,7 +780,7 @@ namespace RT_ClientServerInterface
     {
         object FindItemByHRID([MarshalAs(UnmanagedType.BStr)] string argValue0); // return type not evident from the callers
         int GetCount();
-        object GetItem(int argI); // return type not evident from the callers
+        RT_ClientServerInterface.IPluginsRegistryItem GetItem(int argI);
         void Lock();
         void Unlock();
     }
@@ -830,13 +862,6 @@ namespace RT_ClientServerInterface
         mmePlayingOrRecording = 1,
     }
 
-    [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IDXPWorkspace
-    {
-        RT_ClientServerInterface.IDXPProject DM_FreeDocumentsProject();
-    }
-
     /// <summary>
     /// Creates the managed WebSocket clients the host uses for its server connections.
     /// </summary>
@@ -894,5 +919,23 @@ namespace RT_ClientServerInterface
     [Guid("158208C1-A9F9-4D1E-B676-56A36C33CDE7")]
     public interface IReadonlySupportDocument
     {
+    }
+
+    /// <summary>
+    /// Records that a licensed feature was used.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IFeatureChecker
+    {
+        void CheckFeature([MarshalAs(UnmanagedType.BStr)] string argFeatureName);
+    }
+
+    /// <summary>
+    /// Document notification codes; the values are those of DXP.NotificationCode.DocumentNotificationCode.
+    /// </summary>
+    public enum TDocumentNotification
+    {
+        eDocumentNotificationModifiedChanged = 11,
     }
 }

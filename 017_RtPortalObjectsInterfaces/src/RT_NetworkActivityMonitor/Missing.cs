@@ -14,5 +14,6 @@ namespace RT_NetworkActivityMonitor
 
     public enum TAllowedNetworkArea
     {
+        ana_VCS,
     }
 }

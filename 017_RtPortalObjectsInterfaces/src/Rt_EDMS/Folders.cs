@@ -11,4 +11,12 @@ namespace Rt_EDMS
 
         IULB_Folder GetItem(int argIndex);
     }
+
+    /// <summary>
+    /// Where the vault puts a new folder among its siblings.
+    /// </summary>
+    public enum Rt_EDMSFolderAddFirstType
+    {
+        EDMS_FOLDER_ADD_FIRST_TYPE_PARENTREF = 1,
+    }
 }

@@ -416,7 +416,7 @@ namespace Rt_EDMS
     /// Byte-packed set of TEDMS_VaultFlag members, with the same layout and equality rules as
     /// TTaskStateTypes.
     /// </summary>
-    public struct TEDMS_VaultFlags
+    public partial struct TEDMS_VaultFlags
     {
         [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 1)]
         public System.Byte[] RawData;
@@ -513,7 +513,7 @@ namespace Rt_EDMS
     /// Byte-packed set of TEDMS_GetOption members. It follows TTaskStateTypes except for its
     /// two-byte native width.
     /// </summary>
-    public struct TEDMS_GetOptions
+    public partial struct TEDMS_GetOptions
     {
         /// <summary>
         /// This set is two bytes wide, unlike the one-byte sets above.

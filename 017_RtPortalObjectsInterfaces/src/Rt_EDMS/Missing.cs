@@ -42,6 +42,8 @@ namespace Rt_EDMS
     [Guid("C8EC27C0-AD8A-4AA7-BA68-A34724C9C38B")]
     public interface IEDM_FileResult : IEDM_Result, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFilePath();
     }
 
     [ComVisible(true)]
@@ -467,7 +469,7 @@ namespace Rt_EDMS
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("6B123B22-A457-4DB1-AB76-212780FD144B")]
-    public interface IEDMS_DictionaryWideString
+    public interface IEDMS_DictionaryWideString : RT_CommonInterfaces.IInterfaces
     {
         void NewPair([MarshalAs(UnmanagedType.BStr)] string argParamNameLastLibraryIndex, [MarshalAs(UnmanagedType.BStr)] string argValue1, out int argN);
     }
@@ -696,6 +698,9 @@ namespace Rt_EDMS
         eGetOption_GetStateChanges,
         eGetOption_ExcludeParameters,
         eGetOption_IncludeHiddenRevisions,
+        // Names the callers use for these members.
+        cwcgo_Refresh,
+        cwcgo_SkipUnknownLogin,
     }
 
     public enum TEDMS_VaultFlag
@@ -708,6 +713,9 @@ namespace Rt_EDMS
         eTEDMS_VaultGetByGUID = 4,
         vfCompleteBrowse = 5,
         eEDMS_VaultFlagNone = 6,
+        cwcLogin = 7,
+        cwcSkipRefreshLogin = 8,
+        cwcSynchronous = 9,
     }
 
     public enum TEDMS_InUseUserAction
@@ -811,7 +819,7 @@ namespace Rt_EDMS
     [Guid("04E5E173-5320-472C-A8ED-06AFD9652916")]
     public interface IEDMS_VaultFileCache
     {
-        object GetCachedFilesForItemRevision(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] string argP, Rt_EDMS.TEDMS_VaultFlags argF, Rt_EDMS.IEDM_AsyncCallback argC, Rt_EDMS.IEDM_AsyncContext argN); // return type not evident from the callers
+        Rt_EDMS.IEDM_AsyncFileResult GetCachedFilesForItemRevision(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] string argP, Rt_EDMS.TEDMS_VaultFlags argF, Rt_EDMS.IEDM_AsyncCallback argC, Rt_EDMS.IEDM_AsyncContext argN);
         object GetItemRevisionCachedFilesPath(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argItem, object argEULB_InitialFile); // return type not evident from the callers
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsRevisionDirectoryExists([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argValue1);
@@ -823,7 +831,18 @@ namespace Rt_EDMS
     {
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetGUID();
-        object GetItemGUID(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetItemGUID();
+        void SetGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetItemGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetItemHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetFolderGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetComment([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDescription([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetLifeCycleDefinitionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetRevisionNamingSchemeGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetEntity([MarshalAs(UnmanagedType.IUnknown)] object argEntity);
+        void SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
     public enum TEDMS_FolderAccessMode
@@ -884,5 +903,6 @@ namespace Rt_EDMS
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEDM_ShareManager
     {
+        Rt_EDMS.IEDM_Users2Result SearchUsersAsync([MarshalAs(UnmanagedType.BStr)] string argQuery, [MarshalAs(UnmanagedType.I1)] bool argSearchInOrganization, int argMaximumCount, Rt_EDMS.IEDM_AsyncCallback argCallback, Rt_EDMS.IEDM_AsyncContext argContext);
     }
 }

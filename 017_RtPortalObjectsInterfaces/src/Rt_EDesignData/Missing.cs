@@ -46,7 +46,7 @@ namespace Rt_EDesignData
     [Guid("BC51B2C5-4B7F-4C8A-9DD7-E8C067CE1550")]
     public interface IEDesignData_ReleaseManager
     {
-        object CreateReleaseEntityData();
+        Rt_EDMS.IEDM_ReleaseEntityData CreateReleaseEntityData();
         [return: MarshalAs(UnmanagedType.I1)]
         bool ReleaseEntityListExt(Rt_EDMS.IEDMS_Vault argVault, rt_basic.IInterfaceList argEntityDataList, [MarshalAs(UnmanagedType.BStr)] string argCEntityKind, [MarshalAs(UnmanagedType.BStr)] string argLifeCycleDefinitionGuid, [MarshalAs(UnmanagedType.BStr)] string argRevisionNamingSchemeGuid, out rt_basic.IInterfaceList argRltList, [MarshalAs(UnmanagedType.BStr)] out string argReleasedDatasheetsGuidList);
         void ShowInVaultExplorer([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argValue2, [MarshalAs(UnmanagedType.BStr)] string argValue3);

@@ -189,7 +189,7 @@ namespace rt_basic
         bool GetAddAutoSaves();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetGlobalRepositoryPath();
-        object GetHistory([MarshalAs(UnmanagedType.BStr)] string argFile); // return type not evident from the callers
+        ILocalHistory GetHistory([MarshalAs(UnmanagedType.BStr)] string argFile);
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetInfo([MarshalAs(UnmanagedType.BStr)] string argResult, [MarshalAs(UnmanagedType.BStr)] ref string argUserName, [MarshalAs(UnmanagedType.BStr)] ref string argComment, ref int argRevisionNumber);
         int GetStartPurgingAfter();
@@ -197,6 +197,16 @@ namespace rt_basic
         void SetAddAutoSaves([MarshalAs(UnmanagedType.I1)] bool argAddAutoSaves);
         void SetGlobalRepositoryPath([MarshalAs(UnmanagedType.BStr)] string argGlobalRepositoryPath);
         void SetStartPurgingAfter(int argNumberOfDays);
+    }
+
+    /// <summary>The backups the local history keeps of one file, oldest first.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ILocalHistory
+    {
+        int GetBackupCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetBackup(int argIndex);
     }
 
     public enum TStringClass

@@ -217,7 +217,7 @@ namespace Rt_AdvSim
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimSupportServerModule
     {
-        object CreateSimImplementationFile(); // return type not evident from the callers
+        Rt_AdvSim.ISimImplementationFile CreateSimImplementationFile();
         Rt_AdvSim.ISimProfileManager GetSimProfileManager();
     }
 

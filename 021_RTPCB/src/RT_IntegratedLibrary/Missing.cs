@@ -32,7 +32,7 @@ namespace RT_IntegratedLibrary
         RT_IntegratedLibrary.ILibraryLoadContext CreateLibraryLoadContext();
         [return: MarshalAs(UnmanagedType.I1)]
         bool ExportVFSFile([MarshalAs(UnmanagedType.BStr)] string argFilePath, [MarshalAs(UnmanagedType.BStr)] string argNewFilePath);
-        object Get(int argI); // return type not evident from the callers
+        RT_IntegratedLibrary.ILibraryData Get(int argI);
         RT_IntegratedLibrary.ILibraryComponentData GetComponentByDesignItemID([MarshalAs(UnmanagedType.BStr)] string argSourceLibraryName, [MarshalAs(UnmanagedType.BStr)] string argDatabaseTableName, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId, [MarshalAs(UnmanagedType.I1)] bool argForceLoad);
         RT_IntegratedLibrary.ILibraryMetadata GetMetadataByGUID([MarshalAs(UnmanagedType.BStr)] string argValue0);
         [return: MarshalAs(UnmanagedType.I1)]

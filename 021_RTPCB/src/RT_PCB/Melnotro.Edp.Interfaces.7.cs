@@ -1395,8 +1395,8 @@ public enum TLayerPartition : byte
     ePartTopSolder = 77,
     ePartUnknown = 78,
     ePartViaHole = 79,
-    eSilkscreen_Bottom = eV7_BottomLayer,
-    eSilkscreen_Top = eV7_TopLayer,
+    eSilkscreen_Bottom = eV7_BottomOverlay,
+    eSilkscreen_Top = eV7_TopOverlay,
 }
 
 

@@ -13,7 +13,7 @@ namespace RT_PCB
     {
         RT_PCB.IPCB_BoardIterator BoardIterator_Create();
         void BoardIterator_Destroy(ref RT_PCB.IPCB_BoardIterator argIterator);
-        object ElectricalLayerIterator();
+        RT_PCB.IPCB_LayerObjectIterator ElectricalLayerIterator();
         System.Collections.Generic.IEnumerable<RT_PCB.IPCB_Primitive> GetBoardPrimitives();
         RT_PCB.IPCB_PadViaTemplate GetPadViaTemplateForPrimitive(RT_PCB.IPCB_Primitive argPrimitive);
         RT_PCB.TUnit GetState_DisplayUnit();
@@ -22,19 +22,20 @@ namespace RT_PCB
         string GetState_FileName();
         RT_PCB.IPCB_DrillLayerPair GetState_LayerPair(int argI);
         RT_PCB.IPCB_LayerStack GetState_LayerStack();
+        RT_PCB.IPCB_LayerStack_V7 GetState_LayerStack_V7();
         RT_PCB.IPCB_MasterLayerStack GetState_MasterStack();
-        object GetState_PadViaCache();
-        object GetState_PadViaLibrary();
+        RT_PCB.IPCB_PadViaLibrary GetState_PadViaCache();
+        RT_PCB.IPCB_PadViaLibrary GetState_PadViaLibrary();
         int GetState_ViewConfigColor3D(Basic.TV7_Layer argLayer);
         int GetState_XOrigin();
         int GetState_YOrigin();
         void GetState_ZTopBottom(out float argZ_Top, out float argZ_Bottom);
         System.IntPtr I_ObjectAddress();
-        object InternalPlaneLayerIterator();
-        object LayerIterator();
-        object LayerIterator_IncludeNonEditable();
-        object MechanicalLayerIterator();
-        object SignalLayerIterator();
+        RT_PCB.IPCB_LayerObjectIterator InternalPlaneLayerIterator();
+        RT_PCB.IPCB_LayerObjectIterator LayerIterator();
+        RT_PCB.IPCB_LayerObjectIterator LayerIterator_IncludeNonEditable();
+        RT_PCB.IPCB_LayerObjectIterator MechanicalLayerIterator();
+        RT_PCB.IPCB_LayerObjectIterator SignalLayerIterator();
     }
 
     [ComVisible(true)]
@@ -55,6 +56,7 @@ namespace RT_PCB
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPCB_PadViaLibrary
     {
+        RT_PCB.IPCB_PadViaTemplate FindTemplate([MarshalAs(UnmanagedType.BStr)] string argId);
     }
 
     [ComVisible(true)]

@@ -63,7 +63,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataComplexText : ISchDataGraphicalObject, ISchDataObject
+    public interface ISchDataComplexText : ISchDataLabel, ISchDataGraphicalObject, ISchDataObject
     {
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetIsHidden();
@@ -239,7 +239,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataRectangularEntryContainer : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
+    public interface ISchDataRectangularEntryContainer : ISchDataRectangularGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         Rt_Schematic.TSize GetLineWidth();
         int GetXSize();
@@ -275,7 +275,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataSheet : ISchDataContainer, ISchDataObject
+    public interface ISchDataSheet : ISchDataDocument, ISchDataContainer, ISchDataObject
     {
         uint GetAreaColor();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -409,7 +409,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataImplementationMap
+    public interface ISchDataImplementationMap : ISchDataContainer, ISchDataObject
     {
         void Add(RT_SchDataModel.ISchDataObject argValue0);
         void AddMapDefiner(RT_SchDataModel.ISchDataMapDefiner argMapDefiner);
@@ -437,7 +437,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataBlanket
+    public interface ISchDataBlanket : ISchDataCollapsiblePolygon, ISchDataStraightPolygon, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetAreaColor();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -462,7 +462,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataBus
+    public interface ISchDataBus : ISchDataWire, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         Rt_Schematic.TSize GetLineWidth();
@@ -478,7 +478,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataBusEntry
+    public interface ISchDataBusEntry : ISchDataLine, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         rt_basic.TLocation GetCorner();
@@ -495,7 +495,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataCompileMask
+    public interface ISchDataCompileMask : ISchDataCollapsibleRectangle, ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetAreaColor();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -515,7 +515,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataEllipse
+    public interface ISchDataEllipse : ISchDataCircle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetAreaColor();
         uint GetColor();
@@ -539,7 +539,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataEllipticalArc
+    public interface ISchDataEllipticalArc : ISchDataArc, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         double GetEndAngle();
@@ -559,7 +559,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataHarnessEntry
+    public interface ISchDataHarnessEntry : ISchDataBasicEntry, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         int GetDistanceFromTop();
         void SetLocation(rt_basic.TLocation argHarnessEntryLocation);
@@ -567,19 +567,19 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataHighLevelCodeSymbol
+    public interface ISchDataHighLevelCodeSymbol : ISchDataSheetSymbol, ISchDataRectangularEntryContainer, ISchDataRectangularGroup, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataHyperlink
+    public interface ISchDataHyperlink : ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataImage
+    public interface ISchDataImage : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         void ClearData();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -618,7 +618,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataLibrary
+    public interface ISchDataLibrary : ISchDataDocument, ISchDataContainer, ISchDataObject
     {
         void AddComponent(RT_SchDataModel.ISchDataComponent argValue);
         void AddToListForSave(RT_SchDataModel.ISchDataObjectList argBaseList, RT_SchDataModel.ISchDataObjectList argAdditionalList);
@@ -782,7 +782,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataNoERC
+    public interface ISchDataNoERC : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         RT_SchDataModel.ISchDataConnectionPairArray GetConnectionPairsToSuppress();
@@ -987,7 +987,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataRectangle
+    public interface ISchDataRectangle : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetAreaColor();
         uint GetColor();
@@ -1135,7 +1135,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataWire
+    public interface ISchDataWire : ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
         uint GetColor();
         Rt_Schematic.TSize GetLineWidth();
@@ -1272,7 +1272,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataMapDefiner
+    public interface ISchDataMapDefiner : ISchDataContainer, ISchDataObject
     {
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetDesignatorInterface();
@@ -1284,6 +1284,10 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataCircle : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetIsSolid(bool argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetRadius(int argValue);
+        void SetTransparent(bool argValue);
     }
 
     [ComVisible(true)]
@@ -1296,18 +1300,21 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataStraightPolygon : ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetCorner(rt_basic.TLocation value);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataCollapsiblePolygon : ISchDataStraightPolygon, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetCollapsed(bool argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataCollapsibleRectangle : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetCollapsed(bool argValue);
     }
 
     [ComVisible(true)]
@@ -1320,6 +1327,7 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataCommentThread : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetCorner(rt_basic.TLocation value);
     }
 
     [ComVisible(true)]
@@ -1332,12 +1340,14 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataCommentThreadNote : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetCorner(rt_basic.TLocation value);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataImportExportEvent : ISchDataEvent
     {
+        TFileFormatVersion GetVersion();
     }
 
     [ComVisible(true)]
@@ -1350,12 +1360,19 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataIteratorFilter
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool ObjectPassFilter(RT_SchDataModel.ISchDataObject dataObject);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataJunction : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetLocked();
+        Rt_Schematic.TSize GetSize();
+        void SetLocked(bool argValue);
+        void SetSize(Rt_Schematic.TSize argValue);
     }
 
     [ComVisible(true)]
@@ -1368,12 +1385,57 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataTextFrame : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        Rt_Schematic.THorizontalAlign GetAlignment();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetClipToRect();
+        string GetEncodedText();
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowBorder();
+        string GetText();
+        uint GetTextColor();
+        int GetTextMargin();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetWordWrap();
+        void SetAlignment(Rt_Schematic.THorizontalAlign argValue);
+        void SetClipToRect(bool argValue);
+        void SetEncodedText(string argValue);
+        void SetFontID(int argValue);
+        void SetShowBorder(bool argValue);
+        void SetText(string argValue);
+        void SetTextColor(uint argValue);
+        void SetTextMargin(int argValue);
+        void SetWordWrap(bool argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataNote : ISchDataTextFrame, ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        Rt_Schematic.THorizontalAlign GetAlignment();
+        string GetAuthor();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetClipToRect();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCollapsed();
+        string GetEncodedText();
+        int GetFontID();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowBorder();
+        uint GetTextColor();
+        int GetTextMargin();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetWordWrap();
+        void SetAlignment(Rt_Schematic.THorizontalAlign argValue);
+        void SetAuthor(string argValue);
+        void SetClipToRect(bool argValue);
+        void SetCollapsed(bool argValue);
+        void SetEncodedText(string argValue);
+        void SetFontID(int argValue);
+        void SetShowBorder(bool argValue);
+        void SetTextColor(uint argValue);
+        void SetTextMargin(int argValue);
+        void SetWordWrap(bool argValue);
     }
 
     [ComVisible(true)]
@@ -1386,18 +1448,40 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataOpenBusLink : ISchDataBezier, ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetPortIn(string argValue);
+        void SetPortOut(string argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataOpenBusPinGroup : ISchDataContainer, ISchDataObject
     {
+        void SetDesignator(string argValue);
+        void SetHarnessType(string argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataOpenBusPort : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        void SetAddrBase(int argValue);
+        void SetAddrDecodeWidth(int argValue);
+        void SetAddrMode(int argValue);
+        void SetAddrWidth(int argValue);
+        void SetCaption(string argValue);
+        void SetDataWidth(int argValue);
+        void SetHasInputData(bool argValue);
+        void SetHasOutputData(bool argValue);
+        void SetHasSelectLines(bool argValue);
+        void SetHasText(bool argValue);
+        void SetIndex(int argValue);
+        void SetLinkId(string argValue);
+        void SetNumber(int argValue);
+        void SetPortType(Rt_Schematic.TOpenBusPortType argValue);
+        void SetPosition(float argValue);
+        void SetPrefix(string argValue);
+        void SetSide(Rt_Schematic.TOpenBusPortSide argValue);
+        void SetZeroDelay(bool argValue);
     }
 
     [ComVisible(true)]
@@ -1410,36 +1494,64 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataParameterSet : ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        string GetName();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        Rt_Schematic.TParameterSetStyle GetStyle();
+        void SetName(string argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+        void SetStyle(Rt_Schematic.TParameterSetStyle argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataPie : ISchDataArc, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        void SetIsSolid(bool argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataPolyline : ISchDataPolygon, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        Rt_Schematic.TLineShape GetEndLineShape();
+        Rt_Schematic.TSize GetLineShapeSize();
+        Rt_Schematic.TLineStyle GetLineStyle();
+        Rt_Schematic.TLineShape GetStartLineShape();
+        void SetEndLineShape(Rt_Schematic.TLineShape argValue);
+        void SetLineShapeSize(Rt_Schematic.TSize argValue);
+        void SetStartLineShape(Rt_Schematic.TLineShape argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataRTFLink : ISchDataRectangularEntryContainer, ISchDataRectangularGroup, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        Boolean GetCollapsed();
+        String GetRTFFileName();
+        void SetCollapsed(Boolean argValue);
+        void SetComment(RT_SchDataModel.ISchDataParameter argValue);
+        void SetRTFFileName(String argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataRichTextDocument : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowBorder();
+        void SetShowBorder(bool argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataRoundRectangle : ISchDataRectangle, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        int GetCornerXRadius();
+        int GetCornerYRadius();
+        void SetCornerXRadius(int argValue);
+        void SetCornerYRadius(int argValue);
     }
 
     [ComVisible(true)]
@@ -1452,24 +1564,60 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataSheetEntry : ISchDataBasicEntry, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        Rt_Schematic.TArrowKind GetArrowKind();
+        Rt_Schematic.TPortIO GetIOType();
+        Rt_Schematic.TPortArrowStyle GetStyle();
+        void SetArrowKind(Rt_Schematic.TArrowKind argValue);
+        void SetIOType(Rt_Schematic.TPortIO argValue);
+        void SetStyle(Rt_Schematic.TPortArrowStyle argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataSheetFileName : ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAutoPosition();
+        Rt_Schematic.TTextHorzAnchor GetTextHorzAnchor();
+        Rt_Schematic.TTextVertAnchor GetTextVertAnchor();
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataSheetName : ISchDataComplexText, ISchDataLabel, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetAutoPosition();
+        Rt_Schematic.TTextHorzAnchor GetTextHorzAnchor();
+        Rt_Schematic.TTextVertAnchor GetTextVertAnchor();
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataSheetSymbol : ISchDataRectangularEntryContainer, ISchDataRectangularGroup, ISchDataParametrizedGroup, ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        string GetDesignItemId();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsSolid();
+        string GetItemGUID();
+        string GetRevisionGUID();
+        RT_SchDataModel.ISchDataSheetFileName GetSheetFileName();
+        RT_SchDataModel.ISchDataSheetName GetSheetName();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetShowHiddenFields();
+        string GetSourceLibraryName();
+        Rt_Schematic.TSheetSymbolType GetSymbolType();
+        string GetVaultGUID();
+        void SetDesignItemId(string argValue);
+        void SetIsSolid(bool argValue);
+        void SetItemGUID(string argValue);
+        void SetRevisionGUID(string argValue);
+        void SetSheetFileName(RT_SchDataModel.ISchDataSheetFileName argValue);
+        void SetSheetName(RT_SchDataModel.ISchDataSheetName argValue);
+        void SetShowHiddenFields(bool argValue);
+        void SetSourceLibraryName(string argValue);
+        void SetSymbolType(Rt_Schematic.TSheetSymbolType argValue);
+        void SetVaultGUID(string argValue);
     }
 
     [ComVisible(true)]
@@ -1482,18 +1630,39 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataSymbol : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsMirrored();
+        Rt_Schematic.TSize GetLineWidth();
+        Rt_Schematic.TRotationBy90 GetOrientation();
+        int GetScaleFactor();
+        Rt_Schematic.TIeeeSymbol GetSymbol();
+        void SetIsMirrored(bool argValue);
+        void SetLineWidth(Rt_Schematic.TSize argValue);
+        void SetOrientation(Rt_Schematic.TRotationBy90 argValue);
+        void SetScaleFactor(int argValue);
+        void SetSymbol(Rt_Schematic.TIeeeSymbol argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataTaskHolder : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        string GetInstanceName();
+        uint GetNameColor();
+        string GetProcess();
+        string GetText();
+        void SetInstanceName(string argValue);
+        void SetNameColor(uint argValue);
+        void SetProcess(string argValue);
+        void SetText(string argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataTemplate : ISchDataGraphicalObject, ISchDataContainer, ISchDataObject
     {
+        string GetFileName();
+        void SetFileName(string argValue);
     }
 
     [ComVisible(true)]
@@ -1512,5 +1681,99 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchStringPairArray
     {
+    }
+
+    /// <summary>
+    /// Codes passed to IDataModelEventHandler.HandleEvent. The enumerations below name the same
+    /// codes under the spellings their callers use, so every spelling of one event has one value
+    /// (after-import-document is 8, as Rt_SchematicDefines.ESCH_EVENT; the export pair 9/10 is
+    /// what the V4 library exporter passes as literals).
+    /// </summary>
+    public static class SchDataEvent
+    {
+        public const int EVT_E_DataObjectCreating = 1;
+        public const int EVT_E_DataObjectDestroying = 2;
+        public const int EVT_E_DataObjectAfterImport = 3;
+        public const int EVT_E_UpdateComponentList = 4;
+        public const int EVT_E_DataObjectAlign = 5;
+        public const int EVT_E_AddComponentSimImplementation = 6;
+        public const int EVT_E_FillAutoJunctionList = 7;
+        public const int EVT_E_AfterImportDocument = 8;
+        public const int EVT_E_DataObjectBeforeExport = 9;
+        public const int EVT_E_DataObjectAfterExport = 10;
+        public const int EVT_E_CloneComponentForExport = 11;
+        public const int EVT_E_NotifyAboutToBeSaved = 12;
+    }
+
+    public enum TDataModelEvents
+    {
+        dmeCreateForImportExportMode = SchDataEvent.EVT_E_DataObjectCreating,
+        dmeDestroyForImportExportMode = SchDataEvent.EVT_E_DataObjectDestroying,
+        dmeUpdateOnImportMode = SchDataEvent.EVT_E_DataObjectAfterImport,
+        dmeImportExportAlign = SchDataEvent.EVT_E_DataObjectAlign,
+        dmeAddComponentSimImplementation = SchDataEvent.EVT_E_AddComponentSimImplementation,
+    }
+
+    public enum TCustomizationType
+    {
+        eCUSTOMIZATIONTYPE_DATA_OBJECT_CREATING_EVENT = SchDataEvent.EVT_E_DataObjectCreating,
+        eCUSTOMIZATIONTYPE_DATA_OBJECT_DESTROYING_EVENT = SchDataEvent.EVT_E_DataObjectDestroying,
+        eCUSTOMIZATIONTYPE_DATA_OBJECT_EXPORT_IMPORT_EVENT = SchDataEvent.EVT_E_DataObjectAfterImport,
+        eCUSTOMIZATIONTYPE_UPDATE_COMPONENT_LIST = SchDataEvent.EVT_E_UpdateComponentList,
+    }
+
+    public enum ESchDataEventType
+    {
+        eDataObjectCreatingEvent = SchDataEvent.EVT_E_DataObjectCreating,
+        eDataObjectImportEvent = SchDataEvent.EVT_E_DataObjectAfterImport,
+        eSchDataUpdateComponentListEvent = SchDataEvent.EVT_E_UpdateComponentList,
+        eDataObjectAlignEvent = SchDataEvent.EVT_E_DataObjectAlign,
+        eSchDataAddComponentSimImplementationEvent = SchDataEvent.EVT_E_AddComponentSimImplementation,
+    }
+
+    public enum TSchDataApiEventId
+    {
+        cSchDataApiEventRequestFillAutoJunctionList = SchDataEvent.EVT_E_FillAutoJunctionList,
+        cSchDataApiEventCloneComponentForExport = SchDataEvent.EVT_E_CloneComponentForExport,
+        cSchDataApiEventNotifyAboutToBeSaved = SchDataEvent.EVT_E_NotifyAboutToBeSaved,
+    }
+
+    public enum TEventDefs
+    {
+        eDataObjectBeforeExport = SchDataEvent.EVT_E_DataObjectBeforeExport,
+        eDataObjectAfterExport = SchDataEvent.EVT_E_DataObjectAfterExport,
+    }
+
+    public enum SchDataEvents
+    {
+        SchDataEvent_FillAutoJunctionList = SchDataEvent.EVT_E_FillAutoJunctionList,
+    }
+
+    /// <summary>
+    /// Codes sent to whole documents and to the engine objects that own data objects. The
+    /// per-object import notification shares the code of Rt_SchematicDefines.ESCH_EVENT_IMPORT_EXPORT.
+    /// </summary>
+    public enum TSchDataModelEvents
+    {
+        sm_AfterImportDocumentObject = SchDataEvent.EVT_E_DataObjectAfterImport,
+        sm_AfterImportDocument = SchDataEvent.EVT_E_AfterImportDocument,
+    }
+
+    /// <summary>
+    /// Integer spelling of the document event codes, for callers that pass them uncast.
+    /// </summary>
+    public static class TSchDataEventType
+    {
+        public const int eAfterImportDocumentEvent = SchDataEvent.EVT_E_AfterImportDocument;
+    }
+
+    /// <summary>
+    /// An engine object that owns a data object and receives the data model's object events.
+    /// </summary>
+    public interface ISchDataObjectOwner
+    {
+        ISchDataObject GetDataObject();
+
+        bool HandleEvent(int argCode, ISchDataEvent argEvent);
     }
 }

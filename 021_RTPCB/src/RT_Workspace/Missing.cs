@@ -501,13 +501,27 @@ namespace RT_Workspace
     {
     }
 
+    /// <summary>
+    /// One harness type of a project: its ID and its entries.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IHarnessDefinition
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_GetState_Entry(int argI);
+        int DM_GetState_EntryCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_GetState_HarnessID();
+    }
+
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IHarnessDefinitionList
     {
         int DM_GetState_HarnessDefinitionCount();
-        SCHInterfaces.IHarnessDefinition DM_GetState_HarnessDefinition_ByIndex(int argI);
-        SCHInterfaces.IHarnessDefinition DM_GetState_HarnessDefinition_ByType([MarshalAs(UnmanagedType.BStr)] string argHarnessType);
+        RT_Workspace.IHarnessDefinition DM_GetState_HarnessDefinition_ByIndex(int argI);
+        RT_Workspace.IHarnessDefinition DM_GetState_HarnessDefinition_ByType([MarshalAs(UnmanagedType.BStr)] string argHarnessType);
         void DM_LoadHarnessDefinitions();
     }
 

@@ -46,6 +46,6 @@ namespace Rt_ComponentLibrary
         Rt_ComponentLibrary.IComponentTemplate CreateTemplate();
         Rt_ComponentLibrary.IComponentTemplateComponentType CreateTemplateComponentType();
         Rt_ComponentLibrary.IComponentTemplateParameter CreateTemplateParameter();
-        object GetComponentTypeComponentTemplatePairList(); // return type not evident from the callers
+        rt_basic.IInterfaceList GetComponentTypeComponentTemplatePairList();
     }
 }

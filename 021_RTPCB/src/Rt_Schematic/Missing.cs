@@ -522,4 +522,33 @@ namespace Rt_Schematic
             ESCH_BYTE_RT_RTF_LINK = 241,
         }
     }
+
+    /// <summary>
+    /// Robot (server) message ids the schematic engine broadcasts through IRobotManager.SendMessage.
+    /// </summary>
+    public enum ESCH_ServerEvent : ushort
+    {
+        eSERVER_OBJECTHASBEENREGISTERED = 1,
+        eSERVER_INVALOBJ_BEGIN = 2,
+        eSERVER_INVALOBJ_END = 3,
+    }
+
+    /// <summary>
+    /// Status bar sections, passed as the index of DXP.Utils.StatusBarSetState.
+    /// </summary>
+    public static class TStatusSection
+    {
+        public const int eStatusTemporary = -1;
+    }
+
+    /// <summary>
+    /// Message severities, passed as the message class of the workspace messages manager.
+    /// </summary>
+    public enum ESeverity
+    {
+        eInfo = 0,
+        eWarning = 1,
+        eError = 2,
+        eFatal = 3,
+    }
 }

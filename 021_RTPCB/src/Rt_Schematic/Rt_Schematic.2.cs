@@ -416,6 +416,10 @@ namespace Rt_Schematic {
         eSmallSize = eSmall,
         eZero = eZeroSize,
         sMedium = eMedium,
+        eSize_Smallest = eSmall,
+        eLargeSize = eLarge,
+        smGeom = eSmall,
+        ESZ10 = eSmall,
     }
     
     public enum TSourceChangeAction : int {
@@ -547,6 +551,15 @@ namespace Rt_Schematic {
         eBottomCenter = eJustify_BottomCenter,
         eBottomLeft = eJustify_BottomLeft,
         eTextJustify_BottomLeft = 9,
+        eLeftBottom = eJustify_BottomLeft,
+        eCenterBottom = eJustify_BottomCenter,
+        eRightBottom = eJustify_BottomRight,
+        eLeftCenter = eJustify_CenterLeft,
+        eCenterCenter = eJustify_Center,
+        eRightCenter = eJustify_CenterRight,
+        eLeftTop = eJustify_TopLeft,
+        eCenterTop = eJustify_TopCenter,
+        eRightTop = eJustify_TopRight,
     }
     
     public enum TTextVertAnchor : int {

@@ -99,15 +99,6 @@ namespace SCHInterfaces
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IHarnessDefinition
-    {
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string DM_GetState_Entry(int argI);
-        int DM_GetState_EntryCount();
-    }
-
-    [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICommentThreadNote
     {
         Basic.TCoordRect GetState_CollapseButtonRectangle();
@@ -158,5 +149,17 @@ namespace SCHInterfaces
     /// </summary>
     public enum DesignatorCollisionRenamePolicy
     {
+    }
+
+    /// <summary>
+    /// Message ids sent through IRobotManager.SendMessage by schematic objects.
+    /// </summary>
+    public static class IRobotTypes
+    {
+        public enum RobotMessageID : ushort
+        {
+            PartUpdateProcessStart = 15,
+            PartUpdateProcessEnd = 16,
+        }
     }
 }

@@ -491,7 +491,10 @@ namespace DXP
         tcbNo = 0x4,
         tcbCancel = 0x8,
         tcbRetry = 0x10,
-        tcbClose = 0x20
+        tcbClose = 0x20,
+        // Names the callers use for these members.
+        None = tcbNone,
+        Cancel = tcbCancel
     }
 
     [Flags()]
@@ -524,7 +527,14 @@ namespace DXP
         tiError,
         tiInformation,
         tiNotUsed,
-        tiShield
+        tiShield,
+        // Names the callers use for these members.
+        Warning = tiWarning,
+        Information = tiInformation,
+        Critical = tiError,
+        eIconWarning = tiWarning,
+        TD_WARNING_ICON = tiWarning,
+        TD_ERROR_ICON = tiError
     }
     #endregion
 
@@ -541,6 +551,18 @@ namespace DXP
         trButton7 = 8,
         trButton8 = 9,
         trButton9 = 10,
-        trButton10 = 11
+        trButton10 = 11,
+        // Names the callers use for these members.
+        Cancel = trCancel,
+        Ok = trButton1,
+        Yes = trButton1,
+        Button2 = trButton2,
+        CommandButton1 = trButton1,
+        CommandButton2 = trButton2,
+        CommandButton3 = trButton3,
+        AdvertisementLinkClicked = trButton1,
+        eChooseExisting = trButton1,
+        eChooseCustom = trButton2,
+        eChooseDefault = trButton3
     }    
 }

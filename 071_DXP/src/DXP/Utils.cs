@@ -106,7 +106,7 @@ namespace DXP
             return IntPtr.Zero;
         }
 
-        public static void MessageRouterSendCommandToModule(string argProcess, ref string argParameters, IServerDocumentView argDocumentView)
+        public static void MessageRouterSendCommandToModule(string argProcess, ref string argParameters, IServerDocumentView argDocumentView = null)
         {
             StringBuilder lBuiltParameters = new StringBuilder(argParameters);
             Utils.MessageRouterSendCommandToModule(argProcess, lBuiltParameters, argDocumentView);

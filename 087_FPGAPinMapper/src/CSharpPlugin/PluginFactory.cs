@@ -1,4 +1,3 @@
-using FPGA.PinMapper.Interfaces;
 using RT_ClientServerInterface;
 
 namespace CSharpPlugin

@@ -24,7 +24,7 @@ namespace FPGA.PinMapper.Helpers
             return GetDocument(serverDocument)?.DM_Project();
         }
 
-        internal static IProject GetProjectFromPath(string projectPath, bool showErrorIfNotFound)
+        internal static IProject GetProjectFromPath(string projectPath, bool showErrorIfNotFound = false)
         {
             // Uses the project already in the workspace when present, otherwise tries to open it
             // from the path.

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using Melnotro.CsvFile;
 using Melnotro.Dxp.Classes;
 using Melnotro.Dxp.Interfaces;
 using Melnotro.Edp.Interfaces;
 using DXP;
-using FPGA.PinMapper.ExceptionHandling.Exceptions;
 using FPGA.PinMapper.Helpers.Sch;
 using FPGA.PinMapper.Infrastructure;
 using RT_ClientServerInterface;
@@ -18,6 +16,7 @@ using Rt_UnifiedDataModel;
 using RT_Workspace;
 using Rt_PinInfo.Interfaces;
 using Model = FPGA.PinMapper.Model;
+using IComponentInfo = Rt_PinInfo.Interfaces.IComponentInfo;
 
 namespace FPGA.PinMapper.Helpers
 {

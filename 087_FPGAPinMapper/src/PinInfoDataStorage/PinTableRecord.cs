@@ -88,6 +88,10 @@ namespace FPGA.PinMapper.PinInfoDataStorage
             {
                 return Table.GetValue(this, fieldKind);
             }
+            set
+            {
+                Table.SetValue(this, GetField(fieldKind).FieldIndex, value);
+            }
         }
 
         public PinBusInfo BusInfo { get; set; }

@@ -8,10 +8,11 @@ using FPGA.PinMapper.Helpers;
 using FPGA.PinMapper.Infrastructure;
 using FPGA.PinMapper.PinInfoDataStorage;
 using Rt_PinInfo.Interfaces;
+using EnumHelper = Melnotro.Controls.Wpf.EnumHelper;
 
 namespace FPGA.PinMapper.PinReport
 {
-    public struct NetNameDiff
+    public class NetNameDiff
     {
         public Model.Pin Pin { get; set; }
         public string OldNetName { get; set; }

@@ -24,6 +24,7 @@ using Rt_UnifiedDataModel;
 using Rt_Util;
 using RT_Workspace;
 using Rt_PinInfo.Interfaces;
+using TPaintScaleMode = rt_basic.TPaintScaleMode;
 
 namespace FPGA.PinMapper.ServerModule
 {

@@ -1,5 +1,4 @@
 using Melnotro.Controls.Wpf;
-using FPGA.PinMapper.View.ContextMenu;
 using System;
 using System.Windows.Input;
 

@@ -12,8 +12,6 @@ using FPGA.PinMapper.PinReport;
 using FPGA.PinMapper.PinReport.Dialogs;
 using FPGA.PinMapper.PinReport.Exporters;
 using FPGA.PinMapper.Updaters.Sch;
-using FPGA.PinMapper.View.ContextMenuActions;
-using FPGA.PinMapper.View.TabControls.Footprints.Overlays;
 using FPGA.PinMapper.ViewModel.Comparers;
 using FPGA.PinMapper.ViewModel.FpgaInfo;
 using FPGA.PinMapper.ViewModel.SyncStatusSetters;
@@ -27,6 +25,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
+using Component = FPGA.PinMapper.Model.Component;
 
 namespace FPGA.PinMapper.ViewModel
 {

@@ -1,5 +1,5 @@
-using Melnotro.Dxp.rt_basic;
-using Melnotro.Edp.Rt_Schematic;
+using rt_basic;
+using Rt_Schematic;
 
 namespace FPGA.PinMapper.Helpers.Sch
 {

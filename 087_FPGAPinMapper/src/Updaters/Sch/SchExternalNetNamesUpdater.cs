@@ -39,7 +39,7 @@ namespace FPGA.PinMapper.Updaters.Sch
         /// </summary>
         private void SetPinExternalNetName(ISch_Pin sch_pin, string externalNetName)
         {
-            var sch_parameters = GetItems(sch_pin, TIterationDepth.eIterateFirstLevel, TObjectId.Parameter)
+            var sch_parameters = sch_pin.GetItems(TIterationDepth.eIterateFirstLevel, TObjectId.Parameter)
                 .Cast<ISch_Parameter>()
                 .Where(p => StringHelper.SameText("ExternalNetName", p.GetState_Name()))
                 .ToArray();

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using FPGA.PinMapper.ViewModel;
+using FpgaInfo = FPGA.PinMapper.ViewModel.FpgaInfo;
 
 namespace FPGA.PinMapper.WpfView.Converters
 {

@@ -24,7 +24,7 @@ namespace Melnotro.Comments.Helpers
         /// </summary>
         public static bool IsFreeDocumentsProject(this RT_ClientServerInterface.IDXPProject project)
         {
-            RT_ClientServerInterface.IDXPWorkspace dxpWorkSpace = DXP.GlobalVars.DXPWorkSpace;
+            RT_ClientServerInterface.IDXPWorkSpace dxpWorkSpace = DXP.GlobalVars.DXPWorkSpace;
             RT_ClientServerInterface.IDXPProject freeDocumentsProject = dxpWorkSpace.DM_FreeDocumentsProject();
             return project == freeDocumentsProject;
         }

@@ -11,7 +11,7 @@ namespace Melnotro.Dxp.Classes
 {
 	public static class Extensions
 	{
-		public static IEnumerable<T> GetEnumerable<T>(int count, Func<int, T> itemProvider)
+		public static IEnumerable<T> GetEnumerable<T>(this int count, Func<int, T> itemProvider)
 		{
 			// Lazy: items are fetched only when enumerated, so a list that changes before
 			// enumeration yields its later contents.

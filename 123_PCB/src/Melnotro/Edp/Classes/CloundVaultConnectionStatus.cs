@@ -13,6 +13,7 @@ namespace Melnotro.Edp.Classes
 		SessionNotFound,
 		VaultNotFound,
 		VaultDisabled,
-		Connected
+		Connected,
+		PortalUnavailable
 	}
 }

@@ -28,7 +28,7 @@ namespace Melnotro.Edp.Classes
         { }
     }
 
-    public static class VaultExtensions
+    public static partial class VaultExtensions
     {
         public const string ContentVaultGuid = "B7D15EC3-160A-466F-A46C-7801FE6295A7";
 
