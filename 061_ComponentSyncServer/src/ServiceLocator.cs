@@ -4,8 +4,8 @@ using System.Windows.Threading;
 using ComponentSync.Core;
 using DXP;
 using LibraryMigrator.Contracts;
-using LibraryMigrator.Contracts.DataSources;
-using LibraryMigrator.Engine.Contracts;
+// using LibraryMigrator.Contracts.DataSources; -- declared nowhere; none of its types is used
+// using LibraryMigrator.Engine.Contracts; -- declared nowhere; none of its types is used
 using LibraryMigrator.Engine.Interfaces;
 using LibraryMigrator.Engine.Services;
 using Rt_EDMS;

@@ -12,7 +12,7 @@ using Rt_EDesignData;
 
 namespace ComponentSync.Server
 {
-    public class X2Interactor : IX2Interactor
+    public partial class X2Interactor : IX2Interactor
     {
         private readonly ServiceLocator serviceLocator;
 

@@ -175,5 +175,7 @@ namespace PartCatalog.Contracts.Data
         Removed = 2,
         [EnumMember]
         UpdateToInternalId = 3,
+        [EnumMember]
+        Upsert = 4,
     }
 }

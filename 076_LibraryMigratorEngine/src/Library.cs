@@ -1,4 +1,4 @@
-using Melnotro.Dxp.Contracts;
+// using Melnotro.Dxp.Contracts; -- declared nowhere here; none of its types is used
 using Melnotro.Dxp.Interfaces;
 using Melnotro.SupplyChain.Views.Detectors;
 using LibraryMigrator.Contracts;

@@ -14,7 +14,7 @@ using Melnotro.Edp.SupplyChain.Contracts;
 using Melnotro.Edp.SupplyChain.Contracts.PartProviders;
 using Melnotro.SupplyChain.Views;
 using Melnotro.Dxp.Interfaces;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using DXP;
 using LibraryMigrator.Contracts;
 using LibraryMigrator.Contracts.Interfaces;
@@ -34,6 +34,7 @@ using LibraryMigrator.Engine.Violations;
 using RT_ClientServerInterface;
 using RT_IntegratedLibrary;
 using Rt_EDMS;
+using TEDMS_VaultFlag = Rt_EDMS.TEDMS_VaultFlag;
 
 namespace LibraryMigrator.Engine
 {

@@ -11,7 +11,7 @@ using Melnotro.Edp.SupplyChain.Contracts;
 using Melnotro.Edp.SupplyChain.Contracts.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.PartProviders;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Batch;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using DXP;
 using LibraryMigrator.Contracts;
 using LibraryMigrator.Contracts.Interfaces;
@@ -25,7 +25,8 @@ using LibraryMigrator.Engine.ModelManager.Types;
 using LibraryMigrator.Engine.Report;
 using PartCatalog.Contracts;
 using PartCatalog.Contracts.Data;
-using Rt_U2BCommon;
+// using Rt_U2BCommon; -- a host namespace declared nowhere here; none of its types is used
+using ManufacturerPart = Melnotro.Edp.SupplyChain.Contracts.Dto.ManufacturerPart;
 using Utils = LibraryMigrator.Contracts.Utils;
 
 namespace LibraryMigrator.Engine
@@ -2793,9 +2794,9 @@ namespace LibraryMigrator.Engine
                         simBlob.SetExcludedParts(source.ExcludedParts);
 
                         // Every source parameter is copied by name.
-                        foreach (var key in source.Parameters.Keys)
+                        foreach (var parameter in source.Parameters)
                         {
-                            simBlob.SetParameterValueByName(key, source.Parameters[key]);
+                            simBlob.SetParameterValueByName(parameter.Key, parameter.Value);
                         }
 
                         var releaseEntityData = releaseManager.CreateReleaseEntityData();

@@ -8,6 +8,9 @@ namespace LibraryMigrator.Engine
         Undefined,
         Sch,
         Pcb,
-        Simulation
+        Simulation,
+        // Names the callers use for all model libraries.
+        Model = Undefined,
+        NewUnique = Undefined
     }
 }

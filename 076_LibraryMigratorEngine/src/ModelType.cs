@@ -7,6 +7,8 @@ namespace LibraryMigrator.Engine
     {
         Symbol,
         Footprint,
-        Simulation
+        Simulation,
+        // Name the callers use for footprints.
+        PCB3DLib = Footprint
     }
 }

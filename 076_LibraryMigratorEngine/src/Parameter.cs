@@ -6,7 +6,7 @@ namespace LibraryMigrator.Engine
     /// Parameter read from a source library component; Clone copies all three fields into a new
     /// instance.
     /// </summary>
-    public class Parameter : ICloneable
+    public partial class Parameter : ICloneable
     {
         public string Name { get; set; }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Rt_EDMS;
+using Utils = LibraryMigrator.Contracts.Utils;
 using LibraryMigrator.Contracts;
 using LibraryMigrator.Engine.Helpers;
 

@@ -40,7 +40,7 @@ namespace Melnotro.HostStandIn
 
         public RT_LoggerInterfaces.ILogManager GetLogManager()
         {
-            return null;
+            return new LogManager(client);
         }
 
         public RT_NetworkActivityMonitor.INetworkActivityMonitor GetNetworkActivityMonitor()
@@ -65,7 +65,7 @@ namespace Melnotro.HostStandIn
 
         public IUIDialogManager GetUIDialogManager()
         {
-            return new DialogManager(client);
+            return new DialogManager(client, options);
         }
 
         public bool IsMelnotroViewer()
@@ -112,21 +112,26 @@ namespace Melnotro.HostStandIn
 
     /// <summary>
     /// Questions and notices go to the output; nobody is there to answer, so every question is
-    /// answered No (Cancel where there is one).
+    /// answered No (Cancel where there is one), unless the options give the answer to Yes/No
+    /// questions ([Dialogs] ConfirmAnswer=Yes).
     /// </summary>
     public class DialogManager : IUIDialogManager
     {
         private readonly HostClient client;
+        private readonly IniFile options;
 
-        public DialogManager(HostClient client)
+        public DialogManager(HostClient client, IniFile options = null)
         {
             this.client = client;
+            this.options = options;
         }
 
         public bool ConfirmNoYes(string argArgText, string argArgCaption)
         {
-            client.Report("confirm", argArgText + " -> No");
-            return false;
+            string answer;
+            var yes = options != null && options.TryGet("Dialogs", "ConfirmAnswer", out answer) && string.Equals(answer, "Yes", StringComparison.OrdinalIgnoreCase);
+            client.Report("confirm", argArgText + (yes ? " -> Yes" : " -> No"));
+            return yes;
         }
 
         public TDialogResult ConfirmNoYesCancel(string argArgText, string argLCaption)
@@ -276,8 +281,46 @@ namespace Melnotro.HostStandIn
         }
 
         public bool LoggedIn() { return false; }
-        public object Password() { return string.Empty; }
+        public string Password() { return string.Empty; }
         public string PortalSessionHandle() { return string.Empty; }
+        public string UserName() { return string.Empty; }
+    }
+
+    /// <summary>
+    /// The host's log: a plug-in's messages go to the output, marked with the logger's name.
+    /// </summary>
+    public class LogManager : RT_LoggerInterfaces.ILogManager
+    {
+        private readonly HostClient client;
+
+        public LogManager(HostClient client)
+        {
+            this.client = client;
+        }
+
+        public RT_LoggerInterfaces.ILogger CreateLogger(string argValue0)
+        {
+            return new Logger(client, argValue0);
+        }
+
+        private class Logger : RT_LoggerInterfaces.ILogger
+        {
+            private readonly HostClient client;
+            private readonly string name;
+
+            public Logger(HostClient client, string name)
+            {
+                this.client = client;
+                this.name = name;
+            }
+
+            public void Debug(string argMessage) { client.Report("log", name + " debug: " + argMessage); }
+            public void Error(string argMessage) { client.Report("log", name + " error: " + argMessage); }
+            public void Fatal(string argMessage) { client.Report("log", name + " fatal: " + argMessage); }
+            public void Info(string argMessage) { client.Report("log", name + " info: " + argMessage); }
+            public void Trace(string argMessage) { client.Report("log", name + " trace: " + argMessage); }
+            public void Warn(string argMessage) { client.Report("log", name + " warn: " + argMessage); }
+        }
     }
 
     /// <summary>
@@ -306,7 +349,7 @@ namespace Melnotro.HostStandIn
             this.reader = reader;
         }
 
-        public bool AllowedInPreferences(RT_NetworkActivityMonitor.TAllowedNetworkArea argArea, bool argDefault)
+        public bool AllowedInPreferences(RT_NetworkActivityMonitor.Common.TAllowedNetworkArea argArea, bool argDefault)
         {
             return reader.ReadBoolean("NetworkActivity", argArea.ToString(), argDefault);
         }

@@ -15,7 +15,7 @@ namespace Melnotro.HostStandIn
     /// [Servers] of the options file). A server starts on first use: its assembly is loaded and
     /// its entry object created as the real host does it.
     /// </summary>
-    public class HostClient : IClient, IProcessLauncher, IServerSecurity
+    public partial class HostClient : IClient, IProcessLauncher, IServerSecurity
     {
         private static readonly Dictionary<string, string> DefaultDocumentKinds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -108,6 +108,7 @@ namespace Melnotro.HostStandIn
                 }
                 modules.Add(module);
                 Report("server", argName + " started as " + module.GetModuleName());
+                OpenProjectsUnderVersionControl(module);
                 return true;
             }
             catch (Exception e)
@@ -138,14 +139,19 @@ namespace Melnotro.HostStandIn
                 types = e.Types.Where(t => t != null).ToArray();
             }
 
-            var factory = types.Where(t => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && FactoryMethod(t) != null)
-                .OrderBy(t => t.FullName == "CSharpPlugin.PluginFactory" ? 0 : 1).FirstOrDefault();
+            // The host creates CSharpPlugin.PluginFactory by name; other types are looked at only
+            // without one, skipping those that cannot be loaded here (e.g. WPF views under Mono).
+            var factory = assembly.GetType("CSharpPlugin.PluginFactory");
+            if (factory == null || FactoryMethod(factory) == null)
+            {
+                factory = types.Where(t => Loads(() => t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && FactoryMethod(t) != null)).FirstOrDefault();
+            }
             if (factory != null)
             {
                 return FactoryMethod(factory).Invoke(Activator.CreateInstance(factory), new object[] { this }) as IServerModule;
             }
 
-            foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract && typeof(IServerModule).IsAssignableFrom(t)))
+            foreach (var type in types.Where(t => Loads(() => t.IsClass && !t.IsAbstract && typeof(IServerModule).IsAssignableFrom(t))))
             {
                 var constructor = type.GetConstructor(new[] { typeof(IClient) });
                 if (constructor != null)
@@ -154,6 +160,18 @@ namespace Melnotro.HostStandIn
                 }
             }
             return null;
+        }
+
+        private static bool Loads(Func<bool> test)
+        {
+            try
+            {
+                return test();
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
 
         private static MethodInfo FactoryMethod(Type type)
@@ -349,7 +367,16 @@ namespace Melnotro.HostStandIn
                     return null;
                 }
                 var module = GetServerModuleByName(server);
-                document = module.CreateDocument(kind, argFileName);
+                try
+                {
+                    document = module.CreateDocument(kind, argFileName);
+                }
+                catch (Exception e)
+                {
+                    var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                    Report("error", "Server '" + server + "' failed to open " + argFileName + ": " + cause.GetType().Name + ": " + cause.Message);
+                    return null;
+                }
                 if (document == null)
                 {
                     Report("error", "Server '" + server + "' did not open " + argFileName + ".");
@@ -589,7 +616,23 @@ namespace Melnotro.HostStandIn
 
         public IPluginsRegistry GetPluginsRegistry()
         {
-            return null;
+            return new PluginsRegistry(serverFiles, modules);
+        }
+
+        /// <summary>
+        /// The stand-in's security server knows of no subscription.
+        /// </summary>
+        public ISecurityServerManager GetSecurityServerManager()
+        {
+            return new SecurityServerManager();
+        }
+
+        private class SecurityServerManager : ISecurityServerManager
+        {
+            public bool HasActiveSubscription()
+            {
+                return false;
+            }
         }
 
         public string GetProductName()

@@ -11,7 +11,7 @@ namespace Melnotro.HostStandIn
     {
         private const string Usage =
             "Host <plugin.dll> <Server> <Process> [\"Name=Value|Name2=Value2\"] [--options file.ini] [--option Name=Value]... " +
-            "[--server Name=plugin.dll]... [--project file|folder]... [--document path]... [--exit]";
+            "[--server Name=plugin.dll]... [--project file|folder]... [--document path]... [--open path]... [--exit]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -36,6 +36,7 @@ namespace Melnotro.HostStandIn
             string optionsFile = null;
             var exitAtOnce = false;
             var settings = new System.Collections.Generic.List<Action<HostClient, IniFile>>();
+            var opened = new System.Collections.Generic.List<string>();
             for (var i = 0; i < switches.Count; i++)
             {
                 var name = switches[i];
@@ -67,6 +68,9 @@ namespace Melnotro.HostStandIn
                     case "--document":
                         settings.Add((c, o) => c.Workspace.AddFreeDocument(value));
                         break;
+                    case "--open":
+                        opened.Add(value);
+                        break;
                     default:
                         output.WriteLine(Usage);
                         return 64;
@@ -84,6 +88,13 @@ namespace Melnotro.HostStandIn
             if (!client.StartServer(positional[1]))
             {
                 return 2;
+            }
+
+            // Documents named by --open are opened (kind from the file extension) before the
+            // command runs; the last one is the focused document whose view the command gets.
+            foreach (var path in opened)
+            {
+                client.OpenDocument(string.Empty, Path.GetFullPath(path));
             }
 
             var parameters = new StringBuilder(positional.Count > 3 ? positional[3] : string.Empty);

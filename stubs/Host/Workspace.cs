@@ -202,6 +202,11 @@ namespace Melnotro.HostStandIn
         {
             return false;
         }
+
+        public string DM_VaultGUID()
+        {
+            return string.Empty;
+        }
     }
 
     /// <summary>
@@ -316,6 +321,7 @@ namespace Melnotro.HostStandIn
         private readonly List<WorkspaceProject> projects = new List<WorkspaceProject>();
         private readonly WorkspaceProject freeDocuments;
         private readonly MessagesManager messages;
+        private readonly LocalHistoryManager localHistory = new LocalHistoryManager();
         private int newDocumentCount;
 
         public Workspace(HostClient client, IniFile options)
@@ -388,7 +394,7 @@ namespace Melnotro.HostStandIn
 
         public rt_basic.ILocalHistoryManager DM_LocalHistoryManager()
         {
-            return null;
+            return localHistory;
         }
 
         public IDXPMessagesManager DM_MessagesManager()

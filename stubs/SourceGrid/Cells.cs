@@ -17,10 +17,8 @@ namespace SourceGrid.Cells
         void AddController(Controllers.IController controller);
     }
 
-    public class Cell : ICell
+    public class Cell : Virtual.CellVirtual
     {
-        private readonly List<Controllers.IController> controllers = new List<Controllers.IController>();
-
         public Cell()
         {
         }
@@ -37,9 +35,6 @@ namespace SourceGrid.Cells
 
         public object Value { get; set; }
         public virtual string DisplayText => Value?.ToString() ?? "";
-        public Views.IView View { get; set; } = Views.Cell.Default;
-        public Editors.EditorBase Editor { get; set; }
-        public object Tag { get; set; }
         public string ToolTipText { get; set; }
         public int RowSpan { get; set; } = 1;
         public int ColumnSpan { get; set; } = 1;
@@ -54,10 +49,7 @@ namespace SourceGrid.Cells
             Column = column;
         }
 
-        internal IEnumerable<Controllers.IController> Controllers => controllers;
-
-        public void AddController(Controllers.IController controller) => controllers.Add(controller);
-        public T FindController<T>() where T : class, Controllers.IController => controllers.OfType<T>().FirstOrDefault();
+        public T FindController<T>() where T : class, Controllers.IController => Controllers.OfType<T>().FirstOrDefault();
     }
 
     public class CheckBox : Cell
@@ -111,6 +103,8 @@ namespace SourceGrid.Cells.Virtual
         public object Tag { get; set; }
 
         public void AddController(Controllers.IController controller) => controllers.Add(controller);
+
+        internal IEnumerable<Controllers.IController> Controllers => controllers;
     }
 }
 

@@ -39,6 +39,7 @@ namespace RT_ClientServerInterface
         RT_ClientServerInterface.INavigationSystem GetNavigationSystem();
         RT_ClientServerInterface.IOptionsManager GetOptionsManager();
         RT_ClientServerInterface.IPluginsRegistry GetPluginsRegistry();
+        RT_ClientServerInterface.ISecurityServerManager GetSecurityServerManager();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetProductName();
         System.IntPtr GetRealMainWindowHandle();
@@ -260,6 +261,19 @@ namespace RT_ClientServerInterface
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetFileName();
         RT_ClientServerInterface.IServerDocument GetServerDocument();
+
+        /// <summary>Document notification codes by the names the Version Control panel uses.</summary>
+        public static class IDocumentCode
+        {
+            public const int DOC_CLOSING = 2;
+            public const int DOC_ACTIVATED = 3;
+            public const int DOC_FOCUSED = 1;
+            public const int DOC_SAVEASSUCCESS = 4;
+            public const int DOC_SAVING = 10;
+            public const int DOC_NEWDOCUMENT = 36;
+            public const int DOC_READONLYSTATECHANGED = 300;
+            public const int DOC_RESOURCECHANGED = 301;
+        }
     }
 
     [ComVisible(true)]
@@ -267,6 +281,12 @@ namespace RT_ClientServerInterface
     public interface ISystemNotification : INotification
     {
         int GetCode();
+
+        /// <summary>System notification codes by the names the Version Control panel uses.</summary>
+        public static class ISysCode
+        {
+            public const int SYS_PREFERENCESWASSAVED = 1;
+        }
     }
 
     [ComVisible(true)]
@@ -532,6 +552,8 @@ namespace RT_ClientServerInterface
         bool DM_IsActive();
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_IsSharedWithMe();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_VaultGUID();
     }
 
     /// <summary>What the user may do with a managed project on its server.</summary>
@@ -687,9 +709,12 @@ namespace RT_ClientServerInterface
         string GetContentVaultServiceUrl();
         [return: MarshalAs(UnmanagedType.I1)]
         bool LoggedIn();
-        object Password(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Password();
         [return: MarshalAs(UnmanagedType.BStr)]
         string PortalSessionHandle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string UserName();
     }
 
     [ComVisible(true)]
@@ -753,6 +778,16 @@ namespace RT_ClientServerInterface
     public interface INavigationSystem
     {
         void ParseDestinationString([MarshalAs(UnmanagedType.BStr)] string argUrl, [MarshalAs(UnmanagedType.BStr)] ref string argEditorKind, [MarshalAs(UnmanagedType.BStr)] ref string argParameters, [MarshalAs(UnmanagedType.BStr)] ref string argDocumentPath);
+    }
+
+    /// <summary>The host's subscription and licence server.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("CEDEE7F7-C76F-468F-82E6-0EEF5A3D94D7")]
+    public interface ISecurityServerManager
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HasActiveSubscription();
     }
 
     /// <summary>An installed plug-in: where it is and how its start went.</summary>
@@ -851,9 +886,24 @@ namespace RT_ClientServerInterface
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IVCSNotification
     {
-        object GetCode(); // return type not evident from the callers
+        IVCSStatusCode GetCode();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetFileNames();
+
+        /// <summary>What changed for the files a VCS notification lists.</summary>
+        public enum IVCSStatusCode
+        {
+            VCSSTATUSFILE_FILEREVISIONIDCHANGED = 3,
+            VCSSTATUSFILE_FILEREPOSITORYLOCATIONCHANGED = 5,
+            VCSSTATUSFILE_FILEDELETED = 6,
+            VCSSTATUSFILE_FILESTATUSCHANGED = 9,
+        }
+    }
+
+    /// <summary>Codes of VCS notifications, as notification filters take them.</summary>
+    public static class VCSNotification_Codes
+    {
+        public const int eVCSChangedFileStatus = (int)IVCSNotification.IVCSStatusCode.VCSSTATUSFILE_FILESTATUSCHANGED;
     }
 
     public enum TMacroManagerState

@@ -1,8 +1,38 @@
-// The network areas as the Version Control server names them.
+// The network areas the user may allow or deny in the preferences, and sets of them.
+using System.Collections.Generic;
+
 namespace RT_NetworkActivityMonitor.Common
 {
-    public static class TAllowedNetworkArea
+    public enum TAllowedNetworkArea
     {
-        public const RT_NetworkActivityMonitor.TAllowedNetworkArea ana_VCS = RT_NetworkActivityMonitor.TAllowedNetworkArea.ana_VCS;
+        ana_VCS,
+        eAllowedNetworkAreaMelnotroPortal,
+        eAllowedNetworkAreaMelnotroCloud,
+        eAllowedNetworkAreaDataMngServer,
+        eAllowedNetworkAreaBrowser,
+        eAllowedNetworkAreaStandaloneLicSrv,
+        eAllowedNetworkAreaSupplier,
+        eAllowedNetworkAreaNBoardFirmware,
+        eAllowedNetworkAreaUpdateService,
+        eAllowedNetworkAreaCrashReportWinForm,
+        eAllowedNetworkAreaPublish,
+        eAllowedNetworkAreaPIP,
+        DXPAreaEnterprise,
+        DXPAreaEDMS,
+    }
+
+    public class TAllowedNetworkAreas
+    {
+        private readonly List<TAllowedNetworkArea> areas;
+
+        public TAllowedNetworkAreas(params TAllowedNetworkArea[] areas)
+        {
+            this.areas = new List<TAllowedNetworkArea>(areas);
+        }
+
+        public IEnumerable<TAllowedNetworkArea> GetValues()
+        {
+            return areas;
+        }
     }
 }

@@ -9,11 +9,6 @@ namespace RT_NetworkActivityMonitor
     public interface INetworkActivityMonitor
     {
         [return: MarshalAs(UnmanagedType.I1)]
-        bool AllowedInPreferences(RT_NetworkActivityMonitor.TAllowedNetworkArea argAna_VCS, [MarshalAs(UnmanagedType.I1)] bool argValue1);
-    }
-
-    public enum TAllowedNetworkArea
-    {
-        ana_VCS,
+        bool AllowedInPreferences(RT_NetworkActivityMonitor.Common.TAllowedNetworkArea argAna_VCS, [MarshalAs(UnmanagedType.I1)] bool argValue1);
     }
 }

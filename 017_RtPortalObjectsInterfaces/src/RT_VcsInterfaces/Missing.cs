@@ -273,6 +273,7 @@ namespace RT_VcsInterfaces
         eRepositoryLocal = rtInternal,
         VCS_RT_Remote = rtExternal,
         eRepositoryRemote = rtExternal,
+        TFS = 2,
     }
 
     public enum TVcsCommand
@@ -435,6 +436,8 @@ namespace RT_VcsInterfaces
         IVcsRevisions GetRevisions(IVcsProject argVcsProject, [MarshalAs(UnmanagedType.BStr)] string argDocumentPath);
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsVCSActive();
+        /// <summary>Reads the VCS data of the files anew.</summary>
+        void Refresh(RT_VCSFileNames.IVcsFileNames argFileNames);
     }
 
     [ComVisible(true)]
@@ -518,6 +521,8 @@ namespace RT_VcsInterfaces
         IVcsDesignVault GetRegisteredDesignVault(int argIndex);
         void ClearRegisteredDesignVaults();
         RT_ClientServerInterface.IOptionsPage GetOptionPage();
+        /// <summary>The files (and with recursive those of the sub-folders) under the path in the repository.</summary>
+        RT_VCSFileNames.IVcsFileNames ListRepository([MarshalAs(UnmanagedType.BStr)] string argRepositoryAddress, [MarshalAs(UnmanagedType.BStr)] string argPath, [MarshalAs(UnmanagedType.I1)] bool argRecursive);
         /// <summary>The registered vault whose default working copy holds the folder; null if none.</summary>
         IVcsDesignVault DesignVaultForFolder([MarshalAs(UnmanagedType.BStr)] string argFolderPath);
         /// <summary>Replaces the registered vaults by those stored in the provider's section.</summary>

@@ -792,14 +792,18 @@ namespace Rt_EDMS
         Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService();
         Rt_EDMS.IEDMS_Vault GetEnterpriseVault();
         Rt_EDMS.IEDMS_CommentsService GetOrCreateCustomCommentsService([MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argEmpty_);
-        object GetServersSettings(); // return type not evident from the callers
+        IEDMS_ServersSettings GetServersSettings();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetSessionID();
         Rt_EDMS.IEDMS_SettingsService GetSettingsService();
-        object GetShareManager(); // return type not evident from the callers
+        Rt_EDMS.IEDM_ShareManager GetShareManager();
         Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo();
         [return: MarshalAs(UnmanagedType.I1)]
         bool LoginWithUI([MarshalAs(UnmanagedType.BStr)] string argEmpty);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool LoginWithWorkspace([MarshalAs(UnmanagedType.BStr)] string argWorkspaceUrl);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool RefreshSession();
     }
 
     [ComVisible(true)]
@@ -888,6 +892,8 @@ namespace Rt_EDMS
         string GetPassword();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetUserName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDomain();
         [return: MarshalAs(UnmanagedType.I1)]
         bool StrictFeatureAllowed([MarshalAs(UnmanagedType.BStr)] string argValue0);
     }
@@ -904,5 +910,9 @@ namespace Rt_EDMS
     public interface IEDM_ShareManager
     {
         Rt_EDMS.IEDM_Users2Result SearchUsersAsync([MarshalAs(UnmanagedType.BStr)] string argQuery, [MarshalAs(UnmanagedType.I1)] bool argSearchInOrganization, int argMaximumCount, Rt_EDMS.IEDM_AsyncCallback argCallback, Rt_EDMS.IEDM_AsyncContext argContext);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSubjectGUIDByOriginalGUIDWithError([MarshalAs(UnmanagedType.BStr)] string argSession, [MarshalAs(UnmanagedType.BStr)] string argOriginalGuid, [MarshalAs(UnmanagedType.BStr)] out string argErrorCode, [MarshalAs(UnmanagedType.BStr)] out string argErrorMessage);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTokenByAccessLevelWithError([MarshalAs(UnmanagedType.BStr)] string argSession, [MarshalAs(UnmanagedType.BStr)] string argServerId, [MarshalAs(UnmanagedType.BStr)] string argSubjectId, int argAccessLevel, [MarshalAs(UnmanagedType.BStr)] out string argErrorCode, [MarshalAs(UnmanagedType.BStr)] out string argErrorMessage);
     }
 }

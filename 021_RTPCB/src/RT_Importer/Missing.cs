@@ -31,7 +31,7 @@ namespace RT_Catalog2
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IComponentDynamicDataListAsyncResult
+    public interface IComponentDynamicDataListAsyncResult : IPartCatalog2AsyncResult
     {
     }
 
@@ -39,6 +39,7 @@ namespace RT_Catalog2
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPartCatalog2
     {
+        IComponentDynamicDataListAsyncResult GetComponentDynamicDataListAsync([MarshalAs(UnmanagedType.BStr)] string argItemGuids, TDynamicDataParameterList argParameters, [MarshalAs(UnmanagedType.I1)] bool argForceRefresh, IPartCatalog2AsyncCallback argCallback);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace RT_LibraryInterface
         [return: MarshalAs(UnmanagedType.BStr)]
         string FindComponentLibraryPath(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] string argLibraryIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId);
         [return: MarshalAs(UnmanagedType.I1)]
-        bool FindComponentSymbol(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] string argLibIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemID, out object argLibraryPath, out object argLibraryItemName);
+        bool FindComponentSymbol(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] string argLibIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemID, [MarshalAs(UnmanagedType.BStr)] out string argLibraryPath, [MarshalAs(UnmanagedType.BStr)] out string argLibraryItemName);
         [return: MarshalAs(UnmanagedType.I1)]
         bool FindLibraryInformation(RT_Library.TLibIdentifierKind argELibIdentifierKindIntegratedLibrary, [MarshalAs(UnmanagedType.BStr)] string argLibraryIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId, [MarshalAs(UnmanagedType.BStr)] out string argLibSourcePath, [MarshalAs(UnmanagedType.BStr)] out string argDbtableName);
         [return: MarshalAs(UnmanagedType.BStr)]

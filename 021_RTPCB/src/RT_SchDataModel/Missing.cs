@@ -382,6 +382,7 @@ namespace RT_SchDataModel
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISchDataDocument : ISchDataContainer, ISchDataObject
     {
+        Rt_Schematic.TUnit GetDisplayUnit();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GenerateUniqueId();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -744,7 +745,7 @@ namespace RT_SchDataModel
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetCoord(ref int argTemp, Rt_Schematic.TUnit argValue1, [MarshalAs(UnmanagedType.BStr)] string argValue2);
         Rt_Schematic.TFileKind GetFileKindFromFileName([MarshalAs(UnmanagedType.BStr)] string argFilePath);
-        object GetHarnessNetFromHarnessNetObject(Rt_Schematic.ISch_GraphicalObject argThis);
+        RT_Workspace.INet GetHarnessNetFromHarnessNetObject(Rt_Schematic.ISch_GraphicalObject argThis);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetNetNameForObject(Rt_Schematic.ISch_GraphicalObject argConnectedObject);
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -1183,55 +1184,63 @@ namespace RT_SchDataModel
         v05 = 28,
     }
 
+    /// <summary>
+    /// How far a data iterator descends: the first level (direct children) only, all levels, or
+    /// all levels below containers that pass the filters. The callers' many spellings are
+    /// aliases of these by meaning; ifheNone is kept apart for the ISch_Iterator "no depth"
+    /// setting and, like every non-recursive value, iterates the direct children.
+    /// </summary>
     public enum TLookupDepth
     {
-        LD_ChildAll = 0,
-        LOOKUP_Simple = 1,
-        PartEx = 2,
-        RETURN_THIS_OBJECT = 3,
-        RootUnderPort = 4,
-        This = 5,
-        cSchDataLookupDepthOne = 6,
-        cSchDataLookupDepthThree = 7,
-        eAllChildren = 8,
-        eAllOwners = 9,
-        eAnyChild = 10,
-        eChildObjects = 11,
-        eChildren = 12,
-        eDIRECT = 13,
-        eDepGetImmediateChildren = 14,
-        eDepLookIntoChildObject = 15,
-        eDepthEqualsOne = 16,
-        eDepthWhole = 17,
-        eDirectChildren = 18,
-        eExcludeRecursiveOwner = 19,
-        eFILTERED = 20,
-        eImmediateChildren = 21,
-        eLD_Children = 22,
-        eLD_DirectedChildren = 23,
-        eLegacy_OnlyImmediateChildren = 24,
-        eLookDepthChild = 25,
-        eLookDepthCurrent = 26,
-        eLookIn = 27,
-        eLookupAllLevels = 28,
-        eLookupChildren = 29,
-        eLookupDeep = 30,
-        eLookupDepth_All = 31,
-        eLookupDepth_Children = 32,
-        eLookupDepth_DirectChildrenOnly = 33,
-        eLookupFilteredLevels = 34,
-        eLookupFirstLevel = 35,
-        eLookupTopLevel = 36,
-        eOnlyImmediateChildren = 37,
-        eRECURSIVE = 38,
-        eSelf = 39,
-        eSimpleChildren = 40,
-        eThisObject = 41,
-        eTopLevel = 42,
-        ifheAll = 43,
-        ifheNone = 44,
-        ifheOne = 45,
-        smDefault = 46,
+        eLookupFirstLevel = 0,
+        eLookupAllLevels = 1,
+        eLookupFilteredLevels = 2,
+        ifheNone = 3,
+        // Names the callers use for these members.
+        cSchDataLookupDepthOne = eLookupFirstLevel,
+        cSchDataLookupDepthThree = eLookupFirstLevel,
+        eAllChildren = eLookupAllLevels,
+        eAllOwners = eLookupFirstLevel,
+        eAnyChild = eLookupFirstLevel,
+        eChildObjects = eLookupFirstLevel,
+        eChildren = eLookupFirstLevel,
+        eDepGetImmediateChildren = eLookupFirstLevel,
+        eDepLookIntoChildObject = eLookupAllLevels,
+        eDepthEqualsOne = eLookupFirstLevel,
+        eDepthWhole = eLookupAllLevels,
+        eDIRECT = eLookupFirstLevel,
+        eDirectChildren = eLookupFirstLevel,
+        eExcludeRecursiveOwner = eLookupFirstLevel,
+        eFILTERED = eLookupFilteredLevels,
+        eImmediateChildren = eLookupFirstLevel,
+        eLD_Children = eLookupFirstLevel,
+        eLD_DirectedChildren = eLookupFirstLevel,
+        eLegacy_OnlyImmediateChildren = eLookupFirstLevel,
+        eLookDepthChild = eLookupFirstLevel,
+        eLookDepthCurrent = eLookupFirstLevel,
+        eLookIn = eLookupFirstLevel,
+        eLookupChildren = eLookupFirstLevel,
+        eLookupDeep = eLookupAllLevels,
+        eLookupDepth_All = eLookupAllLevels,
+        eLookupDepth_Children = eLookupFirstLevel,
+        eLookupDepth_DirectChildrenOnly = eLookupFirstLevel,
+        eLookupTopLevel = eLookupFirstLevel,
+        eOnlyImmediateChildren = eLookupFirstLevel,
+        eRECURSIVE = eLookupAllLevels,
+        eSelf = eLookupFirstLevel,
+        eSimpleChildren = eLookupFirstLevel,
+        eThisObject = eLookupFirstLevel,
+        eTopLevel = eLookupFirstLevel,
+        ifheAll = eLookupAllLevels,
+        ifheOne = eLookupFirstLevel,
+        LD_ChildAll = eLookupAllLevels,
+        LOOKUP_Simple = eLookupFirstLevel,
+        PartEx = eLookupFirstLevel,
+        RETURN_THIS_OBJECT = eLookupFirstLevel,
+        RootUnderPort = eLookupFirstLevel,
+        smDefault = eLookupFirstLevel,
+        This = eLookupFirstLevel,
+        eIterateSubPrims = eLookupAllLevels,
     }
 
     public enum TSerializerType

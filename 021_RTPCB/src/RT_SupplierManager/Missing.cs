@@ -29,7 +29,8 @@ namespace RT_SupplierManager
     {
         double ConvertCurrency(double argFromDouble, [MarshalAs(UnmanagedType.BStr)] string argSourceCurrency, [MarshalAs(UnmanagedType.BStr)] string argTargetCurrency);
         void FillCurrencyList(object argResult);
-        object GetSuggestedKeywordParameter(int argI); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSuggestedKeywordParameter(int argI);
         int GetSuggestedKeywordParameterCount();
     }
 }

@@ -96,6 +96,7 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IProject : IDMObject
     {
+        RT_Workspace.INetInfo DM_NetInfoByName([MarshalAs(UnmanagedType.BStr)] string argNetName);
         void DM_AddControlPanel([MarshalAs(UnmanagedType.BStr)] string argValue0);
         void DM_AddGeneratedDocument([MarshalAs(UnmanagedType.BStr)] string argFileName);
         void DM_AddOrSetUniqueIdMapping([MarshalAs(UnmanagedType.BStr)] string argSchHandle, [MarshalAs(UnmanagedType.BStr)] string argUniqueIdMappingValue);
@@ -193,6 +194,8 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWorkspace
     {
+        RT_ClientServerInterface.IDXPMessagesManager DM_MessagesManager();
+        void DM_PromptForDefaultPcbType([MarshalAs(UnmanagedType.BStr)] ref string argDefaultPcbType);
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_CheckoutManagedProject([MarshalAs(UnmanagedType.BStr)] string argManagedProjectGuid, [MarshalAs(UnmanagedType.BStr)] string argAssemblyRevisionGuid, [MarshalAs(UnmanagedType.BStr)] out string argManagedProjectPath);
         void DM_CloseProject([MarshalAs(UnmanagedType.BStr)] string argSourceAbsolutePath);
@@ -541,5 +544,18 @@ namespace RT_Workspace
         string GetValue();
         void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
         void SetValue([MarshalAs(UnmanagedType.BStr)] string argValue);
+    }
+
+    /// <summary>
+    /// A project that edits parameter and component variations for a physical sheet in a form.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IProjectProperties
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_RunComponentVariationForm(Rt_Schematic.ISch_Component argComponent, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_RunParameterVariationForm(Rt_Schematic.ISch_Parameter argParameter, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
     }
 }

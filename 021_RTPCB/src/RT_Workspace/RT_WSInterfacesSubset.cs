@@ -801,7 +801,7 @@ namespace RT_Workspace
         eVariation_Alternate,
         // Names the callers use for these members.
         AlternatePart = 3,
-        Fitted = eVariation_NotFitted,
+        Fitted = eVariation_None,
         NotFitted = eVariation_NotFitted,
         TVK_DifferentPart = 4,
         TVK_NotFitted = eVariation_NotFitted,

@@ -318,6 +318,7 @@ namespace Rt_Schematic
     public interface ISch_ServerInterface
     {
         Rt_Schematic.ISch_Lib CreateSchLibraryWrapped();
+        Rt_Schematic.ISch_Document GetCurrentSchDocument();
         void DestroySchLibrary(ref Rt_Schematic.ISch_Lib argSchLibrary);
         void DestroySchObject(ref Rt_Schematic.ISch_BasicContainer argOtherContainer);
         void DisableScrapCompile();

@@ -628,13 +628,13 @@ namespace Rt_Schematic {
         
         eMetric = 1,
         // Names the callers use for these members.
-        Mils = 2,
+        Mils = eImperial,
         cusImperial = eImperial,
         eUnitImperial = eImperial,
         eUnitMetric = eMetric,
         eUnitSystem_Imperial = eImperial,
         eUnitSystem_Metric = eMetric,
-        eUnitSystem_mils = 3,
+        eUnitSystem_mils = eImperial,
     }
     
     public enum TUpdatePartTarget : int {

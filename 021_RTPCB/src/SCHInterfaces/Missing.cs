@@ -43,7 +43,7 @@ namespace SCHInterfaces
         bool GetState_SnapGridOn();
         int GetState_SnapGridSize();
         int GetState_VerticalSysFontId();
-        Basic.TCoordRect GetState_VirtualRect();
+        Rt_Schematic.TMyRect GetState_VirtualRect();
         void GetStringMaxMin(rt_basic.TLocation argEdgeLocation1, [MarshalAs(UnmanagedType.BStr)] string argStringblock, int argValue2, ref Basic.TCoordRect argRect);
         void HidePopupHint();
         [return: MarshalAs(UnmanagedType.I1)]

@@ -21,7 +21,7 @@ namespace ComponentSync.Server.ServerDocument
 
         private int beingClosedCalledTimes = 0;
 
-        private readonly IAnalyticsMonitor analyticsMonitor = Utility.GetAnalyticMonitor();
+        private readonly IAnalyticsMonitor analyticsMonitor = ComponentSync.Core.Utility.GetAnalyticMonitor();
 
         public ComponentSyncServerDocument(IServerModule argServerModule, string kind, string fileName)
             : base(argServerModule, kind, fileName)

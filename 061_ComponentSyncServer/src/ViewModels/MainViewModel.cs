@@ -1,5 +1,6 @@
 using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.Dialogs;
+using MessageBox = Melnotro.Controls.Wpf.MessageBox;
 using ComponentSync.Core.Configuration;
 using ComponentSync.Core.Schedule;
 using ComponentSync.Server.Mapping;

@@ -533,6 +533,8 @@ namespace DXP
         Information = tiInformation,
         Critical = tiError,
         eIconWarning = tiWarning,
+        eWarning = tiWarning,
+        Error = tiError,
         TD_WARNING_ICON = tiWarning,
         TD_ERROR_ICON = tiError
     }
@@ -558,6 +560,7 @@ namespace DXP
         Yes = trButton1,
         Button2 = trButton2,
         CommandButton1 = trButton1,
+        CommandLink1 = trButton1,
         CommandButton2 = trButton2,
         CommandButton3 = trButton3,
         AdvertisementLinkClicked = trButton1,

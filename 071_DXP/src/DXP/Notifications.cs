@@ -109,6 +109,10 @@ namespace DXP
     [ClassInterface(ClassInterfaceType.None)]
     public class SystemNotification : BaseNotification, ISystemNotification
     {
+        // Names the callers use for these codes.
+        public const int SERVER_CONNECTED = NotificationCode.SystemNotificationCode.DXPServerConnected;
+        public const int SERVER_DISCONNECTED = NotificationCode.SystemNotificationCode.DXPServerDisconnected;
+
         public SystemNotification(int argCode) : base(NotificationType.SystemNotification, argCode, null)
         {
         }

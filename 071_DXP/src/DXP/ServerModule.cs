@@ -46,6 +46,12 @@ namespace DXP
             get { return documents.Count; }
         }
 
+        /// <summary>The server name the module was created with.</summary>
+        public string ModuleName
+        {
+            get { return moduleName; }
+        }
+
         #region Overridables
 
         protected virtual void InitializeCommands()

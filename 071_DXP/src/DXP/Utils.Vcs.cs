@@ -4,6 +4,12 @@ namespace DXP
 {
     public static partial class Utils
     {
+        /// <summary>Runs "Server:Process" in the current view; results come back in the parameters.</summary>
+        public static void RunCommand(string argIdString, ref string argParameters)
+        {
+            MessageRouterSendCommandToModule(argIdString, ref argParameters, GlobalVars.Client.GetCurrentView());
+        }
+
         /// <summary>Runs "Server:Process" with the parameters and no view.</summary>
         public static void MessageRouterSendCommandToModule(string process, string parameters)
         {

@@ -508,7 +508,7 @@ namespace LibraryMigrator.Engine.Helpers
 			return fullComponentTypeName.Trim(new char[] { ' ', '\\' });
 		}
 
-		public static string GetRootFolder(string folderPath)
+		public static string GetRootFolder(this string folderPath)
 		{
 			int separatorIndex = folderPath.IndexOf("\\");
 			if (separatorIndex == -1)
@@ -553,12 +553,7 @@ namespace LibraryMigrator.Engine.Helpers
 
 		public static TaskDialogResult RunTaskDialog(string title, string instruction, List<string> optionList, TaskDialogIcon icon)
 		{
-			return DXP.Utils.RunTaskDialog(
-				defaultButtonText: string.Empty,
-				title: title,
-				instruction: instruction,
-				optionList: optionList,
-				icon: icon);
+			return DXP.Utils.RunTaskDialog(title, instruction, string.Empty, optionList, icon);
 		}
 
 		public static string GetComponentTemplateNamingScheme(ILibrary library)

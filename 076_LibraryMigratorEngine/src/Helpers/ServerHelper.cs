@@ -415,7 +415,7 @@ namespace LibraryMigrator.Engine.Helpers
                 return new VaultHelperService().GetVaultByGUID(preferredVaultGUID);
             }
 
-            return DXP.Edms.GetDxpServerManager().GetEnterpriseVault();
+            return DXP.Edms.GetDxpServerManager()?.GetEnterpriseVault();
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace LibraryMigrator.Engine.Helpers
                 return null;
             }
 
-            return DXP.Edms.GetDxpServerManager().GetSettingsService();
+            return DXP.Edms.GetDxpServerManager()?.GetSettingsService();
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Rt_EDMS;
 
 namespace LibraryMigrator.Engine.Helpers
 {
-    public static class VaultExtensions
+    public static partial class VaultExtensions
     {
         private static readonly TEDMS_VaultFlags EmptyRequestFlagSet = new TEDMS_VaultFlags(0);
 

@@ -14,7 +14,7 @@ namespace LibraryMigrator.Engine.Interfaces
     /// </summary>
     public interface IServerDataProvider
     {
-        void Initialize(IPartProvider partProvider);
+        void Initialize(IPartProvider partProvider = null);
 
         IEDMS_Vault Vault { get; }
         
@@ -42,7 +42,7 @@ namespace LibraryMigrator.Engine.Interfaces
 
         IEnumerable<ComponentTypeTreeItem> GetComponentTypes();
 
-        IEnumerable<(string Name, string Guid)> GetComponentTypesFlat();
+        IEnumerable<(string Value, string DisplayName)> GetComponentTypesFlat();
 
         IULB_Tag AddComponentTypeTag(string componentTypeTagName, string parentComponentTypeTagGuid);
 

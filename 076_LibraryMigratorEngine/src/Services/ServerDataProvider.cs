@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Melnotro.Dxp.Classes;
 using Melnotro.Edp.SupplyChain.Contracts.PartProviders;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using DXP;
 using LibraryMigrator.Contracts;
 using LibraryMigrator.Engine.Helpers;
@@ -14,6 +14,7 @@ using rt_basic;
 using RT_InterfaceListAdapter;
 using Rt_ComponentLibrary;
 using Rt_EDMS;
+using TEDMS_VaultFlag = Rt_EDMS.TEDMS_VaultFlag;
 using Utils = LibraryMigrator.Contracts.Utils;
 
 namespace LibraryMigrator.Engine.Services
@@ -45,7 +46,7 @@ namespace LibraryMigrator.Engine.Services
         private IReadOnlyList<ManufacturerInfo> manufacturerInfoList; // List of available manufacturers in Melnotro account
         private Dictionary<string, IReadOnlyList<string>> manufacturerAliasNameCache = new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase); // (manufacturerName, list of aliases)
 
-        public void Initialize(IPartProvider partProvider)
+        public void Initialize(IPartProvider partProvider = null)
         {
             this.partProvider = partProvider;
 

@@ -47,7 +47,7 @@ namespace LibraryMigrator.Engine.Violations
         /// <summary>
         /// Initializes a new instance of the ViolationComponentDatasheetNotFound class by a datasheet location, a component and error level.
         /// </summary>
-        public ViolationComponentDatasheetNotFound(string location, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentDatasheetNotFound(string location, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.location = location;
         }

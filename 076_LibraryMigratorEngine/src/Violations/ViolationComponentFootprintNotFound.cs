@@ -70,7 +70,7 @@ namespace LibraryMigrator.Engine.Violations
         /// <summary>
         /// Initializes a new instance of the ViolationComponentFootprintNotFound class by a model and error level.
         /// </summary>
-        public ViolationComponentFootprintNotFound(string name, string location, bool installRequired, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentFootprintNotFound(string name, string location, bool installRequired, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             Name = name;
             Location = location;

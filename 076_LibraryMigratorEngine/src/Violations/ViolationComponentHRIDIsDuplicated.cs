@@ -22,7 +22,7 @@ namespace LibraryMigrator.Engine.Violations
 
         public override string ShortDescription => "Component HRID is duplicated.";
 
-        public ViolationComponentHRIDIsDuplicated(ServerComponent component, ServerComponent originalComponent, ViolationLevel? level)
+        public ViolationComponentHRIDIsDuplicated(ServerComponent component, ServerComponent originalComponent, ViolationLevel? level = null)
             : base(component, level)
         {
             this.originalComponent = originalComponent;

@@ -13,6 +13,6 @@ namespace LibraryMigrator.Engine.Violations
         public override string Description => $"{Component.Name} component HRID is empty.";
         public override string ShortDescription => "Component HRID is empty.";
 
-        public ViolationComponentHRIDIsEmpty(ServerComponent component, ViolationLevel? level) : base(component, level) { }
+        public ViolationComponentHRIDIsEmpty(ServerComponent component, ViolationLevel? level = null) : base(component, level) { }
     }
 }

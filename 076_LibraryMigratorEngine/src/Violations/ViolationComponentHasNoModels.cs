@@ -13,6 +13,6 @@ namespace LibraryMigrator.Engine.Violations
         public override string Description => $"Component {Component.Name} must have at least one schematic symbol or footprint.";
         public override string ShortDescription => "Component has no models.";
 
-        public ViolationComponentHasNoModels(ServerComponent component, ViolationLevel? level) : base(component, level) { }
+        public ViolationComponentHasNoModels(ServerComponent component, ViolationLevel? level = null) : base(component, level) { }
     }
 }

@@ -17,7 +17,7 @@ namespace LibraryMigrator.Engine.Violations
         public override string Description => $"{parameter.Name} required parameter value in component {Component.Name} is empty.";
         public override string ShortDescription => "Required parameter value is empty.";
 
-        public ViolationComponentRequiredParameterValueIsEmpty(ServerParameter parameter, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentRequiredParameterValueIsEmpty(ServerParameter parameter, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.parameter = parameter;
         }

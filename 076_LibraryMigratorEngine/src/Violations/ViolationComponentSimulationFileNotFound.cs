@@ -15,7 +15,7 @@ namespace LibraryMigrator.Engine.Violations
         public override string Description => $"Simulation model file {location} is not found.";
         public override string ShortDescription => "Component simulation file is not found.";
 
-        public ViolationComponentSimulationFileNotFound(string location, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentSimulationFileNotFound(string location, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.location = location;
         }

@@ -31,7 +31,7 @@ namespace LibraryMigrator.Engine.Violations
         }
         public override string ShortDescription => "Component symbol is not found.";
 
-        public ViolationComponentSymbolNotFound(string name, string location, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentSymbolNotFound(string name, string location, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.name = name;
             this.location = location;

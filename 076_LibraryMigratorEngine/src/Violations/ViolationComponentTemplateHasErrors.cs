@@ -15,7 +15,7 @@ namespace LibraryMigrator.Engine.Violations
         public override string Description => $"Component template has errors: {templateErrors}.";
         public override string ShortDescription => "Component template has errors.";
 
-        public ViolationComponentTemplateHasErrors(string templateErrors, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentTemplateHasErrors(string templateErrors, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.templateErrors = templateErrors;
         }

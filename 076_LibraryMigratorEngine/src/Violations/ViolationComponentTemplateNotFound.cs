@@ -27,7 +27,7 @@ namespace LibraryMigrator.Engine.Violations
 
         public override string ShortDescription => "Component template is not found.";
 
-        public ViolationComponentTemplateNotFound(string templateName, ServerComponent component, ViolationLevel? level) : base(component, level)
+        public ViolationComponentTemplateNotFound(string templateName, ServerComponent component, ViolationLevel? level = null) : base(component, level)
         {
             this.templateName = templateName;
         }

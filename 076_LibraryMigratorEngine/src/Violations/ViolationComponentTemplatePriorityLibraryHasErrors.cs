@@ -17,7 +17,7 @@ namespace LibraryMigrator.Engine.Violations
         public override string ShortDescription => "Component template library has errors.";
 
         public ViolationComponentTemplatePriorityLibraryHasErrors(string libraryError, ComponentTemplate componentTemplate,
-            ViolationLevel? level) : base(componentTemplate, level)
+            ViolationLevel? level = null) : base(componentTemplate, level)
         {
             this.libraryError = libraryError;
         }

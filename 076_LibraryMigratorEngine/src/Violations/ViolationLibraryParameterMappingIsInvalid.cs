@@ -18,7 +18,7 @@ namespace LibraryMigrator.Engine.Violations
 
         public override string Description => $"Parameter mapping in library {Library.Name} has error: {description}";
 
-        public ViolationLibraryParameterMappingIsInvalid(string description, ILibrary library, ViolationLevel? level) : base(library, level)
+        public ViolationLibraryParameterMappingIsInvalid(string description, ILibrary library, ViolationLevel? level = null) : base(library, level)
         {
             this.description = description;
         }

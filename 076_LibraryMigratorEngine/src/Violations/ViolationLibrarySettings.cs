@@ -18,7 +18,7 @@ namespace LibraryMigrator.Engine.Violations
         /// </summary>
         public override string Description => description;
 
-        public ViolationLibrarySettings(string description, ILibrary library, ViolationLevel? level) : base(library, level)
+        public ViolationLibrarySettings(string description, ILibrary library, ViolationLevel? level = null) : base(library, level)
         {
             this.description = description;
         }

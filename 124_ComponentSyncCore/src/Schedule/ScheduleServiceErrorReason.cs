@@ -8,6 +8,10 @@ namespace ComponentSync.Core.Schedule
 		MoreThanOneTask,
 		IncompatibleTask,
 		PasswordIncorrect,
-		Unexpected
+		Unexpected,
+		// Names the callers use for these members.
+		HigherThanSupportedDailyAndWeeklyTaskIsFound = MoreThanOneTask,
+		IncompatibleDailyAndWeeklyTaskIsFound = IncompatibleTask,
+		PasswordIsIncorrect = PasswordIncorrect
 	}
 }

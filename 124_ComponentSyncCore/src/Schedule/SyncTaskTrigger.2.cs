@@ -21,13 +21,18 @@ namespace ComponentSync.Core.Schedule
 	public enum SyncTaskExecutionType
 	{
 		RunOnlyIfUserLoggedOn,
-		RunIfUserLoggedOnAndNot
+		RunIfUserLoggedOnAndNot,
+		// Names the callers use for these members.
+		RequiresPersonLoggedIn = RunOnlyIfUserLoggedOn,
+		RegardlessIfPersonLoggedIn = RunIfUserLoggedOnAndNot
 	}
 
 	public enum SyncTaskTrigger
 	{
 		Daily,
 		Weekly,
-		OnLogon
+		OnLogon,
+		// Name the callers use for this member.
+		Logon = OnLogon
 	}
 }

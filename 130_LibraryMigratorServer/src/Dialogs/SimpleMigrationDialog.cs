@@ -1,5 +1,6 @@
 using LibraryMigrator.Server.Services.Interfaces;
 using LibraryMigrator.Server.ViewModels.Interfaces.Views;
+using LibraryMigrator.Server.ViewModels;
 using LibraryMigrator.Server.ViewModels.SimpleMigration;
 using System;
 

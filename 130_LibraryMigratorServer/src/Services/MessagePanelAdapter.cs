@@ -44,7 +44,7 @@ namespace LibraryMigrator.Server.Services
                 // The level's description in brackets is the message class; the icon is picked
                 // from the same level.
                 string classText = $"[{message.Level.ToDescription()}]";
-                int imageIndex = DXP.Utils.GetImageIndexByErrorLevel(message.Level);
+                int imageIndex = DXP.Utils.GetImageIndexByErrorLevel(message.Level.ToErrorLevel());
                 this.dxpMessagesManager.AddMessage(classText, message.Text, nameof(LibraryMigrator), message.EntityName, string.Empty, string.Empty, imageIndex, false, string.Empty, string.Empty);
             }
             this.dxpMessagesManager.EndUpdate();

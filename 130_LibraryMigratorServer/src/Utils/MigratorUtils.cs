@@ -14,7 +14,7 @@ namespace LibraryMigrator.Server.Utils
     {
         #region Public methods
 
-        public static List<Services.Interfaces.ViolationMessageDto> GetViolations(Engine.Interfaces.ILibraryMigratorService migrator)
+        public static List<Services.Interfaces.ViolationMessageDto> GetViolations(this Engine.Interfaces.ILibraryMigratorService migrator)
         {
             // Migrator-level violations carry a fixed entity name, since there is no library or
             // component to name.

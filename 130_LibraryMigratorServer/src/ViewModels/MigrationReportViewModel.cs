@@ -47,7 +47,7 @@ namespace LibraryMigrator.Server.ViewModels
 				throw new ArgumentNullException(nameof(migrationResult));
 			}
 
-			ResultKind = migrationResult.IsSucceed ? OperationResultKind.Success : OperationResultKind.Error;
+			ResultKind = migrationResult.IsSucceed ? OperationResultKind.Success : OperationResultKind.Failure;
 			StatusMessage = migrationResult.IsSucceed ? SuccessMessage : FailureMessage;
 			Details = BuildDetails(migrationResult);
 		}

@@ -11,6 +11,7 @@ using LibraryMigrator.Infrastructure.InversionOfControl;
 using LibraryMigrator.Server.Utils;
 using LibraryMigrator.Server.ViewModels.SimpleMigration;
 using static System.IO.Path;
+using TaskDialogIcon = DXP.TaskDialogIcon;
 
 namespace LibraryMigrator.Server.ViewModels
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Melnotro.Controls.Wpf;
 using LibraryMigrator.Server.ViewModels.Interfaces.Views;
 using DragEventArgs = System.Windows.DragEventArgs;
+using Window = Melnotro.Controls.Wpf.Window;
 
 namespace LibraryMigrator.Server.Views
 {

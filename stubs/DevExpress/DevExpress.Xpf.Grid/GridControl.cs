@@ -219,7 +219,7 @@ namespace DevExpress.Xpf.Grid
 
         protected virtual DataProviderBase CreateDataProvider() => new GridDataProvider(this);
 
-        public static bool IsGroupRowHandle(int rowHandle) => rowHandle < 0 && rowHandle != InvalidRowHandle;
+        public bool IsGroupRowHandle(int rowHandle) => rowHandle < 0 && rowHandle != InvalidRowHandle;
 
         public bool IsGroupRowExpanded(int rowHandle) => expandedGroupRows.Contains(rowHandle);
 

@@ -10,19 +10,33 @@ namespace DevExpress.Xpf.Grid
     public enum TableViewHitTest { None, DataArea, Row, RowCell, RowIndicator, IndicatorRowCell, ColumnHeader, ColumnHeaderPanel, HeaderPanel, VarHeaderLeft, VarHeaderRight, GroupPanel }
     public enum TreeListViewHitTest { None, DataArea, Row, RowCell, RowIndent, ColumnButton, ColumnHeader, ColumnHeaderPanel, ExpandButton }
 
+    /// <summary>A row handle as rows carry it; converts to and from its integer value.</summary>
+    public class RowHandle
+    {
+        public RowHandle(int value) { Value = value; }
+        public int Value { get; }
+        public static implicit operator RowHandle(int value) => new RowHandle(value);
+        public static implicit operator int(RowHandle handle) => handle.Value;
+    }
+
     public class RowData : DependencyObject
     {
         public object Row { get; set; }
-        public int RowHandle { get; set; }
+        public RowHandle RowHandle { get; set; }
         public DataViewBase View { get; set; }
         public IList<GridCellData> CellData { get; } = new List<GridCellData>();
     }
 
-    public class GridCellData : DependencyObject
+    /// <summary>Data of one column of a row element.</summary>
+    public class GridColumnData : DependencyObject
+    {
+        public ColumnBase Column { get; set; }
+    }
+
+    public class GridCellData : GridColumnData
     {
         public RowData RowData { get; set; }
         public object Row => RowData?.Row;
-        public ColumnBase Column { get; set; }
         public object Value { get; set; }
         public DataViewBase View => Column?.View ?? RowData?.View;
 

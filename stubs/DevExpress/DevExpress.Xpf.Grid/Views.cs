@@ -90,6 +90,15 @@ namespace DevExpress.Xpf.Grid
             HideEditor();
         }
 
+        /// <summary>Posts the active editor's value and closes it; false when the value did not validate.</summary>
+        public bool CommitEditing()
+        {
+            PostEditor();
+            if (ActiveEditor != null && !ActiveEditor.DoValidate()) return false;
+            HideEditor();
+            return true;
+        }
+
         public void HideEditor()
         {
             var editor = ActiveEditor;

@@ -3,8 +3,8 @@ namespace LibraryMigrator.Engine.ModelManager.Types
 	using System.Collections.Generic;
 	using System.Linq;
 	using Contracts;
-	using Core.SchDocument;
-	using RT_CommonTypes.Symbol;
+	// using Core.SchDocument; -- declared nowhere here; none of its types is used
+	// using RT_CommonTypes.Symbol; -- a host namespace declared nowhere here; none of its types is used
 
 	/// <summary>
 	/// A symbol, footprint or simulation model collected from one or more source libraries, with

@@ -3,8 +3,8 @@ using System.Windows.Input;
 using Melnotro.Controls.Wpf;
 using LibraryMigrator.Contracts;
 using LibraryMigrator.Contracts.Interfaces;
-using LibraryMigrator.Server.Model;
-using LibraryMigrator.Server.ViewModels.InitialSelection;
+// using LibraryMigrator.Server.Model; -- declared nowhere; none of its types is used
+// using LibraryMigrator.Server.ViewModels.InitialSelection; -- declared nowhere; none of its types is used
 
 namespace LibraryMigrator.Server.ViewModels.AdvancedMigration.Preview
 {
@@ -114,7 +114,7 @@ namespace LibraryMigrator.Server.ViewModels.AdvancedMigration.Preview
         {
             // Changes types only when the user confirms a choice and a table comes back. A
             // cancelled dialog or a null result leaves every component unchanged.
-            if (Utils.ChooseComponentTypeFromServer(migrationDirectoryService, out var table)
+            if (Contracts.Utils.ChooseComponentTypeFromServer(migrationDirectoryService, out var table)
                 && (object)table != null)
             {
                 // Applies the chosen type to all components the entity browser targets, not just

@@ -1,0 +1,96 @@
+using System.IO;
+using System.Text;
+using ComponentSync.Core.Configuration;
+using LibraryMigrator.Engine;
+using LibraryMigrator.Engine.Interfaces;
+using LibraryMigrator.Infrastructure.InversionOfControl;
+using Melnotro.HostStandIn;
+using Xunit;
+
+namespace Migrate.Tests
+{
+    /// <summary>
+    /// The component sync plug-in (061), the library migrator engine (076) and its plug-in (130)
+    /// as the host stand-in runs them. Their editor views are WPF and the vault is reached only
+    /// through the host's native EDMS interface, so here the jobs run up to those points.
+    /// </summary>
+    public class MigrateTests
+    {
+        private static string Run(params string[] args)
+        {
+            var output = new StringWriter();
+            Program.Run(args, output);
+            return output.ToString();
+        }
+
+        private static string TempFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Migrate.Tests", Path.GetRandomFileName())).FullName;
+        }
+
+        [Fact]
+        public void ComponentSync_HostOpensACmpSyncConfigurationWithTheComponentSyncServer()
+        {
+            var folder = TempFolder();
+            var options = Path.Combine(folder, "host.ini");
+            File.WriteAllText(options, "[DocumentKinds]\n.CmpSync=CmpSync\n[DocumentServers]\nCmpSync=ComponentSync\n");
+            var file = Path.Combine(folder, "Parts.CmpSync");
+            new ComponentSyncConfiguration().SaveToFile(file);
+
+            var output = new StringWriter();
+            var client = new HostClient(new IniFile(options), output);
+            client.RegisterServer("ComponentSync", typeof(ComponentSync.Server.ComponentSyncServerModule).Assembly.Location);
+            client.OpenDocument(string.Empty, file);
+
+            // The kind comes from the extension and the server from the kind; the server's own
+            // document takes the file.
+            Assert.Contains("[log] ComponentSync debug: Creating new document '" + file + "'", output.ToString());
+        }
+
+        [Fact]
+        public void MigratorEngine_WithoutASignedInVault_RefusesAndSaysSo()
+        {
+            DXP.GlobalVars.Client = new HostClient(new IniFile(null), new StringWriter());
+            var container = new DependencyContainer();
+            Bootstrapper.Initialize(container);
+
+            var serverData = container.Resolve<IServerDataProvider>();
+
+            Assert.False(serverData.CheckLoginToServer(out var message));
+            Assert.StartsWith("Please login to server", message);
+        }
+
+        [Fact]
+        public void LibraryMigrator_ExportConfigurationWithoutAMigratorView_ExportsNothing()
+        {
+            var output = Run("LibraryMigrator.Server.dll", "LibraryMigrator", "ExportConfiguration", "--exit");
+
+            Assert.Contains("[server] LibraryMigrator started as LibraryMigrator", output);
+            Assert.DoesNotContain("[error", output);
+        }
+
+        [Fact]
+        public void LibraryMigrator_MigrateLibraryList_StopsAtTheEditorLicence()
+        {
+            var library = Path.Combine(TempFolder(), "Resistors.SchLib");
+            File.WriteAllText(library, string.Empty);
+
+            var output = Run("LibraryMigrator.Server.dll", "LibraryMigrator", "MigrateLibraryList", "LibraryPath=" + library, "--exit");
+
+            Assert.Contains("[error-dialog] Your current license does not support this operation", output);
+        }
+
+        [Fact]
+        public void LibraryMigrator_CommandsAreHiddenWhileNoVaultIsConnected()
+        {
+            var client = new HostClient(new IniFile(null), new StringWriter());
+            client.RegisterServer("LibraryMigrator", Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "LibraryMigrator.Server.dll"));
+            bool enabled = true, isChecked = false, visible = true;
+
+            client.GetCommandState(new StringBuilder("LibraryMigrator:ShowAdvancedMigrator"), new StringBuilder(), null, ref enabled, ref isChecked, ref visible, new StringBuilder(), new StringBuilder());
+
+            Assert.False(visible);
+            Assert.False(enabled);
+        }
+    }
+}
