@@ -3,8 +3,8 @@ using Melnotro.VersionControl.DomainServices.Properties;
 using RT_ClientServerInterface;
 using RT_VcsInterfaces;
 using System.IO;
-using DXP = RT_ClientServerInterface.DXP;
-using NativeMethods = Melnotro.VersionControl.Contracts.NativeMethods;
+using DXP;
+using NativeMethods = Melnotro.VersionControl.DomainServices.NativeMethods;
 
 namespace Melnotro.VersionControl.DomainServices
 {

@@ -19,7 +19,7 @@ namespace Melnotro.VersionControl.DomainServices
     /// Finds images for document kinds and image files, caching document-kind images in a
     /// dictionary guarded by syncRoot.
     /// </summary>
-    public class IconFileImageExtractorService : IIconFileImageExtractorService
+    public partial class IconFileImageExtractorService : IIconFileImageExtractorService
     {
         private const string DocKindUnknown = "UNKNOWN";
         private const string ExtPreferable = ".png";

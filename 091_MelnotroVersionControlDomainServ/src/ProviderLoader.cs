@@ -7,10 +7,10 @@ using RT_ClientServerInterface;
 using RT_VCSFileNames;
 using RT_VcsInterfaces;
 using System.Collections.Generic;
-using RT_VCSFileExtensions;
+// using RT_VCSFileExtensions; -- declared nowhere and nothing of it is used
 using System.Runtime.InteropServices;
 using System.Reflection;
-using RT_HelperInterfaces;
+// using RT_HelperInterfaces; -- declared nowhere and nothing of it is used
 
 namespace Melnotro.VersionControl.DomainServices
 {

@@ -1,7 +1,7 @@
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Dialogs;
 using Melnotro.VersionControl.Contracts.Interfaces.Models;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Dialogs;
 using RT_ClientServerInterface;

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Text;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Background;
-using Melnotro.VersionControl.Contracts.Interfaces.Strategies;
-using Melnotro.VersionControl.Contracts.IoC;
+// using Melnotro.VersionControl.Contracts.Interfaces.Strategies; -- declared nowhere and nothing of it is used
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Helpers;
 using Melnotro.VersionControl.InversionOfControl;
@@ -19,7 +19,7 @@ namespace Melnotro.VersionControl.DomainServices
     /// <summary>
     /// The VCS command service.
     /// </summary>
-    public class VcsCommandService : IVcsCommandService
+    public partial class VcsCommandService : IVcsCommandService
     {
         #region Private fields
         /// <summary>

@@ -4,7 +4,7 @@ namespace Melnotro.VersionControl.DomainServices
     using Contracts.Interfaces.Background;
     using Contracts.Interfaces.Models;
     using Contracts.Models;
-    using Contracts.Models.Enum;
+    // using Contracts.Models.Enum; -- declared nowhere and nothing of it is used
     using Contracts.Models.Helpers;
     using DXP;
     using System;

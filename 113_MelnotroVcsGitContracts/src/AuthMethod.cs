@@ -8,6 +8,18 @@ namespace Melnotro.Vcs.Git.Contracts
         Basic,
         SSH,
         Vault,
-        WipShare
+        WipShare,
+        Default,
+        Windows,
+        ExistCredentials,
+        SessionCreated,
+        Credential,
+        // Names the callers use for these members.
+        UsernamePassword = Basic,
+        Ssh = SSH,
+        DesignVault = Vault,
+        Server = Vault,
+        Cloud = WipShare,
+        AlassoWip = WipShare
     }
 }

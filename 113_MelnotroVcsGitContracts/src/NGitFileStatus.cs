@@ -48,5 +48,14 @@ namespace Melnotro.Vcs.Git.Contracts
 
         Updated = 1 << 9,
         Renamed = 1 << 10,
+        Unmerged = 1 << 11,
+        LfsAdded = 1 << 12,
+        LfsModified = 1 << 13,
+        // Names the callers use for these members.
+        UnknownState = None,
+        ModifiedInIndex = OutOfDate,
+        Staged = Modified,
+        NewInWorkdir = Untracked,
+        Deleted = Removed,
     }
 }

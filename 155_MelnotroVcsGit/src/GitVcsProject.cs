@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 
 using Melnotro.Vcs.Common.Classes;
 using Melnotro.Vcs.Common.Interfaces;
-using Melnotro.Vcs.Git.Common;
-using Melnotro.Vcs.Git.Common.Classes;
+// using Melnotro.Vcs.Git.Common; -- declared nowhere and nothing of it is used
+// using Melnotro.Vcs.Git.Common.Classes; -- declared nowhere and nothing of it is used
 using Melnotro.Vcs.Git.Contracts;
 using Melnotro.Vcs.Git.Contracts.Interfaces;
 using Melnotro.Vcs.Git.Contracts.Interfaces.Services;

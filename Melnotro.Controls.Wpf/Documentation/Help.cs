@@ -70,6 +70,15 @@ namespace Melnotro.Controls.Wpf
             return null;
         }
 
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, HelpKey> Preferences = new System.Runtime.CompilerServices.ConditionalWeakTable<object, HelpKey>();
+
+        /// <summary>The help topic of a preferences page (server and page name).</summary>
+        public static void RegisterHelpPreference(object page, string serverName, string name)
+        {
+            Preferences.Remove(page);
+            Preferences.Add(page, new HelpKey(serverName, name));
+        }
+
         public static void ShowHelp(DependencyObject element)
         {
             var key = GetHelpKey(element);

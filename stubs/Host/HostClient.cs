@@ -581,7 +581,7 @@ namespace Melnotro.HostStandIn
 
         public IDXPWorkSpace GetDXPWorkspace()
         {
-            return workspace;
+            return HostObject.Wrap<IDXPWorkSpace>(workspace);
         }
 
         public IDocumentPreviewManager GetDocumentPreviewManager()

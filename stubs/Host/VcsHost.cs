@@ -179,3 +179,27 @@ namespace Melnotro.HostStandIn
         public void Unlock() { }
     }
 }
+
+namespace Melnotro.HostStandIn
+{
+    /// <summary>
+    /// The host's connection to the workspace server: the stand-in is signed in to none, so it
+    /// has no session, no user information and no server services.
+    /// </summary>
+    public partial class HostClient : Rt_EDMS.IEDMS_DXPServerManager
+    {
+        public Rt_EDMS.IEDMS_CommentsService GetCommentsService() { return null; }
+        public Rt_EDMS.IEDMS_ConnectivityMonitor GetConnectivityMonitor() { return null; }
+        public Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService() { return null; }
+        public Rt_EDMS.IEDMS_Vault GetEnterpriseVault() { return null; }
+        public Rt_EDMS.IEDMS_CommentsService GetOrCreateCustomCommentsService(string argEmpty, string argEmpty_) { return null; }
+        public Rt_EDMS.IEDMS_ServersSettings GetServersSettings() { return null; }
+        public string GetSessionID() { return string.Empty; }
+        public Rt_EDMS.IEDMS_SettingsService GetSettingsService() { return null; }
+        public Rt_EDMS.IEDM_ShareManager GetShareManager() { return null; }
+        public Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo() { return null; }
+        public bool LoginWithUI(string argEmpty) { return false; }
+        public bool LoginWithWorkspace(string argWorkspaceUrl) { return false; }
+        public bool RefreshSession() { return false; }
+    }
+}

@@ -7,7 +7,7 @@ using RT_ClientServerInterface;
 
 namespace Melnotro.HostStandIn
 {
-    public class WorkspaceDocument : IDXPDocument
+    public partial class WorkspaceDocument : IDXPDocument
     {
         private readonly string path;
         private readonly WorkspaceProject project;
@@ -40,7 +40,7 @@ namespace Melnotro.HostStandIn
     /// A project read from a project file ("[DocumentN]" sections with "DocumentPath=", paths
     /// relative to the project's folder, as a .PrjPcb has them) or from a folder (its files).
     /// </summary>
-    public class WorkspaceProject : IDXPProject
+    public partial class WorkspaceProject : IDXPProject
     {
         private readonly HostClient client;
         private readonly string fullPath;

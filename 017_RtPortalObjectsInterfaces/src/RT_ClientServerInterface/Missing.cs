@@ -676,6 +676,10 @@ namespace RT_ClientServerInterface
         eDialogResult_Yes,
         eDialogResult_No,
         eDialogResult_Cancel,
+        // Names 028 uses for the answers of a Yes/No/Yes-to-all confirmation.
+        RESULT_YES = eDialogResult_Yes,
+        RESULT_NO = eDialogResult_No,
+        RESULT_YESALL,
     }
 
     /// <summary>
@@ -769,7 +773,7 @@ namespace RT_ClientServerInterface
     public interface IMacroManager
     {
         void AddRecord([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argKeyValue, [MarshalAs(UnmanagedType.BStr)] string argGraphicalObject);
-        object GetState(); // return type not evident from the callers
+        RT_ClientServerInterface.TMacroManagerState GetState();
     }
 
     [ComVisible(true)]

@@ -19,6 +19,8 @@ namespace RT_NetworkActivityMonitor.Common
         eAllowedNetworkAreaPIP,
         DXPAreaEnterprise,
         DXPAreaEDMS,
+        _TAN_UNABLE,
+        _TAN_SEARCH_PARAMETRIC_PART,
     }
 
     public class TAllowedNetworkAreas

@@ -201,6 +201,10 @@ namespace Rt_EDMS
     [Guid("46310D01-75C6-4B9F-BD68-1EDA06267E1E")]
     public interface IULB_ItemRevision : IEDM_ShareableRecord, IEDM_Record, IEDM_Object
     {
+        void SetAncestorRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetItemHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetReleaseDate(double argValue);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetDescription();
         [return: MarshalAs(UnmanagedType.BStr)]

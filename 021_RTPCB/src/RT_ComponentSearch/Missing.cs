@@ -98,6 +98,8 @@ namespace RT_ComponentSearch
     public struct TGenericComponentSearchInfo
     {
         [MarshalAs(UnmanagedType.BStr)]
+        public string AppliedFilters;
+        [MarshalAs(UnmanagedType.BStr)]
         public string Keyword;
         [MarshalAs(UnmanagedType.BStr)]
         public string ComponentType;

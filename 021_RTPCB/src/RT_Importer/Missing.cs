@@ -222,6 +222,17 @@ namespace Rt_AdvSim
         Rt_AdvSim.ISimProfileManager GetSimProfileManager();
     }
 
+    /// <summary>
+    /// Simulation preferences of the simulation server: the folder searched for model files.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISimSupportPreferences
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetModelPath();
+    }
+
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimProfileManager

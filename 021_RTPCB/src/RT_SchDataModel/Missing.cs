@@ -588,6 +588,7 @@ namespace RT_SchDataModel
         uint GetColor();
         rt_basic.TLocation GetCorner();
         byte[] GetData();
+        void GetData(out IntPtr argData, out int argSize);
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetEmbedImage();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -731,6 +732,7 @@ namespace RT_SchDataModel
         Rt_Schematic.ISch_HitTest Document_CreateHitTest(SCHInterfaces.IBasicContainer argThis, Rt_Schematic.THitTestMode argTestMode, rt_basic.TLocation argLocation);
         void Document_CreateLibraryFromProject(SCHInterfaces.IBasicContainer argThis, [MarshalAs(UnmanagedType.I1)] bool argLibToProject, [MarshalAs(UnmanagedType.BStr)] string argFileName, [MarshalAs(UnmanagedType.I1)] bool argRunQuiet);
         SCHInterfaces.IViewNotifier Document_CreateLibraryViewNotifier(Rt_Schematic.ISch_BasicContainer argThis);
+        SCHInterfaces.IViewNotifier Document_CreateViewNotifier(Rt_Schematic.ISch_BasicContainer argThis);
         SCHInterfaces.ISch_SelectionFilter Document_CreateSelectionFilter();
         SCHInterfaces.ISchExpressionManager Document_GetExpressionManager(SCHInterfaces.IBasicContainer argThis);
         void Document_Navigate_Clear(SCHInterfaces.IBasicContainer argThis);
@@ -1341,7 +1343,7 @@ namespace RT_SchDataModel
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISchDataCommentThreadChild
+    public interface ISchDataCommentThreadChild : ISchDataObject
     {
     }
 
@@ -1784,5 +1786,15 @@ namespace RT_SchDataModel
         ISchDataObject GetDataObject();
 
         bool HandleEvent(int argCode, ISchDataEvent argEvent);
+    }
+
+    /// <summary>
+    /// A line of a net map made of vertices (GetCount of them, numbered from 1).
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISegment : ISchDataObject
+    {
+        int GetCount();
     }
 }

@@ -72,6 +72,7 @@ namespace Rt_Schematic
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISch_Wire : ISch_Polygon, ISch_GraphicalObject, ISch_BasicContainer
     {
+        uint GetState_UnderlineColor();
         rt_basic.TLocation GetState_Vertex(int argIndex);
         int GetState_VerticesCount();
         void SetState_Vertex(int argIndex, rt_basic.TLocation argLocation);

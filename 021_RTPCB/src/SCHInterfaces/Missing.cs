@@ -162,4 +162,25 @@ namespace SCHInterfaces
             PartUpdateProcessEnd = 16,
         }
     }
+
+    /// <summary>
+    /// A schematic library server document.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCHLibrary_DocumentInterface
+    {
+        SCHInterfaces.ISchLib GetISchLibrary();
+    }
+
+    /// <summary>
+    /// Placement commands of a schematic server document; the options are the command's
+    /// "Name=Value|..." parameters.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISCHDocumentCommands
+    {
+        SCHInterfaces.IGraphicalObject PlaceIntegratedComponent(RT_ClientServerInterface.IServerDocumentView argView, System.Text.StringBuilder argOptions);
+    }
 }

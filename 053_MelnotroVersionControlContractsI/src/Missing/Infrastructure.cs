@@ -29,6 +29,29 @@ namespace Melnotro.VersionControl.Contracts
     }
 }
 
+namespace Melnotro.VersionControl.Contracts
+{
+    public static class ImageExtensions
+    {
+        /// <summary>The bitmap as a frozen WPF image (PNG-encoded), usable from any thread.</summary>
+        public static System.Windows.Media.Imaging.BitmapImage ToBitmapImage(this System.Drawing.Bitmap bitmap)
+        {
+            using (var memory = new MemoryStream())
+            {
+                bitmap.Save(memory, System.Drawing.Imaging.ImageFormat.Png);
+                memory.Position = 0;
+                var image = new System.Windows.Media.Imaging.BitmapImage();
+                image.BeginInit();
+                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                image.StreamSource = memory;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            }
+        }
+    }
+}
+
 namespace Melnotro.VersionControl.Contracts.Models.Helpers
 {
     /// <summary>
@@ -48,7 +71,7 @@ namespace Melnotro.VersionControl.Contracts.Models.Helpers
     public static class FileHelpers
     {
         /// <summary>True when both paths name the same file; null or empty paths never match.</summary>
-        public static bool IsSameFile(string path1, string path2)
+        public static bool IsSameFile(this string path1, string path2)
         {
             if (string.IsNullOrEmpty(path1) || string.IsNullOrEmpty(path2))
             {
@@ -59,7 +82,7 @@ namespace Melnotro.VersionControl.Contracts.Models.Helpers
         }
 
         /// <summary>Like IsSameFile, but a trailing separator does not matter.</summary>
-        public static bool IsSameFolder(string path1, string path2)
+        public static bool IsSameFolder(this string path1, string path2)
         {
             if (string.IsNullOrEmpty(path1) || string.IsNullOrEmpty(path2))
             {
@@ -70,7 +93,7 @@ namespace Melnotro.VersionControl.Contracts.Models.Helpers
         }
 
         /// <summary>The path with one trailing directory separator.</summary>
-        public static string WithSlash(string path)
+        public static string WithSlash(this string path)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -112,7 +135,7 @@ namespace Melnotro.VersionControl.Contracts.Models.Notification
     /// A VCS notification broadcast to the host's modules: a code, the files it concerns, other
     /// files, and the VCS project's GUID. Also holds the codes of project-level notifications.
     /// </summary>
-    public class VcsNotification : ITypedNotification
+    public class VcsNotification : ITypedNotification, IVCSNotification
     {
         public const int Checkout = 7;          // VCSProjectCheckouted
         public const int CheckIn = 14;          // VCSProjectCommited
@@ -157,6 +180,11 @@ namespace Melnotro.VersionControl.Contracts.Models.Notification
             return fileNames;
         }
 
+        public IVCSNotification.IVCSStatusCode GetCode()
+        {
+            return (IVCSNotification.IVCSStatusCode)code;
+        }
+
         public string GetFileNamesExt()
         {
             return fileNamesExt;
@@ -165,6 +193,50 @@ namespace Melnotro.VersionControl.Contracts.Models.Notification
         public string GetProjectGuid()
         {
             return projectGuid;
+        }
+    }
+}
+
+namespace Melnotro.VersionControl.Contracts
+{
+    /// <summary>
+    /// Passes the host's VCS notifications (optionally of one code) to a callback.
+    /// </summary>
+    public class VcsNotificationHandler : DXP.FilteredNotificationHandler<IVCSNotification>
+    {
+        public VcsNotificationHandler(DXP.NotificationHandlerCallback<IVCSNotification> handler)
+            : base(handler)
+        {
+            WithType(Models.Notification.VcsNotification.VcsNotificationType);
+        }
+    }
+}
+
+namespace Melnotro.VersionControl.Contracts
+{
+    /// <summary>
+    /// The product's small icons by name. The image files are not in the code base: every icon is
+    /// a blank 16x16 placeholder.
+    /// </summary>
+    public static class Icons
+    {
+        public static System.Windows.Media.Imaging.BitmapImage GetSmallIcon(string name, object size)
+        {
+            var blank = System.Windows.Media.Imaging.BitmapSource.Create(16, 16, 96, 96, System.Windows.Media.PixelFormats.Bgra32, null, new byte[16 * 16 * 4], 16 * 4);
+            var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(blank));
+            using (var memory = new MemoryStream())
+            {
+                encoder.Save(memory);
+                memory.Position = 0;
+                var image = new System.Windows.Media.Imaging.BitmapImage();
+                image.BeginInit();
+                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                image.StreamSource = memory;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            }
         }
     }
 }

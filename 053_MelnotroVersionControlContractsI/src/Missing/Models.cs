@@ -97,7 +97,7 @@ namespace Melnotro.VersionControl.Contracts.Models
     public class Provider : NotifyPropertyChangedBase
     {
         private bool isEnabled;
-        private RT_ClientServerInterface.IOptionsPage optionPage;
+        private WpfOptionsForm optionPage;
 
         public Provider(IVcsProvider vcsProvider, ProviderMetadata metadata)
         {
@@ -111,8 +111,8 @@ namespace Melnotro.VersionControl.Contracts.Models
 
         public TProviderType ProviderType => Metadata.ProviderType;
 
-        /// <summary>The provider's own options page, made on first use; null if it has none.</summary>
-        public RT_ClientServerInterface.IOptionsPage OptionPage => optionPage ?? (optionPage = VcsProvider.GetOptionPage());
+        /// <summary>The form of the provider's own options page, made on first use; null if it has none.</summary>
+        public WpfOptionsForm OptionPage => optionPage ?? (optionPage = (VcsProvider.GetOptionPage() as DXP.OptionsPage)?.Form as WpfOptionsForm);
 
         public bool IsEnabled
         {

@@ -40,6 +40,8 @@ namespace Melnotro.VersionControl.Contracts.Interfaces
         VcsAddFilesData CollectProjectFiles(string projectPath, bool isKeepCheckOutVisible, DialogType type, TProviderType providerType, bool hideNotInProject = false, string comment = "", bool showUI = true);
         VcsCommitDocumentData GetCommitDocumentData(string comment, bool isKeepCheckOutVisible = false);
         VcsAddFilesData GetCommitProjectData(TProviderType type, string projectPath, bool isKeepCheckOutVisible = false);
+        VcsImportData GetImportData(string projectName);
+        VcsImportData GetImportData(IVcsDesignVault designVault, string projectPath);
         PurgeHistoryData GetPurgeHistoryConfirmationData();
         bool GetQueryLabelConfirmation(string message, ref string newLabel);
         bool GetUserConfirmation(string message);
@@ -171,6 +173,7 @@ namespace Melnotro.VersionControl.Contracts.Interfaces
     /// </summary>
     public interface IParameterParser
     {
+        IVcsCommandData GetVcsCommandData(string parameters);
         IDictionary<string, string> ParseUrlParameters(string parametersStr);
         bool TryGetParameterValue(string parameters, string parameterKey, out string parameterValue);
     }

@@ -85,12 +85,12 @@ namespace Melnotro.VersionControl.Contracts.Interfaces
     {
     }
 
-    public interface IPurgeHistoryConfirmationViewModel
+    public interface IPurgeHistoryConfirmationViewModel : Melnotro.Dxp.Classes.Wpf.IDialogViewModel
     {
         PurgeHistoryData PurgeData { get; }
     }
 
-    public interface IQueryLabelViewModel
+    public interface IQueryLabelViewModel : Melnotro.Dxp.Classes.Wpf.IDialogViewModel
     {
         string NewLabel { get; set; }
     }

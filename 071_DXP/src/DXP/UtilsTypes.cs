@@ -39,7 +39,7 @@ namespace DXP
         public bool Marquee { get; set; }
     }
 
-    internal static class NativeMD5
+    public static class NativeMD5
     {
         public static byte[] GetHash(byte[] input)
         {

@@ -2,7 +2,7 @@ using Melnotro.VersionControl.Contracts.Enumerations.Notification;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Background;
 using Melnotro.VersionControl.Contracts.Interfaces.Notification;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using RT_ClientServerInterface;
 using RT_VCSFileNames;
 using RT_VcsInterfaces;

@@ -4,7 +4,7 @@ using Melnotro.VersionControl.Contracts;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Background;
 using Melnotro.VersionControl.Contracts.Interfaces.Notification;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Helpers;
 using Melnotro.VersionControl.DomainServices.Properties;

@@ -3,22 +3,22 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Background;
 using Melnotro.VersionControl.Contracts.Interfaces.Notification;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Dialogs;
-using ClientDM;
+// using ClientDM; -- declared nowhere and nothing of it is used
 using DXP;
-using RT_BackgroundService;
+// using RT_BackgroundService; -- declared nowhere and nothing of it is used
 using RT_ClientServerInterface;
 using RT_VcsInterfaces;
 using RT_VCSFileNames;
 
 namespace Melnotro.VersionControl.DomainServices.CommandHandlers
 {
-    public class VcsProjectCommandHandler : VcsCommandHandlerBase, IVcsProjectCommandHandler
+    public partial class VcsProjectCommandHandler : VcsCommandHandlerBase, IVcsProjectCommandHandler
     {
         private readonly IDXPWorkSpace dxpWorkSpace;
         private readonly IVcsPreferences vcsPreferences;

@@ -6,7 +6,7 @@ using Melnotro.VersionControl.Contracts.Interfaces.Notification;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.CopyPaste;
 using Melnotro.VersionControl.Contracts.Models.Helpers;
-using Melnotro.VersionControl.Contracts.Models.Messages;
+// using Melnotro.VersionControl.Contracts.Models.Messages; -- declared nowhere and nothing of it is used
 using Melnotro.VersionControl.DomainServices.Properties;
 using RT_ClientServerInterface;
 using System;

@@ -1,8 +1,8 @@
-using Melnotro.VersionControl.Contracts.Enumerations.History;
+// using Melnotro.VersionControl.Contracts.Enumerations.History; -- declared nowhere and nothing of it is used
 using Melnotro.VersionControl.Contracts.Interfaces.History;
 using Melnotro.VersionControl.Contracts.Models.History;
 using Melnotro.VersionControl.InversionOfControl;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using RT_ClientServerInterface;
 using System;
 using System.Collections.Generic;

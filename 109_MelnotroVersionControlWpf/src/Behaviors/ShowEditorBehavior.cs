@@ -10,7 +10,7 @@ namespace Melnotro.VersionControl.Wpf.Behaviors
     /// <summary>
     /// Opens or closes the grid's cell editor when the bound flag changes.
     /// </summary>
-    public class ShowEditorBehavior : Behavior<Grid>
+    public partial class ShowEditorBehavior : Behavior<Grid>
     {
         public static readonly DependencyProperty IsInEditModeProperty = DependencyProperty.Register(
             nameof(IsInEditMode), typeof(bool), typeof(ShowEditorBehavior), new PropertyMetadata(false, (s, e) =>

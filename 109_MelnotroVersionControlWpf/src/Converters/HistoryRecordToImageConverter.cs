@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Melnotro.VersionControl.Contracts;
 using Melnotro.VersionControl.Contracts.Interfaces;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 
 namespace Melnotro.VersionControl.Wpf.Converters

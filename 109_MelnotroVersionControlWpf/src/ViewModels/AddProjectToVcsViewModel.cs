@@ -10,7 +10,7 @@ using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Models;
 using Melnotro.VersionControl.Contracts.Interfaces.Tree;
 using Melnotro.VersionControl.Contracts.Interfaces.ViewModels;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Dialogs;
 using Melnotro.VersionControl.Contracts.Models.Tree;

@@ -6,7 +6,7 @@ using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.Tree;
 using Melnotro.VersionControl.Contracts.Interfaces.ViewModels;
 using Melnotro.VersionControl.Contracts.Models.Tree;
-using Melnotro.VersionControl.Contracts.Serializeable;
+// using Melnotro.VersionControl.Contracts.Serializeable; -- declared nowhere and nothing of it is used
 using RT_ClientServerInterface;
 
 namespace Melnotro.VersionControl.Wpf.ViewModels

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 
-using Melnotro.VersionControl.Wpf.Common;
+// using Melnotro.VersionControl.Wpf.Common; -- declared nowhere and nothing of it is used
 using Melnotro.Controls.Wpf;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using RT_ClientServerInterface;

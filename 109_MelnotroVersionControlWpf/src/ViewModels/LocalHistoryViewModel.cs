@@ -6,7 +6,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Melnotro.Dxp.Interfaces.NotificationHandler;
+// using Melnotro.Dxp.Interfaces.NotificationHandler; -- declared nowhere and nothing of it is used
 
 namespace Melnotro.VersionControl.Wpf.ViewModels
 {

@@ -4,8 +4,8 @@ using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.Extensions;
 using Melnotro.Dxp.Classes.Wpf;
 using Melnotro.VersionControl.Contracts;
-using Melnotro.VersionControl.Contracts.Commands.Tasks;
-using Melnotro.VersionControl.Contracts.Enums;
+// using Melnotro.VersionControl.Contracts.Commands.Tasks; -- declared nowhere and nothing of it is used
+// using Melnotro.VersionControl.Contracts.Enums; -- declared nowhere and nothing of it is used
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Wpf.Converters;

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.Extensions;
 using Melnotro.Dxp.Classes.Wpf;
-using Melnotro.VersionControl.Contracts.Commands.Tasks;
+// using Melnotro.VersionControl.Contracts.Commands.Tasks; -- declared nowhere and nothing of it is used
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 using DXP;

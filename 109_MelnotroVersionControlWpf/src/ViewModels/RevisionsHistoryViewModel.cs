@@ -1,5 +1,5 @@
 using Melnotro.Controls.Wpf;
-using Melnotro.Dxp.Interfaces.NotificationHandler;
+// using Melnotro.Dxp.Interfaces.NotificationHandler; -- declared nowhere and nothing of it is used
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.InversionOfControl;

@@ -4,14 +4,14 @@ using System.Text;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
-using Melnotro.Dxp.Classes.Extensions;
+using static Melnotro.Dxp.Classes.Extensions;
 using Melnotro.VersionControl.Contracts;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Interfaces.CopyPaste;
 using Melnotro.VersionControl.Contracts.Interfaces.ViewModels;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Helpers;
-using Melnotro.VersionControl.Wpf.Helpers;
+// using Melnotro.VersionControl.Wpf.Helpers; -- declared nowhere and nothing of it is used
 using DxpClient = RT_ClientServerInterface;
 using VcsFileNames = RT_VCSFileNames;
 using VcsInterfaces = RT_VcsInterfaces;

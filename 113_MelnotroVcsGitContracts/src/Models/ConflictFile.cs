@@ -11,13 +11,24 @@ namespace Melnotro.Vcs.Git.Contracts.Models
         [Description("both modified")] BothModified,
         [Description("added by them")] AddedByThem,
         [Description("added by us")] AddedByUs,
-        [Description("both deleted")] BothDeleted
+        [Description("both deleted")] BothDeleted,
+        [Description("deleted by us")] RemovedMine,
+        [Description("deleted by them")] RemovedTheirs,
+        // Names the callers use for these members.
+        Unknown = None,
+        Changed = BothModified,
+        RemovedBoth = BothDeleted
     }
 
     public enum ConflictState
     {
         Theirs,
-        Ours
+        Ours,
+        // Names the callers use for these members.
+        TheirsFile = Theirs,
+        PreferRepository = Theirs,
+        MyFile = Ours,
+        KeepLocal = Ours
     }
 
     /// <summary>

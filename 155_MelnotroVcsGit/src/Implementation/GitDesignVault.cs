@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Melnotro.Vcs.Common.Classes;
-using Melnotro.Vcs.Git.Contracts.Extensions;
+// using Melnotro.Vcs.Git.Contracts.Extensions; -- declared nowhere and nothing of it is used
 using Melnotro.Vcs.Git.Contracts.Interfaces;
 using Melnotro.Vcs.Git.Contracts.Interfaces.Dialogs;
 using Melnotro.Vcs.Git.Contracts.Interfaces.Services;

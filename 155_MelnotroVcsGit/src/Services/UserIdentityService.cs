@@ -15,7 +15,7 @@ namespace Melnotro.Vcs.Git.Services
         {
             // The server manager is fetched on first use. A null result throws, and Lazy caches
             // that exception for later calls.
-            dxpServerManager = new Lazy<IEDMS_DXPServerManager>(() => EDP.Utils.GetDXPServerManager() 
+            dxpServerManager = new Lazy<IEDMS_DXPServerManager>(() => Utils.GetDXPServerManager() 
                 ?? throw new Exception("Cannot get DXPServerManager"));
         }
 

@@ -9,7 +9,13 @@ namespace Melnotro.Vcs.Git.Contracts.Interfaces.Services
         IlButtons,
         IlDocImages,
         IlPlugins,
-        IlHelp
+        IlHelp,
+        // Names the callers use for these members.
+        System = IlRoot,
+        SystemButtons = IlButtons,
+        SystemDocumentImages = IlDocImages,
+        Extensions = IlPlugins,
+        Help = IlHelp
     }
 
     /// <summary>
@@ -17,7 +23,7 @@ namespace Melnotro.Vcs.Git.Contracts.Interfaces.Services
     /// </summary>
     public interface IIconService
     {
-        BitmapImage GetImageFromFileName(String fileName, Boolean checkForTextFiles);
+        BitmapImage GetImageFromFileName(String fileName, Boolean checkForTextFiles = false);
         String FindFileImage(String fileName, ImageLocations[] locations = null);
     }
 }

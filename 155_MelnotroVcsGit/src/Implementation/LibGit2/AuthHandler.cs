@@ -19,7 +19,7 @@ namespace Melnotro.Vcs.Git.Implementation.LibGit2
         {
             this.uiFactory = uiFactory;
             this.credentialsService = credentialsService;
-            dxpServerManager = EDP.Utils.GetDXPServerManager();
+            dxpServerManager = Utils.GetDXPServerManager();
         }
 
         /// <summary>

@@ -143,7 +143,7 @@ namespace Melnotro.Vcs.Git.Implementation.LibGit2
             string user, pass;
 
             // No proxy. Do nothing.
-            if (Proxy.GetProxyInfo(uri, out proxyUri, out user, out pass) == ProxyType.None)
+            if (Proxy.GetProxyInfo(uri, out proxyUri, out user, out pass) == WebProxyMode.NoProxy)
                 return;
 
             var proxyStr = Environment.GetEnvironmentVariable(GitProxyHttpVariableName);
@@ -338,7 +338,7 @@ namespace Melnotro.Vcs.Git.Implementation.LibGit2
         }
 
         // Execute some action on repository discovered by path.
-        private T ExecuteOnRepository<T>(string repositoryPath, Func<Repository, T> action, T defaultValue = default(T)) where T : class
+        private T ExecuteOnRepository<T>(string repositoryPath, Func<Repository, T> action, T defaultValue = default(T))
         {
             var repoPath = Discover(repositoryPath);
             if (string.IsNullOrEmpty(repoPath))

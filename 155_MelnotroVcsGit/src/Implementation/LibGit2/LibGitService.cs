@@ -7,10 +7,10 @@ using System.Linq;
 using System.Threading;
 using Melnotro.Vcs.Common.Classes;
 using Melnotro.Vcs.Git.Contracts;
-using Melnotro.Vcs.Git.Contracts.Builders;
+// using Melnotro.Vcs.Git.Contracts.Builders; -- declared nowhere and nothing of it is used
 using Melnotro.Vcs.Git.Contracts.Interfaces;
 using Melnotro.Vcs.Git.Contracts.Models;
-using Melnotro.Vcs.Git.Contracts.Models.Options;
+// using Melnotro.Vcs.Git.Contracts.Models.Options; -- declared nowhere and nothing of it is used
 using Melnotro.Vcs.Git.Extensions;
 using Melnotro.Vcs.Git.Implementation.LibGit2.Progress;
 using Melnotro.Vcs.Git.Properties;
@@ -28,10 +28,10 @@ using IProgressDialog = Melnotro.Vcs.Git.Contracts.Interfaces.Dialogs.IProgressD
 using Tag = LibGit2Sharp.Tag;
 using Tree = LibGit2Sharp.Tree;
 using Commit = LibGit2Sharp.Commit;
-using AccessRight = Melnotro.Vcs.Git.Contracts.AccessRight;
+using AccessRight = Melnotro.Vcs.Git.Implementation.LibGit2.AccessRight;
 using Path = System.IO.Path;
 using Melnotro.Vcs.Git.Contracts.Interfaces.Services;
-using Melnotro.Vcs.Git.Contracts.Interfaces.Infra;
+// using Melnotro.Vcs.Git.Contracts.Interfaces.Infra; -- declared nowhere and nothing of it is used
 using Melnotro.Vcs.Git.Contracts.Interfaces.Dialogs;
 
 namespace Melnotro.Vcs.Git.Implementation.LibGit2
@@ -347,11 +347,14 @@ namespace Melnotro.Vcs.Git.Implementation.LibGit2
 
                     var cloneOptions = new CloneOptions()
                     {
-                        CredentialsProvider = credentialsProvider.GetCredentialsProvider(CreateAuthOptions(vcsProject, AccessRight.Read, method)),
-                        OnProgress = progressMonitor.OnProgress,
+                        FetchOptions =
+                        {
+                            CredentialsProvider = credentialsProvider.GetCredentialsProvider(CreateAuthOptions(vcsProject, AccessRight.Read, method)),
+                            OnProgress = progressMonitor.OnProgress,
+                            OnTransferProgress = progressMonitor.OnTransferProgress,
+                            CertificateCheck= CertificateCheck
+                        },
                         OnCheckoutProgress = progressMonitor.OnCheckoutProgress,
-                        OnTransferProgress = progressMonitor.OnTransferProgress,
-                        CertificateCheck= CertificateCheck
                     };
                     Repository.Clone(repositoryAddress, path, cloneOptions);
 

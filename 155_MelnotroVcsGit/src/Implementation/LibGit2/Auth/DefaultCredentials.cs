@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using EDP;
+// using EDP; -- the host SDK helpers are those of DXP (DXP.Utils)
 using DXP;
 using LibGit2Sharp;
 using Melnotro.Vcs.Git.Contracts;

@@ -6,7 +6,7 @@ using RT_ClientServerInterface;
 using RT_VcsInterfaces;
 using RT_VCSFileNames;
 using Melnotro.VersionControl.Contracts.Interfaces;
-using Melnotro.VersionControl.Contracts.IoC;
+using static Melnotro.VersionControl.Contracts.IoC;
 using Melnotro.VersionControl.Contracts.Models;
 
 namespace Melnotro.VersionControl.Commands

@@ -1,0 +1,32 @@
+// The Git provider parts name the host's VCS interfaces in namespace DXP; they are the host types
+// declared in RT_VcsInterfaces / RT_VCSFileNames / RT_ClientServerInterface (one type each).
+global using IClient = RT_ClientServerInterface.IClient;
+global using IDXPProject = RT_ClientServerInterface.IDXPProject;
+global using IVcsFileNames = RT_VCSFileNames.IVcsFileNames;
+global using IVcsProject = RT_VcsInterfaces.IVcsProject;
+global using IVcsProvider = RT_VcsInterfaces.IVcsProvider;
+global using IVcsDesignVault = RT_VcsInterfaces.IVcsDesignVault;
+global using IVcsRevisions = RT_VcsInterfaces.IVcsRevisions;
+global using IVcsRevisionInfo = RT_VcsInterfaces.IVcsRevisionInfo;
+global using IVcsBackgroundThread = RT_VcsInterfaces.IVcsBackgroundThread;
+global using TVCSStatus = RT_VcsInterfaces.TVCSStatus;
+global using TVCSStatusSet = RT_VcsInterfaces.TVCSStatusSet;
+global using TVcsCommand = RT_VcsInterfaces.TVcsCommand;
+global using TProviderType = RT_VcsInterfaces.TProviderType;
+global using TCreateKind = RT_VcsInterfaces.TCreateKind;
+global using IVcsProject2 = RT_VcsInterfaces.IVcsProject2;
+global using IVcsProject3 = RT_VcsInterfaces.IVcsProject3;
+global using IVcsProvider2 = RT_VcsInterfaces.IVcsProvider2;
+global using IVcsDesignVault2 = RT_VcsInterfaces.IVcsDesignVault2;
+global using IVcsShareProject = RT_VcsInterfaces.IVcsShareProject;
+global using IGitVcsProject = RT_VcsInterfaces.IGitVcsProject;
+global using IVcsManager = RT_VcsInterfaces.IVcsManager;
+global using TRepositoryType = RT_VcsInterfaces.TRepositoryType;
+global using TVcsAddFlagSet = RT_VcsInterfaces.TVcsAddFlags;
+global using IVCSAddFilesSettings = RT_VcsInterfaces.TVCSAddFilesSettings;
+global using ISupportService = RT_ClientServerInterface.ISupportService;
+global using IOptionsPage = RT_ClientServerInterface.IOptionsPage;
+global using IClientAPI_Interface = RT_ClientServerInterface.IClientAPI_Interface;
+global using IDXPMelnotroPortal = RT_ClientServerInterface.IDXPMelnotroPortal;
+global using IEDMS_DXPServerManager = Rt_EDMS.IEDMS_DXPServerManager;
+global using IEDM_ShareManager = Rt_EDMS.IEDM_ShareManager;

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Melnotro.VersionControl.Contracts.Interfaces;
+using Melnotro.VersionControl.Contracts.Models;
+using RT_VcsInterfaces;
+using Xunit;
+
+namespace Vcs.Tests
+{
+    /// <summary>
+    /// The Version Control server with the Git provider, on a repository made with git.
+    /// </summary>
+    [Collection("VersionControl")]
+    public class VcsJobsTests
+    {
+        private static RT_VCSFileNames.IVcsFileNames Names(params string[] files)
+        {
+            var names = new VcsFileNames();
+            foreach (var file in files)
+            {
+                names.Add(file);
+            }
+            return names;
+        }
+
+        [Fact]
+        public void Status_OfTheProjectDocuments()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Board.PcbDoc"), "board 2\n");
+            File.WriteAllText(session.PathOf("Notes.txt"), "new\n");
+            var projects = session.Resolve<IVcsProjectService>();
+            var background = session.Resolve<Melnotro.VersionControl.Contracts.Interfaces.Background.IVcsBackgroundService>();
+            foreach (var document in new[] { "Top.SchDoc", "Board.PcbDoc", "Notes.txt" })
+            {
+                // The status is stored, then its change notification is queued on the WPF
+                // dispatcher, which Mono's WindowsBase does not implement.
+                try
+                {
+                    background.GetStatus(session.VcsProject, session.PathOf(document));
+                }
+                catch (NotImplementedException)
+                {
+                }
+            }
+
+            Assert.Equal("NoModificationStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Top.SchDoc")));
+            Assert.Equal("ModifiedStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Board.PcbDoc")));
+            Assert.Equal("NotInVersionControlStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Notes.txt")));
+        }
+
+        [Fact]
+        public void Commit_ThroughTheProviderProject()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Board.PcbDoc"), "board 2\n");
+
+            session.VcsProject.Commit(Names(session.PathOf("Board.PcbDoc")), "second");
+
+            Assert.StartsWith("second", VcsSession.Git(session.Work, "log -1 --format=%s"));
+        }
+
+        [Fact]
+        public void Commit_FromTheHostIsRefusedWithoutAnEditorLicence()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Board.PcbDoc"), "board 2\n");
+
+            session.Run("VersionControl", "Action=CommitProject|ObjectKind=Project|DocumentPath=" + session.Project);
+
+            Assert.Contains("not licensed", session.Output.ToString());
+            Assert.StartsWith("first", VcsSession.Git(session.Work, "log -1 --format=%s"));
+        }
+
+        [Fact]
+        public void Update_PullsWhatAnotherCloneHasPushed()
+        {
+            var session = new VcsSession();
+            var other = Path.Combine(session.Root, "other");
+            VcsSession.Git(session.Root, "clone -q remote.git other");
+            VcsSession.Git(other, "config user.email o@example.com");
+            VcsSession.Git(other, "config user.name Other");
+            File.WriteAllText(Path.Combine(other, "Top.SchDoc"), "sheet 2\n");
+            VcsSession.Git(other, "commit -q -am remote");
+            VcsSession.Git(other, "push -q origin HEAD");
+
+            // The pull runs under a progress window (WPF), which cannot close under Mono once it is done.
+            Assert.ThrowsAny<Exception>(() => session.Run("VersionControl", "Action=UpdateProject|ObjectKind=Project|DocumentPath=" + session.Project));
+
+            Assert.Equal("sheet 2\n", File.ReadAllText(session.PathOf("Top.SchDoc")));
+        }
+
+        [Fact]
+        public void Revert_DiscardsTheLocalChange()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Board.PcbDoc"), "board 2\n");
+
+            session.Resolve<IVcsDocumentCommandHandler>().Revert(session.VcsProject, Names(session.PathOf("Board.PcbDoc")));
+
+            Assert.Equal("board 1\n", File.ReadAllText(session.PathOf("Board.PcbDoc")));
+        }
+
+        [Fact]
+        public void History_ListsTheRevisionsOfADocument()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Board.PcbDoc"), "board 2\n");
+            VcsSession.Git(session.Work, "commit -q -am second");
+            var file = session.PathOf("Board.PcbDoc");
+
+            var revisions = ((IVcsManager)session.Module).GetRevisions(session.VcsProject, file);
+            var items = new List<RevisionsHistoryItem>();
+            session.Resolve<IRevisionsHistoryService>().FillRevisions(session.VcsProject, file, items);
+
+            Assert.Equal(2, revisions.GetCount());
+            Assert.Equal(new[] { "second", "first" }, items.Where(i => !i.IsOpenDocument && !i.IsLastSavedContents).Select(i => i.Comment.Trim()).ToArray());
+        }
+
+        [Fact]
+        public void Compare_ExtractsBothRevisionsAndCallsTheTextDiff()
+        {
+            var session = new VcsSession();
+            File.AppendAllText(session.PathOf("Readme.txt"), "two\n");
+            VcsSession.Git(session.Work, "commit -q -am two");
+            VcsSession.Git(session.Work, "push -q origin HEAD");
+            var file = session.PathOf("Readme.txt");
+            ((IVcsManager)session.Module).GetRevisions(session.VcsProject, file);
+            var items = new List<RevisionsHistoryItem>();
+            var history = session.Resolve<IRevisionsHistoryService>();
+            history.FillRevisions(session.VcsProject, file, items);
+            var revisions = items.Where(i => !i.IsOpenDocument && !i.IsLastSavedContents).ToList();
+
+            // The native text-diff of the host (TextDiff.dll) is not here: the call to it is reached.
+            var error = Assert.ThrowsAny<Exception>(() => history.Compare(session.VcsProject, revisions[1], revisions[0], false));
+
+            Assert.IsType<DllNotFoundException>(error);
+            var comparer = session.Resolve<IHistoryComparerService>();
+            Assert.Equal("one\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[1].Revision, file)));
+            Assert.Equal("one\ntwo\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[0].Revision, file)));
+        }
+    }
+}
