@@ -77,7 +77,7 @@ namespace MELMELIA.ConnectionTest
                         // Linked nets count as the same hysteresis fault. With performUpdate set,
                         // a pin from the other error replaces this one, but a null pin never
                         // clears one already held.
-                        if(this.Net != null && this.AreLinked(this.Net, compError.Net))
+                        if(this.Net != null && AreLinked(this.Net, compError.Net))
                         {
                             if (performUpdate)
                             {

@@ -15,7 +15,7 @@ using CPinVal = MELMELIA.Common.TTPinVal;
 
 namespace MELMELIA.ConnectionTest
 {
-    public abstract class ConnTestBase
+    public abstract partial class ConnTestBase
     {
         #region Members
         protected bool m_aborted;

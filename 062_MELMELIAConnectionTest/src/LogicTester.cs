@@ -1225,9 +1225,9 @@ namespace MELMELIA.ConnectionTest
                                     {
                                         if ( otherPin.IsTristateOutputPin )
                                         {
-                                            RTPin rtpin = otherPin as RTPin;
+                                            RTPin otherRtPin = otherPin as RTPin;
 
-                                            if ( rtpin != null && rtpin.ScanCellC.IsCommonControl )
+                                            if ( otherRtPin != null && otherRtPin.ScanCellC.IsCommonControl )
                                                 continue; // we can't drive this pins enables - ignore it!
 
                                             // pinsToDriveFrom[net] exists here, because the

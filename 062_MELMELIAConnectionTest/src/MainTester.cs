@@ -1123,7 +1123,7 @@ namespace MELMELIA.ConnectionTest
                         foreach (RTNet fanoutNet in cir.GetBiasTerminatedNets(net))
                         {
                             var f = ((RTNetBase)fanoutNet).CoupledNet != null && m_mode == CTMode.PERFORM_DOT_SIX_TEST 
-                                ? ((RTNetBase)fanoutNet).CoupledNet
+                                ? (RTNetBase)((RTNetBase)fanoutNet).CoupledNet
                                 : fanoutNet;
 
                             RTNetBase fanoutNetInfo = f;
@@ -1167,7 +1167,7 @@ namespace MELMELIA.ConnectionTest
                 foreach (RTNet fanoutNet in cir.GetBiasTerminatedNets(net))
                 {
                     var f = ((RTNetBase)fanoutNet).CoupledNet != null && m_mode == CTMode.PERFORM_DOT_SIX_TEST
-                                ? ((RTNetBase)fanoutNet).CoupledNet
+                                ? (RTNetBase)((RTNetBase)fanoutNet).CoupledNet
                                 : fanoutNet;
 
                     RTNetBase fanoutNetInfo = f;

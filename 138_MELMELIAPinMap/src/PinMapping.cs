@@ -252,7 +252,7 @@ namespace MELMELIA.PinMap
 		/// </summary>
 		private void ConvertPinsToXJLink2(List<string> conversionErrors) {
 			// tag select pin
-			SetPin(Power_Pin1_Index, PinUsage.Input,
+			SetPin((int)Power_Pin1_Index, PinUsage.Input,
 					DriveStrength.None, SlewRate.None, PinInputVoltage.Use_Bank_Input,
 					TdiTmsDriver.None, TdiTckDriver.None);
 

@@ -36,6 +36,9 @@ namespace MELMELIA.PinMap
 		[OutputFormat("HI")]High = 0xfffffffd,
 		[OutputFormat("LO")]Low = 0xfffffffe,
 		None = 0xffffffff,
+
+		// Names other parts use for the values above
+		[EnumString("300R"), OutputFormat("TERM_300R")] Weakest = Term300R,
 	}
 
 	/// <summary>
@@ -91,6 +94,56 @@ namespace MELMELIA.PinMap
 		[SupportsXJLink2, PreambleOutput("LED_RUNNING"), OutputFormat("Running LED")] LedRunning,
 		[SupportsXJLink2, PreambleOutput("RTCK"), OutputFormat("RTCK")] RTCK,
 		[SupportsXJLink2, PreambleOutput("SIG_GEN"), OutputFormat("Oscillator Output")] SIG_GEN,
+
+		// Pin modes the hardware layer, the XJLink self-tests and the runtime set on a pin map.
+		OutputHigh, OutputLowLowInit, OutputPullHigh, OutputPullLow, ToggleWithTck, Clock, RtckIn,
+		XjLink2OutputSoftGround, Unused, IgnoredPin, Trst, GND_UNRESERVE, VCC_UNRESERVE,
+		// Usages a set step or a reset pin may name.
+		C, D, nTRST, nSRST, nENABLE, FPGA_TEST_RESET,
+		[OutputFormat("VIHH")] VIHH, [OutputFormat("LOW")] LOW, [OutputFormat("HOLD")] HOLD, [OutputFormat("OFF")] OFF,
+		[OutputFormat("HIGH")] HIGH, [OutputFormat("HZ")] HZ, [OutputFormat("PULLDOWN")] PULLDOWN, [OutputFormat("PULLUP")] PULLUP,
+		[OutputFormat("TOGGLE")] TOGGLE, [OutputFormat("MASK")] MASK, [OutputFormat("COMPARE")] COMPARE,
+
+		// Names other parts use for the values above (with the same attributes, as attribute
+		// lookups go through the member name).
+		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] Pio = PIO,
+		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] PioPin = PIO,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] Tdi = TDI,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] TdiPin = TDI,
+		[SupportsXJLink2, PreambleOutput("TDI2"), OutputFormat("TDI2")] TdiPinB = TDI2,
+		[SupportsXJLink2, PreambleOutput("TDI3"), OutputFormat("TDI3")] TdiPinC = TDI3,
+		[SupportsXJLink2, PreambleOutput("TDI4"), OutputFormat("TDI4")] TdiPinD = TDI4,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDO"), OutputFormat("TDO")] TdoPin = TDO,
+		[SupportsXJLink2, PreambleOutput("TDO2"), OutputFormat("TDO2")] TdoPinB = TDO2,
+		[SupportsXJLink2, PreambleOutput("TDO3"), OutputFormat("TDO3")] TdoPinC = TDO3,
+		[SupportsXJLink2, PreambleOutput("TDO4"), OutputFormat("TDO4")] TdoPinD = TDO4,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TMS"), OutputFormat("TMS")] Tms = TMS,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TMS"), OutputFormat("TMS")] TmsPin = TMS,
+		[SupportsXJLink2, PreambleOutput("TMSb"), OutputFormat("TMSb")] TmsPinB = TMSb,
+		[SupportsXJLink2, PreambleOutput("TMSc"), OutputFormat("TMSc")] TmsPinC = TMSc,
+		[SupportsXJLink2, PreambleOutput("TMSd"), OutputFormat("TMSd")] TmsPinD = TMSd,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TCK"), OutputFormat("TCK")] Tck = TCK,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TCK"), OutputFormat("TCK")] TckPin = TCK,
+		[SupportsXJLink2, PreambleOutput("TCKb"), OutputFormat("TCKb")] TckPinB = TCKb,
+		[SupportsXJLink2, PreambleOutput("TCKc"), OutputFormat("TCKc")] TckPinC = TCKc,
+		[SupportsXJLink2, PreambleOutput("TCKd"), OutputFormat("TCKd")] TckPinD = TCKd,
+		[SupportsXJLink2, PreambleOutput("RTCK"), OutputFormat("RTCK")] Rtck = RTCK,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("LOW"), OutputFormat("Low")] AlwaysGround = GND,
+		[SupportsXJLink2, PreambleOutput("SOFT_GND"), OutputFormat("Soft GND")] XjLink2InputSoftGround = SoftGround,
+		[SupportsXJLink2, PreambleOutput("SIG_GEN"), OutputFormat("Oscillator Output")] XjLink2SignalGenerator = SIG_GEN,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] TAP_1_TDI = TDI,
+		[SupportsXJLink2, PreambleOutput("TDI2"), OutputFormat("TDI2")] TAP_2_TDI = TDI2,
+		[SupportsXJLink2, PreambleOutput("TDI3"), OutputFormat("TDI3")] TAP_3_TDI = TDI3,
+		[SupportsXJLink2, PreambleOutput("TDI4"), OutputFormat("TDI4")] TAP_4_TDI = TDI4,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] Tdi0 = TDI,
+		[SupportsXJLink2, PreambleOutput("TDI2"), OutputFormat("TDI2")] Tdi1 = TDI2,
+		[SupportsXJLink2, PreambleOutput("TDI3"), OutputFormat("TDI3")] Tdi2 = TDI3,
+		[SupportsXJLink2, PreambleOutput("TDI4"), OutputFormat("TDI4")] Tdi3 = TDI4,
+		TestReset = Trst,
+		NotConnected = Unused,
+		[SupportsXJLink2, PreambleOutput("VREF_GLOBAL"), OutputFormat("VREF")] XJLink2TargetRef = VRef,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("LOW"), OutputFormat("Low")] UsagePin = GND,
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("HIGH"), OutputFormat("High")] Pullup3v3 = VCC,
 	}
 
 	/// <summary>
@@ -113,7 +166,10 @@ namespace MELMELIA.PinMap
 		[OutputFormat("FAST")] Fast = 0,
 		[OutputFormat("MED")] Medium,
 		[OutputFormat("SLOW")] Slow,
-		None
+		None,
+
+		// Names other parts use for the values above
+		[OutputFormat("SLOW")] VerySlow = Slow,
 	}
 
 	/// <summary>
@@ -126,6 +182,13 @@ namespace MELMELIA.PinMap
 		[EnumString("TCKc"), OutputFormat("TCKc")] Tckc = 2,
 		[EnumString("TCKd"), OutputFormat("TCKd")] Tckd = 3,
 		None = 4,
+
+		// Names other parts use for the values above
+		[EnumString("TCK"), OutputFormat("TCK")] Primary = Tck,
+		[EnumString("TCK"), OutputFormat("TCK")] TCK = Tck,
+		[EnumString("TCKb"), OutputFormat("TCKb")] TCKB = Tckb,
+		[EnumString("TCKc"), OutputFormat("TCKc")] TCKC = Tckc,
+		[EnumString("TCKd"), OutputFormat("TCKd")] TCKD = Tckd,
 	}
 
 	/// <summary>
@@ -137,7 +200,13 @@ namespace MELMELIA.PinMap
 		[EnumString("TMSb"), OutputFormat("TMSb")] Tmsb = 1,
 		[EnumString("TMSc"), OutputFormat("TMSc")] Tmsc = 2,
 		[EnumString("TMSd"), OutputFormat("TMSd")] Tmsd = 3,
-		None = 4
+		None = 4,
+
+		// Names other parts use for the values above
+		[EnumString("TMS"), OutputFormat("TMS")] TMS = Tms,
+		[EnumString("TMSb"), OutputFormat("TMSb")] TMSB = Tmsb,
+		[EnumString("TMSc"), OutputFormat("TMSc")] TMSC = Tmsc,
+		[EnumString("TMSd"), OutputFormat("TMSd")] TMSD = Tmsd,
 	}
 
 }

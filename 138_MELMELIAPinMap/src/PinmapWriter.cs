@@ -140,7 +140,7 @@ namespace MELMELIA.PinMap
             {
                 if (m_pinmap.Pins[i].Usage == usage && !m_pinmap.IsUncontrollablePin(i))
                 {
-                    yield return new PinDescription(i + 1, in m_pinmap.Pins[i]);
+                    yield return new PinDescription(i + 1, ref m_pinmap.Pins[i]);
                 }
             }
         }

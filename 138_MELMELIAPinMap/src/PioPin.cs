@@ -1,4 +1,5 @@
 using ProtoBuf;
+using MELMELIA.Common;
 using MELMELIA.Collections;
 using MELMELIA.Preamble;
 

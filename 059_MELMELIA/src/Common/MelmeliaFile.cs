@@ -143,6 +143,17 @@ namespace MELMELIA.Common
         {
         }
 
+        /// <summary>A file of a root context (a folder or a pack file); only a folder context is kept.</summary>
+        public MelmeliaFile(string filename, MelmeliaFileType type, RootIoContext context)
+            : this(filename, "", type, ((IIoContext)context)?.BaseContext)
+        {
+        }
+
+        public MelmeliaFile(string filename, string path, MelmeliaFileType type, RootIoContext context)
+            : this(filename, path, type, ((IIoContext)context)?.BaseContext)
+        {
+        }
+
         public MelmeliaFile(string filename, string path, MelmeliaFileType type, BaseIoContext context)
         {
             m_filename = filename;
@@ -306,6 +317,16 @@ namespace MELMELIA.Common
         public void Update(string filename, BaseIoContext ioc)
         {
             Update(filename, "", ioc);
+        }
+
+        /// <summary>The context the file name is relative to (the same as <see cref="ProjectIoContext"/>).</summary>
+        [XmlIgnore]
+        public BaseIoContext IoContext => m_projectIoContext;
+
+        /// <summary>The same file, named relative to another context.</summary>
+        public MelmeliaFile TranslateTo(IIoContext context)
+        {
+            return context.CreateFile(context.Relativise(GetAbsolutePath()), Type);
         }
 
         public string GetAbsolutePath()
@@ -474,7 +495,9 @@ namespace MELMELIA.Common
         /// The copy is rebuilt through the constructors, so ProjectFileName is recomputed rather
         /// than copied.
         /// </summary>
-        public object Clone()
+        object ICloneable.Clone() => Clone();
+
+        public MelmeliaFile Clone()
         {
             if (m_projectIoContext != null)
             {

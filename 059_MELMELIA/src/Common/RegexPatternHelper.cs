@@ -16,6 +16,8 @@ namespace MELMELIA.Common
             None = 0,
             MatchStart = 1 << 0,
             MatchEnd = 1 << 1,
+            // Empty entries of the list are left out, and a list with only empty entries matches nothing.
+            NoEmptyResult = 1 << 2,
         }
 
         public static string CompilePattern(string pattern)
@@ -33,6 +35,11 @@ namespace MELMELIA.Common
             string[] lst = pattern.Split(',');
             foreach (string p in lst)
             {
+                if ((option & MatchOptions.NoEmptyResult) != 0 && p.Length == 0)
+                {
+                    continue;
+                }
+
                 if (first)
                 {
                     first = false;
@@ -59,6 +66,11 @@ namespace MELMELIA.Common
                 {
                     s.Append("$");
                 }
+            }
+
+            if ((option & MatchOptions.NoEmptyResult) != 0 && first)
+            {
+                return "(?!)";
             }
 
             return s.ToString();

@@ -21,6 +21,9 @@ namespace MELMELIA.ConnectionTest
 		/// </summary>
 		SuppressProgressOutput	= 0x80000000,
 		ReduceTestFixtureData	= 0x40000000,
-		AllFlags			= 0xC0000000
+		AllFlags			= 0xC0000000,
+
+		// Name the project settings use for the value above
+		Silent			= SuppressProgressOutput,
 	}
 }

@@ -159,6 +159,9 @@ namespace MELMELIA.Common
 
         public string Key => Name;
 
+        /// <summary>The board of the member nets when they are all on one board, else null.</summary>
+        public string BoardName => MemberNets.Select(n => n.BoardName).Distinct().Count() == 1 ? MemberNets[0].BoardName : null;
+
         public string ToString(bool includeBoardName) => Name;
 
         public override string ToString() => Name;
@@ -237,6 +240,9 @@ namespace MELMELIA.NetClasses
     {
         /// <summary>The pins of the XJLink2 connector (pins 10 and 20 are its grounds).</summary>
         public const int XJLink2PinCount = 20;
+
+        /// <summary>Names of the boards that stand for external hardware (compared without case).</summary>
+        public static HashSet<string> Boards { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "XJLINK" };
 
         /// <summary>Gives the XJLINK board its "PINS" device with the XJLink2 connector pins, numbered from 1.</summary>
         public static void PopulateXjlink2Board(NCBoard board)

@@ -10,7 +10,19 @@ namespace MELMELIA
         /// <summary>One instance per lifetime scope, optionally per tagged scope.</summary>
         Scope,
         /// <summary>A new instance for every dependency.</summary>
-        InstancePerDependency
+        InstancePerDependency,
+
+        // Names other parts use for the values above
+        Singleton = SingleInstance,
+        Shared = SingleInstance,
+        Instance = Scope,
+        PerLifetimeScope = Scope,
+        InstancePerLifetimeScope = Scope,
+        Dynamic = InstancePerDependency,
+        Standalone = InstancePerDependency,
+        Transient = InstancePerDependency,
+        LifetimeScope = Scope,
+        PerDependency = InstancePerDependency,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -22,7 +34,9 @@ namespace MELMELIA
         RunnerUser,
         Project,
         Screen,
-        Plugin
+        Plugin,
+        Form,
+        Explicit,
     }
 }
 

@@ -7,6 +7,9 @@ namespace MELMELIA.Common
     {
         string Key { get; }
 
+        /// <summary>The board the element is on.</summary>
+        string BoardName { get; }
+
         string ToString(bool includeBoardName);
     }
 
@@ -102,6 +105,8 @@ namespace MELMELIA.Common
 
         [ProtoMember(1)]
         public string Core { get; private set; }
+
+        public string CoreName => Core;
 
         public override bool IsMcdCore => !string.IsNullOrEmpty(Core);
 

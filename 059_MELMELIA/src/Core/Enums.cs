@@ -21,8 +21,13 @@ namespace MELMELIA.NetClasses
         Emulation = 0x1000,
         MCDCorePin = 0x2000,
         Board = 0x4000,
+        /// <summary>A test point (probe access only); it gets no connection-test cover of its own.</summary>
+        Testpoint = 0x8000,
 
         // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("JTAG")] JTAGCOMPONENT = JTAG,
+        [MELMELIA.Common.EnumString("JTAG")] UsesScanCells = JTAG,
+        [MELMELIA.Common.EnumString("Logic")] LogicDevice = Logic,
         [MELMELIA.Common.EnumString("Invalid")] Uncategorised = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] None = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] Unknown = Invalid,
@@ -30,6 +35,16 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Invalid")] NCCOMPTYPE_UNCATEGORISED = Invalid,
         [MELMELIA.Common.EnumString("ConnectPdd")] ConnectPDD = ConnectPdd,
         [MELMELIA.Common.EnumString("ConnectPdd")] PDDFile = ConnectPdd,
+        [MELMELIA.Common.EnumString("Exclude")] NCCOMPTYPE_EXCLUDE = Exclude,
+        [MELMELIA.Common.EnumString("Logic")] LOGIC = Logic,
+        [MELMELIA.Common.EnumString("MulticoreJtag")] McdPos = MulticoreJtag,
+        [MELMELIA.Common.EnumString("JTAG")] BoundaryComponent = JTAG,
+        [MELMELIA.Common.EnumString("Exclude")] CTYPE_EXCLUDED = Exclude,
+        [MELMELIA.Common.EnumString("Ignore")] CTYPE_IGNORE = Ignore,
+        [MELMELIA.Common.EnumString("Invalid")] CTYPE_UNSPECIFIED = Invalid,
+        [MELMELIA.Common.EnumString("Test")] TestDevice = Test,
+        [MELMELIA.Common.EnumString("Unfitted")] UnFitted = Unfitted,
+        [MELMELIA.Common.EnumString("External")] ExternalControl = External,
     }
 
     public enum NCLogicBlockIOType
@@ -103,6 +118,9 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("PowerGround")] Power_Ground = PowerGround,
         [MELMELIA.Common.EnumString("Pullup")] PassivePullup = Pullup,
         [MELMELIA.Common.EnumString("Pulldown")] PassivePulldown = Pulldown,
+        [MELMELIA.Common.EnumString("TerminationRef")] BiasTerminationVoltage = TerminationRef,
+        [MELMELIA.Common.EnumString("Power")] PowerNet = Power,
+        [MELMELIA.Common.EnumString("Unclassified")] Uncategorised = Unclassified,
     }
 
     /// <summary>Kinds of test coverage of a pin, as flags; All has every bit, so ANDing with it keeps a cover as it is.</summary>
@@ -194,6 +212,11 @@ namespace MELMELIA.NetClasses
         INIT_SETUP_CLAMP,
         User,
         BypassFreeze,
+        /// <summary>
+        /// The runtime's preload step before EXTEST/CLAMP (boundary register selected, pins
+        /// unchanged); it uses the device's PRELOAD or SAMPLE opcode (see InstructionCollection).
+        /// </summary>
+        HOLD,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("None")] Invalid = None,
@@ -203,48 +226,78 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("EXTEST_TRAIN")] Ac_Extest_Train = EXTEST_TRAIN,
         [MELMELIA.Common.EnumString("SAMPLE")] PRELOAD = SAMPLE,
         [MELMELIA.Common.EnumString("SAMPLE")] SampleAndPreload = SAMPLE,
-        [MELMELIA.Common.EnumString("CLAMP_HOLD")] HOLD = CLAMP_HOLD,
     }
 
+    /// <summary>Data sources of a BSDL cell capture description, in the order of the cell checker's columns.</summary>
     public enum NCCellDatasource
     {
-        PO,
-        X,
+        NONE,
         PI,
-        UNSUPPORTED,
+        PO,
+        CAP,
+        UPD,
+        ZERO,
+        ONE,
+        X,
 
         // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("NONE")] UNSUPPORTED = NONE,
         [MELMELIA.Common.EnumString("PO")] CellOutput = PO,
     }
 
+    /// <summary>BSDL cell contexts: the rows (10) of a cell capture description.</summary>
     public enum NCCellContext
     {
-        Input,
-        BidirIn,
-        Output2,
-        Output3,
-        BidirOut,
+        INPUT,
+        OUTPUT2,
+        OUTPUT3,
+        INTERNAL,
+        CONTROL,
+        CONTROLR,
+        CLOCK,
+        BIDIR_IN,
+        BIDIR_OUT,
+        OBSERVE_ONLY,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("INPUT")] Input = INPUT,
+        [MELMELIA.Common.EnumString("BIDIR_IN")] BidirIn = BIDIR_IN,
+        [MELMELIA.Common.EnumString("OUTPUT2")] Output2 = OUTPUT2,
+        [MELMELIA.Common.EnumString("OUTPUT3")] Output3 = OUTPUT3,
+        [MELMELIA.Common.EnumString("BIDIR_OUT")] BidirOut = BIDIR_OUT,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("BidirIn")] Receiver = BidirIn,
     }
 
+    /// <summary>BSDL cell instructions: the columns (4) of a cell capture description.</summary>
     public enum NCCellInstr
     {
-        INTEST,
         EXTEST,
+        SAMPLE,
+        INTEST,
+        RUNBIST,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("EXTEST")] Source = EXTEST,
     }
 
+    /// <summary>Cell functions; those that are also contexts share the NCCellContext value (NCCellType casts them).</summary>
     public enum NCCellFunction
     {
-        ObserveOnly,
-        Bidir,
-        Output2,
-        Output3,
-        Control,
+        ObserveOnly = NCCellContext.OBSERVE_ONLY,
+        Bidir = NCCellContext.BIDIR_IN,
+        Output2 = NCCellContext.OUTPUT2,
+        Output3 = NCCellContext.OUTPUT3,
+        Control = NCCellContext.CONTROL,
     }
 
     public enum NCCellTypeStatus
     {
         Custom,
         Missing,
+        Defined,
+        Invalid,
     }
 
     public enum NCCellDisableResult
@@ -282,6 +335,8 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Pullup")] High = Pullup,
         [MELMELIA.Common.EnumString("Pullup")] FloatHigh = Pullup,
         [MELMELIA.Common.EnumString("Pullup")] Float1 = Pullup,
+        [MELMELIA.Common.EnumString("Pullup")] PositiveDrive = Pullup,
+        [MELMELIA.Common.EnumString("Pulldown")] NegativeDrive = Pulldown,
     }
 
     public enum FloatSource
@@ -292,6 +347,7 @@ namespace MELMELIA.NetClasses
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("Internal")] FLOATSOURCE_DEVICE = Internal,
+        [MELMELIA.Common.EnumString("External")] FromPull = External,
     }
 
     /// <summary>The kind of a board. External hardware types have the ExternalMask bit set and are numbered after it.</summary>
@@ -487,6 +543,8 @@ namespace MELMELIA.Common
         Free,
         Disable,
         Normal,
+        /// <summary>A constant that logic sets to a value not known beforehand.</summary>
+        Logic_UNK,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("High")] One = High,
@@ -517,7 +575,7 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("Input")] DriveHighZ = Input,
         [MELMELIA.Common.EnumString("Input")] IN = Input,
         [MELMELIA.Common.EnumString("Input")] I = Input,
-        [MELMELIA.Common.EnumString("Input")] dv_tristate = Input,
+        [MELMELIA.Common.EnumString("Invalid")] dv_tristate = Invalid,
         [MELMELIA.Common.EnumString("Input")] NoDrive = Input,
         [MELMELIA.Common.EnumString("Input")] Undriven = Input,
         [MELMELIA.Common.EnumString("Input")] LOWZ = Input,
@@ -533,6 +591,7 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("DontCare")] X = DontCare,
         [MELMELIA.Common.EnumString("Disable")] DISABLE = Disable,
         [MELMELIA.Common.EnumString("Disable")] dv_disabled = Disable,
+        [MELMELIA.Common.EnumString("Low")] Logic_ZERO = Low,
     }
 
     /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>
@@ -556,6 +615,10 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("TRSTConst")] TRSTNetCategory = TRSTConst,
         [MELMELIA.Common.EnumString("TRSTConst")] TrstSequence = TRSTConst,
         [MELMELIA.Common.EnumString("HighPriority")] Higher = HighPriority,
+        [MELMELIA.Common.EnumString("TRSTConst")] ChainTrst = TRSTConst,
+        [MELMELIA.Common.EnumString("ExcludedOrUncategorised")] OutputEnableSafeVals = ExcludedOrUncategorised,
+        [MELMELIA.Common.EnumString("TRSTConst")] ClockOrReset = TRSTConst,
+        [MELMELIA.Common.EnumString("SetDefaultXJEase")] DefaultOutput = SetDefaultXJEase,
     }
 
     public enum RangeComparison
@@ -601,6 +664,12 @@ namespace MELMELIA.Common
         MessageBox,
         FileDialog,
         ColourDialog,
+
+        // Names the controls use for message boxes of their own kinds
+        MelmeLiaAlertBox = MessageBox,
+        Error = MessageBox,
+        Info = MessageBox,
+        Dialog = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>
@@ -632,6 +701,48 @@ namespace MELMELIA.Common
         LogicFiles,
         Boards,
         CircuitCodeFiles,
+        CPLD,
+        Board,
+        BoardConnections,
+        BoardConnectionsEditor,
+        BoundaryScan,
+        Cell,
+        Chain,
+        ChainMapping,
+        ChainPinSelection,
+        ChainProfileSelection,
+        CircuitRunner,
+        Configure,
+        Constant,
+        External,
+        ExternalHardware,
+        FabricEditor,
+        FunctionalTest,
+        JtagChainSetup,
+        Layout,
+        MBrBoard,
+        MBrBuildConfig,
+        Netlist,
+        PostFunctionConfiguration,
+        ProfileEditor,
+        ReaderJtagPins,
+        RuntimeWindow,
+        SelectTapGroups,
+        Subchains,
+        TestFunctions,
+        TestTab,
+        VariationProperties,
+        VariationsList,
+        WorkspaceSettings,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("PinMapping")] PinMap = PinMapping,
+        [MELMELIA.Common.EnumString("LogicFiles")] LOGIC = LogicFiles,
+        [MELMELIA.Common.EnumString("LogicFiles")] Logic = LogicFiles,
+        [MELMELIA.Common.EnumString("Netlist")] NetListScreen = Netlist,
+        [MELMELIA.Common.EnumString("PinMapping")] PinMapping2 = PinMapping,
+        [MELMELIA.Common.EnumString("ConstantPins")] Constant_Pins = ConstantPins,
+        [MELMELIA.Common.EnumString("ExternalHardware")] External_HW = ExternalHardware,
     }
 
 }

@@ -21,7 +21,7 @@ namespace MELMELIA.Errors
     }
 
     /// <summary>Collects what an observable reports.</summary>
-    public interface ITracker
+    public interface ITracker : IErrorAndWarningObserver
     {
         IReadOnlyList<UncategorisedDevice> Devices { get; }
         void Clear();

@@ -63,6 +63,8 @@ namespace MELMELIA.Common
                     return new[] { ".dll" };
                 case MelmeliaFileType.Project:
                     return new[] { ".xjd" };
+                case MelmeliaFileType.ImageFile:
+                    return new[] { ".bmp", ".emf", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
                 default:
                     return Array.Empty<string>();
             }

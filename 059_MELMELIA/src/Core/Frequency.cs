@@ -42,6 +42,9 @@ namespace MELMELIA.Common
 
         public uint ToHz() => m_hz;
 
+        /// <summary>True within the TCK range the controllers support (MinTck to MaxTck).</summary>
+        public bool IsValid() => m_hz >= MinTck.m_hz && m_hz <= MaxTck.m_hz;
+
         public double ToKHz() => m_hz / 1000.0;
 
         public double ToMHz() => m_hz / 1000000.0;
@@ -68,6 +71,9 @@ namespace MELMELIA.Common
         public override int GetHashCode() => m_hz.GetHashCode();
 
         public int CompareTo(Frequency other) => m_hz.CompareTo(other.m_hz);
+
+        /// <summary>A clock divided down, e.g. a 100 MHz system clock divided by 4 gives 25 MHz.</summary>
+        public static Frequency operator /(Frequency f, uint divisor) => new Frequency(f.m_hz / divisor);
 
         public static bool operator ==(Frequency a, Frequency b) => a.m_hz == b.m_hz;
         public static bool operator !=(Frequency a, Frequency b) => a.m_hz != b.m_hz;

@@ -13,6 +13,8 @@ namespace MELMELIA.Common
             return value;
         }
 
+        public static T AgainstNull<T>(this T value) where T : class => AgainstNull(value, "value");
+
         public static string AgainstNullOrEmptyString(string value, string paramName)
         {
             AgainstNull(value, paramName);
@@ -30,7 +32,7 @@ namespace MELMELIA.Common
             return value;
         }
 
-        public static int AgainstNegative(int value, string paramName)
+        public static int AgainstNegative(this int value, string paramName)
         {
             if (value < 0)
                 throw new ArgumentOutOfRangeException(paramName, value, "Value cannot be negative.");

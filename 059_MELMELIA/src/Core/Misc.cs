@@ -103,6 +103,8 @@ namespace MELMELIA.Common
             m_pairs = pairs.ToList();
         }
 
+        public int Count => m_pairs.Count;
+
         /// <summary>The value of the named argument, or null.</summary>
         public string this[string key] => m_pairs.FirstOrDefault(p => p.Key == key)?.Value;
 

@@ -93,9 +93,9 @@ namespace MELMELIA.IO
             return PathsEqual(directory, path) || IsInDirectory(directory, path);
         }
 
-        public static string[] Split(string path)
+        public static List<string> Split(string path)
         {
-            return path.Split(Separators, StringSplitOptions.RemoveEmptyEntries);
+            return path.Split(Separators, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
 
         /// <summary>
@@ -114,11 +114,11 @@ namespace MELMELIA.IO
             var from = Split(Path.GetFullPath(directory));
             var to = Split(Path.GetFullPath(path));
             int common = 0;
-            while (common < from.Length && common < to.Length && PathComparer.Equals(from[common], to[common]))
+            while (common < from.Count && common < to.Count && PathComparer.Equals(from[common], to[common]))
                 ++common;
             if (common == 0)
                 return path;
-            var parts = Enumerable.Repeat("..", from.Length - common).Concat(to.Skip(common));
+            var parts = Enumerable.Repeat("..", from.Count - common).Concat(to.Skip(common));
             return string.Join(Path.DirectorySeparatorChar.ToString(), parts);
         }
 
@@ -132,7 +132,7 @@ namespace MELMELIA.IO
             var a = Split(pathA);
             var b = Split(pathB);
             int common = 0;
-            while (common < a.Length && common < b.Length && PathComparer.Equals(a[common], b[common]))
+            while (common < a.Count && common < b.Count && PathComparer.Equals(a[common], b[common]))
                 ++common;
             string joined = string.Join(Path.DirectorySeparatorChar.ToString(), a.Take(common));
             return pathA.StartsWith("/") ? "/" + joined : joined;

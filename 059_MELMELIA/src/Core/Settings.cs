@@ -26,6 +26,7 @@ namespace MELMELIA.Settings
         XJLinkManager,
         MELMELIATakayaApp,
         XJVersion,
+        Global,
     }
 
     /// <summary>Whether a settings file is kept per MELMELIA version or shared by all versions.</summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using MELMELIA.Common;
@@ -35,13 +37,51 @@ namespace MELMELIA.Collections
 
         /// <summary>A live read-only view that looks keys up the way this collection does.</summary>
         public new ReadOnlyStringKeyCollection<T> AsReadOnly() => new ReadOnlyStringKeyCollection<T>(this, ConvertKey);
+        /// <summary>Equal when both hold equal items in the same order (derived collections compare their own state on top).</summary>
+        public override bool Equals(object obj) =>
+            obj is StringKeyCollection<T> other && Count == other.Count && System.Linq.Enumerable.SequenceEqual(this, other);
+
+        public override int GetHashCode() => Count;
+
+        /// <summary>Equal when both hold the same keys and the items under each key match by the comparer.</summary>
+        public bool Equals(StringKeyCollection<T> other, IEqualityComparer<T> comparer)
+        {
+            if (other == null || Count != other.Count)
+                return false;
+            foreach (T item in this)
+            {
+                if (!other.TryGetValue(item.Key, out T otherItem) || !comparer.Equals(item, otherItem))
+                    return false;
+            }
+            return true;
+        }
     }
 
     /// <summary>A list in insertion order whose items can also be found by key.</summary>
     public class StringKeyList<T> : IList<T> where T : IHasKey
     {
         private readonly List<T> m_items = new List<T>();
-        private readonly Dictionary<string, T> m_byKey = new Dictionary<string, T>();
+        private readonly Dictionary<string, T> m_byKey;
+
+        public StringKeyList() : this(null)
+        {
+        }
+
+        /// <summary>Keys are compared with the given comparer (for example ignoring case).</summary>
+        public StringKeyList(IEqualityComparer<string> keyComparer)
+        {
+            m_byKey = new Dictionary<string, T>(keyComparer ?? EqualityComparer<string>.Default);
+        }
+
+        /// <summary>Puts the items in a new order: item i of the result is the item now at indices[i].</summary>
+        public void ReOrder(IList<int> indices)
+        {
+            if (indices.Count != m_items.Count || indices.Distinct().Count() != m_items.Count || indices.Any(i => i < 0 || i >= m_items.Count))
+                throw new ArgumentException("The indices must name every item once.", nameof(indices));
+            var reordered = indices.Select(i => m_items[i]).ToList();
+            m_items.Clear();
+            m_items.AddRange(reordered);
+        }
 
         public T this[int index]
         {

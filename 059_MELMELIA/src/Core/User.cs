@@ -80,6 +80,9 @@ namespace MELMELIA.Win32
         [DllImport("user32.dll")]
         public static extern bool TranslateMessage(ref Msg msg);
 
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern uint MsgWaitForMultipleObjectsEx(int count, IntPtr[] handles, uint milliseconds, QueueStatus wakeMask, Mwmo flags);
+
         [DllImport("user32.dll")]
         public static extern IntPtr DispatchMessage(ref Msg msg);
 
@@ -91,6 +94,9 @@ namespace MELMELIA.Win32
 
         [DllImport("user32.dll", SetLastError = true)]
         public static extern uint SetWindowLong(IntPtr hwnd, GetWindowLong index, uint newLong);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern int SetWindowLong(IntPtr hwnd, GetWindowLong index, int newLong);
 
         [DllImport("user32.dll", SetLastError = true)]
         public static extern bool SetWindowPos(IntPtr hwnd, IntPtr insertAfter, int x, int y, int cx, int cy, SetWindowPosFlags flags);

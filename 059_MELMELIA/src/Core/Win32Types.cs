@@ -40,27 +40,31 @@ namespace MELMELIA.Win32
         public IntPtr LParam;
         public uint Time;
         public NativePoint Point;
+
+        // The names the controls read the fields by.
+        public uint msg => Message;
+        public UIntPtr wParam => WParam;
     }
 
     /// <summary>LOGFONT (Unicode).</summary>
     [StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
     public struct LogFont
     {
-        public int Height;
-        public int Width;
-        public int Escapement;
-        public int Orientation;
-        public int Weight;
-        public byte Italic;
-        public byte Underline;
-        public byte StrikeOut;
-        public byte CharSet;
-        public byte OutPrecision;
-        public byte ClipPrecision;
-        public byte Quality;
-        public byte PitchAndFamily;
+        public int lfHeight;
+        public int lfWidth;
+        public int lfEscapement;
+        public int lfOrientation;
+        public int lfWeight;
+        public byte lfItalic;
+        public byte lfUnderline;
+        public byte lfStrikeOut;
+        public Charset lfCharSet;
+        public byte lfOutPrecision;
+        public byte lfClipPrecision;
+        public byte lfQuality;
+        public byte lfPitchAndFamily;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-        public string FaceName;
+        public string lfFaceName;
     }
 
     /// <summary>SW_* values of ShowWindow and WINDOWPLACEMENT.</summary>
@@ -73,7 +77,8 @@ namespace MELMELIA.Win32
         ShowNoActivate = 4,
         Show = 5,
         Minimize = 6,
-        Restore = 9
+        Restore = 9,
+        SW_RESTORE = Restore,
     }
 
     /// <summary>Virtual-key code of a console key event.</summary>
@@ -149,6 +154,13 @@ namespace MELMELIA.Win32
         TdmSetElementText = 0x0468,
         TdmEnableButton = 0x046F,
         TdmSetButtonElevationRequiredState = 0x0473,
-        TdmUpdateIcon = 0x0474
+        TdmUpdateIcon = 0x0474,
+
+        // Window messages the controls send or handle, under the names they use
+        WM_ENABLE = 0x000A,
+        SETREDRAW = 0x000B,
+        WM_SETCURSOR = 0x0020,
+        WM_SYSCOMMAND = 0x0112,
+        EmSetCueBanner = 0x1501,
     }
 }

@@ -79,6 +79,29 @@ namespace MELMELIA.Errors
 
 
 		/// <summary>
+		/// Constructs an error from a plain message, or a composite format and its arguments.
+		/// Typed as object so interpolated strings still bind to the FormattableString constructors.
+		/// </summary>
+		public Error( object message, params object[] args )
+			: this( ErrorCategory.Unknown, default, PlainMessage( message, args ) )
+		{
+		}
+
+		/// <summary>
+		/// Constructs an error of a category from a plain message.
+		/// </summary>
+		public Error( ErrorCategory category, object message )
+			: this( category, default, PlainMessage( message, Array.Empty<object>() ) )
+		{
+		}
+
+		private static FormattableString PlainMessage( object message, object[] args )
+		{
+			string text = args == null || args.Length == 0 ? message?.ToString() ?? "" : string.Format( message.ToString(), args );
+			return $"{text}";
+		}
+
+		/// <summary>
 		/// Construct an error from an exception.
 		/// </summary>
 		public Error( Exception e )
@@ -122,6 +145,15 @@ namespace MELMELIA.Errors
 			return error;
 		}
 
+
+		/// <summary>
+		/// Modify an independent error, naming the new location and a rewrite of the message
+		/// (<paramref name="message"/> and <paramref name="alterMessage"/> are the same rewrite).
+		/// </summary>
+		public Error Modify( ErrorCategory? category = null, FileLocation? location = null, Func<FormattableString, FormattableString>? message = null, Func<FormattableString, FormattableString>? alterMessage = null )
+		{
+			return Modify( newCategory: category, newLocation: location, newMessage: message ?? alterMessage );
+		}
 
 		/// <summary>
 		/// Add a Screen (tab) to an error. Useful for showing which screen should be displayed to an

@@ -186,6 +186,66 @@ namespace MELMELIA.Errors
 		[DisplayPriority( 38 )]
 		Logic,
 
+		[DisplayPriority( 0 )]
+		FatalError,
+
+		[DisplayPriority( 2 )]
+		InvalidPreamble,
+
+		[DisplayPriority( 40 )]
+		ProjectStructure,
+
+		[DisplayPriority( 40 )]
+		Project,
+
+		[DisplayPriority( 40 )]
+		User,
+
+		[DisplayPriority( 40 )]
+		UnknownReference,
+
+		[DisplayPriority( 40 )]
+		MissingReferences,
+
+		[DisplayPriority( 40 )]
+		Connections,
+
+		[DisplayPriority( 40 )]
+		FaultDictionary,
+
+		[DisplayPriority( 40 )]
+		XJLink,
+
+		[DisplayPriority( 40 )]
+		TDIError,
+
+		[DisplayPriority( 40 )]
+		TDOError,
+
+		[DisplayPriority( 40 )]
+		NoTdiConnection,
+
+		[DisplayPriority( 40 )]
+		NoTdoConnection,
+
+		[DisplayPriority( 40 )]
+		PinmapModelIssue,
+
+		[DisplayPriority( 40 )]
+		FrequencyOutOfRange,
+
+		[DisplayPriority( 40 )]
+		DeviceInstantiation,
+
+		[DisplayPriority( 40 )]
+		DeviceCountMismatch,
+
+		[DisplayPriority( 50 )]
+		Info,
+
+		[DisplayPriority( 50 )]
+		Warning,
+
 
 		/// <summary>
 		/// Should always be last item in the enumeration

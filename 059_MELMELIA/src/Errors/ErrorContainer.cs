@@ -10,6 +10,11 @@ namespace MELMELIA.Errors
 		/// Constructor
 		/// </summary>
 		/// <param name="error"> The error. </param>
+		public ErrorContainer()
+			: this( null )
+		{
+		}
+
 		public ErrorContainer( Error error )
 		{
 			// With the field null, the setter below only adds and notifies observers; nothing is

@@ -58,13 +58,31 @@ namespace MELMELIA.NetClasses
         /// <summary>
         /// Returns null for an unknown name instead of throwing.
         /// </summary>
-        public NCJtagInstruction this[string name] => m_instructions.TryGetValue(name, out var ins) ? ins : null;
+        public NCJtagInstruction this[string name] => m_instructions.TryGetValue(name, out var ins) ? ins : FindByAliasName(name);
+
+        /// <summary>
+        /// NCInstruction has alias members (e.g. SAMPLE/PRELOAD), so NCInstruction.ToString() may give
+        /// an alias name; try the other names of the same enum value.
+        /// </summary>
+        private NCJtagInstruction FindByAliasName(string name)
+        {
+            if (name == null || !Enum.TryParse<NCInstruction>(name, true, out var value))
+                return null;
+            if (value == NCInstruction.HOLD)
+                return this["PRELOAD"] ?? this["SAMPLE"];
+            foreach (var other in Enum.GetNames(typeof(NCInstruction)))
+            {
+                if ((NCInstruction)Enum.Parse(typeof(NCInstruction), other) == value && m_instructions.TryGetValue(other, out var ins))
+                    return ins;
+            }
+            return null;
+        }
 
         public NCJtagInstruction this [NCInstruction instr] => this[instr.ToString()];
 
         public int Count => m_instructions.Count;
 
-        public bool Contains(string insName) => m_instructions.ContainsKey(insName);
+        public bool Contains(string insName) => this[insName] != null;
 
         public bool Contains(NCJtagInstruction ins) => m_instructions.ContainsKey(ins.Name);
 

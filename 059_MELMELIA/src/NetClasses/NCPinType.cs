@@ -66,6 +66,20 @@ namespace MELMELIA.NetClasses
 		TRST = Trst,
 		TAP = TapMask,
 		NonJTAG = None,
+		JtagTck = Tck,
+		JtagTms = Tms,
+		JtagTdi = Tdi,
+		JtagTdo = Tdo,
+		JtagTestRST = Trst,
+		TdiTck = Tck,
+		TdiTms = Tms,
+
+		// Pin kinds of grouped (differential and multicore) pins
+		Driver              = 0x2000000,
+		MultiCoreAly        = 0x4000000,
+		/// <summary>The negative (inverting) leg of a differential pair.</summary>
+		InvertOutput        = 0x8000000,
+		DiffSignalClosed    = 0x10000000,
 	}
 
 	public static class NCPinTypeExtensions

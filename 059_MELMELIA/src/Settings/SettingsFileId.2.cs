@@ -8,6 +8,10 @@ namespace MELMELIA.Settings {
 	/// T is used by no member here; it only tags the id with its data type.
 	/// </summary>
 	public class SettingsFileId<T> : SettingsFileId {
+		public SettingsFileId(string filename)
+		: base(filename) {
+		}
+
 		public SettingsFileId(string filename, SettingsFileScope scope)
 		: base(filename, scope) {
 		}

@@ -178,7 +178,9 @@ namespace MELMELIA.Win32
 		ExStyle = -20,
 		Id = -12,
 		Style = -16,
-		WndProc = -4
+		WndProc = -4,
+		GWL_STYLE = Style,
+		WindowStyle = Style
 	}
 
 	#region GetWindow
@@ -453,7 +455,8 @@ namespace MELMELIA.Win32
 		None = 0,
 		Alertable = 0x0002,
 		InputAvailable = 0x0004,
-		WaitAll = 0x0001
+		WaitAll = 0x0001,
+		INPUTAVAILABLE = InputAvailable
 	}
 
 	public static class Ole
@@ -492,7 +495,8 @@ namespace MELMELIA.Win32
 		Input = (uint)(QueueStatus.RawInput | QueueStatus.Input) << 16,
 		PostMessage = (uint)(QueueStatus.PostMessage | QueueStatus.HotKey | QueueStatus.Timer) << 16,
 		Paint = (uint)QueueStatus.Paint << 16,
-		SendMessage = (uint)QueueStatus.SendMessage << 16
+		SendMessage = (uint)QueueStatus.SendMessage << 16,
+		REMOVE = Remove
 	}
 
 	// Note: can use SafeFileHandle for CreateNamedPipe return value rather than IntPtr
@@ -564,7 +568,8 @@ namespace MELMELIA.Win32
 		AllInput = AllEvents | SendMessage,
 		// Fires if anything is in the posted queue, but doesn't consider Paint.
 		AllPostMessage = 0x0100,
-		RawInput = 0x0400
+		RawInput = 0x0400,
+		ALLINPUT = AllInput
 	}
 
 	public enum ScrollBarDirection
@@ -572,7 +577,8 @@ namespace MELMELIA.Win32
 		Horizontal,
 		Vertical,
 		Control,
-		Both
+		Both,
+		SB_VERT = Vertical
 	}
 
 	public enum ScrollBarMove
@@ -622,7 +628,12 @@ namespace MELMELIA.Win32
 		NoSendChanging = 0x0400,
 		NoSize = 0x0001,
 		NoZorder = 0x0004,
-		ShowWindow = 0x0040
+		ShowWindow = 0x0040,
+		SWP_FRAMECHANGED = FrameChanged,
+		SWP_NOACTIVATE = NoActivate,
+		SWP_NOMOVE = NoMove,
+		SWP_NOZORDER = NoZorder,
+		NoZeposition = NoZorder
 	}
 
 	#endregion
@@ -879,6 +890,8 @@ namespace MELMELIA.Win32
 		HScroll = 0x00100000U,
 		VScroll = 0x00200000U,
 		DlgFrame = 0x00400000U,
+		WS_DLGFRAME = DlgFrame,
+		DialogFrame = DlgFrame,
 		Border = 0x00800000U,
 		/// <summary>
 		/// Caption is Border | DlgFrame (0x00800000 | 0x00400000), so HasFlag(Caption) is true only

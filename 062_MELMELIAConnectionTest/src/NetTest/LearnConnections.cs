@@ -753,7 +753,7 @@ namespace MELMELIA.ConnectionTest.NetTest
 				// If the destination's driver shares the source's control cell, enabling one also
 				// enables the other, so their readback cannot tell a real link from the shared
 				// enable and the pair is rejected.
-				if (toNet.CurrentDriver != null && toNet.CurrentDriver.Pin != null && sourcePin.ScanCellC.ControlledPins.Contains(toNet.CurrentDriver.Pin))
+				if (toNet.CurrentDriver != null && toNet.CurrentDriver.Pin != null && sourcePin.ScanCellC.ControlledPins.Contains(toNet.CurrentDriver.Pin as RTPin))
 					return false;
 
 				// GetConnectedCommonControls returns false when the control cell's output is not

@@ -70,7 +70,13 @@ namespace MELMELIA.Hwif
   {
     Ir = 1,
     Dr,
-    Config
+    Config,
+    /// <summary>A scan of a payload whose length is not known beforehand.</summary>
+    PayloadScan,
+
+    // Names other parts use for the values above
+    Channel1 = Ir,
+    Channel2 = Dr,
   }
 
   /// <summary>
@@ -99,6 +105,13 @@ namespace MELMELIA.Hwif
     IoCancelled = 0x8004B002,
     Unplugged = 0x8004B003,
     InvalidIoctl = 0x8004B004,
+    /// <summary>The data read back was not what the chain should return (e.g. the magic byte).</summary>
+    ReadUnexpectedData = 0x8004B005,
+
+    // Names other parts use for the values above
+    None = Success,
+    Ok = Success,
+    OK = Success,
   }
 
   public enum FrequencyReadTimePeriod
@@ -155,7 +168,14 @@ namespace MELMELIA.Hwif
     /// <summary>
     /// Count follows IrUpdate (16), so it is 17 and includes Null.
     /// </summary>
-    Count
+    Count,
+
+    // Names other parts use for the values above
+    Unknown = Null,
+    [MELMELIA.Common.EnumString("Update-IR")]
+    IRUpdate = IrUpdate,
+    [MELMELIA.Common.EnumString("Run-Test/Idle")]
+    IdleHoldDr = Idle,
   }
 
   public enum LedState
@@ -186,7 +206,9 @@ namespace MELMELIA.Hwif
     /// <summary>
     /// Check if the chain is broken (don't return scan data)
     /// </summary>
-    CheckBrokenChain = 2
+    CheckBrokenChain = 2,
+    /// <summary>Return the scan data and check the chain with it</summary>
+    LoadHardware = 3
   }
 
   /// <summary>
@@ -234,6 +256,9 @@ namespace MELMELIA.Hwif
     Unknown = -1,
     XJLink1 = 0,
     XJLink2Usb = 1,
-    XJLink2Pxi = 2
+    XJLink2Pxi = 2,
+
+    // Names other parts use for the values above
+    XJLINK1 = XJLink1,
   }
 }

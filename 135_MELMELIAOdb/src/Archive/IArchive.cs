@@ -44,26 +44,9 @@ namespace MELMELIA.Odb.Archive
     }
 
     /// <summary>
-    /// An entry to be stored when a job is packed.
-    /// </summary>
-    public abstract class PackEntry
-    {
-        protected PackEntry(string storedName)
-        {
-            StoredName = storedName;
-        }
-
-        public string StoredName { get; }
-
-        public abstract Stream Open();
-
-        public override string ToString() => StoredName;
-    }
-
-    /// <summary>
     /// A file of a job archive, stored under its name in the job.
     /// </summary>
-    public class ArchivePackEntry : PackEntry
+    public class ArchivePackEntry : MELMELIA.IO.PackEntry
     {
         private readonly IArchive m_archive;
 

@@ -110,28 +110,28 @@ namespace MELMELIA.PinMap.Parser
             break;
           case 11:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MultiIce, allowDuplicates: false, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MultiIce, isXJLink2: false, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 12:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.ByteBlaster, allowDuplicates: false, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.ByteBlaster, isXJLink2: false, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 13:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.OldXilinx, allowDuplicates: false, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.OldXilinx, isXJLink2: false, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 14:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MELMELIA, allowDuplicates: false, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MELMELIA, isXJLink2: false, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
@@ -326,28 +326,28 @@ namespace MELMELIA.PinMap.Parser
             break;
           case 39:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MultiIce, allowDuplicates: true, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MultiIce, isXJLink2: true, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 40:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.ByteBlaster, allowDuplicates: true, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.ByteBlaster, isXJLink2: true, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 41:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.OldXilinx, allowDuplicates: true, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.OldXilinx, isXJLink2: true, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }
             break;
           case 42:
           {
-              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MELMELIA, allowDuplicates: true, PowerFromUsb.Neither );
+              yygotominor.yy416 = PinmapFactory.Create( PinMappingType.MELMELIA, isXJLink2: true, PowerFromUsb.Neither );
               YY_PinmapHost.OnObjectCreated( yygotominor.yy416, yymsp[yypParentIdx - 1].minor.yyLineNo );
               yygotominor.yyLineNo = yymsp[yypParentIdx - 1].minor.yyLineNo;
           }

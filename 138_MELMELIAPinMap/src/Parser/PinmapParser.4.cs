@@ -546,6 +546,7 @@ namespace MELMELIA.PinMap.Parser {
       new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  
       new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  
       new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  
+      new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  new YYRULEINFO( 114, 2 ),  // rules 81-83 (V_IN_BANK1_LOGIC, V_IN_BANK2_THRESHOLD, V_IN_BANK2_LOGIC) were missing
       new YYRULEINFO( 114, 0 ),  new YYRULEINFO( 114, 3 ),  new YYRULEINFO( 178, 4 ),  
       new YYRULEINFO( 179, 4 ),  new YYRULEINFO( 172, 4 ),  new YYRULEINFO( 142, 4 ),  
       new YYRULEINFO( 143, 4 ),  new YYRULEINFO( 185, 4 ),  new YYRULEINFO( 192, 4 ),  
@@ -601,7 +602,7 @@ namespace MELMELIA.PinMap.Parser {
       new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  
       new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  
       new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  
-      new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  
+      new YYRULEINFO( 150, 1 ),  new YYRULEINFO( 150, 1 ),  // one surplus entry removed: 17 pm_resetSetStmtLval_xjlink2 rules (234-250)
       new YYRULEINFO( 160, 0 ),  new YYRULEINFO( 160, 4 ),  new YYRULEINFO( 177, 0 ),  
       new YYRULEINFO( 177, 4 ),  new YYRULEINFO( 176, 0 ),  new YYRULEINFO( 176, 2 ),  
       new YYRULEINFO( 175, 4 ),  new YYRULEINFO( 159, 1 ),  new YYRULEINFO( 159, 3 ),  

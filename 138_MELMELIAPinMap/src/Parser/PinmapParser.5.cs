@@ -44,5 +44,10 @@ namespace MELMELIA.PinMap.Parser
 	{
 		void SyntaxError(FormattableString message);
 		void OnObjectCreated(object obj, int lineNo);
+		void MapPin(PinMapping pinmap, List<PinDescription> pins, PinUsage usage);
+		void MapPinWithName(PinMapping pinmap, List<PinDescription> pins, PinUsage usage, string name);
+		void MapUniquePin(PinMapping pinmap, PinDescription pin, PinUsage usage, string name);
+		void MapRtckPin(PinMapping pinmap, List<PinDescription> pins);
+		bool CheckForPinDuplication(PinMapping pinmap, PinDescription pin);
 	}
 }

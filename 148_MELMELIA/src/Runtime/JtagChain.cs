@@ -2526,7 +2526,7 @@ namespace MELMELIA.Runtime
             if (state.Instruction != NCInstruction.EXTEST)
                 return;
 
-            foreach (var pin in cpt.Pins)
+            foreach (var pin in cpt.Pins.OfType<RTPin>())
             {
                 if ((pin.ScanCellI != null) || (pin.ScanCellO != null))
                 {

@@ -21,7 +21,7 @@ namespace MELMELIA.Runtime
             rtCircuit.SetupExternalHardware(hwif);
 
             IList<RTComponent> jtagComponents = components.Select(c => rtCircuit.NCComponentToRTComponent(c)).ToList();
-            return new JtagChain(rtCircuit, jtagComponents, hwif, profile);
+            return new JtagChain(rtCircuit, jtagComponents, hwif, profile, null);
         }
     }
 }

@@ -21,6 +21,8 @@ namespace MELMELIA.Runtime
             // Logic blocks are keyed by int, unlike the string-keyed components, nets, pins and
             // simple nets.
             model.RegisterKeyValuePair<int, RTLogicBlock>();
+            // A component's cell list has nulls for unused bits (set here: protobuf-net 2.4's ProtoMember has no SupportNull).
+            model[typeof(RTComponent)][2].SupportNull = true;
         }
 
         #endregion

@@ -16,5 +16,7 @@ namespace MELMELIA.Common
         Write = 0x2,
         // Name the newer callers use for Exists.
         Exist = Exists,
+        // Name the netlist check uses for Read.
+        ReadFlags = Read,
     }
 }

@@ -9,7 +9,7 @@ namespace MELMELIA.Hwif.XJLink1
     /// </summary>
     [ProtoContract(SkipConstructor = true)]
     [Serializable()]
-    struct PllParameters
+    partial struct PllParameters
     {
         /// <summary>
         /// Tags 1 to 4 define the protobuf-net format of saved adapter data, so renumbering or

@@ -26,7 +26,7 @@ namespace MELMELIA.Runtime.Circuit
         /// represent the position of the cells on the boundary scan register
         /// <para>nulls represent unused bits</para>
         /// </summary>
-        [ProtoMember(2, AsReference = true, SupportNull = true)] readonly List<RTCell> m_cells;
+        [ProtoMember(2, AsReference = true)] readonly List<RTCell> m_cells;
         /// <summary>
         /// Designator of component on the board
         /// </summary>
@@ -222,11 +222,11 @@ namespace MELMELIA.Runtime.Circuit
                         this,
                         ncPin,
                         net: Board.GetSimpleNet(ncPin.Net),
-                        cellI: ncPin.ScanCellI == null ? null : m_cells[ncPin.ScanCellI.Index],
-                        cellO: ncPin.ScanCellO == null ? null : m_cells[ncPin.ScanCellO.Index] as RTOutputCell,
-                        cellC: ncPin.ScanCellC == null ? null : m_cells[ncPin.ScanCellC.Index],
-                        cellAcSel: ncPin.ScanCellACSel == null ? null : m_cells[ncPin.ScanCellACSel.Index],
-                        cellI_AC: ncPin.ScanCellI_AC == null ? null : m_cells[ncPin.ScanCellI_AC.Index]);
+                        scanCellI: ncPin.ScanCellI == null ? null : m_cells[ncPin.ScanCellI.Index],
+                        scanCellO: ncPin.ScanCellO == null ? null : m_cells[ncPin.ScanCellO.Index] as RTOutputCell,
+                        scanCellC: ncPin.ScanCellC == null ? null : m_cells[ncPin.ScanCellC.Index],
+                        scanCellAcSel: ncPin.ScanCellACSel == null ? null : m_cells[ncPin.ScanCellACSel.Index],
+                        scanCellI_Ac: ncPin.ScanCellI_AC == null ? null : m_cells[ncPin.ScanCellI_AC.Index]);
 
                     // if the netclass pin is part of a differential pair, get the runtime pin equivalent
                     if (ncPin.GroupedPin != null)

@@ -11,7 +11,7 @@ using System.Text;
 namespace MELMELIA.Runtime.Circuit
 {
     [ProtoContract(AsReferenceDefault = true)]
-    public class RTLogicBlock
+    public partial class RTLogicBlock
     {
         [ProtoMember(1, AsReference=true)]
         readonly List<RTLogicBlockNode> m_nodes = new List<RTLogicBlockNode>();

@@ -18,7 +18,13 @@ namespace MELMELIA.Runtime.ExternalHardware {
             Initialised,
             SteadyState,
             ChangesRegistered,
-            ChangesPending
+            ChangesPending,
+
+            // Names other parts use for the values above
+            NotInitialised = Shutdown,
+            Uninitialised = Shutdown,
+            FILL = ChangesRegistered,
+            APPLY = ChangesPending,
         }
 
         public enum ReadingState {

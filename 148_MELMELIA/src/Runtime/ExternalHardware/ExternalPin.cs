@@ -15,7 +15,7 @@ namespace MELMELIA.Runtime.ExternalHardware {
     /// are excluded and must be set again afterwards.
     /// </summary>
     [ProtoBuf.ProtoContract( ImplicitFields = ProtoBuf.ImplicitFields.AllFields, SkipConstructor = true, AsReferenceDefault = true )]
-    public abstract class ExternalPin<T> : IExternalPin, IActivePin, MELMELIA.Collections.IHasKey where T : ExternalHardwareStateMachine {
+    public abstract class ExternalPin<T> : IExternalPin, IActivePin, MELMELIA.Common.IHasKey where T : ExternalHardwareStateMachine {
 
         protected readonly RTComponent m_component;
         protected readonly string m_pinNum;
@@ -66,7 +66,7 @@ namespace MELMELIA.Runtime.ExternalHardware {
         public RTCoupledNet CoupledNet { get; set; }
 
         public string PinNum { get { return m_pinNum; } }
-        string MELMELIA.Collections.IHasKey.Key { get { return m_pinNum; } }
+        string MELMELIA.Common.IHasKey.Key { get { return m_pinNum; } }
 
         public RTComponent Component { get { return m_component; } }
         public bool IsInterBoardConnectorPin { get { return false; } }
