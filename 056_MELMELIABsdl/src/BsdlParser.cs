@@ -283,8 +283,7 @@ namespace MELMELIA.Bsdl
                 }
                 else
                 {
-                    var systemFolders = new SystemFolders();
-                    yield return Path.Combine(systemFolders.SharedDocs, "BSDL");
+                    yield return Path.Combine(SystemFolders.SharedDocs, "BSDL");
                 }
             }
         }

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using MELMELIA.Common;
 using MELMELIA.NetClasses;
 
 namespace MELMELIA.Bsdl

@@ -94,7 +94,7 @@ namespace MELMELIA.BsdlLibrary
         /// <exception cref="BsdlParseException">Failed to fully parse/verify BSDL File</exception>
         /// <exception cref="BsdlLibraryException"><see cref="IEnumerable{String}">packageFiles</see> Contains an invalid path, or one or more files do not exist</exception>
         /// <exception cref="BsdlFileNotFoundException">File does not exist</exception>
-        public static BsdlFile GetDeviceFromFile(MelmeliaFile bsdlFile, MelmeliaFile[] packageFiles)
+        public static BsdlFile GetDeviceFromFile(MelmeliaFile bsdlFile, params MelmeliaFile[] packageFiles)
         {
             // An empty path and a missing file are both reported as BsdlFileNotFoundException, so
             // callers can handle one type.

@@ -44,8 +44,7 @@ namespace MELMELIA.BsdlLibrary
 				if (path == null)
 				{
 					/* Couldn't load the path correctly, just default to a default location. */
-					var folders = new SystemFolders();
-					path = Path.GetFullPath(Path.Combine(folders.SharedDocs, @"BSDL\Library.bsdllib"));
+					path = Path.GetFullPath(Path.Combine(SystemFolders.SharedDocs, @"BSDL\Library.bsdllib"));
 				}
 
 				return path;

@@ -84,8 +84,28 @@ namespace MELMELIA.Docking
     /// <summary>A dockable window of the MELMELIA applications.</summary>
     public class DockContent : Lib.DockContent
     {
+        public DockContent()
+        {
+            // The tab's context menu is built afresh each time it opens, so that each content can
+            // put its own entries in it.
+            TabPageContextMenu = new System.Windows.Forms.ContextMenu();
+            TabPageContextMenu.Popup += (s, e) =>
+            {
+                TabPageContextMenu.MenuItems.Clear();
+                OnCreatingContextMenu(TabPageContextMenu, ToolTipText);
+            };
+        }
+
         /// <summary>Whether the window is docked in an auto-hide strip (shown only while hovered).</summary>
         public bool IsAutoHidden => Lib.DockHelper.IsDockStateAutoHide(DockState);
+
+        /// <summary>
+        /// Called as the tab's context menu opens; <paramref name="activeFileName"/> is the
+        /// content's tool tip text, which documents set to their file's path.
+        /// </summary>
+        public virtual void OnCreatingContextMenu(System.Windows.Forms.ContextMenu menu, string activeFileName)
+        {
+        }
     }
 
     // The skin classes the form designers name in this namespace.

@@ -118,6 +118,14 @@ namespace MELMELIA.NetList
 		}
 
 		/// <summary>
+		/// True for formats that carry the board layout as well as the netlist (ODB++).
+		/// </summary>
+		public static bool HasLayout(this NetListFormat format)
+		{
+			return format == NetListFormat.OdbPlusPlus;
+		}
+
+		/// <summary>
 		/// True where a reader for the format exists here.
 		/// </summary>
 		public static bool IsParseable(this NetListFormat format)

@@ -2659,7 +2659,7 @@ namespace MELMELIA.ProjectClasses
             // UnfittedSuggestionMethod defaults to 'NextGroup' (Xlink) but we want it to be 'Off' for XJChain  
             // adjust the compatibility version required to save this, to ensure we don't write it
             // and cause bigger chains to fail their xlink test
-            if (RecordedCompatVersion >= ProjectCompatVersion.Variants && BomInfo.UnfittedSuggestionMethod != UnfittedSuggestionMethod.Off)
+            if (RecordedCompatVersion >= ProjectCompatVersion.Variants && BomInfo.UnfittedSuggestionMethod != SuggestUnfittedMethod.None)
             {
                 yield return ProjectCompatVersion.Variants.ToInfo("One or more board files have the unfitted suggestion method saved in it", Array.Empty<string>());
             }

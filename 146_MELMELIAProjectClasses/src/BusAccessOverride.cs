@@ -239,7 +239,7 @@ namespace MELMELIA.ProjectClasses
 
         private static FormattableString DeviceString(DeviceRef device)
         {
-            return device != null ? $"{device.ToLink()}" : $"unknown";
+            return device != null ? (FormattableString)$"{device.ToLink()}" : $"unknown";
         }
 
         /// <summary>

@@ -238,7 +238,7 @@ namespace MELMELIA.ProjectClasses
 			// the error points at the connection rather than the device file.
 			return error
 				.Modify(location: FileLocation.Empty,
-						formatMessage: msg => FormattableMessage.Construct(Description, $": ", msg))
+						message: msg => FormattableMessage.Construct(Description, $": ", msg))
 				.AddScreen(ScreenId.BoardConnectionsEditor);
 		}
 

@@ -103,8 +103,8 @@ namespace MELMELIA.ProjectClasses
             string boardA = PinFrom.Device.BoardName;
             string boardB = PinTo.Device.BoardName;
 
-            MELMELIA.ProjectClasses.ExternalHardware.ExternalBoard extA = prj.Boards[boardA]?.ExternalHardware;
-            MELMELIA.ProjectClasses.ExternalHardware.ExternalBoard extB = prj.Boards[boardB]?.ExternalHardware;
+            ExternalBoard extA = prj.Boards[boardA]?.ExternalHardware;
+            ExternalBoard extB = prj.Boards[boardB]?.ExternalHardware;
 
             // The domain check applies only when both boards carry external hardware.
             if (extA == null || extB == null)
@@ -164,7 +164,7 @@ namespace MELMELIA.ProjectClasses
         {
             // Registration happens only when the connection came from an external hardware file or
             // touches an external hardware board.
-            if (!FromExternalHardwareFile  &&  !BothPins.Any(p => p.Component.Board.Type == NCBoardType.ExternalHardware))
+            if (!FromExternalHardwareFile  &&  !BothPins.Any(p => p.Component.Board.IsExternalHardware))
                 return;
 
             foreach (var pin in BothPins)

@@ -8,7 +8,6 @@ using MELMELIA.Common;
 using MELMELIA.Collections;
 using MELMELIA.Errors;
 using MELMELIA.NetClasses;
-using MELMELIA.ProjectClasses.Device;
 using MELMELIA.ProjectClasses.Logic;
 using MELMELIA.ProjectClasses.Logic.Devices;
 using MELMELIA.Serialization;
@@ -69,12 +68,12 @@ namespace MELMELIA.ProjectClasses
             {
                 // The cached layout path may name a single file or a folder of source files; when
                 // it is neither, no layout is yielded.
-                var netlistPath = m_project.Io.GetFullPath(netlist.CachedNetlistOriginalPath);
+                var netlistPath = m_project.Io.GetFullPath(netlist.OriginalFilename.ProjectFileName);
 
                 if (File.Exists(netlistPath))
                 {
                     // The layout in the model directory
-                    yield return m_project.Io.CreateFile(netlist.CachedNetlistOriginalPath, MelmeliaFileType.Layout);                    
+                    yield return m_project.Io.CreateFile(netlist.OriginalFilename.ProjectFileName, MelmeliaFileType.Layout);                    
                 }
                 else if (PathUtils.IsDirectoryNameValid(netlistPath))
                 {

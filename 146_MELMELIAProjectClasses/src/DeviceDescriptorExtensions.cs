@@ -5,10 +5,6 @@ using MELMELIA.Common.XJEnum;
 using MELMELIA.Common.Wire;
 using MELMELIA.ProjectClasses.PowerSupply;
 using MELMELIA.Common.XJException;
-using static MELMELIA.Common.Extensions.BsdlEntityUtils;
-using static MELMELIA.Common.Extensions.BSDLUtils;
-using common.FileLoading;
-using common.PinListSorting;
 namespace MELMELIA.ProjectClasses
 {
     public static class DeviceDescriptorExtensions

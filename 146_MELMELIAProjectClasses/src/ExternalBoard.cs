@@ -15,7 +15,6 @@ using MELMELIA.ConnectionTest;
 using MELMELIA.ConnectionTest.ExternalStimulus;
 using MELMELIA.Errors;
 using MELMELIA.NetClasses;
-using MELMELIA.ProjectClasses.Device;
 using MELMELIA.ProjectClasses.Runner;
 using MELMELIA.ProjectClasses.Extensions;
 using MELMELIA.ProjectClasses.Logic;
@@ -255,6 +254,27 @@ namespace MELMELIA.ProjectClasses
             {
                 return VoltageDomainsConfig.Empty;
             }
+        }
+
+        /// <summary>The project file features this board needs: XJEase access and debug output.</summary>
+        public virtual IEnumerable<CompatVersionInfo<ProjectCompatVersion>> CompatVersionInfo
+        {
+            get
+            {
+                if (Enabled)
+                    yield return ProjectCompatVersion.ExternalXJEase.ToInfo();
+                if (ShowDebugOutput)
+                    yield return ProjectCompatVersion.ExternalShowDebug.ToInfo();
+            }
+        }
+
+        /// <summary>Writes the board's own files (its voltage domains) beside the circuit file.</summary>
+        public virtual void WriteAdditionalFiles(string directoryName)
+        {
+            if (m_voltageDomainsConfig == VoltageDomainsConfig.Empty || string.IsNullOrEmpty(VoltageDomainsConfigPath))
+                return;
+
+            Serialize.WriteXml(m_voltageDomainsConfig, Path.Combine(directoryName, VoltageDomainsConfigPath));
         }
 
         public string GetVoltageDomainForNet(string net)

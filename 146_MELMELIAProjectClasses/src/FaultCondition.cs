@@ -24,7 +24,7 @@ namespace MELMELIA.ProjectClasses
 
         private string m_groupName = "";
         private string m_functionNameFromSerialisation = "";
-        private Runner.RunnerTestFunction? m_function;
+        private RunnerTestFunction? m_function;
         private int[] m_parameterList;
 
         [XmlAttribute]
@@ -76,7 +76,7 @@ namespace MELMELIA.ProjectClasses
         public string Description => GetDescription();
 
         /// <summary>
-        /// A condition is considered resolved if it has been associated with an actual Runner.RunnerTestFunction,
+        /// A condition is considered resolved if it has been associated with an actual RunnerTestFunction,
         /// which means it can be run.
         /// </summary>
         [XmlIgnore]
@@ -101,7 +101,7 @@ namespace MELMELIA.ProjectClasses
         /// <param name="function">The test function from the Project.</param>
         /// <param name="type">One of the ConditionType enum values.</param>
         /// <param name="list">An int array of additional parameters, if necessary.</param>
-        public FaultCondition(Runner.RunnerTestGroup group, Runner.RunnerTestFunction function, ConditionType type, params int[] list)
+        public FaultCondition(RunnerTestGroup group, RunnerTestFunction function, ConditionType type, params int[] list)
         {
             this.m_groupName = group?.Name ?? throw new ArgumentNullException(nameof(group));
             this.m_function = function ?? throw new ArgumentNullException(nameof(function));
@@ -160,7 +160,7 @@ namespace MELMELIA.ProjectClasses
         }
 
         /// <summary>
-        /// Resolves a FaultCondition's reference to a Runner.RunnerTestFunction within the assembled Runner.TestList/Project.
+        /// Resolves a FaultCondition's reference to a RunnerTestFunction within the assembled Runner.TestList/Project.
         /// This must be done BEFORE running a fault dictionary enabled project.
         /// </summary>
         /// <param name="project">The Project object to search for the test function with.</param>
@@ -175,7 +175,7 @@ namespace MELMELIA.ProjectClasses
             {
                 var error = new Error(ErrorCategory.FaultDictionary, $"Fault dictionary condition \"{TestGroup}.{TestFunctionName}\": Unable to find group {TestGroup}")
                 {
-                    Screens = Runner.RunnerTestGroup.ConditionErrorScreens
+                    Screens = RunnerTestGroup.ConditionErrorScreens
                 };
                 ErrorList.Add(ref errors, error);
 
@@ -187,13 +187,13 @@ namespace MELMELIA.ProjectClasses
             {
                 // Circuit tests are tried first, then device tests, in each case by exact full
                 // name.
-                m_function = (from f in @group.OfType<Runner.CircuitTestFunction>()
+                m_function = (from f in @group.OfType<CircuitTestFunction>()
                              where f.Name == TestFunctionName
-                             select f as Runner.RunnerTestFunction).FirstOrDefault();
+                             select f as RunnerTestFunction).FirstOrDefault();
 
-                m_function ??= (from f in @group.OfType<Runner.DeviceTestFunction>()
+                m_function ??= (from f in @group.OfType<DeviceTestFunction>()
                                where f.Name == TestFunctionName
-                               select f as Runner.RunnerTestFunction).FirstOrDefault();
+                               select f as RunnerTestFunction).FirstOrDefault();
 
                 // Device tests are named [Board.]Device.Function rather than just Dev.Fn. If there is only one
                 // board, we'll assume it's that and try to find the device.
@@ -216,9 +216,9 @@ namespace MELMELIA.ProjectClasses
                         {
                             var deviceRefWithBoard = new DeviceRef(project.FirstBoard.Name, deviceRef);
 
-                            m_function = (from f in @group.OfType<Runner.DeviceTestFunction>()
+                            m_function = (from f in @group.OfType<DeviceTestFunction>()
                                           where f.Function == functionName && f.Device.Equals(deviceRefWithBoard)
-                                          select f as Runner.RunnerTestFunction).FirstOrDefault();
+                                          select f as RunnerTestFunction).FirstOrDefault();
                         }
 
                         if (m_function == null)
@@ -236,9 +236,9 @@ namespace MELMELIA.ProjectClasses
                                 var board = deviceRef.Remove(splitAt);
                                 var deviceRefWithBoard = new DeviceRef(board, deviceRef.Substring(splitAt + 1));
 
-                                m_function = (from f in @group.OfType<Runner.DeviceTestFunction>()
+                                m_function = (from f in @group.OfType<DeviceTestFunction>()
                                               where f.Function == functionName && f.Device.Equals(deviceRefWithBoard)
-                                              select f as Runner.RunnerTestFunction).FirstOrDefault();
+                                              select f as RunnerTestFunction).FirstOrDefault();
                             }
                         }
                     }
@@ -248,7 +248,7 @@ namespace MELMELIA.ProjectClasses
                 {
                     var error = new Error(ErrorCategory.FaultDictionary, $"Fault dictionary condition \"{TestGroup}.{TestFunctionName}\": Unable to find function {TestFunctionName}")
                     {
-                        Screens = Runner.RunnerTestGroup.ConditionErrorScreens
+                        Screens = RunnerTestGroup.ConditionErrorScreens
                     };
                     ErrorList.Add(ref errors, error);
                 }

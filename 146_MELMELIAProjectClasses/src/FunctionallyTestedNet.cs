@@ -43,7 +43,7 @@ namespace MELMELIA.ProjectClasses
 		public override string OutputFormat(Board b)
 		{
 			// The board is never written into the output name, so the Board argument is not used.
-			return Net.WriteName(addBoardReference: false);
+			return Net.WriteName(includeBoardName: false);
 		}
 
 		public override void RenameBoard(string oldBoardName, string newBoardName)

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+using MELMELIA.ProjectClasses.Developer;
+
 namespace MELMELIA.ProjectClasses
 {
     /// <summary>

@@ -208,7 +208,7 @@ namespace MELMELIA.ProjectClasses
                 }
             }
 
-            return NCConnector.ConnectDevices(footprint, m_device.NCComponent);
+            return NCConnector.ConnectDevices(footprint, m_device.NCComponent, true);
         }
 
         private void RemoveBoardConnection(NCComponent mainComponent, List<NCConnector> connectors)

@@ -68,6 +68,6 @@ namespace MELMELIA.ProjectClasses
             return true;
         }
 
-        public override string ToString() => $"[{Cores.Select(c => c.Name).StringJoin()}] {{{Pins}}}";
+        public override string ToString() => $"[{Cores.Select(c => c.Name).StringJoin(", ")}] {{{Pins}}}";
     }
 }

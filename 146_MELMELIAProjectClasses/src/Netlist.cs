@@ -108,7 +108,7 @@ namespace MELMELIA.ProjectClasses
 
                 try
                 {
-                    parser.Parse(Filename, board);
+                    parser.Parse(Filename.ProjectIoContext, Filename.ProjectFileName, board);
 
                     m_warnings.AddRange(parser.ProjectWarnings);
                     // BOM data counts as present only when the parser returned something other

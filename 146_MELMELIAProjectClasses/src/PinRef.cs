@@ -178,7 +178,7 @@ namespace MELMELIA.ProjectClasses
             }
         }
 
-        public String OutputFormat(Board contextBoard, Device contextDevice)
+        public String OutputFormat(Board contextBoard = null, Device contextDevice = null)
         {
             var sb = new StringBuilder();
 

@@ -76,7 +76,7 @@ namespace MELMELIA.ProjectClasses
             CodeErrors.AutoAdd = addErrors;
             Files = new ProjectFileCollection(this) { FileName };
             DeviceFiles = new DeviceFileCollection(this);
-            m_jtagChain = new ChainDescription(this, PinmapFactory.Create(PinMappingType.Safe));
+            m_jtagChain = new ChainDescription(this, PinmapFactory.Create(PinMappingType.Safe, false));
 
             BusIndex = new PinBusIndex();
 
@@ -264,8 +264,15 @@ namespace MELMELIA.ProjectClasses
         {
             get => m_testFunctions;
             // Assigning null installs a NullTestFunctions, so TestFunctions is never null.
-            set => m_testFunctions = value ?? new NullTestFunctions();
+            set
+            {
+                m_testFunctions = value ?? new NullTestFunctions();
+                XJEaseCodeChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
+
+        /// <summary>Raised when the compiled XJEase code, and so the test functions it provides, is replaced.</summary>
+        public event EventHandler XJEaseCodeChanged;
 
         public IPinBusIndex BusIndex { get; }
 

@@ -358,7 +358,7 @@ namespace MELMELIA.ProjectClasses
 
             // Mapping errors are given the group name as a prefix so the message says which group
             // it comes from.
-            IEnumerable<Error> mappingErrors = VariantProfiles.Resolve(preamble, ignoreUnknownFiles: false);
+            IEnumerable<Error> mappingErrors = VariantProfiles.Resolve(preamble, allowEmptyProfiles: false);
             m_errors.AddRange(mappingErrors.Select(
                 e => e.Modify(message: message => $"XJRunner test group \"{Name}\": {message}")));
         }

@@ -139,7 +139,7 @@ namespace MELMELIA.ProjectClasses
 
         private void CheckTdiPullResistorValue(NCComponent comp, NCPinType pinType, string chainName)
         {
-            var value = comp.Bom.ResistanceValue ?? comp.Bom.ParseValueAsResistance();
+            var value = ((decimal?)comp.Bom.ResistanceValue) ?? comp.Bom.ParseValueAsResistance();
             // A negative value means neither the BOM resistance nor the parsed value text gave a
             // number.
             if (value < 0)
@@ -237,7 +237,7 @@ namespace MELMELIA.ProjectClasses
             if (pinType == NCPinType.JtagTms && !isOnPower)
                 return false;
 
-            var value = comp.Bom.ResistanceValue ?? comp.Bom.ParseValueAsResistance();
+            var value = ((decimal?)comp.Bom.ResistanceValue) ?? comp.Bom.ParseValueAsResistance();
             if (value < 0)
                 AddWarning(new Warning(WarningId.TmsTerminationUnknownValue, comp.ToLink(), pinType, chainName, FormatResistance(m_pullMin), FormatResistance(m_pullMax)));
             else if (value < m_pullMin || value > m_pullMax)
@@ -304,7 +304,7 @@ namespace MELMELIA.ProjectClasses
             
             foreach (var comp in seriesResistors)
             {
-                var value = comp.Bom.ResistanceValue ?? comp.Bom.ParseValueAsResistance();
+                var value = ((decimal?)comp.Bom.ResistanceValue) ?? comp.Bom.ParseValueAsResistance();
 
                 // A part with an unknown value is still kept when its reference looks like a
                 // resistor, so that an unknown-value warning can be given.
@@ -356,7 +356,7 @@ namespace MELMELIA.ProjectClasses
                             // capacitor it becomes this part's resistance plus any resistor found
                             // to ground; a bare series resistor of 68 Ω and a 100 pF capacitor
                             // leave value at 68.
-                            value = comp2.Bom.ResistanceValue ?? comp2.Bom.ParseValueAsResistance();
+                            value = ((decimal?)comp2.Bom.ResistanceValue) ?? comp2.Bom.ParseValueAsResistance();
                             if (comp2.Pins.Count != 2 || value < 0)
                                 continue;
                             var otherNetPin = comp2.Pins.First(p => p != pin2);
@@ -389,7 +389,7 @@ namespace MELMELIA.ProjectClasses
                                             capacitor = comp3;
                                         else
                                         {
-                                            var val = comp3.Bom.ResistanceValue ?? comp3.Bom.ParseValueAsResistance();
+                                            var val = ((decimal?)comp3.Bom.ResistanceValue) ?? comp3.Bom.ParseValueAsResistance();
                                             if (val >= 0)
                                                 value += val;
                                         }

@@ -103,7 +103,7 @@ namespace MELMELIA.Controls
 
 		public int SelectedItemsCount => m_selectedItems.Count;
 
-		public event EventHandler<LabelLinkClickedEventArgs>? LinkClicked;
+		public event EventHandler<ListBoxLinkClickedEventArgs>? LinkClicked;
 
 		public event EventHandler? SelectionChanged;
 
@@ -797,7 +797,7 @@ namespace MELMELIA.Controls
 			}
 		}
 
-		private void Item_LinkClicked(object? sender, LabelLinkClickedEventArgs e)
+		private void Item_LinkClicked(object? sender, ListBoxLinkClickedEventArgs e)
 		{
 			LinkClicked?.Invoke(this, e);
 		}

@@ -755,7 +755,7 @@ namespace MELMELIA.Bsdl.Parser
 
 		private Pattern ReducePattern(string str, PatternType type, int lineNo)
 		{
-			var result = type == PatternType.OldStyle
+			var result = type == PatternType.Old
 				? Pattern.ParseOldStyle(str, lineNo)
 				: Pattern.ParseNewStyle(str, lineNo);
 

@@ -7,6 +7,7 @@ using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.NetClasses;
 using static MELMELIA.Bsdl.Parser.PinType;
+using static MELMELIA.Bsdl.Validation.SpecReferences;
 
 namespace MELMELIA.Bsdl.Validation
 {
@@ -37,7 +38,7 @@ namespace MELMELIA.Bsdl.Validation
             if (!Data.IsAssembledBoundaryRegister)
             {
                 var segment = Data.BoundaryRegister[0];
-                segment.Length = Data.BoundaryLength;
+                segment = segment with { Length = Data.BoundaryLength };
                 Data.BoundaryRegister[0] = segment;
             }
 
@@ -354,7 +355,7 @@ namespace MELMELIA.Bsdl.Validation
                     {
                         case InOut:
                         case Out:
-                        case Buffer:
+                        case PinType.Buffer:
                             if (port.OutputCell != null)
                             {
                                 Errors.AddWarning(cell.LineNo, $"Port {port} already has output cell {port.OutputCell.Index} assigned to it.", REF_IEEE_1149_1_2001_b_8_14_4u);
@@ -521,7 +522,7 @@ namespace MELMELIA.Bsdl.Validation
                         cell.Function == NCCellFunction.Output3 ||
                         cell.Function == NCCellFunction.Observe;
 
-                case Buffer:
+                case PinType.Buffer:
                     return cell.Function == NCCellFunction.Output2 ||
                         cell.Function == NCCellFunction.Observe;
 

@@ -3,6 +3,7 @@ namespace MELMELIA.Bsdl.Validation
     using System.Collections.Generic;
     using System.Linq;
     using Parser;
+    using MELMELIA.NetClasses;
 
     internal class Dot6Validator : ValidationStep
     {

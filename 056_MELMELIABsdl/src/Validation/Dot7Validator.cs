@@ -41,7 +41,7 @@ namespace MELMELIA.Bsdl.Validation
         private void ValidateCnfg0Register(Pattern register)
         {
             // When bit 8 is a known zero, bits 12 to 31 must also be known zeros.
-            if (CheckBit(register, bitIndex: 8, bitIsSet: false))
+            if (CheckBit(register, index: 8, bitIsSet: false))
             {
                 // Check that all other bits are zero
                 for (var index = 12; index < 32; index++)

@@ -205,7 +205,7 @@ namespace MELMELIA.Bsdl.Validation
         /// </summary>
         private void ValidateSelectOrDomCtrlField(ExcludableSegment segment, FieldsInstance field, string fieldType)
         {
-            if (field.Options.Capabilities.ResetType() == ValueAssignmentType.None)
+            if (field.Options.Capabilities.ResetType() == CellCapabilities.Default)
             {
                 this.Errors.AddError(field.LineNo, $"{fieldType} field '{field.FieldName}' in excludable segment '{segment.Name}' must have a reset assignment.", "1149.1-2013 B.8.20.1r");
             }
@@ -215,7 +215,7 @@ namespace MELMELIA.Bsdl.Validation
 
         private void ValidateStartOrMuxField(ExcludableSegment segment, FieldsInstance field, string fieldType)
         {
-            if (field.Options.Capabilities.ResetType() != ValueAssignmentType.None)
+            if (field.Options.Capabilities.ResetType() != CellCapabilities.Default)
             {
                 this.Errors.AddError(field.LineNo, $"{fieldType} field '{field.FieldName}' in excludable segment '{segment.Name}' must not have a reset assignment.", "1149.1-2013 B.8.20.1s");
             }
@@ -225,7 +225,7 @@ namespace MELMELIA.Bsdl.Validation
 
         private void ValidateExcludableSegmentControlField(ExcludableSegment segment, FieldsInstance field, string fieldType, string specRef)
         {
-            if (field.Options.Capabilities.Type() != ValueAssignmentType.None)
+            if (field.Options.Capabilities.Type() != CellCapabilities.Default)
             {
                 this.Errors.AddError(field.LineNo, $"{fieldType} field '{field.FieldName}' in excludable segment '{segment.Name}' must not have a type assignment.", specRef);
             }
@@ -359,7 +359,7 @@ namespace MELMELIA.Bsdl.Validation
                 || a.Name.BsdlEquals("SEGSTART")
                 || a.Name.BsdlEquals("SEGMUX");
 
-            if (field.Options.ResetValue != null && field.Options.Capabilities.ResetType() == ValueAssignmentType.None)
+            if (field.Options.ResetValue != null && field.Options.Capabilities.ResetType() == CellCapabilities.Default)
             {
                 this.Errors.AddError(field.Options.LineNo, $"The field '{field.Name}' in instance '{instance.InstanceName}' has a RESETVAL but no reset assignment.", "1149.1-2013 B.8.20.1b");
             }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using MELMELIA.Collections;
 using MELMELIA.Controls;
 using MELMELIA.Controls.Trees.Model;
+using MELMELIA.Controls.TreeModel;
 using MELMELIA.Common;
 
 namespace MELMELIA.BsdlLibrary.Controllers 

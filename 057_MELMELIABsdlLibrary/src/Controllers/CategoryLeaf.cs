@@ -1,5 +1,6 @@
 using System.Data;
 using MELMELIA.Controls.Trees.Model;
+using MELMELIA.Controls.TreeModel;
 
 namespace MELMELIA.BsdlLibrary.Controllers 
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using MELMELIA.Controls.Trees.Model;
+using MELMELIA.Controls.TreeModel;
 
 namespace MELMELIA.BsdlLibrary.Controllers 
 {

@@ -7,6 +7,7 @@ using System.Text;
 using MELMELIA.Common;
 using MELMELIA.Controls;
 using MELMELIA.Controls.Trees.Model;
+using MELMELIA.Controls.TreeModel;
 using MELMELIA.IO;
 
 namespace MELMELIA.BsdlLibrary.Controllers

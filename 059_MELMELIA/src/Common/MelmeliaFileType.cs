@@ -48,6 +48,8 @@ namespace MELMELIA.Common
         Netlist = NetList,
         McdFile = Mcd,
         pkg = Package,
+        BsdlCustomCellPackage = Package,
+        BoardTestPackage = Package,
         XjeBoard = Board,
         ProjectFile = Project,
         ApiBinary = ExternalDll,

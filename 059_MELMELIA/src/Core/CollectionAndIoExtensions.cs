@@ -18,12 +18,24 @@ namespace MELMELIA.Collections
 
 namespace MELMELIA.IO
 {
+    public static class StreamWriteExtensions
+    {
+        /// <summary>Writes the whole array.</summary>
+        public static void Write(this Stream stream, byte[] data) => stream.Write(data, 0, data.Length);
+    }
+
     public static class IoContextStreamExtensions
     {
         /// <summary>Opens an existing file with the given access and non-exclusive sharing.</summary>
         public static Stream OpenStream(this IIoContext ioContext, string filename, FileAccess access, bool isSystemFile)
         {
             return ioContext.Open(filename, FileMode.Open, access, isSystemFile ? OpenOptions.System : OpenOptions.None);
+        }
+
+        /// <summary>Opens a file with the default options (shared read).</summary>
+        public static Stream Open(this IIoContext ioContext, string filename, FileMode mode, FileAccess access)
+        {
+            return ioContext.Open(filename, mode, access, OpenOptions.Default);
         }
     }
 }

@@ -45,6 +45,7 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Test")] TestDevice = Test,
         [MELMELIA.Common.EnumString("Unfitted")] UnFitted = Unfitted,
         [MELMELIA.Common.EnumString("External")] ExternalControl = External,
+        [MELMELIA.Common.EnumString("JTAG")] CT_BS_DESCRIBED = JTAG,
     }
 
     public enum NCLogicBlockIOType
@@ -217,8 +218,55 @@ namespace MELMELIA.NetClasses
         /// unchanged); it uses the device's PRELOAD or SAMPLE opcode (see InstructionCollection).
         /// </summary>
         HOLD,
+        /// <summary>USERCODE: selects the device identification register for the user code.</summary>
+        USERCODE,
+        RUNBIST,
+        /// <summary>An instruction named in the INSTRUCTION_PRIVATE attribute.</summary>
+        PRIVATE,
+        /// <summary>An instruction known only by its name (a design-specific or 1532 instruction).</summary>
+        CLASSIFY,
+        /// <summary>SAMPLE or EXTEST, where a description allows either.</summary>
+        SAMPLE_OR_EXTEST,
+        /// <summary>1149.1-2013 PSEUDO instructions and the other keywords of the instruction grammar.</summary>
+        PSEUDO_C,
+        PSEUDO_I,
+        PSEUDO_H,
+        IDLE,
+        IC_GATE,
+        SELTAP,
+        PUBLIC,
 
         // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("None")] Null = None,
+        [MELMELIA.Common.EnumString("BYPASS")] Bypass = BYPASS,
+        [MELMELIA.Common.EnumString("SAMPLE")] Sample = SAMPLE,
+        [MELMELIA.Common.EnumString("SAMPLE")] Preload = SAMPLE,
+        [MELMELIA.Common.EnumString("SAMPLE_OR_EXTEST")] SampleOrExtest = SAMPLE_OR_EXTEST,
+        [MELMELIA.Common.EnumString("CLAMP")] Clamp = CLAMP,
+        [MELMELIA.Common.EnumString("CLAMP")] ClampZ = CLAMP,
+        [MELMELIA.Common.EnumString("CLAMP_HOLD")] ClampHold = CLAMP_HOLD,
+        [MELMELIA.Common.EnumString("CLAMP_RELEASE")] ClampOneZ = CLAMP_RELEASE,
+        [MELMELIA.Common.EnumString("HIGHZ")] HighZ = HIGHZ,
+        [MELMELIA.Common.EnumString("HIGHZ")] Hightz = HIGHZ,
+        [MELMELIA.Common.EnumString("IDCODE")] IdCode = IDCODE,
+        [MELMELIA.Common.EnumString("USERCODE")] Usercode = USERCODE,
+        [MELMELIA.Common.EnumString("USERCODE")] UserId = USERCODE,
+        [MELMELIA.Common.EnumString("INTEST")] Intest = INTEST,
+        [MELMELIA.Common.EnumString("RUNBIST")] Runbist = RUNBIST,
+        [MELMELIA.Common.EnumString("INIT_SETUP")] Setup = INIT_SETUP,
+        [MELMELIA.Common.EnumString("INIT_SETUP")] Init3Data = INIT_SETUP,
+        [MELMELIA.Common.EnumString("INIT_SETUP_CLAMP")] Init4Data = INIT_SETUP_CLAMP,
+        [MELMELIA.Common.EnumString("INIT_RUN")] LoadInit = INIT_RUN,
+        [MELMELIA.Common.EnumString("TMP_STATUS")] TMPStatus = TMP_STATUS,
+        [MELMELIA.Common.EnumString("ECIDCODE")] ECIDCode = ECIDCODE,
+        [MELMELIA.Common.EnumString("IC_RESET")] RSelect = IC_RESET,
+        [MELMELIA.Common.EnumString("PSEUDO_C")] PseudoC = PSEUDO_C,
+        [MELMELIA.Common.EnumString("PSEUDO_I")] Pseudoi = PSEUDO_I,
+        [MELMELIA.Common.EnumString("PSEUDO_H")] PseudoH = PSEUDO_H,
+        [MELMELIA.Common.EnumString("IDLE")] Idle = IDLE,
+        [MELMELIA.Common.EnumString("IC_GATE")] ICGate = IC_GATE,
+        [MELMELIA.Common.EnumString("SELTAP")] Seltap = SELTAP,
+        [MELMELIA.Common.EnumString("PUBLIC")] Public = PUBLIC,
         [MELMELIA.Common.EnumString("None")] Invalid = None,
         [MELMELIA.Common.EnumString("None")] Unknown = None,
         [MELMELIA.Common.EnumString("EXTEST")] Extest = EXTEST,
@@ -243,6 +291,16 @@ namespace MELMELIA.NetClasses
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("NONE")] UNSUPPORTED = NONE,
         [MELMELIA.Common.EnumString("PO")] CellOutput = PO,
+        [MELMELIA.Common.EnumString("NONE")] None = NONE,
+        [MELMELIA.Common.EnumString("NONE")] NULL = NONE,
+        [MELMELIA.Common.EnumString("NONE")] Unknown = NONE,
+        [MELMELIA.Common.EnumString("PI")] PrimaryInput = PI,
+        [MELMELIA.Common.EnumString("PO")] PrimaryOutput = PO,
+        [MELMELIA.Common.EnumString("CAP")] Capture = CAP,
+        [MELMELIA.Common.EnumString("UPD")] Update = UPD,
+        [MELMELIA.Common.EnumString("ZERO")] Zero = ZERO,
+        [MELMELIA.Common.EnumString("ONE")] One = ONE,
+        [MELMELIA.Common.EnumString("X")] HighZ = X,
     }
 
     /// <summary>BSDL cell contexts: the rows (10) of a cell capture description.</summary>
@@ -290,6 +348,36 @@ namespace MELMELIA.NetClasses
         Output2 = NCCellContext.OUTPUT2,
         Output3 = NCCellContext.OUTPUT3,
         Control = NCCellContext.CONTROL,
+        Input = NCCellContext.INPUT,
+        Internal = NCCellContext.INTERNAL,
+        ControlR = NCCellContext.CONTROLR,
+        Clock = NCCellContext.CLOCK,
+
+        // Functions that are not cell contexts (values from 16 up, clear of the contexts)
+        /// <summary>An output of unspecified kind (from the description grammar).</summary>
+        Output = 16,
+        ClockEn,
+        DifferentialIn,
+        DifferentialOut,
+        /// <summary>1149.6: observe cell of a dual (external) observe pair.</summary>
+        ObserverExternalDual,
+        /// <summary>1149.6: AC/DC selection cell.</summary>
+        ACSelect,
+        ACSelectX,
+        /// <summary>Shown with a merged cell (the BC_6 bidirectional cell).</summary>
+        BC_6,
+        /// <summary>Cell-table names of the cells that may absorb a merged input cell.</summary>
+        Capture,
+        XOutput3,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("ObserveOnly")] Observe = ObserveOnly,
+        [MELMELIA.Common.EnumString("Input")] input = Input,
+        [MELMELIA.Common.EnumString("ControlR")] Controlr = ControlR,
+        [MELMELIA.Common.EnumString("ControlR")] controlr = ControlR,
+        [MELMELIA.Common.EnumString("Output3")] output3 = Output3,
+        [MELMELIA.Common.EnumString("XOutput3")] xoutput3 = XOutput3,
+        [MELMELIA.Common.EnumString("Capture")] capture = Capture,
     }
 
     public enum NCCellTypeStatus
@@ -298,12 +386,34 @@ namespace MELMELIA.NetClasses
         Missing,
         Defined,
         Invalid,
+        /// <summary>1149.6 AC cells whose output has no disable.</summary>
+        CELL_WITH_NO_DISABLE,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Missing")] Broken = Missing,
+        [MELMELIA.Common.EnumString("Missing")] UNKNOWN = Missing,
     }
 
     public enum NCCellDisableResult
     {
         Pull0,
         Pull1,
+        /// <summary>Z: high impedance.</summary>
+        TRISTATE,
+        Weak0,
+        Weak1,
+        /// <summary>KEEPER: the pin keeps its last value.</summary>
+        RESISTIVE_KEEP,
+        /// <summary>Disable results of the description grammar whose level comes from elsewhere.</summary>
+        ZERO,
+        ONE,
+        RESISTIVE,
+        WEAK,
+
+        // Names other parts use for the values above
+        [MELMELIA.Common.EnumString("Pull0")] Pulldown = Pull0,
+        [MELMELIA.Common.EnumString("Pull1")] Pullup = Pull1,
+        [MELMELIA.Common.EnumString("ZERO")] driveToLogic0 = ZERO,
     }
 
     /// <summary>Where a net goes when nothing drives it.</summary>
@@ -396,10 +506,20 @@ namespace MELMELIA.NetClasses
     {
         Low,
         High,
+        /// <summary>X: no safe value.</summary>
+        Unknown,
+        /// <summary>1149.6: the deasserted value of an AC/DC select cell.</summary>
+        Deasserted,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("Low")] MakeZero = Low,
         [MELMELIA.Common.EnumString("High")] MakeOne = High,
+        [MELMELIA.Common.EnumString("Low")] Zero = Low,
+        [MELMELIA.Common.EnumString("Low")] zero = Low,
+        [MELMELIA.Common.EnumString("High")] One = High,
+        [MELMELIA.Common.EnumString("Unknown")] NotAvailable = Unknown,
+        [MELMELIA.Common.EnumString("Unknown")] NotSpecified = Unknown,
+        [MELMELIA.Common.EnumString("Unknown")] zX = Unknown,
     }
 
 }
@@ -545,6 +665,8 @@ namespace MELMELIA.Common
         Normal,
         /// <summary>A constant that logic sets to a value not known beforehand.</summary>
         Logic_UNK,
+        /// <summary>No fixed level: driven to the opposite of its initial value (BSDL compliance patterns).</summary>
+        driveToOppositeInitialValue,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("High")] One = High,
@@ -592,6 +714,8 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("Disable")] DISABLE = Disable,
         [MELMELIA.Common.EnumString("Disable")] dv_disabled = Disable,
         [MELMELIA.Common.EnumString("Low")] Logic_ZERO = Low,
+        [MELMELIA.Common.EnumString("High")] one = High,
+        [MELMELIA.Common.EnumString("Low")] zero = Low,
     }
 
     /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>

@@ -74,7 +74,7 @@ namespace MELMELIA.IO
 
         bool IIoContext.IsDisposed => false;
 
-        BaseIoContext IIoContext.BaseContext => this as BaseIoContext;
+        public BaseIoContext BaseContext => this as BaseIoContext;
 
         void IDisposable.Dispose()
         {

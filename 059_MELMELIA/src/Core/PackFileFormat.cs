@@ -6,9 +6,14 @@ using System.IO;
 
 namespace MELMELIA.IO
 {
-    internal partial class PackFileReader : IDisposable
+    public partial class PackFileReader : IDisposable
     {
-        private const string Unavailable = "The XJPack pack file format is not available in this build.";
+        internal const string Unavailable = "The XJPack pack file format is not available in this build.";
+
+        public PackFileReader(string filename)
+            : this(filename, false)
+        {
+        }
 
         public PackFileReader(string filename, bool writeable)
         {
@@ -32,6 +37,9 @@ namespace MELMELIA.IO
 
     internal sealed class PackFileWriter : IDisposable
     {
+        /// <summary>The end-of-output marker written for an empty compressed entry (its bytes are part of the absent format).</summary>
+        public static byte[] EmptyCompressedFile => throw new PackFileException(PackFileReader.Unavailable);
+
         public PackFileWriter(PackFileReader reader)
         {
             throw new PackFileException("The XJPack pack file format is not available in this build.");
@@ -48,7 +56,15 @@ namespace MELMELIA.IO
         }
     }
 
-    internal struct PackFileHeader
+    /// <summary>The scrambling stream of pack entries and library contents: refuses, as the rest of the format.</summary>
+    internal static class PackFileEncryptingStream
+    {
+        public static Stream CreateWriter(Stream output, int bufferSize) => throw new PackFileException(PackFileReader.Unavailable);
+
+        public static Stream CreateReader(Stream input, int bufferSize) => throw new PackFileException(PackFileReader.Unavailable);
+    }
+
+    public struct PackFileHeader
     {
         public uint ContentLength;
     }

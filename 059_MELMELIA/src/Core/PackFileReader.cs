@@ -7,7 +7,7 @@ namespace MELMELIA.IO
     /// Reader of XJPack files. Only its entry stream is here: the pack layout and its encrypting
     /// stream are not part of this code base (see the README), so nothing creates one yet.
     /// </summary>
-    internal partial class PackFileReader
+    public partial class PackFileReader
     {
         /// <summary>A read-only stream over one pack entry that can be opened again for a second reader.</summary>
         internal sealed class PackFileStream : Stream

@@ -25,6 +25,13 @@ namespace MELMELIA.Collections
             AddRange(items);
         }
 
+        /// <summary>Keys are compared with the given comparer (for example ignoring case).</summary>
+        public StringKeyCollection(IEqualityComparer<string> keyComparer)
+            : base(keyComparer)
+        {
+            SelectKey = item => ConvertKey(item.Key);
+        }
+
         protected virtual string ConvertKey(string key) => key;
 
         public override T this[string key] => base[ConvertKey(key)];

@@ -175,6 +175,12 @@ namespace MELMELIA.Errors
 		BsdlParser,
 
 		/// <summary>
+		/// Bsdl parser (the name the parser's error collection uses)
+		/// </summary>
+		[DisplayPriority( 48 )]
+		BsdlGeneral = BsdlParser,
+
+		/// <summary>
 		/// Unmatched link in a compact device component.
 		/// </summary>
 		[DisplayPriority( 44 )]

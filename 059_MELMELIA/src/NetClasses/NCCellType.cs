@@ -107,6 +107,11 @@ namespace MELMELIA.NetClasses
 		}
 
 		/// <summary>
+		///     Indexer on a cell function that is also a cell context (Bidir reads as BIDIR_IN).
+		/// </summary>
+		public NCCellDatasource this[NCCellFunction function, NCCellInstr instruction] => this[(NCCellContext)function, instruction];
+
+		/// <summary>
 		///     Defines cell capture logic for PI-> PO for this cell type.
 		/// </summary>
 		public void FixupPiPo()

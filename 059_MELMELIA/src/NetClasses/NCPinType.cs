@@ -73,6 +73,28 @@ namespace MELMELIA.NetClasses
 		JtagTestRST = Trst,
 		TdiTck = Tck,
 		TdiTms = Tms,
+		SCAN_TCK = Tck,
+		SCAN_TMS = Tms,
+		SCAN_TDI = Tdi,
+		SCAN_TDO = Tdo,
+		SCAN_TRST = Trst,
+		jtagTck = Tck,
+		TDO_dot7 = TDOC,
+		/// <summary>1149.7 TSDS port (Dot7 with no TAP bit, so IsDot7 is false for it).</summary>
+		TSDS = Dot7,
+		/// <summary>A pin of the package with no port (BSDL linkage).</summary>
+		RESERVED = Linkage,
+		/// <summary>The other pin of a differential pair.</summary>
+		LINK = Grouped,
+		GROUP_ALIAS = Grouped,
+
+		// Scan control ports of the description grammar (not TAP ports; the two free high bits
+		// and the free 0x20000 bit combined)
+		ClkDr               = 0x20000000,
+		ShiftDr             = 0x40000000,
+		UpdateDr            = 0x60000000,
+		ClkIr               = 0x20020000,
+		Ndrive              = 0x40020000,
 
 		// Pin kinds of grouped (differential and multicore) pins
 		Driver              = 0x2000000,

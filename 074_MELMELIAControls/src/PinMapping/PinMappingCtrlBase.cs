@@ -880,15 +880,6 @@ namespace MELMELIA.Controls.PinMapping
 
             public PinMappingType? Type { get; }
 
-            /// <summary>
-            /// The nullable constructor is private, so a null Type can only come from Custom().
-            /// </summary>
-            private BuiltInComboBoxItem(PinMappingType? type, string name)
-            {
-                Type = type;
-                Name = name;
-            }
-
             public BuiltInComboBoxItem(PinMappingType type, string name)
             {
                 Type = type;

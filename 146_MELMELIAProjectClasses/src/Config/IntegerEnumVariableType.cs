@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static MELMELIA.Common.XJInteger;
+using MELMELIA.Common.XJInteger;
 
 // List of integers with descriptions
 

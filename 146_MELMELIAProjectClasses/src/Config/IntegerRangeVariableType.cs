@@ -1,4 +1,4 @@
-using static MELMELIA.Common.XJInteger;
+using MELMELIA.Common.XJInteger;
 
 // Configuration variables can have a definition of what is permitted as value,
 // this is separate to their actual value and is stored with the variabel declaration

@@ -15,8 +15,6 @@ using MELMELIA.IO;
 using MELMELIA.Test;
 using MELMELIA.Tester;
 using MELMELIA.CommonEnums;
-using MELMELIA.ProjectClasses.Common;
-using MELMELIA.ProjectClasses.Common.Players;
 using MELMELIA.ProjectClasses.Connections;
 using MELMELIA.ProjectClasses.Developer.ReadWrite.StepClasses;
 using MELMELIA.ProjectClasses.Internal;

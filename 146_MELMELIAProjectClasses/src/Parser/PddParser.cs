@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Bsdl;
 using MELMELIA.Autofac;
 using MELMELIA.Common;
 using MELMELIA.Errors;
@@ -57,7 +56,7 @@ namespace MELMELIA.ProjectClasses.Parser
     /// One parser instance is shared across the global lifetime scope, and m_file is per-call
     /// state, so concurrent Parse calls on it would overwrite each other's file.
     /// </summary>
-    [Lifetime(Lifetime.Instance.GlobalLifetimeScope)]
+    [Lifetime(Lifetime.SingleInstance)]
     public class PddParser : IPddParser
     {
         /// <summary>

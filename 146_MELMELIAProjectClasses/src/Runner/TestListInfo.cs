@@ -227,7 +227,7 @@ namespace MELMELIA.ProjectClasses.Runner
                     {
                         BusAccessSource source = GetBusAccessSource(info.ReadSource);
                         if (source != null)
-                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, readSource: source);
+                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, reader: source);
                     }
                     // This is evaluated after the read source, so when both are present the
                     // override built here replaces the read-only one.
@@ -235,7 +235,7 @@ namespace MELMELIA.ProjectClasses.Runner
                     {
                         BusAccessSource source = GetBusAccessSource(info.WriteSource);
                         if (source != null)
-                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, writeSource: source);
+                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, writer: source);
                     }
 
                     if (busOverride != null)
@@ -471,8 +471,7 @@ namespace MELMELIA.ProjectClasses.Runner
                 circuit: f => new CircuitFunctionInfo(f.Function, f.IsDefault, null),
                 device: f => new DeviceFunctionInfo(f.Device.BoardSpecified ? f.Device.BoardName : "", f.Device.Reference, f.Function, f.IsDefault, null, f.Filename, f.RequiresFilenameToResolve),
                 builtin: f => CreateBuiltinFunctionInfo(f),
-                ctpInstrument: null,
-                other: _ => throw new ArgumentException("Runner function invalid type."));
+                @default: _ => throw new ArgumentException("Runner function invalid type."));
         });
     }
 

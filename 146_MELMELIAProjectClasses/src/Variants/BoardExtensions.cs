@@ -70,7 +70,7 @@ namespace MELMELIA.ProjectClasses.Variants
         /// </summary>
         /// <param name="board">The board.</param>
         /// <returns>An enumeration of all Bsdl files.</returns>
-        public static IEnumerable<IO.MelmeliaFile> GetRootAndVariantBsdlFiles(this Board board)
+        public static IEnumerable<MelmeliaFile> GetRootAndVariantBsdlFiles(this Board board)
         {
             // Every BSDL file of every JTAG device is returned, root devices first, with no
             // de-duplication.
@@ -82,7 +82,7 @@ namespace MELMELIA.ProjectClasses.Variants
         /// </summary>
         /// <param name="board">The board.</param>
         /// <returns>An enumeration of all BOM files.</returns>
-        public static IEnumerable<IO.MelmeliaFile> GetRootAndVariantBomFiles(this Board board)
+        public static IEnumerable<MelmeliaFile> GetRootAndVariantBomFiles(this Board board)
         {
             // A missing root BOM is skipped, and so is any variant without a current BOM source or
             // file.
@@ -90,7 +90,7 @@ namespace MELMELIA.ProjectClasses.Variants
             {
                 yield return board.BomFile;
             }
-            foreach (IO.MelmeliaFile bomFile in board.Variants.Select(v => v.BomParameters.CurrentBomFileSource?.File).Where(f => f != null))
+            foreach (MelmeliaFile bomFile in board.Variants.Select(v => v.BomParameters.CurrentBomFileSource?.File).Where(f => f != null))
             {
                 yield return bomFile;
             }

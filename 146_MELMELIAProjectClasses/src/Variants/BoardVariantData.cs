@@ -1,14 +1,11 @@
 namespace MELMELIA.ProjectClasses.Variants
 {
-    using ProjectClasses.Board;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using MELMELIA.Collections;
     using MELMELIA.Common;
     using MELMELIA.Preamble;
-    using MELMELIA.ProjectClasses.Board.Bom;
-    using MELMELIA.ProjectClasses.Board.Schematics;
 
 
     /// <summary>

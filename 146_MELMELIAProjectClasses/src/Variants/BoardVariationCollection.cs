@@ -4,7 +4,6 @@ namespace MELMELIA.ProjectClasses.Variants
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
-    using ProjectClasses.Board;
     using MELMELIA.ProjectClasses.Logic;
 
     /// <summary>

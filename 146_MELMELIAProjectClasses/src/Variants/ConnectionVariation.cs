@@ -2,7 +2,6 @@ using System;
 using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.Preamble;
-using MELMELIA.ProjectClasses.Collections;
 
 namespace MELMELIA.ProjectClasses.Variants
 {

@@ -1,6 +1,5 @@
 using System;
 using MELMELIA.NetClasses;
-using MELMELIA.ProjectClasses.Collections;
 using MELMELIA.ProjectClasses.Variants.Validation;
 
 namespace MELMELIA.ProjectClasses.Variants

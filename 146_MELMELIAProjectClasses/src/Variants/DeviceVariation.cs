@@ -1,8 +1,5 @@
 namespace MELMELIA.ProjectClasses.Variants
 {
-    using ProjectClasses.Board;
-    using MELMELIA.ProjectClasses.Board.Bom;
-    using MELMELIA.ProjectClasses.Board.Pinmap;
     using MELMELIA.ProjectClasses.Devices;
 
     /// <summary>

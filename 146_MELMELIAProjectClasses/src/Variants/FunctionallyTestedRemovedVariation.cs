@@ -1,7 +1,6 @@
 using System;
 using MELMELIA.Common;
 using MELMELIA.Errors;
-using MELMELIA.ProjectClasses.Collections;
 
 namespace MELMELIA.ProjectClasses.Variants
 {

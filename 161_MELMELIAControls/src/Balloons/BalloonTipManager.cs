@@ -11,7 +11,7 @@ namespace MELMELIA.Controls.Balloons
     /// Single application-wide instance, so show counts and session flags are shared by all
     /// callers.
     /// </summary>
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
     [SettingsFolderId(FolderId.Global)]
     public class BalloonTipManager : IBalloonTipManager, IDisposable
     {

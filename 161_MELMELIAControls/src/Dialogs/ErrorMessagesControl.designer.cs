@@ -29,7 +29,7 @@ namespace MELMELIA.Controls.Dialogs
         private void InitializeComponent()
         {
             System.Windows.Forms.Panel panel2;
-            this.m_extendedListBox = new MELMELIA.Controls.Dialogs.ErrorListBox();
+            this.m_extendedListBox = new ErrorListBox();
             this.m_panelMessage = new System.Windows.Forms.Panel();
             this.m_labelMessage = new System.Windows.Forms.RichTextBox();
             panel2 = new System.Windows.Forms.Panel();

@@ -6,7 +6,7 @@ namespace MELMELIA.Controls.FileEditors
         /// The init accessors fix these values after construction; only ModifiedSinceSearch can be
         /// changed later.
         /// </summary>
-        public IO.MelmeliaFile File { get; init;  }
+        public MelmeliaFile File { get; init;  }
         public MatchLocation Match { get; init;  }
         public ResultType FileType { get; init; }
         /// <summary>
@@ -15,7 +15,7 @@ namespace MELMELIA.Controls.FileEditors
         public int PreambleLength { get; init; }
         public bool ModifiedSinceSearch { get; set; }
 
-        public FindInFilesResultEventArgs(IO.MelmeliaFile file, MatchLocation match, ResultType fileType, int preambleLength)
+        public FindInFilesResultEventArgs(MelmeliaFile file, MatchLocation match, ResultType fileType, int preambleLength)
         {
             File = file;
             Match = match;

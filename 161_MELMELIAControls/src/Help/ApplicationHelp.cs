@@ -4,7 +4,7 @@ using System.Reflection;
 using Microsoft.Win32;
 using MELMELIA.Common;
 using MELMELIA.Common.Help;
-using MELMELIA.Common.OutputSource;
+using static MELMELIA.Common.OutputSource;
 
 namespace MELMELIA.Controls.Help
 {

@@ -28,7 +28,7 @@ namespace MELMELIA.Controls.NetlistElement
 		// Straightforwards constructor
 		public NetlistElementDropDownItem(string lhsString, string boldString, string rhsString,
 			string displayString,
-			IDescriptor item, bool match, bool perfectMatch)
+			IDescriptor item, bool match = false, bool perfectMatch = false)
 		{
 			LhsString	= lhsString;
 			BoldString	= boldString;

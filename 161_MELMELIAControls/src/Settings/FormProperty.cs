@@ -86,4 +86,24 @@ public abstract class FormProperty
 	{
 		return $"[{ControlId}].{PropertyName}={ObjValue}";
 	}
+
+	// The names CommonApplicationSettings reads the entry by.
+	[XmlIgnore]
+	public string? Control => ControlId;
+
+	[XmlIgnore]
+	public string? Property => PropertyName;
+
+	/// <summary>Sets the stored value through the given property; a setter that throws marks the entry Invalid.</summary>
+	public void SetProperty(PropertyInfo property, Control ctrl)
+	{
+		try
+		{
+			property.SetValue(ctrl, ObjValue, null!);
+		}
+		catch (TargetInvocationException)
+		{
+			Invalid = true;
+		}
+	}
 }

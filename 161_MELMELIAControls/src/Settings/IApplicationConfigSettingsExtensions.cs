@@ -55,7 +55,7 @@ public static class IApplicationConfigSettingsExtensions
 			// "?a=1" plus "b=2" gives "a=1&b=2".
 			if (uriBuilder.Query?.Length > 1)
 			{
-				uriBuilder.Query = uriBuilder.Query[1..] + "&" + queryValues;
+				uriBuilder.Query = uriBuilder.Query.Substring(1) + "&" + queryValues;
 			}
 			else
 			{

@@ -9,6 +9,8 @@ using MELMELIA.Collections;
 
 namespace MELMELIA.Controls.PinMapping.TestReset
 {
+	using PinMapping = MELMELIA.PinMap.PinMapping;
+
     /// <summary>
     /// Base for every grid cell; Column can be reassigned by subclasses while Row is fixed at
     /// construction.

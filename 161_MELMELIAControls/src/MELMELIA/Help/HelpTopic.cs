@@ -30,5 +30,8 @@ namespace MELMELIA.Help
 
 		public String Filename { get; }
 		public String Topic { get; }
+
+		/// <summary>The contents page of the layout viewer's help (the topic of its main window).</summary>
+		public static HelpTopic LayoutViewerContents { get; } = new HelpTopic("layoutviewer.belritix", "/layoutviewer.html");
 	}
 }

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Linq;
+using MELMELIA.Common;
+using MELMELIA.IO;
+using MELMELIA.ProjectClasses;
+using Xunit;
+
+namespace MelProject.Tests
+{
+    public class ProjectTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "melproject-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_oldDir = Environment.CurrentDirectory;
+
+        public ProjectTests()
+        {
+            Directory.CreateDirectory(m_dir);
+            // A board of three parts: R1 and R2 are categorised below, U1 is left uncategorised.
+            File.WriteAllText(Path.Combine(m_dir, "board.net"),
+@"(export (version D)
+  (components
+    (comp (ref R1) (value 10k) (libsource (lib Device) (part R)))
+    (comp (ref R2) (value 1k) (libsource (lib Device) (part R)))
+    (comp (ref U1) (value 74HC00) (libsource (lib Logic) (part 74HC00))))
+  (nets
+    (net (code 1) (name VCC) (node (ref R1) (pin 1)) (node (ref U1) (pin 14)))
+    (net (code 2) (name GND) (node (ref R1) (pin 2)) (node (ref U1) (pin 7)) (node (ref R2) (pin 2)))
+    (net (code 3) (name SIG) (node (ref U1) (pin 1)) (node (ref R2) (pin 1)))))
+".Replace("\r\n", "\n"));
+            // The netlist format is identified from the project-relative name, which the
+            // applications resolve against the project folder as their current directory.
+            Environment.CurrentDirectory = m_dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = m_oldDir;
+            Directory.Delete(m_dir, true);
+        }
+
+        [Fact]
+        public void BuildsChecksSavesAndReloadsAProjectWithABoard()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "test.xjp"))
+            {
+                var netlist = new Netlist(io.CreateFile("board.net", MelmeliaFileType.Netlist));
+                var board = new Board("Main", io, netlist);
+                Assert.Null(board.AddIgnoredDevice(new IgnoredDevice("R1")));
+                Assert.Null(board.AddUnfittedDevice(new UnfittedDevice("R2")));
+                // R9 is not on the board: the project checks report it, and stop once it is removed.
+                Assert.Null(board.AddIgnoredDevice(new IgnoredDevice("R9")));
+                Assert.Null(project.AddBoard(board));
+                project.DoChecks = true;
+
+                Assert.Empty(board.ParseErrors);
+                Assert.Equal(3, board.NCBoard.Components.Count());
+                Assert.Equal(new[] { "Device Main.R9 not found in the netlist." }, project.ProjectTracker.Errors.Select(e => e.ToString()).ToArray());
+                Assert.True(board.RemoveIgnoredDevice("R9"));
+                Assert.Empty(project.ProjectTracker.Errors);
+                Assert.Empty(project.ProjectTracker.Warnings);
+
+                project.Write(m_dir);
+            }
+
+            // The circuit file names the board, whose own file holds the netlist and the devices.
+            Assert.Contains("FILENAME := \"Board-Main.xje\";", File.ReadAllText(Path.Combine(m_dir, "test.xjp")));
+            string boardText = File.ReadAllText(Path.Combine(m_dir, "Board-Main.xje"));
+            Assert.Contains("NETLIST := \"board.net\", KiCad;", boardText);
+            Assert.Matches(@"IGNORE LIST\s+R1;\s+END;", boardText);
+            Assert.Matches(@"UNFITTED LIST\s+R2;\s+END;", boardText);
+
+            // The project's settings file: saved and read back.
+            var settings = new MelmeliaProject(Path.Combine(m_dir, "test.xjd")) { PreamblePath = "test.xjp", ProjectNotes = "R1 ignored, R2 unfitted" };
+            settings.Write(settings.ProjectPath);
+            var reloaded = MelmeliaProject.Read(settings.ProjectPath);
+            // Read canonicalises the circuit file path (against the current folder, the project folder here).
+            Assert.Equal(Path.Combine(m_dir, "test.xjp"), reloaded.PreamblePath);
+            Assert.Equal("R1 ignored, R2 unfitted", reloaded.ProjectNotes);
+        }
+    }
+}
