@@ -19,6 +19,11 @@ namespace Melnotro.Sdk.DxpAppServer
             return uri.IsLoopback ? null : WebRequest.DefaultWebProxy;
         }
 
+        public static IWebProxy GetClienWebProxy(string url)
+        {
+            return GetClienWebProxy(new Uri(url));
+        }
+
         /// <summary>Binding, address and name of the service at the URL.</summary>
         public static void GetClientBaseConfiguration(Uri uri, out Binding binding, out EndpointAddress address, out string serviceName)
         {

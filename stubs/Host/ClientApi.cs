@@ -220,6 +220,11 @@ namespace Melnotro.HostStandIn
         }
 
         public void ShowTreeAsPopup(string argShowTreeAsPopupMenuKey) { }
+
+        /// <summary>
+        /// The stand-in has no GUI resource trees, so no tree has actions.
+        /// </summary>
+        public IExternalActionItemList GetActionItemsFromTree(string argTreeName) { return new ActionItemList(); }
         public object ShowTreeAsPopupAt(string argContextMenuResourceId, Basic.TPoint argValue1) { return null; }
     }
 
@@ -259,15 +264,18 @@ namespace Melnotro.HostStandIn
     }
 
     /// <summary>
-    /// Nobody is signed in to the portal; service addresses come from section [PortalServices].
+    /// The user signed in to the workspace server (WorkspaceConnection) is the portal's, if any;
+    /// service addresses come from section [PortalServices].
     /// </summary>
-    public class Portal : IDXPMelnotroPortal
+    public partial class Portal : IDXPMelnotroPortal
     {
         private readonly OptionsReader reader;
+        private readonly WorkspaceConnection connection;
 
-        public Portal(IniFile options)
+        public Portal(IniFile options, WorkspaceConnection connection = null)
         {
             reader = new OptionsReader(options, string.Empty);
+            this.connection = connection;
         }
 
         public string GetPRT_GlobalServiceUrl(string argServiceName)
@@ -280,10 +288,15 @@ namespace Melnotro.HostStandIn
             return reader.ReadString("PortalServices", "ContentVault", null);
         }
 
-        public bool LoggedIn() { return false; }
+        public bool LoggedIn() { return connection?.SignedIn == true; }
         public string Password() { return string.Empty; }
         public string PortalSessionHandle() { return string.Empty; }
-        public string UserName() { return string.Empty; }
+        public string UserName() { return LoggedIn() ? connection.UserName : string.Empty; }
+
+        public string GetServerAddress()
+        {
+            return reader.ReadString("PortalServices", "ServerAddress", string.Empty);
+        }
     }
 
     /// <summary>

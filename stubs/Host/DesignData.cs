@@ -9,6 +9,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using RT_ClientServerInterface;
+using RT_Outputs;
 using RT_Workspace;
 
 namespace Melnotro.HostStandIn
@@ -26,9 +27,18 @@ namespace Melnotro.HostStandIn
             { typeof(Workspace), new[] { typeof(IWorkspace) } },
             { typeof(WorkspaceProject), new[] { typeof(IProject) } },
             { typeof(WorkspaceDocument), new[] { typeof(IDocument) } },
+            { typeof(DiscoveryService), new[] { typeof(Rt_EDMS.IEDMS_DiscoveryServiceManager) } },
+            { typeof(EnterpriseVault), new[] { typeof(Rt_EDMS.IEDMS_Vault) } },
             { typeof(FlattenedDocument), new[] { typeof(IDocument) } },
             { typeof(DesignComponent), new[] { typeof(IComponent), typeof(IPartProperties) } },
             { typeof(DesignParameter), new[] { typeof(IParameter) } },
+            { typeof(WorkspacePreferences), new[] { typeof(IWorkspacePreferences) } },
+            { typeof(PcbServer), new[] { typeof(RT_PCB.IPCB_ServerInterface), typeof(PCBInterfaces.IPCBServerModule) } },
+            { typeof(PcbBoard), new[] { typeof(PCBInterfaces.IPCB_Board2), typeof(PCBInterfaces.IPCB_Board4) } },
+            { typeof(PcbRule), new[] { typeof(RT_PCB.IPCB_Rule), typeof(PCBInterfaces.IPCB_Primitive3) } },
+            { typeof(PcbViolation), new[] { typeof(RT_PCB.IPCB_Violation) } },
+            { typeof(ItemList), new[] { typeof(rt_basic.IInterfaceList) } },
+            { typeof(OutputJob), new[] { typeof(IOutputGenerator), typeof(IOutputGeneratorWithExtraInfo), typeof(IOutputerExtraInfo_Outputer), typeof(IOutputer), typeof(IPredefinedOutput) } },
         };
 
         private static readonly ConditionalWeakTable<object, object> Proxies = new ConditionalWeakTable<object, object>();
@@ -54,7 +64,8 @@ namespace Melnotro.HostStandIn
         public static object Wrap(object target)
         {
             Type[] design;
-            if (target == null || RemotingServices.IsTransparentProxy(target) || !DesignInterfaces.TryGetValue(target.GetType(), out design))
+            if (target == null || RemotingServices.IsTransparentProxy(target) ||
+                !DesignInterfaces.TryGetValue(target.GetType(), out design) && (design = (target as IHostObject)?.HostInterfaces) == null)
             {
                 return target;
             }
@@ -77,11 +88,12 @@ namespace Melnotro.HostStandIn
             {
                 return new ReturnMessage(new NotSupportedException("The host stand-in has no " + method.DeclaringType.Name + "." + method.Name + "."), call);
             }
-            var args = call.Args;
+            // Host objects handed back to the host are its own objects again.
+            var args = call.Args.Select(a => (RemotingServices.IsTransparentProxy(a) ? RemotingServices.GetRealProxy(a) as HostObject : null)?.target ?? a).ToArray();
             try
             {
                 var result = answer.Invoke(target, args);
-                return new ReturnMessage(Wrap(result), args, args.Length, call.LogicalCallContext, call);
+                return new ReturnMessage(Wrap(result), args.Select(Wrap).ToArray(), args.Length, call.LogicalCallContext, call);
             }
             catch (TargetInvocationException e)
             {
@@ -250,6 +262,18 @@ namespace Melnotro.HostStandIn
         {
             var parameter = parameters.ElementAt(argIndex);
             return new DesignParameter(parameter.Key, parameter.Value);
+        }
+
+        /// <summary>The first sheet: the stand-in's projects are flat.</summary>
+        public WorkspaceDocument DM_TopLevelLogicalDocument()
+        {
+            return Sheets.FirstOrDefault();
+        }
+
+        /// <summary>No project of the stand-in is released through a vault configuration.</summary>
+        public IVaultConfiguration DM_GetDefaultConfiguration()
+        {
+            return null;
         }
 
         public IEnumerable<WorkspaceDocument> Sheets

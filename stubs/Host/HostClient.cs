@@ -45,6 +45,7 @@ namespace Melnotro.HostStandIn
             internalOptions = new InternalOptions(options);
             workspace = new Workspace(this, options);
             guiManager = new GuiManager(this);
+            ProvideEdpWorkspace();
             foreach (var server in options.Values("Servers"))
             {
                 RegisterServer(server.Key, server.Value);
@@ -92,7 +93,7 @@ namespace Melnotro.HostStandIn
             }
 
             string file;
-            if (!serverFiles.TryGetValue(argName, out file))
+            if (!serverFiles.TryGetValue(argName, out file) && !string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
             {
                 Report("error", "Server '" + argName + "' is not installed.");
                 return false;
@@ -100,14 +101,19 @@ namespace Melnotro.HostStandIn
 
             try
             {
-                var module = CreateServerModule(file);
+                // The PCB editor is the host's own; a plug-in named for it brings views of its documents.
+                var module = file == null ? null : CreateServerModule(file);
+                if (module == null && string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    module = new PcbServer(this, file == null ? new List<Type>() : PcbServer.DocumentViewEntries(Assembly.LoadFrom(file))).AsHostObject();
+                }
                 if (module == null)
                 {
                     Report("error", "Server '" + argName + "' (" + file + ") gave no server module.");
                     return false;
                 }
                 modules.Add(module);
-                Report("server", argName + " started as " + module.GetModuleName());
+                Report("server", argName + " started as " + module.GetModuleName() + " from " + module.GetType().Assembly.Location);
                 OpenProjectsUnderVersionControl(module);
                 return true;
             }
@@ -281,6 +287,15 @@ namespace Melnotro.HostStandIn
         {
             Report("licence", argTechnologySet + ": not licensed");
             return false;
+        }
+
+        /// <summary>
+        /// No technology set is licensed.
+        /// </summary>
+        public string GetTechnologySets(ref uint argCount)
+        {
+            argCount = 0;
+            return string.Empty;
         }
 
         #endregion
@@ -576,7 +591,7 @@ namespace Melnotro.HostStandIn
 
         public IDXPMelnotroPortal GetDXPMelnotroPortal()
         {
-            return new Portal(options);
+            return new Portal(options, ServerConnection);
         }
 
         public IDXPWorkSpace GetDXPWorkspace()

@@ -216,9 +216,10 @@ namespace Melnotro.HostStandIn
             return new OptionsReader(hostOptions, argServerName + ":");
         }
 
+        /// <summary>Plug-ins name the file with Windows separators (folder\FILE.INI).</summary>
         public IOptionsReader GetOptionsReader_FromIniFile(string argPath)
         {
-            return new OptionsReader(new IniFile(argPath), string.Empty);
+            return new OptionsReader(new IniFile(argPath.Replace('\\', Path.DirectorySeparatorChar)), string.Empty);
         }
 
         public IOptionsWriter GetOptionsWriter(string argServerName)

@@ -183,21 +183,22 @@ namespace Melnotro.HostStandIn
 namespace Melnotro.HostStandIn
 {
     /// <summary>
-    /// The host's connection to the workspace server: the stand-in is signed in to none, so it
-    /// has no session, no user information and no server services.
+    /// The host's connection to the workspace server: signed in only to the one the options name
+    /// (WorkspaceConnection); otherwise it has no session, no user information and no services.
     /// </summary>
     public partial class HostClient : Rt_EDMS.IEDMS_DXPServerManager
     {
         public Rt_EDMS.IEDMS_CommentsService GetCommentsService() { return null; }
+        public Rt_EDMS.IEDMS_ConfigManager GetConfigManager() { return null; }
         public Rt_EDMS.IEDMS_ConnectivityMonitor GetConnectivityMonitor() { return null; }
-        public Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService() { return null; }
-        public Rt_EDMS.IEDMS_Vault GetEnterpriseVault() { return null; }
+        public Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService() { return ServerConnection.Discovery; }
+        public Rt_EDMS.IEDMS_Vault GetEnterpriseVault() { return ServerConnection.Vault; }
         public Rt_EDMS.IEDMS_CommentsService GetOrCreateCustomCommentsService(string argEmpty, string argEmpty_) { return null; }
         public Rt_EDMS.IEDMS_ServersSettings GetServersSettings() { return null; }
-        public string GetSessionID() { return string.Empty; }
+        public string GetSessionID() { return ServerConnection.SessionId ?? string.Empty; }
         public Rt_EDMS.IEDMS_SettingsService GetSettingsService() { return null; }
         public Rt_EDMS.IEDM_ShareManager GetShareManager() { return null; }
-        public Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo() { return null; }
+        public Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo() { return ServerConnection.User; }
         public bool LoginWithUI(string argEmpty) { return false; }
         public bool LoginWithWorkspace(string argWorkspaceUrl) { return false; }
         public bool RefreshSession() { return false; }

@@ -38,7 +38,8 @@ namespace Melnotro.HostStandIn
 
     /// <summary>
     /// A project read from a project file ("[DocumentN]" sections with "DocumentPath=", paths
-    /// relative to the project's folder, as a .PrjPcb has them) or from a folder (its files).
+    /// relative to the project's folder, as a .PrjPcb has them, and "DocumentUniqueId="; a managed
+    /// project's "[Project]" section has "ManagedProjectGUID=" and "VaultGUID=") or from a folder.
     /// </summary>
     public partial class WorkspaceProject : IDXPProject
     {
@@ -76,8 +77,11 @@ namespace Melnotro.HostStandIn
                 if (file.TryGet(section, "DocumentPath", out documentPath) && documentPath.Length > 0)
                 {
                     project.DM_AddSourceDocument(Path.GetFullPath(Path.Combine(folder, documentPath.Replace('\\', Path.DirectorySeparatorChar))));
+                    file.TryGet(section, "DocumentUniqueId", out project.documents.Last().UniqueId);
                 }
             }
+            file.TryGet("Project", "ManagedProjectGUID", out project.managedProjectGuid);
+            file.TryGet("Project", "VaultGUID", out project.vaultGuid);
             string output;
             if (file.TryGet("OutputPaths", "OutputPath0", out output))
             {
@@ -170,7 +174,7 @@ namespace Melnotro.HostStandIn
 
         public string DM_ManagedProjectGUID()
         {
-            return string.Empty;
+            return managedProjectGuid ?? string.Empty;
         }
 
         public void DM_RefreshInWorkspaceForm()
@@ -205,14 +209,14 @@ namespace Melnotro.HostStandIn
 
         public string DM_VaultGUID()
         {
-            return string.Empty;
+            return vaultGuid ?? string.Empty;
         }
     }
 
     /// <summary>
     /// File ownership settings from section [Workspace] of the options file (off by default).
     /// </summary>
-    public class WorkspacePreferences : IDXPWorkspacePreferences
+    public partial class WorkspacePreferences : IDXPWorkspacePreferences
     {
         private readonly IniFile options;
 

@@ -12,16 +12,13 @@ using Xunit;
 
 namespace Comments.Tests
 {
-    /// <summary>Comment threads on a project's documents, kept by the workspace server, through the data provider (010).</summary>
+    /// <summary>
+    /// Comment threads on a document of the host's project, kept by the workspace server: the
+    /// comments plug-in (011) with its data provider (010) in the host stand-in signed in to the server.
+    /// </summary>
     public class CommentsTests : IDisposable
     {
         private readonly CommentsHost host = new CommentsHost();
-        private readonly string ann;
-
-        public CommentsTests()
-        {
-            ann = host.SignIn("ann@example.test");
-        }
 
         public void Dispose() => host.Dispose();
 
@@ -48,7 +45,7 @@ namespace Comments.Tests
         [Fact]
         public async Task AddThread_PostsThePlacedCommentAndCachesTheServersThread()
         {
-            var plugin = new Plugin(host, ann);
+            var plugin = host.Start();
             var changes = new List<NotifyThreadChangedAction>();
             plugin.Project.ThreadChanged += (s, e) => changes.Add(e.Action);
             var placed = Placed("DOC-1", "Check C5");
@@ -62,18 +59,19 @@ namespace Comments.Tests
             Assert.Equal(("DOC-1", "Check C5", TCommentThreadKind.eThreadKind_Graphical), (thread.DocumentUniqueId, thread.Text, thread.Kind));
             Assert.Equal((100, 200, 300, 50), (thread.AreaLeft, thread.AreaTop, thread.AreaRight, thread.AreaBottom));
             var comment = Assert.Single(thread.Comments);
-            Assert.Equal(("Check C5", host.UserOf(ann)), (comment.Text, comment.CreatedByGuid));
+            Assert.Equal(("Check C5", host.UserOf(host.Ann)), (comment.Text, comment.CreatedByGuid));
+            Assert.Equal(("DOC-1", CommentsHost.ProjectGuid), (plugin.Document.DocumentUniqueId, plugin.Project.ProjectInfo.ManagedProjectGUID));
         }
 
         [Fact]
         public async Task ListThreads_LoadsTheThreadsOfTheProjectsDocuments()
         {
-            var first = new Plugin(host, ann);
+            var first = host.Start();
             await Post(first, Placed("DOC-1", "R1"));
             await Post(first, Placed("DOC-2", "R2"));
             await Post(first, Placed("DOC-X", "on a document outside the project"));
 
-            var project = new Plugin(host, ann).Project;
+            var project = host.Start().Project;
             var all = await project.GetCommentThreads();
             var second = await project.GetCommentThreads("doc-2");
 
@@ -85,14 +83,14 @@ namespace Comments.Tests
         [Fact]
         public async Task Reply_AddsTheCommentWithItsMentionToTheThread()
         {
-            var plugin = new Plugin(host, ann);
+            var plugin = host.Start();
             var thread = await Post(plugin, Placed("DOC-1", "Check C5"));
             var bob = host.UserOf(host.SignIn("bob@example.test"));
 
             await plugin.Project.CreateCommentAsync(thread.Guid, "Done, @bob", new[] { new Mention { MentionGuid = bob, MentionType = AclTrusteeType.User, OperationType = "add" } });
 
             Assert.Equal(2, plugin.Project.GetCommentThread(thread.Guid).Comments.Count());
-            var later = new Plugin(host, ann).Project;
+            var later = host.Start().Project;
             var reply = (await later.GetCommentThreads()).Single().Comments.Single(c => c.Text == "Done, @bob");
             Assert.Equal(bob, reply.Mentions.Single().MentionGuid);
             Assert.Contains(bob, later.GetUserIDs());
@@ -101,13 +99,13 @@ namespace Comments.Tests
         [Fact]
         public async Task Resolve_KeepsTheStatusAndTheUnresolvedFilterHidesTheThread()
         {
-            var plugin = new Plugin(host, ann);
+            var plugin = host.Start();
             var thread = await Post(plugin, Placed("DOC-1", "Check C5"));
 
             thread.Status = CommentThreadStatus.Resolved;
             await plugin.Project.UpdateCommentThreadStatusAsync(thread);
 
-            var later = new Plugin(host, ann).Project;
+            var later = host.Start().Project;
             Assert.Equal(CommentThreadStatus.Resolved, (await later.GetCommentThreads()).Single().Status);
             later.CommentsFilter.IsFilterEnabled = true;
             Assert.Empty(await later.GetCommentThreads());
@@ -116,11 +114,12 @@ namespace Comments.Tests
         [Fact]
         public async Task Filter_ByUserKeepsTheThreadsOfTheSignedInUser()
         {
-            var plugin = new Plugin(host, ann);
+            var plugin = host.Start();
             await Post(plugin, Placed("DOC-1", "ann's"));
-            plugin.Session = host.SignIn("bob@example.test");
+            DXP.GlobalVars.Client = host.SignIn("bob@example.test");
             await Post(plugin, Placed("DOC-1", "bob's"));
-            var later = new Plugin(host, ann).Project;
+            DXP.GlobalVars.Client = host.Ann;
+            var later = host.Start().Project;
             await later.GetCommentThreads();
 
             later.CommentsFilter.IsFilterEnabled = true;
@@ -132,15 +131,15 @@ namespace Comments.Tests
         [Fact]
         public async Task FilterSettings_AreKeptOnTheServerAndAppliedOnTheNextStart()
         {
-            var project = new Plugin(host, ann).Project;
+            var project = host.Start().Project;
             await project.GetCommentThreads();
 
             project.CommentsFilter.UserFrom = UsersFilter.Me;
             project.CommentsFilter.UnresolvedOnly = false;
             project.CommentsFilter.CurrentDocumentOnly = true;
-            Assert.NotNull(host.StoredSettings(ann, 3));
+            Assert.NotNull(host.StoredSettings(host.Ann, 3));
 
-            var later = new Plugin(host, ann).Project;
+            var later = host.Start().Project;
             await later.GetCommentThreads();
             Assert.Equal((UsersFilter.Me, false, true), (later.CommentsFilter.UserFrom, later.CommentsFilter.UnresolvedOnly, later.CommentsFilter.CurrentDocumentOnly));
         }
@@ -148,16 +147,16 @@ namespace Comments.Tests
         [Fact]
         public async Task PushedDeletions_RemoveTheCommentThenTheThreadFromTheLoadedProject()
         {
-            var plugin = new Plugin(host, ann);
+            var plugin = host.Start();
             var guid = (await Post(plugin, Placed("DOC-1", "Check C5"))).Guid;
             await plugin.Project.CreateCommentAsync(guid, "Done", null);
             await plugin.Project.GetCommentThreads();
             var reply = plugin.Project.GetCommentThread(guid).Comments.Single(c => c.Text == "Done");
 
-            Assert.False(plugin.Push("Vault changed"));
-            Assert.True(plugin.Push(Message("CommentDeleted", guid, reply.Guid)));
+            Assert.False(host.Ann.ServerConnection.Push("Vault changed"));
+            Assert.True(host.Ann.ServerConnection.Push(Message("CommentDeleted", guid, reply.Guid)));
             Assert.Equal("Check C5", plugin.Project.GetCommentThread(guid).Comments.Single().Text);
-            Assert.True(plugin.Push(Message("CommentThreadDeleted", guid, null)));
+            Assert.True(host.Ann.ServerConnection.Push(Message("CommentThreadDeleted", guid, null)));
             Assert.Null(plugin.Project.GetCommentThread(guid));
         }
 
@@ -176,12 +175,13 @@ namespace Comments.Tests
         }.ToString(Formatting.None);
 
         [Fact]
-        public async Task WithoutASession_NothingIsSentOrLoaded()
+        public async Task SignedInToNoServer_NothingIsSentOrLoaded()
         {
-            var project = new Plugin(host, null).Project;
+            DXP.GlobalVars.Client = host.SignIn(null);
+            var project = host.Start().Project;
 
             Assert.Null(await project.CreateCommentThreadAsync(Placed("DOC-1", "Check C5")));
-            Assert.Empty(await project.GetCommentThreads());
+            Assert.Null(await project.GetCommentThreads());
             Assert.False(project.IsLoaded);
             Assert.Null(host.Server.State["CommentThreads"]);
         }

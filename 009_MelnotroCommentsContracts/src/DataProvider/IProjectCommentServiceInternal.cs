@@ -28,6 +28,8 @@ namespace Melnotro.Comments.Contracts.DataProvider
         bool IsLoaded { get; }
         bool IsComments20FeatureSupported { get; }
         UserSettings CommentsFilter { get; }
+        /// <summary>Whether the comments filter is on (CommentsFilter.IsFilterEnabled).</summary>
+        bool FilterEnabled { get; set; }
 
         void OnAddDocumentToProject(string documentId);
         void OnRemoveDocumentFromProject(string documentId);

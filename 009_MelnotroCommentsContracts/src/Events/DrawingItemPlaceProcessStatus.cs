@@ -6,6 +6,7 @@ namespace Melnotro.Comments.Contracts.Events
     public enum DrawingItemPlaceProcessStatus
     {
         Started,
-        Finished
+        Finished,
+        Completed = Finished
     }
 }

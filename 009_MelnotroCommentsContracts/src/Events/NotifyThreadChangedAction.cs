@@ -10,6 +10,11 @@ namespace Melnotro.Comments.Contracts.Events
         Add,
         Remove,
         Update,
-        Reset
+        Reset,
+        // Names the comments UI (012) uses.
+        None,
+        Undelete,
+        Delete = Remove,
+        Clear = Reset
     }
 }

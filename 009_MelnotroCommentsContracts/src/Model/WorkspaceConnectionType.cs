@@ -7,6 +7,13 @@ namespace Melnotro.Comments.Contracts.Model
     {
         Cloud, 
         Afs,
-        Custom
+        Custom,
+        // Names the comments module (011) and its UI (012) use for these kinds.
+        NativeMetering = Cloud,
+        AfsLocal = Afs,
+        OnPrem = Afs,
+        Local = Afs,
+        Vault = Custom,
+        Default = Custom
     }
 }

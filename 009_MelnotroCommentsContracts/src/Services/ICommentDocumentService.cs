@@ -17,7 +17,7 @@ namespace Melnotro.Comments.Contracts.Services
         /// <summary>
         /// ShowPopup chooses whether making the thread active also opens its popup.
         /// </summary>
-        void SetActiveCommentThread(string managedProjectGuid, CommentThread thread, bool showPopup);
+        void SetActiveCommentThread(string managedProjectGuid, CommentThread thread, bool send);
         /// <summary>
         /// Releases a temporary thread for this id only when one needs releasing.
         /// </summary>

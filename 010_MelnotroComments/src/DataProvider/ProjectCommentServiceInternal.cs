@@ -248,6 +248,8 @@ namespace Melnotro.Comments.DataProvider
 
         public UserSettings CommentsFilter { get; }
 
+        public bool FilterEnabled { get => CommentsFilter.IsFilterEnabled; set => CommentsFilter.IsFilterEnabled = value; }
+
         /// <summary>
         /// Returns null without a session id. Threads come back sorted by creation time, oldest
         /// first.

@@ -1,6 +1,7 @@
 using Melnotro.Comments.Contracts.DataProvider;
 using Melnotro.Comments.Contracts.Model;
 using Melnotro.Comments.Contracts.Services;
+using Melnotro.Comments.UI.Utilities;
 using Melnotro.Comments.UI.ViewModels;
 using Melnotro.Controls.Wpf;
 using Melnotro.Sdk.DxpAppServer.Common;

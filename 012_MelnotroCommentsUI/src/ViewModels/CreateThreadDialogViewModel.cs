@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using Window = System.Windows.Window;
 using Melnotro.Comments.Contracts;
 using Melnotro.Comments.Contracts.DataProvider;
 using Melnotro.Comments.Contracts.Model;

@@ -19,6 +19,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Data;
+using Utils = Melnotro.Comments.UI.Utilities.Utils;
 
 namespace Melnotro.Comments.UI.ViewModels
 {

@@ -14,4 +14,14 @@ namespace RT_ClientServerInterface
 
         void Execute();
     }
+
+    /// <summary>
+    /// The actions of a host GUI tree (e.g. the workflows of a panel's menu).
+    /// </summary>
+    public interface IExternalActionItemList
+    {
+        int GetCount();
+
+        IExternalActionItem GetActionItem(int argIndex);
+    }
 }

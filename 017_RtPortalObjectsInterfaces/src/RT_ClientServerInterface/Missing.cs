@@ -12,6 +12,9 @@ namespace RT_ClientServerInterface
     [Guid("4C11EF71-6297-4E2B-90D1-7F5F1A9E2ADE")]
     public interface IClient
     {
+        /// <summary>The technology sets of the licence in use, comma separated; the count comes back in argCount.</summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTechnologySets(ref uint argCount);
         void AddServerView(RT_ClientServerInterface.IServerView argView);
         void BroadcastNotification(RT_ClientServerInterface.INotification argNotification);
         void CloseDocument(RT_ClientServerInterface.IServerDocument argDocument);
@@ -132,7 +135,7 @@ namespace RT_ClientServerInterface
         double GetFileModifiedDate();
         void UpdateModifiedDate();
         RT_ClientServerInterface.IServerModule GetServerModule();
-        RT_ClientServerInterface.IServerDocumentView GetView(int argIndex);
+        RT_ClientServerInterface.IServerDocumentView GetView(int viewIndex);
         RT_ClientServerInterface.IServerDocumentView GetViewByName([MarshalAs(UnmanagedType.BStr)] string argViewName);
         void NotifyViews(RT_ClientServerInterface.INotification argNotification);
         [return: MarshalAs(UnmanagedType.I1)]
@@ -462,6 +465,7 @@ namespace RT_ClientServerInterface
         void StatusBar_SetState(int argIndex, [MarshalAs(UnmanagedType.BStr)] string argText);
         void SetPanelActiveInCurrentForm([MarshalAs(UnmanagedType.BStr)] string argPanelId);
         void ShowTreeAsPopup([MarshalAs(UnmanagedType.BStr)] string argShowTreeAsPopupMenuKey);
+        RT_ClientServerInterface.IExternalActionItemList GetActionItemsFromTree([MarshalAs(UnmanagedType.BStr)] string argTreeName);
         object ShowTreeAsPopupAt([MarshalAs(UnmanagedType.BStr)] string argContextMenuResourceId, Basic.TPoint argValue1); // return type not evident from the callers
     }
 
@@ -719,6 +723,14 @@ namespace RT_ClientServerInterface
         string PortalSessionHandle();
         [return: MarshalAs(UnmanagedType.BStr)]
         string UserName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetServerAddress();
+        // The signed-in operator: the global session handle, the operator's GUID and its contact record.
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string SessionHandle();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string OperatorGUID();
+        Rt_PortalObjectsInterfaces.IPRT_Contact CurrentOperator();
     }
 
     [ComVisible(true)]
@@ -837,13 +849,6 @@ namespace RT_ClientServerInterface
         rt_basic.TShiftState GetShift2();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetShortcutText();
-    }
-
-    [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [Guid("4E161F88-DAFF-4E2F-87CB-53F83437A4FD")]
-    public interface IReleasedItemDocument
-    {
     }
 
     [ComVisible(true)]
@@ -991,5 +996,17 @@ namespace RT_ClientServerInterface
     public enum TDocumentNotification
     {
         eDocumentNotificationModifiedChanged = 11,
+    }
+
+    /// <summary>
+    /// Document notification codes by the names the layer stack manager uses; the values are those
+    /// of DXP.NotificationCode.DocumentNotificationCode (showing a document uses the free code 5).
+    /// </summary>
+    public static class DocumentCh
+    {
+        public const int DOCUMENT_ACTIVATED = 3;
+        public const int DOCUMENT_FILE_NAME = 4;
+        public const int DOCUMENT_SHOW = 5;
+        public const int DOCUMENT_DESTROYED = 19;
     }
 }

@@ -438,6 +438,9 @@ namespace RT_VcsInterfaces
         bool IsVCSActive();
         /// <summary>Reads the VCS data of the files anew.</summary>
         void Refresh(RT_VCSFileNames.IVcsFileNames argFileNames);
+        /// <summary>The working folder of the database library repository.</summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_SVNDbLibRepositoryWorkingFolder();
     }
 
     [ComVisible(true)]

@@ -780,4 +780,15 @@ public interface IEDMS_Vault {
     /// </summary>
     [return: MarshalAs(UnmanagedType.BStr)]
     string GetSearchServiceUrl();
+
+    // Session members the search parts call (after the last slot above).
+    // Blocks until the vault is connected and ready for requests.
+    void WaitVaultReady();
+
+    [return: MarshalAs(UnmanagedType.I1)]
+    bool IsVaultSessionStarted();
+
+    // Signs in; the result is done when the session has started (or failed).
+    [return: MarshalAs(UnmanagedType.Interface)]
+    IEDM_AsyncResult StartVaultSessionAsync();
 }

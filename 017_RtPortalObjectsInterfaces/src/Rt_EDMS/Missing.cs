@@ -147,6 +147,8 @@ namespace Rt_EDMS
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetParameter([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argValue1);
         object GetParameterIntf([MarshalAs(UnmanagedType.BStr)] string argName);
+        void SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetParameterIntf([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.IUnknown)] object argValue);
     }
 
     /// <summary>
@@ -157,6 +159,7 @@ namespace Rt_EDMS
     [Guid("D1F7D3A9-2D4F-47AB-9EC2-25C6C7B50314")]
     public interface IEDM_AsyncCallback
     {
+        void HandleResult([MarshalAs(UnmanagedType.Interface)] IEDM_AsyncResult argResult);
     }
 
     [ComVisible(true)]
@@ -180,6 +183,7 @@ namespace Rt_EDMS
         bool GetIsActive();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetLatestRevisionGUID();
+        rt_basic.IInterfaceList GetRevisions();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetLifeCycleDefinitionGUID();
         int GetParameterCount();
@@ -194,6 +198,8 @@ namespace Rt_EDMS
         void SetFolderGUID([MarshalAs(UnmanagedType.BStr)] string argFolderGuid);
         void SetLifeCycleDefinitionGUID([MarshalAs(UnmanagedType.BStr)] string argGuid);
         void SetRevisionNamingSchemeGUID([MarshalAs(UnmanagedType.BStr)] string argGuid);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetFolderGUID();
     }
 
     [ComVisible(true)]
@@ -205,6 +211,7 @@ namespace Rt_EDMS
         void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
         void SetItemHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
         void SetReleaseDate(double argValue);
+        void SetRevisionId([MarshalAs(UnmanagedType.BStr)] string argValue);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetDescription();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -250,6 +257,7 @@ namespace Rt_EDMS
         void SetLifeCycleStateGUID(object argInitialLifeCycleStateGuid);
         void SetParameter([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argCaption);
         void SetParameterWithRealValue([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argDisplayValue, [MarshalAs(UnmanagedType.BStr)] string argTypeGuid, double argRealValue);
+        void ClearParameters();
     }
 
     [ComVisible(true)]
@@ -281,6 +289,12 @@ namespace Rt_EDMS
         void SetGUID([MarshalAs(UnmanagedType.BStr)] string argValue0);
         void SetParentItemRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argRevisionGuid);
         void SetParentVaultGUID([MarshalAs(UnmanagedType.BStr)] string argVaultGuid);
+        void SetHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetLinkTypeGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void ClearParameters();
+        void SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
     [ComVisible(true)]
@@ -388,6 +402,9 @@ namespace Rt_EDMS
         void SetDefaultValue([MarshalAs(UnmanagedType.BStr)] string argLibrary);
         void SetFolderGUID([MarshalAs(UnmanagedType.BStr)] string argValue0);
         void SetHRID([MarshalAs(UnmanagedType.BStr)] string argName);
+        void SetGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByName([MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
     [ComVisible(true)]
@@ -418,6 +435,17 @@ namespace Rt_EDMS
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetIsInitialState();
         int GetTextColor();
+        void SetGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetCreatedByName([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDescription([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetColor([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetTextColor([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDefinitionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetStageGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetIsApplicable([MarshalAs(UnmanagedType.I1)] bool argValue);
+        void SetIsInitialState([MarshalAs(UnmanagedType.I1)] bool argValue);
     }
 
     [ComVisible(true)]
@@ -468,6 +496,9 @@ namespace Rt_EDMS
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEDMS_ConnectivityMonitor
     {
+        /// <summary>Whether the workspace server can be reached.</summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool CheckConnectivity();
     }
 
     [ComVisible(true)]
@@ -607,6 +638,8 @@ namespace Rt_EDMS
         eObjectClass_Operation,
         eObjectClass_LifeCycle,
         eObjectClass_LifeCycleStateTransition,
+        // Name the callers use for this member.
+        EDM_OC_FOLDER = eObjectClass_Folder,
     }
 
     public enum TEDM_SearchConditionFieldType
@@ -682,6 +715,7 @@ namespace Rt_EDMS
         // Names the callers use for these members.
         eftPrimaryFile = 4,
         ulbFT_Latest = 5,
+        eULB_InitialFile = 6,
     }
 
     public enum TBrowseItemsOption
@@ -720,6 +754,7 @@ namespace Rt_EDMS
         cwcLogin = 7,
         cwcSkipRefreshLogin = 8,
         cwcSynchronous = 9,
+        EDMS_VAULT_NO_ACTIVITY_LOG = 10,
     }
 
     public enum TEDMS_InUseUserAction
@@ -768,6 +803,8 @@ namespace Rt_EDMS
         void AddNewWorkspace();
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsWorkspace(Rt_EDMS.IEDMS_Vault argEvs);
+        RT_CommonInterfaces.IInterfaces GetOnPremServers();
+        RT_CommonInterfaces.IInterfaces GetWorkspaces();
     }
 
     [ComVisible(true)]
@@ -792,6 +829,7 @@ namespace Rt_EDMS
     public interface IEDMS_DXPServerManager
     {
         Rt_EDMS.IEDMS_CommentsService GetCommentsService();
+        IEDMS_ConfigManager GetConfigManager();
         Rt_EDMS.IEDMS_ConnectivityMonitor GetConnectivityMonitor();
         Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService();
         Rt_EDMS.IEDMS_Vault GetEnterpriseVault();
@@ -808,6 +846,16 @@ namespace Rt_EDMS
         bool LoginWithWorkspace([MarshalAs(UnmanagedType.BStr)] string argWorkspaceUrl);
         [return: MarshalAs(UnmanagedType.I1)]
         bool RefreshSession();
+        /// <summary>Text messages the server pushes to the signed-in client go to each handler registered here.</summary>
+        void RegisterTextMessageHandler(Rt_EDMS.IEDMS_TextMessageHandler argHandler);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDMS_TextMessageHandler
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool HandleMessage([In, MarshalAs(UnmanagedType.BStr)] string msg);
     }
 
     [ComVisible(true)]
@@ -828,7 +876,7 @@ namespace Rt_EDMS
     public interface IEDMS_VaultFileCache
     {
         Rt_EDMS.IEDM_AsyncFileResult GetCachedFilesForItemRevision(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] string argP, Rt_EDMS.TEDMS_VaultFlags argF, Rt_EDMS.IEDM_AsyncCallback argC, Rt_EDMS.IEDM_AsyncContext argN);
-        object GetItemRevisionCachedFilesPath(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argItem, object argEULB_InitialFile); // return type not evident from the callers
+        Rt_EDMS.IULB_CachedFilesPathResult GetItemRevisionCachedFilesPath(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argItem, Rt_EDMS.TULB_ReleasedFileType argFileType);
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsRevisionDirectoryExists([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argValue1);
     }
@@ -918,5 +966,41 @@ namespace Rt_EDMS
         string GetSubjectGUIDByOriginalGUIDWithError([MarshalAs(UnmanagedType.BStr)] string argSession, [MarshalAs(UnmanagedType.BStr)] string argOriginalGuid, [MarshalAs(UnmanagedType.BStr)] out string argErrorCode, [MarshalAs(UnmanagedType.BStr)] out string argErrorMessage);
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetTokenByAccessLevelWithError([MarshalAs(UnmanagedType.BStr)] string argSession, [MarshalAs(UnmanagedType.BStr)] string argServerId, [MarshalAs(UnmanagedType.BStr)] string argSubjectId, int argAccessLevel, [MarshalAs(UnmanagedType.BStr)] out string argErrorCode, [MarshalAs(UnmanagedType.BStr)] out string argErrorMessage);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetTokenByAccessLevel([MarshalAs(UnmanagedType.BStr)] string argSession, [MarshalAs(UnmanagedType.BStr)] string argServerId, [MarshalAs(UnmanagedType.BStr)] string argSubjectId, int argAccessLevel);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetServiceURL([MarshalAs(UnmanagedType.BStr)] string argServerId, [MarshalAs(UnmanagedType.BStr)] string argServiceName);
+    }
+
+    /// <summary>Kinds of configuration items a workspace holds for its users (templates of each kind, layer stacks).</summary>
+    public enum TConfigItemType
+    {
+        CI_Template,
+        CI_SheetSchematic,
+        ConfigItemType_BOMTemplate,
+        ltBSLayerStack
+    }
+
+    /// <summary>One configuration item: the revision it points to.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDMS_ConfigurationItem
+    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string RevisionGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string RevisionHRID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Description();
+        IULB_ItemRevision ItemRevision();
+        void SetItemRevision(IULB_ItemRevision argRevision);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDMS_ConfigManager
+    {
+        RT_CommonInterfaces.IInterfaces ConfigurationItemList(TConfigItemType argItemType);
+        void ConfigurationInvalidateItems(TConfigItemType argItemType);
     }
 }

@@ -8,6 +8,21 @@ namespace PCBInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPCB_Board2 : RT_PCB.IPCB_Board
     {
+        void Navigate_Clear();
+        void HighlightManager_Clear();
+        void Navigate_HighlightGroup(RT_PCB.IPCB_Group argGroup, RT_Workspace.THighlightMethodSet argMethods, [MarshalAs(UnmanagedType.I1)] bool argClearExisting, [MarshalAs(UnmanagedType.I1)] bool argNormal);
+        RT_PCB.IPCB_Group Navigate_GetAffectedObjectsList(rt_basic.IInterfaceList argPrimitives);
+        IUIManager GetState_UIManager();
+        RT_ClientServerInterface.IServerDocument GetState_ServerWindow();
+        void ViewManager_GraphicallyInvalidatePrimitive(RT_PCB.IPCB_Primitive argPrimitive);
+        void ViewManager_UpdateWindows();
+        void ViewManager_UpdateViews();
+        void RunViolationReportForRuleSet(ref RT_PCB.TRuleSet argRuleSet);
+        void RunViolationReportForRuleSet(ref RT_PCB.TRuleSet argRuleSet, rt_basic.IInterfaceList argRules);
+        void ClearViolationsForRuleSet(ref RT_PCB.TRuleSet argRuleSet);
+        void ClearViolationsForRuleSet(ref RT_PCB.TRuleSet argRuleSet, rt_basic.IInterfaceList argRules);
+        int SortedRules_Count(RT_PCB.TRuleKind argRuleKind);
+        rt_basic.IInterfaceList SortedRules(RT_PCB.TRuleKind argRuleKind);
         int BoardMaximumX();
         int BoardMaximumY();
         int BoardMinimumX();
@@ -78,9 +93,9 @@ namespace PCBInterfaces
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IPCB_Board4
+    public interface IPCB_Board4 : IPCB_Board2
     {
-        object AddLayerPairEx(Basic.TV7_Layer argV7_l1, Basic.TV7_Layer argV7_l2, RT_PCB.TDrillLayerPairType argDrillPairType); // return type not evident from the callers
+        RT_PCB.IPCB_DrillLayerPair AddLayerPairEx(Basic.TV7_Layer argV7_l1, Basic.TV7_Layer argV7_l2, RT_PCB.TDrillLayerPairType argDrillPairType);
         void BeginModify();
         [return: MarshalAs(UnmanagedType.I1)]
         bool CanClearLayerPair(Basic.TV7_Layer argLayerA, Basic.TV7_Layer argLayerB, [MarshalAs(UnmanagedType.I1)] bool argSilent);
@@ -90,30 +105,21 @@ namespace PCBInterfaces
         void DeleteLayerPair(int argI);
         void EndModify();
         PCBInterfaces.IPCB_BoardLayerSetManager2 GetState_BoardLayerSetManager();
-        PCBInterfaces.IPCB_Board4 GetState_BoardOutline();
+        RT_PCB.IPCB_BoardOutline GetState_BoardOutline();
         Basic.TV7_Layer GetState_CurrentLayerV7();
-        int GetState_DrillLayerPairsCount();
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string GetState_FileName();
         GraphicalInterface.IPCBGraphicalViewInterface GetState_GraphicalView();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_IsLibrary();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_LayerIsUsed(Basic.TV7_Layer argLayer);
-        object GetState_LayerPair(int argI); // return type not evident from the callers
-        RT_PCB.IPCB_LayerStack GetState_LayerStack();
-        RT_PCB.IPCB_LayerStack_V7 GetState_LayerStack_V7();
-        RT_PCB.IPCB_MasterLayerStack2 GetState_MasterStack();
+        new RT_PCB.IPCB_MasterLayerStack2 GetState_MasterStack();
         RT_PCB.IPCB_MechanicalLayerPairs GetState_MechanicalPairs();
         RT_PCB.IPCB_Sheet GetState_PCBSheet();
         Basic.TV7_Layer GetState_RouteToolPathLayer();
         void GraphicallyInvalidate();
-        RT_PCB.IPCB_LayerObjectIterator LayerIterator();
-        RT_PCB.IPCB_LayerObjectIterator LayerIterator_IncludeNonEditable();
         [return: MarshalAs(UnmanagedType.BStr)]
         string LayerName(Basic.TV7_Layer argLayer);
         void LayerSetsManager_UpdateCurrentLayerSet();
-        RT_PCB.IPCB_LayerObjectIterator MechanicalLayerIterator();
         void RemovePCBObject(RT_PCB.IPCB_Primitive argPullbackPrimitive);
         void RepositionPrimitivesFromLayerToLayer(Basic.TV7_Layer argTV7Layer, Basic.TV7_Layer argValue1);
         void SetState_CurrentLayerV7(Basic.TV7_Layer argValue);
@@ -131,6 +137,15 @@ namespace PCBInterfaces
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IPCBDocumentInterface
+    {
+        IPCB_Board2 GetIBoard();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDocumentName();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPanelGroupView
     {
         void Invalidate();
@@ -139,5 +154,17 @@ namespace PCBInterfaces
         void SetState_Group(IPCB_Group2 argPreviewGroup);
         void SetState_VisibleLayers(RT_PCB.IPCB_LayerSet argLayerSet);
         void SetState_ZoomOnGroup(IPCB_Group2 argPreviewGroup);
+    }
+
+    /// <summary>The PCB editor's dialogs and interactive tools.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IUIManager
+    {
+        void RunZoomControl(GraphicalInterface.IPCBGraphicalViewInterface argView, [MarshalAs(UnmanagedType.BStr)] string argParameters);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool RunEditSingleRule(IntPtr argParentWindow, RT_PCB.IPCB_Rule argRule, IPCB_Board2 argBoard, GraphicalInterface.IPCBGraphicalViewInterface argView);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool EditWaivedViolationInfo(ref RT_PCB.IPCB_WaivedViolationInfo argInfo);
     }
 }

@@ -8,12 +8,20 @@ namespace PcbDotNetHelperFactory
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IPcbDotNetHelperFactory
     {
-        PcbDotNetHelperFactory.IDragDropPadViaTemplateList CreateDragDropPadViaTemplateList();
+        PadViaLibraryDragDrop.IDragDropPadViaTemplateList CreateDragDropPadViaTemplateList();
+        RT_PCB.IPCB_Board CreateBoard();
+        RT_PCB.IPCB_Group CreateGroup();
     }
+}
 
+namespace PadViaLibraryDragDrop
+{
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDragDropPadViaTemplateList
     {
+        void InsertTemplate(IntPtr argTemplate);
+        int GetState_Count();
+        void SetCancelDragDrop([MarshalAs(UnmanagedType.I1)] bool argCancel);
     }
 }

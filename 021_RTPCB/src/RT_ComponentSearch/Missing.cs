@@ -110,10 +110,18 @@ namespace RT_ComponentSearch
     {
         [MarshalAs(UnmanagedType.BStr)]
         public string RevisionGUID;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string VaultGUID;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string ItemGUID;
     }
 
     [StructLayout(LayoutKind.Sequential)]
     public struct TModelInfo
     {
+        [MarshalAs(UnmanagedType.BStr)]
+        public string LibraryPath;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string DesignItemID;
     }
 }

@@ -99,6 +99,8 @@ namespace PCBViewNotificationsInterface
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IViewNotification_Primitive
     {
+        int GetCode();
+        RT_PCB.IPCB_Primitive GetState_IPCBPrimitive();
     }
 
     [ComVisible(true)]

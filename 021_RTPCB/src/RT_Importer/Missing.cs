@@ -220,6 +220,26 @@ namespace Rt_AdvSim
     {
         Rt_AdvSim.ISimImplementationFile CreateSimImplementationFile();
         Rt_AdvSim.ISimProfileManager GetSimProfileManager();
+        Rt_AdvSim.ISimProbeManager GetSimProbeManager();
+    }
+
+    /// <summary>The simulation probes placed in a project's schematics.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISimProbeManager
+    {
+        void LoadFromProject(RT_Workspace.IProject argProject);
+        int GetProbeCount();
+        Rt_AdvSim.ISimProbe GetProbe(int argIndex);
+    }
+
+    /// <summary>One probe and the schematic probe objects it is made of.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISimProbe
+    {
+        int GetProbeSchProbeCount();
+        RT_Workspace.INetItem GetProbeSchProbe(int argIndex);
     }
 
     /// <summary>
@@ -246,5 +266,12 @@ namespace Rt_AdvSim
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISimProfile
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProfileId();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetProfileName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetConfigParameters();
+        void SetConfigParameters([MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 }

@@ -27,7 +27,7 @@ namespace RT_IntegratedLibrary
     public interface ILibraryDataReader
     {
         [return: MarshalAs(UnmanagedType.I1)]
-        bool AdvancedSearchComponents([MarshalAs(UnmanagedType.BStr)] ref string argParameters, RT_IntegratedLibrary.IInterruptor argInterruptor, object argGetComponentInfo);
+        bool AdvancedSearchComponents([MarshalAs(UnmanagedType.BStr)] ref string argParameters, object argInterruptor, object argGetComponentInfo);
         int Count();
         RT_IntegratedLibrary.ILibraryLoadContext CreateLibraryLoadContext();
         [return: MarshalAs(UnmanagedType.I1)]
@@ -35,6 +35,7 @@ namespace RT_IntegratedLibrary
         RT_IntegratedLibrary.ILibraryData Get(int argI);
         RT_IntegratedLibrary.ILibraryComponentData GetComponentByDesignItemID([MarshalAs(UnmanagedType.BStr)] string argSourceLibraryName, [MarshalAs(UnmanagedType.BStr)] string argDatabaseTableName, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId, [MarshalAs(UnmanagedType.I1)] bool argForceLoad);
         RT_IntegratedLibrary.ILibraryMetadata GetMetadataByGUID([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        RT_IntegratedLibrary.ILibraryMetadata GetMetadata(int argI);
         [return: MarshalAs(UnmanagedType.I1)]
         bool IsVFSFile([MarshalAs(UnmanagedType.BStr)] string argFilePath);
         RT_IntegratedLibrary.ILibraryData LoadLibraryWithContext([MarshalAs(UnmanagedType.BStr)] string argLibraryFilePath, RT_IntegratedLibrary.ILibraryLoadContext argLoadContext);
@@ -43,12 +44,8 @@ namespace RT_IntegratedLibrary
         rt_basic.IInterfaceList SearchComponentsEx([MarshalAs(UnmanagedType.BStr)] string argGuid, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argReaparameters);
         void UnregisterLibrary([MarshalAs(UnmanagedType.BStr)] string argGuid);
         object At(int argIndex);
-    }
-
-    [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IInterruptor
-    {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetComponentSymbolExtParameters([MarshalAs(UnmanagedType.BStr)] string argLibraryGuid, [MarshalAs(UnmanagedType.BStr)] string argComponentGuid);
     }
 
     [ComVisible(true)]
@@ -64,5 +61,21 @@ namespace RT_IntegratedLibrary
     public interface ILibraryServer
     {
         RT_IntegratedLibrary.ILibraryDataReader GetDataReader();
+        object GetDragDropLibraryComponent([MarshalAs(UnmanagedType.BStr)] string argParameters, [MarshalAs(UnmanagedType.BStr)] string argDocumentKind);
+        object GetDragDropVaultComponent([MarshalAs(UnmanagedType.BStr)] string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] string argItemGuid, [MarshalAs(UnmanagedType.BStr)] string argItemHrid, [MarshalAs(UnmanagedType.BStr)] string argModelGuid, [MarshalAs(UnmanagedType.BStr)] string argModelName, [MarshalAs(UnmanagedType.BStr)] string argContentTypeGuid, [MarshalAs(UnmanagedType.BStr)] string argSymbolParameters, [MarshalAs(UnmanagedType.BStr)] string argFootprintParameters);
+        RT_DragDrop2.IDragDropOfflineVaultComponent GetDragDropOfflineVaultComponent();
+    }
+
+    /// <summary>
+    /// Creates the place objects (symbol/footprint from a library) that a drag-and-drop carries.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ILibraryDocumentFactory
+    {
+        RT_DragDrop.IDragDropObject CreateIntegratedLibrarySchPlaceObject([MarshalAs(UnmanagedType.BStr)] string argLibraryGuid, int argObjectId, [MarshalAs(UnmanagedType.BStr)] string argParameters);
+        RT_DragDrop.IDragDropObject CreateIntegratedLibraryPcbPlaceObject([MarshalAs(UnmanagedType.BStr)] string argLibraryGuid, int argObjectId, [MarshalAs(UnmanagedType.BStr)] string argParameters, int argLayer, double argPrecision);
+        RT_DragDrop.IDragDropObject CreateSchLibPlaceObject([MarshalAs(UnmanagedType.BStr)] string argComponentGuid, int argObjectId, [MarshalAs(UnmanagedType.BStr)] string argParameters, double argPrecision);
+        RT_DragDrop.IDragDropObject CreatePcbLibPlaceObject([MarshalAs(UnmanagedType.BStr)] string argComponentGuid, int argObjectId, [MarshalAs(UnmanagedType.BStr)] string argParameters, int argLayer, double argPrecision);
     }
 }

@@ -566,12 +566,16 @@ public enum TDielectricType : byte
     eFilm = 4,
     // Names the callers use for these members.
     ePrepreg = ePrePreg,
+    eCoreMaterial = eCore,
+    ePrepregMaterial = ePrePreg,
     // Names the callers use for these members.
     eDielectric_BikiniCoverlay = 5,
     eDielectric_Core = eCore,
     eDielectric_NoDielectric = eNoDielectric,
     eDielectric_Prepreg = ePrepreg,
     eDielectric_SolderMask = 6,
+    // A mask of flex material (a coverlay).
+    eFlexMaterial = eDielectric_BikiniCoverlay,
 }
 
 
@@ -766,6 +770,7 @@ public enum TDrillLayerPairType : byte
     eLayerPair_FullStack = 3,
     eMechanicalLayerPairType = 4,
     eRegularLayerPairType = Regular,
+    eMicroViaPair = MicroViaDrill,
 }
 
 
@@ -1425,9 +1430,9 @@ public enum TLayerStackType : byte
     ///  Board Region Layer Stack, are used when routing
     /// </summary>
     eBoardRegionLayerStack = 1,
-    // Names the callers use for these members.
-    eLayerStack_Normal = 2,
-    eLayerStack_Temp = 3,
+    // Names the callers use for these members: the board's own stack and the other substacks.
+    eLayerStack_Normal = eBoardLayerStack,
+    eLayerStack_Temp = eBoardRegionLayerStack,
 }
 
 

@@ -82,6 +82,14 @@ namespace RT_PCB
     {
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_IsBackdrill();
+        RT_PCB.IPCB_LayerObject GetState_StartLayer();
+        RT_PCB.IPCB_LayerObject GetState_StopLayer();
+        RT_PCB.TDrillLayerPairType GetState_DrillLayerPairType();
+        /// <summary>The ids of the substacks the pair belongs to, separated by '|'.</summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string Substacks_ToString();
+        void AddToSubstack([MarshalAs(UnmanagedType.BStr)] string argSubstackId);
+        void DeleteFromAllSubstacks();
     }
 
     [ComVisible(true)]

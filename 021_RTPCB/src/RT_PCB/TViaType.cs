@@ -18,5 +18,11 @@ namespace RT_PCB
         eMicroVia = MicroVia,
         eNestedMicroVia = 9,
         eSingleLayerMode = 10,
+        eThruHoleVia = Thru,
+        eBlindViaSingleLayer = eSingleLayerMode,
+        eBlindViaMultiLayer = Blind,
+        eBuriedVia = Buried,
+        eMicroViaSingleLayer = MicroVia,
+        eMicroViaMultiLayer = SkipVia,
     }
 }

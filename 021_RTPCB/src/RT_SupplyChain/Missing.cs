@@ -12,7 +12,7 @@ namespace RT_SupplyChain
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IPartProvider
+    public partial interface IPartProvider
     {
     }
 }

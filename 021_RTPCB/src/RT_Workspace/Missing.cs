@@ -187,13 +187,15 @@ namespace RT_Workspace
         Rt_EDMS.IEDMS_Vault DM_Vault();
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_VaultGUID();
-        object DM_GetVirtualParametersManager(); // return type not evident from the callers
+        RT_Workspace.IVirtualParametersManager DM_GetVirtualParametersManager();
+        void DM_SetCurrentProjectVariantSilent(RT_Workspace.IProjectVariant argProjectVariant);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWorkspace
     {
+        void DM_SetNavigationZoomPrecision(int argValue);
         RT_ClientServerInterface.IDXPMessagesManager DM_MessagesManager();
         void DM_PromptForDefaultPcbType([MarshalAs(UnmanagedType.BStr)] ref string argDefaultPcbType);
         [return: MarshalAs(UnmanagedType.I1)]
@@ -557,5 +559,23 @@ namespace RT_Workspace
         bool DM_RunComponentVariationForm(Rt_Schematic.ISch_Component argComponent, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_RunParameterVariationForm(Rt_Schematic.ISch_Parameter argParameter, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
+    }
+}
+
+namespace RT_Workspace
+{
+    /// <summary>COM entry the host creates to get the template manager.</summary>
+    [System.Runtime.InteropServices.ComVisible(true)]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ITemplateManagerFactory
+    {
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+        ITemplateManager CreateTemplateManager();
+    }
+
+    /// <summary>The template manager's page in the host preferences.</summary>
+    public interface ITemplateManagerOptions
+    {
+        RT_ClientServerInterface.IOptionsPage GetOptionsPage();
     }
 }

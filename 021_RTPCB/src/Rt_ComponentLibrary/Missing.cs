@@ -20,7 +20,7 @@ namespace Rt_ComponentLibrary
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IComponentSet : IAbstractObject
     {
-        RT_InterfaceListAdapter.IInterfaceListAdapter RequiredPartChoices();
+        Rt_ComponentLibrary.IRequiredPartChoiceList RequiredPartChoices();
     }
 
     [ComVisible(true)]
@@ -28,9 +28,9 @@ namespace Rt_ComponentLibrary
     public interface IComponentLibraryDocument
     {
         Rt_ComponentLibrary.IPartChoiceData CreatePartChoiceData();
-        object CreateRequiredPartChoice();
+        Rt_ComponentLibrary.IRequiredPartChoice CreateRequiredPartChoice();
         Rt_ComponentLibrary.IComponentSet GetComponentSet();
-        RT_SchDataModel.ISchDataObjectList GetSelectedComponents();
+        Rt_ComponentLibrary.IComponentDefinitionList GetSelectedComponents();
         void Refresh(System.Text.StringBuilder argValue0);
         void SetModified([MarshalAs(UnmanagedType.I1)] bool argValue0);
     }

@@ -330,7 +330,7 @@ namespace Rt_Schematic
         Rt_Schematic.ISch_Preferences GetState_SchPreferences();
         Rt_Schematic.ISch_Component LoadComponent(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] string argLibIdentifier, [MarshalAs(UnmanagedType.BStr)] string argDesignItemId);
         Rt_Schematic.ISch_Component LoadComponentFromLibrary([MarshalAs(UnmanagedType.BStr)] string argLibReference, [MarshalAs(UnmanagedType.BStr)] string argLibName);
-        Rt_Schematic.ISch_BasicContainer LoadComponentFromLibraryWrapped([MarshalAs(UnmanagedType.BStr)] string argPattern, [MarshalAs(UnmanagedType.BStr)] string argFilePath);
+        Rt_Schematic.ISch_Component LoadComponentFromLibraryWrapped([MarshalAs(UnmanagedType.BStr)] string argPattern, [MarshalAs(UnmanagedType.BStr)] string argFilePath);
         Rt_Schematic.ISch_Document LoadSchDocumentByPath([MarshalAs(UnmanagedType.BStr)] string argTemplateFileName);
         Rt_Schematic.ISch_BasicContainer SchObjectFactory(Rt_Schematic.TObjectId argEParameter, Rt_Schematic.TObjectCreationMode argENormal);
     }
@@ -443,6 +443,8 @@ namespace Rt_Schematic
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISch_Voltage
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_SignalType();
     }
 
     [ComVisible(true)]

@@ -11,6 +11,7 @@ namespace Rt_UnifiedDataModel
         void BeginRead();
         void EndRead();
         void SupportsDocumentInterface([MarshalAs(UnmanagedType.BStr)] string argValue0, out object argObj);
-        void SupportsInterface([MarshalAs(UnmanagedType.BStr)] string argValue0, out object argSchComponentObj);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool SupportsInterface([MarshalAs(UnmanagedType.BStr)] string argValue0, out object argSchComponentObj);
     }
 }

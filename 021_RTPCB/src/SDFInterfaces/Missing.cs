@@ -26,6 +26,7 @@ namespace SDFInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IChart : IPrimitive, IObjectInterface
     {
+        void SetProperty_Title([MarshalAs(UnmanagedType.BStr)] string argTitle);
         SDFInterfaces.IPlot GetPlotByWave(object argWave);
         SDFInterfaces.IPlottedWave GetProperty_ActiveWave();
         rt_basic.TSimViewChartType GetProperty_ChartType();
@@ -141,5 +142,38 @@ namespace SDFInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMeasurementCursorData
     {
+    }
+
+    /// <summary>The chart tabs of a simulation data document.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IChartCollection
+    {
+        int GetProperty_ChartCount();
+        IChart GetProperty_Chart(int argIndex);
+        void SetProperty_ActiveChartIndex(int argIndex);
+        int GetProperty_HiddenChartCount();
+        IChart GetProperty_HiddenChart(int argIndex);
+        void ShowChart(int argHiddenIndex);
+        void HideChart(int argIndex);
+        void DeleteChart(int argIndex);
+        int GetProperty_ChartIndexById([MarshalAs(UnmanagedType.BStr)] string argId);
+        IChart GetProperty_ChartById([MarshalAs(UnmanagedType.BStr)] string argId);
+        IChartViewManager GetProperty_ViewManager();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IChartViewManager
+    {
+        void FullUpdate();
+    }
+
+    /// <summary>Commands of a simulation data document's view.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISimViewCommands
+    {
+        void AbortSimulation(System.Text.StringBuilder argParameters);
     }
 }

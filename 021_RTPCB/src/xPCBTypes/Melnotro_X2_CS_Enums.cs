@@ -428,6 +428,8 @@ namespace xPCBTypes
         eMaskHighlightKind_Dim = 3,
         eMaskHighlightKind_Mask = 4,
         eMaskHighlightKind_Normal = 5,
+        NORMAL = eGraphicalView_Normal,
+        MASK = eGraphicalView_Masked,
     }
 
     /// <summary>

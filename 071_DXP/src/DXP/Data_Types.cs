@@ -93,7 +93,9 @@ namespace DXP
         eUserScopeMode_All,
         eUserScopeMode_Group,
         eUserScopeMode_Owner,
-        eUserScopeMode_Collaborator
+        eUserScopeMode_Collaborator,
+        // Name the callers use for this member.
+        EDM_ACLUSM_ORGANIZATION = eUserScopeMode_Organization
     }
 
     public enum TEDM_ObjectClass
@@ -536,7 +538,8 @@ namespace DXP
         eWarning = tiWarning,
         Error = tiError,
         TD_WARNING_ICON = tiWarning,
-        TD_ERROR_ICON = tiError
+        TD_ERROR_ICON = tiError,
+        TDIcon_Confirm = tiQuestion
     }
     #endregion
 
@@ -566,6 +569,9 @@ namespace DXP
         AdvertisementLinkClicked = trButton1,
         eChooseExisting = trButton1,
         eChooseCustom = trButton2,
-        eChooseDefault = trButton3
+        eChooseDefault = trButton3,
+        TDResult_Cancel = trCancel,
+        TDResult_Command1 = trButton1,
+        TDResult_Command2 = trButton2
     }    
 }

@@ -52,7 +52,8 @@ namespace DXP
                     result = Marshal.GetObjectForIUnknown(getDXPServerManagerFunctionResult) as Rt_EDMS.IEDMS_DXPServerManager;
                 }
             }
-            return result;
+            // A managed host without the EDMS library is its own server manager.
+            return result ?? GlobalVars.Client as Rt_EDMS.IEDMS_DXPServerManager;
         }
         public static Rt_EDMS.IEDMS_AFSManager GetAfsManager()
         {

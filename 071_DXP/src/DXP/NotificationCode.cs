@@ -10,6 +10,19 @@ namespace DXP
         /// </summary>
         public NotificationCode() { }
 
+        // Codes by the names the Active BOM document handles. The document codes are those of
+        // DocumentNotificationCode (and RT_ClientServerInterface.DocUpdateNotifyCode); the
+        // library, time-out and portal codes are the host's system notification codes.
+        public const int Document_COMPILED = DocumentNotificationCode.DocumentCompiled;
+        public const int DOCUMENT_DISPLAYED = (int)RT_ClientServerInterface.DocUpdateNotifyCode.Document_DISPLAYED;
+        public const int DocumentCloseStage1 = DocumentNotificationCode.DocumentClosing;
+        public const int BOARD_LIBRARY_UPDATED = 1001;
+        public const int DEVICE_LIBRARY_UPDATED = 1002;
+        public const int DEVICE_LIBRARY_INCLUDED = 1003;
+        public const int DEVICE_LIBRARY_EXCLUDED = 1004;
+        public const int TIMEOUT = 1005;
+        public const int MELNOTRO_PORTAL_DATA_PACK_INSTALLED = 1006;
+
         /// <summary>
         /// Nested class for Document Notifications
         /// </summary>

@@ -28,6 +28,12 @@ namespace DXP
             return code;
         }
 
+        /// <summary>The same code, by the name the EDP notifications use.</summary>
+        public int GetCode()
+        {
+            return code;
+        }
+
         public object GetNotificationData()
         {
             return data;

@@ -25,6 +25,8 @@ namespace EDP
 		private static IWorkspace GetWorkspace()
 		{
 			IWorkspace ws = null;
+			// Off Windows there is no workspace library: the host's (managed) DXP workspace is the EDP one.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT) return DXP.GlobalVars.Client?.GetDXPWorkspace() as IWorkspace;
 
 			// Loads the host's workspace module from the system path; a zero handle means it could
 			// not be loaded and null is returned.

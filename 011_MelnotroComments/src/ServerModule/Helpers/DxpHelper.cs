@@ -12,6 +12,9 @@ using Rt_Portal;
 
 namespace Melnotro.Comments.ServerModule.Helpers
 {
+    // Utils is the host SDK's (DXP.Utils), not the data provider's namespace Melnotro.Comments.Utils.
+    using Utils = DXP.Utils;
+
     /// <summary>
     /// Bridges the comments module to the host: workspace and vault discovery, sign-in, sharing,
     /// and routing commands to documents.

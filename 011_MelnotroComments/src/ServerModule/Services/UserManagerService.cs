@@ -124,7 +124,7 @@ namespace Melnotro.Comments.ServerModule.Services
                             // Rejoins the global record to the tenant ID taken from the first
                             // query; for users found only globally there is no mapping and the
                             // tenant ID stays null.
-                            var tennantID = userIdMappings.FirstOrDefault(u => string.Equals(u.GlobalUserID, userResult.UserId))?.TennantUserID;
+                            var tennantID = userIdMappings.FirstOrDefault(u => string.Equals(u.GlobalUserID, userResult.UserId)).TennantUserID;
                             var key = new UserIDKey(userResult.UserId, tennantID, userResult.Email);
                             result.Add(AddToCache(key, userResult, idsServiceUrl, true));
                             notCachedUsers.Remove(key.GlobalUserID);

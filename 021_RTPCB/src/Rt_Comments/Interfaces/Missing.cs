@@ -20,5 +20,55 @@ namespace Rt_Comments.Interfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICommentedDocument2
     {
+        void AddCommentThread(ICommentThread argThread);
+    }
+
+    /// <summary>What the comments server module gives other servers.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentServerModule
+    {
+        ICommentService GetCommentService();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentService
+    {
+    }
+
+    /// <summary>Comment actions on a drawing item; the values are the command codes of Consts.</summary>
+    public enum ECommentContextAction
+    {
+        RemoveDrawingItems = Consts.cCommentCommandRemoveDrawingItems,
+        Undo = Consts.cCommentCommandUndo,
+        Redo = Consts.cCommentCommandRedo,
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentCarrierCommandExecutor
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool CanExecuteCommand(ECommentContextAction argAction, [MarshalAs(UnmanagedType.IUnknown)] object argParameter);
+        void ExecuteCommand(ECommentContextAction argAction, [MarshalAs(UnmanagedType.IUnknown)] object argParameter);
+    }
+
+    /// <summary>A comment drawing item as the document carrying it hands it to the properties panel.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentDrawingItemCarrier
+    {
+        uint GetColor();
+        void SetColor(uint argValue);
+        TDrawingLineSize GetLineSize();
+        void SetLineSize(TDrawingLineSize argValue);
+        ICommentCarrierCommandExecutor GetCommandExecutor();
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ICommentPolylineDrawingItemCarrier : ICommentDrawingItemCarrier
+    {
     }
 }

@@ -144,6 +144,11 @@ namespace Melnotro.VersionControl
             return vcsPreferences.IsVcsEnabled();
         }
 
+        public string GetState_SVNDbLibRepositoryWorkingFolder()
+        {
+            return vcsPreferences.SvnDbLibRepositoryWorkingFolder;
+        }
+
         public void Refresh(IVcsFileNames argFileNames)
         {
             backgroundService.Invalidate(null, argFileNames);
