@@ -58,26 +58,18 @@ namespace Melnotro.Controls.Wpf
         }
     }
 
-    /// <summary>A command running a parameterless action.</summary>
-    public class SimpleCommand : CommandBase
+    /// <summary>
+    /// A command running a parameterless action. It is a RelayCommand of object, so view models may
+    /// treat both kinds alike.
+    /// </summary>
+    public class SimpleCommand : RelayCommand<object>
     {
-        private readonly Action execute;
-        private readonly Func<bool> canExecute;
-
         public SimpleCommand(Action execute, Func<bool> canExecute = null, bool isExecutableWhenFormClosed = true)
-            : base(isExecutableWhenFormClosed)
+            : base(Ignore(execute ?? throw new ArgumentNullException(nameof(execute))), canExecute == null ? (Func<object, bool>)null : _ => canExecute(), isExecutableWhenFormClosed)
         {
-            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            this.canExecute = canExecute;
         }
 
-        public override bool CanExecute(object parameter) => canExecute == null || canExecute();
-
-        public override void Execute(object parameter)
-        {
-            if (CanExecute(parameter))
-                execute();
-        }
+        private static Action<object> Ignore(Action action) => _ => action();
     }
 
     /// <summary>A command running an action with the command parameter.</summary>
@@ -137,12 +129,16 @@ namespace Melnotro.Controls.Wpf
         private readonly Func<T, bool> canExecute;
         private bool isExecuting;
 
-        public AsyncCommand(Func<T, Task> execute, Func<T, bool> canExecute = null, bool isExecutableWhenFormClosed = true)
+        public AsyncCommand(Func<T, Task> execute, Func<T, bool> canExecute = null, bool isExecutableWhenFormClosed = true, bool continueOnCallerContext = false)
             : base(isExecutableWhenFormClosed)
         {
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
             this.canExecute = canExecute;
+            ContinueOnCallerContext = continueOnCallerContext;
         }
+
+        /// <summary>When handled, an exception of the operation is passed here instead of being thrown.</summary>
+        public event Action<Exception> Failed;
 
         /// <summary>When false (the default) the code after the operation may run on any thread.</summary>
         public bool ContinueOnCallerContext { get; set; }
@@ -174,6 +170,10 @@ namespace Melnotro.Controls.Wpf
             {
                 await execute(CastParameter<T>(parameter)).ConfigureAwait(ContinueOnCallerContext);
             }
+            catch (Exception ex) when (Failed != null)
+            {
+                Failed(ex);
+            }
             finally
             {
                 // The command state belongs to the caller's (UI) thread.
@@ -188,9 +188,16 @@ namespace Melnotro.Controls.Wpf
     /// <summary>A parameterless asynchronous command.</summary>
     public class AsyncCommand : AsyncCommand<object>
     {
-        public AsyncCommand(Func<Task> execute, Func<bool> canExecute = null, bool isExecutableWhenFormClosed = true)
-            : base(_ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute(), isExecutableWhenFormClosed)
+        public AsyncCommand(Func<Task> execute, Func<bool> canExecute = null, bool isExecutableWhenFormClosed = true, bool continueOnCallerContext = false)
+            : base(_ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute(), isExecutableWhenFormClosed, continueOnCallerContext)
         {
+        }
+
+        /// <summary>A command that may always run; continueOnCallerContext as in ContinueOnCallerContext.</summary>
+        public AsyncCommand(Func<Task> execute, bool isExecutableWhenFormClosed, bool continueOnCallerContext)
+            : this(execute, null, isExecutableWhenFormClosed)
+        {
+            ContinueOnCallerContext = continueOnCallerContext;
         }
     }
 }

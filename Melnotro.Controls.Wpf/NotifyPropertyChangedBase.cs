@@ -50,6 +50,12 @@ namespace Melnotro.Controls.Wpf
             return true;
         }
 
+        /// <summary>Stores the value and raises PropertyChanged for the property named by the expression when it differs.</summary>
+        protected bool Set<T>(ref T field, T value, Expression<Func<T>> property)
+        {
+            return Set(ref field, value, GetPropertyName(property));
+        }
+
         /// <summary>Stores a changed value and raises PropertyChanged for each of the given properties.</summary>
         protected bool SetAndNotifyChangedProperties<T>(ref T field, T value, params string[] propertyNames)
         {
@@ -88,12 +94,40 @@ namespace Melnotro.Controls.Wpf
             return true;
         }
 
+        /// <summary>Like SetAndRun, but raises PropertyChanged and runs the action with the value even when it is the same.</summary>
+        protected void UnconditionalSetAndRun<T>(ref T field, T value, Action<T> action, [CallerMemberName] string propertyName = null)
+        {
+            field = value;
+            OnPropertyChanged(propertyName);
+            action?.Invoke(value);
+        }
+
         /// <summary>Like SetAndRun, but raises PropertyChanged and runs the action even when the value is the same.</summary>
         protected void UnconditionalSetAndRun<T>(ref T field, T value, Action action, [CallerMemberName] string propertyName = null)
         {
             field = value;
             OnPropertyChanged(propertyName);
             action?.Invoke();
+        }
+
+        /// <summary>
+        /// Runs a task of the view model, tracing a failure under the task's name instead of
+        /// passing it on, unless rethrow is set.
+        /// </summary>
+        protected async Task ExecuteTaskAsync(Func<Task> task, [CallerMemberName] string taskName = null, bool rethrow = false)
+        {
+            try
+            {
+                await task().ConfigureAwait(true);
+            }
+            catch (Exception e)
+            {
+                System.Diagnostics.Trace.TraceError(taskName + ": " + e);
+                if (rethrow)
+                {
+                    throw;
+                }
+            }
         }
 
         protected static string GetPropertyName<T>(Expression<Func<T>> property)

@@ -176,7 +176,7 @@ namespace Melnotro.Dxp.Classes.Wpf
     }
 
     /// <summary>Shows a host external form (a native window) inside WPF: the form's window is placed in a WinForms panel.</summary>
-    public class WpfExternalFormHolder
+    public class WpfExternalFormHolder : IDisposable
     {
         private readonly System.Windows.Forms.Panel panel;
 
@@ -188,6 +188,14 @@ namespace Melnotro.Dxp.Classes.Wpf
         }
 
         public UIElement Element { get; }
+
+        /// <summary>Lets go of the external form and frees the host and its panel.</summary>
+        public void Dispose()
+        {
+            ExternalForm = null;
+            (Element as IDisposable)?.Dispose();
+            panel.Dispose();
+        }
 
         public IExternalForm ExternalForm { get; private set; }
 

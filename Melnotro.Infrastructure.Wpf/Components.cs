@@ -29,6 +29,12 @@ namespace Melnotro.Infrastructure.Wpf.Components
         {
         }
 
+        /// <summary>A component without dependencies (such as a host module's own component).</summary>
+        protected UIComponentBase(IComponent owner, IDIContainer parentContainer)
+            : this(owner, parentContainer, null)
+        {
+        }
+
         /// <summary>The host's UI settings; null when the host gives none.</summary>
         public IUIComponentHostingProvider UIHostingProvider => ComponentContainer?.TryResolve<IUIComponentHostingProvider>();
 

@@ -37,6 +37,12 @@ namespace Melnotro.Infrastructure.Wpf
 
         public IDIContainer Container => UIContainer.GetDIContainer(this);
 
+        /// <summary>The UI service of the view's container.</summary>
+        public IUIService UIService => Container?.TryResolve<IUIService>();
+
+        /// <summary>The undo recorder of the view's container.</summary>
+        public IUndoRecorder UndoRecorder => Container?.TryResolve<IUndoRecorder>();
+
         private void EnsureViewModel()
         {
             var container = Container;
@@ -157,6 +163,15 @@ namespace Melnotro.Infrastructure.Wpf.Controls
         {
         }
 
+        /// <summary>Subscribes to objects outside the container (sources set on the control) while it runs.</summary>
+        protected virtual void OnAttachExternals()
+        {
+        }
+
+        protected virtual void OnDetachExternals()
+        {
+        }
+
         protected virtual void OnStopRunning()
         {
         }
@@ -208,6 +223,26 @@ namespace Melnotro.Infrastructure.Wpf.Controls
         /// <summary>Validates again and tells the control.</summary>
         public void Validate() => ValidationManager.UpdateOverallValidationResult();
 
+        /// <summary>
+        /// A property the control depends on changed: it starts when its dependencies are now
+        /// there, stops when they are gone, else shows its model again.
+        /// </summary>
+        protected virtual void OnEnvironmentChanged()
+        {
+            if (!IsRunning)
+            {
+                TryStart();
+            }
+            else if (!CheckDependenciesSatisfiedCore())
+            {
+                Stop();
+            }
+            else
+            {
+                UpdateFromSource();
+            }
+        }
+
         protected virtual void UpdateFromSourceCore()
         {
         }
@@ -250,6 +285,7 @@ namespace Melnotro.Infrastructure.Wpf.Controls
             LoadSettings();
             IsRunning = true;
             SubscribeMessenger();
+            OnAttachExternals();
             OnStartRunning();
             UpdateFromSourceCore();
         }
@@ -260,6 +296,7 @@ namespace Melnotro.Infrastructure.Wpf.Controls
                 return;
             IsRunning = false;
             UnsubscribeMessenger();
+            OnDetachExternals();
             OnStopRunning();
         }
 
@@ -289,16 +326,20 @@ namespace Melnotro.Infrastructure.Wpf.Controls
     public sealed class DependencyPropertyChangeNotifier : IDisposable
     {
         private readonly DependencyObject source;
+        private readonly DependencyProperty property;
         private readonly DependencyPropertyDescriptor descriptor;
+        private object oldValue;
 
         public DependencyPropertyChangeNotifier(DependencyObject source, DependencyProperty property)
         {
             this.source = source ?? throw new ArgumentNullException(nameof(source));
+            this.property = property;
             descriptor = DependencyPropertyDescriptor.FromProperty(property, source.GetType());
+            oldValue = descriptor.GetValue(source);
             descriptor.AddValueChanged(source, OnValueChanged);
         }
 
-        public event EventHandler ValueChanged;
+        public event EventHandler<DependencyPropertyChangedEventArgs> ValueChanged;
 
         public object Value => descriptor.GetValue(source);
 
@@ -307,7 +348,13 @@ namespace Melnotro.Infrastructure.Wpf.Controls
             descriptor.RemoveValueChanged(source, OnValueChanged);
         }
 
-        private void OnValueChanged(object sender, EventArgs e) => ValueChanged?.Invoke(this, EventArgs.Empty);
+        private void OnValueChanged(object sender, EventArgs e)
+        {
+            var newValue = descriptor.GetValue(source);
+            var args = new DependencyPropertyChangedEventArgs(property, oldValue, newValue);
+            oldValue = newValue;
+            ValueChanged?.Invoke(this, args);
+        }
     }
 
     /// <summary>The search box of grids: a text box whose text is the search string.</summary>

@@ -80,6 +80,10 @@ namespace Melnotro.Infrastructure.Wpf.Dialogs
 
         DialogResult ShowDialog(string title, DialogButtons buttons, DialogButton? defaultButton = null,
             Action<IDialogWindow> onWindowCreated = null, Action<IDialogWindow> onWindowClosed = null);
+
+        /// <summary>A dialog whose content is a new view model made in a window container under the given container.</summary>
+        DialogResult ShowDialog<TViewModel>(string title, DialogButtons buttons, DialogButton? defaultButton, IDIContainer container,
+            Action<IDialogWindow> onWindowCreated = null, Action<IDialogWindow> onWindowClosed = null);
     }
 
     /// <summary>Message boxes and modal dialogs owned by the UI's owner window.</summary>
@@ -141,6 +145,17 @@ namespace Melnotro.Infrastructure.Wpf.Dialogs
             Action<IDialogWindow> onWindowCreated = null, Action<IDialogWindow> onWindowClosed = null)
         {
             return ShowDialog(title, null, buttons, defaultButton, null, onWindowCreated, onWindowClosed);
+        }
+
+        public DialogResult ShowDialog<TViewModel>(string title, DialogButtons buttons, DialogButton? defaultButton, IDIContainer container,
+            Action<IDialogWindow> onWindowCreated = null, Action<IDialogWindow> onWindowClosed = null)
+        {
+            return new DialogService(container ?? this.container, owner, windowFactory).ShowDialog(title, null, buttons, defaultButton, null, wnd =>
+            {
+                var factory = wnd.WindowContainer?.TryResolve<IUIService>()?.ViewModelFactory ?? new ViewModelFactory(wnd.WindowContainer ?? container ?? this.container);
+                wnd.Content = factory.Create<TViewModel>();
+                onWindowCreated?.Invoke(wnd);
+            }, onWindowClosed);
         }
 
         internal static IEnumerable<DialogButton> Split(DialogButtons buttons)
@@ -302,6 +317,12 @@ namespace Melnotro.Infrastructure.Wpf.Windows
             : base(routedEvent, source)
         {
             Result = result;
+        }
+
+        /// <summary>A closing asked of the views by their window, with no result yet.</summary>
+        public WindowClosingEventArgs()
+            : this(WindowEvents.WindowClosingEvent, null, DialogResult.None)
+        {
         }
 
         /// <summary>The result the window is closing with.</summary>

@@ -111,3 +111,24 @@ namespace Melnotro.Infrastructure.Wpf.Interactivity.FileDialogs
         }
     }
 }
+
+namespace Melnotro.Infrastructure.Wpf.Interactivity.Confirmation
+{
+    using Melnotro.Infrastructure.Interactivity.Confirmation;
+    using Melnotro.Infrastructure.Wpf.Interactivity;
+
+    /// <summary>Asks the yes/no question in a message box; closing the box answers No.</summary>
+    public class ConfirmationProcess : InteractiveProcessBase<ConfirmationProcessContext>
+    {
+        public ConfirmationProcess(ConfirmationProcessContext context, IDIContainer container)
+            : base(context, container)
+        {
+        }
+
+        public override void Run()
+        {
+            var answer = Melnotro.Controls.Wpf.MessageBox.Show(Context.Description, Context.DisplayName, MessageBoxButton.YesNo, MessageBoxImage.Question);
+            Context.Result = answer == MessageBoxResult.Yes ? ConfirmationResult.Yes : ConfirmationResult.No;
+        }
+    }
+}

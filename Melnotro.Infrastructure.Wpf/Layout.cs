@@ -89,7 +89,30 @@ namespace Melnotro.Infrastructure.Wpf
             Refresh();
         }
 
+        /// <summary>
+        /// A source that also takes the layout changes the layout services announce through the
+        /// messenger.
+        /// </summary>
+        public ViewModelsSource(Melnotro.Infrastructure.Messaging.IMessenger messenger, ViewModelBase owner, string layoutGroup, Func<object> getSelected = null, Action<object> setSelected = null)
+            : this(owner, layoutGroup, getSelected, setSelected)
+        {
+            this.messenger = messenger;
+            messenger?.Register<Melnotro.Infrastructure.Wpf.Messages.ViewModelCollectionChangedMessage>(this, OnViewModelCollectionChangedMessage);
+        }
+
+        private readonly Melnotro.Infrastructure.Messaging.IMessenger messenger;
+
         public string LayoutGroup => layoutGroup;
+
+        /// <summary>Brings the collection up to date with the layout service.</summary>
+        public void UpdateCollection() => Refresh();
+
+        private void OnViewModelCollectionChangedMessage(Melnotro.Infrastructure.Wpf.Messages.ViewModelCollectionChangedMessage message)
+        {
+            if ((message.ParentViewFullPath == null || message.ParentViewFullPath == owner.FullViewPath)
+                && (message.LayoutGroup == null || message.LayoutGroup == layoutGroup))
+                Refresh();
+        }
 
         /// <summary>Asks the layout service again for the view models of the group.</summary>
         public void Refresh()
@@ -125,6 +148,7 @@ namespace Melnotro.Infrastructure.Wpf
         public void Dispose()
         {
             owner.PropertyChanged -= OnOwnerPropertyChanged;
+            messenger?.Unregister<Melnotro.Infrastructure.Wpf.Messages.ViewModelCollectionChangedMessage>(this, OnViewModelCollectionChangedMessage);
             Unsubscribe();
             foreach (var item in this.ToList())
                 (item as IDisposable)?.Dispose();

@@ -170,7 +170,7 @@ namespace Melnotro.Infrastructure.Wpf.Composition
             "DIContainer", typeof(IDIContainer), typeof(UIContainer),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static IDIContainer GetDIContainer(DependencyObject element) => (IDIContainer)element.GetValue(DIContainerProperty);
+        public static IDIContainer GetDIContainer(this DependencyObject element) => (IDIContainer)element.GetValue(DIContainerProperty);
 
         public static void SetDIContainer(DependencyObject element, IDIContainer value) => element.SetValue(DIContainerProperty, value);
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Melnotro.Infrastructure.Composition;
@@ -20,6 +21,16 @@ namespace Melnotro.Infrastructure.Wpf
         string FullViewPath { get; }
 
         IViewModel ParentViewModel { get; }
+    }
+
+    /// <summary>Paths of settings: ids from the root, each after a '/'.</summary>
+    public static class SettingsPath
+    {
+        public static string Combine(string basePath, string id)
+        {
+            var path = (basePath ?? string.Empty).TrimEnd(ViewModelPath.Separator);
+            return string.IsNullOrEmpty(id) ? (path.Length == 0 ? ViewModelPath.Separator.ToString() : path) : path + ViewModelPath.Separator + id.TrimStart(ViewModelPath.Separator);
+        }
     }
 
     /// <summary>Paths of view models: the view ids from the root joined by '/'.</summary>
@@ -72,11 +83,17 @@ namespace Melnotro.Infrastructure.Wpf
 
         public IUndoRecorder UndoRecorder { get; }
 
+        /// <summary>The settings store of the view model's container; null when there is none.</summary>
+        protected Melnotro.Infrastructure.Settings.ISettingsDataSource SettingsDataSource => Container?.TryResolve<Melnotro.Infrastructure.Settings.ISettingsDataSource>();
+
         public IViewModel ParentViewModel { get; }
 
         public virtual string ViewId => GetType().Name;
 
         public virtual string FullViewPath => ViewModelPath.Combine(ParentViewModel?.FullViewPath, ViewId);
+
+        /// <summary>Where the view model's settings are kept: "/" and the view ids from the root.</summary>
+        public virtual string FullSettingsPath => SettingsPath.Combine((ParentViewModel as ViewModelBase)?.FullSettingsPath, ViewId);
 
         public bool IsInitialized { get; private set; }
 
@@ -120,6 +137,7 @@ namespace Melnotro.Infrastructure.Wpf
             if (IsInitialized || IsDisposed)
                 return;
             InitializeCore();
+            ConfigureSettings();
             SubscribeMessenger();
             IsInitialized = true;
             using (var scope = NewUpdateFromSourceScope())
@@ -131,6 +149,11 @@ namespace Melnotro.Infrastructure.Wpf
         }
 
         protected virtual void InitializeCore()
+        {
+        }
+
+        /// <summary>Adjusts the settings before the view model first shows its model.</summary>
+        protected virtual void ConfigureSettings()
         {
         }
 
@@ -211,11 +234,14 @@ namespace Melnotro.Infrastructure.Wpf
         /// <summary>Validates again and tells the view.</summary>
         public void Validate() => ValidationManager.UpdateOverallValidationResult();
 
+        /// <summary>Whether the last validation found errors.</summary>
+        public bool HasErrors => ValidationManager.ValidationResult.HasErrors;
+
         /// <summary>Validation of the model object (ValidationManager.ExternalValidationTarget); null when there is none.</summary>
         protected virtual IValidationResult ExternalValidateCore() => null;
 
         /// <summary>The view model's own and the external validation together.</summary>
-        protected virtual IValidationResult GetOverallValidationResult()
+        protected virtual ValidationResult GetOverallValidationResult()
         {
             var result = new ValidationResult(this);
             var own = ValidateCore();
@@ -244,11 +270,14 @@ namespace Melnotro.Infrastructure.Wpf
         private PropertyChangedEventArgs pendingChange;
         private ValidationManager validationManager;
 
-        protected bool SetAndNotify<T>(ref T field, T value, string propertyName, Action onChanged)
+        protected bool SetAndNotify<T>(ref T field, T value, Action onChanged, [CallerMemberName] string propertyName = null) =>
+            SetAndNotify(ref field, value, propertyName, onChanged);
+
+        protected bool SetAndNotify<T>(ref T field, T value, string propertyName, Action postSetAction)
         {
             if (!SetAndNotify(ref field, value, propertyName))
                 return false;
-            onChanged?.Invoke();
+            postSetAction?.Invoke();
             return true;
         }
 
@@ -338,6 +367,20 @@ namespace Melnotro.Infrastructure.Wpf
 
         public IEnumerable<string> Keys => values.Keys;
 
+        /// <summary>Makes the view model hold exactly the given values: others are removed, changed ones notified.</summary>
+        public void SynchronizeWith(IDictionary<string, TValue> source)
+        {
+            foreach (var key in values.Keys.Where(k => !source.ContainsKey(k)).ToList())
+            {
+                var old = values[key];
+                values.Remove(key);
+                OnPropertyChanged(new PropertyChangedExtendedEventArgs(key, old, default(TValue)));
+            }
+            foreach (var pair in source)
+                SetValue(pair.Key, pair.Value);
+            OnPropertyChanged(Binding.IndexerName);
+        }
+
         protected virtual bool SetValue(string key, TValue value)
         {
             if (values.TryGetValue(key, out var old) && EqualityComparer<TValue>.Default.Equals(old, value))
@@ -345,7 +388,14 @@ namespace Melnotro.Infrastructure.Wpf
             values[key] = value;
             OnPropertyChanged(new PropertyChangedExtendedEventArgs(key, old, value));
             OnPropertyChanged(Binding.IndexerName);
+            if (!IsUpdatingFromSource)
+                PropertyChangingRequested(key);
             return true;
+        }
+
+        /// <summary>A value was changed by the user (not while taking values from the model).</summary>
+        protected virtual void PropertyChangingRequested(string propertyName)
+        {
         }
 
         AttributeCollection ICustomTypeDescriptor.GetAttributes() => TypeDescriptor.GetAttributes(this, true);

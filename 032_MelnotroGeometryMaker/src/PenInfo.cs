@@ -86,6 +86,15 @@ namespace Melnotro.GeometryMaker
 		/// <summary>
 		/// transformedWidth starts at 0, so the first Transform call sets it on this instance.
 		/// </summary>
+		/// <summary>
+		/// A pen of the given colour; without a width it draws the thinnest line, without a style
+		/// a solid one, and it is never thinner than one pixel.
+		/// </summary>
+		public PenInfo(Color color, double width = 0, DashStyleInfo dash = DashStyleInfo.Solid)
+			: this(color, width, dash, 1f)
+		{
+		}
+
 		public PenInfo(Color color, double width, DashStyleInfo style, float minWidth)
 		{
 			this.Color = color;

@@ -1,4 +1,5 @@
 using Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra;
+using Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels;
 
 namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration
 {

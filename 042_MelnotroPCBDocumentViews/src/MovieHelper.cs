@@ -12,7 +12,7 @@ namespace Melnotro.PCB.DocumentViews
         /// The native iterator is walked lazily and only once. Enumerating the result a second time
         /// yields nothing, because MoveNext has already reached the end.
         /// </summary>
-        public static IEnumerable<T> AsEnumerable<T>(IPCB_3DKeyFrameIterator nativeEnumerator) where T : IPCB_3DKeyFrame
+        public static IEnumerable<T> AsEnumerable<T>(this IPCB_3DKeyFrameIterator nativeEnumerator) where T : IPCB_3DKeyFrame
         {
             while(nativeEnumerator.MoveNext()) {
                 // A direct cast, so an item that is not a T throws InvalidCastException.
@@ -20,7 +20,7 @@ namespace Melnotro.PCB.DocumentViews
             }
         }
 
-        public static IEnumerable<T> AsEnumerable<T>(IPCB_3DMovieIterator nativeEnumerator) where T : IPCB_3DMovie
+        public static IEnumerable<T> AsEnumerable<T>(this IPCB_3DMovieIterator nativeEnumerator) where T : IPCB_3DMovie
         {
             while (nativeEnumerator.MoveNext()) {
                 yield return (T) nativeEnumerator.GetCurrent();

@@ -16,6 +16,7 @@ using RT_IntegratedLibrary;
 using RT_SiSupport;
 using Rt_AdvSim;
 using SCHInterfaces;
+using ISiSupportServerModule = Rt_SiSupport.ISiSupportServerModule;
 
 namespace Melnotro.Sch.DataModel
 {

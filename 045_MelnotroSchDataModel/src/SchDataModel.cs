@@ -84,8 +84,8 @@ namespace Melnotro.Sch.DataModel
             // GetObjectID.
             switch (argObjectId)
             {
-                case Rt_Schematic.TObjectId.eSheet:
-                    return new DataModel.Objects.SchDataContainer(argOwner, argObjectId);
+                // eSheet is the id of the sheet document itself (eDesign names the same value), so
+                // it is created by the eDesign case below as a SchDataSheet.
                 case Rt_Schematic.TObjectId.ePie:
                     return new DataModel.Objects.SchDataPie(argOwner, argObjectId);
                 case Rt_Schematic.TObjectId.eArc:

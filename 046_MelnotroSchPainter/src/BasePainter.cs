@@ -4,11 +4,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Melnotro.Sch.Painter.Debug;
 using Melnotro.Sch.Painter.Extensions;
-using Melnotro.Sch.Painter.Rectangle;
+// using Melnotro.Sch.Painter.Rectangle; (a namespace of this name would hide System.Drawing.Rectangle in the painter)
 using Rt_Schematic;
 using Rt_Util;
 using SchDrawingObjects;
-using SchematicConstants = SchDrawingObjects.SchematicConstants;
+using SchematicConstants = Melnotro.Sch.Painter.SchematicConstants;
 using SCHInterfaces;
 using SchPainter.Extensions;
 using Basic;
@@ -16,7 +16,7 @@ using DXP.Nlog;
 using Rt_GeoObjects;
 using Melnotro.Sch.Painter.Exceptions;
 using Color = System.Drawing.Color;
-using ObjDataBase = Rt_Schematic.ObjDataBase;
+// using ObjDataBase = Rt_Schematic.ObjDataBase; (unused alias of an absent host type)
 
 namespace Melnotro.Sch.Painter
 {
@@ -797,7 +797,7 @@ namespace Melnotro.Sch.Painter
                 var image = (System.Drawing.Bitmap) bitmap.Clone();
                 // The colour of the top-left pixel becomes transparent throughout the image.
                 image.MakeTransparent(image.GetPixel(0, 0));
-                group.DrawImage(image, argX - halfWidth, argY - halfHeight, argX + halfWidth, argY + halfHeight, transparency:1, invertTransparency: true);
+                group.DrawImage(image, argX - halfWidth, argY - halfHeight, argX + halfWidth, argY + halfHeight, 1, true);
             }
 
         }

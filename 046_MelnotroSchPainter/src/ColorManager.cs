@@ -86,7 +86,7 @@ namespace Melnotro.Sch.Painter
             return Color.FromArgb(r, g, b4);
         }
 
-        public static Color FromDelphiColor(uint value)
+        public static Color FromDelphiColor(this uint value)
         {
             int num = (int)value;
 

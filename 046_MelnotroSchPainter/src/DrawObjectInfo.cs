@@ -1,4 +1,4 @@
-using Melnotro.Basic;
+using Basic;
 using Rt_Schematic;
 using SCHInterfaces;
 using System;

@@ -113,37 +113,12 @@ namespace Melnotro.Sch.Painter
         /// </summary>
         public static readonly Dictionary<TLineStyle, DashStyleInfo> LineStyle = new Dictionary<TLineStyle, DashStyleInfo>
         {
-            {
-                TLineStyle._Solid,
-                new DashStyleInfo {DashStyle = DashStyle.Solid}
-            },
-            {
-                TLineStyle._Dashed,
-                new DashStyleInfo
-                {
-                    DashStyle = DashStyle.Custom,
-                    Offset = 0f,
-                    Dash = new[] {3f, 3f}
-                }
-            },
-            {
-                TLineStyle._Dotted,
-                new DashStyleInfo
-                {
-                    DashStyle = DashStyle.Custom,
-                    Offset = 1f,
-                    Dash = new[] {1f, 3f}
-                }
-            },
-            {
-                TLineStyle._DashDotted,
-                new DashStyleInfo
-                {
-                    DashStyle = DashStyle.Custom,
-                    Offset = 0f,
-                    Dash = new[] {4.8f, 3.2f, 1.6f, 3.2f}
-                }
-            }
+            // GeometryMaker's dash styles are the named styles; the custom dash patterns of the
+            // first commit (3-3 dash, 1-3 dot, 4.8-3.2-1.6-3.2 dash-dot) map to the nearest one.
+            { TLineStyle._Solid, DashStyleInfo.Solid },
+            { TLineStyle._Dashed, DashStyleInfo.Dash },
+            { TLineStyle._Dotted, DashStyleInfo.Dot },
+            { TLineStyle._DashDotted, DashStyleInfo.DashDot }
         };
 
         /// <summary>
@@ -251,7 +226,7 @@ namespace Melnotro.Sch.Painter
         /// include it here.
         /// </summary>
         public static readonly TObjectSet SpatialObjectsSet =
-            new TObjectSet(SpatialObjects.Length, SpatialObjects);
+            new TObjectSet(SpatialObjects);
 
         public const int PinLineWidth = 100000;
 
@@ -673,7 +648,9 @@ namespace Melnotro.Sch.Painter
         Unknown,
         Set,
         NotSet,
-        NotPossible
+        NotPossible,
+        // The name DrawObjectInfo uses for a value not yet worked out.
+        Unassigned = Unknown
     }
 
     public enum LineStyle

@@ -46,7 +46,7 @@ namespace Melnotro.Sch.Painter
             Settings.HorizontalSysFontId = FontManager.GetFontID(10, 0, false, false, false, false, "Times New Roman");
             Settings.VerticalSysFontId = FontManager.GetFontID(10, 90, false, false, false, false, "Times New Roman");
 
-            Graphics = new GeometryMaker();
+            Graphics = new Melnotro.GeometryMaker.GeometryMaker();
             Graphics.WorldTransform = Settings.DefaultDrawTransform;
 
             HotSpotArrayFactory = hotSpotArrayFactory;

@@ -6,7 +6,7 @@ using System.Drawing;
 
 using RT_BasicTypes;
 using Rt_Schematic;
-using Melnotro.Basic;
+using Basic;
 using SCH;
 using Rt_Util;
 

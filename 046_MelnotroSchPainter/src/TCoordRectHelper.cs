@@ -9,7 +9,7 @@ namespace Melnotro.Sch.Painter {
         /// Normalizes the corners so that width and height are never negative, whichever way round
         /// the rectangle is stored.
         /// </summary>
-        public static Rectangle ToRectangle(this Melnotro.Basic.TCoordRect rect)  {
+        public static Rectangle ToRectangle(this Basic.TCoordRect rect)  {
             return new Rectangle
             {
                 X = Math.Min(rect.Left, rect.Right),
@@ -18,7 +18,7 @@ namespace Melnotro.Sch.Painter {
                 Height = Utils.MathAbs(rect.Bottom - rect.Top),
             };
         }
-        public static SharpDX.Mathematics.Interop.RawRectangleF ToRawRectangleF(this Melnotro.Basic.TCoordRect rect) {
+        public static SharpDX.Mathematics.Interop.RawRectangleF ToRawRectangleF(this Basic.TCoordRect rect) {
             return new SharpDX.Mathematics.Interop.RawRectangleF
             {
                 Left = Math.Min(rect.Left, rect.Right),

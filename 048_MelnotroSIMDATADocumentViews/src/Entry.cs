@@ -46,7 +46,7 @@ namespace Melnotro.SIMDATA.DocumentViews
             Melnotro.Simulation.Common.DocumentViews.ViewModels.SimulationDashboardViewModel simulationDashboardViewModel1 = new SimulationDashboardViewModel((ServerDocumentReference)documentReference);
             Melnotro.Simulation.Common.DocumentViews.Views.SimulationDashboardPanel simulationDashboardPanel = new Melnotro.Simulation.Common.DocumentViews.Views.SimulationDashboardPanel(simulationDashboardViewModel1);
             // Kept in a field so it can be disposed when the document closes.
-            simulationDashboardNavigator = new SimulationDashboardNavigator((ServerPanelForm)new Melnotro.Dxp.Classes.Wpf.WpfServerPanelForm((System.Windows.Controls.UserControl)simulationDashboardPanel), "SimDataSimulationDashboard", (IServerDocument)documentReference.Document, (IServerViewNotificationHandler)simulationDashboardViewModel1, Melnotro.Simulation.Common.DocumentViews.Properties.Resources.PanelDisplayName);
+            simulationDashboardNavigator = new SimulationDashboardNavigator((ServerPanelForm)new Melnotro.Dxp.Classes.Wpf.WpfServerPanelForm((System.Windows.Controls.UserControl)simulationDashboardPanel), "SimDataSimulationDashboard", (IServerDocument)documentReference.Document, simulationDashboardViewModel1, Melnotro.Simulation.Common.DocumentViews.Properties.Resources.PanelDisplayName);
             base.RegisterPanel((IServerDocumentView)this.simulationDashboardNavigator);
         }
 

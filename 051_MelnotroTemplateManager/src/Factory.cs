@@ -1,7 +1,7 @@
 using Melnotro.TemplateManager.Common;
 using Melnotro.TemplateManager.DataProviders;
 using Melnotro.TemplateManager.Views;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using System;
 using System.IO;
 using System.IO.Compression;

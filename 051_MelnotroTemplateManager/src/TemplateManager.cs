@@ -29,7 +29,7 @@ namespace Melnotro.TemplateManager
     /// <summary>
     /// Implementation of ITemplateManager interface of RT_Workspace module.
     /// </summary>
-    public class TemplateManager : ITemplateManager, ITemplateManagerOptions, IServerEventHandler
+    public partial class TemplateManager : ITemplateManager, ITemplateManagerOptions, IServerEventHandler
     {
         /// <summary>
         /// Static so the WPF resource dictionary is merged into the shared theme once per process,

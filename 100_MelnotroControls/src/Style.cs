@@ -428,7 +428,7 @@ namespace Melnotro.Controls
             {
                 // Only a GridView main view is restyled. Other view types are skipped because the
                 // cast gives null.
-                GridView view = (control as GridControl).MainView as GridView;
+                DevExpress.XtraGrid.Views.Grid.GridView view = (control as GridControl).MainView as DevExpress.XtraGrid.Views.Grid.GridView;
                 if (view != null)
                 {
                     view.Appearance.Reset();
@@ -566,7 +566,7 @@ namespace Melnotro.Controls
             if (control is GridControl)
             {
                 (control as GridControl).SwitchPaintStyle("MixedXP");
-                GridView view = (control as GridControl).MainView as GridView;
+                DevExpress.XtraGrid.Views.Grid.GridView view = (control as GridControl).MainView as DevExpress.XtraGrid.Views.Grid.GridView;
                 if (view != null)
                 {
                     view.PaintStyleName = "MixedXP";

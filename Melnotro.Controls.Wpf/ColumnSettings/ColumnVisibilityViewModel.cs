@@ -25,5 +25,11 @@ namespace Melnotro.Controls.Wpf.ColumnSettings
         }
 
         public bool IsVisible => VisibleIndex >= 0;
+
+        /// <summary>Whether the column was shown before the choice; the choice itself gives VisibleIndex.</summary>
+        public bool Visible { get; set; }
+
+        /// <summary>The column's place in the grouping, -1 when not grouped.</summary>
+        public int GroupIndex { get; set; } = -1;
     }
 }

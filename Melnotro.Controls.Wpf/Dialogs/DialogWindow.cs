@@ -71,6 +71,8 @@ namespace Melnotro.Controls.Wpf.Dialogs
             }
             var body = CreateBody(content);
             root.Children.Add(body);
+            if ((content as FrameworkElement)?.DataContext is IDialogEventsProvider events)
+                events.DialogAcceptRequested += () => { if (canAccept == null || canAccept()) Accept(); };
             Content = root;
         }
 

@@ -122,6 +122,17 @@ namespace Melnotro.HostStandIn
         public string GetVaultGUID() => info.GUID;
         public string GetHRID() => info.HRID;
         public string GetSessionHandle() => connection.SessionId;
+        public string GetServiceURL() => connection.ServiceUrl("VAULT");
+        public string GetUserGUID() => connection.UserId;
+        public bool GetEnabled() => true;
+        public bool GetIsHidden() => false;
+
+        /// <summary>The vault is ready once the host has signed in; its session is that sign-in's.</summary>
+        public void WaitVaultReady() => _ = connection.SignedIn;
+        public bool IsVaultSessionStarted() => connection.SignedIn;
+
+        /// <summary>The session is started by the sign-in itself, so there is nothing to wait for.</summary>
+        public Rt_EDMS.IEDM_AsyncResult StartVaultSessionAsync() => null;
 
         public bool IsFeatureSupported(string argFeatureName)
         {

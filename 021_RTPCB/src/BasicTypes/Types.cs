@@ -86,21 +86,23 @@ namespace BasicTypes
         eAcRmsBtoA,
         eRmsBtoA,
         eFrequency,
-        // Names the callers use for these members.
-        dtACRMS = 7,
-        dtAvg = 8,
-        dtBMinusA = 9,
-        dtDeltaIntegralY = 10,
-        dtDeltaMaxY = 11,
-        dtDeltaMeanY = 12,
-        dtDeltaMinY = 13,
-        dtDeltaRMSY = eRmsBtoA,
-        dtDeltaRate = 14,
-        dtDeltaXY = 15,
-        dtFreq = eFrequency,
-        dtMax = eMaxBtoA,
+        // Names the callers use for these members. The sim data panel (048) labels its
+        // between-cursor rows through these: delta XY is B - A, mean is the average, the RMS row
+        // subtracts the mean (AC RMS), the "integral" row is the plain RMS, rate is the frequency.
+        dtBMinusA = eBminusA,
         dtMin = eMinBtoA,
+        dtMax = eMaxBtoA,
+        dtAvg = eAverageBtoA,
+        dtACRMS = eAcRmsBtoA,
         dtRMS = eRmsBtoA,
+        dtFreq = eFrequency,
+        dtDeltaXY = eBminusA,
+        dtDeltaMinY = eMinBtoA,
+        dtDeltaMaxY = eMaxBtoA,
+        dtDeltaMeanY = eAverageBtoA,
+        dtDeltaRMSY = eAcRmsBtoA,
+        dtDeltaIntegralY = eRmsBtoA,
+        dtDeltaRate = eFrequency,
     }
 
     public enum TGenerationType : byte
@@ -170,6 +172,7 @@ namespace BasicTypes
         // Names the callers use for these members.
         smLinear = eLinear,
         smLog = eLog,
+        smLogarithmic = eLog,
     }
 
     public enum TScrollArrowDirection : byte

@@ -32,13 +32,13 @@ namespace SDFInterfaces
         rt_basic.TSimViewChartType GetProperty_ChartType();
         int GetProperty_CursorCount();
         SDFInterfaces.IMeasurementCursor GetProperty_CursorInterface(int argIndex);
-        object GetProperty_DocumentOptions(); // return type not evident from the callers
+        SDFInterfaces.IChartDocumentOptions GetProperty_DocumentOptions();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetProperty_FourierFlag();
         int GetProperty_LogScaleBase();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetProperty_Name();
-        object GetProperty_Painter(); // return type not evident from the callers
+        SDFInterfaces.IChartPainter GetProperty_Painter();
         int GetProperty_PlottedWaveCount();
         SDFInterfaces.ISourceWave GetProperty_SourceWave(int argI);
         SDFInterfaces.ISourceWave GetProperty_SourceWaveByName([MarshalAs(UnmanagedType.BStr)] string argName);
@@ -61,6 +61,9 @@ namespace SDFInterfaces
     {
         SDFInterfaces.IPlotAxis GetAxisForWave(SDFInterfaces.IPlottedWave argWave);
         SDFInterfaces.IMeasurementCursorData GetProperty_MeasurementCursorData();
+        void GetState_YMinMax();
+        double GetProperty_CellularYMin();
+        double GetProperty_CellularYMax();
     }
 
     [ComVisible(true)]
@@ -101,9 +104,9 @@ namespace SDFInterfaces
         string GetProperty_Name();
         int GetProperty_PointCount();
         double GetProperty_XReal(int argValue0);
-        object GetProperty_XValue(double argYValue); // return type not evident from the callers
+        double GetProperty_XValue(double argYValue);
         double GetProperty_YPlot(int argI);
-        object GetProperty_YValue(double argValue0); // return type not evident from the callers
+        double GetProperty_YValue(double argValue0);
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetRiseFallTime(BasicTypes.TCoord argBoundsCoordSmallest, BasicTypes.TCoord argBoundsCoordLargest, ref double argRiseTime, ref double argFallTime);
         void GetState_MinMax(ref double argCurLWave, ref double argCurRWave, ref double argCurTWave, ref double argCurBWave);
@@ -113,7 +116,7 @@ namespace SDFInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISDFDocument
     {
-        object GetProperty_ChartCollection(); // return type not evident from the callers
+        SDFInterfaces.IChartCollection GetProperty_ChartCollection();
     }
 
     [ComVisible(true)]
@@ -160,6 +163,10 @@ namespace SDFInterfaces
         int GetProperty_ChartIndexById([MarshalAs(UnmanagedType.BStr)] string argId);
         IChart GetProperty_ChartById([MarshalAs(UnmanagedType.BStr)] string argId);
         IChartViewManager GetProperty_ViewManager();
+        IChart GetProperty_ActiveChart();
+        IntPtr GetProperty_IObjectHandle();
+        ISimViewCommands GetProperty_Commands();
+        void SetProperty_Modified([MarshalAs(UnmanagedType.I1)] bool argValue);
     }
 
     [ComVisible(true)]
@@ -167,6 +174,8 @@ namespace SDFInterfaces
     public interface IChartViewManager
     {
         void FullUpdate();
+        void InvalidateWindows();
+        void SelectWave(IPlottedWave argWave);
     }
 
     /// <summary>Commands of a simulation data document's view.</summary>
@@ -175,5 +184,43 @@ namespace SDFInterfaces
     public interface ISimViewCommands
     {
         void AbortSimulation(System.Text.StringBuilder argParameters);
+        void SourceData(System.Text.StringBuilder argParameters);
+    }
+
+    /// <summary>Options of the simulation data document a chart belongs to.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IChartDocumentOptions
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetProperty_ShowSimDataPanel();
+    }
+
+    /// <summary>Paints chart primitives.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IChartPainter
+    {
+        void Export_ToScreen_Paint(IPrimitive argPrimitive);
+    }
+
+    /// <summary>Marks the simulation data navigator view (the sim data panel).</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISDFNavigatorViewInterface
+    {
+    }
+
+    /// <summary>
+    /// Chart notification codes a simulation data panel receives; the values are the view
+    /// notification codes of SDFViewNotifications.Consts that carry the same meaning.
+    /// </summary>
+    public enum TChartNotification
+    {
+        chnAllSimulationDataChanged = SDFViewNotifications.Consts.cViewNotification_UpdateCursorValues,
+        chnCursorValueChanged = SDFViewNotifications.Consts.cViewNotification_UpdateWaveMeasurementValues,
+        chnSourceWaveChanged = SDFViewNotifications.Consts.cViewNotification_UpdateWavesList,
+        chnModeChanged = SDFViewNotifications.Consts.cViewNotification_UpdatePanelControls,
+        chnClosing = SDFViewNotifications.Consts.cViewNotification_InvalidChart,
     }
 }

@@ -151,7 +151,13 @@ namespace Melnotro.GeometryMaker
         Dash,
         Dot,
         DashDot,
-        DashDotDot
+        DashDotDot,
+        // The painter's names for the same styles.
+        DashStyleSolid = Solid,
+        DashStyleDashed = Dash,
+        DashStyleDotted = Dot,
+        DashStyleDashDot = DashDot,
+        DashStyleDashDotDot = DashDotDot,
     }
 
     public enum BrushType

@@ -13,14 +13,14 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra
         /// PCB colors hold red in the low byte, then green, then blue, so 0x00FF8040 becomes
         /// R=0x40, G=0x80, B=0xFF. The top byte is ignored and alpha is always opaque.
         /// </summary>
-        public static Color PcbToWpfColor(uint pcbColor)
+        public static Color PcbToWpfColor(this uint pcbColor)
         {
             var bytes = BitConverter.GetBytes(pcbColor);
             // BitConverter follows machine byte order; this mapping holds on little-endian hosts.
             return Color.FromArgb(0xFF, bytes[0], bytes[1], bytes[2]);
         }
 
-        public static uint WpfToPcbColor(Color wpfColor)
+        public static uint WpfToPcbColor(this Color wpfColor)
         {
             // The inverse of PcbToWpfColor: alpha is dropped and the top byte is always zero.
             return BitConverter.ToUInt32(new[] { wpfColor.R, wpfColor.G, wpfColor.B, (byte)0 }, 0);

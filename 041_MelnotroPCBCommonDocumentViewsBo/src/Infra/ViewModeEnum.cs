@@ -7,5 +7,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra
     {
         TwoD = 0,
         ThreeD = 1,
+        // Name the callers use for this member.
+        ThreeDMode = ThreeD,
     }
 }

@@ -8,6 +8,7 @@ using PCBInterfaces;
 using RT_ClientServerInterface;
 using RT_PCB;
 using xPCBTypes;
+using GlobalVars = DXP.GlobalVars;
 
 namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Models
 {

@@ -9,7 +9,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
     /// <summary>
     /// Row for a layer outside the top/bottom pairs and the signal/plane stack.
     /// </summary>
-    public class OtherLayerViewModel : LayerViewModelBase<LayerModel>, ILayerViewModel
+    public class OtherLayerViewModel : LayerViewModelBase<LayerModel>, ILayerViewModel, ILayerTreeItem
     {
         private readonly IMessenger messenger;
 

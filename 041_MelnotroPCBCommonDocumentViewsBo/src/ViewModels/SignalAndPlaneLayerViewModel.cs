@@ -9,7 +9,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
     /// <summary>
     /// Row for a signal or plane layer, labelled by its position in the layer collection.
     /// </summary>
-    public class SignalAndPlaneLayerViewModel : LayerViewModelBase<SignalAndPlaneLayerModel>, ILayerViewModel
+    public class SignalAndPlaneLayerViewModel : LayerViewModelBase<SignalAndPlaneLayerModel>, ILayerViewModel, ILayerTreeItem
     {
         private readonly IMessenger messenger;
 

@@ -9,15 +9,6 @@ using System.Collections.ObjectModel;
 using Melnotro.Dxp.Classes.Wpf;
 using Melnotro.Controls.Wpf;
 using DevExpress.Mvvm.Native;
-using DXP = Melnotro.Dxp.Interfaces;
-using PCBInterfaces = Melnotro.Pcb.Common.Interfaces;
-using RT_PCB = Melnotro.Rt.Basic.Interfaces.Framework.PCB;
-using RT_Workspace = Melnotro.Rt.Basic.Interfaces.Framework.PCB.Workspace;
-using xPCBTypes = Melnotro.PCB.DocumentViews.Models.PCB;
-using GraphicalInterface = Melnotro.EnhancementDesignerFramework.Interfaces.GraphicalInterface;
-using RT_ClientServerInterface = Melnotro.EnhancementDesignerFramework.Interfaces.CylelorFoundation.ClientServer;
-using RT_InterfaceListAdapter = Melnotro.Rt.Basic.Interfaces.CylelorFoundation.Classes;
-using PCBViewNotificationsInterface = Melnotro.Rt.Basic.Interfaces.Framework.PCB.Interfaces;
 
 
 namespace Melnotro.PCB.DocumentViews.ViewModels
@@ -74,7 +65,7 @@ namespace Melnotro.PCB.DocumentViews.ViewModels
         #region Events Handlers
         public void OnViewLoaded(object sender, RoutedEventArgs routedEventArgs)
         {
-            graphicalInterface = pcbBoard.GetState_GraphicalView() as Melnotro.EnhancementDesignerFramework.Interfaces.GraphicalInterface.IPCBGraphicalViewInterface;
+            graphicalInterface = pcbBoard.GetState_GraphicalView() as GraphicalInterface.IPCBGraphicalViewInterface;
 
             FillRuleClassList();
         }
@@ -572,7 +563,7 @@ namespace Melnotro.PCB.DocumentViews.ViewModels
             // This board row is always first and has a null RuleKind. PopRuleClassListSelectionSet
             // and GetRuleSetFromSelectedRuleClasses both depend on that.
             RuleKindList.Add(new Models.RuleClass { RuleKind = null, Data = (object)pcbBoard });
-            foreach (var rule in Enum.GetValues(typeof(RT_PCB.TRuleKind)))
+            foreach (var rule in Enum.GetValues(typeof(RT_PCB.TRuleKind)).Cast<RT_PCB.TRuleKind>().Distinct())
             {
                 // Lists only kinds that are not obsolete and have at least one rule on the board,
                 // so empty classes never appear.
@@ -1029,7 +1020,7 @@ namespace Melnotro.PCB.DocumentViews.ViewModels
                 // all rule kinds; choosing it replaces whatever kinds were set earlier.
                 if (ruleClass.Data is RT_PCB.IPCB_Board)
                     ruleSet = allRules;
-                else if (ruleClass.Data is RT_InterfaceListAdapter.IInterfaceList)
+                else if (ruleClass.Data is rt_basic.IInterfaceList)
                 {
                     // Only rows that hold a rule list and a non-null RuleKind add a single kind to
                     // the set.

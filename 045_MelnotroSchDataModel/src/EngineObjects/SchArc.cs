@@ -11,6 +11,7 @@ using SCHInterfaces;
 using rt_basic;
 using Rt_Schematic;
 using Basic;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -50,8 +51,8 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			{
 				DataObject.SetLineWidth((TSize)v);
 			});
-			res |= ParameterUtils.Process(parameters, "StartAngle", DataObject.SetStartAngle);
-			res |= ParameterUtils.Process(parameters, "EndAngle", DataObject.SetEndAngle);
+			res |= ParameterUtils.Process<double>(parameters, "StartAngle", DataObject.SetStartAngle);
+			res |= ParameterUtils.Process<double>(parameters, "EndAngle", DataObject.SetEndAngle);
 			// "Repeat" overrides the combined result: "true" (in any case) gives false, and any
 			// other value gives true. The other parameters are still applied either way.
 			ParameterUtils.Process(parameters, "Repeat", delegate(string v)

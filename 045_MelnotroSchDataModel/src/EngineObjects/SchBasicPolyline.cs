@@ -10,6 +10,7 @@ using Rt_Schematic;
 using RT_SchDataModel;
 using SCHInterfaces;
 using Melnotro.Sch.DataModel.SCHModel.DataModel.StringManager;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

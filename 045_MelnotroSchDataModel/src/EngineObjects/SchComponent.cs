@@ -41,6 +41,7 @@ using SCHInterfaces;
 using SCHInterfaces.EventData.Helpers;
 using ClientUtils = Melnotro.Sch.Base.Utils.ClientUtils;
 using Consts = RT_Workspace.Consts;
+using BoundingRectangle = Melnotro.Sch.DataModel.EngineObjects.Utils.BoundingRectangle;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -64,7 +65,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             get { return GetDataObject() as SchDataComponent; }
         }
 
-        private readonly VirtualParameters virtualParameters = new VirtualParameters();
+        private readonly BaseObjects.VirtualParameters virtualParameters = new BaseObjects.VirtualParameters();
 
 
         private const String DatabaseKeyFieldDelimiter = "[[/\\]]";

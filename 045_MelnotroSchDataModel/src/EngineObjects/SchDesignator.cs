@@ -10,7 +10,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
     /// PhysicalDesignator, and the computed DisplayString. Defaults: Color = 0x00800000,
     /// Name = "Designator", ReadOnlyState = PROPERTY.
     /// </summary>
-    public class SchDesignator : SchParameter, Rt_Schematic.ISch_Designator
+    public class SchDesignator : SchParameter, Rt_Schematic.ISch_Designator, SCHInterfaces.IDesignator
     {
         public SchDataDesignator DataObject => GetDataObject() as SchDataDesignator;
         /// <summary>

@@ -25,13 +25,14 @@ using RT_Workspace;
 using rt_basic;
 using Rt_Schematic;
 using SCHInterfaces;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
     /// <summary>
     /// This is the schematic document. It has all the elements of a parametrized group, a graphical object and a nestable container.
     /// </summary>
-    public partial class SchDocument : SchParametrizedGroup, ISchDocument, IReadonlySupportDocument
+    public partial class SchDocument : SchParametrizedGroup, ISchDocument, IReadonlySupportDocument, ISch_Document
     {
         #region private vars
 
@@ -2891,7 +2892,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         /// </summary>
         public bool SupportsObject(string uniqueId, Guid iID, out ISch_BasicContainer intf)
         {
-            SchDataObject dataObject = DataObject.GetObjectByUniqueId(uniqueId);
+            SchDataObject dataObject = DataObject.GetObjectByUniqueId(uniqueId) as SchDataObject;
 
             intf = dataObject?.GetOwner();
 

@@ -12,7 +12,7 @@ using Basic;
 using rt_basic;
 using RT_SchDataModel;
 using SCHInterfaces;
-using Element = Melnotro.Sch.DataModel.Objects.Element;
+// using Element = Melnotro.Sch.DataModel.Objects.Element; (unused; no such type)
 using Object = System.Object;
 
 #endregion

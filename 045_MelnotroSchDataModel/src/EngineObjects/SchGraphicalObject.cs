@@ -14,6 +14,7 @@ using Melnotro.Sch.DataModel.EngineObjects.Iterator;
 using Melnotro.Sch.DataModel.Objects;
 using Melnotro.Sch.DataModel.Preferences;
 using Melnotro.Sch.DataModel.Utils;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

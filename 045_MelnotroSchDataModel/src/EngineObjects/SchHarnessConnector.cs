@@ -18,6 +18,7 @@ using rt_basic;
 using RT_SchDataModel;
 using RT_Workspace;
 using SCHInterfaces;
+using Consts = Rt_Schematic.Consts;
 
 #endregion
 

@@ -15,7 +15,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
     /// <summary>
     /// Type label of a harness connector: text shown with it and able to be hidden.
     /// </summary>
-    public class SchHarnessConnectorType : SchComplexText, ISch_HarnessConnectorType
+    public class SchHarnessConnectorType : SchComplexText, ISch_HarnessConnectorType, SCHInterfaces.IHarnessConnectorType
     {
         private SchDataHarnessConnectorType DataObject { get; }
 

@@ -24,6 +24,7 @@ using SCHInterfaces;
 using Svg;
 using Svg.Transforms;
 using ISch_Object = SCHInterfaces.ISch_Object;
+using TFileFormatVersion = RT_SchDataModel.TFileFormatVersion;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

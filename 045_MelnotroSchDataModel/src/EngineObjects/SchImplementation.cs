@@ -20,7 +20,7 @@ using SCHInterfaces;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
-    public class SchImplementation : SchBasicContainer, ISch_Implementation
+    public class SchImplementation : SchBasicContainer, ISch_Implementation, SCHInterfaces.IImplementation
     {
         #region Data
 

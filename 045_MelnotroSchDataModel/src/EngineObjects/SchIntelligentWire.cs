@@ -14,6 +14,7 @@ using Melnotro.Sch.DataModel.Utils;
 using Melnotro.Edp.Classes.Utils;
 using Melnotro.Sch.Base.Utils;
 using SCHInterfaces;
+using TLookupDepth = RT_SchDataModel.TLookupDepth;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

@@ -6,6 +6,8 @@ using Basic;
 using rt_basic;
 using Rt_Schematic;
 using Melnotro.Sch.DataModel.Preferences;
+using TSize = Rt_Schematic.TSize;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -37,7 +39,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         {
             base.Init();
 
-            this.SetState_Default(SchDataPreferences.Instance.GetDefaultUnitSystem(), isCreating: true, createdByDataObject: base.CreatedByDataObject);
+            this.SetState_Default(SchDataPreferences.Instance.GetDefaultUnitSystem(), true, base.CreatedByDataObject);
         }
 
         public override TObjectId GetState_ObjectId()

@@ -27,6 +27,7 @@ using Melnotro.Sch.DataModel.EngineObjects.Iterator;
 using System;
 using System.IO;
 using System.Linq;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -139,12 +140,12 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             // The non-short-circuit | is used so that every parameter is processed; the result is
             // true if any of them applied.
             return base.SetFromParameters(parameters)
-                   | parameters.Process("DocumentBorderStyle", v => SetState_DocumentBorderStyle((TSheetDocumentBorderStyle)v))
-                   | parameters.Process("SheetStyle", v => SetState_SheetStyle((TSheetStyle)v))
+                   | parameters.Process<int>("DocumentBorderStyle", v => SetState_DocumentBorderStyle((TSheetDocumentBorderStyle)v))
+                   | parameters.Process<int>("SheetStyle", v => SetState_SheetStyle((TSheetStyle)v))
                    | parameters.Process("UseCustomSheet", SetState_UseCustomSheet, GetState_UseCustomSheet)
                    | parameters.Process("CustomX", SetState_CustomX)
                    | parameters.Process("CustomY", SetState_CustomY)
-                   | parameters.Process("WorkspaceOrientation", v => SetState_WorkspaceOrientation((TSheetOrientation)v))
+                   | parameters.Process<int>("WorkspaceOrientation", v => SetState_WorkspaceOrientation((TSheetOrientation)v))
                    | parameters.Process("BorderOn", SetState_BorderOn, GetState_BorderOn)
                    | parameters.Process("AreaColor", SetState_Color)
                    | parameters.Process("SnapGridOn", SetState_SnapGridOn, GetState_SnapGridOn)

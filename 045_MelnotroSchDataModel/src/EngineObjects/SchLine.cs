@@ -9,6 +9,7 @@ using rt_basic;
 using Rt_Schematic;
 using RT_Workspace;
 using SCHInterfaces;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -70,11 +71,11 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                                X = DataObject.GetCorner().X,
                                Y = v
                            }))
-                   | ParameterUtils.Process(
+                   | ParameterUtils.Process<int>(
                        parameters,
                        "LineWidth",
                        v => DataObject.SetLineWidth((TSize)v))
-                   | ParameterUtils.Process(
+                   | ParameterUtils.Process<int>(
                        parameters,
                        "LineStyle",
                        v => DataObject.SetLineStyle((TLineStyle)v));

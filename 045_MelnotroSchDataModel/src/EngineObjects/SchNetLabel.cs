@@ -8,6 +8,7 @@ using Rt_Schematic;
 using SCHInterfaces;
 using System;
 using Melnotro.Sch.Interfaces.DesignCreator;
+using TLocation = rt_basic.TLocation;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

@@ -15,6 +15,8 @@ using SCHInterfaces;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
+    using BasicTypes = Melnotro.Sch.Base.Utils.BasicTypes;
+
     /// <summary>
     /// A marker that suppresses ERC violations, either all of them or selected error kinds and
     /// connection pairs.
@@ -50,7 +52,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         protected override bool SetFromParameters(Dictionary<string, string> parameters)
         {
             var status = base.SetFromParameters(parameters);
-            status |= ParameterUtils.Process(
+            status |= ParameterUtils.Process<int>(
                 parameters,
                 "Orientation",
                 v => DataObject.SetOrientation((TRotationBy90)v));

@@ -12,6 +12,7 @@ using RT_SchDataModel;
 using Melnotro.Sch.DataModel.EngineObjects.Iterator;
 using System.IO;
 using Rt_Schematic;
+using Consts = RT_Workspace.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

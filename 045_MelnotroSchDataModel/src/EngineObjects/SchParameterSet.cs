@@ -113,7 +113,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                         // "PcbType=Width".
                         parameter  = AddParameter(TParameterType.eString, "Rule", "Undefined");
                         parameter.SetState_ShowName(true);
-                        ParameterUtils.Process(parameters, "PcbType", v1 => 
+                        ParameterUtils.Process<string>(parameters, "PcbType", v1 => 
                         {
                             var value = v1;
                             parameter.SetState_Text($"PcbType={value}");

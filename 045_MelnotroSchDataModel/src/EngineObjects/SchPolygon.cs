@@ -15,6 +15,8 @@ using rt_basic;
 using Rt_Schematic;
 using RT_SafeInterfaceList;
 using Basic;
+using TSize = Rt_Schematic.TSize;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -106,7 +108,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			{
 				SchPolygon schPolygon = (SchPolygon)Replicate_ForgetOriginal();
 				schPolygon.SetState_OwnerIndexForSave(GetState_OwnerIndexForSave());
-				schPolygon.SetState_IgnoreOnLoad(ignoreOnLoad: true);
+				schPolygon.SetState_IgnoreOnLoad(true);
 				LocationArrayUtils.CopyPolyToVertexArray(this, schPolygon.VertexArray, i, 50);
 				oldObjectsList.Add_ISafeInterfaceList(schPolygon);
 			}
@@ -205,7 +207,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			base.SetState_Default(unit, isNewObject, byDataObject);
 			if (!byDataObject)
 			{
-				VertexArray.SetState_Default(needNotify: false);
+				VertexArray.SetState_Default(false);
 			}
 			selectedVertexIndex = 0;
 			isSegmentSelected = false;
@@ -403,7 +405,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
 		public void ClearAllVertices()
 		{
-			VertexArray.SetState_Default(needNotify: false);
+			VertexArray.SetState_Default(false);
 		}
 
 		public void SetState_LineStyle(TLineStyle value)

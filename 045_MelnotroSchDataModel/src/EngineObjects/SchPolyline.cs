@@ -8,6 +8,8 @@ using SCHInterfaces;
 using Melnotro.Sch.DataModel.EngineObjects.Utils;
 using Melnotro.Sch.DataModel.Objects;
 using Melnotro.Sch.DataModel.Utils;
+using TSize = Rt_Schematic.TSize;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

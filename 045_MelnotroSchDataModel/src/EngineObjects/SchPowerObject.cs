@@ -69,7 +69,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         {
             var result = base.SetFromParameters(parameters);
 
-            result |= ParameterUtils.Process(parameters, "Style", v => DataObject.SetStyle((TPowerObjectStyle)v));
+            result |= ParameterUtils.Process<int>(parameters, "Style", v => DataObject.SetStyle((TPowerObjectStyle)v));
             result |= ParameterUtils.Process(parameters, "ShowNetName", SetState_ShowNetName, GetState_ShowNetName);
 
             // A Repeat parameter forces the result to false even when other parameters were

@@ -14,7 +14,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
     /// Text label attached to a sheet symbol that holds the child sheet file name; a
     /// semicolon-separated value can list several documents.
     /// </summary>
-    public class SchSheetFileName : SchComplexText, ISheetFileName
+    public class SchSheetFileName : SchComplexText, ISheetFileName, Rt_Schematic.ISch_SheetFileName
     {
         protected SchSheetFileName(SchDataSheetFileName dataObject) : base(dataObject)
         {

@@ -4,13 +4,14 @@ using Melnotro.Sch.DataModel.Objects;
 using RT_SchDataModel;
 using Rt_Schematic;
 using SCHInterfaces;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
     /// <summary>
     /// Text label attached to a sheet symbol that holds its designator (sheet name).
     /// </summary>
-    public class SchSheetName : SchComplexText, ISheetName
+    public class SchSheetName : SchComplexText, ISheetName, Rt_Schematic.ISch_SheetName
     {
         protected SchSheetName(SchDataSheetName dataObject) : base(dataObject)
         {

@@ -15,6 +15,7 @@ using RT_Workspace;
 using Rt_Schematic;
 using SCHInterfaces;
 using TLocation = rt_basic.TLocation;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {

@@ -78,13 +78,13 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         {
             // Init names the new template, which is what lets GetSourceSignalList find it later.
             var signalList = Create(null);
-            container.AddContainedObject(signalList);
+            container.AddContainedObject((SchTemplate)signalList);
             return signalList;
         }
 
         public static void RemoveSourceSignalList(IBasicContainer container, SchSourceSignalList signalList)
         {
-            container.RemoveContainedObject(signalList);
+            container.RemoveContainedObject((SchTemplate)signalList);
         }
 
         public IImplementation GetSourceSignal(int index)

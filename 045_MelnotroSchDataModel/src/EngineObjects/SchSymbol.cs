@@ -9,6 +9,7 @@ using Melnotro.Sch.DataModel.Utils;
 using Melnotro.Sch.DataModel.VisualisationPolicy;
 using Rt_Schematic;
 using rt_basic;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.EngineObjects
 {
@@ -44,7 +45,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			base.Init();
 			var unitSystem = SchDataPreferences.Instance.GetDefaultUnitSystem();
 			// Defaults come from the preferred unit system. The owner is not set here.
-			this.SetState_Default(unitSystem, skipOwnerSetup: true, initializeViaDataObject: CreatedByDataObject);
+			this.SetState_Default(unitSystem, true, CreatedByDataObject);
 		}
 
 		protected override bool SetFromParameters(Dictionary<string, string> parameters)

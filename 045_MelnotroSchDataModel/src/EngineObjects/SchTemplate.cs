@@ -51,7 +51,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 		{
 		    base.Init();
 		    var unitSystem = SchDataPreferences.Instance.GetDefaultUnitSystem();
-		    this.SetState_Default(unitSystem, skipOwnerSetup: true, initializeViaDataObject: CreatedByDataObject);
+		    this.SetState_Default(unitSystem, true, CreatedByDataObject);
 		}
 
 		protected override bool SetFromParameters(Dictionary<string, string> parameters)

@@ -23,7 +23,7 @@ using rt_basic;
 using RT_SafeInterfaceList;
 using Rt_Schematic;
 using SCHInterfaces;
-using DataBaseProperties = Melnotro.Sch.Base.Properties.DataBase.Properties;
+// using DataBaseProperties = Melnotro.Sch.Base.Properties.DataBase.Properties; (unused; no such type)
 using SchDataPreferences = Melnotro.Sch.DataModel.Preferences.SchDataPreferences;
 
 namespace Melnotro.Sch.DataModel.EngineObjects

@@ -4,6 +4,7 @@ using Rt_Schematic;
 using RT_SchDataModel;
 using rt_basic;
 using System.Linq;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.FileFormats
 {

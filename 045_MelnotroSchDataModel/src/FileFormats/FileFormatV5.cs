@@ -10,6 +10,7 @@ using rt_basic;
 using Rt_Schematic;
 using System;
 using System.Linq;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.FileFormats
 {

@@ -14,7 +14,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using System.Text.RegularExpressions;
-using DXP = Melnotro.Dxp.Interfaces.DXP;
+using DXP;
 
 namespace Melnotro.Sch.DataModel.ImportExport
 {

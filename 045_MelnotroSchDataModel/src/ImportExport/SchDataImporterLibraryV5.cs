@@ -15,6 +15,7 @@ using Melnotro.Sch.DataModel.Serialization;
 using Melnotro.Sch.DataModel.Serialization.Types;
 using Melnotro.Sch.DataModel.Events;
 using Melnotro.Sch.DataModel.ImportExport.Types;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.ImportExport
 {

@@ -10,6 +10,8 @@ using rt_basic;
 using RT_SchDataModel;
 using Rt_Schematic;
 using System.Linq;
+using Consts = SCHInterfaces.Consts;
+using TNetTopology = SCH_Copper.TNetTopology;
 
 namespace Melnotro.Sch.DataModel.ImportExport
 {

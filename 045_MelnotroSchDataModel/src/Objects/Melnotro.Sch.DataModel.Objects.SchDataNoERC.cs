@@ -3,6 +3,7 @@ using Melnotro.Sch.DataModel.Preferences;
 using RT_SchDataModel;
 using Rt_Schematic;
 using RT_Workspace;
+using Consts = RT_Workspace.Consts;
 
 
 namespace Melnotro.Sch.DataModel.Objects

@@ -5,6 +5,7 @@ namespace Melnotro.Sch.DataModel.Objects
     using RT_SchDataModel;
     using RT_Serialization;
     using Rt_Schematic;
+    using TSize = Rt_Schematic.TSize;
 
     public class SchDataBlanket : SchDataCollapsiblePolygon, ISchDataBlanket
     {

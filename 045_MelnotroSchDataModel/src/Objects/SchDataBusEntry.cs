@@ -5,6 +5,7 @@ namespace Melnotro.Sch.DataModel.Objects
     using RT_SchDataModel;
     using RT_Serialization;
     using Rt_Schematic;
+    using Consts = Rt_Schematic.Consts;
 
     public class SchDataBusEntry : SchDataLine, ISchDataBusEntry
     {

@@ -4,6 +4,7 @@ namespace Melnotro.Sch.DataModel.Objects
     using RT_SchDataModel;
     using RT_Serialization;
     using Rt_Schematic;
+    using Consts = Rt_Schematic.Consts;
 
     /// <summary>
     /// Circle centred on its base location; radius is an int in the same units as the location.

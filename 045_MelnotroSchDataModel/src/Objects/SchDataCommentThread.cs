@@ -6,6 +6,7 @@ namespace Melnotro.Sch.DataModel.Objects
     using RT_Serialization;
     using Rt_Schematic;
     using System.Collections.Generic;
+    using Consts = Rt_Schematic.Consts;
 
     /// <summary>
     /// The corner is stored as an absolute position, so it must be shifted together with the base

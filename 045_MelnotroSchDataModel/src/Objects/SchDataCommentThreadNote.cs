@@ -4,6 +4,7 @@ namespace Melnotro.Sch.DataModel.Objects
     using RT_SchDataModel;
     using RT_Serialization;
     using Rt_Schematic;
+    using Consts = Rt_Schematic.Consts;
 
     /// <summary>
     /// The corner is absolute and kept in step with the base location by MoveByXY.

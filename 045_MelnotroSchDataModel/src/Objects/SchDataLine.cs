@@ -5,6 +5,7 @@ using RT_SchDataModel;
 using Rt_Schematic;
 
 using Melnotro.Sch.DataModel.Preferences;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

@@ -7,6 +7,7 @@ using RT_SchDataModel;
 using RT_WSMEntities;
 using RT_Workspace;
 using Rt_Schematic;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

@@ -1,6 +1,7 @@
 using RT_SchDataModel;
 using Rt_Schematic;
 using rt_basic;
+using TSize = Rt_Schematic.TSize;
 
 
 namespace Melnotro.Sch.DataModel.Objects

@@ -2,6 +2,7 @@ using RT_SchDataModel;
 using Rt_Schematic;
 using rt_basic;
 using Melnotro.Sch.DataModel.Preferences;
+using TSize = Rt_Schematic.TSize;
 
 
 namespace Melnotro.Sch.DataModel.Objects

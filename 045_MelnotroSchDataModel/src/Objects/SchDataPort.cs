@@ -2,6 +2,7 @@ using Melnotro.Sch.DataModel.FontManager;
 using Melnotro.Sch.DataModel.Preferences;
 using RT_SchDataModel;
 using Rt_Schematic;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Melnotro.Sch.DataModel.Preferences;
 using RT_SchDataModel;
 using Rt_Schematic;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

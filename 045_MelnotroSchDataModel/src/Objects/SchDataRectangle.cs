@@ -2,6 +2,8 @@ using Melnotro.Sch.DataModel.Preferences;
 using RT_SchDataModel;
 using Rt_Schematic;
 using rt_basic;
+using TSize = Rt_Schematic.TSize;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

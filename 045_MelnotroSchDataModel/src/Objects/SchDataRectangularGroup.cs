@@ -1,5 +1,6 @@
 using RT_SchDataModel;
 using Rt_Schematic;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

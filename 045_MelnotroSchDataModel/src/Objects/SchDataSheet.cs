@@ -6,6 +6,7 @@ using Melnotro.Sch.DataModel.Preferences;
 using Melnotro.Sch.DataModel.Utils;
 using RT_SchDataModel;
 using Rt_Schematic;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

@@ -1,6 +1,8 @@
 using RT_SchDataModel;
 using rt_basic;
 using Rt_Schematic;
+using TSize = Rt_Schematic.TSize;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Objects
 {

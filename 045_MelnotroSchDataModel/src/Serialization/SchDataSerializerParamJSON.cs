@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using Rt_Schematic;
 using RT_SchDataModel;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.DataModel.Serialization
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Rt_Schematic = Melnotro.Dxp.Common.Schematic.Data.Rt_Schematic;
-using rt_basic = Melnotro.Edp.Foundation.rt_basic;
-using SCHInterfaces = Melnotro.Sch.Interfaces;
+using Rt_Schematic;
+using rt_basic;
+using SCHInterfaces;
 
 namespace Melnotro.Sch.DataModel.Utils
 {

@@ -11,7 +11,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// text before the first slash decides the kind, since anything after it is a database
         /// table name. For example, "C:\Libs\a.DbLib/Parts" is Path.
         /// </summary>
-        public static RT_Library.TLibIdentifierKind GetLibIdentifierKindFromIdentifier(string libIdentifier)
+        public static RT_Library.TLibIdentifierKind GetLibIdentifierKindFromIdentifier(this string libIdentifier)
         {
             if (string.IsNullOrEmpty(libIdentifier))
             {
@@ -56,7 +56,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// NotSet and Vault leave the identifier empty, so no table name is appended. The "/table"
         /// suffix mirrors the split done when the kind is read back.
         /// </summary>
-        public static string CalculateLibraryIdentifier(RT_Library.TLibIdentifierKind kind, string libraryPath, string adbTableName)
+        public static string CalculateLibraryIdentifier(this RT_Library.TLibIdentifierKind kind, string libraryPath, string adbTableName)
         {
             var libraryIdentifier = string.Empty;
 

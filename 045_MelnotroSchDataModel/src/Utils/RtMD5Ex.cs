@@ -9,7 +9,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// Writes two uppercase hex digits per byte, which gives 32 characters for an MD5 digest.
         /// The input bytes follow the system's default code page.
         /// </summary>
-        public static string FullStringMD5Digest(string s)
+        public static string FullStringMD5Digest(this string s)
         {
             var hash = NativeMD5.GetHash(Encoding.Default.GetBytes(s));
             var result = new StringBuilder();

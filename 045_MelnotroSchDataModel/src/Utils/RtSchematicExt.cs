@@ -17,6 +17,8 @@ using Melnotro.Sch.DataModel.EngineObjects;
 using SCHInterfaces;
 namespace Melnotro.Sch.DataModel.Utils
 {
+    using Extensions = Melnotro.Sch.Base.Utils.Extensions;
+
     public static class RtSchematicExt
     {
         /// <summary>
@@ -24,7 +26,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// Each id is checked with a linear search of the exclude array, so the cost is the product
         /// of the two set sizes.
         /// </summary>
-        public static Rt_Schematic.TObjectSet CreateExcept(Rt_Schematic.TObjectSet objectSet, Rt_Schematic.TObjectSet excludeSet)
+        public static Rt_Schematic.TObjectSet CreateExcept(this Rt_Schematic.TObjectSet objectSet, Rt_Schematic.TObjectSet excludeSet)
         {
             var excludeArray = excludeSet.GetValues();
             return new Rt_Schematic.TObjectSet(objectSet.GetValues().Where(id => !excludeArray.Contains(id)).ToArray());
@@ -480,13 +482,21 @@ namespace Melnotro.Sch.DataModel.Utils
             throw new ArgumentException(string.Format("Invalid binary code {0}", binaryCode));
         }
 
-        public static string GetDisplayStringFromLocation(rt_basic.TLocation point, Rt_Schematic.TUnitSystem unit)
+        /// <summary>
+        /// The same text for a display unit: metric units format in millimetres, the others in mils.
+        /// </summary>
+        public static string GetDisplayStringFromLocation(this rt_basic.TLocation point, Rt_Schematic.TUnit unit)
+        {
+            return GetDisplayStringFromLocation(point, EnumUtils.GetUnitSystem(unit));
+        }
+
+        public static string GetDisplayStringFromLocation(this rt_basic.TLocation point, Rt_Schematic.TUnitSystem unit)
         {
             // Formats a point as "(x,y)" using the given unit system for both coordinates.
             return "(" + UnitConverter.CoordUnitToString(point.X, unit) + "," + UnitConverter.CoordUnitToString(point.Y, unit) + ")";
         }
 
-        public static int AlignToGridIncrease(int value, int gridSize)
+        public static int AlignToGridIncrease(this int value, int gridSize)
         {
             // A zero or negative grid means no snapping, so the value is returned as is. This also
             // keeps the division below from seeing a zero divisor.
@@ -501,7 +511,7 @@ namespace Melnotro.Sch.DataModel.Utils
             return Math.Sign(value) * steps * gridSize;
         }
 
-        public static int AlignToGridClosest(int value, int gridSize)
+        public static int AlignToGridClosest(this int value, int gridSize)
         {
             if (gridSize <= 0)
             {
@@ -533,7 +543,7 @@ namespace Melnotro.Sch.DataModel.Utils
             return (int) Extensions.RoundStd(m * 10d * 10000d);
         }
 
-        public static Rt_Schematic.TBusTextStyle GetBusTextStyleFromString(string name, Rt_Schematic.TBusTextStyle defaultValue)
+        public static Rt_Schematic.TBusTextStyle GetBusTextStyleFromString(this string name, Rt_Schematic.TBusTextStyle defaultValue)
         {
             // Comparison ignores case. Enum values with no entry in the string table are skipped,
             // and an unmatched name returns defaultValue.
@@ -1110,7 +1120,7 @@ namespace Melnotro.Sch.DataModel.Utils
         }
 
 
-        public static RT_Workspace.IProject Sch_GetOwnerProject(Rt_Schematic.ISch_BasicContainer container)
+        public static RT_Workspace.IProject Sch_GetOwnerProject(this Rt_Schematic.ISch_BasicContainer container)
         {
             // An object that is not on a schematic document has no owning project, so null is
             // returned.
@@ -1138,7 +1148,7 @@ namespace Melnotro.Sch.DataModel.Utils
             }
         }
 
-        public static Rt_Schematic.TNoERCSymbol GetNoErcSymbolFromString(string name)
+        public static Rt_Schematic.TNoERCSymbol GetNoErcSymbolFromString(this string name)
         {
             // Comparison ignores case. A name that matches no symbol falls back to the cross
             // symbol and never throws for an unknown name.

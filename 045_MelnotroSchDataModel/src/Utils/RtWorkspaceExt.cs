@@ -15,7 +15,7 @@ namespace Melnotro.Sch.DataModel.Utils
     {
         public const TSystemParameterKind FirstSystemParameter = TSystemParameterKind.eSP_DocumentName;
 
-        public static string GetOwnerProjectFullPath(SCHInterfaces.IBasicContainer container)
+        public static string GetOwnerProjectFullPath(this SCHInterfaces.IBasicContainer container)
         {
             ISchDocument document = container?.GetOwnerDocumentExt();
             string ownerDocFullPath = document?.GetState_DocumentName();
@@ -52,7 +52,16 @@ namespace Melnotro.Sch.DataModel.Utils
             return null;
         }
 
-        private static string GetOwnerDocumentFullPath(SCHInterfaces.IBasicContainer container)
+        /// <summary>
+        /// The unit system of the document that owns the object; objects outside a document use
+        /// the imperial system.
+        /// </summary>
+        public static Rt_Schematic.TUnitSystem GetOwnerDocumentUnit(this SCHInterfaces.IBasicContainer container)
+        {
+            return container?.GetOwnerDocumentExt()?.GetState_UnitSystem() ?? Rt_Schematic.TUnitSystem.eImperial;
+        }
+
+        public static string GetOwnerDocumentFullPath(this SCHInterfaces.IBasicContainer container)
         {
             if (container == null)
             {
@@ -98,7 +107,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// True only for a non-empty string holding an opening brace and ending in a closing brace,
         /// e.g. "A{x}" but not "{x}y".
         /// </summary>
-        public static bool IsHarnessIdString(string s)
+        public static bool IsHarnessIdString(this string s)
         {
             return !string.IsNullOrEmpty(s) && s.IndexOf('{') != -1 && s[s.Length - 1] == '}';
         }
@@ -122,7 +131,7 @@ namespace Melnotro.Sch.DataModel.Utils
         /// Example: "X.{P:G}" gives harnessId "G" and harnessInstanceName "X.P"; "{G}" gives "G"
         /// and an empty name. Without a brace the input is returned unchanged as the id.
         /// </summary>
-        public static void ExtractHarnessIdAndInstanceName(string entryName, out string harnessId, out string harnessInstanceName)
+        public static void ExtractHarnessIdAndInstanceName(this string entryName, out string harnessId, out string harnessInstanceName)
         {
             //A harness entryName can have these forms: prefix{GUID}, prefix{prefix:GUID}, {GUID}, {prefix:GUID}
             //The prefix forms the harness instance name and the rest the harness id

@@ -68,7 +68,7 @@ namespace Melnotro.Sch.Painter.DrawGraphObject
 
         private bool IsPlaced(ICollapsibleRectangle rect)
         {
-            ICollapsibleRectangle stateOriginal = rect.GetState_Original();
+            ICollapsibleRectangle stateOriginal = rect.GetState_Original() as ICollapsibleRectangle;
             return stateOriginal != null && stateOriginal.GetState_IsInContainer();
         }
 

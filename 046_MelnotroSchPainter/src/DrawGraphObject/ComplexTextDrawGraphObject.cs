@@ -106,7 +106,7 @@ namespace Melnotro.Sch.Painter.DrawGraphObject
                 return false;
 
             IGraphicalObject parent = complexText.GetState_GraphicalContainer();
-            if (context.DrawProperties.OwnerDocument == null || context.DrawProperties.OwnerDocument.GetState_ObjectId() == Rt_Schematic.eTemplate || parent == null)
+            if (context.DrawProperties.OwnerDocument == null || context.DrawProperties.OwnerDocument.GetState_ObjectId() == Rt_Schematic.TObjectId.eTemplate || parent == null)
                 return false;
 
             Rectangle nonAccessibleBounds1 = graphicalObject.NonAccessibleChildrenBounds;
@@ -126,7 +126,7 @@ namespace Melnotro.Sch.Painter.DrawGraphObject
             IGraphicalObject parent = complexText.GetState_GraphicalContainer();
             // Handles are skipped for texts with no owner and for owners that are templates or
             // embedded library clipboard objects.
-            if (parent == null || parent.GetState_ObjectId() == Rt_Schematic.eTemplate || parent.GetState_ObjectId() == Rt_Schematic.eEmbeddedLibClipboard)
+            if (parent == null || parent.GetState_ObjectId() == Rt_Schematic.TObjectId.eTemplate || parent.GetState_ObjectId() == Rt_Schematic.TObjectId.eEmbeddedLibClipboard)
                 return;
 
             // The handles frame the owner object, not the text itself.

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Melnotro.Sch.Painter.Extensions;
+using Melnotro.GeometryMaker;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
+using Melnotro.GeometryMaker;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

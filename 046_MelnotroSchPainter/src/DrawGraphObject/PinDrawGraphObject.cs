@@ -8,6 +8,7 @@ using Rt_Schematic;
 using RT_Workspace;
 using SCHInterfaces;
 using ISchPin = SCHInterfaces.ISchPin;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

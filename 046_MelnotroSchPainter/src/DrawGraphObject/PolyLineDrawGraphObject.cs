@@ -5,6 +5,7 @@ using Melnotro.Sch.Painter.Extensions;
 using rt_basic;
 using Rt_Schematic;
 using SCHInterfaces;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

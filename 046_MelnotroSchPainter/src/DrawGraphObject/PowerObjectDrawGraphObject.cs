@@ -4,7 +4,7 @@ using Melnotro.GeometryMaker;
 using rt_basic;
 using Melnotro.Sch.Painter.Extensions;
 using static Rt_Schematic.TPowerObjectStyle;
-using static SchematicConstants;
+using static Melnotro.Sch.Painter.SchematicConstants;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

@@ -8,6 +8,7 @@ namespace Melnotro.Sch.Painter.DrawGraphObject
     using Rt_Schematic;
     using rt_basic;
     using SCHInterfaces;
+    using TSize = Rt_Schematic.TSize;
 
     public class SchComponentDrawGraphObject : ParametrizedGroupDrawGraphObject
     {

@@ -1,5 +1,5 @@
 using System;
-using DXP.GlobalVars;
+using static DXP.GlobalVars;
 using Melnotro.GeometryMaker;
 using Melnotro.Sch.Painter.Extensions;
 using rt_basic;

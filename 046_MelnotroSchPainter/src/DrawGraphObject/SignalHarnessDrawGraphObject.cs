@@ -10,6 +10,7 @@ using rt_util_obj;
 using Rt_Util;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

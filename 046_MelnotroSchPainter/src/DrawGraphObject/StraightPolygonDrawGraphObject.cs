@@ -16,6 +16,7 @@ using Rt_Schematic;
 
 
 using DxpTStringClass = rt_basic.TStringClass;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

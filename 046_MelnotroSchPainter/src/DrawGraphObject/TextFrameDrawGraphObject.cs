@@ -9,6 +9,8 @@ using rt_basic;
 using Rt_Graphics;
 using Rt_Schematic;
 using SCHInterfaces;
+using Melnotro.GeometryMaker;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

@@ -10,6 +10,7 @@ using Melnotro.Dxp.Interfaces;
 using rt_basic;
 using Rt_Graphics;
 using Rt_Schematic;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.Painter.DrawGraphObject
 {

@@ -17,7 +17,7 @@ namespace Melnotro.Sch.Painter.Extensions
 		/// <param name="list">List of Point.</param>
 		/// <param name="x">Offset in X direction.</param>
 		/// <param name="y">Offset in Y direction.</param>
-		public static void PointListMoveBy(List<Point> list, int x, int y)
+		public static void PointListMoveBy(this List<Point> list, int x, int y)
 		{
 			for (int i = 0; i < list.Count; i++)
 			{
@@ -32,7 +32,7 @@ namespace Melnotro.Sch.Painter.Extensions
 		/// </summary>
 		/// <param name="list">List of Point.</param>
 		/// <param name="x">Crossing axis (Y axis for example).</param>
-		public static void PointListMirrorVert(List<Point> list, int x)
+		public static void PointListMirrorVert(this List<Point> list, int x)
 		{
 			for (int i = 0; i < list.Count; i++)
 			{
@@ -68,7 +68,7 @@ namespace Melnotro.Sch.Painter.Extensions
 		/// </summary>
 		/// <param name="value">Value to work with.</param>
 		/// <returns>Absolute value of argument.</returns>
-		public static int MathAbs(int value)
+		public static int MathAbs(this int value)
 		{
 			// Math.Abs would throw OverflowException for int.MinValue, so the result is clamped to
 			// int.MaxValue, which is one less than the true value.
@@ -166,7 +166,7 @@ namespace Melnotro.Sch.Painter.Extensions
 		/// <param name="x">Offset in X direction.</param>
 		/// <param name="y">Offset in Y direction.</param>
 		/// <param name="angle">Coordinate system transformation angles</param>
-		public static void PointListRotate(List<Point> list, int x, int y, TRotationBy90 angle)
+		public static void PointListRotate(this List<Point> list, int x, int y, TRotationBy90 angle)
 		{
 			// Moving is skipped when the pivot is the origin, because both passes would do
 			// nothing.
@@ -389,7 +389,7 @@ namespace Melnotro.Sch.Painter.Extensions
 			return angle;
 		}
 
-		public static bool LocationsEqual(TLocation loc1, TLocation loc2)
+		public static bool LocationsEqual(this TLocation loc1, TLocation loc2)
 		{
 			return (loc1.X == loc2.X) && (loc1.Y == loc2.Y);
 		}

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Input;
-using DXP = Melnotro.Dxp.Interfaces;
 using Melnotro.Controls.Wpf;
 using Melnotro.SimData.DocumentViews.Common;
 using Melnotro.SimData.DocumentViews.Model;

@@ -8,17 +8,11 @@ using Melnotro.Simulation.Common.DocumentViews.Models.Analysis.DCSweep;
 using Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings;
 using Melnotro.Simulation.Common.DocumentViews.Models.Preparation;
 using Melnotro.Simulation.Common.DocumentViews.Models.Verification;
-using Melnotro.Simulation.Common.DocumentViews.Models.Verification.Messenger;
+using static Melnotro.Simulation.Common.DocumentViews.Models.Verification.Messenger;
 using Melnotro.Simulation.Common.DocumentViews.Repositories;
 using Melnotro.Simulation.Common.DocumentViews.ViewModels.Analysis;
 using Melnotro.Simulation.Common.DocumentViews.ViewModels.Preparation;
 using Melnotro.Simulation.Common.DocumentViews.ViewModels.Verification;
-using DXP = Melnotro.Dxp.Interfaces;
-using RT_Workspace = Melnotro.Simulation.Common.DocumentViews.WorkspaceInterface;
-using Rt_UnifiedDataModel = Melnotro.Simulation.Common.DocumentViews.DataModelInterface;
-using SCHInterfaces = Melnotro.Simulation.Common.DocumentViews.SCHInterface;
-using Rt_Schematic = Melnotro.Simulation.Common.DocumentViews.SchematicInterface;
-using Rt_AdvSim = Melnotro.Simulation.Common.DocumentViews.SimulatorInterface;
 using Melnotro.Simulation.Common.DocumentViews.Helpers;
 using Melnotro.Simulation.Common.DocumentViews.Models.Config;
 

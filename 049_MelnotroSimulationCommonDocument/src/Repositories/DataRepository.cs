@@ -27,6 +27,7 @@ using Rt_UnifiedDataModel;
 using SCHInterfaces;
 using SDFInterfaces;
 using Rt_Schematic;
+using Utils = DXP.Utils;
 
 namespace Melnotro.Simulation.Common.DocumentViews.Repositories
 {

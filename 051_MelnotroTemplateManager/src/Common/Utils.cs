@@ -1,5 +1,5 @@
 using Melnotro.TemplateManager.UI;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using DXP;
 using EDP;
 using RT_ClientServerInterface;
@@ -16,6 +16,8 @@ using System.Text.RegularExpressions;
 using System.CodeDom.Compiler;
 using Rt_EDMS;
 using RT_Workspace;
+using TEDMS_VaultFlag = Rt_EDMS.TEDMS_VaultFlag;
+using TEDM_ObjectClass = Rt_EDMS.TEDM_ObjectClass;
 using RT_ObjectIterator;
 using RT_ProductFeatureInterfaces;
 using RT_InterfaceListAdapter;

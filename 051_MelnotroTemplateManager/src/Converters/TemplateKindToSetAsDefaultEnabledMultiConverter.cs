@@ -10,6 +10,7 @@ namespace Melnotro.TemplateManager.Converters
 {
     using Melnotro.Edp.Classes;
     using EDP_Utilities;
+    using Consts = Melnotro.TemplateManager.Common.Consts;
 
     /// <summary>
     /// Converts a template kind to a set-as-default enabled property.

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Melnotro.TemplateManager.DataProviders
 {
-    public abstract class DataProviderBase
+    public abstract partial class DataProviderBase
     {
         private const int DownloadTemplatesThreadCount = 4;
 

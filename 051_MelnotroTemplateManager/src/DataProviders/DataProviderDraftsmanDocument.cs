@@ -1,7 +1,4 @@
 using TripleS.ViewModels.DataItems;
-using RT_CommonInterfaces = Melnotro.Dxp.Interfaces.RT_CommonInterfaces;
-using RT_Workspace = Melnotro.Dxp.Interfaces.RT_Workspace;
-using Rt_EDMS = Melnotro.Dxp.Interfaces.Rt_EDMS;
 using Melnotro.TemplateManager.Common;
 using Melnotro.TemplateManager.Forms.Properties;
 

@@ -1,9 +1,3 @@
-using DXP = Melnotro.Dxp.Interfaces.DXP;
-using EDP = Melnotro.Dxp.Interfaces.EDP;
-using RT_CommonInterfaces = Melnotro.Dxp.Interfaces.RT_CommonInterfaces;
-using rt_basic = Melnotro.Dxp.Interfaces.rt_basic;
-using RT_Workspace = Melnotro.Dxp.Interfaces.RT_Workspace;
-using Rt_EDMS = Melnotro.Dxp.Interfaces.Rt_EDMS;
 using Melnotro.TemplateManager.Common;
 using Melnotro.TemplateManager.DataInfo;
 using Melnotro.Dxp.Classes;

@@ -1,6 +1,3 @@
-using RT_CommonInterfaces = Melnotro.Dxp.Interfaces.RT_CommonInterfaces;
-using RT_Workspace = Melnotro.Dxp.Interfaces.RT_Workspace;
-using Rt_EDMS = Melnotro.Dxp.Interfaces.Rt_EDMS;
 using Melnotro.TemplateManager.Common;
 
 namespace Melnotro.TemplateManager.DataProviders

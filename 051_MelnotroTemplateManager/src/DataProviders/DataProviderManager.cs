@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RT_CommonInterfaces = Melnotro.Dxp.Interfaces.RT_CommonInterfaces;
-using rt_basic = Melnotro.Dxp.Interfaces.rt_basic;
-using RT_Workspace = Melnotro.Dxp.Interfaces.RT_Workspace;
-using Rt_EDMS = Melnotro.Dxp.Interfaces.Rt_EDMS;
-using DXP = Melnotro.Dxp.Interfaces.DXP;
 using Melnotro.TemplateManager.Common;
 using System.IO;
 using System.Linq;
@@ -17,7 +12,7 @@ using System.Windows.Threading;
 
 namespace Melnotro.TemplateManager.DataProviders
 {
-    public class DataProviderManager
+    public partial class DataProviderManager
     {
         const string ParameterNameTemplatesAsyncResult = "TemplatesAsyncResult";
         const string ParameterNameVault = "Vault";

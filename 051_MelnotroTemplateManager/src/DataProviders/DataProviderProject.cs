@@ -335,7 +335,7 @@ namespace Melnotro.TemplateManager.DataProviders
 
             // Only active revisions are listed and downloaded, and this same filtered list is
             // passed on to the download.
-            var templateRevisions = iulbResult.GetItemRevisions().GetEnumerable().Where(i => i.GetIsActive()).ToList();
+            var templateRevisions = iulbResult.GetItemRevisions().GetEnumerable<IULB_ItemRevision>().Where(i => i.GetIsActive()).ToList();
             foreach (IULB_ItemRevision revision in templateRevisions)
             {
                 string subKind = revision.GetParameterByName("Kind");

@@ -6,6 +6,7 @@ namespace Melnotro.TemplateManager.DataProviders
     using RT_CommonInterfaces;
     using RT_Workspace;
     using Rt_EDMS;
+    using Consts = Melnotro.TemplateManager.Common.Consts;
 
     /// <summary>
     /// Data provider for 'Sch' kind templates.

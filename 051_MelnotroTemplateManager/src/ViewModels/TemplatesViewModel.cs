@@ -566,7 +566,7 @@ namespace Melnotro.TemplateManager.ViewModels
                     {
                         template.RevisionState = state.GetHRID();
                         // The state text color is shown as an HTML color with a leading "#".
-                        template.RevisionStateHtmlColor = $"#{Utils.GetRevisionStateTrueColor(state.GetTextColor())}";
+                        template.RevisionStateHtmlColor = $"#{Utils.GetRevisionStateTrueColor(state.GetTextColor().ToString("X8"))}";
                     }
                 }
             }
@@ -637,7 +637,7 @@ namespace Melnotro.TemplateManager.ViewModels
             // kinds stay as they are, so a reload of one kind leaves the rest of the list
             // untouched.
             templates.RemoveAll(t => asyncServerTemplatesResultKinds.Contains(t.Kind) && t.Location == TemplateLocation.Server);
-            var newValues = result.TemplateList().GetEnumerable().Select(ti => CreateTemplate(ti)).ToList();
+            var newValues = result.TemplateList().GetEnumerable<ITemplateInfo>().Select(ti => CreateTemplate(ti)).ToList();
             templates.AddRange(newValues);
             // Footprints picked one by one from the server are not part of the listing. They are
             // held in footprintsFromServer and put back on every reload that covers Footprint.
@@ -686,7 +686,7 @@ namespace Melnotro.TemplateManager.ViewModels
             // captured ones on top.
             var defaults = templates.Where(t => t.IsDefault && asyncLocalTemplatesResultKinds.Contains(t.Kind) && t.Location == TemplateLocation.Local).ToList();
             templates.RemoveAll(t => asyncLocalTemplatesResultKinds.Contains(t.Kind) && t.Location == TemplateLocation.Local);
-            var newValues = result.TemplateList().GetEnumerable().Select(ti => CreateTemplate(ti)).ToList();
+            var newValues = result.TemplateList().GetEnumerable<ITemplateInfo>().Select(ti => CreateTemplate(ti)).ToList();
             templates.AddRange(newValues);
             ApplyDefaults(defaultsFromSettings, true);
             ApplyDefaults(defaults, false);
@@ -720,7 +720,7 @@ namespace Melnotro.TemplateManager.ViewModels
             // Settings defaults are applied with createIfNotFound, so a default whose template is
             // not yet loaded still shows up. Defaults already chosen in the list are reapplied
             // after them and take precedence.
-            defaultsFromSettings = result.TemplateList().GetEnumerable().Select(ti => CreateTemplate(ti)).ToList();
+            defaultsFromSettings = result.TemplateList().GetEnumerable<ITemplateInfo>().Select(ti => CreateTemplate(ti)).ToList();
             var defaults = templates.Where(t => t.IsDefault).ToList();
             ApplyDefaults(defaultsFromSettings, true);
             ApplyDefaults(defaults, false);
@@ -853,7 +853,7 @@ namespace Melnotro.TemplateManager.ViewModels
                 {
                     return;
                 }
-                var folders = folderResult.GetFolders().GetEnumerable().ToList();
+                var folders = folderResult.GetFolders().GetEnumerable<IULB_Folder>().ToList();
                 HashSet<IULB_Folder> resultFolders = new HashSet<IULB_Folder>();
                 foreach (var folder in folders)
                 {

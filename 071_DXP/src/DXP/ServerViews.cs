@@ -31,38 +31,22 @@ namespace DXP
 
     /// <summary>
     /// Base of the views: a form with a view name. The host reaches the form by its window handle
-    /// (GetHandle) to dock it.
+    /// (GetHandle, from ExternalForm) to dock it; disposing the view disposes the form.
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    public abstract class ServerFormView : SupportService, IServerView, IDisposable
+    public abstract class ServerFormView : ExternalForm, IServerView
     {
         private readonly string viewName;
 
-        protected ServerFormView(Form argFrm, string argViewName)
+        protected ServerFormView(Form argFrm, string argViewName) : base(argFrm)
         {
-            Frm = argFrm;
             viewName = argViewName;
         }
-
-        public Form Frm { get; }
 
         public string GetViewName()
         {
             return viewName;
-        }
-
-        /// <summary>
-        /// The form's window handle, created on first request.
-        /// </summary>
-        public IntPtr GetHandle()
-        {
-            return Frm.Handle;
-        }
-
-        public virtual void SetFocus()
-        {
-            Frm.Focus();
         }
 
         /// <summary>
@@ -78,21 +62,7 @@ namespace DXP
 
         protected override bool SupportsServiceImpl(string argServiceName)
         {
-            return argServiceName == ServiceNames.ServerViewServiceName || argServiceName == ServiceNames.ExternalFormServiceName || base.SupportsServiceImpl(argServiceName);
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                Frm.Dispose();
-            }
+            return argServiceName == ServiceNames.ServerViewServiceName || base.SupportsServiceImpl(argServiceName);
         }
     }
 

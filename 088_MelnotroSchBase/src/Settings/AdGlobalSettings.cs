@@ -160,8 +160,8 @@ namespace Melnotro.Sch.Base.Settings
             else
             {
                 multiPartNaming = prefs.Get_MultiPartSeparator().Equals(".") ?
-                    MultiPartNaming.eNumericDot :
-                    MultiPartNaming.eNumericColon;
+                    MultiPartNaming.eNumericDotSeparated :
+                    MultiPartNaming.eNumericColonSeparated;
             }
 
             // Walks every TSheetStyle value and writes each field of the matching array slot. The

@@ -1,17 +1,17 @@
-using Melnotro.RT_Workspace;
+using RT_Workspace;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
-using RT_Schematic = Melnotro.Rt_Schematic;
+using RT_Schematic = Rt_Schematic;
 using RT_Classes = Melnotro.Rt_Classes;
 using RT_Core = Melnotro.Rt_Core;
 using Melnotro.Dxp.Utils;
 using Melnotro.CommonNames;
 using Melnotro.Edp.Utils;
 using NLog;
-using Melnotro.RT_ProductFeatureInterfaces;
+using ISystemFeatures = RT_ProductFeatureInterfaces.ISystemFeatures;
 using Rt_Core;
 using Melnotro.Dxp.Classes;
 
@@ -37,7 +37,7 @@ namespace Melnotro.Sch.Base.Utils
 		/// </summary>
 		private static readonly Dictionary<string, TErrorKind> ErrorKindForString = new Dictionary<string, TErrorKind>();
 		private static readonly Dictionary<string, TConnectionCode> ConnectionCodeForShortString = new Dictionary<string, TConnectionCode>();
-		private static readonly Dictionary<string, Melnotro.Pcbtypes.TRuleKind> RuleKindForString = new Dictionary<string, Melnotro.Pcbtypes.TRuleKind>();
+		private static readonly Dictionary<string, RT_PCB.TRuleKind> RuleKindForString = new Dictionary<string, RT_PCB.TRuleKind>();
 
 		/// <summary>
 		/// Built once when the type is first used. Callers share this array, so writing into it
@@ -512,7 +512,7 @@ namespace Melnotro.Sch.Base.Utils
 			return ConnectionCodeForShortString.TryGetValue(connectionCodeShortString, out connectionCode);
 		}
 
-		public static bool TryGetRuleKind(string ruleKindString, out Melnotro.Pcbtypes.TRuleKind ruleKind)
+		public static bool TryGetRuleKind(string ruleKindString, out RT_PCB.TRuleKind ruleKind)
 		{
 			// Throws ArgumentNullException for a null key; an unknown string returns false with
 			// the default rule kind.

@@ -19,5 +19,10 @@ namespace Melnotro.Sch.Base.Utils
     /// Only if on main thread
     /// </summary>
     OnlyIfOnMainThread,
+
+    /// <summary>
+    /// On the calling (background) thread
+    /// </summary>
+    OnBackgroundThread = OnCallingThread,
   }
 }

@@ -5,7 +5,7 @@ namespace Melnotro.Sch.Base.Utils
 {
     public static class ListUtils
     {
-        public static IEnumerable<T> GetObjects<T>(int count, Func<int, T> getterFunc)
+        public static IEnumerable<T> GetObjects<T>(this int count, Func<int, T> getterFunc)
         {
             for (int i = 0; i < count; ++i)
             {                
@@ -17,7 +17,7 @@ namespace Melnotro.Sch.Base.Utils
         /// Each item is released as soon as the caller moves to the next one or stops iterating.
         /// Callers must not keep items beyond that point.
         /// </summary>
-        public static IEnumerable<T> GetObjectsRelease<T>(int count, Func<int, T> getterFunc, object owner)
+        public static IEnumerable<T> GetObjectsRelease<T>(this int count, Func<int, T> getterFunc, object owner)
         {
             for (int i = 0; i < count; ++i)
             {

@@ -14,7 +14,7 @@ namespace Melnotro.Controls.Grid
     public class ExGridControl : DevExpress.XtraGrid.GridControl, IMelnotroCustomControl
     {
         private System.ComponentModel.IContainer components = null;
-        private GridView gridView1;
+        private DevExpress.XtraGrid.Views.Grid.GridView gridView1;
 
         public ExGridControl()
         {

@@ -14,7 +14,7 @@ namespace Melnotro.Controls.Grid
     /// </summary>
     class ExGridViewInfo : GridViewInfo
     {
-        public ExGridViewInfo(GridView view) : base(view)
+        public ExGridViewInfo(DevExpress.XtraGrid.Views.Grid.GridView view) : base(view)
         { }
 
         protected override void CalcColumnInfoState(GridColumnInfoArgs ci)

@@ -41,6 +41,14 @@ namespace IntegratedLibrary
             }
         }
 
+        /// <summary>
+        /// The integrated library server's factory of place objects; null without that server.
+        /// </summary>
+        public static ILibraryDocumentFactory DocumentFactory
+        {
+            get { return IntegratedLibraryServer as ILibraryDocumentFactory; }
+        }
+
         private static ILibraryServer GetIntegratedLibraryServer()
         {
             if (DXP.GlobalVars.Client == null)

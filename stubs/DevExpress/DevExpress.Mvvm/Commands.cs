@@ -49,7 +49,7 @@ namespace DevExpress.Mvvm
         }
     }
 
-    public class DelegateCommand<T> : CommandBase<T>
+    public class DelegateCommand<T> : CommandBase<T>, ICommand<T>
     {
         private readonly Action<T> execute;
 

@@ -17,6 +17,12 @@ namespace DevExpress.Mvvm
 
         protected void RaisePropertyChanged<T>(Expression<Func<T>> expression) => RaisePropertyChanged(GetPropertyName(expression));
 
+        protected void RaisePropertiesChanged(params string[] propertyNames)
+        {
+            foreach (var name in propertyNames)
+                RaisePropertyChanged(name);
+        }
+
         protected bool SetProperty<T>(ref T storage, T value, Expression<Func<T>> expression)
             => SetProperty(ref storage, value, GetPropertyName(expression));
 

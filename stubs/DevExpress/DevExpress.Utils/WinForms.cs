@@ -9,11 +9,6 @@ namespace DevExpress.XtraEditors
     }
 }
 
-namespace DevExpress.XtraEditors.Controls
-{
-    internal class NsPlaceholder { }
-}
-
 namespace DevExpress.LookAndFeel
 {
     public class UserLookAndFeel
@@ -21,10 +16,28 @@ namespace DevExpress.LookAndFeel
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
 
         public bool UseWindowsXPTheme { get; set; }
+        public bool UseDefaultLookAndFeel { get; set; } = true;
+        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
+        public string SkinName { get; set; } = string.Empty;
+
+        /// <summary>Switches to the named skin.</summary>
+        public void SetSkinStyle(string skinName)
+        {
+            Style = LookAndFeelStyle.Skin;
+            SkinName = skinName;
+            UseWindowsXPTheme = false;
+        }
 
         public event EventHandler StyleChanged;
 
         internal void RaiseStyleChanged() => StyleChanged?.Invoke(this, EventArgs.Empty);
+    }
+
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+
+    public interface ISupportLookAndFeel
+    {
+        UserLookAndFeel LookAndFeel { get; }
     }
 
     public static class LookAndFeelHelper
@@ -36,10 +49,12 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.Skins
 {
-    public static class SkinManager
+    public partial class SkinManager
     {
         public static bool AllowFormSkins { get; private set; }
 
         public static void EnableFormSkins() => AllowFormSkins = true;
+
+        public static void DisableFormSkins() => AllowFormSkins = false;
     }
 }

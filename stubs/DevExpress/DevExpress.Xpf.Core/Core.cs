@@ -25,7 +25,7 @@ namespace DevExpress.Xpf.Core.Native
         }
 
         /// <summary>Depth-first search of the visual tree below <paramref name="element"/>.</summary>
-        public static T FindElementByType<T>(FrameworkElement element) where T : FrameworkElement
+        public static T FindElementByType<T>(this FrameworkElement element) where T : FrameworkElement
         {
             if (element is T self) return self;
             int count = VisualTreeHelper.GetChildrenCount(element);

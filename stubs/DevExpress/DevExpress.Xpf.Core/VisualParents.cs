@@ -15,5 +15,11 @@ namespace DevExpress.Xpf.Core.Native
                 yield return current;
             }
         }
+
+        /// <summary>The visual parents up to the root, after the element itself when includeStartNode.</summary>
+        public static IEnumerable<DependencyObject> VisualParents(this DependencyObject element, bool includeStartNode)
+        {
+            return includeStartNode ? element.VisualParents() : System.Linq.Enumerable.Skip(element.VisualParents(), 1);
+        }
     }
 }

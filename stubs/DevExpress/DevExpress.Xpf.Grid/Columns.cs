@@ -108,10 +108,38 @@ namespace DevExpress.Xpf.Grid
 
     public class GridColumn : GridColumnBase
     {
+        /// <summary>How many rows best fit measures (-1: all, 0: the header only).</summary>
+        public int BestFitMaxRowCount { get; set; } = -1;
+
+        /// <summary>Whether a drag of this one column (to reorder or group) may begin.</summary>
+        protected virtual bool CanStartDragSingleColumn => true;
     }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>
     {
+        private int updateCount;
+        private bool changedWhileUpdating;
+
+        /// <summary>Holds back change notifications until the matching EndUpdate, which then tells one reset.</summary>
+        public void BeginUpdate() => updateCount++;
+
+        public void EndUpdate()
+        {
+            if (updateCount == 0 || --updateCount > 0 || !changedWhileUpdating) return;
+            changedWhileUpdating = false;
+            OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+        }
+
+        protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            if (updateCount > 0)
+            {
+                changedWhileUpdating = true;
+                return;
+            }
+            base.OnCollectionChanged(e);
+        }
+
         /// <summary>Replaces the contents with <paramref name="columns"/>.</summary>
         public void Assign(IEnumerable<GridColumn> columns)
         {

@@ -20,6 +20,7 @@ namespace DevExpress.Xpf.Grid
     public delegate void GridRowValidationEventHandler(object sender, GridRowValidationEventArgs e);
     public delegate void ShowingEditorEventHandler(object sender, ShowingEditorEventArgs e);
     public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
+    public delegate void GridMenuEventHandler(object sender, GridMenuEventArgs e);
     public delegate void RowEventHandler(object sender, RowEventArgs e);
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
     public delegate void RowFilterEventHandler(object sender, RowFilterEventArgs e);

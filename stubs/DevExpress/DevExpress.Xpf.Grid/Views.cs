@@ -59,6 +59,15 @@ namespace DevExpress.Xpf.Grid
 
         public void ShowEditor() => ShowEditor(false);
 
+        /// <summary>A click on a column header sorts by that column, toggling its order; with Shift the other columns keep their sorting.</summary>
+        protected virtual void OnColumnHeaderClick(ColumnBase column, bool isShift, bool isCtrl)
+        {
+            var order = column.SortOrder == DevExpress.Data.ColumnSortOrder.Ascending ? DevExpress.Data.ColumnSortOrder.Descending : DevExpress.Data.ColumnSortOrder.Ascending;
+            if (!isShift)
+                foreach (var other in VisibleColumns) other.SortOrder = DevExpress.Data.ColumnSortOrder.None;
+            column.SortOrder = order;
+        }
+
         /// <summary>Opens an editor for the focused cell, made from the column's edit settings.</summary>
         public void ShowEditor(bool selectAll)
         {
@@ -107,6 +116,25 @@ namespace DevExpress.Xpf.Grid
             HiddenEditor?.Invoke(this, new EditorEventArgs(this, FocusedRowHandle, DataControl?.CurrentColumn, editor));
         }
 
+        /// <summary>The element showing the cell of the row and column: below the row's element, the one whose data is that column's cell.</summary>
+        public FrameworkElement GetCellElementByRowHandleAndColumn(int rowHandle, ColumnBase column)
+        {
+            var row = (this as GridViewBase)?.GetRowElementByRowHandle(rowHandle);
+            return row == null ? null : FindCellElement(row, column);
+        }
+
+        private static FrameworkElement FindCellElement(DependencyObject parent, ColumnBase column)
+        {
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+                if (child is FrameworkElement element && element.DataContext is GridCellData cell && cell.Column == column) return element;
+                var found = FindCellElement(child, column);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
         /// <summary>The handle of the row whose element is under the mouse.</summary>
         public int GetRowHandleByMouseEventArgs(MouseEventArgs e)
         {
@@ -151,6 +179,14 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The element showing the row, found among elements whose data is that row.</summary>
         public FrameworkElement GetRowElementByRowHandle(int rowHandle)
             => FindRowElement(this, rowHandle);
+
+        /// <summary>The menus the view shows (column header, cells...) are announced here so they can be changed.</summary>
+        public event GridMenuEventHandler ShowGridMenu;
+
+        protected virtual void OnShowGridMenu(GridMenuEventArgs e) => ShowGridMenu?.Invoke(this, e);
+
+        /// <summary>The columns the rows are grouped by, in grouping order.</summary>
+        public IList<GridColumn> GroupedColumns => Grid?.AllColumns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList() ?? new List<GridColumn>();
 
         protected override bool RaiseValidateCell(GridCellValidationEventArgs e)
         {
@@ -204,7 +240,14 @@ namespace DevExpress.Xpf.Grid
     {
         private readonly List<GridCell> selectedCells = new List<GridCell>();
 
+        public static readonly DependencyProperty RowMinHeightProperty = DependencyProperty.Register("RowMinHeight", typeof(double), typeof(TableView), new PropertyMetadata(double.NaN));
+
         public TableView() { }
+
+        public double RowMinHeight { get => (double)GetValue(RowMinHeightProperty); set => SetValue(RowMinHeightProperty, value); }
+
+        /// <summary>Sizes the column to its content.</summary>
+        public void BestFitColumn(ColumnBase column) => column.Width = double.NaN;
 
         /// <summary>Creates a detail view for a master row.</summary>
         public TableView(MasterNodeContainer masterRootNode, MasterRowsContainer masterRootDataItem, DataControlDetailDescriptor detailDescriptor)
@@ -221,6 +264,9 @@ namespace DevExpress.Xpf.Grid
         public new IList<GridColumn> VisibleColumns => base.VisibleColumns.OfType<GridColumn>().ToList();
 
         public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo(this, d);
+
+        /// <summary>Hit information for the element of the view under a point of the view.</summary>
+        public TableViewHitInfo CalcHitInfo(Point point) => new TableViewHitInfo(this, System.Windows.Media.VisualTreeHelper.HitTest(this, point)?.VisualHit);
 
         protected virtual DataViewBehavior CreateViewBehavior() => new GridTableViewBehavior(this);
 
@@ -263,6 +309,9 @@ namespace DevExpress.Xpf.Grid
         public int BestFitMaxRowCount { get; set; } = -1;
 
         public event TreeListNodeAllowEventHandler NodeExpanding;
+
+        /// <summary>Raised when the user starts sorting by a column.</summary>
+        public event RoutedEventHandler StartSorting;
 
         public TreeListViewHitInfo CalcHitInfo(DependencyObject d) => new TreeListViewHitInfo(this, d);
 

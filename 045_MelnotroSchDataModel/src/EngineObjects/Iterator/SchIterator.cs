@@ -12,7 +12,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Iterator
 	/// Collects matching objects into a list first and then enumerates that list; every new
 	/// enumeration rebuilds it.
 	/// </summary>
-	public class SchIterator : 
+	public partial class SchIterator : 
 		IEnumerable<SchBasicContainer>, 
 		ISchDataObjectFilter,
 		ISchDataObjectProcessor,

@@ -145,11 +145,11 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
                 ushort generalField = graphicalObject.GetState_GeneralField();
                 if (generalField == 0)
                 {
-                    graphicalObject.SetState_Disabled(disabled: true);
+                    graphicalObject.SetState_Disabled(true);
                 }
                 else if (generalField == 1)
                 {
-                    graphicalObject.SetState_Disabled(disabled: false);
+                    graphicalObject.SetState_Disabled(false);
                 }
             }
         }
@@ -175,7 +175,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
 
                 foreach (IGraphicalObject objectCurrent in schIterator.GetObjects<IGraphicalObject>())
                 {
-                    objectCurrent.SetState_Selection(selection: false);
+                    objectCurrent.SetState_Selection(false);
                 }
             }
             finally
@@ -192,7 +192,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         {
             foreach (IGraphicalObject graphicalObject in SchIterator.GetObjects<IGraphicalObject>(document.DataObject, TLookupDepth.eLookDepthChild, RtSchematicExt.SpatialObjectsSet))
             {
-                graphicalObject.SetState_Disabled(disabled: false);
+                graphicalObject.SetState_Disabled(false);
             }
         }
 

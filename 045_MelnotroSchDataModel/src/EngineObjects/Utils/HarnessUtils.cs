@@ -1,6 +1,7 @@
 using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.DataModel.Utils;
 using RT_Workspace;
+using SCHInterfaces;
 
 namespace Melnotro.Sch.DataModel.EngineObjects.Utils
 {

@@ -95,7 +95,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             stream.Write(classBytes, 0, classBytes.Length);
         }
 
-        public static string ImageFormatToMime(ImageFormat format)
+        public static string ImageFormatToMime(this ImageFormat format)
         {
             var guid = format.Guid;
             foreach (var imageCodecInfo in ImageCodecInfo.GetImageDecoders())
@@ -127,7 +127,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         /// Reverses ExportImage: the BMP preview is decoded first, and its re-encoded length is
         /// used to find where the tag starts.
         /// </summary>
-        public static void ImportImage(byte[] data, out Image image, out SvgDocument svgDoc, out byte[] emfRawData, out string error)
+        public static void ImportImage(this byte[] data, out Image image, out SvgDocument svgDoc, out byte[] emfRawData, out string error)
         {
             svgDoc = null;
             emfRawData = null;

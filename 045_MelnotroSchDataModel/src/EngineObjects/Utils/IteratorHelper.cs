@@ -16,7 +16,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
       return hashSet;
     }
 
-    public static HashSet<TObjectId> SpatialObjectsExcept(TObjectId[] objectIds)
+    public static HashSet<TObjectId> SpatialObjectsExcept(params TObjectId[] objectIds)
     {
       // Copies the shared spatial set, so the result can be changed without altering
       // RtSchematicExt.SpatialObjectsSet.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Melnotro.Sch.DataModel.EngineObjects.Utils
 {
-    public static class ParameterUtils
+    public static partial class ParameterUtils
     {
         /// <summary>
         /// Parses "name=value|name=value" into a case-insensitive dictionary. Pairs without '=' are
@@ -63,7 +63,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             return value.Replace("[]", "|").Replace("{}", "=");
         }
 
-        public static bool Process(Dictionary<string, string> values, string propName)
+        public static bool Process(this Dictionary<string, string> values, string propName)
         {
             return values.ContainsKey(propName);
         }
@@ -72,7 +72,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         /// "true" or "false" in any case sets that value. Any other value present toggles the
         /// current value read through getAction. Returns whether the key existed.
         /// </summary>
-        public static bool Process(Dictionary<string, string> values, string propName, Action<bool> setAction, Func<bool> getAction)
+        public static bool Process(this Dictionary<string, string> values, string propName, Action<bool> setAction, Func<bool> getAction)
         {
             if (values.TryGetValue(propName, out string value))
             {
@@ -95,7 +95,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             return false;
         }
 
-        public static bool Process(Dictionary<string, string> values, string propName, Action<string> action)
+        public static bool Process(this Dictionary<string, string> values, string propName, Action<string> action)
         {
             if (values.TryGetValue(propName, out string value))
             {
@@ -110,7 +110,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         /// A present but unparsable value leaves the action uncalled and returns false, the same as
         /// a missing key.
         /// </summary>
-        public static bool Process(Dictionary<string, string> values, string propName, Action<int> action)
+        public static bool Process(this Dictionary<string, string> values, string propName, Action<int> action)
         {
             if (values.TryGetValue(propName, out string value) &&
                 int.TryParse(value, out int intValue))
@@ -122,7 +122,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             return false;
         }
 
-        public static bool Process(Dictionary<string, string> values, string propName, Action<uint> action)
+        public static bool Process(this Dictionary<string, string> values, string propName, Action<uint> action)
         {
             if (values.TryGetValue(propName, out string value) &&
                 uint.TryParse(value, out uint uintValue))
@@ -134,7 +134,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             return false;
         }
 
-        public static bool Process(Dictionary<string, string> values, string propName, Action<double> action)
+        public static bool Process(this Dictionary<string, string> values, string propName, Action<double> action)
         {
             if (values.TryGetValue(propName, out string value) &&
                 double.TryParse(value, out double doubleValue))
@@ -162,7 +162,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             return false;
         }
 
-        public static void Process(Dictionary<string, string> values, string propName, out string value, string defaultValue)
+        public static void Process(this Dictionary<string, string> values, string propName, out string value, string defaultValue)
         {
             if (!values.TryGetValue(propName, out value))
             {
@@ -170,7 +170,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             }
         }
 
-        public static void Process(Dictionary<string, string> values, string propName, out int value, int defaultValue)
+        public static void Process(this Dictionary<string, string> values, string propName, out int value, int defaultValue)
         {
             if (!values.TryGetValue(propName, out string stringValue) ||
                 !int.TryParse(stringValue, out value))
@@ -183,7 +183,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         /// When the key is present, any value other than "true" yields false, even if the default
         /// is true.
         /// </summary>
-        public static void Process(Dictionary<string, string> values, string propName, out bool value, bool defaultValue)
+        public static void Process(this Dictionary<string, string> values, string propName, out bool value, bool defaultValue)
         {
             value = defaultValue;
             if (values.TryGetValue(propName, out var stringValue))
@@ -195,7 +195,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
         /// <summary>
         /// Each missing or unparsable side defaults to 0.
         /// </summary>
-        public static void Process(Dictionary<string, string> values, string propNameLeft, string propNameTop,
+        public static void Process(this Dictionary<string, string> values, string propNameLeft, string propNameTop,
             string propNameRight, string propNameBottom, out Basic.TCoordRect value)
         {
             Process(values, propNameLeft, out int left, 0);

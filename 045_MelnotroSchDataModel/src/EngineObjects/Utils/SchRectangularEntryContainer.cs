@@ -12,6 +12,7 @@ using Rt_Schematic;
 using rt_basic;
 using RT_Workspace;
 using SCHInterfaces;
+using TSize = Rt_Schematic.TSize;
 // ReSharper disable ArrangeStaticMemberQualifier
 
 namespace Melnotro.Sch.DataModel.EngineObjects.Utils
@@ -45,7 +46,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             // succeeds, and the result is true if any of them applied.
             return base.SetFromParameters(parameters) |
                    ParameterUtils.Process(parameters, "XSize", SetState_XSize) |
-                   ParameterUtils.Process(parameters, "YSize", SetState_YSize) | ParameterUtils.Process(parameters,
+                   ParameterUtils.Process(parameters, "YSize", SetState_YSize) | ParameterUtils.Process<int>(parameters,
                        "LineWidth", v => { DataObject.SetLineWidth((TSize) v); }) |
                    ParameterUtils.Process(parameters, "AreaColor", SetState_AreaColor);
         }

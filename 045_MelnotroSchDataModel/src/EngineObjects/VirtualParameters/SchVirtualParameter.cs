@@ -5,6 +5,7 @@ using Melnotro.Sch.DataModel.Preferences;
 using rt_basic;
 using Rt_Schematic;
 using System.Collections.Generic;
+using TSize = Rt_Schematic.TSize;
 
 namespace Melnotro.Sch.DataModel.EngineObjects.VirtualParameters
 {

@@ -59,7 +59,7 @@ namespace Melnotro.Sch.DataModel.ImportExport.Types
 
         public string GetPartName(int argPartNumber)
         {
-            return ImportExport.SchDataUtils.BuildPartName(argPartNumber, multiPartNamingMethod);
+            return SchDataUtils.BuildPartName(argPartNumber, multiPartNamingMethod);
         }
 
         public string GetState_AliasName()

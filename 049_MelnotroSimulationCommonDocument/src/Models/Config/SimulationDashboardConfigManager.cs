@@ -1,5 +1,4 @@
 using System.Linq;
-using Melnotro.DXP.Common;
 using Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings;
 using Melnotro.Simulation.Common.DocumentViews.Models.Config.Xml;
 using Melnotro.Simulation.Common.DocumentViews.Models.Profiles;
@@ -8,7 +7,6 @@ using Melnotro.Simulation.Common.DocumentViews.Repositories;
 using Melnotro.Simulation.Common.DocumentViews.ViewModels;
 using Melnotro.Simulation.Common.DocumentViews.ViewModels.Analysis;
 using SCHInterfaces;
-using DXP = Melnotro.DXP.Client.Interfaces;
 
 namespace Melnotro.Simulation.Common.DocumentViews.Models.Config
 {

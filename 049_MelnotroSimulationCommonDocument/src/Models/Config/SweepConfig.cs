@@ -277,7 +277,7 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Config
 
         switch (tolerance.Type)
         {
-          case TolerranceType.Resistor:
+          case ToleranceParameterType.Resistors:
             Utils.GetOrSetParam(ref config, "MonteCarlo_ResistorTolerance", tolerance.Value.ToString(), x =>
             {
               int value;

@@ -9,6 +9,8 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Results
     OperationPoint,
     DCSweep,
     Transient,
-    ACSweep
+    ACSweep,
+    // Name the callers use for "no result yet".
+    Unknown = None
   }
 }

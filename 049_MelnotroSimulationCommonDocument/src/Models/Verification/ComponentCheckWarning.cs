@@ -30,5 +30,8 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Verification
         public string Designator { get; }
 
         public string Comment { get; }
+
+        /// <summary>The group the warning is listed under: its check.</summary>
+        public ComponentCheckType WarningGroup => CheckType;
     }
 }

@@ -4,6 +4,8 @@ using RT_Workspace;
 using SCHInterfaces;
 using System.Collections.Generic;
 using RT_ClientServerInterface;
+using Consts = RT_Workspace.Consts;
+using TErrorLevel = RT_ClientServerInterface.TErrorLevel;
 
 namespace Melnotro.Simulation.Common.DocumentViews.Models.Verification
 {

@@ -4,6 +4,7 @@ using Melnotro.Simulation.Common.DocumentViews.Helpers;
 using Melnotro.Simulation.Common.DocumentViews.Models;
 using Melnotro.Simulation.Common.DocumentViews.Models.Analysis;
 using Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings;
+using Melnotro.Simulation.Common.DocumentViews.Models.Results;
 using Melnotro.Simulation.Common.DocumentViews.Repositories;
 using Melnotro.Simulation.Common.DocumentViews.Views.Analysis;
 

@@ -5,6 +5,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils.BoundingRectangle
     using RT_SchDataModel;
     using Rt_Schematic;
     using SCHInterfaces;
+    using Consts = Rt_Schematic.Consts;
 
     /// <summary>
     /// Leaves out all complex text kinds as well as designator-flagged children.

@@ -4,6 +4,7 @@ using Melnotro.Sch.DataModel.EngineObjects.Iterator;
 using RT_ClientServerInterface;
 using RT_Workspace;
 using SCHInterfaces;
+using RT_SchDataModel;
 
 namespace Melnotro.Sch.DataModel.EngineObjects.Utils.Highlighter
 {

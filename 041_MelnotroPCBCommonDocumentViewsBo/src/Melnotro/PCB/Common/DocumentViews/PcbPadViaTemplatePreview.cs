@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using Melnotro.Dxp.Classes.Wpf;
-using Base.PcbDotNetHelpers;
+using static Base.PcbDotNetHelpers;
 using DevExpress.Mvvm.Native;
 using GraphicalInterface;
 using PCBInterfaces;

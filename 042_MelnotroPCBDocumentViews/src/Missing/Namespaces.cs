@@ -1,0 +1,23 @@
+// Namespaces the first commit imports but whose types are not in it; nothing from them is used.
+namespace RT_PCBInterface { internal class NsPlaceholder { } }
+namespace RT_ServerSCHEngineInterface { internal class NsPlaceholder { } }
+namespace RT_ServerPanelInterface { internal class NsPlaceholder { } }
+namespace RT_PCB_ObjectModelInterface { internal class NsPlaceholder { } }
+namespace RT_PCBRules_And_Violations_Panel_ServerInterface { internal class NsPlaceholder { } }
+namespace RT_PCBRuleAndConstraintsEditorInterface { internal class NsPlaceholder { } }
+namespace RT_PCBRuleAndConstraintEditorInterface { internal class NsPlaceholder { } }
+namespace RT_MSO_CDB_ITEMS { internal class NsPlaceholder { } }
+namespace RT_EDIFU_EDIFU_ServerOperationsInterface { internal class NsPlaceholder { } }
+namespace RT_Document { internal class NsPlaceholder { } }
+namespace RT_DXP_DXP_ServerOperationsInterface { internal class NsPlaceholder { } }
+namespace CommonClientServerPanelInterfaces { internal class NsPlaceholder { } }
+namespace BD_Panel_ServerPanelEntryInterface { internal class NsPlaceholder { } }
+namespace RT_MSO_I2_I2_ItemCollectionInterface { internal class NsPlaceholder { } }
+namespace RT_Common { internal class NsPlaceholder { } }
+namespace Pcb { internal class NsPlaceholder { } }
+namespace Melnotro.PCB.DrcRule.Rules { internal class NsPlaceholder { } }
+namespace Melnotro.PcbKernel.DrcRule { internal class NsPlaceholder { } }
+namespace Melnotro.PcbKernel.DrcRule.Violation { internal class NsPlaceholder { } }
+namespace Melnotro.PCB.DrcEngine { internal class NsPlaceholder { } }
+namespace Melnotro.PCB.DocumentViews.Migrator { internal class NsPlaceholder { } }
+namespace Melnotro.PCB.BoardRenderModel { internal class NsPlaceholder { } }

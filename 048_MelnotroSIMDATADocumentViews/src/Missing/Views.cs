@@ -1,0 +1,8 @@
+// Stand-in: the XAML view of the sim data panel is not among the parts; this plain panel takes
+// its place (the view model is its DataContext).
+namespace Melnotro.SimData.DocumentViews.Views
+{
+    public class SimDataPanelView : System.Windows.Controls.UserControl
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+
+namespace Melnotro.Sch.Interfaces.Core
+{
+    /// <summary>
+    /// The schematic engine's main (UI) thread context.
+    /// </summary>
+    public interface ISynchronizationContext
+    {
+        TaskScheduler SyncContext { get; }
+
+        bool Init();
+
+        bool IsMainThread();
+    }
+}
