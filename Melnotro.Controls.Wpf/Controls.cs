@@ -19,6 +19,10 @@ namespace Melnotro.Controls.Wpf
 
     public class TreeView : System.Windows.Controls.TreeView
     {
+        /// <summary>The framework tree's non-public IsSelectionChangeActive flag; null where the framework has none.</summary>
+        public static readonly System.Reflection.PropertyInfo IsSelectionChangeActiveProperty =
+            typeof(System.Windows.Controls.TreeView).GetProperty("IsSelectionChangeActive", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
         /// <summary>The tree item showing the data item, searched through the expanded levels.</summary>
         public System.Windows.Controls.TreeViewItem ContainerFromItem(object item)
         {

@@ -20,6 +20,14 @@ namespace Melnotro.Controls.Wpf
                 : System.Windows.MessageBox.Show(text ?? string.Empty, caption ?? string.Empty, button, image, defaultResult);
         }
 
+        /// <summary>A message box owned by a host (Win32) window.</summary>
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage image,
+            MessageBoxResult defaultResult, System.IntPtr ownerHandle)
+        {
+            var owner = ownerHandle == System.IntPtr.Zero ? null : System.Windows.Interop.HwndSource.FromHwnd(ownerHandle)?.RootVisual as System.Windows.Window;
+            return Show(text, caption, button, image, defaultResult, owner);
+        }
+
         public static void ShowError(string text, string caption) => Show(text, caption, MessageBoxButton.OK, MessageBoxImage.Error);
 
         public static void ShowWarning(string text, string caption) => Show(text, caption, MessageBoxButton.OK, MessageBoxImage.Warning);

@@ -36,6 +36,8 @@ namespace Melnotro.Controls.Wpf
 
         public event EventHandler<ItemPropertyChangedEventArgs<T>> ItemChanged;
 
+        public bool IsNotEmpty => Count > 0;
+
         public void SortBy<TKey>(Func<T, TKey> keySelector)
         {
             var sorted = this.OrderBy(keySelector).ToList();

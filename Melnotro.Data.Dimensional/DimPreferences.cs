@@ -267,7 +267,12 @@ namespace Melnotro.Data.Dimensional
             new DimPreferences { System = system, AutoUnitSelection = true, AutoPrecision = new DimUnitAutoPrecision(), Profile = profile ?? DimProfile.Physical };
 
         /// <summary>Values keep their own unit and are rounded by automatic precision.</summary>
-        public static DimPreferences CreateAsIsUnitAutoPrecisionPreferences() =>
-            new DimPreferences { AutoPrecision = new DimUnitAutoPrecision() };
+        public static DimPreferences CreateAsIsUnitAutoPrecisionPreferences(UnitSystem? system = null, DimProfile? profile = null)
+        {
+            var preferences = new DimPreferences { System = system, AutoPrecision = new DimUnitAutoPrecision() };
+            if (profile != null)
+                preferences.Profile = profile.Value;
+            return preferences;
+        }
     }
 }

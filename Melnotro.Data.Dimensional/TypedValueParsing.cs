@@ -115,3 +115,14 @@ namespace Melnotro.Data.Dimensional
                 ? (DielectricStrengthValue)result : throw new FormatException($"'{text}' is not a valid {nameof(DielectricStrengthValue)}.");
     }
 }
+
+namespace Melnotro.Data.Dimensional
+{
+    public partial struct MassOunceValue
+    {
+        /// <summary>A mass; text without a unit is in ounces.</summary>
+        public static MassOunceValue Parse(string text) =>
+            DimValue.TryParse(text, null, null, ((DimUnitId)DefaultUnit).Dimension, DefaultUnit, out var result)
+                ? (MassOunceValue)(MassValue)result : throw new FormatException($"'{text}' is not a valid {nameof(MassOunceValue)}.");
+    }
+}

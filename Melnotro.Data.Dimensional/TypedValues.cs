@@ -965,7 +965,7 @@ namespace Melnotro.Data.Dimensional
 
     /// <summary>A value fixed to one unit; it converts to and from <see cref="MassValue"/>.</summary>
     [Serializable]
-    public struct MassOunceValue : IDimValue
+    public partial struct MassOunceValue : IDimValue
     {
         public static readonly MassUnit DefaultUnit = MassUnit.Ounce;
         public static readonly MassOunceValue Zero = new MassOunceValue(0d, DefaultUnit);

@@ -119,6 +119,14 @@ namespace Melnotro.Sdk.DxpAppServer
         /// <summary>The project's preview file; an empty name gives its first one.</summary>
         public Contracts.ProjectService.Entities.ProjectFile GetWIPPreviewFile(string projectGuid, string fileName)
             => Call<Contracts.ProjectService.Entities.ProjectFile>("Projects.GetPreviewFile", new { ProjectGuid = projectGuid, FileName = fileName });
+
+        /// <summary>The project's working files at a version-control revision, as a zip archive.</summary>
+        public async Task<System.IO.Stream> DownloadWorkingFilesForRevisionAsync(string projectGuid, string vcsRevision)
+            => new System.IO.MemoryStream(await CallAsync<byte[]>("Projects.DownloadWorkingFiles", new { ProjectGuid = projectGuid, VcsRevision = vcsRevision }).ConfigureAwait(false));
+
+        /// <summary>The files of a project release (a project item revision), as a zip archive.</summary>
+        public async Task<System.IO.Stream> DownloadProjectReleaseAsync(string revisionGuid)
+            => new System.IO.MemoryStream(await CallAsync<byte[]>("Projects.DownloadRelease", new { RevisionGuid = revisionGuid }).ConfigureAwait(false));
     }
 
     public class ProjectsClientSM : ProjectsClient

@@ -95,7 +95,8 @@ namespace Melnotro.Sdk.DxpAppServer
 
         private async Task<string> SendAsync(string operation, object args, CancellationToken cancellationToken)
         {
-            var url = ServiceURL.ToString().TrimEnd('/') + "/" + operation;
+            // A query of the service address (e.g. "?cls=soap") stays after the operation.
+            var url = ServiceURL.GetLeftPart(UriPartial.Path).TrimEnd('/') + "/" + operation + ServiceURL.Query;
             using (var request = new HttpRequestMessage(HttpMethod.Post, url))
             {
                 request.Content = new StringContent(JsonConvert.SerializeObject(args ?? new object(), JsonSettings), Encoding.UTF8, "application/json");

@@ -13,6 +13,17 @@ namespace DXP
         public static IDXPMelnotroPortal GetDXPMelnotroPortal(RT_ClientServerInterface.IClient client) => client?.GetDXPMelnotroPortal();
 
         public static IServerWindowKind GetWindowKindByName(RT_ClientServerInterface.IClient client, string documentKind) => client?.GetWindowKindByName(documentKind);
+
+        public static IServerModule GetServerModuleByName(RT_ClientServerInterface.IClient client, string name) => client?.GetServerModuleByName(name);
+
+        public static IDXPWorkSpace GetDXPWorkspace(RT_ClientServerInterface.IClient client) => client?.GetDXPWorkspace();
+
+        public static RT_ClientServerInterface.IClientAPI_Interface GetClientAPI(RT_ClientServerInterface.IClient client) => client?.GetClientAPI();
+    }
+
+    public static class IClientAPI_InterfaceHelper
+    {
+        public static RT_LoggerInterfaces.ILogManager GetLogManager(RT_ClientServerInterface.IClientAPI_Interface clientApi) => clientApi?.GetLogManager();
     }
 
     public static class IOptionsManagerHelper

@@ -73,7 +73,7 @@ namespace Melnotro.ActiveBOM.Server
             var modifiers = Keyboard.Modifiers;
             // Only Ctrl or Alt chords and F1–F12 go to the host; plain typing stays in the WPF
             // view. The key counts as handled only if the host processed it.
-            if ((modifiers & ModifierKeys.Control) == ModifierKeys.Control || (modifiers & ModifierKeys.Alt) == ModifierKeys.Alt
+            if ((modifiers & System.Windows.Input.ModifierKeys.Control) == System.Windows.Input.ModifierKeys.Control || (modifiers & System.Windows.Input.ModifierKeys.Alt) == System.Windows.Input.ModifierKeys.Alt
                 || e.Key >= Key.F1 && e.Key <= Key.F12)
             {
                 var vk = Convert.ToUInt16(KeyInterop.VirtualKeyFromKey(e.Key));

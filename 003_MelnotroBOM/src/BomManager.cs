@@ -529,6 +529,9 @@ namespace Melnotro.BOM
                 {
                     yield return GroupTransform.Parameters(Options.GroupParameters.CheckParameterNames);
                 }
+
+                // 3. the definitions of the parameters the lines have (the columns of the exports)
+                yield return ParameterDefinitionsTransform.Default;
             }
         }
 

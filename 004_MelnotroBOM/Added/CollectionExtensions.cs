@@ -20,6 +20,15 @@ namespace Melnotro.BOM
             return true;
         }
 
+        /// <summary>The index of the first item that matches, or -1.</summary>
+        public static int FindIndex<T>(this IList<T> list, System.Func<T, bool> match)
+        {
+            for (var i = 0; i < list.Count; i++)
+                if (match(list[i]))
+                    return i;
+            return -1;
+        }
+
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items.ToList())

@@ -4,12 +4,27 @@ using System.Linq.Expressions;
 
 namespace Melnotro.BOM
 {
+    public static class EnumExtensions
+    {
+        /// <summary>The values of the enumeration but its default (zero) one.</summary>
+        public static IEnumerable<T> GetValuesExceptDefault<T>() where T : struct
+        {
+            return System.Linq.Enumerable.Where(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Cast<T>(Enum.GetValues(typeof(T)))), v => !EqualityComparer<T>.Default.Equals(v, default(T)));
+        }
+    }
+
     public static class CommonExtensions
     {
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (var item in items)
                 action(item);
+        }
+
+        /// <summary>The value, or the alternative when the value is such as the predicate tells.</summary>
+        public static T OrIf<T>(this T value, Func<T, bool> predicate, T alternative)
+        {
+            return predicate(value) ? alternative : value;
         }
 
         public static bool IsDigitOrDot(this char c)

@@ -15,5 +15,26 @@ namespace Melnotro.BOM
                 return;
             ExceptionDispatchInfo.Capture(error).Throw();
         }
+
+        /// <summary>Rethrows the error, keeping its stack trace.</summary>
+        public static void Throw(this Exception error)
+        {
+            ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// The task, with its error given to the handler: one the handler handles (returns true
+        /// for) ends there, any other is rethrown.
+        /// </summary>
+        public static async System.Threading.Tasks.Task OnException(this System.Threading.Tasks.Task task, Func<Exception, bool> handler)
+        {
+            try
+            {
+                await task.ConfigureAwait(true);
+            }
+            catch (Exception error) when (!(error is OperationCanceledException) && handler(error))
+            {
+            }
+        }
     }
 }

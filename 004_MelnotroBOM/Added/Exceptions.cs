@@ -18,6 +18,32 @@ namespace Melnotro.BOM
     public class SupplierPartNotFoundException : SupplyChainException
     {
         public SupplierPartNotFoundException(string message) : base(message) { }
+        public SupplierPartNotFoundException(string supplierName, string supplierPartNumber)
+            : base($"Supplier part '{supplierPartNumber}' was not found at '{supplierName}'.") { }
+    }
+
+    /// <summary>The part catalog server reported a failure.</summary>
+    public class PartCatalogException : SupplyChainException
+    {
+        public PartCatalogException(string message) : base(message) { }
+    }
+
+    /// <summary>A vault (Workspace) request failed.</summary>
+    public class VaultException : BomServerException
+    {
+        public VaultException(string message) : base(message) { }
+    }
+
+    /// <summary>The server the items come from (a vault) is not available or not enabled.</summary>
+    public class ItemSourceServerNotAvailableException : BomServerException
+    {
+        public ItemSourceServerNotAvailableException() : base("The item source server is not available.") { }
+    }
+
+    /// <summary>An item asked for is not on the server it is linked to.</summary>
+    public class ItemNotFoundAtServerException : BomServerException
+    {
+        public ItemNotFoundAtServerException(string serverName) : base($"The item was not found at '{serverName}'.") { }
     }
 
     /// <summary>Network activity is disabled, so supplier data cannot be fetched.</summary>

@@ -12,10 +12,17 @@ namespace Melnotro.BOM
             return Math.Abs(value - other) <= tolerance;
         }
 
-        /// <summary>An OLE Automation date (as stored in documents) as a date.</summary>
-        public static DateTime ToDateTime(this double oaDate)
+        /// <summary>An OLE Automation date (as stored in documents) as a date; null when it is out of range.</summary>
+        public static DateTime? ToDateTime(this double oaDate)
         {
-            return DateTime.FromOADate(oaDate);
+            try
+            {
+                return DateTime.FromOADate(oaDate);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
 
         public static int ToInt(this bool value)

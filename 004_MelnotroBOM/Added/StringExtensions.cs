@@ -16,6 +16,18 @@ namespace Melnotro.BOM
         }
 
         /// <summary>
+        /// Every occurrence of any of the patterns replaced, in one pass, by what the replacement
+        /// gives for it (replaced text is not looked at again).
+        /// </summary>
+        public static string ReplaceEx(this string value, Func<string, string> replacement, params string[] patterns)
+        {
+            if (string.IsNullOrEmpty(value) || patterns.Length == 0)
+                return value;
+            var any = string.Join("|", Array.ConvertAll(patterns, System.Text.RegularExpressions.Regex.Escape));
+            return System.Text.RegularExpressions.Regex.Replace(value, any, m => replacement(m.Value));
+        }
+
+        /// <summary>
         /// The text as it comes out after encoding it with <paramref name="from"/> converted to <paramref name="to"/>
         /// (characters the target encoding lacks are replaced).
         /// </summary>

@@ -21,5 +21,26 @@ namespace Melnotro.BOM
                 Application.DoEvents();
             task.Wait();
         }
+
+        /// <summary>
+        /// Lets the task run on without waiting for it; its failure, but a cancellation, is
+        /// passed to the synchronization context (it is not lost).
+        /// </summary>
+        public static async void ForgetOkIfCanceled(this Task task)
+        {
+            try
+            {
+                await task.ConfigureAwait(true);
+            }
+            catch (System.OperationCanceledException)
+            {
+            }
+        }
+
+        /// <summary>The same for a task the caller started (written as this.WaitAndProcessMessages(task)).</summary>
+        public static void WaitAndProcessMessages(this object caller, Task task)
+        {
+            task.WaitAndProcessMessages();
+        }
     }
 }

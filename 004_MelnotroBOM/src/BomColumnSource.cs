@@ -13,6 +13,14 @@ namespace Melnotro.BOM
         Cloud = 5,
         Custom = 6,
         Schematic = 7,
-        BOM = 8
+        BOM = 8,
+        // Sources of the columns the BOM views add themselves.
+        Generated = 9,
+        CatalogItem = 10,
+        CatalogSupplier = 11,
+        CatalogSupplierResult = 12,
+        Manual = 13,
+        Pcb = PCB,
+        Vault = Server,
     }
 }

@@ -16,6 +16,7 @@ using Melnotro.Edp.Search.Common.Interfaces.Tasks;
 using Melnotro.Sdk;
 using Melnotro.Sdk.DxpAppServer;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search;
+using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Request;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Response;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.SearchConditions;

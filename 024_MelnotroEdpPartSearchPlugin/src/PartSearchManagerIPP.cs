@@ -26,6 +26,7 @@ using Rt_Schematic;
 using RT_PartSearch;
 using RT_SafeInterfaceList;
 using RT_SupplyChain;
+using IPartSearch = Melnotro.Edp.PartSearch.Interfaces.IPartSearch;
 
 namespace Melnotro.Edp.PartSearch.Plugin
 {

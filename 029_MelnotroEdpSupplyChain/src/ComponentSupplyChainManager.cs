@@ -7,6 +7,7 @@ using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction.Dto.Batch;
 using Melnotro.Edp.SupplyChain.Contracts.Dto;
 using Melnotro.Edp.SupplyChain.Helpers;
+using Utils = Melnotro.Edp.SupplyChain.Helpers.Utils;
 
 namespace Melnotro.Edp.SupplyChain
 {

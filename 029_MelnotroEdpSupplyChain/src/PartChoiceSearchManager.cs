@@ -6,6 +6,7 @@ using Melnotro.Edp.SupplyChain.Afs;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction.Dto;
 using Melnotro.Edp.SupplyChain.Helpers;
+using Utils = Melnotro.Edp.SupplyChain.Helpers.Utils;
 
 namespace Melnotro.Edp.SupplyChain
 {

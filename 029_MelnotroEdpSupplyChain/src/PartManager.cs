@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using MelreRen = Melnotro.Edp.SupplyChain.MelreRen;
-using PartCatalog = Melnotro.Edp.SupplyChain.PartCatalogPartProvider.PartCatalogPartProvider;
 
 using PartSource = Melnotro.Sdk.DxpAppServer.PartCatalog2ServiceProxy.PartSource;
 using Melnotro.Edp.SupplyChain.Afs;
@@ -38,6 +37,8 @@ using CategoriesTreeItem = Melnotro.Edp.SupplyChain.Contracts.Dto.Categories.Cat
 
 namespace Melnotro.Edp.SupplyChain
 {
+    // Inside the namespace: the host SDK (123) has a global namespace PartCatalog.
+    using PartCatalog = Melnotro.Edp.SupplyChain.PartCatalogPartProvider.PartCatalogPartProvider;
     public class PartManager : ManagerBase, IPartManager, IPartSearch, IHasPartCategories, ISupplierPartManager, IAlternativesSearch, ISuggestionsSearch, IPartFeedback
     {
         private readonly SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);
@@ -777,7 +778,8 @@ namespace Melnotro.Edp.SupplyChain
                     Categories = facetedSearchRequest.Categories,
                     Filters = facetedSearchRequest.Filters,
                     AttributeFilters = facetedSearchRequest.AttributeFilters,
-                    FacetsSearchMode = facetedSearchRequest.FacetsSearchMode
+                    FacetsSearchMode = facetedSearchRequest.FacetsSearchMode,
+                    Options = facetedSearchRequest.Options
                 };
             }
 
@@ -788,6 +790,7 @@ namespace Melnotro.Edp.SupplyChain
                 Size = size,
                 Categories = request.Categories,
                 Filters = request.Filters,
+                Options = request.Options,
             };
         }
 

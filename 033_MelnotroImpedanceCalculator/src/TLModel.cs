@@ -131,6 +131,9 @@ namespace Melnotro.ImpedanceCalculator
 
         public bool IsDifferential => SignalTraces != null && SignalTraces.Length == 2;
 
+        /// <summary>A pair whose traces lie side by side on one layer.</summary>
+        public bool IsEdgeCoupledDifferential => IsDifferential && Equals(SignalTraces[0].Conductor, SignalTraces[1].Conductor);
+
         /// <summary>A pair whose traces lie on two layers.</summary>
         public bool IsBroadsideCoupledDifferential => IsDifferential && !Equals(SignalTraces[0].Conductor, SignalTraces[1].Conductor);
 
@@ -143,6 +146,9 @@ namespace Melnotro.ImpedanceCalculator
         public TLConductor.Orientation TraceOrientation => SignalTraces?.FirstOrDefault()?.Conductor?.PressOrientation ?? TLConductor.Orientation.Above;
 
         public LengthValue BaseTraceWidth => SignalTraces?.FirstOrDefault()?.BaseWidth ?? LengthValue.Zero;
+
+        /// <summary>The width of the (first) trace after etching.</summary>
+        public LengthValue EtchedTraceWidth => SignalTraces?.FirstOrDefault()?.EtchedWidth ?? LengthValue.Zero;
 
         public LengthValue TraceThickness => SignalTraces?.FirstOrDefault()?.Conductor?.Thickness ?? LengthValue.Zero;
 

@@ -17,6 +17,10 @@ namespace Melnotro.SupplyChain.Views
     {
     }
 
+    public AttentionedValue(string valueText) : this(valueText, AttentionLevel.None)
+    {
+    }
+
     public AttentionedValue(string valueText, AttentionLevel attentionLevel, string comment = null)
     {
       AttentionLevel = attentionLevel;

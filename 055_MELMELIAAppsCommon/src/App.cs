@@ -127,7 +127,7 @@ namespace MELMELIA.AppsCommon
             // Both container and scope are owned by m_disposables from here on, so an exception
             // later in Startup still has them disposed by Run.
             m_disposables.Add(container);
-            var scope = container.BeginLifetimeScope(LifetimeScope.App);
+            var scope = container.BeginLifetimeScope(LifetimeScope.Application);
             m_disposables.Add(scope);
 
             // Wiring happens before OnStartup so derived overrides and OnShutdown can rely on
@@ -211,7 +211,7 @@ namespace MELMELIA.AppsCommon
                     return null;
                 }
 
-                module.Arguments = new Collections.ArgumentCollection(feature.Arguments);
+                module.Arguments = new ArgumentCollection(feature.Arguments);
                 return module;
             }
             catch (System.Reflection.TargetInvocationException e)

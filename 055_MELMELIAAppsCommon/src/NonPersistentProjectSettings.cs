@@ -10,7 +10,7 @@ using MELMELIA.Controls;
 
 namespace MELMELIA.AppsCommon
 {
-    [Lifetime(Lifetime.Scoped, LifetimeScope.Nested)]
+    [Lifetime(Lifetime.Scope)]
     public class NonPersistentProjectSettings : IProjectSettings
     {
         /// <summary>

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 
 namespace MELMELIA.AppsCommon
 {
-    [Lifetime(Lifetime.Scoped, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     public class ProjectSettings : NonPersistentProjectSettings
     {
         readonly string m_filename;

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Melnotro.Edp.ComponentSearch.Interfaces.Services;
-using Melnotro.Edp.ComponentSearch.Plugin.Services.Classes;
 
 namespace Melnotro.Edp.ComponentSearch.Plugin
 {

@@ -10,7 +10,6 @@ namespace Melnotro.Edp.ComponentSearch.Plugin
     using Melnotro.Edp.ComponentSearch.Interfaces.CachingService;
     using Melnotro.Edp.ComponentSearch.Interfaces.Generics;
     using Melnotro.Edp.ComponentSearch.Plugin.Utils;
-    using Melnotro.Edp.ComponentSearch.Plugin.Utils.Analytics;
     using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
     using Melnotro.Edp.ComponentSearch.View;
     using Melnotro.Edp.ComponentSearch.View.Utils.Analytics;
@@ -412,7 +411,7 @@ namespace Melnotro.Edp.ComponentSearch.Plugin
             // search-mode part request tree; other tree refreshes are ignored.
             if (data is IGUIManagerNotification managerNotification
                 && managerNotification.GetData()
-                        ?.IndexOf(Consts.PartRequestWorkflowRcsTreeName(PartRequestMode.Search)) >= 0)
+                        ?.IndexOf(Search.Common.Interfaces.PartRequest.Consts.PartRequestWorkflowRcsTreeName(Search.Common.Interfaces.Dto.Filters.PartRequestMode.ComponentSearch)) >= 0)
             {
                 dispatcher.Invoke(
                     () =>

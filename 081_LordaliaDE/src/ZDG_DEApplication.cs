@@ -18,6 +18,11 @@ namespace Lordalia.DE
     //
     // IZDG_DEApplication
     //
+    // Window and Design (the members 0x60020000 onward that add-ins read), as IZDG_DEApplication declares them.
+    [DispId(0x60020000)]
+    public virtual extern IZDG_DEMainWindow Window { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+    [DispId(0x60020001)]
+    public virtual extern IZDG_DEDesign Design { [MethodImpl(MethodImplOptions.InternalCall)] get; }
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(0x60020003)]
     public virtual extern void InterpretCmd([In, MarshalAs(UnmanagedType.BStr)] string Command);

@@ -9,7 +9,7 @@ namespace Lordalia.DE
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("A0D6ABCC-B0F1-11D3-A787-00A0C96E4F98")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4288)))]
-    public interface IZDG_DECmpBrowsers : Lordalia.DE.IZDG_EnumObj
+    public interface IZDG_DECmpBrowsers : Lordalia.LE.IZDG_EnumObj
     {
         /// <summary>
         /// Base members are declared again here because a ComImport interface gets no vtable slots
@@ -146,16 +146,16 @@ namespace Lordalia.DE
         Lordalia.DE.IZDG_DataRsc DataRsc { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743819)] get; }
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743820)]
-        Lordalia.DE.IZDG_PropSpec propSpec { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743820)] get; }
+        Lordalia.LE.IZDG_PropSpec propSpec { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743820)] get; }
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743821)]
         Lordalia.DE.IZDG_CompKind CompKind { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743821)] get; }
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743822)]
-        Lordalia.DE.IZDG_PathRsc PathRsc { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743822)] get; }
+        Lordalia.LE.IZDG_PathRsc PathRsc { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743822)] get; }
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743823)]
-        Lordalia.DE.IZDG_ExtLibRsc ExtLibRsc { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743823)] get; }
+        Lordalia.LE.IZDG_ExtLibRsc ExtLibRsc { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743823)] get; }
         
         /// <summary>
         /// SpecialName keeps this as the getter of a parameterized COM property. C# cannot declare
@@ -165,7 +165,7 @@ namespace Lordalia.DE
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         [System.Runtime.InteropServices.DispIdAttribute(1610743824)]
-        Lordalia.DE.IZDG_SchCircuits get_Circuits([System.Runtime.InteropServices.InAttribute()] int opMode);
+        Lordalia.LE.IZDG_SchCircuits get_Circuits([System.Runtime.InteropServices.InAttribute()] int opMode);
         
         /// <summary>
         /// The circuit comes back as a bare IDispatch, so callers must cast or bind late. Its
@@ -238,7 +238,7 @@ namespace Lordalia.DE
         Lordalia.DE.IZDG_ESchENetDB get_ENetDB([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.ComAliasNameAttribute("Lordalia.DE.ZDG_NUI_OPEN_MODE")] Lordalia.DE.ZDG_NUI_OPEN_MODE openMode);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743839)]
-        Lordalia.DE.IZDG_ENetDBRef ENetDBRef { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743839)] get; }
+        Lordalia.LE.IZDG_ENetDBRef ENetDBRef { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] [System.Runtime.InteropServices.DispIdAttribute(1610743839)] get; }
         
         [System.Runtime.InteropServices.DispIdAttribute(1610743840)]
         string CR8Env { [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)] [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] [System.Runtime.InteropServices.DispIdAttribute(1610743840)] get; }
@@ -257,7 +257,7 @@ namespace Lordalia.DE
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         [System.Runtime.InteropServices.DispIdAttribute(1610743842)]
-        Lordalia.DE.IZDG_ENetDBRef get_ENetDBRef2([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string bCirPath);
+        Lordalia.LE.IZDG_ENetDBRef get_ENetDBRef2([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string bCirPath);
         
         /// <summary>
         /// This method returns nothing. The nine arguments are positional on the COM side, and the

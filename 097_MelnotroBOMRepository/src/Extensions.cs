@@ -130,32 +130,32 @@ namespace Melnotro.BOM.Repository
 
 		public static IEnumerable<IULB_Folder> AsEnumerable(this IULB_FoldersResult foldersResult)
 		{
-			return foldersResult.GetFolders().GetEnumerableHardInterface();
+			return foldersResult.GetFolders().GetEnumerableHardInterface<IULB_Folder>();
 		}
 
 		public static IEnumerable<IULB_Tag> AsEnumerable(this IULB_TagsResult tagsResult)
 		{
-			return tagsResult.GetTags().GetEnumerableHardInterface();
+			return tagsResult.GetTags().GetEnumerableHardInterface<IULB_Tag>();
 		}
 
 		public static IEnumerable<IULB_ItemTag> AsEnumerable(this IULB_ItemTagsResult itemTagsResult)
 		{
-			return itemTagsResult.GetItemTags().GetEnumerableHardInterface();
+			return itemTagsResult.GetItemTags().GetEnumerableHardInterface<IULB_ItemTag>();
 		}
 
 		public static IEnumerable<IULB_LifeCycleState> AsEnumerable(this IULB_LifeCycleStatesResult lifecycleStatesResult)
 		{
-			return lifecycleStatesResult.GetLifeCycleStates().GetEnumerableHardInterface();
+			return lifecycleStatesResult.GetLifeCycleStates().GetEnumerableHardInterface<IULB_LifeCycleState>();
 		}
 
 		public static IEnumerable<IULB_Item> Items(this IULB_ItemsResult itemsResult)
 		{
-			return itemsResult.GetItems().GetEnumerableHardInterface();
+			return itemsResult.GetItems().GetEnumerableHardInterface<IULB_Item>();
 		}
 
 		public static IEnumerable<IULB_ItemRevision> ItemRevisions(this IULB_ItemsResult itemsResult)
 		{
-			return itemsResult.GetItemRevisions().GetEnumerableHardInterface();
+			return itemsResult.GetItemRevisions().GetEnumerableHardInterface<IULB_ItemRevision>();
 		}
 
 		public static string GetFullPath(this List<IULB_Folder> folders, IULB_Folder folder)

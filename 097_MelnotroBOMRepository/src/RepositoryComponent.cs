@@ -54,6 +54,7 @@ namespace Melnotro.BOM.Repository
         public override string UniqueIdName => Component.DM_UniqueIdName();
         public override string UniqueIdPath => Component.DM_UniqueIdPath();
         public override string PartType => Component.DM_PartType();
+        public override string ItemType => ComponentParameters.FirstOrDefault(p => string.Equals(p.Name, "ItemType", StringComparison.OrdinalIgnoreCase))?.Value ?? "";
         public override string LibraryReference => GetVariedParameterValue("LibRef", () => PartProperties.DM_DesignItemID());
         public override string SourceLibraryName => GetVariedParameterValue("SourceLibraryName", () => Component.DM_SourceLibraryName());
         public override string Description => GetVariedParameterValue("Description", () => Component.DM_Description());

@@ -4,7 +4,12 @@ using Rt_EDMS;
 namespace Melnotro.BOM.Repository
 {
     using Melnotro.Edp.SupplyChain.Contracts;
-    using Melnotro.Edp.SupplyChain.Contracts.Dto;
+    using ManufacturerPart = Melnotro.Edp.SupplyChain.Contracts.Dto.ManufacturerPart;
+    using PartDescriptor = Melnotro.Edp.SupplyChain.Contracts.Dto.PartDescriptor;
+    using PartsResult = Melnotro.Edp.SupplyChain.Contracts.Dto.PartsResult;
+    using SupplierPart = Melnotro.Edp.SupplyChain.Contracts.Dto.SupplierPart;
+    using SupplierPartDescriptor = Melnotro.Edp.SupplyChain.Contracts.Dto.SupplierPartDescriptor;
+    using INetworkActivityMonitor = RT_NetworkActivityMonitor.INetworkActivityMonitor;
     using Melnotro.Edp.SupplyChain.Contracts.Dto.Suppliers;
     using Melnotro.Edp.SupplyChain.Contracts.EdpInteraction;
     using Melnotro.Edp.SupplyChain.Contracts.PartSearch;
@@ -126,7 +131,7 @@ namespace Melnotro.BOM.Repository
             var revisionGuids = guidsList.Select(g => g.RevisionGuid).ToList();
             // Both requests start before either is awaited, so they run concurrently.
             Task<IULB_ItemsResult> itemsWithLatestRevisionTask = vault.GetItemsWithLatestRevisionByItemGuidsAsync(itemGuids);
-            Task<IULB_ItemRevisionsResult> revisionsTask = vault.GetItemRevisionsByGuidAsync(revisionGuids, incRelationships: false);
+            Task<IULB_ItemRevisionsResult> revisionsTask = vault.GetItemRevisionsByGuidAsync(revisionGuids);
 
             // ConfigureAwait(true) resumes on the captured context before the revision and item
             // objects are read.
@@ -695,7 +700,7 @@ namespace Melnotro.BOM.Repository
         /// <param name="revisions">VaultRevisionInfo list to retrieve and fill data.</param>
         private static async Task GetRevisionComponentTypes(IEDMS_Vault vault, List<VaultRevisionInfo> revisions)
         {
-            IULB_TagsResult componentTypesResult = await vault.GetTagsForTagFamilyAsync(TagFamilyGuid.ComponentType, incChildren: false).ConfigureAwait(true);
+            IULB_TagsResult componentTypesResult = await vault.GetTagsForTagFamilyAsync(TagFamilyGuid.ComponentType).ConfigureAwait(true);
             Dictionary<string, IULB_Tag> componentTypeTags = componentTypesResult.AsEnumerable().ToDictionary(t => t.GetGUID(), t => t);
 
             // With no component type tags, no item tag can match, so the second vault call is
@@ -707,7 +712,7 @@ namespace Melnotro.BOM.Repository
             }
 
             // get IULB_ItemTagsResult with items from revisions and component type tags
-            IULB_ItemTagsResult itemTagsResult = await vault.GetItemTagsAsync(itemGuids: revisions.Select(r => r.ItemGuid).Distinct(), incChildren: false).ConfigureAwait(true);
+            IULB_ItemTagsResult itemTagsResult = await vault.GetItemTagsAsync(itemGuids: revisions.Select(r => r.ItemGuid).Distinct()).ConfigureAwait(true);
 
             foreach (IULB_ItemTag itemTag in itemTagsResult.AsEnumerable())
             {
@@ -728,7 +733,7 @@ namespace Melnotro.BOM.Repository
         private static async Task GetRevisionFolders(IEDMS_Vault vault, List<VaultRevisionInfo> revisions)
         {
             // get IULB_Folder list from revisions
-            IULB_FoldersResult folders = await vault.GetFoldersWithParentsByGuidAsync(revisions.Select(r => r.FolderGuid).Distinct(), incChildren: false).ConfigureAwait(true);
+            var folders = await vault.GetFoldersWithParentsByGuidAsync(revisions.Select(r => r.FolderGuid).Distinct()).ConfigureAwait(true);
             List<IULB_Folder> foldersList = folders.ToList();
 
             foreach (IULB_Folder folder in foldersList)
@@ -761,7 +766,7 @@ namespace Melnotro.BOM.Repository
                     revision.LifeCycleStateHrid = lifecycleState.GetHRID();
                     revision.IsInitialLifeCycleState = lifecycleState.GetIsInitialState();
                     revision.IsApplicableLifeCycleState = lifecycleState.GetIsApplicable();
-                    revision.LifeCycleStateColor = lifecycleState.GetTextColor();
+                    revision.LifeCycleStateColor = lifecycleState.GetTextColor().ToString();
                 }
             }
         }

@@ -31,5 +31,10 @@ namespace Melnotro.Edp.Search.Common.Interfaces
         public Task<int> SymbolPartIndex { get; }
         public Task<PcbPreview> PcbPreview { get; }
         public Task<SimPreview> SimPreview { get; }
+
+        /// <summary>
+        /// Snap precision handed to the library place objects.
+        /// </summary>
+        public double Precision { get; set; }
     }
 }

@@ -26,6 +26,7 @@ namespace Melnotro.LayerStackManager
         // Other names the callers use for the same values.
         Local = Design,
         PcbStandardStack = Template,
+        UserDefined = Design,
     }
 
     public enum LayerStackType
@@ -55,6 +56,13 @@ namespace Melnotro.LayerStackManager
         Flex = Printed,
         HybridLaminate = Printed,
         IC = Printed,
+        Core = Standard,
+        ElectroPlating = Printed,
+
+        // Stackups in the reverse (mirrored) layer order, and the host's own system stackup.
+        Reverse,
+        Mirrored = Reverse,
+        System,
     }
 
     /// <summary>
@@ -74,6 +82,10 @@ namespace Melnotro.LayerStackManager
         Hemispherical,
         [Description("Huray-Bracken")]
         HurayBracken,
+
+        // The module's names: no roughness, and the roughness of grounded planes (board import).
+        None = NoRoughness,
+        GroundedPlanesRoughness = HurayBracken + 1,
     }
 
     public enum TransmissionCalculationType
@@ -84,12 +96,21 @@ namespace Melnotro.LayerStackManager
         // Other names the callers use for the same values.
         ForwardCalculation = Force,
         ConfigurationWithSketch = Force,
+
+        // Occasions the UI and module open an editor scope for (recalculated as Auto).
+        LayerProperties,
+        Standard,
+        Impedance,
+        OnSave,
     }
 
     public enum MaterialUsage
     {
         Common,
         Individual,
+        // Values the board (rigid-flex) views and module use.
+        Unspecified,
+        ConstructionAndReference,
     }
 
     public enum ImpedanceProfileType
@@ -112,6 +133,7 @@ namespace Melnotro.LayerStackManager
         Coplanar = SingleCoplanar,
         CoplanarDiff = DifferentialCoplanar,
         Differential_Plus_Plane = DifferentialCoplanar,
+        DifferentialBroadside = DifferentialCoplanar,
     }
 
     public enum TLCalculationMode
@@ -145,9 +167,17 @@ namespace Melnotro.LayerStackManager
         Reverse_TraceToTraceGap = TraceClearance,
         CalcGapToZdif = TraceClearance,
         WidthBased = TraceClearance,
-        FromImpedanceAndTraceWidth = TraceClearance,
+        // Solving the trace width of a differential pair at a fixed gap: a mode of its own (the
+        // UI switches between it and FromImpedanceAndWidth / FromImpedanceAndGap).
+        FromImpedanceAndTraceWidth = Impedance + 1,
         FromImpedanceAndWidth = TraceClearance,
         Geometric = TraceClearance,
+        // The module's names: the board import's and stack-up files' defaults, and the
+        // propagation-delay-driven mode of its properties panel.
+        Automatic = Impedance,
+        Ccspc2 = Impedance,
+        Subclass = Manual,
+        Propagation = FromImpedanceAndTraceWidth + 1,
     }
 
     /// <summary>
@@ -182,5 +212,16 @@ namespace Melnotro.LayerStackManager
         MicroVia = StackedMicroVia,
         SkipVia = SkipMicroVia,
         UBuryVia = SkipMicroVia,
+        // The module's names (board import, stack-up files).
+        StandardVia = ThruVia,
+        FullStack = ThruVia,
+        OutsideLayers = BlindVia,
+        InsideLayers = BuriedVia,
+        MicroViaStacked = StackedMicroVia,
+        MicroViaStaggered = SkipMicroVia,
+        // Kinds the board export tells apart from the above, and no type at all.
+        BlindSingleProcessed = SkipMicroVia + 1,
+        BlindMicro,
+        None,
     }
 }

@@ -37,6 +37,8 @@ namespace Melnotro.LayerStackManager
         Through = Unspecified,
         Backdrill = BackDrill,
         Laser = Unspecified,
+        Buried = Unspecified,
+        Constant = Unspecified,
     }
 
     /// <summary>

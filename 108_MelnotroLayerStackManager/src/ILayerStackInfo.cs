@@ -2,6 +2,7 @@ namespace Melnotro.LayerStackManager
 {
     using System;
     using System.Collections.Generic;
+    using Melnotro.Data.Dimensional;
     using Melnotro.ExtensibleLibraries;
 
     /// <summary>
@@ -24,6 +25,10 @@ namespace Melnotro.LayerStackManager
         IReadOnlyList<ILayer> IsolationLayers { get; }
         IReadOnlyList<ILayer> IsolationLayersInfo { get; }
         IReadOnlyList<ILayer> CoreLayers { get; }
+        /// <summary>Summed thickness of the electric, the isolation and all enabled layers.</summary>
+        LengthValue           ElectricLayersThickness { get; }
+        LengthValue           IsolationLayersThickness { get; }
+        LengthValue           TotalThickness { get; }
         ILayer                TopSurfaceLayer { get; }
         ILayer                TopSurfaceFinishLayer { get; }
         ILayer                TopOverlayLayer { get; }

@@ -10,6 +10,9 @@ namespace Melnotro.LayerStackManager
     public interface IStackupData
     {
         StackupType                                         Type { get; }
+        /// <summary>Symmetry and library compliance of the stack-up as a whole (its main stack).</summary>
+        Boolean                                             IsSymmetric { get; }
+        Boolean                                             LibraryCompliance { get; }
         RoughnessModelType                                  RoughnessModelType { get; }
         /// <summary>
         /// SR and RF are parameters of the selected roughness model, and which ones are used

@@ -623,6 +623,8 @@ namespace Melnotro.LayerStackManager
         IReadOnlyHashedList<Guid, ILayerStackData> IStackupData.StackTemplates => StackTemplates.AsGeneralizedReadOnlyHashedList<Guid, LayerStackData, ILayerStackData>();
 
         public StackupType Type { get; set; }
+        public Boolean IsSymmetric { get; set; }
+        public Boolean LibraryCompliance { get; set; }
 
         public RoughnessModelType RoughnessModelType { get; set; }
         public LengthValue RoughnessFactorModelSR { get; set; }

@@ -164,6 +164,10 @@ namespace Melnotro.BOM.Export
         Grayscale = GrayScale,
         ColorReproduce = GrayScale,
         BlackAndWhite = Monochrome,
+        // Names the output jobs give to the same kinds.
+        WYPIWYF = FullColor,
+        WYPIWYS = GrayScale,
+        PartialCurrentSheet = Monochrome,
     }
 
     /// <summary>

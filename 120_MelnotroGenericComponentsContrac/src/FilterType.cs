@@ -7,6 +7,10 @@ namespace Melnotro.GenericComponents.Contracts
         /// </summary>
         Unknown,
         Text,
-        Numeric
+        Numeric,
+
+        // Names 019 uses for these kinds: a list of strings, a range of numbers.
+        StringList = Text,
+        NumberRange = Numeric
     }
 }

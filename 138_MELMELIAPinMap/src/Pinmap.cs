@@ -108,6 +108,11 @@ namespace MELMELIA.PinMap
 		// lookups go through the member name).
 		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] Pio = PIO,
 		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] PioPin = PIO,
+		// The TDO of each scan route (stand-alone scan data 1 to 4).
+		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDO"), OutputFormat("TDO")] SA_ScanData_1_TDO = TDO,
+		[SupportsXJLink2, PreambleOutput("TDO2"), OutputFormat("TDO2")] SA_ScanData_2_TDO = TDO2,
+		[SupportsXJLink2, PreambleOutput("TDO3"), OutputFormat("TDO3")] SA_ScanData_3_TDO = TDO3,
+		[SupportsXJLink2, PreambleOutput("TDO4"), OutputFormat("TDO4")] SA_ScanData_4_TDO = TDO4,
 		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] Tdi = TDI,
 		[SupportsXJLink1, SupportsXJLink2, PreambleOutput("TDI"), OutputFormat("TDI")] TdiPin = TDI,
 		[SupportsXJLink2, PreambleOutput("TDI2"), OutputFormat("TDI2")] TdiPinB = TDI2,

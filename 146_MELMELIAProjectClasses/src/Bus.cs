@@ -114,6 +114,9 @@ namespace MELMELIA.ProjectClasses
         /// <summary>Names a pin slot that did not resolve, for messages.</summary>
         public void SetPinDisplayName(int index, string displayName) => m_pinDisplayNames[index] = displayName;
 
+        /// <summary>The name given to a pin slot with SetPinDisplayName, or null.</summary>
+        public string GetPinDisplayName(int index) => m_pinDisplayNames[index];
+
         public bool Matches(DeviceBusDescriptor descriptor) =>
             descriptor != null && descriptor.BusName == Name && Device.ToDescriptor().Equals(descriptor.ParentDevice);
 

@@ -21,7 +21,7 @@ using MELMELIA.ProjectClasses.Logic;
 using MELMELIA.Serialization;
 using MELMELIA.Preamble;
 
-namespace MELMELIA.ProjectClasses
+namespace MELMELIA.ProjectClasses.ExternalHardware
 {
     /// <summary>
     /// External hardware attached to a board under test. It covers the hardware's settings, its

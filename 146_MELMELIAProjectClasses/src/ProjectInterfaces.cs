@@ -163,5 +163,13 @@ namespace MELMELIA.ProjectClasses
         ExternalPin,
         LogicPin,
         LogicNet,
+
+        // Names 153 uses for the values above
+        Jtag = JtagPin,
+        External = ExternalPin,
+
+        // The TAP of one core of a multicore JTAG device, and the name the runtime uses for JtagPin
+        CoreTap,
+        JtagDevice = JtagPin,
     }
 }

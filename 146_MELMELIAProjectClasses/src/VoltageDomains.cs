@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using MELMELIA.NetClasses;
+using MELMELIA.ProjectClasses.ExternalHardware;
 
 namespace MELMELIA.ProjectClasses
 {

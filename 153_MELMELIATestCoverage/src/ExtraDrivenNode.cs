@@ -15,7 +15,7 @@ namespace MELMELIA.TestCoverage
         /// as it would be too restrictive to find all states that might be exercised by a defect</summary>
         public bool OverridesOutputValueAndPower { get; }
 
-        public ExtraDrivenNode(ILogicBlockNode node, TTPinVal driveValue, bool overridesOutputValueAndPower)
+        public ExtraDrivenNode(ILogicBlockNode node, TTPinVal driveValue, bool overridesOutputValueAndPower = false)
         {
             // Null node is rejected; the drive value is taken as given, including Unknown.
             Node = node ?? throw new ArgumentNullException(nameof(node));

@@ -81,7 +81,7 @@ namespace MELMELIA.TestCoverage
             }
         }
 
-        private static void ApplyFunctionalCoverageToNet(NCNet net, ITestCoverProvider provider)
+        private static void ApplyFunctionalCoverageToNet(NCNetBase net, ITestCoverProvider provider)
         {
             foreach (var pinOnNet in net.GetConnectedPins())
             {

@@ -1936,7 +1936,7 @@ internal class TestCoverLogicBlock
 
                 if (merger.RowPairCompatibleOnAllLinkedNets(truthTableRow,
                         truthTableRow2,
-                        ref mergedValues))
+                        out mergedValues))
                 {
                     yield return logicBlockToTest;
                     break;
@@ -1968,7 +1968,7 @@ internal class TestCoverLogicBlock
 
                 if (merger.RowPairCompatibleOnAllLinkedNets(ourRow,
                         truthTableRow2,
-                        ref mergedValues))
+                        out mergedValues))
                 {
                     return true;
                 }

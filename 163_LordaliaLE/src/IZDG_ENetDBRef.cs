@@ -121,7 +121,7 @@ namespace Lordalia.LE
         /// </summary>
         [System.Runtime.CompilerServices.IndexerName("Category")]
         [System.Runtime.InteropServices.DispId(1610743819)]
-        Lordalia.LE.IZDG_CategoryRef this[[System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string __MIDL__IZDG_ENetDBRef0011]
+        Lordalia.DE.IZDG_CategoryRef this[[System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string __MIDL__IZDG_ENetDBRef0011]
         {
             [System.Runtime.InteropServices.DispId(1610743819)]
             [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
@@ -137,7 +137,7 @@ namespace Lordalia.LE
         [System.Runtime.InteropServices.DispId(1610743820)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        Lordalia.LE.IZDG_NetGroupRef get_NetGroup([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_CategoryRef __MIDL__IZDG_ENetDBRef0013, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string __MIDL__IZDG_ENetDBRef0014);
+        Lordalia.LE.IZDG_NetGroupRef get_NetGroup([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_CategoryRef __MIDL__IZDG_ENetDBRef0013, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string __MIDL__IZDG_ENetDBRef0014);
         /// <summary>
         /// Parameterized property getter keyed by a name string, so keep get_ and SpecialName.
         /// </summary>
@@ -304,7 +304,7 @@ namespace Lordalia.LE
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610743840)]
-        void ExecuteGrpByPropOnGroupCmd([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_CategoryRef pCategory, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_NetGroupRef pGroup, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string PropName, [System.Runtime.InteropServices.In()] bool bENetProp);
+        void ExecuteGrpByPropOnGroupCmd([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_CategoryRef pCategory, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_NetGroupRef pGroup, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string PropName, [System.Runtime.InteropServices.In()] bool bENetProp);
         /// <summary>
         /// Returns an int, not a bool, so callers should test the value the component documents and
         /// not treat it as a plain true or false. The diff-pair name is an out BSTR that the
@@ -318,10 +318,10 @@ namespace Lordalia.LE
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610743842)]
-        bool IsValidDiffPinPair([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0038, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0039);
+        bool IsValidDiffPinPair([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0038, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0039);
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(1610743843)]
-        bool IsValidPinPair([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0041, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0042);
+        bool IsValidPinPair([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0041, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0042);
         /// <summary>
         /// Returns a VARIANT and also fills two out VARIANTs with the first and second pins of each
         /// pair. Check each of them for null before use.
@@ -330,7 +330,7 @@ namespace Lordalia.LE
         [System.Runtime.InteropServices.DispId(1610743844)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        object get_IsValidPinPairForSkew([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ENetDBObject __MIDL__IZDG_ENetDBRef0044, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0045, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0046, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pinpairPin1s, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pinpairPin2s);
+        object get_IsValidPinPairForSkew([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ENetDBObject __MIDL__IZDG_ENetDBRef0044, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0045, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef __MIDL__IZDG_ENetDBRef0046, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pinpairPin1s, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pinpairPin2s);
         /// <summary>
         /// Returns the pair name as a BSTR and also passes out a key string. The two can differ, so
         /// use the key for lookups.
@@ -339,7 +339,7 @@ namespace Lordalia.LE
         [System.Runtime.InteropServices.DispId(1610743845)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        string get_ValidPinPairName([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef pPin1, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.LE.IZDG_ComponentPinRef pPin2, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] out string pPinPairKey);
+        string get_ValidPinPairName([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef pPin1, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Lordalia.DE.IZDG_ComponentPinRef pPin2, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] out string pPinPairKey);
         /// <summary>
         /// Re-reads the database. References and counts obtained earlier may no longer reflect its
         /// state afterwards.

@@ -19,7 +19,7 @@ namespace Lordalia.LE
 	public interface IZDG_Polyline : IZDG_Figure
 	{
 		 [DispId(1610743808)] IZDG_ObjectId ObjectId { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1610743808)] [return:MarshalAs(UnmanagedType.Interface)] get; }
-		 [DispId(1610743809)] Lordalia.LE.ZDG_OBJECT_TYPE objectType { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1610743809)] [return:ComAliasName("Lordalia.LE.ZDG_OBJECT_TYPE")] get; }
+		 [DispId(1610743809)] Lordalia.DE.ZDG_OBJECT_TYPE objectType { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1610743809)] [return:ComAliasName("Lordalia.LE.ZDG_OBJECT_TYPE")] get; }
 		 [DispId(1610743810)] IZDG_Object Owner { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1610743810)] [return:MarshalAs(UnmanagedType.Interface)] get; }
 		 [DispId(1610809344)] bool DrawFlag { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1610809344)] get; }
 		/// <summary>

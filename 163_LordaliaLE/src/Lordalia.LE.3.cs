@@ -476,7 +476,7 @@ namespace Lordalia.LE {
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
         [System.Runtime.InteropServices.DispIdAttribute(1610809366)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-        Lordalia.LE.IZDG_Frame get_Frame([System.Runtime.InteropServices.InAttribute()] int Id);
+        Lordalia.DE.IZDG_Frame get_Frame([System.Runtime.InteropServices.InAttribute()] int Id);
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809367)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
@@ -496,7 +496,7 @@ namespace Lordalia.LE {
         
         [System.Runtime.InteropServices.DispIdAttribute(1610809369)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
-        Lordalia.LE.IZDG_Grid Grid {
+        Lordalia.DE.IZDG_Grid Grid {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
             [System.Runtime.InteropServices.DispIdAttribute(1610809369)]
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]

@@ -13,7 +13,7 @@ namespace Lordalia.LE
     /// was the only helper left. All events share this state, and every accessor guards it by
     /// locking this instance.
     /// </summary>
-    internal sealed class _ZDG_DEAppEvents_EventProvider : _ZDG_DEAppEvents_Event, System.IDisposable
+    internal sealed partial class _ZDG_DEAppEvents_EventProvider : _ZDG_DEAppEvents_Event, System.IDisposable
     {
         
         /// <summary>

@@ -123,6 +123,9 @@ namespace Melnotro.Infrastructure.Adapters
 
         public TTarget TargetObject => TargetObjectImpl;
 
+        /// <summary>The type the source is presented as.</summary>
+        protected Type TargetType => typeof(TTarget);
+
         object IExportAdapter.SourceObject => SourceObject;
         object IExportAdapter.TargetObject => TargetObjectImpl;
     }

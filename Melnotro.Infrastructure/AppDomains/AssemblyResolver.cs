@@ -33,6 +33,11 @@ namespace Melnotro.Infrastructure.AppDomains
         {
         }
 
+        public AssemblyResolver(params string[] probingPaths)
+            : this((IEnumerable<string>)probingPaths)
+        {
+        }
+
         public AssemblyResolver(IEnumerable<string> probingPaths)
         {
             paths = probingPaths.Where(p => !string.IsNullOrEmpty(p)).ToList();

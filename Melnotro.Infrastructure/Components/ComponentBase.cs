@@ -55,6 +55,20 @@ namespace Melnotro.Infrastructure.Components
 
         protected IDIContainer ComponentContainer { get; private set; }
 
+        /// <summary>What the host gives the component; null when it runs on its own.</summary>
+        public Hosting.IComponentHostingProvider ComponentHostingProvider => ComponentContainer?.TryResolve<Hosting.IComponentHostingProvider>();
+
+        /// <summary>The component as its definition names it: "Name {id}", else its class.</summary>
+        public string ComponentDescriptor
+        {
+            get
+            {
+                var definition = GetType().Assembly.GetCustomAttributes(typeof(ComponentDefinitionAttribute), false)
+                    .Cast<ComponentDefinitionAttribute>().FirstOrDefault(d => d.ComponentType == GetType());
+                return definition == null ? GetType().FullName : $"{definition.Name ?? GetType().Name} {{{definition.Id}}}";
+            }
+        }
+
         IDIContainer IComponentInternal.ComponentContainer => ComponentContainer;
 
         public bool IsInitialized { get; private set; }

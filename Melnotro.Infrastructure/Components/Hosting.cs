@@ -6,6 +6,8 @@ namespace Melnotro.Infrastructure.Components.Hosting
     public enum ComponentHostingMode
     {
         InProcess,
+        /// <summary>In the host's process and app domain (a plug-in of the host).</summary>
+        Local,
         IsolatedAppDomain,
         OutOfProcess,
     }

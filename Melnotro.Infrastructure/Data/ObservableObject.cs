@@ -44,6 +44,15 @@ namespace Melnotro.Infrastructure.Data
         protected bool SetAndNotify<T>(ref T field, T value, Expression<Func<T>> property) =>
             SetAndNotify(ref field, value, GetPropertyName(property));
 
+        /// <summary>Sets and notifies, then runs <paramref name="postSetAction"/> when the value changed.</summary>
+        protected bool SetAndNotify<T>(ref T field, T value, string propertyName, Action postSetAction)
+        {
+            if (!SetAndNotify(ref field, value, propertyName))
+                return false;
+            postSetAction?.Invoke();
+            return true;
+        }
+
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null) =>
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
 

@@ -92,6 +92,14 @@ namespace Melnotro.Infrastructure.Extensions
                 action(item);
         }
 
+        /// <summary>Runs the action on each item with its position in the sequence.</summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T, int> action)
+        {
+            var index = 0;
+            foreach (var item in source)
+                action(item, index++);
+        }
+
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> source) => source == null || !source.Any();
 
         /// <summary>Disposes the disposable items, then empties the collection.</summary>
@@ -217,15 +225,6 @@ namespace Melnotro.Infrastructure.Extensions
                 target[pair.Key] = created;
                 update?.Invoke(pair.Value, created);
             }
-        }
-
-        /// <summary>
-        /// View-model variant of SynchronizeWith: removed view models are disposed.
-        /// </summary>
-        public static void SynchronizeVMWith<TSource, TTarget>(this IList<TTarget> target, IEnumerable<TSource> source,
-            Func<TSource, TTarget, bool> match, Func<TSource, TTarget> create, Action<TSource, TTarget> update = null)
-        {
-            target.SynchronizeWith(source, match, create, item => (item as IDisposable)?.Dispose(), update);
         }
 
         /// <summary>

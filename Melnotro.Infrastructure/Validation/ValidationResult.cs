@@ -34,6 +34,8 @@ namespace Melnotro.Infrastructure.Validation
         public object Target { get; }
         public string PropertyName { get; }
         public string Message { get; }
+        /// <summary>The message, as the views name it.</summary>
+        public string Content => Message;
         public ValidationSeverity Severity { get; }
 
         public override string ToString() => $"{Severity}: {PropertyName}: {Message}";
@@ -44,6 +46,10 @@ namespace Melnotro.Infrastructure.Validation
         /// <summary>Whether the list holds an annotation equal to the given one (same target, property, message and severity).</summary>
         public static bool ContainsKey(this IEnumerable<ValidationAnnotation> annotations, ValidationAnnotation annotation) =>
             annotations.Any(a => Equals(a.Target, annotation.Target) && a.PropertyName == annotation.PropertyName && a.Message == annotation.Message && a.Severity == annotation.Severity);
+
+        /// <summary>The errors about a property, whatever object they are about.</summary>
+        public static IEnumerable<ValidationAnnotation> GetErrorsForProperty(this IValidationResult result, string propertyName) =>
+            result.Errors.Where(a => a.PropertyName == propertyName).ToList();
     }
 
     public interface IValidationResult

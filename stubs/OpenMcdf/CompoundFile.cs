@@ -81,6 +81,11 @@ namespace OpenMcdf
             return read;
         }
 
+        public byte[] GetData()
+        {
+            return (byte[])data.Clone();
+        }
+
         public void CopyFrom(Stream input)
         {
             using (var copy = new MemoryStream())
@@ -147,8 +152,13 @@ namespace OpenMcdf
         }
     }
 
-    public class CompoundFile
+    public class CompoundFile : IDisposable
     {
+        public CompoundFile(string fileName)
+            : this(fileName, CFSUpdateMode.ReadOnly, CFSConfiguration.Default)
+        {
+        }
+
         public CompoundFile(CFSVersion version, CFSConfiguration configuration)
         {
             RootStorage = new CFStorage("Root Entry");
@@ -168,6 +178,11 @@ namespace OpenMcdf
 
         public void Close()
         {
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
     }
 }

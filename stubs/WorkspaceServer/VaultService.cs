@@ -361,7 +361,10 @@ namespace WorkspaceServer
             var value = (string)condition["Term"]?["Value"] ?? string.Empty;
             if (kind.EndsWith("StrictQuery"))
             {
-                return Values(doc, field, ignoreCase).Any(v => string.Equals(v, value, StringComparison.OrdinalIgnoreCase));
+                // The full-text fields hold many words: a strict value matches one of them.
+                var fullText = Plain(field) == "Text" || Plain(field) == "DynamicData";
+                return Values(doc, field, ignoreCase).Any(v => string.Equals(v, value, StringComparison.OrdinalIgnoreCase)
+                    || fullText && v.Split(' ').Any(w => string.Equals(w, value, StringComparison.OrdinalIgnoreCase)));
             }
 
             // Wildcard: every word of the value is found in the field ('*' any text, '?' one character).

@@ -15,7 +15,7 @@ namespace WorkspaceServer
             RegisterPartCatalog(host);
 
             host.On("ServiceDiscovery.GetServicesEndPoints", c => new JArray(
-                new[] { "VAULT|vault", "IDS|ids", "EDS|eds", "EIS|eis", "PLMSYNC|plmsync/PlmSyncService.svc", "SEARCH|search", "PARTCATALOG|partcatalog", "COMMENTSBASE|comments", "PROJECTS|projects", "SHARING|sharing" }
+                new[] { "VAULT|vault", "IDS|ids", "EDS|eds", "EIS|eis", "PLMSYNC|plmsync/PlmSyncService.svc", "SEARCH|search", "SEARCHBASE|search", "PARTCATALOG|partcatalog", "COMMENTSBASE|comments", "PROJECTS|projects", "SHARING|sharing" }
                     .Select(s => s.Split('|')).Select(s => new JObject { ["ServiceKind"] = s[0], ["ServiceUrl"] = host.BaseUrl + s[1] })));
 
             host.On("EDS.RegisterListener", c => Listener(host, c)["Channels"] = new JArray(c.Texts("Channels")));

@@ -98,9 +98,9 @@ namespace pdftron.PDF
 
         public PageIterator GetPageIterator() => new PageIterator(pages);
 
-        public void InsertPages(int insertBeforePageNumber, PDFDoc sourceDoc, int startPage, int endPage, InsertFlag flag)
+        public void InsertPages(int insertBeforePageNumber, PDFDoc sourceDoc, int start_page, int end_page, InsertFlag flag)
         {
-            var copies = sourceDoc.pages.Skip(startPage - 1).Take(endPage - startPage + 1).Select(p => p.CopyTo(this)).ToList();
+            var copies = sourceDoc.pages.Skip(start_page - 1).Take(end_page - start_page + 1).Select(p => p.CopyTo(this)).ToList();
             pages.InsertRange(Math.Min(Math.Max(insertBeforePageNumber - 1, 0), pages.Count), copies);
         }
 

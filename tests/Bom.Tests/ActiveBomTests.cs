@@ -74,6 +74,22 @@ namespace Bom.Tests
         }
 
         [Fact]
+        public void BomDoc_keeps_list_options_whose_values_hold_the_record_delimiter()
+        {
+            // Fault found: the lists were written unquoted inside their record and cut at the
+            // first '|' when read back.
+            var manager = Manager();
+            manager.Options.VisibleOrder.Set("Comment=100|Description=200");
+            var file = Path.Combine(folder, "Columns.BomDoc");
+            manager.SaveDocument(file);
+
+            var loaded = Manager();
+            loaded.LoadDocument(file);
+
+            Assert.Equal("Comment=100|Description=200", loaded.Options.VisibleOrder.AsString());
+        }
+
+        [Fact]
         public void Solutions_rank_user_rank_first_and_part_choices_by_risk_then_price()
         {
             var manager = Manager();

@@ -16,7 +16,7 @@ using Melnotro.Controls.Wpf;
 
 namespace Melnotro.ActiveBOM.Server.Columns
 {
-    public class BomColumnsSetup : NotifyPropertyChangedBase, IConfigurableColumnSet
+    public partial class BomColumnsSetup : NotifyPropertyChangedBase, IConfigurableColumnSet
     {
         private readonly Dictionary<string, string> aliases;
         private readonly ModeDependedColumnsDictionary byParameters;

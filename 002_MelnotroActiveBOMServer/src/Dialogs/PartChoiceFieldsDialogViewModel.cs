@@ -10,6 +10,7 @@ namespace Melnotro.ActiveBOM.Server.Dialogs
     using BOM.Schema;
     using Common;
     using Controls.Wpf;
+    using ViewModelBase = Melnotro.ActiveBOM.Server.Common.ViewModelBase;
     using DevExpress.Mvvm;
     using SupplyChain.Views.Detectors;
     using ViewModels;

@@ -25,9 +25,9 @@ using Melnotro.BOM.Validation;
 using Melnotro.Controls.Wpf;
 using Melnotro.Edp.Interfaces;
 using Melnotro.Edp.Interfaces.Document;
-using DXP = Melnotro.Dxp.Interfaces.DXP;
 using MessageBox = Melnotro.Controls.Wpf.MessageBox;
-using RTWorkspace = Melnotro.Dxp.Interfaces.RT_Workspace;
+using RTWorkspace = global::RT_Workspace;
+using BomIssueSet = Melnotro.ActiveBOM.Server.Validation.BomIssueSet;
 
 namespace Melnotro.ActiveBOM.Server.ViewModels
 {
@@ -431,7 +431,7 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
                 // which Math.Round (round half to even) reports as 38. The Items.Count guard above
                 // avoids dividing by zero.
                 int num = Items.Count((BomItem i) => i.CatalogItem.Solutions.Any((IActiveBomSolution s) => s.PartChoices.Any((IActiveBomPartChoice p) => p.IsManual())));
-                int num2 = Items.Count((BomItem i) => Melnotro.BOM.Catalog.Extensions.IsVaultSupplyInfo(i.CatalogItem.SupplyInfo));
+                int num2 = Items.Count((BomItem i) => i.CatalogItem.SupplyInfo.IsVaultSupplyInfo());
                 int num3 = Items.Count((BomItem i) => i.CatalogItem.ItemType == BomItemType.CustomItem);
                 double num4 = (double)num / (double)Items.Count * 100.0;
                 double num5 = (double)num2 / (double)Items.Count * 100.0;

@@ -2,6 +2,7 @@ using System.Windows.Input;
 using Melnotro.BOM;
 using Melnotro.Controls.Wpf;
 using DevExpress.Mvvm;
+using AsyncCommand = DevExpress.Mvvm.AsyncCommand;
 
 namespace Melnotro.ActiveBOM.Server.ViewModels
 {

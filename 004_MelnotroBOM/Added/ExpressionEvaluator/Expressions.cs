@@ -290,6 +290,12 @@ namespace Melnotro.BOM.ExpressionEvaluator
         {
             return serializer.Deserialize(expression);
         }
+
+        /// <summary>From one form of an expression to another, through the expression tree.</summary>
+        public TOut ConvertExpression<TIn, TOut>(TIn expression, AbstractExpressionSerializer<TIn> from, AbstractExpressionSerializer<TOut> to)
+        {
+            return to.Serialize(from.Deserialize(expression));
+        }
     }
 }
 

@@ -10,6 +10,7 @@ namespace Melnotro.BOM.Common.UI.Columns
         string Name { get; set; }
         string Alias { get; set; }
         bool Visible { get; set; }
+        double Width { get; set; }
         BomColumnSource Source { get; }
 
         bool AllowEditingProperty(string propertyName);

@@ -11,7 +11,7 @@ namespace Melnotro.BOM.Common.UI.Utils
     /// </summary>
     public static class DevExConvertFilter
     {
-        public static CriteriaOperator FromStringToCriteria(string filterString)
+        public static CriteriaOperator FromStringToCriteria(this string filterString)
         {
             // Blank text gives a null criteria, meaning no filter. FromCriteriaToString turns null
             // back into an empty string.
@@ -25,7 +25,7 @@ namespace Melnotro.BOM.Common.UI.Utils
             return result;
         }
 
-        public static string FromCriteriaToString(CriteriaOperator filterCriteria)
+        public static string FromCriteriaToString(this CriteriaOperator filterCriteria)
         {
             if (ReferenceEquals(filterCriteria, null))
                 return string.Empty;

@@ -16,7 +16,8 @@ namespace Melnotro.BOM.Common.UI.ViewModels
         public enum FilterState
         {
             Ok,
-            Discarded
+            Discarded,
+            Valid = Ok
         }
 
         /// <summary>

@@ -540,6 +540,8 @@ namespace RT_ClientServerInterface
         RT_ClientServerInterface.IDXPProject DM_OwnedProjects(int argI);
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_ProjectFullPath();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_ProjectFileName();
         void DM_RemoveSourceDocument([MarshalAs(UnmanagedType.BStr)] string argOldFile);
         void DM_SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
         void DM_SetVCSProject(RT_VcsInterfaces.IVcsProject argVcsProject);

@@ -14,5 +14,10 @@ namespace RT_ScriptingSystem {
         /// </summary>
         [return: MarshalAs(UnmanagedType.Interface)]
         object GetItems(int argIndex);
+
+        // Members the script editor's panels call.
+        void AddBreakPoint([MarshalAs(UnmanagedType.BStr)] string argModuleName, int argLine, [MarshalAs(UnmanagedType.BStr)] string argCondition, [MarshalAs(UnmanagedType.I1)] bool argEnabled);
+        void UpdateBreakPoint([MarshalAs(UnmanagedType.BStr)] string argModuleName, int argLine, [MarshalAs(UnmanagedType.BStr)] string argCondition, [MarshalAs(UnmanagedType.I1)] bool argEnabled);
+        void RemoveBreakPoint([MarshalAs(UnmanagedType.BStr)] string argModuleName, int argLine);
     }
 }

@@ -380,6 +380,8 @@ namespace Rt_EDMS
     [Guid("F4D27EFE-B9E5-463C-88DE-E79E531E96D0")]
     public interface IULB_DataFile : IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHRID();
     }
 
     [ComVisible(true)]
@@ -698,6 +700,10 @@ namespace Rt_EDMS
         uatDeleteTask,
         uatNoActions,
         uatRemind,
+        // Names the callers use for these members.
+        uattStart,
+        uattApprove,
+        uattDeny,
     }
 
     public enum TULB_LifeCycleManagement
@@ -716,6 +722,7 @@ namespace Rt_EDMS
         eftPrimaryFile = 4,
         ulbFT_Latest = 5,
         eULB_InitialFile = 6,
+        ConnectedPdfFileType = 7,
     }
 
     public enum TBrowseItemsOption

@@ -13,7 +13,7 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper.SearchSource
     /// <summary>
     /// Search source for one library file. Its column lists are fixed at construction.
     /// </summary>
-    internal sealed class LocalLibrarySearchSource : BaseLocalLibrarySearchSource, ILocalLibrarySearchSource
+    internal sealed partial class LocalLibrarySearchSource : BaseLocalLibrarySearchSource, ILocalLibrarySearchSource
     {
         private static readonly IReadOnlyList<string> defaultNonKeyFields = new List<string> { "Description", "Footprint", "Value" };
 

@@ -4,7 +4,6 @@ using Melnotro.Edp.ComponentSearch.Interfaces.Settings.Filter;
 using Melnotro.Edp.Search.Common.Interfaces;
 using Melnotro.Edp.Search.Common.X2.Analytics;
 using Melnotro.Edp.Search.Common.X2.Options;
-using Melnotro.Edp.Search.Common.X2.Utils;
 using DXP;
 
 namespace Melnotro.Edp.ComponentSearch.ClientWrapper.Utils

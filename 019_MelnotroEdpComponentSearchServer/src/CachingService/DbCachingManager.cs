@@ -51,7 +51,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.CachingService
 
 		private string GetCacheFolderPath()
 		{
-			var dataFolder = Utils.GetSpecialFolderMelnotroAllUserApplicationData();
+			var dataFolder = Search.Common.X2.Utils.GetSpecialFolderMelnotroAllUserApplicationData();
 			var path = Path.Combine(dataFolder, "ComponentPanelCache");
 			return path;
 		}

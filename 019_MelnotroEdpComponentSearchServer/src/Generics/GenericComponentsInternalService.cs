@@ -12,6 +12,7 @@ using Melnotro.Edp.Search.Common.AFS.ComponentTemplates;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.GenericComponents.Contracts;
 using Melnotro.GenericComponents.Contracts.Filters;
+using FilterValue = Melnotro.GenericComponents.Contracts.FilterValue;
 using Melnotro.Sdk.DxpAppServer;
 
 namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Generics

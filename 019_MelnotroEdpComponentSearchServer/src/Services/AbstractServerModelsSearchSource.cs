@@ -11,7 +11,6 @@ using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Edp.Search.Common.Interfaces.Gui;
 using Melnotro.Edp.Search.Common.X2;
 using Melnotro.Sdk.DxpAppServer;
-using DxpServerSDK.Service;
 
 namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
 {

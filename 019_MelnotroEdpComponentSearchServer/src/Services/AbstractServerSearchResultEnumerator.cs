@@ -53,7 +53,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
                 false
                 );
 
-        protected SearchSourceFilters? Convert(IList<TFilterField> filterFields, int? totalCount)
+        protected SearchSourceFilters? Convert(IList<TFilterField> filterFields, int? totalCount = null)
         {
             var filterGroup = new Dictionary<string, FilterGroup>();
             var categories = EmptySet;
@@ -269,6 +269,18 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
             Request = request;
             // Filters passed in replace the request's own filters when building the query.
             Query = Convert(queryProcessor, request.Keyword, availableFilters ?? request.Filters);
+        }
+
+        /// <summary>
+        /// Finds one revision by its GUID, as a one-item search.
+        /// </summary>
+        protected AbstractServerSearchResultEnumerator(IRuleProcessor<TQuery> queryProcessor, IServerSearchSource source,
+            ServerRelatedDetails serverRelatedDetails, VaultClient vaultClient,
+            ProjectsClient projectsClient, RevisionSearchRequest request)
+            : this(queryProcessor, source, serverRelatedDetails, vaultClient, projectsClient, RevisionRequest.PageSize)
+        {
+            Request = RevisionRequest;
+            Query = Convert(queryProcessor, request.RevisionGuid);
         }
 
         public async Task<SearchResultPage> GetPageAsync(CancellationToken cancellationToken)

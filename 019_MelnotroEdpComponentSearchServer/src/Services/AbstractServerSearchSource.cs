@@ -50,7 +50,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
             this.Guid = info.Id;
             this.Name = info.Name;
             this.IsOffline = info.IsOffline;
-            SpecialFolderMelnotroAllUserApplicationData = Utils.GetSpecialFolderMelnotroAllUserApplicationData();
+            SpecialFolderMelnotroAllUserApplicationData = Search.Common.X2.Utils.GetSpecialFolderMelnotroAllUserApplicationData();
 
             this.IsFacetCountSupported = info.IsFeatureSupported("RestSearchSupport");
 

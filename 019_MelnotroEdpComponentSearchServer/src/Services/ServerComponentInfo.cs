@@ -9,7 +9,6 @@ using Melnotro.Edp.ComponentSearch.Interfaces.Utils;
 using Melnotro.Edp.ComponentSearch.Interfaces.WhereUsed;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.WhereUsed;
-using Melnotro.Edp.Interfaces.Dto;
 using Melnotro.Edp.Search.Common.Interfaces;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Component;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Component.Previews;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using Melnotro.Dxp.Classes.Servers;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Generics;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSourceProviders;

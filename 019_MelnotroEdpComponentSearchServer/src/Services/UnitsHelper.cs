@@ -15,7 +15,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
 		/// </summary>
 		public static IDimUnit GetUnitByParameterTypeId(string typeGuid)
 		{
-			var parameterType = Utils.GuidToParameterType(typeGuid);
+			var parameterType = Utils.Utils.GuidToParameterType(typeGuid);
 			switch (parameterType)
 			{
 				case ParameterType.ParameterType_Undefined:

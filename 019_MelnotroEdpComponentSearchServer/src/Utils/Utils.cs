@@ -6,7 +6,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Utils
     /// <summary>
     ///     Utils class for different helpers.
     /// </summary>
-    public class Utils
+    public partial class Utils
     {
         /// <summary>
         ///     Session GUID for offline server.

@@ -1,5 +1,4 @@
 using Melnotro.Edp.ComponentSearch.View.ViewModels;
-using Melnotro.Edp.Search.Common.Utils.Extensions;
 using Melnotro.Edp.Search.Common.X2;
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Controls.Wpf.Documentation;
 using Melnotro.Edp.Classes;
-using Melnotro.Edp.Extensions;
 using Melnotro.Edp.Search.Common.Interfaces.Dto;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Edp.ComponentSearch.Interfaces;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Melnotro.Controls.Wpf.Documentation;
 using Melnotro.Edp.Classes;
-using Melnotro.Edp.Extensions;
 using Melnotro.Edp.Search.Common.Interfaces.Dto;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Edp.Search.Common.View.Utils;

@@ -1,4 +1,3 @@
-using Melnotro.Dxp.Interfaces.Exceptions;
 using System;
 
 namespace Melnotro.Edp.ComponentSearch.View.Utils

@@ -11,5 +11,6 @@ namespace Melnotro.Edp.ComponentSearch.View.Utils
         Normal,
         Compact,
         Modal,
+        Standard = Normal,
     }
 }

@@ -210,7 +210,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
 
         public void UpdateResultCount(IEnumerable<CategoryValue> categories)
         {
-            var category = categories.GetFlatListFromTree(c => c.SubValues).FirstOrDefault(c => IsSameCategory(CategoryViewModel.Value, c));
+            var category = categories.GetFlatListFromTree(c => c.SubValues).FirstOrDefault(c => IsSameCategory((CategoryValue)CategoryViewModel.Value, c));
             // A count of 0 is used when this category is not in the returned tree.
             CategoryViewModel.ResultsCount = category?.ResultsCount ?? 0;
         }

@@ -5,7 +5,6 @@ using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.View.Utils;
 using Melnotro.Edp.ComponentSearch.View.ViewModels;
 using Melnotro.Edp.ComponentSearch.View.Views;
-using Melnotro.Edp.UI.ColumnChooser;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels
 {

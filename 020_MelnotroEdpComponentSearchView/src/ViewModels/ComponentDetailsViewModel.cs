@@ -13,7 +13,6 @@ using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Interfaces;
 using Melnotro.Edp.Search.Common.View.Utils;
 using Melnotro.Edp.Search.Common.View.ViewModels.Details;
-using Melnotro.Edp.Search.Common.View.ViewModels.Grid;
 using DevExpress.Mvvm;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels

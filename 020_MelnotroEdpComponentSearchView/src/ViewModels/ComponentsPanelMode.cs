@@ -10,6 +10,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
         ManagedSearch,
         ReplaceGenericComponent,
         ServerModelsSearch,
-        SimModelsSearch
+        SimModelsSearch,
+        ComponentsTab = Normal
     }
 }

@@ -1,6 +1,5 @@
 using Melnotro.Controls.Wpf;
 using Melnotro.Edp.ComponentSearch.Interfaces;
-using Melnotro.Edp.ComponentSearch.Interfaces.Contracts;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
 using Melnotro.Edp.ComponentSearch.Interfaces.Settings;
 using Melnotro.Edp.ComponentSearch.Interfaces.Settings.Filter;
@@ -15,7 +14,6 @@ using Melnotro.Edp.ComponentSearch.View.Utils.HelperObjects;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.Breadcrumps;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.Filters;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.Interfaces;
-using Melnotro.Edp.PartSearch.Interfaces.Dto;
 using Melnotro.Edp.Search.Common.Interfaces;
 using Melnotro.Edp.Search.Common.Interfaces.Benchmark;
 using Melnotro.Edp.Search.Common.Interfaces.Dto;
@@ -28,7 +26,6 @@ using Melnotro.Edp.Search.Common.View.Utils;
 using Melnotro.Edp.Search.Common.View.Services;
 using Melnotro.Edp.Search.Common.View.ViewModels;
 using Melnotro.Edp.Search.Common.View.ViewModels.Filters;
-using Melnotro.Edp.Search.Common.View.ViewsInterfaces;
 using DevExpress.Mvvm.Native;
 using Rt_EDesignData;
 using System;
@@ -38,7 +35,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using static Melnotro.Edp.ComponentSearch.View.Properties.Resources;
-using Melnotro.Edp.Search.Common.Interfaces.Dto.Ui;
+using TryFinally = Melnotro.Edp.Search.Common.Interfaces.Utils.TryFinally;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels
 {
@@ -418,7 +415,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
                 var searchText = string.Join(" ", parameterFilters.Groups
                                     .SelectMany(g => g.Values)
                                     .Where(value => value.IsSelected)
-                                    .Select(value => value.Value.Value));
+                                    .Select(value => (value.Value as ParameterFilterValue)?.Value));
 
                 return string.Join(" ", Keyword, searchText);
             }
@@ -879,9 +876,9 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
                 return;
 
             if (ComponentDetailsViewModel.SupressSelectedChanged)
-                selectedComponentsProvider.ChangeSelection(itemsToHighlight);
+                selectedComponentsProvider.ChangeSelection(itemsToHighlight, false);
             else
-                ComponentDetailsViewModel.ChangeSelection(itemsToHighlight);
+                ComponentDetailsViewModel.ChangeSelection(itemsToHighlight, false);
         }
 
 

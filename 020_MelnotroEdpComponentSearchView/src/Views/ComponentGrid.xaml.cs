@@ -11,6 +11,7 @@ using Melnotro.Controls.Wpf;
 using DevExpress.Xpf.Grid;
 using Melnotro.Edp.ComponentSearch.View.ViewModels;
 using Grid = Melnotro.Controls.Wpf.Grid;
+using ScrollViewer = System.Windows.Controls.ScrollViewer;
 
 namespace Melnotro.Edp.ComponentSearch.View.Views
 {

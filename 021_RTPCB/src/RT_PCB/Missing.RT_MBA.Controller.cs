@@ -16,7 +16,8 @@ namespace RT_MBA.Controller
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IMBA_ObjectStateController
     {
-        void SetState(System.Guid argSourceId, object argMsk_IsLocked, [MarshalAs(UnmanagedType.I1)] bool argIsLocked);
+        void SetState(System.Guid argSourceId, RT_MBA.Controller.TMBAObjectStateKind argStateKind, [MarshalAs(UnmanagedType.I1)] bool argState);
+        void GetState(System.Guid argSourceId, RT_MBA.Controller.TMBAObjectStateKind argStateKind, [MarshalAs(UnmanagedType.I1)] out bool argState);
     }
 
     [ComVisible(true)]
@@ -28,13 +29,21 @@ namespace RT_MBA.Controller
         RT_MBA.Controller.TMBAControllerResult ClearSelection();
     }
 
+    /// <summary>The scene of an assembly document (no members are called yet).</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMBA_SceneController
+    {
+    }
+
     public enum TMBAObjectStateKind
     {
         Lock = 0,
         TMBA_STATE_OUTOFDATE = 1,
         Visibility = 2,
-        msk_IsLocked = 3,
-        msk_IsVisible = 4,
+        // The masks name the same states when they are set.
+        msk_IsLocked = Lock,
+        msk_IsVisible = Visibility,
     }
 
     public enum TMBAControllerResult

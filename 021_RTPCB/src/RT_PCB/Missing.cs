@@ -26,7 +26,7 @@ namespace RT_PCB
         RT_PCB.IPCB_MasterLayerStack GetState_MasterStack();
         RT_PCB.IPCB_PadViaLibrary GetState_PadViaCache();
         RT_PCB.IPCB_PadViaLibrary GetState_PadViaLibrary();
-        int GetState_ViewConfigColor3D(Basic.TV7_Layer argLayer);
+        uint GetState_ViewConfigColor3D(Basic.TV7_Layer argLayer);
         int GetState_XOrigin();
         int GetState_YOrigin();
         void GetState_ZTopBottom(out float argZ_Top, out float argZ_Bottom);

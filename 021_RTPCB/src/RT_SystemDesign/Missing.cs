@@ -16,3 +16,24 @@ namespace Rt_SystemDesign
     {
     }
 }
+
+namespace Rt_SystemDesign.Interfaces
+{
+    /// <summary>The System Design server module as other servers see it: documents and their data by path or id.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISystemDesignServerModule
+    {
+        ISystemDesignServerDocument GetDocumentByPath(string path);
+        ISdDocument GetDocumentDataByPath(string path);
+        ISdDocument GetDocumentDataByDocumentId(int argId);
+    }
+
+    /// <summary>An open System Design document as other servers see it.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISystemDesignServerDocument
+    {
+        ISdDocument GetData();
+    }
+}

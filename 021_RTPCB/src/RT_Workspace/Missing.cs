@@ -39,6 +39,8 @@ namespace RT_Workspace
     public interface IDocument : IDMObject
     {
         RT_Workspace.IDocumentAnnotationOptions DM_AnnotationOptions();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_IsDeviceSheet();
         int DM_ChannelIndex();
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_Compile();
@@ -211,6 +213,8 @@ namespace RT_Workspace
         RT_Workspace.IDocument DM_GetDocumentFromPath([MarshalAs(UnmanagedType.BStr)] string argDocName);
         RT_ProjectDialogs.IProjectDialogsFactory DM_GetProjectDialogsFactory();
         RT_Workspace.IProject DM_GetProjectFromPath([MarshalAs(UnmanagedType.BStr)] string argFullPath);
+        RT_Workspace.IProject Internal_DM_FocusedProject();
+        void Internal_DM_OpenProject([MarshalAs(UnmanagedType.BStr)] string argFullPath, [MarshalAs(UnmanagedType.I1)] bool argShow);
         int DM_NavigationZoomPrecision();
         RT_Workspace.IProject DM_OpenProject([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.I1)] bool argValue1);
         RT_Workspace.IWorkspacePreferences DM_Preferences();
@@ -319,6 +323,11 @@ namespace RT_Workspace
         bool DM_UseLibraryName();
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_VaultGUID();
+        RT_Library.TLibIdentifierKind DM_LibIdentifierKind();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_LibraryIdentifier();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_Footprint();
     }
 
     [ComVisible(true)]
@@ -373,8 +382,10 @@ namespace RT_Workspace
         int DM_VariationCount();
         RT_Workspace.TVariationKind DM_VariationKind();
         RT_Workspace.IParameterVariation DM_Variations(int argIndex);
-        object DM_AlternatePart(); // return type not evident from the callers
-        object DM_PhysicalDesignator(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_AlternatePart();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_PhysicalDesignator();
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_UniqueId();
     }
@@ -469,10 +480,13 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDocumentClassGenerationOptions
     {
-        object GetCompClassAutoEnabled(); // return type not evident from the callers
-        object GetCompClassAutoRoomEnabled(); // return type not evident from the callers
-        object GetGenerateClassCluster(); // return type not evident from the callers
-        object GetNetClassAutoScope(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCompClassAutoEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCompClassAutoRoomEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetGenerateClassCluster();
+        TDocAutoNetClassScope GetNetClassAutoScope();
     }
 
     [ComVisible(true)]
@@ -486,13 +500,20 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IProjectClassGenerationOptions
     {
-        object GetCompClassManualEnabled(); // return type not evident from the callers
-        object GetCompClassManualRoomEnabled(); // return type not evident from the callers
-        object GetNetClassAutoBusEnabled(); // return type not evident from the callers
-        object GetNetClassAutoCompEnabled(); // return type not evident from the callers
-        object GetNetClassAutoNamedHarnessEnabled(); // return type not evident from the callers
-        object GetNetClassManualEnabled(); // return type not evident from the callers
-        object GetNetClassSeparateForBusSections(); // return type not evident from the callers
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCompClassManualEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetCompClassManualRoomEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNetClassAutoBusEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNetClassAutoCompEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNetClassAutoNamedHarnessEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNetClassManualEnabled();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetNetClassSeparateForBusSections();
     }
 
     [ComVisible(true)]
@@ -559,6 +580,15 @@ namespace RT_Workspace
         bool DM_RunComponentVariationForm(Rt_Schematic.ISch_Component argComponent, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_RunParameterVariationForm(Rt_Schematic.ISch_Parameter argParameter, [MarshalAs(UnmanagedType.BStr)] string argPhysicalSheetName);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_GetNetlistSinglePinNets();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_GetNameNetsHierarchically();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_GetPowerPortNamesTakePriority();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_GetAutoSheetNumbering();
+        RT_ClientServerInterface.TErrorLevel DM_ErrorLevelsForConnections(TConnectionCode argRow, TConnectionCode argColumn);
     }
 }
 
@@ -577,5 +607,25 @@ namespace RT_Workspace
     public interface ITemplateManagerOptions
     {
         RT_ClientServerInterface.IOptionsPage GetOptionsPage();
+    }
+}
+
+namespace RT_Workspace
+{
+    /// <summary>A document that highlights (cross-probes) the design objects registered between HL_Begin and HL_End.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IHighlightedDocument
+    {
+        void HL_Begin();
+        void HL_End();
+        void HL_Perform();
+        void HL_HighlightMethod_Add(THighlightMethod argHighlightMethod);
+        void HL_HighlightMethod_Remove(THighlightMethod argHighlightMethod);
+        void HL_HighlightMethod_Clear(THighlightMethod argHighlightMethod);
+        bool HL_HighlightMethod_IsApplicable(THighlightMethod argHighlightMethod);
+        void HL_Register_DMObject(IDMObject argnObject);
+        void HL_Register_NetItem(INetItem argNetItem);
+        void HL_Register_Net(INet argNet);
     }
 }

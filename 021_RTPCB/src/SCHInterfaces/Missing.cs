@@ -19,7 +19,7 @@ namespace SCHInterfaces
         void CursorOn(Rt_Schematic.TCursorShape argValue0);
         void Draw(SCHInterfaces.IGraphicalObject argGraphicalObject);
         void DrawHotSpots_Inverted();
-        System.Action<SCHInterfaces.IGraphicalObject> DrawInverted(SCHInterfaces.IGraphicalObject argObjectHandle);
+        void DrawInverted(SCHInterfaces.IGraphicalObject argObjectHandle);
         void EndClickAndHoldDrag();
         void EndClickAndHoldZoom();
         void EndScreenUpdate();

@@ -31,5 +31,6 @@ namespace Melnotro.Edp.PartSearch.Engine.Interfaces.EdpInteraction
         void SignIn();
         void RegisterToA365();
         void LearnMoreAboutA365();
+        void ResetCache();
     }
 }

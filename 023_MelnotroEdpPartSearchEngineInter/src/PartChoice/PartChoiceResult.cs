@@ -9,6 +9,6 @@ namespace Melnotro.Edp.PartSearch.Engine.Interfaces.PartChoice
         /// Qualified with global:: since the PartChoice namespace would otherwise shadow the DTO
         /// type.
         /// </summary>
-        public IList<global::Melnotro.Edp.SupplyChain.Contracts.Dto.PartChoice> PartChoices { get; set; }
+        public IList<PartChoice> PartChoices { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Melnotro.Edp.PartSearch.Engine.Interfaces.PartChoice
         /// Fully qualified because the enclosing namespace is also named PartChoice and would
         /// otherwise hide the DTO type.
         /// </summary>
-        public IEnumerable<global::Melnotro.Edp.SupplyChain.Contracts.Dto.PartChoice> InitialPartChoices { get; set; }
-        public IEnumerable<global::Melnotro.Edp.SupplyChain.Contracts.Dto.PartChoice> PartChoices { get;set; }
+        public IEnumerable<PartChoice> InitialPartChoices { get; set; }
+        public IEnumerable<PartChoice> PartChoices { get;set; }
     }
 }

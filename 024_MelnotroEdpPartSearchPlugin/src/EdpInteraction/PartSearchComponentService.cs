@@ -7,7 +7,7 @@ using Melnotro.Edp.PartSearch.Engine.Interfaces.EdpInteraction.ComponentPlacemen
 using Melnotro.Edp.SupplyChain.Contracts;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction.Dto;
-using Melnotro.Edp.SupplyChain.Afs.Config;
+using static Melnotro.Edp.SupplyChain.Afs.Config;
 using Melnotro.Edp.SupplyChain.Afs.Wrappers;
 using Melnotro.Sdk.DxpAppServer;
 using Melnotro.Edp.Search.Common.AFS;

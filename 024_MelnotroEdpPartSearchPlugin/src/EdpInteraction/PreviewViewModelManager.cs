@@ -12,12 +12,12 @@ namespace Melnotro.Edp.PartSearch.Plugin.EdpInteraction
     /// </summary>
     internal class PreviewViewModelManager : IPreviewViewModelManager
     {
-        public IPreviewViewModel CreateSymbolPreviewViewModel(Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
+        public IPreviewViewModel CreateSymbolPreviewViewModel(Melnotro.Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
         {
             return new SymbolPreviewViewModel(getDetailsAsync, true, false, (Melnotro.Edp.UI.Interfaces.ISelectedPinsHost)parentViewModel, updatePreviews, false, startDragDropCommand, (SharedAppearanceViewModel)sharedAppearance);
         }
 
-        public IPreviewViewModel CreateFootprintsPreviewViewModel(Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
+        public IPreviewViewModel CreateFootprintsPreviewViewModel(Melnotro.Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
         {
             return new FootprintsPreviewViewModel(getDetailsAsync, true, false, (Melnotro.Edp.UI.Interfaces.ISelectedPinsHost)parentViewModel, updatePreviews, false, startDragDropCommand, (SharedAppearanceViewModel)sharedAppearance);
         }
@@ -26,7 +26,7 @@ namespace Melnotro.Edp.PartSearch.Plugin.EdpInteraction
         /// Unlike the symbol and footprint previews, the simulation preview takes one flag fewer
         /// before the drag-drop command.
         /// </summary>
-        public IPreviewViewModel CreateSimulationPreviewViewModel(Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
+        public IPreviewViewModel CreateSimulationPreviewViewModel(Melnotro.Common.Wpf.AsyncLazy<Melnotro.Edp.Search.Common.Interfaces.Dto.Component.ComponentDetails> getDetailsAsync, object parentViewModel, System.Action updatePreviews, System.Windows.Input.ICommand startDragDropCommand, object sharedAppearance)
         {
             return new SimModelPreviewViewModel(getDetailsAsync, true, false, (Melnotro.Edp.UI.Interfaces.ISelectedPinsHost)parentViewModel, updatePreviews, startDragDropCommand, (SharedAppearanceViewModel)sharedAppearance);
         }

@@ -16,6 +16,9 @@ using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Services;
 using RT_Catalog2;
 using Rt_ComponentLibrary;
+using JetBrains.Annotations;
+using ManufacturerPart = Melnotro.Edp.SupplyChain.Contracts.Dto.ManufacturerPart;
+using PartProviderInfo = Melnotro.Edp.SupplyChain.Contracts.PartProviders.PartProviderInfo;
 
 namespace Melnotro.Edp.PartSearch.Plugin.SupplyChain
 {

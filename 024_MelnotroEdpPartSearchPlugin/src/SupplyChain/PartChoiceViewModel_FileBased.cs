@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels;
 using Melnotro.SupplyChain.Views.ViewModels;
 using Rt_ComponentLibrary;
+using JetBrains.Annotations;
 
 namespace Melnotro.Edp.PartSearch.Plugin.SupplyChain
 {

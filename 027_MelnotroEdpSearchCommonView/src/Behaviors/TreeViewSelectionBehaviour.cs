@@ -11,6 +11,7 @@ using Melnotro.Edp.Search.Common.View.Abstractions;
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Core.Native;
 using TreeView = Melnotro.Controls.Wpf.TreeView;
+using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 using TreeViewExtensions = Melnotro.Controls.Wpf.Extensions.TreeViewExtensions;
 
 namespace Melnotro.Edp.Search.Common.View.Behaviors

@@ -371,7 +371,7 @@ namespace Melnotro.Edp.Search.Common.View.Controls
                 {
                     UpdateSelectedItemFromTree();
                     return Task.FromResult(true);
-                }, executionDelay: 500);
+                }, millisecondsDelay: 500);
             }
             await updateSelectedItemTask.ExecuteAsync();
         }

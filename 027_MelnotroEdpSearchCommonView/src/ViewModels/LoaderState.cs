@@ -21,6 +21,10 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
         /// <summary>
         /// Use Photo to get image
         /// </summary>
-        Ready
+        Ready,
+        // Other names callers use for the same kind of states.
+        Parsing,
+        Success = Ready,
+        Loaded = Ready
     }
 }

@@ -9,7 +9,7 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
         /// </summary>
         private const Dimension UnknownDimension = (Dimension)(-1);
 
-        public static bool IsUnkown(IDimUnit unit)
+        public static bool IsUnkown(this IDimUnit unit)
         {
             return unit.Dimension == UnknownDimension;
         }

@@ -1,5 +1,4 @@
 using System;
-using Melnotro.Edp.Search.Common.Interfaces.Api;
 using RT_DragDrop;
 
 namespace Melnotro.Edp.Search.Common.X2.DragDropObjects
@@ -30,7 +29,7 @@ namespace Melnotro.Edp.Search.Common.X2.DragDropObjects
         /// GUIDs and parameters are fixed at construction; drag image, window, cursor and state
         /// flags can be changed later through the setters.
         /// </summary>
-        public DragDropGenericComponentObject(uint dragImageHandler, IntPtr sourceWindowHandle, string vaultGuid, string symbolGuid, string symbolRevisionGuid, string templateGuid,
+        public DragDropGenericComponentObject(uint dragImageHandler, nint sourceWindowHandle, string vaultGuid, string symbolGuid, string symbolRevisionGuid, string templateGuid,
             string parameters, string footprintGuid, string footprintRevisionGuid)
         {
             this.dragImageHandler = dragImageHandler;

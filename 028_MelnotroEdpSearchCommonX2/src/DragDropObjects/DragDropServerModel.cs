@@ -1,5 +1,4 @@
 using System;
-using Melnotro.Edp.Search.Common.Interfaces.Api;
 using Rt_EDMS;
 using RT_DragDrop;
 

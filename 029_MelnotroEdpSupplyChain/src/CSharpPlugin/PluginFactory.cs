@@ -1,6 +1,7 @@
 using Melnotro.Edp.SupplyChain.Plugin;
 using RT_ClientServerInterface;
 using System.Runtime.InteropServices;
+using IPluginFactory = Melnotro.Edp.SupplyChain.Plugin.IPluginFactory;
 
 namespace CSharpPlugin
 {

@@ -3,7 +3,11 @@ namespace Melnotro.Edp.SupplyChain.Contracts.EdpInteraction
     public enum NetworkArea
     {
         MelnotroPortal,
-        Suppliers
+        Suppliers,
+        // The names the supply chain (029) and the vault storage (030) ask for.
+        Unknown,
+        SearchNetworkComponent,
+        Portal = MelnotroPortal
     }
     
     public interface INetworkActivityMonitor

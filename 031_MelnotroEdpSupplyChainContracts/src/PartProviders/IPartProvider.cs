@@ -10,12 +10,20 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartProviders
     public enum PartProviderType
     {
         Unknown = 0,
+        None = Unknown,
         PartCatalog = 1,
         Melnotro = 2,
 
         // The vault part catalog is the internal provider; the Melnotro provider is the cloud one.
         Internal = PartCatalog,
         Cloud = Melnotro,
+
+        // Where a part shown by the part search comes from, as the part search plug-in (024) names it.
+        Browser = 3,
+        PartChoices = 4,
+        Component = 5,
+        Specification = 6,
+        DxpCompanyVault = 7,
     }
 
     public enum PartSourceType

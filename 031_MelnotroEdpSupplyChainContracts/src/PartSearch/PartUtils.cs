@@ -61,7 +61,7 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch
                 " ago");
         }
 
-        public static string GetSupplierSource(ManufacturerPart manufacturerPart, SupplierPart supplierPart = null)
+        public static string GetSupplierSource(this ManufacturerPart manufacturerPart, SupplierPart supplierPart = null)
         {
             if (manufacturerPart.ProviderInfo == null)
             {

@@ -49,5 +49,8 @@ namespace Melnotro.LayerStackManager.Component
         /// Creates a document directly over a data provider, without integration services.
         /// </summary>
         IStackupDocument CreateStackupDocument(IStackupDocumentDataProvider dataProvider);
+
+        /// <summary>Raised when a settings section of the component changes.</summary>
+        event EventHandler SettingsChanged;
     }
 }

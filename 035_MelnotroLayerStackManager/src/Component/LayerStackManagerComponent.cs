@@ -49,7 +49,7 @@ namespace Melnotro.LayerStackManager.Component
 	/// <summary>
 	/// LayerStackManager component implementation.
 	/// </summary>
-	public class LayerStackManagerComponent : ComponentBase<ILayerStackManagerComponent>, ILayerStackManagerComponent
+	public partial class LayerStackManagerComponent : ComponentBase<ILayerStackManagerComponent>, ILayerStackManagerComponent
 	{
 		#region Constructors and disposables
 
@@ -77,6 +77,10 @@ namespace Melnotro.LayerStackManager.Component
 			base.InitializeComponent();
 
 			ComponentLoader = ComponentContainer.Resolve<IComponentLoader>();
+
+			// The default layer schema holds the schemas of the default layer schema provider.
+			(ComponentContainer.Resolve<ITypeMetadataProvider>(NamedImplementations.DefaultLayerSchema) as IExtensibleLibraryDataSource)?.SetSources(
+				ComponentContainer.Resolve<LayerSchema.ILayerSchemaProvider>(NamedImplementations.DefaultLayerSchemaProvider).GetLayerSchemaSources());
 
 			DefaultFeaturesProvider.AddFeatures(FeatureDescriptors.AllDescriptors);
 		}

@@ -26,8 +26,8 @@ namespace Melnotro.LayerStackManager.Services
         /// Check IsCommandRegistred or CanExecuteCommand first; the behavior for unknown names is
         /// not defined here.
         /// </summary>
-        void ExecuteCommand(string commandName, object parameters);
+        void ExecuteCommand(string commandName, object parameters = null);
 
-        bool CanExecuteCommand(string commandName, object parameters);
+        bool CanExecuteCommand(string commandName, object parameters = null);
     }
 }

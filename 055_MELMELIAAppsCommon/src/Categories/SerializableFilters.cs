@@ -40,11 +40,7 @@ namespace MELMELIA.AppsCommon.Categories
         /// Without this element in the file, every suggestion method shown here is on.
         /// </summary>
         [System.Xml.Serialization.XmlElement("SuggestUnfittedMethods")]
-        public SuggestUnfittedMethod SuggestUnfittedMethods { get; set; } = SuggestUnfittedMethod.BomDescriptionStructured
-                                                                            | SuggestUnfittedMethod.BomValueStructured
-                                                                            | SuggestUnfittedMethod.BomDescription
-                                                                            | SuggestUnfittedMethod.BomValue
-                                                                            | SuggestUnfittedMethod.NetlistName;
+        public SuggestUnfittedMethod SuggestUnfittedMethods { get; set; } = SuggestUnfittedMethod.MissingFromEverywhere;
 
         /// <summary>
         /// Kept out of XML; set only by PostMigration, so callers can tell the loaded data was

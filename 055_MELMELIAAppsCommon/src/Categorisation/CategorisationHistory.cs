@@ -12,7 +12,7 @@ namespace MELMELIA.AppsCommon.Categorisation
     /// Most-recently-used list of identifiers, newest first, capped at MaxCount (default 10) and
     /// saved to project settings on every Add.
     /// </summary>
-    [Lifetime(Lifetime.InstancePerLifetimeScope, LifetimeScope.Workspace)]
+    [Lifetime(Lifetime.InstancePerLifetimeScope, LifetimeScope.Project)]
     public class CategorisationHistory : ICategorisationHistory
     {
         private readonly IProjectSettings m_projectSettings;

@@ -4,8 +4,8 @@ using MELMELIA.Settings;
 
 namespace MELMELIA.AppsCommon.Settings
 {
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.DuringCreation)]
-    [SettingsFolderId(FolderId.Application)]
+    [Lifetime(Lifetime.SingleInstance)]
+    [SettingsFolderId(FolderId.AppsCommon)]
     public class AppsCommonSettings : IAppsCommonSettings
     {
         public XJEaseSettings XJEaseSettings { get; }

@@ -3,7 +3,7 @@ using MELMELIA.LayoutViewer.BusinessLayer.Settings;
 
 namespace MELMELIA.AppsCommon.Settings
 {
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.DuringCreation)]
+    [Lifetime(Lifetime.SingleInstance)]
     public class LayoutViewerSettingsFactory
     {
         /// <summary>

@@ -16,7 +16,7 @@ namespace MELMELIA.AppsCommon.Settings
     /// Holds settings in memory only. Both WriteSettings methods do nothing unless a derived class
     /// overrides them.
     /// </summary>
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.DuringCreation)]
+    [Lifetime(Lifetime.SingleInstance)]
     public class NonPersistentProjectSettings : IProjectSettings
     {
         protected XDocument m_document;

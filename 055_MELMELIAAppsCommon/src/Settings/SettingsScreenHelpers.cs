@@ -13,7 +13,7 @@ namespace MELMELIA.AppsCommon.Settings
     /// Holds the pin-map screen's tab, selected pin and sort state. The constructor resets it, so a
     /// new instance always starts from the reset values.
     /// </summary>
-    [Lifetime(Lifetime.Scoped, LifetimeScope.Screen)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Screen)]
     public class PinMapScreenSettings
     {
         public PinMapScreenSettings()
@@ -28,7 +28,7 @@ namespace MELMELIA.AppsCommon.Settings
         public int TrstTabCurrentSequence { get; set; }
         public int TrstTabCurrentPinRow { get; set; }
         public int TrstTabCurrentPinColumn { get; set; }
-        public Controls.Lists.ListViewSortOrder TrstSortOrder { get; set; }
+        public Controls.ListViewSortOrder TrstSortOrder { get; set; }
 
         public void ResetSettings()
         {
@@ -50,7 +50,7 @@ namespace MELMELIA.AppsCommon.Settings
     /// Per-project settings read from an XML file when constructed. Sections this class does not
     /// hold are kept and written back unchanged.
     /// </summary>
-    [Lifetime(Lifetime.Scoped, LifetimeScope.Screen)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Screen)]
     public class ProjectSettings : NonPersistentProjectSettings
     {
         private readonly string m_filename;
@@ -184,16 +184,16 @@ namespace MELMELIA.AppsCommon.Settings
         /// <summary>
         /// Each id names a settings file and says whether it is shared globally or kept per user.
         /// </summary>
-        public static readonly SettingsFileId<XJEaseSettings> Xjease = new("XJEase", SettingsFileScope.Global);
-        public static readonly SettingsFileId<ApplicationOptionSettings> Options = new("ApplicationOptions", SettingsFileScope.Global);
-        public static readonly SettingsFileId<Categories.SerializableFilters> Filters = new("Filter", SettingsFileScope.Global);
-        public static readonly SettingsFileId<LayoutViewer.BusinessLayer.Settings.LayoutViewerSettings> LayoutViewer = new("LayoutViewer", SettingsFileScope.Global);
-        public static readonly SettingsFileId<CommonEditorSettings> EditorCommon = new("EditorCommon", SettingsFileScope.PerUser);
-        public static readonly SettingsFileId Mru = new("Mru", SettingsFileScope.PerUser);
+        public static readonly SettingsFileId<XJEaseSettings> Xjease = new("XJEase", SettingsFileScope.VersionAgnostic);
+        public static readonly SettingsFileId<ApplicationOptionSettings> Options = new("ApplicationOptions", SettingsFileScope.VersionAgnostic);
+        public static readonly SettingsFileId<Categories.SerializableFilters> Filters = new("Filter", SettingsFileScope.VersionAgnostic);
+        public static readonly SettingsFileId<LayoutViewerSettings> LayoutViewer = new("LayoutViewer", SettingsFileScope.VersionAgnostic);
+        public static readonly SettingsFileId<CommonEditorSettings> EditorCommon = new("EditorCommon", SettingsFileScope.Version);
+        public static readonly SettingsFileId Mru = new("Mru", SettingsFileScope.Version);
     }
 
     [NoMigration]
-    public class XJEaseSettings : Serialization.ICanSerialize
+    public class XJEaseSettings : ICanSerialize
     {
         [Browsable(false)]
         public string? CustomGlobals { get; set; }

@@ -41,10 +41,14 @@ namespace MELMELIA.Common
         XJEaseTest = PDD,
         Bsdl = BSDL,
         Pdf = PDF,
+        Schematic = PDF,
+        SchematicPdf = PDF,
+        SchematicDocument = PDF,
         MelmeliaProject = Project,
         None = Unknown,
         Pdd = PDD,
         Ldd = LDD,
+        Logic = LDD,
         Netlist = NetList,
         McdFile = Mcd,
         pkg = Package,
@@ -55,5 +59,6 @@ namespace MELMELIA.Common
         ApiBinary = ExternalDll,
         ExternalConfig = ExternalHardwareFile,
         Xjrunner_Image = ImageFile,
+        MessageBoxImage = ImageFile,
     }
 }

@@ -25,5 +25,9 @@ namespace MELMELIA.ConnectionTest
 
 		// Name the project settings use for the value above
 		Silent			= SuppressProgressOutput,
+
+		// Names the XJEase CONNTEST statement uses for the values above
+		HIDE_PROGRESS	= SuppressProgressOutput,
+		MINIMAL			= ReduceTestFixtureData,
 	}
 }

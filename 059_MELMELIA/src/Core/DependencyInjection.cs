@@ -23,6 +23,21 @@ namespace MELMELIA
         Transient = InstancePerDependency,
         LifetimeScope = Scope,
         PerDependency = InstancePerDependency,
+        SingletonInstancePerLifetimeScope = Scope,
+        MatchingScope = Scope,
+        DependencyScope = Scope,
+        InstancePerMatchingLifetimeScope = Scope,
+        // The help viewer's (160) names.
+        PerMatchingScope = Scope,
+        PerControllerProperty = Scope,
+        // The schematic viewer's (149) names.
+        SchematicViewerSingleton = SingleInstance,
+        StaticInstancePerLifetimeScope = Scope,
+        // The layout viewer's (129) names.
+        ExternallyOwned = SingleInstance,
+        // The Lordalia plug-in's (164) names: one instance in its tagged session scope, one per scope.
+        Global = Scope,
+        InstancePerScope = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -37,6 +52,25 @@ namespace MELMELIA
         Plugin,
         Form,
         Explicit,
+        // The designer plug-ins' scopes (065): one per open design session, one per netlist board.
+        SessionLifetime,
+        NcBoardLifetime,
+        NextAfterSessionLifetime = SessionLifetime,
+        // The help viewer's (160) scopes: the application, one help session, its window.
+        Main,
+        Help,
+        HelpViewer,
+        AppWindow,
+        SchematicViewer,
+        // The layout viewer's (129) scopes.
+        RootContainer,
+        RootScope = RootContainer,
+        MatchingScope,
+        InstancePerMatchingLifetimeScope = MatchingScope,
+        All,
+        Board,
+        // The Lordalia plug-in's (164) session scope.
+        SwIntegration,
     }
 }
 

@@ -53,7 +53,7 @@ namespace MELMELIA.Common
     }
 
     /// <summary>The keyboard seen by a running test: keys come from an <see cref="IKeyboardSource"/>.</summary>
-    public class Keyboard : IDisposable
+    public class Keyboard : MELMELIA.Runtime.DeterministicMarshalByRefObject
     {
         private readonly IKeyboardSource m_source;
 
@@ -77,9 +77,13 @@ namespace MELMELIA.Common
 
         public void OnCtrlCPressed() => CtrlCPressed?.Invoke(this, EventArgs.Empty);
 
-        public void Dispose()
+        /// <summary>Drops the keys typed so far.</summary>
+        public void Clear() => m_source.Clear();
+
+        protected override void Dispose(bool disposing)
         {
             m_source.Clear();
+            base.Dispose(disposing);
         }
     }
 }

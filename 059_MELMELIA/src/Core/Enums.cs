@@ -794,6 +794,7 @@ namespace MELMELIA.Common
         Error = MessageBox,
         Info = MessageBox,
         Dialog = MessageBox,
+        Modal = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

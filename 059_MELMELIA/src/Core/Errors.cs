@@ -24,6 +24,9 @@ namespace MELMELIA.Errors
     public interface ITracker : IErrorAndWarningObserver
     {
         IReadOnlyList<UncategorisedDevice> Devices { get; }
+        IReadOnlyList<Error> Errors { get; }
+        IReadOnlyList<Warning> Warnings { get; }
+        bool HasJtagAccessibleUncategorisedDevices { get; }
         void Clear();
     }
 }

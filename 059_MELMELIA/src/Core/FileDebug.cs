@@ -58,6 +58,9 @@ namespace MELMELIA.FileDebug
         public string Filename { get; set; }
 
         public string SimConfFile { get; set; }
+
+        /// <summary>The configuration in this application domain.</summary>
+        public FileDebugConfig GetConfig() => FileDebugConfig.FromSerialised(this);
     }
 
     [Serializable]
@@ -295,6 +298,26 @@ namespace MELMELIA.FileDebug
         {
             VerifyEventType(FDEvent.KeyAvailable);
             return GetBool();
+        }
+    }
+}
+
+namespace MELMELIA.FileDebug
+{
+    /// <summary>A playback of recorded hardware traffic no longer matches what the code asks for.</summary>
+    [Serializable]
+    public class PlaybackException : Exception
+    {
+        public PlaybackException(string message) : base(message)
+        {
+        }
+
+        public PlaybackException(string message, Exception inner) : base(message, inner)
+        {
+        }
+
+        protected PlaybackException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
         }
     }
 }

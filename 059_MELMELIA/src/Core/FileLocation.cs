@@ -25,14 +25,33 @@ namespace MELMELIA.Common
             m_sub = null;
         }
 
-        private FileLocation(string fileName, uint lineNumber, FileLocation subLocation)
+        public FileLocation(string fileName, uint lineNumber, FileLocation subLocation)
         {
             FileName = fileName;
             LineNumber = lineNumber;
             m_sub = new[] { subLocation };
         }
 
+        /// <summary>The same place as <paramref name="location"/> with the innermost line replaced.</summary>
+        public FileLocation(FileLocation location, uint lineNumber)
+        {
+            FileName = location.FileName;
+            if (location.HasSubLocation)
+            {
+                LineNumber = location.LineNumber;
+                m_sub = new[] { new FileLocation(location.SubLocation, lineNumber) };
+            }
+            else
+            {
+                LineNumber = lineNumber;
+                m_sub = null;
+            }
+        }
+
         public string FileName { get; }
+
+        /// <summary>The file of the innermost location, the one the line refers to.</summary>
+        public string Path => Innermost.FileName;
 
         /// <summary>1-based line; 0 when the location is the whole file.</summary>
         public uint LineNumber { get; }
@@ -46,7 +65,7 @@ namespace MELMELIA.Common
         /// <summary>The deepest sub-location (this location when it has none).</summary>
         public FileLocation Innermost => HasSubLocation ? SubLocation.Innermost : this;
 
-        public FileLocation WithSubLocation(FileLocation subLocation)
+        public FileLocation WithSubLocation(in FileLocation subLocation)
         {
             return new FileLocation(FileName, LineNumber, subLocation);
         }

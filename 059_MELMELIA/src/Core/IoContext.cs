@@ -22,13 +22,19 @@ namespace MELMELIA.IO
         Read = 1,
         Write = 2,
         ReadWrite = 3,
-        Append = 4
+        Append = 4,
+        /// <summary>Writing that may change the file's length (append modes).</summary>
+        AdjustLength = 8
     }
 
     public enum LockMode
     {
         Shared,
-        Exclusive
+        Exclusive,
+
+        // Names other parts use for the values above: a read lock is shared, a write lock exclusive
+        Read = Shared,
+        Write = Exclusive
     }
 
     /// <summary>A file opened for the XJEase runtime's raw reads and writes.</summary>

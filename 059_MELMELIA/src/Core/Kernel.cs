@@ -81,5 +81,18 @@ namespace MELMELIA.Win32
                 throw new IOException("DuplicateHandle failed", Marshal.GetHRForLastWin32Error());
             return duplicate;
         }
+
+        [DllImport("kernel32.dll")]
+        public static extern CodePage GetConsoleOutputCP();
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool SetConsoleOutputCP(CodePage codePage);
+    }
+
+    /// <summary>Console code pages.</summary>
+    public enum CodePage : uint
+    {
+        IBM850 = 850,
+        UTF8 = 65001
     }
 }

@@ -70,8 +70,15 @@ namespace MELMELIA.Collections
         private readonly List<T> m_items = new List<T>();
         private readonly Dictionary<string, T> m_byKey;
 
-        public StringKeyList() : this(null)
+        public StringKeyList() : this((IEqualityComparer<string>)null)
         {
+        }
+
+        /// <summary>A list of the given items, in their order.</summary>
+        public StringKeyList(IEnumerable<T> items) : this((IEqualityComparer<string>)null)
+        {
+            foreach (var item in items)
+                Add(item);
         }
 
         /// <summary>Keys are compared with the given comparer (for example ignoring case).</summary>
@@ -110,6 +117,9 @@ namespace MELMELIA.Collections
         public bool ContainsKey(string key) => m_byKey.ContainsKey(key);
 
         public bool Contains(string key) => m_byKey.ContainsKey(key);
+
+        /// <summary>The position of the item with the key, or -1.</summary>
+        public int FindIndex(string key) => key != null && m_byKey.TryGetValue(key, out var item) ? m_items.IndexOf(item) : -1;
 
         /// <summary>A live read-only view of the list.</summary>
         public ReadOnlyStringKeyList<T> AsReadOnly() => new ReadOnlyStringKeyList<T>(this);

@@ -59,7 +59,11 @@ namespace MELMELIA.Win32
 	{
 		None = 0,
 		CloseSource = 1,
-		SameAccess = 2
+		SameAccess = 2,
+
+		// Names other parts use for the values above
+		DUPLICATE_CLOSE_SOURCE = CloseSource,
+		DUPLICATE_SAME_ACCESS = SameAccess
 	}
 
 	// LOGFONT with custom closing null-terminated name and style strings

@@ -25,6 +25,7 @@ namespace Melnotro.ActiveBOM.Catalog
         IActiveBomCatalogItem CreateItem(IActiveBomCatalog catalog, BomItemType itemType);
         IActiveBomCatalogItem CreateItem(IActiveBomCatalog catalog, IParameterList parameters);
         IActiveBomCatalogItem CreateItem(IActiveBomCatalog catalog, IActiveBomCatalogItem other);
+        IActiveBomCatalogItem CreateAlternateItem(IActiveBomCatalogItem parentItem);
         IActiveBomCatalogItem CreateAlternateItem(IActiveBomCatalogItem parentItem, IParameterList parameters);
         IActiveBomCatalogItem CreateAlternateItem(IActiveBomCatalogItem parentItem, IActiveBomCatalogItem other);
         IActiveBomCatalogItemInstance CreateItemInstance(IActiveBomCatalogItem catalogItem);
@@ -107,6 +108,8 @@ namespace Melnotro.ActiveBOM.Catalog
         new void Clear();
         new IEnumerator<IActiveBomPartChoice> GetEnumerator();
         void Sort(IComparer<IActiveBomPartChoice> comparer);
+        /// <summary>Tells the collection's listeners that its part choices changed.</summary>
+        void OnCollectionChanged();
         event EventHandler CollectionChanged;
     }
 

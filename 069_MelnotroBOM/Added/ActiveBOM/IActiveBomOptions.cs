@@ -38,6 +38,9 @@ namespace Melnotro.ActiveBOM.Options
         public string Name { get; }
 
         public int? Width { get; }
+
+        /// <summary>The parameter the column shows: its name.</summary>
+        public string ColumnParameterName => Name;
     }
 
     /// <summary>The visible columns of each view mode.</summary>
@@ -56,8 +59,8 @@ namespace Melnotro.ActiveBOM.Options
         IEnumerable<ActiveBomViewMode> Keys { get; }
     }
 
-    /// <summary>User-defined columns: name and default value.</summary>
-    public interface ICustomColumnsOption : IParameterListOption<string>, ICopyable<ICustomColumnsOption>
+    /// <summary>User-defined columns: name and width (-1: the default width).</summary>
+    public interface ICustomColumnsOption : IParameterListOption<int>, ICopyable<ICustomColumnsOption>
     {
     }
 

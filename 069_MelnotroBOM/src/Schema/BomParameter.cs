@@ -110,6 +110,12 @@ namespace Melnotro.BOM.Schema
         NumberFloat = Float,
         Numeric = Float,
         Money = Float,
+        // Names the BOM repository gives to design parameters by kind; their values are text.
+        StringParameter = String,
+        ComponentParameter = String,
+        PhysicalParameter = String,
+        ImplementationParameter = String,
+        VariationParameter = String,
     }
 
     /// <summary>

@@ -18,6 +18,11 @@ namespace DXP
             items.Add(argItem);
         }
 
+        public void Clear()
+        {
+            items.Clear();
+        }
+
         public int GetCount()
         {
             return items.Count;

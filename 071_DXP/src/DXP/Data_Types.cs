@@ -330,7 +330,11 @@ namespace DXP
         uatCancelTask,
         uatDeleteTask,
         uatNoActions,
-        uatRemind
+        uatRemind,
+        // Names the explorer plug-ins use (same as in Rt_EDMS.TTaskUserActionType).
+        uattStart,
+        uattApprove,
+        uattDeny
     }
 
     public enum TULB_LifeCycleManagement

@@ -16,6 +16,11 @@ namespace Melnotro.Edp.UI.Controls
 
         public string Library { get; set; }
 
+        /// <summary>
+        /// The footprint's vault item (revision) GUID, when it comes from a vault.
+        /// </summary>
+        public string Guid { get; set; }
+
         public bool IsLoaded { get; set; }
 
         public string ErrorMessage { get; set; }

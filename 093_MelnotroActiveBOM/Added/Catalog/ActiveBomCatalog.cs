@@ -176,6 +176,14 @@ namespace Melnotro.ActiveBOM.Catalog
                 return item;
             }
 
+            /// <summary>A new, empty alternate of the item.</summary>
+            public IActiveBomCatalogItem CreateAlternateItem(IActiveBomCatalogItem parentItem)
+            {
+                var item = new AlternativeCatalogItem(parentItem);
+                item.Initialize();
+                return item;
+            }
+
             public IActiveBomCatalogItem CreateAlternateItem(IActiveBomCatalogItem parentItem, IParameterList parameters)
             {
                 var item = new AlternativeCatalogItem(parentItem);

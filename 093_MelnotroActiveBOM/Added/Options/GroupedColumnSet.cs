@@ -81,6 +81,26 @@ namespace Melnotro.ActiveBOM.Options
             return columns.Select(c => Tuple.Create(c.Name, c.Width ?? 0)).ToList();
         }
 
+        /// <summary>A visible order as columns (a width of 0 or less is the default width: none set).</summary>
+        public static IList<GridColumnInfo> ToColumns(this IEnumerable<Tuple<string, int>> visibleOrder)
+        {
+            return visibleOrder.Select(v => new GridColumnInfo(v.Item1, v.Item2 > 0 ? v.Item2 : (int?)null)).ToList();
+        }
+
+        /// <summary>Columns written as parameters ("Name=Width" separated by the separator; see ToParameters).</summary>
+        public static IList<GridColumnInfo> ToColumns(this string columns, char separator)
+        {
+            return ParameterList.FromString(columns ?? string.Empty, separator, false, '"')
+                .Select(p => new GridColumnInfo(p.Key, int.TryParse(p.Value, out var width) ? width : (int?)null))
+                .ToList();
+        }
+
+        /// <summary>The columns as stored options: name and width, the given width where none is set.</summary>
+        public static IEnumerable<Tuple<string, int>> ToOptions(this IEnumerable<GridColumnInfo> columns, int defaultWidth)
+        {
+            return columns.Select(c => Tuple.Create(c.Name, c.Width ?? defaultWidth)).ToList();
+        }
+
         /// <summary>The columns as parameters: name and width (empty when not set).</summary>
         public static IParameterList ToParameters(this IEnumerable<GridColumnInfo> columns)
         {

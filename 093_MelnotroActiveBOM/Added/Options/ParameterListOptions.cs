@@ -17,12 +17,18 @@ namespace Melnotro.ActiveBOM.Options
         public void CopyTo(IColumnsAliasesOption destination) => destination.AsCopyable().Assign(this);
     }
 
-    /// <summary>User-defined columns: name and default value.</summary>
-    internal sealed class CustomColumnsOption : StringParameterListOption, ICustomColumnsOption
+    /// <summary>User-defined columns: name and width (a width that is not a number is -1, the default width).</summary>
+    internal sealed class CustomColumnsOption : ParameterListOption<int>, ICustomColumnsOption
     {
         public CustomColumnsOption() { }
 
-        public CustomColumnsOption(IEnumerable<Tuple<string, string>> option) : base(option) { }
+        public CustomColumnsOption(IEnumerable<Tuple<string, int>> option) : base(option) { }
+
+        protected override IEnumerable<Tuple<string, int>> SelectFromParameters(IParameterList parameters) =>
+            System.Linq.Enumerable.Select(parameters, p => Tuple.Create(p.Key, int.TryParse(p.Value, out var width) ? width : -1));
+
+        protected override IEnumerable<KeyValuePair<string, string>> SelectToParameters(IEnumerable<Tuple<string, int>> option) =>
+            System.Linq.Enumerable.Select(option, c => new KeyValuePair<string, string>(c.Item1, c.Item2.ToString()));
 
         public void Assign(ICustomColumnsOption other) => Set(other);
         public void CopyFrom(ICustomColumnsOption source) => Assign(source);

@@ -45,11 +45,22 @@ namespace Melnotro.ActiveBOM.Validation
         }
 
         public IssueLevel? Level { get; }
+
+        /// <summary>Settings that turn the check off.</summary>
+        public static BomCheckSettings Ignore() => new BomCheckSettings(null);
+
+        public static BomCheckSettings With(IssueLevel level) => new BomCheckSettings(level);
     }
 
     public static class BomCheckSettingsExtensions
     {
         public static bool IgnoreCheck(this IBomCheckSettings settings) => settings == null || !settings.Level.HasValue;
+
+        /// <summary>
+        /// Whether the check is one of the BOM's domain rules, whose level the user sets; a custom
+        /// check is raised by the application itself.
+        /// </summary>
+        public static bool IsAppliedDomainCheck(this BomCheck check) => !(check is CustomCheck);
     }
 
     /// <summary>An issue found by a check on a BOM line.</summary>

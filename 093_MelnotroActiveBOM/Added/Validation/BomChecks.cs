@@ -12,10 +12,21 @@ namespace Melnotro.ActiveBOM.Validation
     /// </summary>
     public static class BomChecks
     {
-        public enum Group
+        /// <summary>A group of checks, as the check settings show them.</summary>
+        public sealed class Group
         {
-            ItemRelated,
-            SupplyChainRelated
+            private Group(string displayName)
+            {
+                DisplayName = displayName;
+            }
+
+            public static Group ItemRelated { get; } = new Group("Item related checks");
+
+            public static Group SupplyChainRelated { get; } = new Group("Supply chain related checks");
+
+            public string DisplayName { get; }
+
+            public override string ToString() => DisplayName;
         }
 
         public static DuplicateLineNumberCheck DuplicateLineNumber { get; } = new DuplicateLineNumberCheck("DuplicateLineNumber");

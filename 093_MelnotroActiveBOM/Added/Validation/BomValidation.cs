@@ -52,6 +52,55 @@ namespace Melnotro.ActiveBOM.Validation
 
         public BomValidationSettingsStorage(IBomCheckOptions checkOptions)
         {
+            Read(checkOptions);
+        }
+
+        /// <summary>Raised when a level changes.</summary>
+        public event EventHandler Changed;
+
+        /// <summary>The levels as check options: check id and level name, or "Off".</summary>
+        public IEnumerable<Tuple<string, string>> AsEngineOptions =>
+            levels.Select(l => Tuple.Create(l.Key, l.Value.HasValue ? l.Value.Value.ToString() : Off)).ToList();
+
+        public void Set(string checkId, IssueLevel? level)
+        {
+            levels[checkId] = level;
+            OnChanged();
+        }
+
+        public void Set(IBomCheck check, IBomCheckSettings settings)
+        {
+            Set(check.Id, settings?.Level);
+        }
+
+        public void Clear()
+        {
+            levels.Clear();
+            OnChanged();
+        }
+
+        /// <summary>Takes the levels of the check options instead of its own.</summary>
+        public void AssignFrom(IBomCheckOptions checkOptions)
+        {
+            levels.Clear();
+            Read(checkOptions);
+            OnChanged();
+        }
+
+        /// <summary>Takes the levels of the other storage; changed tells whether any differed.</summary>
+        public void AssignFrom(BomValidationSettingsStorage other, out bool changed)
+        {
+            changed = levels.Count != other.levels.Count || levels.Any(l => !other.levels.TryGetValue(l.Key, out var level) || level != l.Value);
+            if (!changed)
+                return;
+            levels.Clear();
+            foreach (var level in other.levels)
+                levels[level.Key] = level.Value;
+            OnChanged();
+        }
+
+        private void Read(IBomCheckOptions checkOptions)
+        {
             if (checkOptions == null)
                 return;
             foreach (var option in checkOptions)
@@ -63,14 +112,9 @@ namespace Melnotro.ActiveBOM.Validation
             }
         }
 
-        public void Set(string checkId, IssueLevel? level)
+        private void OnChanged()
         {
-            levels[checkId] = level;
-        }
-
-        public void Clear()
-        {
-            levels.Clear();
+            Changed?.Invoke(this, EventArgs.Empty);
         }
 
         public bool TryGetSettingsFor(IBomCheck check, out IBomCheckSettings settings)

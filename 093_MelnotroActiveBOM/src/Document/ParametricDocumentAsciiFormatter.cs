@@ -53,7 +53,9 @@ namespace Melnotro.ActiveBOM.Document
                     return false;
                 }
 
-                parameters = ParameterList.FromString(str, false, '"');
+                // Values holding '|' (nested lists such as VisibleOrder or CheckLevels) are written
+                // quoted, so they are read back whole.
+                parameters = ParameterList.FromString(str, true, '"');
 
                 if (parameters.TryGet(RecordParamName, out string name)) {
                     recordName = name;
@@ -104,7 +106,7 @@ namespace Melnotro.ActiveBOM.Document
             public override void WriteRecord(string recordName, IParameterList parameters)
             {
                 var str = $"|RECORD={recordName}";
-                var paramStr = parameters.AsString(true, false, '"', false);
+                var paramStr = parameters.AsString(true, true, '"', false);
                 // With no parameters the line holds just the record name, with no trailing
                 // separator.
                 if (!string.IsNullOrWhiteSpace(paramStr)) {

@@ -42,7 +42,6 @@ namespace ViewDraw
 	/// <summary>
 	/// Turns the COM connection-point events into .NET events that can be hooked with +=.
 	/// </summary>
-	[ComImport()]
 	[TypeIdentifier(@"4adef4e1-690a-11ce-9261-0020c5e26659", @"ViewDraw.IVdAppEvents_Event")]
 	[ComEventInterface(typeof(IVdAppEvents), typeof(IVdAppEvents))]
 	public interface IVdAppEvents_Event

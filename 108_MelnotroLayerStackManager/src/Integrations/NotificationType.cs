@@ -9,5 +9,9 @@ namespace Melnotro.LayerStackManager.Integrations
     {
         SelectionChanged,
         EntityChanged,
+        // Values the UI and module send.
+        Update,
+        ImpedanceReportUpdate,
+        StackupSelected,
     }
 }

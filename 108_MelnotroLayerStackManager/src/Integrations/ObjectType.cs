@@ -12,7 +12,13 @@ namespace Melnotro.LayerStackManager.Integrations
         Impedance,
         ViaSpan,
         DrillSpan,
-        Board
+        Board,
 
+        // Other names the UI and module callers use for the same values.
+        None = Unknown,
+        StackupDocument = Stackup,
+        ViaShapes = ViaSpan,
+        Drill = DrillSpan,
+        BoardStackSection = Board,
     }
 }

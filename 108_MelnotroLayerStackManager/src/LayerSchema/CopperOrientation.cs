@@ -29,5 +29,11 @@ namespace Melnotro.LayerStackManager.LayerSchema
         BotComponentSide = Below,
         DrilledHoles = Above,
         OppositeSideWhenSeen = Below,
+        Microstrip = Above,
+        InvertedMicrostrip = Below,
+        Inverted = Below,
+        DirectInverseGlass = Above,
+        LowerSide = Below,
+        HigherSide = Above,
     }
 }

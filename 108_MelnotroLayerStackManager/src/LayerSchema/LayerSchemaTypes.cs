@@ -235,6 +235,7 @@ namespace Melnotro.LayerStackManager.LayerSchema
         public static bool IsSurfaceFinish(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.SurfaceFinishLayerTypeId;
         public static bool IsAdhesive(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.AdhesiveLayerTypeId;
         public static bool IsPlating(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.PlatingLayerTypeId;
+        public static bool IsCopperPlating(this LayerData layerData) => layerData.IsPlating();
         public static bool IsStiffener(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.StiffenerLayerTypeId;
         public static bool IsMisc(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.MiscLayerTypeId;
         public static bool IsMarking(this LayerData layerData) => layerData?.TypeId == StandardLayerSchemaTypes.MarkingLayerTypeId;

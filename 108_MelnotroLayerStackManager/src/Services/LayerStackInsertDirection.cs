@@ -29,5 +29,9 @@ namespace Melnotro.LayerStackManager.Services
         Down = After,
         AddStack = After,
         Inside = In,
+
+        // Board (rigid-flex) inserts: before the branch, or beside the selected section.
+        BeforeBranch = In + 1,
+        Parallel = In + 2,
     }
 }

@@ -60,7 +60,14 @@ namespace MELMELIA.Hwif
     [AuthIndex(8)]
     [MELMELIA.Common.EnumString("Layout Viewer (post v3.8)")]
     [FeatureName("layoutviewer2")]
-    NewLayout = 256
+    NewLayout = 256,
+    [AuthIndex(9)]
+    [MELMELIA.Common.EnumString("XJEase Unlimited")]
+    [FeatureName("xjdeveloperunlimited")]
+    XJEaseUnlimited = 512,
+
+    // Name the runtime uses for the value above
+    XJLink = Hardware,
   }
 
   /// <summary>
@@ -112,6 +119,7 @@ namespace MELMELIA.Hwif
     None = Success,
     Ok = Success,
     OK = Success,
+    NoJtagActivity = BrokenChain,
   }
 
   public enum FrequencyReadTimePeriod
@@ -176,6 +184,15 @@ namespace MELMELIA.Hwif
     IRUpdate = IrUpdate,
     [MELMELIA.Common.EnumString("Run-Test/Idle")]
     IdleHoldDr = Idle,
+    [MELMELIA.Common.EnumString("Run-Test/Idle")]
+    RTI = Idle,
+    [MELMELIA.Common.EnumString("Test-Logic-Reset")]
+    TLR = Reset,
+    [MELMELIA.Common.EnumString("Shift-IR")]
+    ShiftIR = IrShift,
+    [MELMELIA.Common.EnumString("Shift-DR")]
+    ShiftDR = DrShift,
+    n_a = Null,
   }
 
   public enum LedState
@@ -260,5 +277,7 @@ namespace MELMELIA.Hwif
 
     // Names other parts use for the values above
     XJLINK1 = XJLink1,
+    V1 = XJLink1,
+    XJLink = XJLink1,
   }
 }

@@ -8,6 +8,14 @@ namespace MELMELIA.ProjectClasses.Config
 {
    public static class VariableTypeNames
    {
+      // The type names as declarations write them
+      public const string Integer = "INT";
+      public const string Boolean = "BOOLEAN";
+      public const string String = "STRING";
+      public const string FileName = "FILENAME";
+      public const string EnumInt = "ENUM<INT>";
+      public const string EnumString = "ENUM<STRING>";
+
       // UI names
       static readonly Dictionary<string, string> m_typeNames = new Dictionary<string, string>()
       {

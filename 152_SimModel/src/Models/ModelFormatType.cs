@@ -7,6 +7,7 @@ namespace SimModel.Models
     {
         MixedSim,
         LTSpice,
-        PSpice
+        PSpice,
+        Undefined
     }
 }

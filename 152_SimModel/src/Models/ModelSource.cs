@@ -8,6 +8,7 @@ namespace SimModel.Models
         Server,
         Local,
         Generic,
-        Octopart
+        Octopart,
+        DesignModel
     }
 }

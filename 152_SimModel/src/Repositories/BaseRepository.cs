@@ -38,6 +38,14 @@ namespace SimModel.Repositories
 
         protected TModelEditContext? Context { get; set; }
 
+        public BaseRepository(ImplementationData implementationData)
+        {
+            ImplementationData = implementationData;
+            // Contexts of library documents, and the document kinds of PCB libraries.
+            libraryContext = new[] { TModelEditContext.eModelEditContext_Library, TModelEditContext.eModelEditContext_MelnotroLibrary };
+            excludedLib = new[] { "PCBLIB", "PCB3DLIB" };
+        }
+
         #region IRepository Interface
 
         public virtual string GetDialogCaption() { return Resources.DialogTitle; }

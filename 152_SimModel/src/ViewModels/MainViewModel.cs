@@ -65,7 +65,7 @@ namespace SimModel.ViewModels
 
         private ModelFormatType currentFormatType;
 
-        private ModelSource source = ModelSource.Local;
+        private ModelSource source = SimModel.Models.ModelSource.Local;
 
         private SchPartInfo currentPartInfo;
 

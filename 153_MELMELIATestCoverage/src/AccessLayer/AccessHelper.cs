@@ -53,7 +53,7 @@ namespace MELMELIA.TestCoverage.AccessLayer
 
 		public NetAccess NetAccess(NCNetBase net)
 		{
-			NCNet superNet = net.SuperNet;
+			NCNetBase superNet = net.SuperNet;
 
 			// Access is always worked out on the super net, so every member net gets the same
 			// result.

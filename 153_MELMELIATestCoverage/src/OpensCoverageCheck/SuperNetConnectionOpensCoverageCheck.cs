@@ -118,7 +118,7 @@ namespace MELMELIA.TestCoverage.OpensCoverageCheck
 
 			PinList pins;
 			bool FormsLoop;
-			( pins, FormsLoop  ) = FindPinsOnSuperNetSection(m_superNet, m_connection, pin);
+			( pins, FormsLoop  ) = FindPinsOnSuperNetSection(m_superNet, (NCConnector)m_connection, pin);
 
 			// The section reached from this pin also contains the connector's other pin, so the
 			// two sides cannot be told apart.
@@ -231,6 +231,19 @@ namespace MELMELIA.TestCoverage.OpensCoverageCheck
 		protected virtual bool IsProviderSourceCorrect(ITestCoverProvider provider)
 		{
 			return true;
+		}
+
+
+		/// <summary>
+		/// The pin's providers of this check's profile and source that carry open or stuck cover.
+		/// (Missing from the source; written from its caller.)
+		/// </summary>
+		private List<ITestCoverProvider> GetProvidersWithOpenStuckHighAndLow(NCPin pin)
+		{
+			const NcTestCoverage openOrStuck = NcTestCoverage.Open | NcTestCoverage.StuckHigh | NcTestCoverage.StuckLow;
+			return pin.TestCoverProviders
+				.Where(p => p.Profile == Profile && IsProviderSourceCorrect(p) && (p.Cover & openOrStuck) != NcTestCoverage.None)
+				.ToList();
 		}
 	}
 }

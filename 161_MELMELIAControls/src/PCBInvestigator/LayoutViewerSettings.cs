@@ -50,12 +50,7 @@ namespace MELMELIA.Controls.PCBInvestigator
       {
         // Builds a new object on every read, so changes to the returned value are not written back
         // to Window.
-        return new SaveWindowSettings
-        {
-          State = State,
-          Location = new Point(Window.XLocation, Window.YLocation),
-          Size = new Size(Window.Width, Window.Height)
-        };
+        return new SaveWindowSettings(State, new Point(Window.XLocation, Window.YLocation), new Size(Window.Width, Window.Height));
       }
     }
 

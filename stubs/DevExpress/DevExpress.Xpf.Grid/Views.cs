@@ -313,6 +313,9 @@ namespace DevExpress.Xpf.Grid
         /// <summary>Raised when the user starts sorting by a column.</summary>
         public event RoutedEventHandler StartSorting;
 
+        /// <summary>Raised when a sort by a column has been applied.</summary>
+        public event RoutedEventHandler EndSorting;
+
         public TreeListViewHitInfo CalcHitInfo(DependencyObject d) => new TreeListViewHitInfo(this, d);
 
         public void SelectCells(int startRowHandle, ColumnBase startColumn, int endRowHandle, ColumnBase endColumn)

@@ -7,6 +7,7 @@ namespace Melnotro.ActiveBOM.Server.Columns.Core
     {
         Numbers,
         Money,
-        Misc
+        Misc,
+        Numeric = Numbers
     }
 }

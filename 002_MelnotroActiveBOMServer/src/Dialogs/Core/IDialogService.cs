@@ -1,4 +1,4 @@
-using Melnotro.ActiveBOM.Server.Common.TaskDialog;
+using static Melnotro.ActiveBOM.Server.Common.TaskDialog;
 using Melnotro.Dxp.Interfaces;
 
 namespace Melnotro.ActiveBOM.Server.Dialogs.Core
@@ -12,6 +12,6 @@ namespace Melnotro.ActiveBOM.Server.Dialogs.Core
         /// Nullable result, as with a WPF modal dialog result.
         /// </summary>
         bool? ShowModalWindowFor(object viewModel);
-        SelectionOption ShowTaskDialog(Options options);
+        SelectionOption ShowTaskDialog(Common.TaskDialog.Options options);
     }
 }

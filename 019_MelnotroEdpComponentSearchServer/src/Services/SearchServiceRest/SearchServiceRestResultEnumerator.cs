@@ -5,12 +5,10 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Melnotro.Common.Wpf;
-using Melnotro.Edp.ComponentSearch.Common.SearchSources;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSources;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.DtoWrappers;
-using Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SupplyChain;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Sdk.DxpAppServer;
@@ -22,6 +20,7 @@ using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Response;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.SearchConditions;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.Messages;
 using Melnotro.Sdk.DxpAppServer.Search;
+using SearchRequest = Melnotro.Edp.ComponentSearch.Interfaces.Dto.SearchRequest;
 
 namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SearchServiceRest
 {

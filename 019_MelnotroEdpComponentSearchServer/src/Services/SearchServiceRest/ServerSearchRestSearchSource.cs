@@ -9,6 +9,7 @@ using Melnotro.Edp.Search.Common.X2;
 using Melnotro.Sdk.DxpAppServer.Search;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
+using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Response;
 using Melnotro.Sdk.DxpAppServer.Exceptions;
 using Melnotro.Sdk.DxpAppServer.Model;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSources;
-using Melnotro.Edp.ComponentSearch.ServerWrapper.Exceptions;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Sdk.DxpAppServer;
@@ -16,8 +15,6 @@ using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums;
 using Melnotro.Sdk.DxpAppServer.LocalSearch;
 using Melnotro.Sdk.DxpAppServer.Search;
 using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
-using Melnotro.Edp.Interfaces.SearchSources;
-using Melnotro.Edp.Classes.ObjectRelationship;
 
 namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.VaultService
 {

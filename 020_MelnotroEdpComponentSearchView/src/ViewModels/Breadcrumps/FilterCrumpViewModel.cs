@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.Filters;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.Interfaces;
-using Melnotro.Edp.Search.Common.View.Extensions;
 using Melnotro.Edp.Search.Common.View.Converters;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Melnotro.Edp.Search.Common.View.ViewModels;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base;
 using Melnotro.Edp.ComponentSearch.View.Properties;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects
 {

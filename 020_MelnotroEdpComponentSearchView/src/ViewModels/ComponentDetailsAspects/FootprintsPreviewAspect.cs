@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 using Melnotro.Edp.Search.Common.View.ViewModels.ModelPreviews;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base;
 using Melnotro.Edp.ComponentSearch.View.Properties;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base;
 using Melnotro.Edp.ComponentSearch.View.Properties;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects
 {

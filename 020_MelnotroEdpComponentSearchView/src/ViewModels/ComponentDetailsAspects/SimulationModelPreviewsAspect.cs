@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Melnotro.Controls.Wpf;
 using Melnotro.Edp.Search.Common.View.ViewModels.ModelPreviews;
 using Melnotro.Edp.Search.Common.X2.SimModelSupport;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects

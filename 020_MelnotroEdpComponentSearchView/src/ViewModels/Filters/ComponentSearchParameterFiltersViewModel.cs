@@ -175,7 +175,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.Filters
                 .Select(x =>
                 {
                     var g = x.Group.Copy();
-                    g.Values = x.Values.Select(y => y.Value.Copy()).ToList();
+                    g.Values = x.Values.Select(y => y.Value.Copy()).OfType<ParameterFilterValue>().ToList();
                     return g;
                 })
                 .ToList();

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Melnotro.Common.Wpf.Models;
 using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.Dialogs;
-using Melnotro.Edp.ComponentSearch.Core.Dfm;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSources;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.Utils;
@@ -17,10 +16,8 @@ using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Edp.Search.Common.Interfaces.Utils;
 using Melnotro.Edp.Search.Common.View.ViewModels;
 using Melnotro.Edp.Search.Common.View.ViewModels.Filters;
-using Melnotro.Edp.ComponentSearch.View.Helpers;
 using Melnotro.Edp.ComponentSearch.View.Utils;
-using CategoryFilterViewModel = Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentsFilters.CategoryFilterViewModel;
-using TextFilterViewModel = Melnotro.Edp.Search.Common.View.ViewModels.Filters.TextFilterViewModel;
+using TryFinally = Melnotro.Edp.Search.Common.Interfaces.Utils.TryFinally;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
 {

@@ -10,6 +10,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
         Same,
         Similar,
         Different,
+        Nothing = Any,
     }
 
     public interface ISearchAccuracyFilter : INotifyPropertyChanged

@@ -47,12 +47,12 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
 
         public List<string> FixedFields { get; }
 
-        public Task<Interfaces.ISearchResultEnumerator> SearchAsync(SearchRequest searchRequestParameters)
+        public Task<ISearchResultEnumerator> SearchAsync(SearchRequest searchRequestParameters)
         {
             return originSource.SearchAsync(searchRequestParameters);
         }
 
-        public Task<Interfaces.ISearchResultEnumerator> SearchRevisionAsync(
+        public Task<ISearchResultEnumerator> SearchRevisionAsync(
             RevisionSearchRequest searchRequestParameters)
         {
             return originSource.SearchRevisionAsync(searchRequestParameters);

@@ -6,11 +6,17 @@ namespace RT_MBA.DataModel
 {
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IMBA_DocumentDataModel
+    public interface IMBA_DocumentDataModel : IMBA_DataModel
     {
         RT_MBA.Types.TMBAMeasurementSystem GetMeasurementSystem();
         RT_MBA.DataModel.IMBA_ArrayList GetSuperAssemblies();
         void SetMeasurementSystem(RT_MBA.Types.TMBAMeasurementSystem argMeasurementSystem);
+    }
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IMBA_DataModel
+    {
     }
 
     [ComVisible(true)]

@@ -81,6 +81,11 @@ namespace RT_MBA2.SDK
     [StructLayout(LayoutKind.Sequential)]
     public struct TMBAMat4
     {
+        // Row-major 4x4 transform (translation in row 4), as SharpDX matrices.
+        public double M11, M12, M13, M14;
+        public double M21, M22, M23, M24;
+        public double M31, M32, M33, M34;
+        public double M41, M42, M43, M44;
     }
 
     [StructLayout(LayoutKind.Sequential)]

@@ -109,7 +109,7 @@ namespace Melnotro.Edp.PartSearch.Plugin.EdpInteraction.DtoImpl
             return (TManufacturerLifecycleStatusID)(byte)source;
         }
 
-        private static IItemParameter GetItemParameter(SupplyChain.Contracts.Dto.Parameter source)
+        private static IItemParameter GetItemParameter(Melnotro.Edp.SupplyChain.Contracts.Dto.Parameter source)
         {
             if (source == null)
             {

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Melnotro.Controls.Wpf;
 using DevExpress.Mvvm.UI.Interactivity;
+using ScrollViewer = System.Windows.Controls.ScrollViewer;
 
 namespace Melnotro.Edp.PartSearch.Views.Common.Behaviors
 {

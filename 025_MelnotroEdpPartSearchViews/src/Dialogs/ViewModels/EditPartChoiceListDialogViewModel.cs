@@ -23,7 +23,11 @@ namespace Melnotro.Edp.PartSearch.Views.Dialogs.ViewModels
         public enum Mode
         {
             EditPartChoiceList,
-            EditManufacturerLinks
+            EditManufacturerLinks,
+            // The names the part search plug-in (024) uses.
+            PartChoices = EditPartChoiceList,
+            Links = EditManufacturerLinks,
+            BindInfo = EditPartChoiceList
         }
 
         private const string CaptionEditPartChoices = "Edit Part Choices";

@@ -57,6 +57,9 @@ using Melnotro.SupplyChain.Views.Dto.SupplierParts;
 using Melnotro.SupplyChain.Views.Services;
 using DevExpress.Mvvm;
 using MessageBox = Melnotro.Controls.Wpf.MessageBox;
+using AsyncCommand = Melnotro.Controls.Wpf.AsyncCommand;
+using TryFinally = Melnotro.Edp.Search.Common.Interfaces.Utils.TryFinally;
+using Messenger = DevExpress.Mvvm.Messenger;
 
 namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
 {
@@ -475,7 +478,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
             LoadCategoriesAsync().Forget();
             preloaderRunner = new DeferredTaskRunner(DoPreloadAsync, PreloadDelayMsec);
 
-            EmbeddedComparer = CompareViewModel.Create(forExternalSource: true);
+            EmbeddedComparer = CompareViewModel.Create(isEmbedded: true);
             SelectedParts = new ObservableCollectionEx<FoundPartViewModel>();
             exportOperations = InitializeExportOperations();
 
@@ -527,7 +530,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
         private ReportIssueLinkViewModel BuildReportIssueLink()
         {
             return new ReportIssueLinkViewModel(() => activePart?.Data, () => "Search parameters details: " + CreateCategoryDetailsString() + " " + CreateSearchWordString() +
-                " " + CreateFiltersDetailsString(), forOnlineParts: true) { IsVisible = false };
+                " " + CreateFiltersDetailsString(), isSearchResults: true) { IsVisible = false };
         }
 
         private void SetupPreferencesExecute()

@@ -8,6 +8,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using Melnotro.Edp.PartSearch.Views.Dialogs.ViewModels;
 
 namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
 {

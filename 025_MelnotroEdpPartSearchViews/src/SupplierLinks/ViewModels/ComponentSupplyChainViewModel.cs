@@ -10,6 +10,7 @@ using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.CommonTypes;
 using Melnotro.Edp.SupplyChain.Contracts.Dto;
 using DevExpress.Mvvm;
+using AsyncCommand = Melnotro.Controls.Wpf.AsyncCommand;
 
 namespace Melnotro.Edp.PartSearch.Views.SupplierLinks.ViewModels
 {

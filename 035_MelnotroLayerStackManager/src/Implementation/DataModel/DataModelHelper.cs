@@ -6,7 +6,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
 {
     public static class DataModelHelper
     {
-        public static TLayerStack GetDefaultStack<TLayerStack>(IEnumerable<TLayerStack> layerStacks)
+        public static TLayerStack GetDefaultStack<TLayerStack>(this IEnumerable<TLayerStack> layerStacks)
             where TLayerStack : ILayerStackData
         {
             // OrderBy is a stable sort, so among several design stacks the first in input order

@@ -222,6 +222,9 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         {
             get => type; set => SetAndNotify(ref type, value);
         }
+        /// <summary>The stack-up's symmetry and library compliance are those of its main stack.</summary>
+        public bool IsSymmetric => DataModelHelper.GetDefaultStack(Stacks)?.IsSymmetric ?? false;
+        public bool LibraryCompliance => DataModelHelper.GetDefaultStack(Stacks)?.LibraryCompliance ?? false;
         public RoughnessModelType RoughnessModelType
         {
             get => roughnessModelType; set => SetAndNotify(ref roughnessModelType, value);

@@ -202,7 +202,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
 
         #region Layers Scope
 
-        public ILayer InsertLayer(Guid stackId, Guid? id, Guid layerTypeId, Guid? refLayerId, bool insertBefore)
+        public ILayer InsertLayer(Guid stackId, Guid? id, Guid layerTypeId, Guid? refLayerId, bool insertBefore = false)
         {
             if (this.Document.LayerSchema.GetTypeMetadata(layerTypeId) == null)
             {

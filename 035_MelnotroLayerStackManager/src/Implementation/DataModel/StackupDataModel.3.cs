@@ -454,7 +454,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             }
         }
 
-        public IViaSpan InsertViaSpan(Guid stackId, Guid? id, IViaSpanData viaSpanData, Guid? refViaSpanId, bool insertBefore)
+        public IViaSpan InsertViaSpan(Guid stackId, Guid? id, IViaSpanData viaSpanData, Guid? refViaSpanId, bool insertBefore = false)
         {
             var stack = StackupImpl.Stacks.Dictionary.GetOrDefault(stackId);
             if (stack == null)
@@ -608,7 +608,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             stack.ViaSpans.RemoveByKey(viaSpanId.Id);
         }
 
-        public IDrillSpan InsertDrillSpan(Guid stackId, Guid? id, IDrillSpanData drillSpanData, Guid? refDrillSpanId, bool insertBefore)
+        public IDrillSpan InsertDrillSpan(Guid stackId, Guid? id, IDrillSpanData drillSpanData, Guid? refDrillSpanId, bool insertBefore = false)
         {
             var stack = StackupImpl.Stacks.Dictionary.GetOrDefault(stackId);
             if (stack == null)

@@ -4,6 +4,7 @@ namespace Melnotro.LayerStackManager.Implementation.DocumentServices
     using System.Collections.Generic;
     using System.Linq;
     using Abstractions.DataModel;
+    using Melnotro.Data.Dimensional;
     using Melnotro.ExtensibleLibraries;
     using Melnotro.Infrastructure.Extensions;
     using LayerSchema;
@@ -542,6 +543,12 @@ namespace Melnotro.LayerStackManager.Implementation.DocumentServices
         /// Gets all layers of the layer stack, sorted by over their order in the stack.
         /// </summary>
         public IReadOnlyList<ILayer> Layers { get; protected set; }
+
+        public LengthValue ElectricLayersThickness => this.ElectricLayersInfo.Sum(l => l.Thickness);
+
+        public LengthValue IsolationLayersThickness => this.IsolationLayersInfo.Sum(l => l.Thickness);
+
+        public LengthValue TotalThickness => this.Layers.Sum(l => l.Thickness);
 
         /// <summary>
         /// Gets the top outer layers of the stack, sorted over their order in the stack.

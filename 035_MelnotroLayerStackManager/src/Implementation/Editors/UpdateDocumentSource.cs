@@ -8,5 +8,9 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
     {
         LoadTemplate,
         UserEdit,
+        // Data that changed outside the editor (the board the document belongs to).
+        ExternalUpdate,
+        // A preset (stack-up template) replaced the layers.
+        PresetChange,
     }
 }

@@ -76,7 +76,7 @@ namespace Melnotro.SupplyChain.Views.ViewModels.SupplierParts
 
         private IList<PriceBreak> PriceBreaksSource { get; }
 
-        public SupplierPartViewModel(SupplierLinkPresentation data, ManufacturerPart partData, PartProviderType partProviderType, int priceBreakShortListLength)
+        public SupplierPartViewModel(SupplierLinkPresentation data, ManufacturerPart partData, PartProviderType partProviderType, int priceBreakShortListLength = 5)
         {
             Data = data;
             PriceBreakShortListLength = priceBreakShortListLength;

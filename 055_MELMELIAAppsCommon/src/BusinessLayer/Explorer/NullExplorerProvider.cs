@@ -5,7 +5,7 @@ using MELMELIA.Injection;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 {
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Request)]
+    [Lifetime(Lifetime.Singleton)]
     public class NullExplorerProvider : IExplorerProvider
     {
         public virtual void ShowAndEnsureVisible()

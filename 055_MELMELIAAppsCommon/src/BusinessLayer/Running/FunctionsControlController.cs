@@ -8,7 +8,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
 	/// <summary>
 	/// Placeholder in which every edit operation throws and the change event never fires.
 	/// </summary>
-	[Lifetime(Lifetime.InstancePerMatchingScope, LifetimeScope.Project)]
+	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
 	public class FunctionsControlController : IFunctionsControlController
 	{
 		public virtual void EditInitialisationFunctions()

@@ -9,5 +9,9 @@ namespace MELMELIA.FileDebug
         Playback,   // Playback
         Record,     // Record
         Simulation, // Simulation
+
+        // Names other parts use for the value above
+        Off = Normal,
+        Disabled = Normal,
     }
 }

@@ -33,3 +33,29 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Component
         public string FolderId { get; set; }
     }
 }
+
+namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Component
+{
+    /// <summary>
+    /// A link of a vault item to another item (e.g. a datasheet or reference), with its parameters.
+    /// </summary>
+    public class ItemLinkDto
+    {
+        public string LinkGuid { get; set; }
+
+        public string СhildItemGuid { get; set; }
+
+        public string LinkName { get; set; }
+
+        public string LinkType { get; set; }
+
+        public ItemLinkParameterDto[] Parameters { get; set; }
+    }
+
+    public class ItemLinkParameterDto
+    {
+        public string Name { get; set; }
+
+        public string Value { get; set; }
+    }
+}

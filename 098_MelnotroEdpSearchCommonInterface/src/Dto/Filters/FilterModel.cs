@@ -44,21 +44,65 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
         Exact,
         Is,
         NotEqual,
-        Includes,
-        Excludes
+        // The names the server search filters (019) give a value the results must have or must
+        // not have; 018 and 019's vault client read these as Equal and not Equal.
+        Includes = Equal,
+        Excludes = NotEqual
+    }
+
+    /// <summary>
+    /// What a filter is set to: one of its values (ParameterFilterValue) or a range of numbers
+    /// (RangeFilterValue).
+    /// </summary>
+    public abstract class FilterValue
+    {
+        /// <summary>
+        /// A copy to hand on (e.g. in a request) apart from the filter it was taken from.
+        /// </summary>
+        public virtual FilterValue Copy()
+        {
+            return (FilterValue)MemberwiseClone();
+        }
+    }
+
+    /// <summary>
+    /// A range of a numeric filter, bounds included.
+    /// </summary>
+    public class RangeFilterValue : FilterValue
+    {
+        public RangeFilterValue(double min, double max)
+        {
+            Min = min;
+            Max = max;
+        }
+
+        public double Min { get; }
+
+        public double Max { get; }
+
+        public override bool Equals(object obj)
+        {
+            return obj is RangeFilterValue other && Min.Equals(other.Min) && Max.Equals(other.Max);
+        }
+
+        public override int GetHashCode()
+        {
+            return Min.GetHashCode() * 397 ^ Max.GetHashCode();
+        }
     }
 
     /// <summary>
     /// One value of a filter, with the number of results that have it (null when not counted).
     /// Values are equal when their ids and texts are.
     /// </summary>
-    public class ParameterFilterValue
+    public class ParameterFilterValue : FilterValue
     {
         public ParameterFilterValue(object id, string value, long? resultCount)
         {
             Id = id;
             Value = value;
-            ResultCount = resultCount;
+            NormalizedValue = value;
+            ResultsCount = resultCount;
         }
 
         public ParameterFilterValue(object id, string value, EqualityCondition equalityCondition = EqualityCondition.Equal)
@@ -71,7 +115,14 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
 
         public string Value { get; }
 
-        public long? ResultCount { get; }
+        /// <summary>
+        /// The value in a form that parses as a plain number (the value itself unless set).
+        /// </summary>
+        public string NormalizedValue { get; set; }
+
+        public long? ResultsCount { get; }
+
+        public static ParameterFilterValue Empty => new ParameterFilterValue(string.Empty, string.Empty);
 
         public EqualityCondition EqualityCondition { get; }
 
@@ -101,6 +152,41 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
             ValueDescriptor = valueDescriptor;
         }
 
+        /// <summary>
+        /// A range filter: its one value is the range from min to max.
+        /// </summary>
+        public FilterGroup(string id, string name, string hrid, bool isMostRelevant, double min, double max, ValueDescriptor valueDescriptor)
+            : this(id, name, hrid, isMostRelevant, null, valueDescriptor)
+        {
+            IsRange = true;
+            Min = min;
+            Max = max;
+            Values = new List<ParameterFilterValue>();
+        }
+
+        /// <summary>
+        /// A filter with its values and the range they span (a numeric facet); isRange tells
+        /// whether it filters by that range.
+        /// </summary>
+        public FilterGroup(string id, string name, string hrid, bool isMostRelevant, IEnumerable<ParameterFilterValue> values,
+            double min, double max, bool isRange, ValueDescriptor valueDescriptor)
+            : this(id, name, hrid, isMostRelevant, values, valueDescriptor)
+        {
+            IsRange = isRange;
+            Min = min;
+            Max = max;
+        }
+
+        /// <summary>
+        /// A copy to set other values on.
+        /// </summary>
+        public FilterGroup Copy()
+        {
+            return IsRange
+                ? new FilterGroup(Id, Name, Hrid, IsMostRelevant, Min, Max, ValueDescriptor)
+                : new FilterGroup(Id, Name, Hrid, IsMostRelevant, Values, ValueDescriptor);
+        }
+
         public string Id { get; }
 
         public string Name { get; }
@@ -109,7 +195,16 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
 
         public bool IsMostRelevant { get; }
 
-        public IReadOnlyList<ParameterFilterValue> Values { get; }
+        /// <summary>
+        /// The values the filter has, or is set to (none for a range filter: see Min and Max).
+        /// </summary>
+        public IEnumerable<ParameterFilterValue> Values { get; set; }
+
+        public bool IsRange { get; set; }
+
+        public double Min { get; }
+
+        public double Max { get; }
 
         public ValueDescriptor ValueDescriptor { get; }
     }

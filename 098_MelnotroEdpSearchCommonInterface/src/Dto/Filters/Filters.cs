@@ -75,6 +75,10 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
         public bool IsProjectLibrary { get; }
         public bool IsLocalSearchLibrary { get; }
         public string UniqueServerId { get; }
+        /// <summary>
+        /// The category has an icon of its own to show.
+        /// </summary>
+        public bool HasIcon { get; }
 
         public CategoryValue(object id, string uniqueServerId, string guid, int level, string value, IEnumerable<CategoryValue> subValues,
                              long? resultCount, bool isSearchIgnoring = false)
@@ -90,10 +94,19 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
         /// <summary>
         /// Uses an empty Guid instead of null.
         /// </summary>
+        /// <summary>
+        /// A category of a server (results not counted).
+        /// </summary>
+        public CategoryValue(object id, string uniqueServerId, string guid, int level, string value, IEnumerable<CategoryValue> subValues)
+            : this(id, uniqueServerId, guid, level, value, subValues, null)
+        {
+        }
+
         public CategoryValue(object id, string uniqueServerId, int level, string value, IEnumerable<CategoryValue> subValues,
-                     long? resultCount, bool isSearchIgnoring = false)
+                     long? resultCount = null, bool isSearchIgnoring = false, bool hasIcon = false)
                     : this(id, uniqueServerId, string.Empty, level, value, subValues, resultCount, isSearchIgnoring)
         {
+            HasIcon = hasIcon;
 
         }
 

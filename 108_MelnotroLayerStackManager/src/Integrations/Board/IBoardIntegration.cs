@@ -52,6 +52,11 @@ namespace Melnotro.LayerStackManager.Integrations.Board
         Match,
         StacksMismatch,
         CriticalMaterialMismatch,
-        NotCriticalMaterialMismatch
+        NotCriticalMaterialMismatch,
+        // The statuses the module's board entity reports.
+        None,
+        Mismatch,
+        BetterMatch,
+        HarmlessMatch
     }
 }

@@ -53,6 +53,9 @@ namespace MELMELIA.Hwif
 
         internal void SetInCell(uint offset, bool value) => m_in[offset] = value;
 
+        /// <summary>Whether the set holds captured cells (none after its buffers are released).</summary>
+        public bool HasDataIn => m_in.Length > 0;
+
         /// <summary>The captured bits packed into bytes, cell 0 in the low bit of byte 0.</summary>
         public byte[] GetInData() => Pack(m_in);
 
@@ -108,6 +111,23 @@ namespace MELMELIA.Hwif
                 if (bits[i])
                     bytes[i / 8] |= (byte)(1 << (i % 8));
             return bytes;
+        }
+
+        /// <summary>A copy of the set; the captured cells too when <paramref name="withData"/> is set.</summary>
+        public DataSet Clone(bool withData)
+        {
+            var copy = new DataSet(Type, ChainLength);
+            m_out.CopyTo(copy.m_out, 0);
+            if (withData)
+                m_in.CopyTo(copy.m_in, 0);
+            return copy;
+        }
+
+        /// <summary>Drops the cells; a data set kept from a scan is released this way once replaced.</summary>
+        public void ReleaseBuffers()
+        {
+            m_out = new bool[0];
+            m_in = new bool[0];
         }
 
         public void Dispose()

@@ -57,6 +57,7 @@ namespace MELMELIA.Hwif
         }
 
         public DataSet DataSet { get; }
+        public DataSet Data => DataSet;
         public ErrorCode Status { get; }
 
         /// <summary>Set by the handler to keep the data set after the call.</summary>

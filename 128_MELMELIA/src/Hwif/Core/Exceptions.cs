@@ -95,7 +95,13 @@ namespace MELMELIA.Hwif
             : base(location.IsEmpty ? message : $"{location}: {message}", inner)
         {
             Location = location;
+            m_bareMessage = message;
         }
+
+        private readonly string m_bareMessage;
+
+        /// <summary>The message without the source location in front.</summary>
+        public string BareMessage => m_bareMessage ?? Message;
 
         protected TrstAbortException(SerializationInfo info, StreamingContext context) : base(info, context) { }
 

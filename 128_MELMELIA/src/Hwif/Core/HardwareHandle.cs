@@ -15,7 +15,7 @@ namespace MELMELIA.Hwif
     /// once, so the asynchronous calls complete before they return and a checkpoint has nothing
     /// left to wait for.
     /// </summary>
-    public abstract class HardwareHandle : IDisposable
+    public abstract partial class HardwareHandle : IDisposable
     {
         /// <summary>The byte shifted through the chain behind the data to prove the chain is whole.</summary>
         public const int DefaultMagicByte = 0xA5;
@@ -109,7 +109,6 @@ namespace MELMELIA.Hwif
         /// <summary>Sets, clears, releases (input) or returns to their pin-map function the PIO pins in the masks; returns the pin levels.</summary>
         public abstract uint PioAccess(uint pinsSet, uint pinsUnset, uint pinsInput, uint pinsUnselect, bool read, bool verify);
 
-        public uint PioAccess(uint pinsSet, uint pinsUnset, uint pinsInput, bool read) => PioAccess(pinsSet, pinsUnset, pinsInput, 0, read, true);
 
         public abstract ISequenceRunner GetDefaultSequenceRunner();
 
@@ -413,6 +412,30 @@ namespace MELMELIA.Hwif
             if (skew)
                 AutoSkew(device, 0);
             return true;
+        }
+
+        /// <summary>
+        /// Sends a raw packet; the callback gets the words sent back. Only controllers with a packet
+        /// interface (XJLink2) override this.
+        /// </summary>
+        public virtual void SubmitPacket(RawPacket packet, EventHandler<ScanEventArgs> callback)
+        {
+            throw new NotSupportedException($"The {GetType().Name} handle cannot send raw packets.");
+        }
+
+        /// <summary>
+        /// Hands this handle's state over to another process. Only controllers that can carry their
+        /// state across processes override this.
+        /// </summary>
+        public virtual ITeleportData Teleport(uint targetProcessId, bool permanent)
+        {
+            throw new NotSupportedException($"The {GetType().Name} handle cannot be handed over to another process.");
+        }
+
+        /// <summary>Takes back the state handed over by <see cref="Teleport"/> into this live handle.</summary>
+        public virtual void Materialise(ITeleportData teleportData)
+        {
+            throw new NotSupportedException($"The {GetType().Name} handle cannot take over another process's handle.");
         }
 
         protected virtual void Dispose(bool disposing)

@@ -107,6 +107,21 @@ namespace MELMELIA.Hwif.XJLink1
 
         public override ISequenceRunner GetDefaultSequenceRunner() => new SequenceRunnerXJLink1(this);
 
+        public override DriveValue[] GetPioState()
+        {
+            var state = new DriveValue[m_pio.Length];
+            for (int i = 0; i < m_pio.Length; i++)
+            {
+                var mode = m_pio[i];
+                if (mode == PioMode.PinMap)
+                    mode = m_currentPins[i].Usage == PinUsage.VCC ? PioMode.High : m_currentPins[i].Usage == PinUsage.GND ? PioMode.Low : PioMode.PinMap;
+                state[i] = mode == PioMode.High ? DriveValue.High : mode == PioMode.Low ? DriveValue.Low : mode == PioMode.Input ? DriveValue.Input : DriveValue.DontCare;
+            }
+            return state;
+        }
+
+        public override bool IsUnplugged => ControllerBus.Find(SerialNumber) != m_controller;
+
         internal void GetCurrentPins(ConnectorPin[] pins) => m_currentPins.CopyTo(pins, 0);
 
         internal void SetCurrentPins(ConnectorPin[] pins) => m_currentPins = (ConnectorPin[])pins.Clone();

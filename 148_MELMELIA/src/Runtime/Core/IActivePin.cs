@@ -83,6 +83,9 @@ namespace MELMELIA.Runtime.ExternalHardware
         bool AvailableForTest { get; set; }
         int ScanCount { get; }
 
+        /// <summary>Whether its pin changes go out in step with the XJLink's scans (its own pins), not on their own.</summary>
+        bool IsLinkSynchronised { get; }
+
         void Initialise(Output.IOutputHandler outputHandler = null);
         void SetSafeValues();
         void Read();

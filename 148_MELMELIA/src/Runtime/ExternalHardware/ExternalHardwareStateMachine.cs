@@ -25,11 +25,28 @@ namespace MELMELIA.Runtime.ExternalHardware {
             Uninitialised = Shutdown,
             FILL = ChangesRegistered,
             APPLY = ChangesPending,
+            Released = Shutdown,
+
+            // States the XJEase runtime tests for that these machines do not enter
+            InitialiseValidate,
+            SafeState,
+            Tristate,
+            Driven,
+            Scanning,
+            Scanned,
+            Programmed,
+            NextWriteData,
+            ApplyChangesRequired,
+            Unknown,
         }
 
         public enum ReadingState {
             NoReadPending,
-            NewReadsRegistered
+            NewReadsRegistered,
+
+            // Names the XJEase runtime uses for the value above
+            InProgress = NewReadsRegistered,
+            ReadRequired = NewReadsRegistered,
         }
 
         public abstract string Name { get; }

@@ -16,6 +16,9 @@ namespace MELMELIA.Runtime.ExternalHardware
 	{
 		private readonly ISpeaMachine m_speaMachine;
 
+		/// <summary>The probes move on the tester's own time, not with the XJLink's scans.</summary>
+		public bool IsLinkSynchronised => false;
+
 		/// <summary>
 		/// Pins are set up by the base constructor before the machine is created, so m_speaMachine
 		/// is still null during SetupPins.

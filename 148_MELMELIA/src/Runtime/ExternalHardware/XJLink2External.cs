@@ -17,6 +17,9 @@ namespace MELMELIA.Runtime.ExternalHardware
 	{
 		private readonly HardwareHandle m_hh;
 
+		/// <summary>The XJLink2's own spare pins change with its scans.</summary>
+		public bool IsLinkSynchronised => true;
+
 		/// <summary>
 		/// XJLink1 hardware is refused here, before the handle is stored.
 		/// </summary>

@@ -3,7 +3,6 @@ using Melnotro.Controls.Wpf;
 using System.Linq;
 using System.Threading.Tasks;
 using Melnotro.Edp.ComponentSearch.View.ViewModels;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 using Melnotro.Edp.Search.Common.View.ViewModels;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Interfaces;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Melnotro.Edp.ComponentSearch.View.ViewModels.Details;
 
 namespace Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentDetailsAspects.Base
 {

@@ -188,7 +188,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.SearchBox.ViewModels
             return suggestions;
         }
 
-        private static IReadOnlyCollection<ISuggestionItem> Convert(IEnumerable<SupplyChain.Contracts.Dto.Suggestions.Suggestion> source)
+        private static IReadOnlyCollection<ISuggestionItem> Convert(IEnumerable<Melnotro.Edp.SupplyChain.Contracts.Dto.Suggestions.Suggestion> source)
         {
             return source == null
                 ? EmptySuggestions

@@ -46,10 +46,13 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using IPartSearchComponentService = Melnotro.Edp.PartSearch.Engine.Interfaces.IPartSearchComponentService;
+using AsyncCommand = Melnotro.Controls.Wpf.AsyncCommand;
+using ParametersViewModel = Melnotro.Edp.PartSearch.Views.PartSearch.Parameters.ViewModels.ParametersViewModel;
+using SharedAppearanceViewModel = Melnotro.Edp.PartSearch.Views.PartSearch.Options.ViewModels.SharedAppearanceViewModel;
 
 namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid
 {
-    public class FoundPartViewModel : NotifyPropertyChangedBase, IGridEventSource, ISelectedPinsHost, Melnotro.Edp.Search.Common.View.ViewModels.Details.IPreviewSourceSelectable, ISupportServices
+    public partial class FoundPartViewModel : NotifyPropertyChangedBase, IGridEventSource, ISelectedPinsHost, Melnotro.Edp.Search.Common.View.ViewModels.Details.IPreviewSourceSelectable, ISupportServices
     {
         private readonly static IComponentPlacer ComponentPlacer = ServiceFactory.Instance.GetComponentPlacer();
         private readonly static IPreviewViewModelManager PreviewViewModelManager = ServiceFactory.Instance.GetPreviewViewModelManager();
@@ -171,8 +174,8 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid
         {
             return new PreviewSourceViewModel(new PreviewSourceDto
             {
-                Footprints = PreviewViewModelManager.CreateFootprintsPreviewViewModel(null, null, null, null, SharedAppearanceViewModel.Instance),
-                Symbol = PreviewViewModelManager.CreateSymbolPreviewViewModel(null, null, null, null, SharedAppearanceViewModel.Instance),
+                Footprints = (FootprintsPreviewViewModel)PreviewViewModelManager.CreateFootprintsPreviewViewModel(null, null, null, null, SharedAppearanceViewModel.Instance),
+                Symbol = (SymbolPreviewViewModel)PreviewViewModelManager.CreateSymbolPreviewViewModel(null, null, null, null, SharedAppearanceViewModel.Instance),
             });
         }
 
@@ -446,9 +449,9 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid
             // request, so the details are fetched at most once.
             var getDetailsAsync = new AsyncLazy<ComponentDetails>(() => GetDetailsImplAsync(contentVaultComponent));
 
-            var footprintsVM = PreviewViewModelManager.CreateFootprintsPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
-            var symbolVM = PreviewViewModelManager.CreateSymbolPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
-            var simModelVM = PreviewViewModelManager.CreateSimulationPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
+            var footprintsVM = (FootprintsPreviewViewModel)PreviewViewModelManager.CreateFootprintsPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
+            var symbolVM = (SymbolPreviewViewModel)PreviewViewModelManager.CreateSymbolPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
+            var simModelVM = (SimModelPreviewViewModel)PreviewViewModelManager.CreateSimulationPreviewViewModel(getDetailsAsync, this, UpdateModelPreviews, StartComponentDragDropCommand, SharedAppearanceViewModel.Instance);
 
             var revisionInfoLoaderVM = new RevisionInfoLoaderViewModel(() => GetRevisionInfoAsync(getDetailsAsync));
 

@@ -15,6 +15,14 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
 
         RelevantOnly = RelevantFacetsOnly,
 
-        FullOnly = FullFacetsOnly
+        FullOnly = FullFacetsOnly,
+
+        // The names the part search view uses: facets of the category searched (the short list)
+        // or of the category with its filters changed (the full list), or none.
+        None = NoFacets,
+
+        CategorySearch = RelevantFacetsOnly,
+
+        ModifiedCategorySearch = FullFacetsOnly
     }
 }

@@ -15,15 +15,15 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls.PinMap
         /// Each device maps to its library files, keyed by MelmeliaFile. DeviceInfo equality decides
         /// which devices share an entry.
         /// </summary>
-        private Dictionary<DeviceInfo, KeyedCollection<IO.MelmeliaFile, LibraryFile>> m_matchingLibraryFiles
-            = new Dictionary<DeviceInfo, KeyedCollection<IO.MelmeliaFile, LibraryFile>>();
+        private Dictionary<DeviceInfo, KeyedCollection<MelmeliaFile, LibraryFile>> m_matchingLibraryFiles
+            = new Dictionary<DeviceInfo, KeyedCollection<MelmeliaFile, LibraryFile>>();
 
 
         public void SetLibraryFilesForDevice(DeviceInfo device, IEnumerable<LibraryFile> libraryFilesForDevice)
         {
             // Replaces any existing collection for the device, so earlier entries are discarded.
             m_matchingLibraryFiles[device] =
-                new KeyedCollection<IO.MelmeliaFile, LibraryFile>(libraryFile => libraryFile.MelmeliaFile);
+                new KeyedCollection<MelmeliaFile, LibraryFile>(libraryFile => libraryFile.MelmeliaFile);
 
             foreach (LibraryFile file in libraryFilesForDevice)
             {
@@ -39,7 +39,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls.PinMap
             {
                 m_matchingLibraryFiles
                     .Add(device,
-                         new KeyedCollection<IO.MelmeliaFile, LibraryFile>(libraryFile => libraryFile.MelmeliaFile));
+                         new KeyedCollection<MelmeliaFile, LibraryFile>(libraryFile => libraryFile.MelmeliaFile));
             }
 
             m_matchingLibraryFiles[device].Add(libraryFileToAdd);

@@ -49,7 +49,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Dialogs.SaveAs
 
         #region Windows Form Designer generated code
 
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
         private Button m_browseButton;
         private XJTextBox m_directoryTextBox;
         private Label m_directoryLabel;

@@ -25,8 +25,29 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Component.Previews
         public RevisionInfoDto RevisionInfo { get; set; }
     }
 
+    /// <summary>
+    /// A symbol; PartNumber is the part of a multi-part component it shows.
+    /// </summary>
     public class SchPreview : Preview
     {
+        public int PartNumber { get; set; }
+
+        /// <summary>
+        /// A symbol (one part of it) as the host's component service describes it.
+        /// </summary>
+        public static SchPreview FromEdpData(Melnotro.Edp.Interfaces.ComponentService.Data.PreviewModel model)
+        {
+            return new SchPreview
+            {
+                Guid = model.Guid,
+                Name = model.Name,
+                DisplayName = model.DisplayName,
+                Description = model.Description,
+                FilePath = model.FilePath,
+                Pattern = model.Pattern,
+                PartNumber = model.PartNumber
+            };
+        }
     }
 
     /// <summary>
@@ -37,6 +58,23 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Component.Previews
         public bool IsDefault { get; set; }
 
         public int Index { get; set; }
+
+        /// <summary>
+        /// A footprint as the host's component service describes it.
+        /// </summary>
+        public static PcbPreview FromEdpData(Melnotro.Edp.Interfaces.ComponentService.Data.PreviewModel model)
+        {
+            return new PcbPreview
+            {
+                Guid = model.Guid,
+                Name = model.Name,
+                DisplayName = model.DisplayName,
+                Description = model.Description,
+                FilePath = model.FilePath,
+                Pattern = model.Pattern,
+                IsDefault = model.IsDefault
+            };
+        }
     }
 
     public class SimPreview : Preview

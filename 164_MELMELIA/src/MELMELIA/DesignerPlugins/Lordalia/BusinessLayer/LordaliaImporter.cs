@@ -70,7 +70,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer
         {
             // The top circuit is looked up by name in the folder of the active top circuit path.
             var path = Path.Combine(Path.GetDirectoryName(m_zdgApp.Design.ActiveTopCircuitPath), m_zdgApp.Design.TopCirName);
-            if (!(m_zdgApp.Design[path, 1] is IZDG_SchCircuit circuit))
+            if (!(m_zdgApp.Design.get_Circuit(path, 1) is IZDG_SchCircuit circuit))
                 throw new DesignerPluginException($"Cannot access the top level circuit ({path}) of the active design.");
 
             var result = new List<IZDG_SchBlockNode>();

@@ -15,14 +15,14 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.NetClasses
         {
             foreach (var c in cmps)
             {
-                if (!ComponentDictionary.ContainsKey(c.Reference))
-                    ComponentDictionary.Add(c.Reference, c);
+                if (!m_componentDictionary.ContainsKey(c.Reference))
+                    m_componentDictionary.Add(c.Reference, c);
             }
 
             foreach (var n in nets)
             {
-                if (!NetDictionary.ContainsKey(n.Name))
-                    NetDictionary.Add(n.Name, n);
+                if (!m_netDictionary.ContainsKey(n.Name))
+                    m_netDictionary.Add(n.Name, n);
             }
         }
     }

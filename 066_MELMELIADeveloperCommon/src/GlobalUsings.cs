@@ -1,0 +1,13 @@
+// Files of this part name core types from the namespaces they had before commoncs moved them
+// (MELMELIA.Common, MELMELIA.IO, MELMELIA.Errors, ...); these imports join the two.
+global using MELMELIA;
+global using MELMELIA.Common;
+global using MELMELIA.IO;
+global using MELMELIA.DI;
+global using MELMELIA.Errors;
+global using MELMELIA.Settings;
+global using MELMELIA.Common.Container;
+global using MELMELIA.Controls;
+global using System;
+global using System.Collections.Generic;
+global using System.Linq;

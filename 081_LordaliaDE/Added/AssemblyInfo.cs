@@ -1,0 +1,2 @@
+// The design editor event provider (Lordalia.LE) creates this assembly's event sink helpers.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Lordalia.LE")]

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using Melnotro.Infrastructure.Commands.Messages.Changes;
+using Melnotro.Infrastructure.Commands.Messages.Factories;
+using Melnotro.Infrastructure.Commands.Types;
+
+namespace Melnotro.Infrastructure.Commands.Implementation
+{
+    /// <summary>Base of commands that set one property of <see cref="Object"/>; the values are in <see cref="ChangeInfo"/>.</summary>
+    public abstract class PropertyChangeCommandBase<TObject, TProperty> : CommandBase, IPropertyChangeCommand
+    {
+        protected PropertyChangeCommandBase(TObject obj)
+        {
+            Object = obj;
+        }
+
+        public TObject Object { get; }
+
+        public abstract string PropertyName { get; }
+
+        protected abstract PropertyChangeValueInfo<TProperty> ChangeInfo { get; }
+
+        public TProperty OldValue => ChangeInfo.OldValue;
+
+        public TProperty NewValue => ChangeInfo.NewValue;
+
+        object IPropertyChangeCommand.ChangedObject => Object;
+
+        IPropertyChange IPropertyChangeCommand.GetChange(bool inverted)
+            => inverted ? new PropertyValueChange(PropertyName, NewValue, OldValue) : new PropertyValueChange(PropertyName, OldValue, NewValue);
+    }
+
+    /// <summary>
+    /// Adds an item to or removes it from a container (<see cref="DoAdd"/> / <see cref="DoRemove"/>); rollback does the
+    /// opposite. <c>onAdded</c> / <c>onRemoved</c> run after the item was added / removed, either way.
+    /// </summary>
+    public abstract class AddOrRemoveCommand<TContainer, TItem> : CommandBase, IPropertyChangeCommand
+    {
+        private readonly System.Action onAdded;
+        private readonly System.Action onRemoved;
+
+        protected AddOrRemoveCommand(TContainer container, TItem item, AddOrRemoveOperation operation, System.Action onAdded, System.Action onRemoved, string propertyName)
+        {
+            Container = container;
+            Item = item;
+            Operation = operation;
+            this.onAdded = onAdded;
+            this.onRemoved = onRemoved;
+            PropertyName = propertyName;
+        }
+
+        public TContainer Container { get; }
+        public TItem Item { get; }
+        public AddOrRemoveOperation Operation { get; }
+        public string PropertyName { get; }
+
+        public override void Execute() => Apply(Operation);
+
+        public override void Rollback() => Apply(Operation == AddOrRemoveOperation.Add ? AddOrRemoveOperation.Remove : AddOrRemoveOperation.Add);
+
+        protected abstract void DoAdd();
+
+        protected abstract void DoRemove();
+
+        private void Apply(AddOrRemoveOperation operation)
+        {
+            if (operation == AddOrRemoveOperation.Add)
+            {
+                DoAdd();
+                onAdded?.Invoke();
+            }
+            else
+            {
+                DoRemove();
+                onRemoved?.Invoke();
+            }
+        }
+
+        object IPropertyChangeCommand.ChangedObject => Container;
+
+        IPropertyChange IPropertyChangeCommand.GetChange(bool inverted)
+        {
+            var operation = Operation;
+            if (inverted)
+                operation = operation == AddOrRemoveOperation.Add ? AddOrRemoveOperation.Remove : AddOrRemoveOperation.Add;
+            return new CollectionItemChange(PropertyName, Item, operation);
+        }
+    }
+
+    /// <summary>Adds an item to or removes it from the collection property <c>propertyName</c> of an object.</summary>
+    public abstract class PropertyChangeCollectionCommand<TObject, TCollection, TItem> : AddOrRemoveCommand<TObject, TItem>
+        where TCollection : IEnumerable<TItem>
+    {
+        protected PropertyChangeCollectionCommand(TObject obj, string propertyName, TCollection collection, TItem item, AddOrRemoveOperation operation)
+            : base(obj, item, operation, null, null, propertyName)
+        {
+            Collection = collection;
+        }
+
+        public TObject TypedObj => Container;
+
+        public TCollection Collection { get; }
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Melnotro.ActiveBOM;
+using Melnotro.ActiveBOM.Server;
+using Melnotro.HostStandIn;
+using Xunit;
+
+namespace BomUi.Tests
+{
+    /// <summary>
+    /// The commands of the Active BOM server (002) run by the host stand-in's command dispatch on a
+    /// project of plain sheet files. The editor's views are WPF, which does not load under Mono, so
+    /// the module is created here directly rather than by its plug-in factory, and documents are
+    /// read from their files.
+    /// </summary>
+    public class ActiveBomServerTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ActiveBom_" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter output = new StringWriter();
+        private readonly HostClient client;
+        private readonly ActiveBomServerModule module;
+        private readonly string bomDoc;
+
+        public ActiveBomServerTests()
+        {
+            Directory.CreateDirectory(folder);
+            var project = Path.Combine(folder, "Board.PrjPcb");
+            bomDoc = Path.Combine(folder, "Board.BomDoc");
+            File.WriteAllText(project, "[Document1]\nDocumentPath=Sheet1.SchDoc\n[Document2]\nDocumentPath=Sheet2.SchDoc\n[Document3]\nDocumentPath=Board.BomDoc\n");
+            File.WriteAllText(Path.Combine(folder, "Sheet1.SchDoc"), "[R1]\nLibRef=RES\nComment=10k\nDescription=Resistor\n[C1]\nLibRef=CAP\nComment=100n\n");
+            File.WriteAllText(Path.Combine(folder, "Sheet2.SchDoc"), "[R1]\nLibRef=RES\nComment=22k\nUniqueId=R1B\n");
+            client = new HostClient(new IniFile(null), output);
+            client.Workspace.AddProject(project);
+            module = new ActiveBomServerModule(client);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        private string Run(string command, string parameters)
+        {
+            var buffer = new StringBuilder(parameters);
+            module.GetCommandLauncher().LaunchCommand(new StringBuilder(command), buffer, buffer.Length, null);
+            return buffer.ToString();
+        }
+
+        [Fact]
+        public void RunChecks_reports_the_issues_of_the_bom_in_the_messages_panel()
+        {
+            var result = Run("RunChecks", "Filename=" + bomDoc);
+
+            // No line has supplier data (there is no supply chain here).
+            Assert.Contains("Errors=0|Warnings=3", result);
+            Assert.Equal(3, output.ToString().Split('\n').Count(l => l.Contains("[Warning]: No solution with supplier data")));
+        }
+
+        [Fact]
+        public void Export_writes_the_bom_document_of_the_project_in_the_named_format()
+        {
+            var project = (RT_Workspace.IProject)client.GetDXPWorkspace().DM_FocusedProject();
+            var manager = ActiveBomManagerFactory.Instance.GetManagerForProject(project);
+            manager.Options.VisibleOrder.Set("Comment=100|Description=100");
+            manager.SaveDocument(bomDoc);
+            var csv = Path.Combine(folder, "Bom.csv");
+
+            var result = Run("Export", "Filename=" + bomDoc + "|Exporter=CSV|Output=" + csv);
+
+            // The columns are those the BOM document keeps.
+            var lines = File.ReadAllLines(csv);
+            Assert.Equal("Comment,Description", lines[0].TrimStart('\uFEFF'));
+            Assert.Contains("\"10k\",\"Resistor\"", lines);
+        }
+    }
+}

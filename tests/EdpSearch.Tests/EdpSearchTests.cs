@@ -1,0 +1,66 @@
+using System.Linq;
+using Melnotro.Edp.PartSearch.Interfaces;
+using Melnotro.Edp.SupplyChain.Contracts;
+using Melnotro.Edp.SupplyChain.Contracts.Dto;
+using Melnotro.Edp.SupplyChain.Contracts.PartSearch;
+using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto;
+using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Alternatives;
+using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Batch;
+using Melnotro.Edp.SupplyChain.MelreRen;
+using Xunit;
+
+namespace EdpSearch.Tests
+{
+    [Collection("Edp")]
+    public class EdpSearchTests
+    {
+        private readonly EdpFixture fixture;
+
+        public EdpSearchTests(EdpFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void PartSearchPlugin_StartedByTheHost_CountsFoundPartsThatHaveModels()
+        {
+            fixture.Client.RegisterServer("Melnotro.Edp.PartSearch.Plugin", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Melnotro.Edp.PartSearch.Plugin.dll"));
+
+            // The host's own way to the part search (123): start the server, ask it for its manager.
+            Assert.NotNull(EDP.Utils.GetPartSearchManager());
+            var intro = PartSearchEntry.Instance.GetPredictedPartSearchResultCountAsync("resistor 0603").Result;
+
+            Assert.True(intro.Success, intro.ErrorText);
+            Assert.Equal(1, intro.CountWithModels);
+        }
+
+        [Fact]
+        public void SupplyChain_GivesTheOffersOfThePreferredSuppliersWithPricesAndStock()
+        {
+            var part = new ManufacturerPart { Id = "1001", ProviderInfo = AlnevioPartProvider.ProviderInfo };
+            var request = BatchSupplierPartsRequest.FromManufacturerParts(new[] { part });
+            request.Options.Add(Options.IncludeSupplierParts);
+
+            var offers = ((ISupplierPartManager)SupplyChainEntry.Instance.PartManager).GetSupplierParts(request).SupplierParts[new PartDescriptor(part)];
+
+            Assert.Equal(new[] { "DigiKey", "Mouser" }, offers.Select(o => o.SupplierName).OrderBy(n => n));
+            var digiKey = offers.Single(o => o.SupplierName == "DigiKey");
+            Assert.Equal(new[] { 0.10m, 0.02m }, digiKey.PriceBreaks.Select(b => b.Price));
+            Assert.Equal(5000, digiKey.AvailableQuantity);
+            Assert.Equal(0, offers.Single(o => o.SupplierName == "Mouser").AvailableQuantity);
+        }
+
+        [Fact]
+        public void Alternatives_ComeThroughTheSupplyChainFromThePartsProvider_BestMatchFirst()
+        {
+            // What the part search's alternatives view model loads; its rows (AlternativeViewModel)
+            // take the WPF application's dispatcher when first used, which Mono cannot load.
+            var request = AlternativesRequest.Create(AlnevioPartProvider.ProviderInfo, "1001", 5);
+
+            var result = SupplyChainEntry.Instance.PartManager.GetAlternatives(request);
+
+            Assert.Equal(new[] { "ERJ-3EKF1002V", "RC0603FR-074K7L" }, result.Parts.Select(p => p.PartNumber));
+            Assert.Equal(1.0, result.Parts[0].ConfidenceRate);
+        }
+    }
+}
