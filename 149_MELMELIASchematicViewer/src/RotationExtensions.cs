@@ -13,11 +13,11 @@ namespace MELMELIA.SchematicViewer
         {
             switch (value)
             {
-                case SchematicPage.Rotation.Degrees90:
+                case SchematicPage.Rotation._90:
                     return Page.Rotate.e_90;
-                case SchematicPage.Rotation.Degrees180:
+                case SchematicPage.Rotation._180:
                     return Page.Rotate.e_180;
-                case SchematicPage.Rotation.Degrees270:
+                case SchematicPage.Rotation._270:
                     return Page.Rotate.e_270;
                 // Any value not listed, including Degrees0, becomes no rotation rather than
                 // throwing.
@@ -31,15 +31,15 @@ namespace MELMELIA.SchematicViewer
             switch (value)
             {
                 case Page.Rotate.e_90:
-                    return SchematicPage.Rotation.Degrees90;
+                    return SchematicPage.Rotation._90;
                 case Page.Rotate.e_180:
-                    return SchematicPage.Rotation.Degrees180;
+                    return SchematicPage.Rotation._180;
                 case Page.Rotate.e_270:
-                    return SchematicPage.Rotation.Degrees270;
+                    return SchematicPage.Rotation._270;
                 // Any value not listed, including e_0, maps to Degrees0, so an unexpected rotation
                 // shows upright.
                 default:
-                    return SchematicPage.Rotation.Degrees0;
+                    return SchematicPage.Rotation.None;
             }
         }
     }

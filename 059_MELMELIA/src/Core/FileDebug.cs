@@ -48,12 +48,17 @@ namespace MELMELIA.FileDebug
     [Serializable]
     public sealed class SerialisedFileDebugConfig
     {
+        /// <summary>For the serializer (a simple type: parameterless, read-write properties).</summary>
+        public SerialisedFileDebugConfig()
+        {
+        }
+
         public SerialisedFileDebugConfig(FDMode mode)
         {
             Mode = mode;
         }
 
-        public FDMode Mode { get; }
+        public FDMode Mode { get; set; }
 
         public string Filename { get; set; }
 

@@ -132,7 +132,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
 
         private void m_browse_Click(object sender, EventArgs e)
         {
-            using (OpenFileDialog dialog = m_fileDialogFactory.GetOpenDialog("Open", FileDialogType.Pdf))
+            using (OpenFileDialog dialog = m_fileDialogFactory.GetOpenDialog("Open", FileDialogType.PDF))
             {
                 // The path box is read-only, so Browse is the only way to fill it.
                 if (DialogBoxHelper.Show(this, dialog) == DialogResult.OK)

@@ -29,7 +29,7 @@ namespace MELMELIA.BelriTix.Model
 		{
 			m_archiveFactory = archiveFactory;
 			Text = element.GetAttributeValue("title", "");
-			m_filename = XmlHelpers.GetMergedFilename(element);
+			m_filename = Business.XmlHelpers.GetMergedFilename(element);
 			Uri = BelriTixUri.Make(m_filename, element.GetAttributeValue("default", ""));
 		}
 

@@ -136,7 +136,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.PDFParsing
         private Dictionary<int, List<SearchResult>> FindbookMarkLocationsFromExtractedWords(PDFDoc doc, Extractor extractor)
         {
             var bookmarkReader = new MelnotroBookmarkReader { DeviceIdsOnly = true };
-            var bookmarkParseResult = bookmarkReader.Parse(doc.GetFirstBookmark());
+            var bookmarkParseResult = bookmarkReader.Parse(doc.GetFirstBookmark(), System.Threading.CancellationToken.None);
 
             extractor.WaitForCompletion();
             var words = extractor.Words.GetAllSearchResults();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using pdftron.PDF;
+using Action = System.Action;
 
 namespace MELMELIA.SchematicViewer.BusinessLayer.Search
 {

@@ -4,7 +4,8 @@ namespace MELMELIA.BelriTix.Business.Search
 
 	using Lucene.Net.Analysis;
   using Lucene.Net.Index;
-  using Lucene.Net.QueryParsers;
+  using Lucene.Net.QueryParsers.Classic;
+  using Lucene.Net.Analysis.Core;
   using Lucene.Net.Search;
   using Lucene.Net.Search.Highlight;
   using Lucene.Net.Store;
@@ -18,7 +19,7 @@ namespace MELMELIA.BelriTix.Business.Search
   internal class IndexQueryParser: QueryParser
   {
     public IndexQueryParser(Analyzer analyser)
-      : base(Lucene.Net.Util.Version.LUCENE_30, "index_literal", analyser) { }
+      : base(Lucene.Net.Util.LuceneVersion.LUCENE_48, "index_literal", analyser) { }
 
     public override Lucene.Net.Search.Query Parse(string query)
     {
@@ -37,26 +38,22 @@ namespace MELMELIA.BelriTix.Business.Search
     /// </summary>
     public static IEnumerable<Term> EnumerateTerms(this IndexReader reader, string fieldName)
     {
-      using var termEnum = reader.Terms(new Term(fieldName));
+      var termEnum = MultiFields.GetTerms(reader, fieldName)?.GetEnumerator();
+      if (termEnum == null)
+        yield break;
 
-      // Terms() positions on the first term at or after the seek point, which may already belong
-      // to a later field, so the field is checked first.
-      if (termEnum.Term?.Field == fieldName)
-        yield return termEnum.Term;
-
-      // Terms are sorted by field, so the first term of another field ends the run.
-      while (termEnum.Next() && termEnum.Term.Field == fieldName)
-        yield return termEnum.Term;
+      while (termEnum.MoveNext())
+        yield return new Term(fieldName, termEnum.Term.Utf8ToString());
     }
   }
 
   internal class LiteralIndexAnalyzer : Analyzer
   {
-    public override TokenStream TokenStream(string fieldName, System.IO.TextReader reader)
+    protected override TokenStreamComponents CreateComponents(string fieldName, System.IO.TextReader reader)
     {
       // To match literal search terms, we need to consider trailing punctuation and other delimiters.
       // Although WhitespaceTokenizer does not guarantee whitespace-only delimters, it's actually better to
       // use it because we don't want extra lowercasing or stemming for literal index searches.
-      return new WhitespaceTokenizer(reader);
+      return new TokenStreamComponents(new WhitespaceTokenizer(Lucene.Net.Util.LuceneVersion.LUCENE_48, reader));
     }
   }}

@@ -8,7 +8,7 @@ namespace MELMELIA.BelriTix.Business.Search
   /// <summary>
   /// Read-only Lucene directory over the files stored under ".fulltext/" inside a help archive.
   /// </summary>
-  internal class LuceneZipDirectory : Directory
+  internal class LuceneZipDirectory : BaseDirectory
   {
     private const string Prefix = ".fulltext/";
 
@@ -17,6 +17,7 @@ namespace MELMELIA.BelriTix.Business.Search
     public LuceneZipDirectory(IHelpArchive archive)
     {
       m_archive = archive;
+      SetLockFactory(NoLockFactory.GetNoLockFactory());
     }
 
     /// <summary>
@@ -41,26 +42,18 @@ namespace MELMELIA.BelriTix.Business.Search
     public override string[] ListAll()
     {
       // These names keep the ".fulltext/" prefix, unlike the names passed to the other members.
-      return m_archive.AllFiles.Where(f => f.StartsWith(Prefix)).ToArray();
+      return m_archive.AllFiles.Where(f => f.StartsWith(Prefix)).Select(f => f.Substring(Prefix.Length)).ToArray();
     }
 
-    public override IndexInput OpenInput(string name)
+    public override IndexInput OpenInput(string name, IOContext context)
     {
       return new LuceneZipInput(m_archive, Prefix + name);
     }
 
-    /// <summary>
-    /// Index files inside an archive are never rewritten, so a constant timestamp is enough.
-    /// </summary>
-    public override long FileModified(string name)
-    {
-      // BelriTix uses a single file, it's never modified
-      return 0;
-    }
 
     #region Full read-write behaviour is not implemented
 
-    public override IndexOutput CreateOutput(string name)
+    public override IndexOutput CreateOutput(string name, IOContext context)
     {
       throw new NotSupportedException("Implementation is read only");
     }
@@ -70,7 +63,7 @@ namespace MELMELIA.BelriTix.Business.Search
       throw new NotSupportedException("Implementation is read only");
     }
 
-    public override void TouchFile(string name)
+    public override void Sync(System.Collections.Generic.ICollection<string> names)
     {
       throw new NotSupportedException("Implementation is read only");
     }

@@ -15,6 +15,7 @@ namespace MELMELIA.BelriTix.Business.Search
     private readonly MemoryStream m_stream;
 
     public LuceneZipInput(IHelpArchive archive, string path)
+      : base(path)
     {
       m_path = path;
 
@@ -40,6 +41,7 @@ namespace MELMELIA.BelriTix.Business.Search
     /// Used by Clone so copies share the byte array but keep their own position.
     /// </summary>
     public LuceneZipInput(string path, byte[] bytes)
+      : base(path)
     {
       m_path = path;
       m_bytes = bytes;
@@ -61,12 +63,9 @@ namespace MELMELIA.BelriTix.Business.Search
       return new LuceneZipInput(m_path, m_bytes);
     }
 
-    public override long FilePointer => m_stream.Position;
+    public override long Position => m_stream.Position;
 
-    public override long Length()
-    {
-      return m_stream.Length;
-    }
+    public override long Length => m_stream.Length;
 
     public override byte ReadByte()
     {

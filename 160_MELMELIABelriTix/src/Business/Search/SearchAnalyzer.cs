@@ -1,7 +1,9 @@
 namespace MELMELIA.BelriTix.Business.Search
 {
   using Lucene.Net.Analysis;
-  using Lucene.Net.Analysis.Standard;
+  using Lucene.Net.Analysis.Core;
+  using Lucene.Net.Analysis.En;
+  using Lucene.Net.Util;
 
   /// <summary>
   /// Splits on whitespace, lowercases, then stems, so "Saving" and "saves" both reduce to the same
@@ -9,9 +11,10 @@ namespace MELMELIA.BelriTix.Business.Search
   /// </summary>
   internal class SearchAnalyzer : Analyzer
   {
-    public override TokenStream TokenStream(string fieldName, System.IO.TextReader reader)
+    protected override TokenStreamComponents CreateComponents(string fieldName, System.IO.TextReader reader)
     {
-      return new PorterStemFilter(new LowerCaseFilter(new WhitespaceTokenizer(reader)));
+      var source = new WhitespaceTokenizer(LuceneVersion.LUCENE_48, reader);
+      return new TokenStreamComponents(source, new PorterStemFilter(new LowerCaseFilter(LuceneVersion.LUCENE_48, source)));
     }
   }
 }

@@ -10,7 +10,8 @@ namespace MELMELIA.BelriTix.Business.Search
   using Autofac;
 
   using Lucene.Net.Index;
-  using Lucene.Net.QueryParsers;
+  using Lucene.Net.QueryParsers.Classic;
+  using ParseException = Lucene.Net.QueryParsers.Classic.ParseException;
   using Lucene.Net.Search;
   using Lucene.Net.Store;
 
@@ -177,8 +178,8 @@ namespace MELMELIA.BelriTix.Business.Search
         // A file with no title entry gets an empty title in the result.
         m_fileTitles.TryGetValue(filename, out var fileTitle);
 
-        var uri = BelriTixUri.Make(filename, doc.GetField("url").StringValue);
-        yield return new SearchResult(doc.GetField("title").StringValue, uri, fileTitle ?? "");
+        var uri = BelriTixUri.Make(filename, doc.Get("url"));
+        yield return new SearchResult(doc.Get("title"), uri, fileTitle ?? "");
       }
     }
 
@@ -215,7 +216,7 @@ namespace MELMELIA.BelriTix.Business.Search
 
         m_fileTitles = await GetAllFileTitles(m_files);
 
-        var searchers = directories.Select(d => new IndexSearcher(d));
+        var searchers = directories.Select(d => new IndexSearcher(DirectoryReader.Open(d)));
         // Searchers are created lazily by ToArray below, so this check runs before any of them are
         // opened.
         token.ThrowIfCancellationRequested();
@@ -251,11 +252,11 @@ namespace MELMELIA.BelriTix.Business.Search
     {
       // Readers are opened read-only; disposing the MultiReader closes them once the terms have
       // been copied out.
-      var readers = directories.Select(d => IndexReader.Open(d, true));
+      var readers = directories.Select(d => DirectoryReader.Open(d));
       using var reader = new MultiReader(readers.ToArray());
       // The terms are copied into IndexEntries before the reader is closed, so the lazy sequence
       // must not be read after this.
-      return new IndexEntries(reader.EnumerateTerms("index_literal").Select(t => t.Text));
+      return new IndexEntries(reader.EnumerateTerms("index_literal").Select(t => t.Text()));
     }
 
     private record QueryDefinition(string Text, QueryParser Parser, bool IsFullText);

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using MELMELIA.Tasks;
+
+namespace MELMELIA.Tasks
+{
+    /// <summary>Collects work that must finish before the application closes.</summary>
+    public interface ICleanupManager
+    {
+        IDisposable Register(Func<Task> cleanup);
+    }
+}
+
+namespace MELMELIA.Core.Global
+{
+    public class CleanupManager : ICleanupManager
+    {
+        private readonly List<Func<Task>> m_cleanups = new List<Func<Task>>();
+
+        /// <summary>Disposing the returned registration removes the work again.</summary>
+        public IDisposable Register(Func<Task> cleanup)
+        {
+            lock (m_cleanups)
+            {
+                m_cleanups.Add(cleanup);
+            }
+            return new Registration(() => { lock (m_cleanups) { m_cleanups.Remove(cleanup); } });
+        }
+
+        /// <summary>Runs every registered piece of work and waits for all of them.</summary>
+        public Task CleanupAsync()
+        {
+            Func<Task>[] cleanups;
+            lock (m_cleanups)
+            {
+                cleanups = m_cleanups.ToArray();
+            }
+            return Task.WhenAll(cleanups.Select(c => c()));
+        }
+
+        private sealed class Registration : IDisposable
+        {
+            private Action m_remove;
+
+            public Registration(Action remove)
+            {
+                m_remove = remove;
+            }
+
+            public void Dispose()
+            {
+                m_remove?.Invoke();
+                m_remove = null;
+            }
+        }
+    }
+}
