@@ -14,3 +14,12 @@ namespace Melnotro.Sch.Interfaces.Core
         bool IsMainThread();
     }
 }
+
+namespace Melnotro.Sch.Interfaces.Core
+{
+    /// <summary>Takes exceptions that escaped background work.</summary>
+    public interface IUnhandledExceptionConsumer
+    {
+        void Process(System.Exception exception);
+    }
+}

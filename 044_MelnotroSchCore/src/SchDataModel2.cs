@@ -1,4 +1,3 @@
-using Melnotro.Sch.Core.DataModel;
 using Melnotro.Sch.Core.Model.ConsistencyStrategy;
 using Melnotro.Sch.Core.SheetsCache;
 using Melnotro.Sch.DataModel;
@@ -234,7 +233,7 @@ namespace Melnotro.Sch.Core
 
 				// With an owner sheet the import fills its existing data object; without one a new
 				// sheet is created.
-				sheet = (ownerSheet != null) ? (SchDataSheet)ownerSheet.DataObject : new SchDataSheet();
+				sheet = (ownerSheet != null) ? (SchDataSheet)ownerSheet.DataObject : new SchDataSheet(null, TObjectId.eSheet);
 				// The loading flag is cleared in finally, so it is reset even when the import
 				// throws or is cancelled.
 				sheet.SetIsLoading(true);

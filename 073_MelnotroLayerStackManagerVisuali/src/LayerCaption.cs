@@ -106,7 +106,10 @@ namespace Melnotro.LayerStackManager.Visualization
         public enum RelativePosition
         {
             Left,
-            Right
+            Right,
+            // Above and below the layer, as the stack model places copper and other captions.
+            AtTop,
+            AtBottom
         }
     }
 }

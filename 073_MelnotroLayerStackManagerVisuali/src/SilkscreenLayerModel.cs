@@ -128,7 +128,10 @@ namespace Melnotro.LayerStackManager.Visualization
 		
 		public enum TextureOrientation
 		{
-			Top, Bottom
+			Top, Bottom,
+			// The names the stack model gives the faces: the texture up (a top overlay) or down.
+			UpTextureFront = Top,
+			DownTextureFront = Bottom
 		}
 	}
 

@@ -393,7 +393,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
             // check for duplicates
             if (Data.ColumnsData.Any(cd => !ReferenceEquals(cd, columnData) && string.Equals(cd.PropertyDefinition.ActualDisplayName, columnData.PropertyDefinition.ActualDisplayName, StringComparison.OrdinalIgnoreCase)))
             {
-                validationResult.Annotations.Add(new ValidationAnnotation(columnData.PropertyDefinition, nameof(columnData.PropertyDefinition.ActualDisplayName), string.Format(Resources.Validation_DuplicatePropertyDisplayName, columnData.PropertyDefinition.DisplayName)));
+                validationResult.Annotations.Add(new ValidationAnnotation(columnData.PropertyDefinition, nameof(columnData.PropertyDefinition.ActualDisplayName), string.Format(Properties.Resources.Validation_DuplicatePropertyDisplayName, columnData.PropertyDefinition.DisplayName)));
             }
         }
         #endregion
@@ -621,7 +621,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
             var hasTypeChanges = removedProperties.Count > 0 || modifiedProperties.Count > 0 || addedProperties.Count > 0;
             var hasSettingsChanges = DataStateTracker.GetAffectedObjects<ColumnSettings>().Count > 0 || forceSave;
             
-            var undoRedoText = hasTypeChanges ? string.Format(Resources.UIAction_ModifyTypeProperties, Type.ActualDisplayName) : (string)null;
+            var undoRedoText = hasTypeChanges ? string.Format(Properties.Resources.UIAction_ModifyTypeProperties, Type.ActualDisplayName) : (string)null;
 
             // Undo text is null when only settings changed. The last argument is true in that
             // case, so UpdateSource is told the change is settings-only.
@@ -880,7 +880,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
                 // A prompt appears only with unsaved changes, and Cancel is the default button.
                 // Closing is blocked when the user cancels or when saving fails. Choosing No
                 // closes the window and drops the edits.
-                var result = HasChanges ? UIService.DialogService.ShowConfirmation(Resources.Confirmation_SettingsApplyChangesOnDialogClosing, DialogButtons.YesNoCancel, DialogButton.Cancel) : DialogResult.None;
+                var result = HasChanges ? UIService.DialogService.ShowConfirmation(Properties.Resources.Confirmation_SettingsApplyChangesOnDialogClosing, DialogButtons.YesNoCancel, DialogButton.Cancel) : DialogResult.None;
                 switch (result)
                 {
                     // Save changes and close

@@ -10,7 +10,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
     /// </summary>
     public static class GridHelper
     {
-        public static PropertyMetadataEx GetPropertyMetadataFromGridCellData(DevExpress.Xpf.Grid.EditGridCellData gridCellData)
+        public static PropertyMetadataEx GetPropertyMetadataFromGridCellData(this DevExpress.Xpf.Grid.EditGridCellData gridCellData)
         {
             return GetPropertyMetadataFromGridCellData(gridCellData, out Implementation.EntityGridRow row);
         }
@@ -31,7 +31,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
             return metadata;
         }
 
-        public static PropertyMetadataEx GetPropertyMetadataFromEditFormCellData(DevExpress.Xpf.Grid.EditForm.EditFormCellData editFormCellData)
+        public static PropertyMetadataEx GetPropertyMetadataFromEditFormCellData(this DevExpress.Xpf.Grid.EditForm.EditFormCellData editFormCellData)
         {
             return GetPropertyMetadataFromEditFormCellData(editFormCellData, out Implementation.EntityGridRow row);
         }

@@ -7,5 +7,8 @@ namespace Melnotro.Designer.MultiBoardAssembly.Contracts
         {
         TopSide, 
         BottomSide,
+        // Names the panel uses for the same sides.
+        Top = TopSide,
+        Bottom = BottomSide,
         }
     }

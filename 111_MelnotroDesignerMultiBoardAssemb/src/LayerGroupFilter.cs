@@ -9,5 +9,12 @@ namespace Melnotro.Designer.MultiBoardAssembly.Contracts
         DielectricLayers,
         SilkScreenLayers,
         SolderMaskLayers,
+        // Names the panel uses for the same groups.
+        Copper = CopperLayers,
+        ElectricalLayers = CopperLayers,
+        Dielectric = DielectricLayers,
+        SilkScreen = SilkScreenLayers,
+        OverlayLayers = SilkScreenLayers,
+        SolderMask = SolderMaskLayers,
         }
     }

@@ -33,6 +33,9 @@ using RT_PCB;
 
 namespace Melnotro.LayerStackManager.Module
 {
+    // The host's layer stack interfaces (this namespace's own ILayerStack* types would otherwise be taken).
+    using ILayerStackManager = Rt_LayerStackManager.Interfaces.ILayerStackManager;
+
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
     public class LayerStackManagerDxpModule : ServerModule, ILayerStackManager, ILayerStackManagerDxpModule
@@ -991,7 +994,7 @@ namespace Melnotro.LayerStackManager.Module
                     var editorView = (lsmDocument as LsmPcbDocument)?.GetEditorView();
 
                     var navigationManager = new NavigationManager();
-                    navigationManager.SetStartupTab(int.Parse(parameters[TabIndexKey]));
+                    navigationManager.SetStartupTab(int.Parse(parameters[TabIndexKey]).ToString());
 
                     editorView?.SetNavigationManager(navigationManager);
                 }

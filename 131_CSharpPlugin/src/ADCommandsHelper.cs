@@ -301,7 +301,7 @@ namespace CSharpPlugin
             var doc = ServerModule.GetDocumentViewInstance(document).Document;
             // All update scopes are disabled outside the default mode, for example while mating or
             // moving components.
-            if (doc.DocumentViewInstance.OperationMode != OperationMode.Default)
+            if (doc.DocumentViewInstance.OperationMode != OperationMode.MoveAssemblies)
             {
                 enabled = false;
             }
@@ -419,7 +419,7 @@ namespace CSharpPlugin
             {
                 // Starting the edit is offered only in the default mode and for exactly one
                 // selected part that refers to a board document.
-                visible = documentViewInstance.OperationMode == OperationMode.Default && selectedParts.Count == 1 && selectedParts[0].GetPartType() == TMBAPartType.Type_DocRefPart;
+                visible = documentViewInstance.OperationMode == OperationMode.MoveAssemblies && selectedParts.Count == 1 && selectedParts[0].GetPartType() == TMBAPartType.Type_DocRefPart;
             }
             else if ((str == "Action=Finish") || (str == "Action=Cancel"))
             {
@@ -595,7 +595,7 @@ namespace CSharpPlugin
                 documentViewInstance.OperationsStack.StartPushingSuppressing();
                 documentViewInstance.SwitchMode(OperationMode.MoveAssemblies);
                 documentViewInstance.OperationsStack.StopPushingSuppressing();
-                var operation = new OperationFinishMoveComponents(documentViewInstance.OperationsStack, movingState, editingPartUID, placementsToRollback, mates);
+                var operation = new OperationFinishMoveComponents(documentViewInstance.OperationsStack, movingState, editingPartUID, placementsToRollback, mates, false);
                 documentViewInstance.OperationsStack.Push(operation);
             }
         }

@@ -564,7 +564,7 @@ namespace CSharpPlugin
                                         partDesignData.PCBDesignator = dataModelModuleNew.DM_Designator();
                                         partDesignData.PCBTitle = dataModelModuleNew.DM_Title();
 
-                                        ((TreeViewPanelItem)DocumentViewInstance.TreeViewPanelDataContext.FindRecursiveChild(
+                                        ((DocumentTreeItemBase)DocumentViewInstance.TreeViewPanelDataContext.FindRecursiveChild(
                                             partDesignData.InternalUID, TreeViewPanelItem.Type.PCBBoard)).Caption = partDesignData.GetName();
                                     }
                                     else if (dataModelModuleKind == "MultiBoardAssembly")

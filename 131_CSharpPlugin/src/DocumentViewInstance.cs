@@ -174,7 +174,7 @@ namespace CSharpPlugin
 
     public void ResetViewConfigurationToSystemDefaults()
     {
-      ViewConfig.ResetToDefaults();
+      ((IMBA_ViewConfiguration)ViewConfig).ResetToDefaults();
       ConfigurationViewModel.Reload();
     }
 
@@ -736,14 +736,14 @@ namespace CSharpPlugin
                                                         dataModelSourceProjectFileName,
                                                         partID, out partData);
       // The && short-circuits, so the part is applied only after a successful load.
-      return loadResult == PCBLoad.PridanorDesignLoader.PartLoadingResultType.SUCCESS && ApplyPartDesignData(dataModelUniqueId, partData, needCacheToOperationsStack, true, useComponentHeightLimit);
+      return loadResult == PCBLoad.PridanorDesignLoader.PartLoadingResultType.Success && ApplyPartDesignData(dataModelUniqueId, partData, needCacheToOperationsStack, true, useComponentHeightLimit);
     }
 
     public bool AddPartDesignDataFromSTEP(string fileName, bool needCacheToOperationsStack, out PCBLoad.PartDesignData stepData)
     {
       var partID = FindFreePartID();
       var loadResult = PCBLoad.PridanorDesignLoader.LoadStep(fileName, partID, out stepData);
-      return loadResult == PCBLoad.PridanorDesignLoader.PartLoadingResultType.SUCCESS && ApplyPartDesignData(stepData.GetECOProperties().GetSourceUniqueID(), stepData, needCacheToOperationsStack, true, false);
+      return loadResult == PCBLoad.PridanorDesignLoader.PartLoadingResultType.Success && ApplyPartDesignData(stepData.GetECOProperties().GetSourceUniqueID(), stepData, needCacheToOperationsStack, true, false);
     }
 
     private void AddPartToTreeView(PCBLoad.PartDesignData partData)
@@ -789,7 +789,7 @@ namespace CSharpPlugin
       DXP.Utils.PercentEndUndeterminedOperation();
       
       // On failure the part is reported, and it never reaches the data model or the tree.
-      if (result != ViewerCallback.ResultCode.NO_ERROR)
+      if (result != ViewerCallback.ResultCode.SUCCESS)
       {
         MessageBox.ShowError("Unable to load " + partData.DesignFileName + ": " + result.ToFriendlyString(), "Error");
         return false;
@@ -825,7 +825,7 @@ namespace CSharpPlugin
       DXP.Utils.PercentBeginUndeterminedOperation("Updating " + partData.DesignFileName + "...");
       var updateResult = PCBLoad.PridanorDesignLoader.UpdatePCB(this, DXP.GlobalVars.Client, partData);
       DXP.Utils.PercentEndUndeterminedOperation();
-      if (updateResult != PCBLoad.PridanorDesignLoader.PartLoadingResultType.SUCCESS)
+      if (updateResult != PCBLoad.PridanorDesignLoader.PartLoadingResultType.Success)
       {
         MessageBox.ShowError("Unable to update " + partData.DesignFileName + ". Please check that the file exists at the following location: " + this.Document.GetAbsolutePath(partData.DocumentPath), "Error");
         return false;
@@ -840,7 +840,7 @@ namespace CSharpPlugin
       Export.ExportTo3DViewer.PostProcessTemporaryFiles(partData);
       Export.ExportTo3DViewer.DeleteExportingTemporaryFiles(partData);
       DXP.Utils.PercentEndUndeterminedOperation();
-      if (result != ViewerCallback.ResultCode.NO_ERROR)
+      if (result != ViewerCallback.ResultCode.SUCCESS)
       {
         MessageBox.ShowError("Unable to update " + partData.DesignFileName + ": " + result.ToFriendlyString(), "Error");
         return false;
@@ -976,7 +976,7 @@ namespace CSharpPlugin
 
         // A part that fails is reported and skipped; it is left out of the ID map, so mates
         // referring to it are not rewritten.
-        if (res != ViewerCallback.ResultCode.NO_ERROR)
+        if (res != ViewerCallback.ResultCode.SUCCESS)
         {
           MessageBox.Show("Unable to load " + boardData.DesignFileName + ": " + res.ToFriendlyString(), "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, IntPtr.Zero);
 
@@ -1818,7 +1818,7 @@ namespace CSharpPlugin
 
     public void SetSectionViewState(TMBASectionViewState sectionViewState)
     {
-      ViewConfig.SectionViewConfiguration.SetState_SectionViewState(sectionViewState);
+      ((IMBA_SectionViewConfiguration)ViewConfig.SectionViewConfiguration).SetState_SectionViewState(sectionViewState);
 
       Broadcast(new UpdateSectionViewMessage());
     }
@@ -1847,7 +1847,7 @@ namespace CSharpPlugin
       //Loading
       var partID = FindFreePartID();
       // A load failure returns before pausing, so no state needs restoring.
-      if (PCBLoad.PridanorDesignLoader.LoadStep(fileName, partID, out PCBLoad.PartDesignData tempStepData) != PCBLoad.PridanorDesignLoader.PartLoadingResultType.SUCCESS)
+      if (PCBLoad.PridanorDesignLoader.LoadStep(fileName, partID, out PCBLoad.PartDesignData tempStepData) != PCBLoad.PridanorDesignLoader.PartLoadingResultType.Success)
       {
         return;
       }
@@ -1871,7 +1871,7 @@ namespace CSharpPlugin
         RemoveDesignDataFromViewer(tempStepData);
       }
 
-      if (result != ViewerCallback.ResultCode.NO_ERROR)
+      if (result != ViewerCallback.ResultCode.SUCCESS)
       {
         MessageBox.ShowError("Unable to load " + tempStepData.DesignFileName + ": " + result.ToFriendlyString(), "Error");
         

@@ -402,7 +402,7 @@ namespace CSharpPlugin
             ViewerCallback.ViewerCallback clbk = null;
             if (e.Button == MouseButtons.Left)
             {
-                if (OperationMode.Default == eventListenerPtr.OperationMode)
+                if (OperationMode.MoveAssemblies == eventListenerPtr.OperationMode)
                 {
                     currentOperation = new OperationMoveAssembly(
                         eventListenerPtr.OperationsStack,
@@ -588,7 +588,7 @@ namespace CSharpPlugin
                     // the mouse before the listener sees the matching release.
                     eventListenerPtr.ProcessCommand(Command.CommandType.UserInput_AllMouseButtonsReset);
 
-                    if (OperationMode.Default == eventListenerPtr.OperationMode)
+                    if (OperationMode.MoveAssemblies == eventListenerPtr.OperationMode)
                     {
 	                    GlobalVars.Client.GetGUIManager().ShowTreeAsPopup("MNMBAPart");
                     }

@@ -6,6 +6,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using Melnotro.Designer.MultiBoardAssembly.Server.Implementation.UI;
+using Melnotro.Designer.MultiBoardAssembly.Contracts;
 using CSharpPlugin.Panels;
 using DXP;
 using EDP;
@@ -187,7 +188,7 @@ namespace CSharpPlugin
             panel.DataContext = _viewInstances[document].TreeViewPanelDataContext;
             panelForm.SetView(panel);
 
-            DocumentTreeViewPanel.IconsCache.Init(panel);
+            Panels.DocumentTreeViewPanel.IconsCache.Init(panel);
             
             return new MultiBoardAssemblyPanelView(panelForm, panelId, document);
         }

@@ -2,7 +2,7 @@ using System.Linq;
 using DXP;
 using Plugins.AdvancedSearch.Wpf.ViewModels;
 using VaultExplorer.Common.Utils;
-using VaultExplorer.Common.Utils.Helpers;
+using static VaultExplorer.Common.Utils.Helpers;
 
 namespace Plugins.AdvancedSearch.Wpf
 {
@@ -192,7 +192,7 @@ namespace Plugins.AdvancedSearch.Wpf
         /// <summary>
         /// For debugging purpose.
         /// </summary>
-        public static string ConvertVaultTemplateToString(DXP.IEDMS_SearchTemplate template)
+        public static string ConvertVaultTemplateToString(IEDMS_SearchTemplate template)
         {
             // Builds a one-line text summary of a vault template for logging.
             return $"EDMS_Search({template.GetGUID()}, Name:{template.GetHRID()}, Public:{template.GetAccessType()}, CompTypes:{template.GetComponentTypes()}, Params:{template.GetComponentTypes()}";

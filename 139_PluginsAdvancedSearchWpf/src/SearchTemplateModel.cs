@@ -395,7 +395,7 @@ namespace Plugins.AdvancedSearch.Wpf
         }
 
         [DispId(3978)]
-        public object Internal_GetFacetParameterValues(int argIndex)
+        public RT_CommonInterfaces.IStrings GetFacetParameterValues(int argIndex)
         {
             return null;
         }

@@ -23,7 +23,7 @@ namespace ProjectHistory
 
         public string GetSessionId()
         {
-            return EDP.Utils.GetDXPServerManager()?.GetSessionID();
+            return Utils.GetDXPServerManager()?.GetSessionID();
         }
         
         public string VaultGUID { get; private set; }
@@ -44,7 +44,7 @@ namespace ProjectHistory
 
             try
             {
-                var serverManager = EDP.Utils.GetDXPServerManager();
+                var serverManager = Utils.GetDXPServerManager();
                 var vault = serverManager.GetEnterpriseVault();
                 IsConnected = vault != null;
                 VaultGUID = vault?.GetVaultGUID() ?? string.Empty;
@@ -81,8 +81,8 @@ namespace ProjectHistory
                 return null;
             }
 
-            var evdWorkSpace = workSpace as EDP.IWorkspace;
-            var evdProject = evdWorkSpace?.Internal_DM_FocusedProject() as EDP.IProject;
+            var evdWorkSpace = workSpace as IWorkspace;
+            var evdProject = evdWorkSpace?.Internal_DM_FocusedProject() as IProject;
             var managedProjectGuid = project.DM_ManagedProjectGUID();
             string projectHistoryUrl;
             // A history URL is built only for managed projects stored in the connected vault, e.g.
@@ -124,7 +124,7 @@ namespace ProjectHistory
 
         public void SetFocusedProject(ProjectInfo projectInfo)
         {
-            var evdWorkSpace = GlobalVars.Client.GetDXPWorkspace() as EDP.IWorkspace;
+            var evdWorkSpace = GlobalVars.Client.GetDXPWorkspace() as IWorkspace;
             if (evdWorkSpace == null)
             {
                 return;

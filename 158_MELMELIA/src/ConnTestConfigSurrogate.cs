@@ -37,7 +37,7 @@ namespace MELMELIA {
 		[ProtoMember(13)]
 		public Boolean CheckAllNets;
 		[ProtoMember(14)]
-		public UInt32 MaxNets;
+		public Int32 MaxNets;
 		
 		/// <summary>
 		/// A null config maps to a null surrogate, so a missing value round-trips as null instead

@@ -167,7 +167,7 @@ namespace Melnotro.Infrastructure.Collections
             key != null && dictionary.TryGetValue(key, out var value) ? value : defaultValue;
         public bool Contains(KeyValuePair<TKey, TValue> item) => dictionary.TryGetValue(item.Key, out var v) && Equals(v, item.Value);
 
-        public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex) => this.ToList().CopyTo(array, arrayIndex);
+        public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex) => keys.Select(k => new KeyValuePair<TKey, TValue>(k, dictionary[k])).ToList().CopyTo(array, arrayIndex);
 
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator() =>
             keys.Select(k => new KeyValuePair<TKey, TValue>(k, dictionary[k])).ToList().GetEnumerator();

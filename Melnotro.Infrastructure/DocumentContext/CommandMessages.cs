@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Melnotro.Infrastructure.Commands.Messages.Factories;
 using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Infrastructure.Commands.Interfaces;
@@ -139,24 +140,6 @@ namespace Melnotro.Infrastructure.Commands.Messages
         public TransactionInfo Info { get; }
     }
 
-    /// <summary>Messages collected for the commands of a transaction, each kept with the type it is sent as.</summary>
-    public class MessageList : IEnumerable<IMessage>
-    {
-        private readonly List<KeyValuePair<Type, IMessage>> messages = new List<KeyValuePair<Type, IMessage>>();
-
-        public int Count => messages.Count;
-
-        public void Add<TMessage>(TMessage message) where TMessage : IMessage
-        {
-            if (message != null)
-                messages.Add(new KeyValuePair<Type, IMessage>(typeof(TMessage), message));
-        }
-
-        public IEnumerator<IMessage> GetEnumerator() => messages.Select(m => m.Value).GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
     /// <summary>Reads the changes of an <see cref="IObjectPropertiesChangeMessage"/>.</summary>
     public static class ObjectPropertiesChangeMessageHelper
     {
@@ -193,6 +176,24 @@ namespace Melnotro.Infrastructure.Commands.Messages
 
 namespace Melnotro.Infrastructure.Commands.Messages.Factories
 {
+    /// <summary>Messages collected for the commands of a transaction, each kept with the type it is sent as.</summary>
+    public class MessageList : IEnumerable<IMessage>
+    {
+        private readonly List<KeyValuePair<Type, IMessage>> messages = new List<KeyValuePair<Type, IMessage>>();
+
+        public int Count => messages.Count;
+
+        public void Add<TMessage>(TMessage message) where TMessage : IMessage
+        {
+            if (message != null)
+                messages.Add(new KeyValuePair<Type, IMessage>(typeof(TMessage), message));
+        }
+
+        public IEnumerator<IMessage> GetEnumerator() => messages.Select(m => m.Value).GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
     /// <summary>Turns executed (or, inverted, undone) commands into messages.</summary>
     public abstract class MessageFactoryBase
     {

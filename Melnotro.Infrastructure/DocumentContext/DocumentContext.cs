@@ -15,6 +15,11 @@ using IMessenger = global::Infrastructure.Messaging.Interfaces.IMessenger;
 
 namespace Melnotro.Infrastructure.Interfaces
 {
+    /// <summary>An object of a document's logical model.</summary>
+    public interface ILogicalObject
+    {
+    }
+
     /// <summary>The command context and message hub of one document.</summary>
     public interface IDocumentContext
     {

@@ -191,6 +191,8 @@ namespace Melnotro.Infrastructure.Commands.Interfaces
     {
         /// <summary>A command setting the property to <paramref name="value"/>, or null when it already has that value.</summary>
         ICommand GetCommand<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, bool isUndoable, OperationTag tag = null);
+        ICommand GetCommand<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, bool skipIfPropertyValuesAreSame);
+        ICommand GetCommand<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection);
         IEnumerable<ICommand> GetCommands(object item, IPropertySet state);
         void SetProperty<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, ICommandContext commandContext);
     }

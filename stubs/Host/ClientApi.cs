@@ -226,6 +226,20 @@ namespace Melnotro.HostStandIn
         /// </summary>
         public IExternalActionItemList GetActionItemsFromTree(string argTreeName) { return new ActionItemList(); }
         public object ShowTreeAsPopupAt(string argContextMenuResourceId, Basic.TPoint argValue1) { return null; }
+
+        /// <summary>User commands by name: the process and parameters they run.</summary>
+        public System.Collections.Generic.Dictionary<string, string> UserProcessLaunchers { get; } = new System.Collections.Generic.Dictionary<string, string>();
+
+        public void RegisterUserProcessLauncher(string argName, string argProcess, string argParameters, string argCaption, string argDescription, string argImage, string argShortcut, string argShortcut2)
+        {
+            UserProcessLaunchers[argName] = argProcess + "|" + argParameters;
+            client.Report("shortcut", argShortcut + " -> " + argProcess);
+        }
+
+        public void UnregisterUserProcessLauncher(string argName)
+        {
+            UserProcessLaunchers.Remove(argName);
+        }
     }
 
     /// <summary>

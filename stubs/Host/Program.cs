@@ -85,6 +85,11 @@ namespace Melnotro.HostStandIn
                 setting(client, options);
             }
 
+            if (VaultExplorerHost.IsExplorerServer(positional[1]))
+            {
+                return VaultExplorerHost.Run(client, PluginPath(positional[0]), positional[2], positional.Count > 3 ? positional[3] : string.Empty, output);
+            }
+
             if (OutputJobs.IsOutputJobServer(positional[1]))
             {
                 return OutputJobs.Run(client, PluginPath(positional[0]), positional[2], positional.Count > 3 ? positional[3] : string.Empty, output);

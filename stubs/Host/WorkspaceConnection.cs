@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Sdk.DxpAppServer;
+using Melnotro.Sdk.DxpAppServer.Extentions;
+using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Melnotro.Sdk.DxpAppServer.ServiceDiscoveryProxy;
 
 namespace Melnotro.HostStandIn
@@ -130,6 +132,13 @@ namespace Melnotro.HostStandIn
         /// <summary>The vault is ready once the host has signed in; its session is that sign-in's.</summary>
         public void WaitVaultReady() => _ = connection.SignedIn;
         public bool IsVaultSessionStarted() => connection.SignedIn;
+
+        /// <summary>The folder of that GUID in the server's vault; null when there is none.</summary>
+        public object FolderByGUID(string argGUID)
+        {
+            var folder = new VaultClient(GetServiceURL()) { SessionID = connection.SessionId }.GetFolders(new[] { argGUID }.GenerateSqlInClause("GUID")).FirstOrDefault();
+            return folder == null ? null : HostObject.Wrap(new VaultFolderRecord(folder));
+        }
 
         /// <summary>The session is started by the sign-in itself, so there is nothing to wait for.</summary>
         public Rt_EDMS.IEDM_AsyncResult StartVaultSessionAsync() => null;

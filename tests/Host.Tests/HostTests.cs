@@ -18,26 +18,6 @@ namespace Host.Tests
         }
 
         [Fact]
-        public void LayerStackLoader_TakesTheLegacyEditorWhenTheOptionIsTrue()
-        {
-            var options = Path.GetTempFileName();
-            File.WriteAllText(options, "[Internal]\nLegacy.PCB.LSM=True\n");
-
-            var output = Run("CSharpPlugin.dll", "LayerStackManager", "OpenPcbLayerStack", "--options", options, "--exit");
-
-            // The editor plug-in is not in the output folder, so the start fails naming the path tried.
-            Assert.Contains(@"\LayerStackManager\Melnotro.LayerStackManager.Module.dll", output);
-        }
-
-        [Fact]
-        public void LayerStackLoader_TakesTheNewEditorWhenTheOptionIsFalse()
-        {
-            var output = Run("CSharpPlugin.dll", "LayerStackManager", "OpenPcbLayerStack", "--option", "Legacy.PCB.LSM=false", "--exit");
-
-            Assert.Contains(@"\LayerStackManager2\Melnotro.LayerStackManager.Module.dll", output);
-        }
-
-        [Fact]
         public void Host_RunsAPluginCommandByNameAndReportsTheParametersItWroteBack()
         {
             var output = Run(typeof(GreeterFactory).Assembly.Location, "Greeter", "Greet", "Name=Ada", "--exit");

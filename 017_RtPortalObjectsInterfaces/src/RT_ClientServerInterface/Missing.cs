@@ -467,6 +467,11 @@ namespace RT_ClientServerInterface
         void ShowTreeAsPopup([MarshalAs(UnmanagedType.BStr)] string argShowTreeAsPopupMenuKey);
         RT_ClientServerInterface.IExternalActionItemList GetActionItemsFromTree([MarshalAs(UnmanagedType.BStr)] string argTreeName);
         object ShowTreeAsPopupAt([MarshalAs(UnmanagedType.BStr)] string argContextMenuResourceId, Basic.TPoint argValue1); // return type not evident from the callers
+        /// <summary>Registers a user command (a process of a server with parameters) under a name, with its shortcut.</summary>
+        void RegisterUserProcessLauncher([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argProcess, [MarshalAs(UnmanagedType.BStr)] string argParameters,
+            [MarshalAs(UnmanagedType.BStr)] string argCaption, [MarshalAs(UnmanagedType.BStr)] string argDescription, [MarshalAs(UnmanagedType.BStr)] string argImage,
+            [MarshalAs(UnmanagedType.BStr)] string argShortcut, [MarshalAs(UnmanagedType.BStr)] string argShortcut2);
+        void UnregisterUserProcessLauncher([MarshalAs(UnmanagedType.BStr)] string argName);
     }
 
     [ComVisible(true)]
@@ -769,7 +774,7 @@ namespace RT_ClientServerInterface
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IDefaultPrimitivesOptionsPageParams
+    public interface IDefaultPrimitivesOptionsPageParams : IOptionPageParams
     {
         void SetIsModified([MarshalAs(UnmanagedType.I1)] bool argIsModified);
     }
@@ -1010,5 +1015,31 @@ namespace RT_ClientServerInterface
         public const int DOCUMENT_FILE_NAME = 4;
         public const int DOCUMENT_SHOW = 5;
         public const int DOCUMENT_DESTROYED = 19;
+    }
+}
+
+namespace RT_ClientServerInterface
+{
+    /// <summary>The parameters an options page edits.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IOptionPageParams
+    {
+    }
+
+    /// <summary>What an options page can do with its parameters: apply, reset, save and load them.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IOptionPageActions
+    {
+        bool GetIsModified();
+        void SetIsModified([MarshalAs(UnmanagedType.I1)] bool isModified);
+        void ResetToDefault();
+        void Apply();
+        void SetInitialState();
+        void Save([MarshalAs(UnmanagedType.BStr)] string fileName);
+        void Load([MarshalAs(UnmanagedType.BStr)] string fileName);
+        IOptionPageParams GetOptionPageParams();
+        IOptionsFormDataManager GetDataManager();
     }
 }

@@ -441,6 +441,11 @@ namespace RT_VcsInterfaces
         /// <summary>The working folder of the database library repository.</summary>
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetState_SVNDbLibRepositoryWorkingFolder();
+        /// <summary>The revision of the document's latest version-control revision, empty when it has none.</summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetVcsRevisionStringForDocument([MarshalAs(UnmanagedType.BStr)] string argDocumentPath);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool TryToGetVcsRevisionStringForDocument([MarshalAs(UnmanagedType.BStr)] string argDocumentPath, [MarshalAs(UnmanagedType.BStr)] out string argText);
     }
 
     [ComVisible(true)]

@@ -65,6 +65,8 @@ namespace Rt_EDMS
     [Guid("834C9015-7CF3-4496-9D3B-97C1DDE4B3A0")]
     public interface IEDM_RawSearchValuesForTypedParametersResult : IEDM_Result, IEDM_Object
     {
+        /// <summary>The values found for a parameter of the given name and type GUID.</summary>
+        [return: MarshalAs(UnmanagedType.Interface)] RT_CommonInterfaces.IStrings GetValues([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argType);
     }
 
     [ComVisible(true)]
@@ -107,6 +109,8 @@ namespace Rt_EDMS
     [Guid("3BA4794A-9120-4382-B5C2-975857A3B72E")]
     public interface IEDM_SearchConditionTerm : IEDM_Object
     {
+        void SetField([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetValue([MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
     [ComVisible(true)]
@@ -564,12 +568,33 @@ namespace Rt_EDMS
     [Guid("602E4079-6AEC-4488-A435-9198066A3548")]
     public interface IEDMS_SearchTemplate
     {
+        [return: MarshalAs(UnmanagedType.BStr)] string GetGUID();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetHRID();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetShortcut();
+        int GetAccessType();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetCreatedByGUID();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetFolders();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetComponentTypes();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetParameters();
+        [return: MarshalAs(UnmanagedType.BStr)] string GetDynamicParameters();
+        [return: MarshalAs(UnmanagedType.Interface)] IEDMS_SearchTemplateHead GetHead();
+        void SetGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetShortcut([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetAccessType(int argValue);
+        void SetFolders([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetComponentTypes([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetParameters([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetDynamicParameters([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetHead([MarshalAs(UnmanagedType.Interface)] IEDMS_SearchTemplateHead argValue);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEDMS_SearchTemplateHead
     {
+        [return: MarshalAs(UnmanagedType.I1)] bool GetIsDynamicParametersSupported();
+        void SetIsDynamicParametersSupported([MarshalAs(UnmanagedType.I1)] bool argValue);
     }
 
     [ComVisible(true)]
@@ -651,6 +676,8 @@ namespace Rt_EDMS
         eDateTimeType,
         eTextType,
         eUnknownType,
+        // Names the callers use for these members.
+        eEDM_SearchConditionFieldTypeNumeric = eDoubleType,
     }
 
     public enum TEDM_SearchConditionOccur
@@ -658,6 +685,10 @@ namespace Rt_EDMS
         eMust,
         eShould,
         eMustNot,
+        // Names the callers use for these members.
+        eEDM_SearchConditionOccurMust = eMust,
+        eEDM_SearchConditionOccurShould = eShould,
+        eEDM_SearchConditionOccurMustNot = eMustNot,
     }
 
     public enum TTaskConditionType

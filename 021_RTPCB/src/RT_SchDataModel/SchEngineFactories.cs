@@ -13,26 +13,6 @@ namespace RT_SchDataModel
     }
 }
 
-namespace SCHInterfaces
-{
-    /// <summary>The schematic server's services for interactive commands.</summary>
-    public interface IInteractiveProcessHelper
-    {
-        bool GetProcessLaunchedByClickAndHold();
-    }
-
-    public interface IInteractiveProcessFactory
-    {
-        void SetHelper(IInteractiveProcessHelper argHelper);
-
-        ICmd CreateGraphicallyEditWirePointCmd(ISCH_GraphicalViewInterface argSchView, IGraphicalObject argHandleToObject, int argIndex);
-
-        ICmd CreateGraphicallyEditLocationNotifyViewsCmd(ISCH_GraphicalViewInterface argSchView, IGraphicalObject argHandleToObject);
-
-        ICmd CreateFromData(ISCH_GraphicalViewInterface argSchView, string argData);
-    }
-}
-
 namespace RT_Workspace
 {
     /// <summary>A project of the host's design data model, as a compiler keeps it.</summary>

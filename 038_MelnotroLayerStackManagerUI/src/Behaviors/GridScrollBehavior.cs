@@ -3,6 +3,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using Melnotro.Controls.Wpf;
 using System.Windows.Controls;
+using ScrollViewer = System.Windows.Controls.ScrollViewer;
 
 namespace Melnotro.LayerStackManager.UI.Behaviors
 {

@@ -22,7 +22,7 @@ using Melnotro.LayerStackManager.LayerSchema;
 using Melnotro.LayerStackManager.Messages;
 using Melnotro.LayerStackManager.Services;
 using Melnotro.LayerStackManager.UI.Controls.Implementation;
-using Melnotro.LayerStackManager.UI.Resources.Icons;
+// using Melnotro.LayerStackManager.UI.Resources.Icons; (no such namespace; declaring it would hide the Resources class elsewhere)
 using Melnotro.LayerStackManager.UI.Services;
 using Melnotro.LayerStackManager.UI.ViewModels;
 using Melnotro.ExtensibleLibraries;

@@ -8,6 +8,10 @@ namespace Melnotro.LayerStackManager.UI.Controls
     {
         Normal,
         TransmissionLine,
-        NotTransmissionLine
+        NotTransmissionLine,
+        // States the impedance view gives layers: the reference layers of the selected line, and
+        // layers it cannot use.
+        Ref,
+        Disabled
     }
 }

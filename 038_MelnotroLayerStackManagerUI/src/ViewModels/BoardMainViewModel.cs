@@ -20,6 +20,8 @@ using System.Windows.Input;
 using Melnotro.Infrastructure.Collections;
 using SimpleCommand = Melnotro.Infrastructure.Wpf.Commands.SimpleCommand;
 
+using LayerStackDetailsViewModel = Melnotro.LayerStackManager.UI.ViewModels.StackupMainViewModel;
+
 namespace Melnotro.LayerStackManager.UI.ViewModels
 {
     /// <summary>
@@ -470,7 +472,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         {
             get
             {
-                return startAddingLayerStackSectionCommand ?? (startAddingLayerStackSectionCommand = new RelayCommand<LayerStackInsertDirection>(StartAddingLayerStackSection, CanStartAddingLayerStackSection));
+                return startAddingLayerStackSectionCommand ?? (startAddingLayerStackSectionCommand = new Melnotro.Infrastructure.Wpf.Commands.RelayCommand<LayerStackInsertDirection>(StartAddingLayerStackSection, CanStartAddingLayerStackSection));
             }
         }
 

@@ -86,6 +86,9 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         IReadOnlyHashedList<Guid, IBranchData> IStackupData.Branches => null;
         IReadOnlyHashedList<Guid, ILayerStackData> IStackupData.StackTemplates => null;
         IReadOnlyHashedCollection<TransmissionLineId, ITransmissionLineData> IStackupData.TransmissionLines => null;
+        // Symmetry and library compliance are edited on the stacks; the stack-up keeps the document's.
+        bool IStackupData.IsSymmetric => Stackup.IsSymmetric;
+        bool IStackupData.LibraryCompliance => Stackup.LibraryCompliance;
         #endregion
 
         protected override void InitializeCore()
@@ -817,7 +820,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         {
             if (Document.DocumentDataProvider is IFileStackupDocumentDataProvider ddp)
             {
-                var documentData = ddp.Load();
+                var documentData = ddp.Load(null);
                 if (documentData != null)
                 {
                     Document.DocumentEditor.LoadDocumentTemplate(documentData);

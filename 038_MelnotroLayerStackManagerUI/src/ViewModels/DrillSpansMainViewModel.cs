@@ -356,7 +356,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                 ? Document.Stackup.Stacks.Dictionary.GetOrDefault(SelectedStackId.Value)
                 : null;
             // Missing stack gives an empty list, which yields no columns and no rows.
-            var sourceDrillSpans = stackInfo?.DrillSpans ?? new List<IDrillSpan>();
+            var sourceDrillSpans = (IReadOnlyList<IDrillSpan>)stackInfo?.DrillSpans ?? new List<IDrillSpan>();
             var codsList = new List<Tuple<DrillSpanColumnType, IDrillSpan>>();
             // Fixed columns frame the spans only when there is at least one: layer number column
             // first, padding column last. Two spans give four columns.
@@ -483,7 +483,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                 // A null editor counts as cannot insert, through the comparison with true.
                 canExecute = SelectedStackId != null &&
                              (DrillSpanEditor?.CanInsertDefaultDrillSpan(null, SelectedStackId.Value, SelectedDrillSpanId?.Id, false) == true);
-            }, caller: this, onException: ex =>
+            }, sender: this, onErrorAction: ex =>
             {
                 canExecute = false;
             });
@@ -513,7 +513,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                 // disables the command.
                 canExecute = SelectedDrillSpanId != null &&
                              (DrillSpanEditor?.CanDeleteDrillSpan(SelectedDrillSpanId.Value) == true);
-            }, caller: this, onException: ex =>
+            }, sender: this, onErrorAction: ex =>
             {
                 canExecute = false;
             });

@@ -37,7 +37,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         /// Returns a SolidColorBrush when any layer property holds a Color, otherwise a resource
         /// key, or null with no provider.
         /// </summary>
-        public static object GetLayerBrushOrResourceKey(ILayer layer, ILayerBrushResourceKeyProvider layerBrushResourceKeyProvider)
+        public static object GetLayerBrushOrResourceKey(this ILayer layer, ILayerBrushResourceKeyProvider layerBrushResourceKeyProvider)
         {
             System.Windows.Media.Color? customColor = layer.Properties.Values
                 .Select(p => p as System.Windows.Media.Color?)

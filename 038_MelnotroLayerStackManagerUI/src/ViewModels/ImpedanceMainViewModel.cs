@@ -508,7 +508,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
 			IImpedanceProfile newImpedanceProfile = null;
 			this.UpdateSource("Add impedance profile", () =>
 				{
-					newImpedanceProfile = this.Document.DocumentEditor?.ImpedanceProfileEditor?.InsertDefaultImpedanceProfile();
+					newImpedanceProfile = this.Document.DocumentEditor?.ImpedanceProfileEditor?.InsertDefaultImpedanceProfile(ImpedanceProfileType.Single, null, false);
 				}
 			);
 			// The new profile is selected only after the edit, and only when the editor produced
@@ -526,7 +526,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
 			// command.
 			base.UIService.ExceptionBarrier(() =>
 				{
-					canExecute= Document.DocumentEditor?.ImpedanceProfileEditor?.CanInsertDefaultImpedanceProfile() == true;
+					canExecute= Document.DocumentEditor?.ImpedanceProfileEditor?.CanInsertDefaultImpedanceProfile(ImpedanceProfileType.Single, null, false) == true;
 				}, nameof(AddImpedanceProfileCanExecute), this, (ex) =>
 				{
 					canExecute = false;

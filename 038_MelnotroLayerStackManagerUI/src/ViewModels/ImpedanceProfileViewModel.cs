@@ -203,7 +203,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             var result = base.GetOverallValidationResult();
             if (childViewItemErrors.Any())
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: "Impedance Deviation(s) found", severity: ValidationSeverity.Error));
+                    errorMessage: "Impedance Deviation(s) found", severity: ValidationSeverity.Error));
 
             return result;
         }

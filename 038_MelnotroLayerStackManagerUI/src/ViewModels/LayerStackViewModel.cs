@@ -374,7 +374,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             var result = base.GetOverallValidationResult();
             if (childViewItemErrors.Any(x => x.Target is ILayerStack))
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: "Stack error(s) found", severity: ValidationSeverity.Error));
+                    errorMessage: "Stack error(s) found", severity: ValidationSeverity.Error));
 
             if (childViewItemErrors.Any(x => x.Target is ILayer))
             {
@@ -383,20 +383,20 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                 string errorMessage = Helper.ConstructLayerErrorMessage(childViewItemErrors);
 
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: errorMessage, severity: ValidationSeverity.Error));
+                    errorMessage: errorMessage, severity: ValidationSeverity.Error));
             }
 
             if (childViewItemErrors.Any(x => x.Target is IViaSpan))
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: "Via error(s) found", severity: ValidationSeverity.Error));
+                    errorMessage: "Via error(s) found", severity: ValidationSeverity.Error));
 
             if (childViewItemErrors.Any(x => x.Target is IDrillSpan))
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: "Back drill error(s) found", severity: ValidationSeverity.Error));
+                    errorMessage: "Back drill error(s) found", severity: ValidationSeverity.Error));
 
             if (childViewItemErrors.Any(x => x.Target is ITransmissionLine))
                 result.Annotations.Add(new ValidationAnnotation(target: null, propertyName: null,
-                    errorInfo: "Impedance Deviation(s) found", severity: ValidationSeverity.Error));
+                    errorMessage: "Impedance Deviation(s) found", severity: ValidationSeverity.Error));
             
                 return result;
         }

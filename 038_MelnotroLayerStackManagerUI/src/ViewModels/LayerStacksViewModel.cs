@@ -163,7 +163,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             ILayerStack newStack = null;
             this.UpdateSource("Add stack", () =>
             {
-                newStack = this.Document.DocumentEditor?.StackEditor?.InsertDefaultStack();
+                newStack = this.Document.DocumentEditor?.StackEditor?.InsertDefaultStack(null, false);
             });
 
             this.SelectedStackId = newStack?.Id;
@@ -178,8 +178,8 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             bool canExecute = false;
             UIService.ExceptionBarrier(() =>
             {
-                canExecute = Document.DocumentEditor?.StackEditor?.CanInsertDefaultStack(allowManaged: false) == true;
-            }, exception: ex => { canExecute = false; }, methodName: nameof(AddStackCanExecute), context: this);
+                canExecute = Document.DocumentEditor?.StackEditor?.CanInsertDefaultStack(null, false) == true;
+            }, onErrorAction: ex => { canExecute = false; }, actionName: nameof(AddStackCanExecute), sender: this);
             return canExecute;
         }
 
@@ -205,7 +205,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             {
                 canExecute = this.SelectedStackId.HasValue && Document.DocumentEditor?.StackEditor?.CanDeleteStack(this.SelectedStackId.Value) == true
                             && !this.Document.DocumentDataProvider.IsStackAssigned(this.SelectedStackId.Value);
-            }, exception: ex => { canExecute = false; }, methodName: nameof(DeleteStackCanExecute), context: this);
+            }, onErrorAction: ex => { canExecute = false; }, actionName: nameof(DeleteStackCanExecute), sender: this);
             return canExecute;
         }
 

@@ -5,7 +5,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
     /// <summary>
     /// Owns its Content: disposing the group disposes the content if it is disposable.
     /// </summary>
-    public abstract class PropertiesGroup : IDisposable
+    public abstract partial class PropertiesGroup : IDisposable
     {
         public PropertiesGroup(string fullViewPath)
         {

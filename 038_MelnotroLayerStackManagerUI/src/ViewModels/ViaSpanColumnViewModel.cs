@@ -10,6 +10,8 @@ using Melnotro.LayerStackManager.Messages;
 
 namespace Melnotro.LayerStackManager.UI.ViewModels
 {
+    // Left out: ViaSpanColumnType is built from ViewModels/ViaSpanColumnType.cs (the members the code uses).
+#if VIA_SPAN_COLUMN_TYPE_COPY
     public enum ViaSpanColumnType
     {
         /// <summary>
@@ -23,6 +25,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         InnerHoleDiameter,
         OuterHoleDiameter,
     }
+#endif
 
     /// <summary>
     /// A base class for view models representing a column within the via spans grid.

@@ -439,7 +439,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         {
             UpdateSource(string.Format(Resources.UIAction_ChangeLayerProperty, DisplayName), () =>
             {
-                Document.DocumentServices.ViaSpanEditor.UpdateViaSpan(this, SourceViaSpan.ViaSpanId.StackId);
+                Document.DocumentServices.ViaSpanEditor.UpdateViaSpan(this, SourceViaSpan.ViaSpanId.StackId, null);
             });
         }
 

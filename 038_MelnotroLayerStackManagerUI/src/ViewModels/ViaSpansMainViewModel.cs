@@ -25,6 +25,7 @@ using System.Windows.Input;
 using IValidationResult = Melnotro.Infrastructure.Validation.ValidationResult;
 using ValidationAnnotation = Melnotro.Infrastructure.Validation.ValidationAnnotation;
 using ValidationSeverity = Melnotro.Infrastructure.Validation.ValidationSeverity;
+using SimpleCommand = Melnotro.Infrastructure.Wpf.Commands.SimpleCommand;
 
 namespace Melnotro.LayerStackManager.UI.ViewModels
 {
@@ -157,7 +158,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             if (viewId != null)
                 IntegrationService?.Notify(this, Document.DocumentId, viewId);
             var adapter = IntegrationService?.ConstructEntityAdapter(ObjectType.ViaShapes, Document, DocumentViewModel.SelectedStack, this);
-            IntegrationService?.Notify(this, Document.DocumentId, message: adapter);
+            IntegrationService?.Notify(this, Document.DocumentId, NotificationType.Update, adapter);
         }
         protected override void SubscribeMessenger()
         {
@@ -286,7 +287,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             // With no selected stack, or an id missing from the stack dictionary, an empty list is
             // used so the columns and rows are cleared rather than left stale.
             var selectedStack = SelectedStackId.HasValue ? Document.Stackup.Stacks.Dictionary.GetOrDefault(SelectedStackId.Value) : null;
-            IReadOnlyList<IViaSpan> sourceViaSpans = selectedStack?.ViaSpans ?? new List<IViaSpan>();
+            IReadOnlyList<IViaSpan> sourceViaSpans = (IReadOnlyList<IViaSpan>)selectedStack?.ViaSpans ?? new List<IViaSpan>();
 
             var sourceColumns = new List<Tuple<ViaSpanColumnType, IViaSpan>>();
 

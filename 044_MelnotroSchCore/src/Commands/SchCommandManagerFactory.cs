@@ -8,7 +8,7 @@ namespace Melnotro.Sch.Core.Commands {
     /// </summary>
     public class SchCommandManagerFactory : ISchCommandManagerFactory {
         public ISchCommandManager GetCommandManager(string argProjectPath, string argDocumentPath) {
-            return Base.Utils.IoCProvider.Resolve<Interfaces.Compilation.ISchDynamicCompilatorExt>()
+            return Base.Utils.IoCProvider.Resolve<Melnotro.Sch.Interfaces.Compilation.ISchDynamicCompilatorExt>()
                 .CreateCommandManager(argProjectPath, argDocumentPath, Router.RouterUtils.NewRouterEnabled());
         }
 

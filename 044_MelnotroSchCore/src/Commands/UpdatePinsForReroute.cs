@@ -1,5 +1,6 @@
 using System.Linq;
 using Melnotro.Sch.Core.Design;
+using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.Editor;
 using RT_SchDataModel;
 
@@ -20,20 +21,20 @@ namespace Melnotro.Sch.Core.Commands
 
         public override void Execute(ModelEditHandler editHandler) {
             var component = editHandler.GetObject(partId);
-            var componentData = component.SchData as ISchDataComponent;
+            var componentData = (component as SchematicObject)?.SchData as ISchDataComponent;
             
-            var pins = componentData.GetModel().GetPinComponentIterator();
+            var pins = SchematicUtils.GetObjects<ISchDataPin>(componentData.Count(), componentData.GetAt).GetEnumerator();
             while (pins.MoveNext()) {
                 // Part id 0 marks pins shared by all parts. Hidden pins without a hidden net name
                 // are skipped.
-                if (pins.GetCurrent() is ISchDataPin currentPin
+                if (pins.Current is ISchDataPin currentPin
                     && (currentPin.GetOwnerPartId() == componentData.GetCurrentPartID() ||
                         currentPin.GetOwnerPartId() == 0)
                     && (currentPin.GetOwnerPartDisplayMode() == componentData.GetDisplayMode())
                     && !(currentPin.GetIsHidden() && currentPin.GetHiddenNetName() == null)) {
                     // Pins that carry a hidden net name keep their junctions.
                     if (currentPin.GetHiddenNetName() == null) {
-                        var pin = (PinBase)editHandler.GetObject(PinBase.Guid2Layer(currentPin.GetIntegerId()));
+                        var pin = ((PartBase)component).GetPinsBase().OfType<Pin>().First(p => p.SchData == currentPin);
                         // The results are materialized first so that deleting objects does not
                         // change the query while it is being enumerated.
                         var junctions = editHandler.GetObjects<Junction>().Where(j => j.PinId == pin.Id).ToList();

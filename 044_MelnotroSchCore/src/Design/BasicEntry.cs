@@ -1,5 +1,3 @@
-using Rt_Schematic = global::XT.Rt_Schematic.Rt_Schematic;
-using rt_basic = global::XT.Rt_Schematic.rt_basic;
 using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.DataModel.EngineObjects.Utils;
 using RT_SchDataModel;

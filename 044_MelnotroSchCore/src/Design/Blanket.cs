@@ -5,7 +5,6 @@ using System.Linq;
 using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.Core.Utils;
-using Rt_Schematic = global::XT.Rt_Schematic.Rt_Schematic;
 using RT_SchDataModel;
 
 namespace Melnotro.Sch.Core.Design

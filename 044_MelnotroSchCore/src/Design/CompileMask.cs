@@ -1,6 +1,5 @@
 using System;
 using Melnotro.Sch.Core.Model;
-using Rt_Schematic = global::XT.Rt_Schematic.Rt_Schematic;
 using Melnotro.Sch.Core.Utils;
 using RT_SchDataModel;
 

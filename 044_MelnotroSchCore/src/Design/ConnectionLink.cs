@@ -142,7 +142,7 @@ namespace Melnotro.Sch.Core.Design
             return connectionsType == type;
         }
 
-        public ConnectionPoint GetConnectionPoint(Point location, int proximityDelta)
+        public ConnectionPoint GetConnectionPoint(Point location, int proximityDelta = 0)
         {
             foreach (var connectionPoint in connectionPoints)
             {

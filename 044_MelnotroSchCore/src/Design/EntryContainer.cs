@@ -3,6 +3,7 @@ namespace Melnotro.Sch.Core.Design
 	using System.Collections.Generic;
 	using System.Linq;
 	using Melnotro.Sch.Core.Extensions;
+	using Melnotro.Sch.DataModel;
 	using Melnotro.Sch.DataModel.Utils;
 	using RT_SchDataModel;
 

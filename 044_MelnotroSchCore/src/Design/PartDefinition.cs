@@ -21,7 +21,7 @@ namespace Melnotro.Sch.Core.Design
         /// translate by the part location, then mirror across the vertical line through that
         /// location.
         /// </summary>
-        public System.Drawing.Point GetLocation(PinBase pin, System.Drawing.Point location, Rt_Schematic.TRotationBy90 orientation , bool isMirrored)
+        public Point GetLocation(PinBase pin, Point location, Rt_Schematic.TRotationBy90 orientation , bool isMirrored)
         {
             int x = pin.Location.X;
             int y = pin.Location.Y;
@@ -56,7 +56,7 @@ namespace Melnotro.Sch.Core.Design
             {
                 x = location.X - (x - location.X);
             }
-            return new System.Drawing.Point(x, y);
+            return new Point(x, y);
         }
 
         #endregion

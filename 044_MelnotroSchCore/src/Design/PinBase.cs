@@ -20,7 +20,7 @@ namespace Melnotro.Sch.Core.Design
 
         #region Public properties
 
-        public System.Drawing.Point Location { get; set; }
+        public Point Location { get; set; }
 
         public string Designator { get; set; }
 
@@ -130,13 +130,13 @@ namespace Melnotro.Sch.Core.Design
         /// Location and side orientation must be updated together, or the pin would point the wrong
         /// way after the move.
         /// </summary>
-        public virtual void Rotate(System.Drawing.Point centerPoint, Rt_Schematic.TRotationBy90 rotation)
+        public virtual void Rotate(Point centerPoint, Rt_Schematic.TRotationBy90 rotation)
         {
             Location = CommandUtils.RotatePoint(centerPoint, rotation, Location, false);
             Orientation = GeometryUtils.Rotate(Orientation, rotation);
         }
 
-        public virtual void Mirror(System.Drawing.Point axis)
+        public virtual void Mirror(Point axis)
         {
             Location = CommandUtils.MirrorCoords(axis, Location);
             Orientation = GeometryUtils.Mirror(Orientation);

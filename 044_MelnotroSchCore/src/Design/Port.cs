@@ -1,6 +1,7 @@
 using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.DataModel.EngineObjects.Utils.HotSpot;
+using SCHInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

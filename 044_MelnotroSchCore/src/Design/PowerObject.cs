@@ -75,7 +75,7 @@ namespace Melnotro.Sch.Core.Design
             }
         }
 
-        public override void Mirror(System.Drawing.Point axis)
+        public override void Mirror(Point axis)
         {
             base.Mirror(axis);
             // The orientation is flipped on top of base mirroring, so the symbol still faces the

@@ -316,7 +316,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             var pos = port.GetLocation();
             // Styles ordered at or after eVHHeight are laid out vertically. Width runs along the
             // port and height is split evenly across it.
-            var vert = port.GetStyle() >= Rt_Schematic.TPortStyle.eVHHeight;
+            var vert = port.GetStyle() >= Rt_Schematic.TPortArrowStyle.ePortNoneVertical;
             int width = port.GetWidth(), extwidth = port.GetHeight() / 2;
 
             if (vert)

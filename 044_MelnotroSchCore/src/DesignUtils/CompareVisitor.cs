@@ -578,10 +578,10 @@ namespace Melnotro.Sch.Core.DesignUtils
                 return false;
             }
 
-            if (!CompareIdsSequence(connectionLink1.GetDirectiveObjectsIds(schematic1, flatten: true), connectionLink2.GetDirectiveObjectsIds(schematic2, flatten: true)) ||
-                !CompareIdsSequence(connectionLink1.GetBlanketsIds(schematic1, flatten: true), connectionLink2.GetBlanketsIds(schematic2, flatten: true)) ||
-                !CompareIdsSequence(connectionLink1.GetNetLabelsIds(schematic1, flatten: true), connectionLink2.GetNetLabelsIds(schematic2, flatten: true)) ||
-                connectionLink1.Is(ConnectionType.eBus) && !CompareIdsSequence(connectionLink1.GetBusEntryEndpointsIds(schematic1, flatten: true), connectionLink2.GetBusEntryEndpointsIds(schematic2, flatten: true)))
+            if (!CompareIdsSequence(connectionLink1.GetDirectiveObjectsIds(schematic1, withoutRepetition: true), connectionLink2.GetDirectiveObjectsIds(schematic2, withoutRepetition: true)) ||
+                !CompareIdsSequence(connectionLink1.GetBlanketsIds(schematic1, withoutRepetition: true), connectionLink2.GetBlanketsIds(schematic2, withoutRepetition: true)) ||
+                !CompareIdsSequence(connectionLink1.GetNetLabelsIds(schematic1, withoutRepetition: true), connectionLink2.GetNetLabelsIds(schematic2, withoutRepetition: true)) ||
+                connectionLink1.Is(ConnectionType.eBus) && !CompareIdsSequence(connectionLink1.GetBusEntryEndpointsIds(schematic1, withoutRepetition: true), connectionLink2.GetBusEntryEndpointsIds(schematic2, withoutRepetition: true)))
             {
                 return false;
             }

@@ -21,7 +21,7 @@ using Melnotro.Sch.DataModel.EngineObjects.Utils;
 
 namespace Melnotro.Sch.Core.DesignUtils
 {
-    public class ModelBuilder
+    public partial class ModelBuilder
     {
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
         private static readonly IProjectScopeObjectsCollector EmptyProjectCollector = new EmptyProjectScopeObjectsCollector();

@@ -68,7 +68,7 @@ namespace Melnotro.Sch.Core.DesignUtils
 
         private void CollectPoints(PartBase part)
         {
-            foreach (PinBase pin in part.GetPinsBase(considerPinPackage: true))
+            foreach (PinBase pin in part.GetPinsBase())
             {
                 surface.AddPoint(pin.Location, pin.Id);
             }
@@ -76,7 +76,7 @@ namespace Melnotro.Sch.Core.DesignUtils
 
         public void RemovePoints(PartBase part)
         {
-            foreach (PinBase pin in part.GetPinsBase(considerPinPackage: true))
+            foreach (PinBase pin in part.GetPinsBase())
             {
                 surface.RemovePoint(pin.Location, pin.Id);
             }
@@ -253,7 +253,7 @@ namespace Melnotro.Sch.Core.DesignUtils
                         TryConnectBusNet(connectionAtJunction, newConnection, item.Location, cmds, dataProvider);
                     }
                 }
-                foreach (Connection connection in surface.GetSections<Connection>(item.Location, dataProvider, includeEnds: true))
+                foreach (Connection connection in surface.GetSections<Connection>(item.Location, dataProvider, ignoreEndpoints: false))
                 {
                     if (connection.GetConnectionType() == newConnection.GetConnectionType())
                     {
@@ -357,7 +357,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             {
                 PartBase part = partChange.NewObject;
                 ProcessCoveringPins(part, executor);
-                foreach (PinBase pin in part.GetPinsBase(considerPinPackage: true))
+                foreach (PinBase pin in part.GetPinsBase())
                 {
                     foreach (PinBase neighbourPin in surface.GetObjects<PinBase>(pin.Location, dataProviderMethod))
                     {
@@ -377,7 +377,7 @@ namespace Melnotro.Sch.Core.DesignUtils
                             executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<PinBase, Connection>(pin.Id, connection.Id));
                         }
                     }
-                    foreach (Connection connectionOnSection in surface.GetSections<Connection>(pin.Location, dataProviderMethod, includeEnds: true))
+                    foreach (Connection connectionOnSection in surface.GetSections<Connection>(pin.Location, dataProviderMethod, ignoreEndpoints: false))
                     {
                         // A segment is only joined here if it has no junction at the pin. A
                         // junction at that spot was already handled by the loop above.
@@ -392,7 +392,7 @@ namespace Melnotro.Sch.Core.DesignUtils
                         // ends are excluded.
                         continue;
                     }
-                    foreach (Bus bus in surface.GetSections<Bus>(pin.Location, dataProviderMethod, includeEnds: false))
+                    foreach (Bus bus in surface.GetSections<Bus>(pin.Location, dataProviderMethod, ignoreEndpoints: true))
                     {
                         executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<BusEntryEndpoint, Bus>(pin.Id, bus.Id));
                     }
@@ -417,7 +417,7 @@ namespace Melnotro.Sch.Core.DesignUtils
                 {
                     continue;
                 }
-                foreach (PinBase pinBase in newPart.GetPinsBase(considerPinPackage: true))
+                foreach (PinBase pinBase in newPart.GetPinsBase())
                 {
                     foreach (SchematicObject obj in surface.GetObjects<SchematicObject>(pinBase.Location, dataProviderMethod))
                     {
@@ -516,7 +516,7 @@ namespace Melnotro.Sch.Core.DesignUtils
         private void ProcessCoveringPins(PartBase part, CommandExecutor executor)
         {
             Dictionary<Point, PinBase> locationToPin = new Dictionary<Point, PinBase>();
-            foreach (PinBase pinBase in part.GetPinsBase(considerPinPackage: true))
+            foreach (PinBase pinBase in part.GetPinsBase())
             {
                 if (locationToPin.TryGetValue(pinBase.Location, out var firstPinAtLocation))
                 {
@@ -566,7 +566,7 @@ namespace Melnotro.Sch.Core.DesignUtils
 
             foreach (Segment segment in connection.GetSegments())
             {
-                IEnumerable<PinBase> pinsOnSection = surface.GetObjects<PinBase>(segment, dataProvider, includeEnds: true);
+                IEnumerable<PinBase> pinsOnSection = surface.GetObjects<PinBase>(segment, dataProvider, ignoreEndpoints: false);
                 foreach (PinBase pinOnSection in pinsOnSection)
                 {
                     // Bus-entry endpoints are never attached as ordinary pins along a segment. For
@@ -582,16 +582,16 @@ namespace Melnotro.Sch.Core.DesignUtils
                 }
                 if (connection.GetConnectionType() == ConnectionType.eBus)
                 {
-                    foreach (BusEntryEndpoint endpoint in surface.GetObjects<BusEntryEndpoint>(segment, dataProvider, includeEnds: false))
+                    foreach (BusEntryEndpoint endpoint in surface.GetObjects<BusEntryEndpoint>(segment, dataProvider, ignoreEndpoints: true))
                     {
                         junctionCommands.Add(CommandsFactory.Instance.GetConnectCommand<BusEntryEndpoint, Bus>(endpoint.Id, connection.Id));
                     }
                 }
-                foreach (NetLabel netLabel in surface.GetObjects<NetLabel>(segment, dataProvider, includeEnds: false))
+                foreach (NetLabel netLabel in surface.GetObjects<NetLabel>(segment, dataProvider, ignoreEndpoints: true))
                 {
                     executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<NetLabel, Connection>(netLabel.Id, connection.Id));
                 }
-                foreach (DirectiveObject directive in surface.GetObjects<DirectiveObject>(segment, dataProvider, includeEnds: false))
+                foreach (DirectiveObject directive in surface.GetObjects<DirectiveObject>(segment, dataProvider, ignoreEndpoints: true))
                 {
                     executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<DirectiveObject, Connection>(directive.Id, connection.Id));
                 }
@@ -608,7 +608,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             {
                 NetLabel netLabel = netLabelChange.NewObject;
                 var dataProvider = executor.GetDataProviderMethod();
-                IEnumerable<Connection> connectionsOnSections = surface.GetSections<Connection>(netLabel.Location, dataProvider, includeEnds: false);
+                IEnumerable<Connection> connectionsOnSections = surface.GetSections<Connection>(netLabel.Location, dataProvider, ignoreEndpoints: true);
                 foreach (Connection connection in connectionsOnSections)
                 {
                     executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<NetLabel, Connection>(netLabel.Id, connection.Id));
@@ -624,7 +624,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             foreach (ChangeModel<DirectiveObject> directiveObjectChange in executor.GetChanges<DirectiveObject>((ChangeModel<SchematicObject> chg) => !chg.IsDeleted && connectPredicate(chg.Id)))
             {
                 DirectiveObject directiveObject = directiveObjectChange.NewObject;
-                IEnumerable<Connection> connectionsIds = surface.GetSections<Connection>(directiveObject.Location, executor.GetDataProviderMethod(), includeEnds: false);
+                IEnumerable<Connection> connectionsIds = surface.GetSections<Connection>(directiveObject.Location, executor.GetDataProviderMethod(), ignoreEndpoints: true);
                 foreach (Connection connection in connectionsIds)
                 {
                     executor.ExecuteCommand(CommandsFactory.Instance.GetConnectCommand<DirectiveObject, Connection>(directiveObject.Id, connection.Id));

@@ -10,7 +10,7 @@ namespace Melnotro.Sch.Core.DesignUtils
     /// <summary>
     /// Holds the sheet it was created for; it exposes no members beyond construction.
     /// </summary>
-    public class PostImportModelRepairer
+    public partial class PostImportModelRepairer
     {
         readonly ISchDataSheet sheet;
 

@@ -13,7 +13,6 @@ using Melnotro.Sch.DataModel.Objects;
 using Melnotro.Sch.Interfaces.RT_SchDataModel;
 using RT_SchDataModel;
 using Rt_Schematic;
-using SchComponent = Melnotro.Sch.Core.Design.SchComponent;
 
 namespace Melnotro.Sch.Core.DesignUtils
 {
@@ -49,7 +48,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             return SchDataModel2.Instance.ImportSheet(schematicFilePath, argSerializerType, argVersion, new SchDocumentEmptyLoadEventHandler(), useCachedSheetIfPossible, uniqueIdGenerator, out dataSheet, out uniqueIdMappingInfos, cancellationToken);
         }
 
-        public static bool ReadSchLib(string libraryFilePath, out SchDataLibrary dataLibrary, TSerializerType argSerializerType, TFileFormatVersion argVersion)
+        public static bool ReadSchLib(string libraryFilePath, out SchDataLibrary dataLibrary, TSerializerType argSerializerType = TSerializerType.uBinary, TFileFormatVersion argVersion = TFileFormatVersion.eVersion5)
         {
             // A new library object is always assigned to the out value, even when the import
             // fails.
@@ -62,7 +61,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             return Melnotro.Sch.DataModel.SchDataModel.Instance.ExportObject(dataLibrary, libraryFilePath, argSerializerType, argVersion, new SchDocumentEmptyLoadEventHandler(), out _);
         }
 
-        public static bool WriteSchDoc(string schematicFilePath, ISchDataSheet dataSheet, TSerializerType argSerializerType, TFileFormatVersion argVersion)
+        public static bool WriteSchDoc(string schematicFilePath, ISchDataSheet dataSheet, TSerializerType argSerializerType = TSerializerType.uBinary, TFileFormatVersion argVersion = TFileFormatVersion.eVersion5)
         {
             return Melnotro.Sch.DataModel.SchDataModel.Instance.ExportObject(dataSheet, schematicFilePath, argSerializerType, argVersion, new SchDocumentEmptyLoadEventHandler(), out _);
         }

@@ -21,7 +21,7 @@ namespace Melnotro.Sch.Core.DesignUtils
     {
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        public static SchematicObject MakeCopy(SchematicObject schObject)
+        public static SchematicObject MakeCopy(this SchematicObject schObject)
         {
             var visitor = new CopyVisitor();
             schObject.Accept(visitor);

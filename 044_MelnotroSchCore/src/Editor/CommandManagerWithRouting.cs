@@ -1,11 +1,9 @@
 using System.Linq;
 using Melnotro.Sch.Core.Commands.Connectivity;
-using Melnotro.Sch.Core.Commands.Connection;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.EngineObjectsUtils;
 using Melnotro.Sch.Core.Extensions;
-using Melnotro.Sch.Core.Logger;
 using Melnotro.Sch.Core.Router;
 using Melnotro.Sch.DataModel.Data.Project;
 using Melnotro.Sch.DataModel.EngineObjects.Model;

@@ -6,6 +6,7 @@ using Melnotro.Sch.DataModel.EngineObjects.Utils.HotSpot;
 using RT_SchDataModel;
 using Rt_Schematic;
 using SCHInterfaces;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.Core.Editor
 {

@@ -12,7 +12,7 @@ namespace Melnotro.Sch.Core.Editor
     /// Layers uncommitted edits over the data provider: reads see pending changes first, and
     /// StoreChanges or Cancel ends the edit as one step.
     /// </summary>
-    public class ModelEditHandler : IDataChangeProvider
+    public partial class ModelEditHandler : IDataChangeProvider
     {
         /// <summary>
         /// Holds original objects of schematic.

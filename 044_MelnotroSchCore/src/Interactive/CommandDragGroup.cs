@@ -16,7 +16,6 @@ using rt_basic;
 using RT_CommonInterfaces;
 using RT_SchDataModel;
 using SCHInterfaces;
-using static Rt_Schematic.Default;
 using static DXP.ADWideStrings;
 using Rt_Schematic;
 using Melnotro.Sch.Core.Editor;

@@ -16,6 +16,7 @@ namespace Melnotro.Sch.Core.Interactive
     using RT_SafeInterfaceList;
     using Rt_Schematic;
     using rt_basic;
+    using TShiftState = rt_basic.TShiftState;
     using SCH;
     using SCHInterfaces;
     using static SysOps;

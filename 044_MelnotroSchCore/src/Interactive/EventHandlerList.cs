@@ -5,6 +5,7 @@ using System.Text;
 using Melnotro.Sch.Base.Utils;
 using DXP;
 using rt_basic;
+using TShiftState = rt_basic.TShiftState;
 using RT_ClientServerInterface;
 using SCHInterfaces;
 

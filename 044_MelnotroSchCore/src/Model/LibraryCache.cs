@@ -25,7 +25,7 @@ namespace Melnotro.Sch.Core.Model
 
     using Design;
     using DesignUtils;
-    using Project;
+    using Data.Project.Project;
 
     using Utils;
 

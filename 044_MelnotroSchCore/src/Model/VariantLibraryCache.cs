@@ -2,6 +2,7 @@ using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.DataModel.Objects;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 using NLog;
 using RT_SchDataModel;
 using System;

@@ -82,7 +82,7 @@ namespace Melnotro.Sch.Core.ProjectUtils
         private void AnalyzeSingleSchematic(SchematicData schematic)
         {
             // The recursive search also finds symbols in nested sheets.
-            var sheetSymbols = schematic.GetSheetSymbols(recursive: true);
+            var sheetSymbols = schematic.GetSheetSymbols();
             foreach (SheetSymbol sheetSymbol in sheetSymbols)
             {
                 TSheetSymbolType sheetSymbolType = sheetSymbol.SchData.GetSymbolType();

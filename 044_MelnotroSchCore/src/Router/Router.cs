@@ -16,6 +16,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using Connection = Melnotro.Sch.Core.Design.Connection;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.Core.Router
 {

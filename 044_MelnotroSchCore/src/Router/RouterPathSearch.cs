@@ -183,7 +183,7 @@ namespace Melnotro.Sch.Core.Router {
                 if (sol2.Value >= node.Value && node.Value < sol.Value) {
                     sol2.Direction = node.Direction;
                     sol2.Value = node.Value;
-                    foreach (TLeftRightSide i in BasicTypes.AllDirections) {
+                    foreach (TLeftRightSide i in Melnotro.Sch.Base.Utils.BasicTypes.AllDirections) {
                         // Reversing onto the cell just left is never tried.
                         if (i != node.Direction.Opposite()) {
                             QueueNode move = Move(node, i);

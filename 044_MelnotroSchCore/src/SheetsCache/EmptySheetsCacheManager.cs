@@ -60,7 +60,7 @@ namespace Melnotro.Sch.Core.SheetsCache
         /// <summary>
         /// Returns null, not an empty map; callers must handle null.
         /// </summary>
-        public MultiMap<string, (string ProjectPath, SheetInfo Info)> GetSheetsCacheCopy()
+        public MultiMap<string, (string ProjectFilePath, SheetInfo SheetInfo)> GetSheetsCacheCopy()
         {
             return null;
         }

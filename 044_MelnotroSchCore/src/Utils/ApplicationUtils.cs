@@ -13,7 +13,6 @@ using Melnotro.Sch.Data.Project.Annotation;
 using Melnotro.Sch.DataModel;
 using RT_ClientServerInterface;
 using RT_Workspace;
-using DXP = RT_UI.DXP;
 using Project = Melnotro.Sch.Data.Project.Project;
 
 namespace Melnotro.Sch.Core.Utils

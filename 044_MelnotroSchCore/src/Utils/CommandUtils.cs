@@ -9,7 +9,7 @@ namespace Melnotro.Sch.Core.Utils
         /// Rotates point around centerPoint; a zero rotation returns the point unchanged, mirror
         /// included.
         /// </summary>
-        public static Point RotatePoint(Point centerPoint, TRotationBy90 rotation, Point point, bool mirror)
+        public static Point RotatePoint(Point centerPoint, TRotationBy90 rotation, Point point, bool mirror = false)
         {
             if (rotation == TRotationBy90.eRotate0)
             {

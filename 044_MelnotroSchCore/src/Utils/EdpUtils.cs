@@ -1,5 +1,4 @@
 using RT_LibraryInterface;
-using DXP = RT_UI.DXP;
 
 namespace Melnotro.Sch.Core.Utils
 {

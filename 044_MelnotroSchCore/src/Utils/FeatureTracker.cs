@@ -1,9 +1,9 @@
 using System.Diagnostics;
+using Melnotro.Sch.DataModel;
 using Melnotro.Sch.DataModel.Utils;
 using NLog;
 using RT_AnalyticsMonitorInterface;
 using SCHInterfaces;
-using DXP = RT_UI.DXP;
 
 namespace Melnotro.Sch.Core.Utils
 {

@@ -39,7 +39,7 @@ namespace Melnotro.Sch.Core.Utils
 
                         // The wrapper disposes the async result on each pass, including the failed
                         // ones.
-                        using (var result = new ComWrapperExt<IEDM_AsyncSimpleResult>(vault.CheckConnection(connectionFlags), vault))
+                        using (var result = new ComWrapperExt<IEDM_AsyncSimpleResult>(vault.CheckConnection(connectionFlags, null, null), vault))
                         {
                             if (result.Value != null && result.Value.GetResult().GetSuccess())
                             {

@@ -2,6 +2,7 @@ using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Interfaces.Verification;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 using Melnotro.Sch.Interfaces.Compilation;
 
 using NLog;

@@ -94,7 +94,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         /// Sets the base reference and the typed DataObject together. Every accessor in this class
         /// reads DataObject, so the two must not fall out of step.
         /// </summary>
-        protected void SetDataObject(SchDataDocument dataObject)
+        public void SetDataObject(SchDataDocument dataObject)
         {
             base.SetDataObject(dataObject);
             DataObject = dataObject;            

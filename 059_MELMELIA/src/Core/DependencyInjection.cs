@@ -35,6 +35,11 @@ namespace MELMELIA
         StaticInstancePerLifetimeScope = Scope,
         // The layout viewer's (129) names.
         ExternallyOwned = SingleInstance,
+        ContainerSingletonLifetime = SingleInstance,
+        MatchingLifetimeScope = Scope,
+        ViewerInstance = Scope,
+        Scoped = Scope,
+        PerResolve = InstancePerDependency,
         // The Lordalia plug-in's (164) names: one instance in its tagged session scope, one per scope.
         Global = Scope,
         InstancePerScope = Scope,
@@ -69,6 +74,15 @@ namespace MELMELIA
         InstancePerMatchingLifetimeScope = MatchingScope,
         All,
         Board,
+        ProjectInstance = Project,
+        LayoutViewer = Project,
+        FormWindow = Form,
+        LayoutFormController = Form,
+        Layout = Form,
+        Engine = Form,
+        ReportingProgress = Form,
+        Child = MatchingScope,
+        InstancePerLifetimeScope = MatchingScope,
         // The Lordalia plug-in's (164) session scope.
         SwIntegration,
     }

@@ -158,6 +158,8 @@ namespace MELMELIA.Win32
 
         // Window messages the controls send or handle, under the names they use
         WM_ENABLE = 0x000A,
+        WM_LBUTTONDOWN = 0x0201,
+        WM_THEMECHANGED = 0x031A,
         SETREDRAW = 0x000B,
         WM_SETCURSOR = 0x0020,
         WM_SYSCOMMAND = 0x0112,

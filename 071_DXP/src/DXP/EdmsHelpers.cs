@@ -14,6 +14,16 @@ namespace DXP
         {
             return vault.GetDataFilesForItemRevision(itemRevisionGuids, fileTypes, IEDMS_SetHelper.ToHost(flags), callback, context);
         }
+
+        /// <summary>
+        /// Asks the vault for the values its items hold for the given "Name=TypeGUID" parameters,
+        /// among the items the search options select.
+        /// </summary>
+        public static Rt_EDMS.IEDM_AsyncRawSearchValuesForTypedParametersResult RawSearchValuesForTypedParameters(Rt_EDMS.IEDMS_Vault vault, Rt_EDMS.IEDM_RawSearchBaseOptions options,
+            RT_CommonInterfaces.IStrings parameterNameTypePairs, TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback)
+        {
+            return vault.RawSearchValuesForTypedParameters(options, parameterNameTypePairs, IEDMS_SetHelper.ToHost(flags), callback);
+        }
     }
 
     public static class IEDMS_TaskBaseExtHelper
@@ -75,5 +85,25 @@ namespace DXP
         // System codes of the host's view events.
         public const int dxpWaitingForFirstView = 200;
         public const int dxpViewContextChanged = 201;
+    }
+}
+
+namespace DXP
+{
+    public static class IEDMS_SearchTemplatesServiceHelper
+    {
+        public static Rt_EDMS.IEDMS_SearchTemplateHead CreateSearchTemplateHead(Rt_EDMS.IEDMS_SearchTemplatesService service) => service.CreateSearchTemplateHead();
+
+        public static Rt_EDMS.IEDMS_SearchTemplate CreateSearchTemplate(Rt_EDMS.IEDMS_SearchTemplatesService service) => service.CreateSearchTemplate();
+    }
+
+    public static class IEDMS_SearchTemplateHelper
+    {
+        public static Rt_EDMS.IEDMS_SearchTemplateHead GetHead(Rt_EDMS.IEDMS_SearchTemplate template) => template?.GetHead();
+    }
+
+    public static class IEDM_AsyncRawSearchValuesForTypedParametersResultHelper
+    {
+        public static Rt_EDMS.IEDM_RawSearchValuesForTypedParametersResult GetResult(Rt_EDMS.IEDM_AsyncRawSearchValuesForTypedParametersResult result) => result?.GetResult();
     }
 }

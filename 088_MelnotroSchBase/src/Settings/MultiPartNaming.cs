@@ -9,5 +9,9 @@ namespace Melnotro.Sch.Base.Settings
     eAlpha,
     eNumericDotSeparated,
     eNumericColonSeparated,
+    // Names the callers use for these members.
+    Alphabetical = eAlpha,
+    FullStop = eNumericDotSeparated,
+    Colon = eNumericColonSeparated,
   }
 }

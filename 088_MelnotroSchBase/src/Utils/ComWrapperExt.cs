@@ -11,10 +11,11 @@ namespace Melnotro.Sch.Base.Utils
     {
 
         private readonly bool isOwnerComObject;
+        private readonly bool takeCOMOwnership;
         private bool disposed;
         public T Value { get; private set; }
 
-        public ComWrapperExt(T value, object owner, bool ignoreWarning = false) 
+        public ComWrapperExt(T value, object owner, bool ignoreWarning = false, bool takeCOMOwnership = true) 
         {
             if (value == null)
             {
@@ -22,6 +23,7 @@ namespace Melnotro.Sch.Base.Utils
                 return;
             }
             Value = value;
+            this.takeCOMOwnership = takeCOMOwnership;
             isOwnerComObject = (owner == null || Marshal.IsComObject(owner)); 
         }
 
@@ -36,7 +38,10 @@ namespace Melnotro.Sch.Base.Utils
             if (Value != null)
             {
                 disposed = true;
-                ComObjectReleaser.ReleaseComObject(Value, isOwnerComObject);
+                if (takeCOMOwnership)
+                {
+                    ComObjectReleaser.ReleaseComObject(Value, isOwnerComObject);
+                }
                 Value = default(T);
                 return;
             }

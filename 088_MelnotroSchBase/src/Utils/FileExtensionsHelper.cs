@@ -271,7 +271,7 @@ namespace Melnotro.Sch.Base.Utils
         /// Matches the ends of names. ".sch" is a suffix on its own, so a name such as "x.sch" also
         /// passes, while "x.schematic" does not.
         /// </summary>
-        public static bool IsSchematicDocument(string fileName)
+        public static bool IsSchematicDocument(this string fileName)
         {
             return fileName != null &&
                    (fileName.EndsWith(SchDocFileExtension, StringComparison.OrdinalIgnoreCase) || 
@@ -285,13 +285,13 @@ namespace Melnotro.Sch.Base.Utils
         public static bool IsHarnessFile(string fileName) =>
             fileName?.EndsWith(HarnessFileExtension, StringComparison.OrdinalIgnoreCase) == true;
 
-        public static bool IsSchLibraryFile(string fileName) =>
+        public static bool IsSchLibraryFile(this string fileName) =>
             fileName?.EndsWith(LibraryFileExtension, StringComparison.OrdinalIgnoreCase) == true;
 
-        public static bool IsIntegratedLibrary(string fileName) =>
+        public static bool IsIntegratedLibrary(this string fileName) =>
             fileName?.EndsWith(IntegratedLibraryFileExtension, StringComparison.OrdinalIgnoreCase) == true;
 
-        public static bool IsDbLibraryFile (string fileName) =>
+        public static bool IsDbLibraryFile (this string fileName) =>
             fileName != null && (fileName.EndsWith(DbLibFileExtension, StringComparison.OrdinalIgnoreCase) ||
                                  fileName.EndsWith(SvnDbLibFileExtension, StringComparison.OrdinalIgnoreCase));
 

@@ -58,7 +58,7 @@ namespace Melnotro.Sch.Base.Utils
         /// True only when a strict ancestor of directory equals baseDirectory, ignoring case. The
         /// StartsWith test is a cheap prefilter; walking the parents rejects "C:\ab" under "C:\a".
         /// </summary>
-        public static bool IsSubdirectoryOfAnother(string directory, string baseDirectory)
+        public static bool IsSubdirectoryOfAnother(this string directory, string baseDirectory)
         {
             if (directory != null
                 && baseDirectory != null
@@ -95,7 +95,7 @@ namespace Melnotro.Sch.Base.Utils
             return path;
         }
 
-        public static String GetFileNameWithoutExtension(String path)
+        public static String GetFileNameWithoutExtension(this String path)
         {
             path = GetFileName(path);
             if (path == null)

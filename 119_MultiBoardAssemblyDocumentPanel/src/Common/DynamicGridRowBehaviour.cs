@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Melnotro.Controls.Wpf;
 using MultiBoardAssembly.DocumentPanel.ViewModels;
 using Expander = Melnotro.Controls.Wpf.Expander;
+using Grid = System.Windows.Controls.Grid;
 
 namespace MultiBoardAssembly.DocumentPanel.Common
 {

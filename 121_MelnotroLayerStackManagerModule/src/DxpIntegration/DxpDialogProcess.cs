@@ -58,7 +58,7 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 
         private DialogButtons GetDefaultButton()
         {
-            return ConvertDialogResultToDialogButton(Context.DefaultDialogResult);
+            return ConvertDialogResultToDialogButton(Context.Result);
         }
 
         /// <summary>
@@ -67,14 +67,14 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
         /// </summary>
         private DialogButtons[] GetAvailableButtons()
         {
-            if (Context.AvailableDialogResults == null || Context.AvailableDialogResults.Length == 0)
+            if (Context.AvailableResults == null || Context.AvailableResults.Count == 0)
             {
                 return new DialogButtons[] { DialogButtons.Cancel };
             }
 
             List<DialogButtons> dialoButtons = new List<DialogButtons>();
 
-            foreach (DialogProcessResult item in Context.AvailableDialogResults)
+            foreach (DialogProcessResult item in Context.AvailableResults)
             {
                 dialoButtons.Add(ConvertDialogResultToDialogButton(item));
             }

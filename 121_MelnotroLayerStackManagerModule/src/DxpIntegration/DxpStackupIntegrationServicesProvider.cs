@@ -20,7 +20,7 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
             // A missing file is treated as a new stackup, so the provider is asked to create it
             // rather than fail on load.
             var isNewStackup = !File.Exists(filename);
-            return component.CreateStackupDocumentDataFileProvider(autoCreateItemInfo: false, createIfNotExist: isNewStackup, fileName: filename, displayName: null);
+            return component.CreateStackupDocumentDataFileProvider(isReadOnly: false, createNewDocument: isNewStackup, filePath: filename);
         }
     }
 }

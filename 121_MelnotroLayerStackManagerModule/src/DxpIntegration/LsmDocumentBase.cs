@@ -23,6 +23,7 @@ using rt_basic;
 using System.Windows;
 using System.Collections.Concurrent;
 using Melnotro.LayerStackManager.Module.Properties;
+using Window = System.Windows.Window;
 
 namespace Melnotro.LayerStackManager.Module.DxpIntegration
 {
@@ -32,7 +33,7 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
-    public abstract class LsmDocumentBase: ServerDocument, IDisposable, IFreeBinaryDocument, ILayerStackServerDocument,
+    public abstract partial class LsmDocumentBase: ServerDocument, IDisposable, IFreeBinaryDocument, ILayerStackServerDocument,
         IUndoRedoSupport
     {
         private const string BinaryFileType = "BINARY";

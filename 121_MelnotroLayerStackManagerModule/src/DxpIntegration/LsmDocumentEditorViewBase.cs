@@ -14,7 +14,7 @@ using RT_DXP_Messaging;
 using Melnotro.LayerStackManager.Module.Component;
 using Melnotro.LayerStackManager.Module.IppIntegration;
 
-using IStackupDocument = Melnotro.LayerStackManager.Services.IStackupDocument;
+using IStackupDocument = Melnotro.LayerStackManager.IStackupDocument; // was: ...Services.IStackupDocument (declared in Melnotro.LayerStackManager)
 using Messenger = Melnotro.Infrastructure.Messaging.GalaSoft.GalaSoftMessenger;
 
 namespace Melnotro.LayerStackManager.Module.DxpIntegration
@@ -176,10 +176,10 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 
 		#region Services API
 
-		internal IIntegrationService GetIntegrationService()
+		internal IPPIntegrationService GetIntegrationService()
 		{
 			// Returns null while no document is attached.
-			return documentUIContainer?.Resolve<IIntegrationService>();
+			return documentUIContainer?.Resolve<IIntegrationService>() as IPPIntegrationService;
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ using RT_DXP_Messaging;
 using Melnotro.LayerStackManager.Module.Component;
 using Melnotro.LayerStackManager.Module.IppIntegration;
 
-using IStackupDocument = Melnotro.LayerStackManager.Services.IStackupDocument;
+using IStackupDocument = Melnotro.LayerStackManager.IStackupDocument; // was: ...Services.IStackupDocument (declared in Melnotro.LayerStackManager)
 using Messenger = Melnotro.Infrastructure.Messaging.GalaSoft.GalaSoftMessenger;
 
 namespace Melnotro.LayerStackManager.Module.DxpIntegration

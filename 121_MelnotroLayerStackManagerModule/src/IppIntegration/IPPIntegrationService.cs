@@ -16,7 +16,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration
     /// <summary>
     /// Provides integration services for IPP
     /// </summary>
-    public class IPPIntegrationService : IIntegrationService
+    public partial class IPPIntegrationService : IIntegrationService
     {
         /// <summary>
         /// Shared empty result so callers get a non-null array without a new allocation per call.

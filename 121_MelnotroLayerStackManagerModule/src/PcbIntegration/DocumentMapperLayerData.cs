@@ -8,7 +8,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
     /// Exposes an existing layer as ILayerData so a copy can be written into another stackup. Every
     /// member reads the wrapped layer live, and the layer must not be null.
     /// </summary>
-    public class DocumentMapperLayerData : ILayerData
+    public partial class DocumentMapperLayerData : ILayerData
     {
         private readonly ILayer layer;
 

@@ -1,4 +1,4 @@
-using RT_PCB = Melnotro.PCB.Basic;
+// using RT_PCB = Melnotro.PCB.Basic; (host interop namespace of this name is the global one)
 using System;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PCB = Melnotro.PCB.Basic;
+// using PCB = Melnotro.PCB.Basic; (host interop namespace of this name is the global one)
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration
 {
@@ -69,7 +69,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             return this.groupsCounter.GetCurrentLayer(layerTypeId, side, true);
         }
 
-        public PCB.TV7_Layer GetFirstAvailableLayerFromMapping(Guid layerTypeId, Side? side, IEnumerable<PCB.TV7_Layer> usedLayers)
+        public Basic.TV7_Layer GetFirstAvailableLayerFromMapping(Guid layerTypeId, Side? side, IEnumerable<Basic.TV7_Layer> usedLayers)
         {
             PCB.V7_Layer v7_Layer = PCB.V7_Layer.NoLayer();
             var layerGroup = groupsCounter.GetGroupByLayerType(layerTypeId);
@@ -112,12 +112,12 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
         public GetV7LayerFunc GetV7Layer { get; }
         public bool CountOnlyEnabledLayersOnStack { get; }
 
-        public LayerMappingGroup(Guid[] layerTypeIds, int maxCount, GetV7LayerFunc getV7Layer, bool countOnlyEnabledLayersOnStack)
+        public LayerMappingGroup(Guid[] layerTypeIds, int maxCount, GetV7LayerFunc getV7Layer, bool isCurrentNumberIncrementedOnlyInLayerGroup)
         {
             this.LayerTypeIds = layerTypeIds;
             this.MaxCount = maxCount;
             this.GetV7Layer = getV7Layer;
-            CountOnlyEnabledLayersOnStack = countOnlyEnabledLayersOnStack;
+            CountOnlyEnabledLayersOnStack = isCurrentNumberIncrementedOnlyInLayerGroup;
         }
 
         public bool LayerBelongsToGroup(Guid layerTypeId)

@@ -1,4 +1,4 @@
-using Melnotro.PCB.Basic;
+using RT_PCB; // was: using Melnotro.PCB.Basic; (the host PCB interfaces are in RT_PCB)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,7 +102,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
                 iterator.AddFilter_ObjectSet(new TObjectSet(TObjectId.ePolyObject, TObjectId.eTrackObject, TObjectId.eArcObject, TObjectId.eTextObject, TObjectId.ePadObject, TObjectId.eViaObject, TObjectId.eFillObject, TObjectId.eComponentBodyObject));
                 iterator.AddFilter_LayerSet(layerSet);
 
-                for (IPCB_Primitive pcbPrimitive = iterator.FirstPCBPrimitive(); pcbPrimitive != null; pcbPrimitive = iterator.NextPCBPrimitive())
+                for (IPCB_Primitive pcbPrimitive = iterator.FirstPCBObject(); pcbPrimitive != null; pcbPrimitive = iterator.NextPCBObject())
                 {
                     yield return pcbPrimitive;
                 }

@@ -1,6 +1,6 @@
 using System;
-using RT_PCB = Melnotro.PCB.Basic;
-using RT_ClientServerInterface = Melnotro.EDP.Basic;
+// using RT_PCB = Melnotro.PCB.Basic; (host interop namespace of this name is the global one)
+// using RT_ClientServerInterface = Melnotro.EDP.Basic; (host interop namespace of this name is the global one)
 using Melnotro.Infrastructure.Composition;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration
@@ -32,7 +32,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             RT_ClientServerInterface.IClientAPI_Interface clientApi = client?.GetClientAPI();
             if (clientApi != null)
             {
-                RT_ClientServerInterface.IDocumentOptions pcbDocumentOptions = client.GetOptionsManager().GetOptionsReader("AdvPCB", clientApi.SpecialFolder_MelnotroApplicationData() + @"\ADVPCB.INI");
+                RT_ClientServerInterface.IOptionsReader pcbDocumentOptions = client.GetOptionsManager().GetOptionsReader("AdvPCB", clientApi.SpecialFolder_MelnotroApplicationData() + @"\ADVPCB.INI");
                 imperialDigits = pcbDocumentOptions.ReadInteger("SystemOptions", "FractionalDigits_mil", imperialDigits);
             }
 

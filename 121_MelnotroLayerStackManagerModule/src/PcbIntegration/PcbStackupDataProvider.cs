@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using RT_Edp = Melnotro.EDP.Basic;
-using RT_PCB = Melnotro.PCB.Basic;
-using PCBInterfaces = Melnotro.PCB.Interfaces;
+using RT_Edp = RT_ClientServerInterface; // was: Melnotro.EDP.Basic (the host client interfaces)
+// using RT_PCB = Melnotro.PCB.Basic; (host interop namespace of this name is the global one)
+// using PCBInterfaces = Melnotro.PCB.Interfaces; (host interop namespace of this name is the global one)
 using Melnotro.LayerStackManager.Services;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.Infrastructure.Interactivity.Confirmation;
@@ -32,7 +32,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             IStackupDocumentDataSerializer serializer,
             IInteractiveProcessFactory interactiveProcessFactory,
             ITypeMetadataProvider defaultLayerSchema,
-            string filePath) : base(serializer, interactiveProcessFactory, false, false, filePath)
+            string filePath) : base(serializer, interactiveProcessFactory, false, false, filePath, null)
         {
             this.DxpClient = dxpClient;
             this.PcbBoard = pcbBoard;

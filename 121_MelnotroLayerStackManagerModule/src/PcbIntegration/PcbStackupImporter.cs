@@ -7,13 +7,13 @@ using Melnotro.Data.Dimensional;
 using Melnotro.LayerStackManager.Implementation.DataModel;
 using Melnotro.LayerStackManager.LayerSchema;
 
-using PCB = Melnotro.PCB.Mapping;
-using PCBInterfaces = Melnotro.PCB.Mapping.Interfaces;
+// using PCB = Melnotro.PCB.Mapping; (host interop namespace of this name is the global one)
+// using PCBInterfaces = Melnotro.PCB.Mapping.Interfaces; (host interop namespace of this name is the global one)
 
 using Melnotro.ExtensibleLibraries;
-using RT_PCB = PCBAPI.RT_PCB;
+// using RT_PCB = PCBAPI.RT_PCB; (host interop namespace of this name is the global one)
 using System.Diagnostics;
-using Melnotro.Dxp.Interfaces.PCB;
+// using Melnotro.Dxp.Interfaces.PCB; (host interop namespace of this name is the global one)
 using Basic;
 using Melnotro.LayerStackManager;
 using Melnotro.Infrastructure.Interfaces;
@@ -22,7 +22,7 @@ using Melnotro.LayerStackManager.Module.DxpIntegration;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration
 {
-    internal class PcbStackupImporter
+    internal partial class PcbStackupImporter
     {
         public PcbStackupImporter(PCBInterfaces.IPCB_Board4 pcbBoard, ITypeMetadataSource metadataSource)
         {
@@ -143,7 +143,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             {
                 Id = pcbLayerStack.Id().ToGuid(),
                 Name = pcbLayerStack.GetState_Name(),
-                Type = pcbLayerStack.GetState_LayerStackType(),
+                Type = (LayerStackType)pcbLayerStack.GetState_LayerStackType(),
                 IsFlex = pcbLayerStack.GetState_IsFlex(),
                 IsManaged = pcbLayerStack.GetState_IsService()
             };
@@ -254,7 +254,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             var signalLayer = pcbLayer as RT_PCB.IPCB_SignalLayer;
             if (signalLayer != null)
             {
-                var placement = signalLayer.GetState_ComponentPlacement();
+                var placement = (ComponentPlacement)signalLayer.GetState_ComponentPlacement();
                 layer.Properties["ComponentPlacement"] = placement;
                 // Components placed on the back get inverted copper. All other placements get
                 // DirectInverseGlass.

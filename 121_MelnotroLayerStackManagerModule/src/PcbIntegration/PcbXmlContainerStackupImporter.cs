@@ -1,7 +1,7 @@
 using System.Text;
 using Melnotro.Infrastructure.IO;
-using PCBInterfaces = Melnotro.PCB.Interfaces;
-using PCB = Melnotro.PCB.Basic;
+// using PCBInterfaces = Melnotro.PCB.Interfaces; (host interop namespace of this name is the global one)
+// using PCB = Melnotro.PCB.Basic; (host interop namespace of this name is the global one)
 using System;
 using Melnotro.LayerStackManager.Services;
 using System.IO;
@@ -34,7 +34,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             // and ends as null, so callers cannot tell missing data from corrupt data.
             try
             {
-                var masterStackV2 = PcbBoard.GetState_MasterStack() as PCB.IPCB_MasterLayerStack2;
+                var masterStackV2 = PcbBoard.GetState_MasterStack() as RT_PCB.IPCB_MasterLayerStack2;
                 if (masterStackV2 == null)
                 {
                     throw new Exception("IPCB_MasterLayerStack2 interface is not supported");

@@ -45,7 +45,7 @@ namespace Melnotro.LayerStackManager.Module.Sdk
         public TLsmSdkDrillSpanType GetState_Type()
         {
             // Enum values are matched by name, with this prefix added to each source name.
-            return SdkUtils.ConvertEnum<DrillSpanType, TLsmSdkDrillSpanType>(this.SourceObject.Type, prefix: "LsmDrillSpanType_");
+            return SdkUtils.ConvertEnum<DrillSpanType, TLsmSdkDrillSpanType>(this.SourceObject.Type, targetPrefix: "LsmDrillSpanType_");
         }
 
         public bool GetState_IsSymmetric()

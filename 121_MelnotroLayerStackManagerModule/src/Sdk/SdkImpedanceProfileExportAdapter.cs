@@ -44,7 +44,7 @@ namespace Melnotro.LayerStackManager.Module.Sdk
 
         public TLsmSdkImpedanceProfileType GetState_Type()
         {
-            return SdkUtils.ConvertEnum<ImpedanceProfileType, TLsmSdkImpedanceProfileType>(this.SourceObject.Type, prefix: "LsmTLImpedance_");
+            return SdkUtils.ConvertEnum<ImpedanceProfileType, TLsmSdkImpedanceProfileType>(this.SourceObject.Type, targetPrefix: "LsmTLImpedance_");
         }
 
         public double GetState_Impedance_ohm()

@@ -6,10 +6,12 @@ using System.Text;
 
 using Melnotro.Data.Dimensional;
 
-using Properties = System.Collections.Generic.IReadOnlyDictionary<String, String>;
+// (alias moved into the namespace: here it would be hidden by the Melnotro.LayerStackManager.Module.Properties namespace)
 
 namespace Melnotro.LayerStackManager.Module.Serialization
 {
+    using Properties = System.Collections.Generic.IReadOnlyDictionary<System.String, System.String>;
+
     /// <summary>
     /// Reads the whole stream once in the constructor into a key/value map; later reads only look
     /// up that map.

@@ -6,7 +6,7 @@ using Melnotro.LayerStackManager.Services;
 
 namespace Melnotro.LayerStackManager.Module.Serialization
 {
-    internal abstract class StackupDocumentKvlSerializerBase : IStackupDocumentDataSerializerEngine
+    internal abstract partial class StackupDocumentKvlSerializerBase : IStackupDocumentDataSerializerEngine
     {
         public StackupDocumentKvlSerializerBase(ITypeMetadataProvider layerSchema)
         {

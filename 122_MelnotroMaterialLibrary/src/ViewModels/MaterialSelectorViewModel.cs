@@ -110,6 +110,7 @@ namespace Melnotro.MaterialLibrary.ViewModels
           // A dimension with no stored preference gets a new default entry instead of being
           // skipped.
           unitPreference = new DimUnitPreferences(dimension);
+          preference.UnitPreferences.Add(unitPreference);
         }
 
         foreach (UnitSystem unitSystem in Enum.GetValues(typeof(UnitSystem)))

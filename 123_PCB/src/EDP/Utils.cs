@@ -450,7 +450,7 @@ namespace EDP
             return CreateInterfaceFromLibrary<Rt_EDMS.IEDM_RawSearchOptions>(EdmsLibraryName, "CreateEDMS_RawSearchOptions", ref edmsInterfaceLibraryHandle);
         }
 
-        public static Rt_EDMS.IEDM_RawSearchBaseOptions CreateEDMS_RCreateEDMS_SearchOptionsawSearchBaseOptions()
+        public static Rt_EDMS.IEDM_RawSearchBaseOptions CreateEDMS_RawSearchBaseOptions()
         {
             return CreateInterfaceFromLibrary<Rt_EDMS.IEDM_RawSearchBaseOptions>(EdmsLibraryName, "CreateEDMS_RawSearchBaseOptions", ref edmsInterfaceLibraryHandle);
         }

@@ -470,7 +470,7 @@ namespace CSharpPlugin.DocumentPanel
         /// When nodeTypes is null, selection is cleared at every node. Otherwise it is cleared only
         /// at nodes of the listed types, but the walk still goes through all children.
         /// </summary>
-        public void FullResetSelect(TreeViewPanelItem.Type[] nodeTypes = null)
+        public void FullResetSelect(params TreeViewPanelItem.Type[] nodeTypes)
         {
             if (nodeTypes == null || nodeTypes.Contains(TreeDataModelItem.NodeType)) { IsSelected = false; }
             foreach (DocumentTreeViewPanelItem child in Children) { child.FullResetSelect(nodeTypes); }
@@ -540,7 +540,7 @@ namespace CSharpPlugin.DocumentPanel
                         }
                         break;
                     case TreeViewPanelItem.Type.Component:
-                    case TreeViewPanelItem.Type.Stepmodel:
+                    case TreeViewPanelItem.Type.Stepfile:
                         foreach (DocumentTreeItemBase itemNode in foundItems[key])
                         {
                             if (itemNode.IsTransparent == turnOn) { continue; }
@@ -571,7 +571,7 @@ namespace CSharpPlugin.DocumentPanel
                         }
                         break;
                     case TreeViewPanelItem.Type.Component:
-                    case TreeViewPanelItem.Type.Stepmodel:
+                    case TreeViewPanelItem.Type.Stepfile:
                         foreach (DocumentTreeItemBase itemNode in foundItems[key])
                         {
                             if (!itemNode.IsTransparent) { return true; }
@@ -695,7 +695,7 @@ namespace CSharpPlugin.DocumentPanel
                     case TreeViewPanelItem.Type.TopSideComponentsList:
                     case TreeViewPanelItem.Type.BottomSideComponentsList:
                     case TreeViewPanelItem.Type.Component:
-                    case TreeViewPanelItem.Type.Stepmodel:
+                    case TreeViewPanelItem.Type.Stepfile:
                         break;
                     default:
                         return false;

@@ -118,7 +118,7 @@ namespace CSharpPlugin.PCBLoad
             // against the new regions.
             boardData.ResetRegionsHelper();
 
-            boardData.RegionMates = board.CollectBoardRegionsMates(boardData);
+            boardData.RegionMates = BoardUtils.CollectBoardRegionsMates(boardData);
 
             float Z_Top, Z_Bottom;
             board.GetState_ZTopBottom(out Z_Top, out Z_Bottom);
@@ -235,7 +235,7 @@ namespace CSharpPlugin.PCBLoad
                 boardData.BoardRegions = BoardUtils.CollectBoardRegions(board, boardOffset);
                 boardData.ResetRegionsHelper();
                 
-                boardData.RegionMates = board.CollectBoardRegionsMates(boardData);
+                boardData.RegionMates = BoardUtils.CollectBoardRegionsMates(boardData);
                 
                 boardData.Holes = BoardUtils.CollectHoles(sortedList, board, boardNets, boardData, boardOffset);
                 BoardUtils.Collect2DGeometry(sortedList, board, pcbGeometryMaker, boardData, boardNets, boardOffset);

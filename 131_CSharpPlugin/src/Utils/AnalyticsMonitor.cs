@@ -1,5 +1,6 @@
 using System;
 using RT_AnalyticsMonitorInterface;
+using TryFinally = Melnotro.Controls.Wpf.TryFinally;
 
 namespace CSharpPlugin.Utils
 {

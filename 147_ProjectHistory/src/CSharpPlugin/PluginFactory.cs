@@ -13,7 +13,7 @@ namespace CSharpPlugin
         /// Builds one server module per call, registered under the plugin name that prefixes the
         /// URL commands.
         /// </summary>
-        public object InvokePluginFactory(DXP.IClient client)
+        public object InvokePluginFactory(IClient client)
         {
             return new PluginServerModule(client, Constants.PluginName);
         }

@@ -119,7 +119,7 @@ internal class CircuitQuery
         {
             // With no device found, errors are suppressed only if at least one core was missing
             // and every missing core allows suppression. An empty list never suppresses.
-            return result.MissingCores.Any() && result.MissingCores.All(c => ShouldSuppressMissingJtagCoreErrors(c.device, c.core));
+            return result.MissingCores.Any() && result.MissingCores.All(c => ShouldSuppressMissingJtagCoreErrors(c.Item1, c.CoreRef));
         }
 
         return ShouldSuppressMissingJtagErrors(deviceDescriptor);

@@ -157,7 +157,7 @@ namespace MELMELIA.XJEase {
             // Suppression applies only when every missing core is marked as suppressible; a parse
             // error with no missing cores still throws.
             bool ShouldSuppressErrors(ReferenceParseResult result) {
-                return result.MissingCores.Any() && result.MissingCores.All(e => m_adapter.ShouldSuppressMissingJtagCoreErrors(e.Device, e.CoreName));
+                return result.MissingCores.Any() && result.MissingCores.All(e => m_adapter.ShouldSuppressMissingJtagCoreErrors(e.Item1, e.CoreRef));
             }
 
             devicesSkipped = false;

@@ -36,7 +36,7 @@ public static class ProjectExtensions
 	public static IEnumerable<Error> ResolveFaultDictionary(this Project project)
 	{
 		// Clears the dictionary errors first, so a repeated call does not pile up stale ones.
-		project.ClearErrors(ErrorCategory.Dictionary);
+		project.ClearErrors(ErrorCategory.FaultDictionary);
 
 		IEnumerable<FaultCondition> faultConditions = project.RunnerConfig.FaultDictionary.FaultEntries.SelectMany(x => x.FaultConditions);
 		// The result is materialised so that every condition is resolved right away rather than on

@@ -26,5 +26,9 @@ namespace MELMELIA.XJEase
 
         /// <summary>   'aborted'. </summary>
         Aborted = 17,
+
+        ManuallyTriggered,
+
+        UserInputTriggered,
     }
 }

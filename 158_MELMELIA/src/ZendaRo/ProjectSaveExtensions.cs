@@ -16,7 +16,7 @@ using MELMELIA.ProjectClasses.SchematicViewer;
 
 using MELMELIA.Errors;
 
-namespace MELMELIA.ZendaRo
+namespace MELMELIA.XJEase
 {
     public static class ProjectSaveExtensions
     {

@@ -86,9 +86,9 @@ namespace Melnotro.LayerStackManager.UI.Controls.BoardSectionGraphics
          throw new NotSupportedException ();
       }
 
-      protected GlyphRun GetGlyph (string text, double fontSize, bool bold)
+      protected GlyphRun GetGlyph (string text, double fontSize, bool isName = false)
       {
-         GlyphTypeface typeface = bold ? BoldGlyphTypeface : NormalGlyphTypeface;
+         GlyphTypeface typeface = isName ? BoldGlyphTypeface : NormalGlyphTypeface;
 
          ushort[] glyphIndices = new ushort[text.Length];
          double[] advanceWidths = new double[text.Length];

@@ -340,7 +340,7 @@ namespace Melnotro.LayerStackManager.UI.Controls.BoardSectionGraphics
                     Left = Canvas.GetLeft(this) + 1.0,
                     Top = Canvas.GetTop(firstLayer) + 2.0,
                     IsCritical = true,
-                    Reason = stack.IsOverlapped ? Resources.UIBoard_Validations_StacksOverlapped : Resources.UIBoard_Validations_LayerStackConnectionError,
+                    Reason = stack.IsOverlapped ? Properties.Resources.UIBoard_Validations_StacksOverlapped : Properties.Resources.UIBoard_Validations_LayerStackConnectionError,
                 });
             }
             return settings;

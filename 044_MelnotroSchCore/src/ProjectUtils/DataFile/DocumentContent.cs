@@ -1,6 +1,7 @@
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 
 namespace Melnotro.Sch.Core.ProjectUtils.DataFile
 {

@@ -6,6 +6,7 @@ using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.Utils;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 using NLog;
 
 namespace Melnotro.Sch.Core.ProjectUtils.DataFile
@@ -102,7 +103,7 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
                 {
                     // Only loaded sheets are dropped, and device sheets are kept even though the
                     // project file does not list them.
-                    if (schematic.State == Interfaces.Design.SchematicDataState.Loaded
+                    if (schematic.State == Melnotro.Sch.Interfaces.Design.SchematicDataState.Loaded
                         && !documentInfoList.Any(r => r.FullPath.Equals(schematic.GetFilePath(), StringComparison.OrdinalIgnoreCase))
                         && !schematic.IsDeviceSheet)
                     {
@@ -149,7 +150,7 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
                 var schematicData = projectChangesWatcher.GetProjectData().GetSchematicByPath(changedFilePath);
                 // Sheets that are not in the project or not loaded are left alone; this path never
                 // adds a sheet.
-                if (schematicData != null && schematicData.State == Interfaces.Design.SchematicDataState.Loaded)
+                if (schematicData != null && schematicData.State == Melnotro.Sch.Interfaces.Design.SchematicDataState.Loaded)
                 {
                     // Ids from the old copy are released before reload so the reloaded objects do
                     // not collide with stale ids in the generator.

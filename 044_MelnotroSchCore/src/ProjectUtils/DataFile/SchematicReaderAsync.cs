@@ -2,6 +2,7 @@ using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Core.Debug;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 using Melnotro.Sch.Interfaces.Core;
 using Melnotro.Sch.Interfaces.Design;
 

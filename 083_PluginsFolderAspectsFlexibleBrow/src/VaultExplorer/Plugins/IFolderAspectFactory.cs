@@ -2,6 +2,6 @@ namespace VaultExplorer.Plugins
 {
     public interface IFolderAspectFactory
     {
-        object CreateAspect(string name, DXP.IClient client);
+        object CreateAspect(string name, IClient client);
     }
 }

@@ -18,7 +18,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
             // document notifications as well.
             this.PCBImportOptionsViewModel = new PCBImportOptionsViewModel(notificationPublisher, repository.PCBImportOptionsRepository);
             // Replaces the set the base constructor made from its empty params array.
-            SetViewModels(PCBImportOptionsViewModel);
+            SetViewModels(new MultiboardViewModelBase[] { PCBImportOptionsViewModel });
             IsSearchVisible = true;
         }
     }

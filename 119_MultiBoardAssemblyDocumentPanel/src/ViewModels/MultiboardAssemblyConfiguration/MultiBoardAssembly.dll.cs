@@ -8,7 +8,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
     /// <summary>
     /// GlobalGeneralConfigurationViewModel
     /// </summary>
-    public class GlobalGeneralConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.FormPanelViewModel, RT_ClientServerInterface.IOptionsPage {
+    public class GlobalGeneralConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.FormPanelViewModel, RT_ClientServerInterface.IOptionsPage {
         
         private MultiBoardAssembly.DocumentPanel.Services.IMultiboardAssemblyGeneralConfigRepository repository;
         
@@ -21,7 +21,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
         /// stay pending until PostEditControls calls Apply.
         /// </summary>
         public GlobalGeneralConfigurationViewModel(string header, MultiBoardAssembly.DocumentPanel.Services.IMultiboardAssemblyGeneralConfigRepository repository) : 
-                base(new MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase[] {
+                base(new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase[] {
                         new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.PCBImportOptionsViewModel(null, repository.PCBImportOptionsRepository, false)}) {
             this.Header = header;
             this.repository = repository;
@@ -144,7 +144,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
     /// <summary>
     /// ItemsCollectionViewModel`1
     /// </summary>
-    public class ItemsCollectionViewModel<T> : MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase, MultiBoardAssembly.DocumentPanel.Contracts.IEditableViewModel where T : MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase {
+    public class ItemsCollectionViewModel<T> : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase, MultiBoardAssembly.DocumentPanel.Contracts.IEditableViewModel where T : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase {
         
         private System.ComponentModel.ICollectionView collectionView;
         
@@ -244,7 +244,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
     /// <summary>
     /// PropertyGroupSeparator
     /// </summary>
-    public class PropertyGroupSeparator : MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase {
+    public class PropertyGroupSeparator : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase {
         
         public override void Reload() {
         }
@@ -468,7 +468,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
     /// <summary>
     /// ConfigurationViewModel
     /// </summary>
-    public class ConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.FormPanelViewModel {
+    public class ConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.FormPanelViewModel {
         
         public MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.SectionOptionsViewModel SectionOptionsViewModel {
             get;
@@ -478,20 +478,20 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
             get;
         }
         
-        public MultiBoardAssembly.DocumentPanel.ViewModels.Document3DOptionsViewModel Document3DOptionsViewModel {
+        public MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.Document3DOptionsViewModel Document3DOptionsViewModel {
             get;
         }
         
         public ConfigurationViewModel(RT_MBA.Notifications.IMBA_NotificationPublisher notificationPublisher, MultiBoardAssembly.DocumentPanel.Services.IMultiboardAssemblyDocumentRepository repository) : 
-                base(new MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase[0]) {
+                base(new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase[0]) {
             this.SectionOptionsViewModel = new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.SectionOptionsViewModel(notificationPublisher, repository.SectionViewOptionsRepository, true);
             // The colour group is given a minimum height of 190 so it keeps space inside the panel
             // layout.
             this.SystemColorsOptionsCollectionViewModel = new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.SystemColorsOptionsCollectionViewModel(notificationPublisher, repository.SystemColorsRepositories, true) {
                     MinHeight = 190D};
-            this.Document3DOptionsViewModel = new MultiBoardAssembly.DocumentPanel.ViewModels.Document3DOptionsViewModel(notificationPublisher, repository.View3DOptionsRepository, true);
+            this.Document3DOptionsViewModel = new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.Document3DOptionsViewModel(notificationPublisher, repository.View3DOptionsRepository, true);
             // Children are listed in display order: section view, colours, then 3D options.
-            this.SetViewModels(new MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase[] {
+            this.SetViewModels(new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase[] {
                         this.SectionOptionsViewModel, this.SystemColorsOptionsCollectionViewModel, this.Document3DOptionsViewModel});
             this.IsSearchVisible = true;
         }
@@ -501,7 +501,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
     /// <summary>
     /// GlobalConfigurationViewModel
     /// </summary>
-    public class GlobalConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.FormPanelViewModel, RT_ClientServerInterface.IOptionsPage {
+    public class GlobalConfigurationViewModel : MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.FormPanelViewModel, RT_ClientServerInterface.IOptionsPage {
         
         private MultiBoardAssembly.DocumentPanel.Services.IMultiboardAssemblyDocumentRepository repository;
         
@@ -514,9 +514,9 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfigur
         /// and 3D options only on PostEditControls.
         /// </summary>
         public GlobalConfigurationViewModel(string header, MultiBoardAssembly.DocumentPanel.Services.IMultiboardAssemblyDocumentRepository repository) : 
-                base(new MultiBoardAssembly.DocumentPanel.Contracts.MultiboardViewModelBase[] {
+                base(new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardViewModelBase[] {
                         new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.SystemColorsOptionsCollectionDefaultPrimitivesViewModel(null, repository.SystemColorsRepositories),
-                        new MultiBoardAssembly.DocumentPanel.ViewModels.Document3DOptionsViewModel(null, repository.View3DOptionsRepository, false)}) {
+                        new MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyConfiguration.Document3DOptionsViewModel(null, repository.View3DOptionsRepository, false)}) {
             this.Header = header;
             this.repository = repository;
         }
@@ -816,7 +816,7 @@ namespace MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyConfigurat
     /// <summary>
     /// MultiboardAssembly3DViewRepository
     /// </summary>
-    public class MultiboardAssembly3DViewRepository : MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyRepositoryBase<MultiBoardAssembly.DocumentPanel.Models.MultiboardAssemblyConfiguration.View3DOptionsDataObject, RT_MBA.ViewConfiguration.IMBA_View3DOptions> {
+    public class MultiboardAssembly3DViewRepository : MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyConfiguration.MultiboardAssemblyRepositoryBase<MultiBoardAssembly.DocumentPanel.Models.MultiboardAssemblyConfiguration.View3DOptionsDataObject, RT_MBA.ViewConfiguration.IMBA_View3DOptions> {
 
         public MultiboardAssembly3DViewRepository(RT_MBA.ViewConfiguration.IMBA_View3DOptions source) : 
                 base(source) {
@@ -866,7 +866,7 @@ namespace MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyConfigurat
     /// <summary>
     /// MultiboardAssemblyPCBImportRepository
     /// </summary>
-    public class MultiboardAssemblyPCBImportRepository : MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyRepositoryBase<MultiBoardAssembly.DocumentPanel.Models.MultiboardAssemblyConfiguration.PCBImportDataObject, RT_MBA.GeneralConfiguration.IMBA_PCBImportOptions> {
+    public class MultiboardAssemblyPCBImportRepository : MultiBoardAssembly.DocumentPanel.Services.MultiboardAssemblyConfiguration.MultiboardAssemblyRepositoryBase<MultiBoardAssembly.DocumentPanel.Models.MultiboardAssemblyConfiguration.PCBImportDataObject, RT_MBA.GeneralConfiguration.IMBA_PCBImportOptions> {
 
         public MultiboardAssemblyPCBImportRepository(RT_MBA.GeneralConfiguration.IMBA_PCBImportOptions source) : 
                 base(source) {

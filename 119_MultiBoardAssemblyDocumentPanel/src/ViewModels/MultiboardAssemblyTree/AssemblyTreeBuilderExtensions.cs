@@ -110,7 +110,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             return null;
         }
 
-        public static IAssemblyTreeNode CreateNodesForBoardLayers(this IAssemblyTreeNode parentNode, Func<Melnotro.PCB.V7_Layer, bool> predicate, Action<IAssemblyTreeNode, Melnotro.PCB.V7_Layer> action)
+        public static IAssemblyTreeNode CreateNodesForBoardLayers(this IAssemblyTreeNode parentNode, Func<PCB.V7_Layer, bool> predicate, Action<IAssemblyTreeNode, PCB.V7_Layer> action)
         {
             AssemblyTreeNode partNode = (AssemblyTreeNode)parentNode;
             var board = partNode.DataModel as IMBA_BoardDataModel;
@@ -121,7 +121,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
                 var layer = board.GetLayer(i);
                 // The board's integer layer ID is converted once here. The same V7_Layer is passed
                 // to the predicate and to the action, which can hand it to PresentAsLayerView.
-                var v7layer = Melnotro.PCB.V7_Layer.CreateFromIntegerForSave(layer.GetLayerID());
+                var v7layer = PCB.V7_Layer.CreateFromIntegerForSave(layer.GetLayerID());
                 // The predicate runs for every layer even when action is null. In that case no
                 // child node is created.
                 if (predicate(v7layer) && action != null)
@@ -359,7 +359,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             });
         }
 
-        public static IAssemblyTreeNode PresentAsLayerView(this IAssemblyTreeNode treeNode, Melnotro.PCB.V7_Layer layerId)
+        public static IAssemblyTreeNode PresentAsLayerView(this IAssemblyTreeNode treeNode, PCB.V7_Layer layerId)
         {
             return treeNode.PresentAsView<LayerDataObject, IMBA_BoardLayerDataModel, LayerViewModel>((LayerDataObject dataObject, IMBA_BoardLayerDataModel m, AssemblyTreeNode n) =>
             {

@@ -11,6 +11,15 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree {
     /// </summary>
     public class AssemblyViewModel : PartViewModelBase {
         private TMBAPartType[] partTypeOrder = new[] { TMBAPartType.Board, TMBAPartType.MBA, TMBAPartType.STEP };
+
+        public AssemblyViewModel(IAssemblyTreeViewModel parentTreeViewModel, IDataObject dataModel)
+            : base(parentTreeViewModel, dataModel) {
+        }
+
+        public AssemblyViewModel(IAssemblyTreeViewModel parentTreeViewModel, IDataObject dataModel, string captionOverride)
+            : base(parentTreeViewModel, dataModel, captionOverride) {
+        }
+
         protected override int CompareChildren(IAssemblyTreeItemViewModel item1, IAssemblyTreeItemViewModel item2) {
             var a = item1.DataObject as IPartDataObject;
             var b = item2.DataObject as IPartDataObject;

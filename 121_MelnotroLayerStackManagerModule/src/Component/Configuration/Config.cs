@@ -35,7 +35,7 @@ using Melnotro.LayerStackManager.Gerber;
 using Melnotro.LayerStackManager.Integrations;
 using Melnotro.LayerStackManager.IoIntegration;
 using Melnotro.LayerStackManager.Messages;
-using Melnotro.LayerStackManager.Resources;
+// using Melnotro.LayerStackManager.Resources; (no such namespace; declaring it would hide the Resources class elsewhere)
 using Melnotro.LayerStackManager.Services;
 using Melnotro.LayerStackManager.Module.IppIntegration;
 using Melnotro.LayerStackManager.Module.DxpIntegration;

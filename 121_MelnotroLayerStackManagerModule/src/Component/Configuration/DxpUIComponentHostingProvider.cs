@@ -3,7 +3,7 @@ using Melnotro.Infrastructure.Components.Hosting;
 using Melnotro.Infrastructure.Logging;
 using Melnotro.Infrastructure.Utilities;
 using Melnotro.Infrastructure.Wpf.Components.Hosting;
-using Melnotro.LayerStackManager.Module.Component.Infrastructure;
+// using Melnotro.LayerStackManager.Module.Component.Infrastructure; (no such namespace; declaring it would hide Melnotro.Infrastructure in this namespace)
 using DXP.DxpThemeManager;
 using DXP.Infrastructure.Utilities.DxP;
 using RT_ClientServerInterface;

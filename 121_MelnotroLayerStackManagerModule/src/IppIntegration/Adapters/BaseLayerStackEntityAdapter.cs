@@ -19,7 +19,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 	/// each setter pushes the change to the document's editors unless Initializing is set or no
 	/// document is attached.
 	/// </summary>
-	public class BaseLayerStackEntityAdapter : ILayerStackEntity
+	public partial class BaseLayerStackEntityAdapter : ILayerStackEntity
 	{
 		protected IMessenger Messenger { get; private set; }
 		protected IUndoRecorder UndoRecorder { get; private set; }
@@ -59,7 +59,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		/// Snapshot of a layer stack handed to the stack editor: Name and IsFlex are copied and
 		/// overridable, while IsSymmetric writes straight through to the wrapped stack.
 		/// </summary>
-		private class LayerStackAdapter : ILayerStackData
+		private partial class LayerStackAdapter : ILayerStackData
 		{
 			private ILayerStack layerStack;
 
@@ -109,7 +109,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		/// Copies the stackup's editable settings so they can be overridden before being passed to
 		/// UpdateStackup; collections stay live views of the stackup.
 		/// </summary>
-		private class StackupAdapter : IStackupData
+		private partial class StackupAdapter : IStackupData
 		{
 			private readonly IStackup stackup;
 

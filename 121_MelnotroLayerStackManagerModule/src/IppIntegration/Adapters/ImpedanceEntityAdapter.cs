@@ -19,7 +19,7 @@ using System.Linq;
 
 namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 {
-	public class ImpedanceEntityAdapter : BaseLayerStackEntityAdapter, ILayerStackImpedanceEntity, ILayerStackEntity
+	public partial class ImpedanceEntityAdapter : BaseLayerStackEntityAdapter, ILayerStackImpedanceEntity, ILayerStackEntity
 	{
 		private string name;
 
@@ -495,9 +495,9 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		{
 			get
 			{
-				if (StackupDocument != null && ((IStackupDocument)StackupDocument).DocumentServices != null && ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator != null)
+				if (StackupDocument != null && StackupDocument.DocumentServices != null && StackupDocument.DocumentServices.TransmissionLineCalculator != null)
 				{
-					IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
+					IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = StackupDocument.DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
 					if (backgroundTransmissionLineCalculator != null)
 					{
 						return backgroundTransmissionLineCalculator.IsTimeOut;
@@ -511,9 +511,9 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		{
 			get
 			{
-				if (StackupDocument != null && ((IStackupDocument)StackupDocument).DocumentServices != null && ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator != null)
+				if (StackupDocument != null && StackupDocument.DocumentServices != null && StackupDocument.DocumentServices.TransmissionLineCalculator != null)
 				{
-					IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
+					IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = StackupDocument.DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
 					if (backgroundTransmissionLineCalculator != null)
 					{
 						return backgroundTransmissionLineCalculator.IsBusy;
@@ -565,7 +565,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		public override void Initialize(IStackupDocument stackupDocument, ILayerStack selectedStack, IUndoRecorder recorder, IUIService ui, IMessenger messenger)
 		{
 			base.Initialize(stackupDocument, selectedStack, recorder, ui, messenger);
-			IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = ((IStackupDocument)StackupDocument)?.DocumentServices?.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
+			IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = StackupDocument?.DocumentServices?.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
 			if (backgroundTransmissionLineCalculator != null)
 			{
 				// The handler is attached to the document's calculator; results of every completed
@@ -576,7 +576,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 
 		private void BackgroundCalculator_Completed(object sender, EventArgs e)
 		{
-			IBackgroundTransmissionLineCalculator backgroundCalculator = ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
+			IBackgroundTransmissionLineCalculator backgroundCalculator = StackupDocument.DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
 			// Results are committed only when the calculator reports it is done; other completions
 			// are ignored and the calculator is not reset.
 			if (backgroundCalculator != null && backgroundCalculator.IsDone)
@@ -723,13 +723,13 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 		{
 			// Profile edits are dropped without being recorded when no profile editor is
 			// available, matching CanEdit being false.
-			if (StackupDocument == null || ((IStackupDocument)StackupDocument).DocumentServices == null || ((IStackupDocument)StackupDocument).DocumentServices.ImpedanceProfileEditor == null)
+			if (StackupDocument == null || StackupDocument.DocumentServices == null || StackupDocument.DocumentServices.ImpedanceProfileEditor == null)
 			{
 				return;
 			}
 			UpdateSource(string.Format(Resources.UIAction_ChangeImpedanceProfileProperty, propertyName), delegate
 			{
-				((IStackupDocument)StackupDocument).DocumentServices.ImpedanceProfileEditor.UpdateImpedanceProfile(GetSourceProfileData());
+				StackupDocument.DocumentServices.ImpedanceProfileEditor.UpdateImpedanceProfile(GetSourceProfileData());
 			}, false);
 		}
 
@@ -793,9 +793,9 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 
 		public void RunImpedanceCalculator()
 		{
-			if (StackupDocument != null && ((IStackupDocument)StackupDocument).DocumentServices != null && ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator != null)
+			if (StackupDocument != null && StackupDocument.DocumentServices != null && StackupDocument.DocumentServices.TransmissionLineCalculator != null)
 			{
-				IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = ((IStackupDocument)StackupDocument).DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
+				IBackgroundTransmissionLineCalculator backgroundTransmissionLineCalculator = StackupDocument.DocumentServices.TransmissionLineCalculator as IBackgroundTransmissionLineCalculator;
 				if (backgroundTransmissionLineCalculator != null)
 				{
 					// The scope is opened for an impedance calculation so the post-processing in

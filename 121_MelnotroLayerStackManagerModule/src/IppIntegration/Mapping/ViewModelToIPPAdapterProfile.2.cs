@@ -1,3 +1,4 @@
+using System.Linq;
 using AutoMapper;
 using Melnotro.LayerStackManager.UI.ViewModels;
 using Melnotro.LayerStackManager.Module.IppIntegration.Adapters;
@@ -44,7 +45,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
             this.CreateMap<ViaSpansMainViewModel, ViaSpanEntityAdapter>()
                 .BeforeMap((model, adapter) => adapter.Initializing = true)
                 .ForMember(dst => dst.LibraryCompliance, opt => opt.MapFrom(x => x.Document.Stackup.LibraryCompliance))
-                .ForMember(dst => dst.IsRigidFlex, opt => opt.MapFrom(x => x.IsRegidFlex))
+                .ForMember(dst => dst.IsRigidFlex, opt => opt.MapFrom(x => x.IsRigidFlex))
                 .ForMember(dst => dst.IsPrinted, opt => opt.MapFrom(x => x.IsPrintedType))
                 .ForMember(dst => dst.StackSymmetry, opt => opt.MapFrom(x => x.Document.Stackup.IsSymmetric))
                 .ForMember(dst => dst.RoughnessModelType, opt => opt.MapFrom(x => x.Document.Stackup.RoughnessModelType))
@@ -60,8 +61,8 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
                 .ForMember(dst => dst.IsSymmetric, opt => opt.MapFrom(x => x.SelectedViaSpan != null ? x.SelectedViaSpan.IsSymmetric : false))
                 .ForMember(dst => dst.CanBeSymmetric, opt => opt.MapFrom(x => x.SelectedViaSpan != null ? x.SelectedViaSpan.CanBeSymmetric : false))
                 .ForMember(dst => dst.CanNotBeSymmetricReason, opt => opt.MapFrom(x => x.SelectedViaSpan != null ? x.SelectedViaSpan.CanNotBeSymmetricReason : null))
-                .ForMember(dst => dst.AvailableViaTypes, opt => opt.MapFrom(x => x.AvailableViaTypes))
-                .ForMember(dst => dst.AvailableViaSpanStartStopLayers, opt => opt.MapFrom(x => x.AvailableViaSpanStartStopLayers))
+                .ForMember(dst => dst.AvailableViaTypes, opt => opt.MapFrom(x => x.SelectedViaSpan != null ? x.SelectedViaSpan.AvailableViaTypes.Select(i => new Integrations.ViaSpan.ViaSpanItem { Value = i.Value, DisplayName = i.DisplayName }).ToArray() : null))
+                .ForMember(dst => dst.AvailableViaSpanStartStopLayers, opt => opt.MapFrom(x => x.SelectedViaSpan != null ? x.SelectedViaSpan.AvailableViaSpanStartStopLayers.Select(i => new ConductiveLayerItem { Id = i.Id, DisplayName = i.DisplayName }).ToArray() : null))
                 .AfterMap((model, adapter) => adapter.Initializing = false)
                 .ForAllOtherMembers(opt => opt.Ignore());
         }

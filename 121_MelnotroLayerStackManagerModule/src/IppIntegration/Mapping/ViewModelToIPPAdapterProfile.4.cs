@@ -35,9 +35,9 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
                     .ForMember(dst => dst.IsolationLayersCount,
                         opt => opt.MapFrom(x => x.IsolationLayersInfo.Count))
                     .ForMember(dst => dst.ElectricLayersThickness,
-                        opt => opt.MapFrom(x => x.ElectricLayersInfo.Thickness))
+                        opt => opt.MapFrom(x => x.ElectricLayersThickness))
                     .ForMember(dst => dst.IsolationLayersThickness,
-                        opt => opt.MapFrom(x => x.IsolationLayersInfo.Thickness))
+                        opt => opt.MapFrom(x => x.IsolationLayersThickness))
                     .ForMember(dst => dst.TotalThickness,
                         opt => opt.MapFrom(x => x.TotalThickness))
                 .AfterMap((model, adapter) => { adapter.Initializing = false; })
@@ -60,7 +60,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
                     .ForMember(dst => dst.RoughnessFactorModelRF,
                         opt => opt.MapFrom(x => x.Document.Stackup.RoughnessFactorModelRF))
                     .ForMember(dst => dst.IsRigidFlex,
-                        opt => opt.MapFrom(x => x.IsRegidFlex))
+                        opt => opt.MapFrom(x => x.IsRigidFlex))
                     .ForMember(dst => dst.IsPrinted,
                         opt => opt.MapFrom(x => x.IsPrintedType))
                     .ForMember(dst => dst.LayerId,

@@ -23,7 +23,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
     /// Each helper configures one adapter member from the screen's selected transmission line or
     /// impedance profile and guards against nothing being selected.
     /// </summary>
-    public class ViewModelToIPPAdapterProfile : Profile
+    public partial class ViewModelToIPPAdapterProfile : Profile
     {
         #region Public Constructors and Destructors
 

@@ -44,9 +44,9 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
                 .BeforeMap((model, adapter) => adapter.Initializing = true)
                 .ForMember(dst => dst.ElectricLayersCount, opt => opt.MapFrom(x => x.ElectricLayersInfo.Count))
                 .ForMember(dst => dst.IsolationLayersCount, opt => opt.MapFrom(x => x.IsolationLayersInfo.Count))
-                .ForMember(dst => dst.ElectricLayersThickness, opt => opt.MapFrom(x => x.ElectricLayersInfo.GetTotalGlobalThickness()))
-                .ForMember(dst => dst.IsolationLayersThickness, opt => opt.MapFrom(x => x.IsolationLayersInfo.GetTotalThickness()))
-                .ForMember(dst => dst.TotalThickness, opt => opt.MapFrom(x => x.GetTotalThickness()))
+                .ForMember(dst => dst.ElectricLayersThickness, opt => opt.MapFrom(x => x.ElectricLayersThickness))
+                .ForMember(dst => dst.IsolationLayersThickness, opt => opt.MapFrom(x => x.IsolationLayersThickness))
+                .ForMember(dst => dst.TotalThickness, opt => opt.MapFrom(x => x.TotalThickness))
                 .AfterMap((model, adapter) => adapter.Initializing = false)
                 .ForAllOtherMembers(opt => opt.Ignore());
 
@@ -56,7 +56,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
             CreateMap<UI.ViewModels.DrillSpansMainViewModel, Adapters.DrillSpanEntityAdapter>()
                 .BeforeMap((model, adapter) => adapter.Initializing = true)
                 .ForMember(dst => dst.LibraryCompliance, opt => opt.MapFrom(x => x.Document.Stackup.LibraryCompliance))
-                .ForMember(dst => dst.IsRigidFlex, opt => opt.MapFrom(x => x.IsRegidFlex))
+                .ForMember(dst => dst.IsRigidFlex, opt => opt.MapFrom(x => x.IsRigidFlex))
                 .ForMember(dst => dst.IsPrinted, opt => opt.MapFrom(x => x.IsPrintedType))
                 .ForMember(dst => dst.StackSymmetry, opt => opt.MapFrom(x => x.Document.Stackup.IsSymmetric))
                 .ForMember(dst => dst.RoughnessModelType, opt => opt.MapFrom(x => x.Document.Stackup.RoughnessModelType))
@@ -70,7 +70,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Mapping
                 .ForMember(dst => dst.IsSymmetric, opt => opt.MapFrom(x => x.SelectedDrillSpan != null ? x.SelectedDrillSpan.IsSymmetric : false))
                 .ForMember(dst => dst.CanBeSymmetric, opt => opt.MapFrom(x => x.SelectedDrillSpan != null ? x.SelectedDrillSpan.CanBeSymmetric : false))
                 .ForMember(dst => dst.CanNotBeSymmetricReason, opt => opt.MapFrom(x => x.SelectedDrillSpan != null ? x.SelectedDrillSpan.CanNotBeSymmetricReason : null))
-                .ForMember(dst => dst.AvailableDrillSpanStartStopLayers, opt => opt.MapFrom(x => x.AvailableDrillSpanStartStopLayers))
+                .ForMember(dst => dst.AvailableDrillSpanStartStopLayers, opt => opt.MapFrom(x => x.SelectedDrillSpan != null ? x.SelectedDrillSpan.AvailableDrillSpanStartStopLayers.Select(i => new Adapters.ConductiveLayerItem { Id = i.Id, DisplayName = i.DisplayName }).ToArray() : null))
                 .AfterMap((model, adapter) => adapter.Initializing = false)
                 .ForAllOtherMembers(opt => opt.Ignore());
         }

@@ -11,7 +11,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration.Editors
     /// <summary>
     /// Integration editor that post process changes in stackup, check of deleted primitives on PCB
     /// </summary>
-    internal class PcbStackupIntegrationEditor : IStackupIntegrationEditor
+    internal partial class PcbStackupIntegrationEditor : IStackupIntegrationEditor
     {
         /// <summary>
         /// PCB inetgration layer editor

@@ -12,6 +12,9 @@ using PCBInterfaces;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration.Providers
 {
+    // The host's layer stack interfaces (this namespace's own ILayerStack* types would otherwise be taken).
+    using ILayerStackInfo = Rt_LayerStackManager.Interfaces.ILayerStackInfo;
+
     /// <summary>
     /// <see cref="PcbLayerStackProvider"/> class is responsible for retrieving information about pcb layerstacks and passing it to commands controllers.
     /// </summary>

@@ -113,7 +113,7 @@ namespace CSharpPlugin.PCBLoad.Serialization
 		public static void CheckVersion(ref List<PartDesignData> parts, ref Parts.Matings.MatesCollection mates, ref DocumentTreeNode tree, ref DocumentSettings settings)
 		{
 			var studyStatus = settings == null ? DocumentVersion.Quality.NotPresent : settings.CheckVersion();
-			if (studyStatus < DocumentVersion.Quality.FromHigherVersion || studyStatus != DocumentVersion.Quality.Matched)
+			if (studyStatus < DocumentVersion.Quality.NeedRollback || studyStatus != DocumentVersion.Quality.Matched)
                 {
                     mates.MatingPairs.Clear();
 					settings.NormalizeVersion();

@@ -153,5 +153,33 @@ namespace Melnotro.VersionControl
         {
             backgroundService.Invalidate(null, argFileNames);
         }
+
+        public string GetVcsRevisionStringForDocument(string argDocumentPath)
+        {
+            return TryToGetVcsRevisionStringForDocument(argDocumentPath, out var text) ? text : string.Empty;
+        }
+
+        /// <summary>The revision of the document's latest revision (by date); false while VCS is off or the document has none.</summary>
+        public bool TryToGetVcsRevisionStringForDocument(string argDocumentPath, out string argText)
+        {
+            argText = null;
+            var revisions = IsVCSActive() ? documentCommandHandler.GetRevisions(null, argDocumentPath) : null;
+            if (revisions == null || revisions.GetCount() == 0)
+            {
+                return false;
+            }
+
+            var latest = revisions.GetItems(0);
+            for (int i = 1; i < revisions.GetCount(); i++)
+            {
+                var revision = revisions.GetItems(i);
+                if (revision.GetDateTime() > latest.GetDateTime())
+                {
+                    latest = revision;
+                }
+            }
+            argText = latest.GetRevision();
+            return true;
+        }
     }
 }

@@ -317,7 +317,7 @@ namespace MELMELIA.XJEase.Compilation
 				cancellationToken.ThrowIfCancellationRequested();
 
 				string assemblyFile = compiled.AssemblyPath;
-				string pdbFile = Path.ChangeExtension( assemblyFile, ".pdb" );
+				string pdbFile = Path.DirectorySeparatorChar == '\\' ? Path.ChangeExtension( assemblyFile, ".pdb" ) : null; // the Windows PDB writer is not there off Windows
 				var csharpCompilation = CSharpCompilation.Create( 
 					  Path.GetFileName( assemblyFile )
 					, ParseSyntaxTrees( cancellationToken )

@@ -40,7 +40,7 @@ namespace MELMELIA.XJEase.Compilation
             }
 
             // First look for an exact match on the argument types
-            T match = targetsList.FirstOrDefault( f => !f.MatchArgumentTypes( default( FileLocation ), inputs, outputs, ErrorCategory.Resolver ).Any() );
+            T match = targetsList.FirstOrDefault( f => !f.MatchArgumentTypes( default( FileLocation ), inputs, outputs, ErrorCategory.UnresolvedFunction ).Any() );
             if( match != null )
             {
                 return match;

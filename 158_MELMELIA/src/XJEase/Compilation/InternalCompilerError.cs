@@ -9,7 +9,7 @@ namespace MELMELIA.XJEase.Compilation
     internal class InternalCompilerError: Error
     {
         public InternalCompilerError( FileLocation location, InternalCompilerException exception )
-            :base(ErrorCategory.InternalCompiler, location, $"{exception.Message}")
+            :base(ErrorCategory.XJEaseIce, location, $"{exception.Message}")
         {
             m_exception = exception;
         }

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using JetBrains.Annotations;
 using MELMELIA.Common;
 using MELMELIA.Errors;
-using MELMELIA.XJEase.Device;
+// using MELMELIA.XJEase.Device;
 
 namespace MELMELIA.XJEase.Compilation {
 /// <summary>

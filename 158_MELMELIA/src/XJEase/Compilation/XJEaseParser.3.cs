@@ -16,7 +16,7 @@ using MELMELIA.XJEase.Engine;
 using MELMELIA.XJEase.Runtime;
 using MELMELIA.XJEase.Symbols;
 using MELMELIA.XJEase.Target;
-using static MELMELIA.XJEase.Compilation.Scanner.Lexer;
+// using static MELMELIA.XJEase.Compilation.Scanner.Lexer;
 
 namespace MELMELIA.XJEase.Compilation
 {

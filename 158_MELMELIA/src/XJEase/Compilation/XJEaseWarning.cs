@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using MELMELIA.IO;
 using MELMELIA.XJEase.Symbols;
 using MELMELIA.XJEase.Runtime;
-using MELMELIA.XJEase.Device;
+// using MELMELIA.XJEase.Device;
 using MELMELIA.Errors;
 using MELMELIA.Errors.Exploders;
 using MELMELIA.XJEase.Engine;

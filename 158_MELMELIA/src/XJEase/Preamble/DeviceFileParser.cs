@@ -16,7 +16,7 @@ using MELMELIA.ProjectClasses.PcolaSoq;
 using MELMELIA.Collections;
 using MELMELIA.Preamble;
 using MELMELIA.XJEase.Preamble.Parser;
-using static MELMELIA.XJEase.Preamble.PreambleTokenExtensions;
+// using static MELMELIA.XJEase.Preamble.PreambleTokenExtensions;
 
 namespace MELMELIA.XJEase.Preamble
 {

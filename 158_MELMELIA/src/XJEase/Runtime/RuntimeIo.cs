@@ -10,7 +10,7 @@ using MELMELIA.IO;
 using MELMELIA.Runtime.Output;
 using Lazy = System.Lazy<MELMELIA.IO.RootIoContext>;
 using IOutputHandler = MELMELIA.Runtime.Output.IOutputHandler;
-using IRuntimeStack = MELMELIA.XJEase.Runtime.Stack.IRuntimeStack;
+using IRuntimeStack = MELMELIA.XJEase.Runtime.IRuntimeStack;
 
 namespace MELMELIA.XJEase.Runtime {
     internal class RuntimeIo : IRuntimeIo {

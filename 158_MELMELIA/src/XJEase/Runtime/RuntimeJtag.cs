@@ -16,7 +16,7 @@ using MELMELIA.Runtime.ExternalHardware;
 using MELMELIA.Runtime.Output;
 using MELMELIA.XJEase.Runtime.Isolation;
 using MELMELIA.XJEase.Target;
-using static MELMELIA.XJEase.Runtime.Constants.XJJtagConstants;
+// using static MELMELIA.XJEase.Runtime.Constants.XJJtagConstants;
 
 namespace MELMELIA.XJEase.Runtime
 {
@@ -299,7 +299,7 @@ namespace MELMELIA.XJEase.Runtime
             }
             else
             {
-                newChain.SetPinMap(m_currentPinMap, userInvoked: false);
+                newChain.SetPinMap(m_currentPinMap);
             }
 
             if (m_hwif != null)
@@ -627,7 +627,7 @@ namespace MELMELIA.XJEase.Runtime
                     if (FirstAccess)
                     {
                         FirstAccess = false;
-                        Chain.InitialiseHardware(resetDevices: true);
+                        Chain.InitialiseHardware();
                     }
 
                     if (checkDevices)
@@ -846,7 +846,7 @@ namespace MELMELIA.XJEase.Runtime
                 // SWD accesses still run on SWD pins.
                 Flush();
 
-                Chain.SwdBackToJtag(isSwdOnTapPins: false);
+                Chain.SwdBackToJtag(forceReset: false);
 
                 m_swdMode = SwdMode.None;
             }
@@ -1072,7 +1072,7 @@ namespace MELMELIA.XJEase.Runtime
             {
                 var connTest = new ConnTest(connTestConfig, Chain, m_io.Output, Config.ShowDevelopmentWarnings)
                 {
-                    DisplayProgress = ((int)outputLevel & (int)CTDebugLevel.HIDE_PROGRESS) == 0,
+                    DisplayProgress = ((uint)outputLevel & (uint)CTDebugLevel.HIDE_PROGRESS) == 0,
                     ReduceTestFixtureData = minimal,
                     FullOutputDir = Config.ConnTestOutputDir,
                 };

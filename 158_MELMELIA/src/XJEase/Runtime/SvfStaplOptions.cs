@@ -12,5 +12,7 @@ namespace MELMELIA.XJEase.Runtime
         None = 0,
         AutoSkew = 1,
         Reset = 2,
+        /// <summary>Stops at the first failing compare.</summary>
+        Stop = 4,
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using MELMELIA.Circuit;
+// using MELMELIA.Circuit;
 using MELMELIA.Common;
 using MELMELIA.Common.XJInteger;
 using MELMELIA.Errors;
@@ -289,7 +289,7 @@ namespace MELMELIA.XJEase.Runtime
 
         public void Fexists(StringValue filename, ref IntValue result)
         {
-            result = (IntValue)m_io.IoContext.Access(filename.Value);
+            result = (IntValue)m_io.IoContext.Access(filename.Value, AccessMode.Read, false);
         }
 
         public void Fgeti(FileValue file, IntValue width, ref IntValue result)

@@ -1365,7 +1365,7 @@ namespace MELMELIA.XJEase.Runtime
                 {
                     var netFormatter = new MELMELIA.Runtime.Output.PlainTextNetFormatter
                         {DisplayPinType = true, DisplayPinJtagInfo = true};
-                    m_io.PrintText("{0}\r\n", new object[] {netFormatter.Format(net)});
+                    m_io.PrintText("{0}\r\n", new object[] {netFormatter.Format(net, false)});
                     throw new XJEaseRuntimeException("Cannot read " + bus.GetDisplayTextPinFirst(bit) +
                                                      ". The net can only be read by the current test device.");
                 }
@@ -1982,7 +1982,7 @@ namespace MELMELIA.XJEase.Runtime
 
                             if (outputting)
                             {
-                                var value = enNode.EnableValue == TernaryVal.Low ? DriveValue.OutputLow : DriveValue.OutputHigh;
+                                var value = enNode.EnableValue == TTPinVal.Zero ? DriveValue.OutputLow : DriveValue.OutputHigh;
                                 var newRtConstraint = new RTLogicConstraint(enNode, value, false, false,
                                     FileLocation.Empty);
                                 furtherConstraints.Add(newRtConstraint);

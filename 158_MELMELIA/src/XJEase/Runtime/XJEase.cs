@@ -402,7 +402,7 @@ namespace MELMELIA.XJEase.Runtime
     /// <summary>
     /// An implementation of IUserInteraction that does nothing.
     /// </summary>
-    public class NullUserInteraction : MarshalByRefObject, IXJEaseUserInteraction
+    public class NullUserInteraction : MarshalByRefObject, IXJEaseUserInteraction, IDisposable
     {
         private readonly Lazy<Keyboard> m_keyboard = new Lazy<Keyboard>(() => new Keyboard(new NullKeyboardSource()));
 

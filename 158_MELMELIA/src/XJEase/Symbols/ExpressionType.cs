@@ -40,6 +40,15 @@ namespace MELMELIA.XJEase.Symbols
         /// Input displays as "I", the value kind used by InputWriteValue.
         /// </summary>
         [OutputFormat ("I")]
-        Input = 7
+        Input = 7,
+
+        [OutputFormat("STRING[]")]
+        StringArray = 8,
+
+        [OutputFormat("INT[]")]
+        IntegerArray = 9,
+
+        [OutputFormat("(Unknown)")]
+        Unknown = 10
     }
 }

@@ -171,7 +171,7 @@ namespace MELMELIA.XJEase.Symbols
         {
             // Only levels strictly below Global and no deeper than Device are accepted here.
             // Global-level and LOCAL-level function declarations throw.
-            if (function.Visibility == Visibility.Global || function.Visibility > Visibility.Device)
+            if (function.Visibility == Visibility.Global || function.Visibility > Visibility.Internal)
             {
                 throw new ArgumentException($"Invalid function visibility: {function.Visibility}");
             }
@@ -423,7 +423,7 @@ namespace MELMELIA.XJEase.Symbols
                 // Config variables are declared at Device visibility and located at the device
                 // file. Because they are added to the current scope, the device file's scope must
                 // be current when this runs.
-                var symbol = VariableSymbolFactory.MakeSymbol(config.Name, type, Visibility.Device, null, 0, ExpressionType.Integer, 0, new FileLocation(deviceFile.FileName.ProjectFileName))
+                var symbol = VariableSymbolFactory.MakeSymbol(config.Name, type, Visibility.Internal, null, 0, ExpressionType.Integer, 0, new FileLocation(deviceFile.FileName.ProjectFileName))
                     .AssignCodeName(codeGen);
                 AddVariableDeclaration(symbol);
             }
@@ -630,7 +630,7 @@ namespace MELMELIA.XJEase.Symbols
             // Builtins are never arrays and carry no source location, so the size-related
             // arguments are passed as zero.
             var symbol = VariableSymbolFactory.MakeSymbol(
-                xjeaseName, type, visibility, value, 0, 0, compatVersion: version);
+                xjeaseName, type, visibility, value, 0, 0, introduced: version);
 
             // The code name is set directly so generated code uses the fixed given name rather
             // than one produced by a code generator.
@@ -693,7 +693,7 @@ namespace MELMELIA.XJEase.Symbols
         {
             foreach (var function in scope.Functions)
             {
-                foreach (var arg in function.Body.Arguments)
+                foreach (var arg in function.Inputs.Concat(function.Outputs))
                 {
                     // Every function argument must have LOCAL visibility.
                     if (arg.Visibility != Visibility.Local)

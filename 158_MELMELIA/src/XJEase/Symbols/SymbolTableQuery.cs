@@ -16,7 +16,7 @@ namespace MELMELIA.XJEase.Symbols
 	/// Wrapper around a portion of a project's compiled symbol table which allows for consumer-appropriate querying
 	/// of the project symbols.
 	/// </summary>
-	public class SymbolTableQuery : ISymbolTableQuery, ITestFunctions
+	public partial class SymbolTableQuery : ISymbolTableQuery, ITestFunctions
 	{
 		private readonly Project m_project;
 		private readonly SymbolTable m_symbols;

@@ -197,7 +197,7 @@ namespace MELMELIA.XJEase.Symbols
             {
                 case Visibility.None:
                 case Visibility.Internal:
-                case Visibility.Constant:
+                // case Visibility.Constant:
                 case Visibility.Global:
                     symbol = new GlobalVariableSymbol(name, width, location, type);
                     break;

@@ -9,6 +9,8 @@ namespace MELMELIA.XJEase.Symbols
         Global,
         Internal,
         Local,
-        Function
+        Function,
+        External,
+        Undefined
     }
 }

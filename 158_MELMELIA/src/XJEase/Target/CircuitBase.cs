@@ -291,7 +291,7 @@ namespace MELMELIA.XJEase.Target
 		{
 			// An incomplete profile selects subchain groups only. The chain is completed only when
 			// completedProfile is true.
-			JtagState.SelectProfile(profile, reset: false, subchainGroupsOnly: !completedProfile);
+			JtagState.SelectProfile(profile, startup: false, allowFallback: false);
 			ChainDevices = new IntValue((uint) JtagState.Chain.ComponentCount);
 
 			if (completedProfile)

@@ -2,7 +2,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     ///     Used by antlr-cs as an interface to allow buffering of files.

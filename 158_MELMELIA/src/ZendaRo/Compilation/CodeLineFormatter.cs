@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reactive.Subjects;
 using MELMELIA.Collections;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     internal class CodeLineFormatter : ISourcePipelineStage
     {

@@ -1,6 +1,6 @@
 using System.CodeDom;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     internal class CodeLinePragmaStatement : CodeSnippetStatement
     {

@@ -2,9 +2,9 @@ using System;
 using System.Reactive.Subjects;
 using MELMELIA.Common;
 using MELMELIA.IO;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     internal class CodeSourceAnnotator : ISourcePipelineStage
     {
@@ -48,7 +48,7 @@ namespace MELMELIA.ZendaRo.Compilation
             {
                 m_outputLocation = FileLocation.Empty;
             }
-            else if (trimLine.StartsWith(ZendaRoCodeAttributeLine))
+            else if (trimLine.StartsWith(XJEaseCodeAttributeLine))
             {
                 m_outputLocation = new FileLocation(m_outputLocation.FileName, m_outputLocation.LineNumber + 1);
                 // Clearing the last location stops the next line from being flagged as going
@@ -115,7 +115,7 @@ namespace MELMELIA.ZendaRo.Compilation
         private const int LocationWidth = 26;
         private static readonly string EmptyMargin = new string(' ', 32);
         private static readonly string LocationFormat = string.Format("/* {{0,{0}}}*/ {{1}}", LocationWidth);
-        private static readonly string ZendaRoCodeAttributeLine = string.Format("[{0}(", typeof(ZendaRoCodeAttribute).FullName);
+        private static readonly string XJEaseCodeAttributeLine = string.Format("[{0}(", typeof(XJEaseCodeAttribute).FullName);
 
         private readonly RootIoContext m_ioContext;
         private bool m_isDisposed;

@@ -1,7 +1,7 @@
 using System.CodeDom;
 using System.IO;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     internal static class CodeStatementExtensions
     {

@@ -1,7 +1,7 @@
 using System.CodeDom;
 using System.Text;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     /// Snippet expression holding a value already written as a quoted C# string literal.

@@ -5,7 +5,7 @@ using System.Threading;
 using MELMELIA.Common;
 using MELMELIA.IO;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     /// Owns a temporary directory holding one compiled library; it is deleted when the reference

@@ -1,4 +1,4 @@
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     /// Holds one counted reference: setting a new assembly releases the old one and takes the new.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using MELMELIA.ProjectClasses;
-using MELMELIA.ZendaRo.Engine;
+using MELMELIA.XJEase.Engine;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     /// Compiled state for each device file, keyed by DeviceFileComparer rather than by reference.

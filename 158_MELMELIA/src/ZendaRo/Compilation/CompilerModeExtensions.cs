@@ -1,7 +1,7 @@
 using MELMELIA.Errors;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     internal static class CompilerModeExtensions
     {
@@ -30,12 +30,12 @@ namespace MELMELIA.ZendaRo.Compilation
             switch (mode)
             {
                 case CompilerMode.Circuit:
-                    return ErrorCategory.PreambleCircuit;
+                    return ErrorCategory.XJEaseCircuitCode;
                 case CompilerMode.Device:
-                    return ErrorCategory.PreambleData;
+                    return ErrorCategory.XJEaseTestDeviceCode;
                 case CompilerMode.Condition:
                 case CompilerMode.Argument:
-                    return ErrorCategory.PreambleTest;
+                    return ErrorCategory.XJEaseTestList;
                 default:
                     throw new System.InvalidOperationException();
             }

@@ -5,7 +5,7 @@ using MELMELIA.Common;
 using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
     /// Answers compile-time questions about the board circuit, the scan chain and variants for the

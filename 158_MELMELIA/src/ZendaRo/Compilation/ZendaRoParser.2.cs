@@ -6,12 +6,12 @@ using System.Reactive.Linq;
 
 using MELMELIA.ProjectClasses;
 using MELMELIA.Common.XJInteger;
-using MELMELIA.ZendaRo.Compilation.Parser;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Compilation.Parser;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
-	partial class ZendaRoParser : IDisposable
+	partial class XJEaseParser : IDisposable
 	{
         /// <summary>
         /// Returns true only after a syntax error has been reported, so the caller can drop the
@@ -24,7 +24,7 @@ namespace MELMELIA.ZendaRo.Compilation
                 return false;
             }
 
-            if (assignment.GetZendaRoType() != ExpressionType.Integer)
+            if (assignment.GetXJEaseType() != ExpressionType.Integer)
             {
                 SyntaxError(MakeLocation(lineNo), $"Assigned value must of type INT.");
                 return true;
@@ -41,7 +41,7 @@ namespace MELMELIA.ZendaRo.Compilation
                 {
                     SyntaxError(
                         MakeLocation(lineNo),
-                        $"Assigned value must be 0, 1, {ZendaRoToken.I}, or {ZendaRoToken.DEFAULT_NONE}.");
+                        $"Assigned value must be 0, 1, {XJEaseToken.I}, or {XJEaseToken.DEFAULT_NONE}.");
                     return true;
                 }
             }
@@ -67,7 +67,7 @@ namespace MELMELIA.ZendaRo.Compilation
         {
             try
             {
-                AddCompatVersion(ZendaRoCompatVersion.InitialisedArrays, "The code initialises arrays");
+                AddCompatVersion(XJEaseCompatVersion.InitialisedArrays, "The code initialises arrays");
                 return new ArrayExpression(items).ToCodeExpression();
             }
             catch (ArrayExpressionException ex)
@@ -106,8 +106,8 @@ namespace MELMELIA.ZendaRo.Compilation
 			var resultWidth = MaxWidth(a, b);
 			// The result type follows a alone, and the folder also picks string or integer by a's
 			// type. CheckArgs is relied on to keep a and b the same kind.
-			return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.Add, "+ operator", AcceptIntegersAndStrings, a.GetZendaRoType(), resultWidth,
-				foldConstants: (x, y) => a.GetZendaRoType() == ExpressionType.String
+			return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.Add, "+ operator", AcceptIntegersAndStrings, a.GetXJEaseType(), resultWidth,
+				foldConstants: (x, y) => a.GetXJEaseType() == ExpressionType.String
                     ? (x.UnwrapConstString() + y.UnwrapConstString()).WrapExpression(CodeGen)
                     : (x.UnwrapConstInt() + y.UnwrapConstInt()).MinimiseWidth().WrapExpression(CodeGen));
 		}
@@ -121,7 +121,7 @@ namespace MELMELIA.ZendaRo.Compilation
 
         CodeExpression ReduceConcatExpression(CodeExpression a, CodeExpression b)
         {
-            if (a.GetZendaRoType() == ExpressionType.String)
+            if (a.GetXJEaseType() == ExpressionType.String)
             {
                 return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.Add, ": operator", AcceptStrings, ExpressionType.String,
                     foldConstants: (x, y) => (x.UnwrapConstString() + y.UnwrapConstString()).WrapExpression(CodeGen));
@@ -172,7 +172,7 @@ namespace MELMELIA.ZendaRo.Compilation
             {
                 // take care to preserve the expression width under a right shift
                 result = new CodeMethodInvokeExpression(new CodeMethodReferenceExpression(result, nameof(IntValue.ExpandWidth)), new CodePropertyReferenceExpression(a, nameof(IntValue.Width)))
-                    .OfZendaRoType(result)
+                    .OfXJEaseType(result)
                     .OfWidth(result);
             }
 
@@ -185,7 +185,7 @@ namespace MELMELIA.ZendaRo.Compilation
 			// The folder picks integer or string comparison by a's type only. The folded or built
 			// value is an INT of width 1 either way.
 			return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.IdentityEquality, "= operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-				foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+				foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() == y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() == y.UnwrapConstString()).WrapExpression(CodeGen));
 		}
@@ -193,7 +193,7 @@ namespace MELMELIA.ZendaRo.Compilation
 		CodeExpression ReduceNotEqualExpression(CodeExpression a, CodeExpression b)
 		{
 			return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.IdentityInequality, "!= operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-				foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+				foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() != y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() != y.UnwrapConstString()).WrapExpression(CodeGen));
 		}
@@ -201,7 +201,7 @@ namespace MELMELIA.ZendaRo.Compilation
         CodeExpression ReduceLessThanExpression(CodeExpression a, CodeExpression b)
         {
             return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.LessThan, "< operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-                foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+                foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() < y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() < y.UnwrapConstString()).WrapExpression(CodeGen));
         }
@@ -209,7 +209,7 @@ namespace MELMELIA.ZendaRo.Compilation
         CodeExpression ReduceLessThanOrEqualExpression(CodeExpression a, CodeExpression b)
         {
             return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.LessThanOrEqual, "<= operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-                foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+                foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() <= y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() <= y.UnwrapConstString()).WrapExpression(CodeGen));
         }
@@ -217,7 +217,7 @@ namespace MELMELIA.ZendaRo.Compilation
         CodeExpression ReduceGreaterThanExpression(CodeExpression a, CodeExpression b)
         {
             return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.GreaterThan, "> operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-                foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+                foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() > y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() > y.UnwrapConstString()).WrapExpression(CodeGen));
         }
@@ -225,7 +225,7 @@ namespace MELMELIA.ZendaRo.Compilation
         CodeExpression ReduceGreaterThanOrEqualExpression(CodeExpression a, CodeExpression b)
         {
             return ReduceBinaryOpExpression(a, b, CodeBinaryOperatorType.GreaterThanOrEqual, ">= operator", AcceptIntegersAndStrings, ExpressionType.Integer, isLogical: true,
-                foldConstants: (x, y) => a.GetZendaRoType() != ExpressionType.String
+                foldConstants: (x, y) => a.GetXJEaseType() != ExpressionType.String
                     ? (x.UnwrapConstInt() >= y.UnwrapConstInt()).WrapExpression(CodeGen)
                     : (x.UnwrapConstString() >= y.UnwrapConstString()).WrapExpression(CodeGen));
         }
@@ -332,7 +332,7 @@ namespace MELMELIA.ZendaRo.Compilation
 			}
 
 			return result
-				.OfZendaRoType(resultType)
+				.OfXJEaseType(resultType)
 				.OfWidth(resultWidth);
 
 		}
@@ -369,7 +369,7 @@ namespace MELMELIA.ZendaRo.Compilation
 				new CodeBinaryOperatorExpression(castA, op, castB));
 
 			return result
-                .OfZendaRoType(resultType)
+                .OfXJEaseType(resultType)
                 .OfWidth(1);
 		}
 

@@ -15,23 +15,23 @@ using MELMELIA.NetClasses;
 using MELMELIA.PinMap;
 using MELMELIA.ProjectClasses;
 using MELMELIA.Svf;
-using MELMELIA.ZendaRo.Actions;
-using MELMELIA.ZendaRo.Compilation.Parser;
-using MELMELIA.ZendaRo.Compilation.Parser.Access;
-using MELMELIA.ZendaRo.Compilation.Parser.Use;
-using MELMELIA.ZendaRo.Compilation.Versions;
-using MELMELIA.ZendaRo.Engine;
-using MELMELIA.ZendaRo.Symbols;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Actions;
+using MELMELIA.XJEase.Compilation.Parser;
+using MELMELIA.XJEase.Compilation.Parser.Access;
+using MELMELIA.XJEase.Compilation.Parser.Use;
+using MELMELIA.XJEase.Compilation.Versions;
+using MELMELIA.XJEase.Engine;
+using MELMELIA.XJEase.Symbols;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
 	/// <summary>
-	/// Parses ZendaRo source.
+	/// Parses XJEase source.
 	/// </summary>
-	partial class ZendaRoParser : IDisposable
+	partial class XJEaseParser : IDisposable
 	{
-		private IEnumerable<ZendaRoStatement> ReadBackSetStatements(List<AccessBase> accesses)
+		private IEnumerable<XJEaseStatement> ReadBackSetStatements(List<AccessBase> accesses)
 		{
 			var setStatementReturnIndex = 0;
 			// The index advances only for Read and InputRead accesses, in list order, so the Nth
@@ -181,7 +181,7 @@ namespace MELMELIA.ZendaRo.Compilation
 		private void VerifyIndexExpression(int lineNo, CodeExpression expr, string description)
 		{
 			// Check if it's a constant index.
-			if (expr.GetZendaRoType() == ExpressionType.Integer && expr.IsConst())
+			if (expr.GetXJEaseType() == ExpressionType.Integer && expr.IsConst())
 			{
 				// Check the index is one based (strange, but how it is).
 				if (expr.UnwrapConstInt().IsZero)
@@ -198,7 +198,7 @@ namespace MELMELIA.ZendaRo.Compilation
 			++m_jtagBlockDepth;
 		}
 
-		private ZendaRoStatement ReduceJtagBlock(List<CodeStatement> nestedStmts, int endLineNo)
+		private XJEaseStatement ReduceJtagBlock(List<CodeStatement> nestedStmts, int endLineNo)
 		{
 			// The depth is raised in JtagBlockStart and only lowered here, after the nested
 			// statements were already reduced. Checks inside the block therefore saw a depth above
@@ -246,16 +246,16 @@ namespace MELMELIA.ZendaRo.Compilation
 			}
 		}
 
-		private ZendaRoStatement ReduceRawJtagDrDeviceAccess(int lineNo, CodeExpression lhs, CodeExpression width, RawJtagAssignment rhs, bool isDr)
+		private XJEaseStatement ReduceRawJtagDrDeviceAccess(int lineNo, CodeExpression lhs, CodeExpression width, RawJtagAssignment rhs, bool isDr)
 		{
 			// An integer right side stores to the device named on the left. A string right side
 			// loads from that device into the left side. A range right side loads from the whole
 			// chain.
 			if (rhs.IsExpression)
 			{
-				if (rhs.Expression.GetZendaRoType() == ExpressionType.Integer)
+				if (rhs.Expression.GetXJEaseType() == ExpressionType.Integer)
 				{
-					if (lhs.GetZendaRoType() != ExpressionType.String)
+					if (lhs.GetXJEaseType() != ExpressionType.String)
 					{
 						SyntaxError(MakeLocation(lineNo), "Invalid expression.");
 					}
@@ -268,7 +268,7 @@ namespace MELMELIA.ZendaRo.Compilation
 					SyntaxError(MakeLocation(lineNo), "Invalid expression.");
 				}
 
-				if (rhs.Expression.GetZendaRoType() != ExpressionType.String)
+				if (rhs.Expression.GetXJEaseType() != ExpressionType.String)
 				{
 					SyntaxError(MakeLocation(lineNo), "Invalid expression.");
 				}
@@ -284,11 +284,11 @@ namespace MELMELIA.ZendaRo.Compilation
 			return RawJtagChainLoad(lineNo, lhs, rhs.Range, true);
 		}
 
-		private ZendaRoStatement ReduceRawJtagIrDeviceAccess(int lineNo, CodeExpression lhs, CodeExpression width, RawJtagAssignment rhs, bool isDr)
+		private XJEaseStatement ReduceRawJtagIrDeviceAccess(int lineNo, CodeExpression lhs, CodeExpression width, RawJtagAssignment rhs, bool isDr)
 		{
 			// A string left side means a store to that device, and any other assignable left side
 			// means a load. A width is only accepted on the store form.
-			if (lhs.GetZendaRoType() == ExpressionType.String)
+			if (lhs.GetXJEaseType() == ExpressionType.String)
 			{
 				if (rhs.IsExpression)
 				{
@@ -313,12 +313,12 @@ namespace MELMELIA.ZendaRo.Compilation
 				return RawJtagChainLoad(lineNo, lhs, rhs.Range, false);
 			}
 
-			return ZendaRoStatement.Empty;
+			return XJEaseStatement.Empty;
 		}
 
-		private ZendaRoStatement ReduceRawJtagChainStore(int lineNo, CodeExpression value, bool isDr, BitRangeExpression? range = null, CodeExpression width = null)
+		private XJEaseStatement ReduceRawJtagChainStore(int lineNo, CodeExpression value, bool isDr, BitRangeExpression? range = null, CodeExpression width = null)
 		{
-			if (value.GetZendaRoType() != ExpressionType.Integer)
+			if (value.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), $"'{(isDr ? "DR" : "IR")}': assignment must be an integer.");
 				// An error here returns the default statement rather than Empty.
@@ -328,7 +328,7 @@ namespace MELMELIA.ZendaRo.Compilation
 			CodeMethodInvokeExpression setChainLength = null;
 			if (width != null)
 			{
-				if (width.GetZendaRoType() != ExpressionType.Integer)
+				if (width.GetXJEaseType() != ExpressionType.Integer)
 				{
 					SyntaxError(MakeLocation(lineNo), $"'{(isDr ? "DR" : "IR")}': width must be an integer.");
 				}
@@ -349,12 +349,12 @@ namespace MELMELIA.ZendaRo.Compilation
 
 			// When a width is given, the chain length is set before the store so the store uses
 			// the new length.
-			return setChainLength is null ? storeStatement : new ZendaRoStatement(setChainLength.ToStatement(), storeStatement);
+			return setChainLength is null ? storeStatement : new XJEaseStatement(setChainLength.ToStatement(), storeStatement);
 		}
 
-		private ZendaRoStatement RawJtagChainLoad(int lineNo, CodeExpression lhs, BitRangeExpression? range, bool isDr)
+		private XJEaseStatement RawJtagChainLoad(int lineNo, CodeExpression lhs, BitRangeExpression? range, bool isDr)
 		{
-			if (IsAssignableExpression(lineNo, lhs) && lhs.GetZendaRoType() != ExpressionType.Integer)
+			if (IsAssignableExpression(lineNo, lhs) && lhs.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), "Invalid expression.");
 			}
@@ -372,57 +372,57 @@ namespace MELMELIA.ZendaRo.Compilation
 			return CreateAssignment(varAssign);
 		}
 
-		private ZendaRoStatement RawJtagDrDeviceStore(int lineNo, CodeExpression deviceRef, CodeExpression width, CodeExpression value)
+		private XJEaseStatement RawJtagDrDeviceStore(int lineNo, CodeExpression deviceRef, CodeExpression width, CodeExpression value)
 		{
 			if (!IsChainDefined())
 			{
 				SyntaxError(MakeLocation(lineNo), "Chain not defined.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if (value.GetZendaRoType() != ExpressionType.Integer)
+			if (value.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), "'DR': invalid expression type in assignment.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if ((width != null) && (width.GetZendaRoType() != ExpressionType.Integer))
+			if ((width != null) && (width.GetXJEaseType() != ExpressionType.Integer))
 			{
 				SyntaxError(MakeLocation(lineNo), "'DR': width must be an integer.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if (deviceRef.GetZendaRoType() == ExpressionType.String)
+			if (deviceRef.GetXJEaseType() == ExpressionType.String)
 			{
 				CheckDeviceRef(lineNo, deviceRef);
 			}
 			else
 			{
 				SyntaxError(MakeLocation(lineNo), "Invalid expression.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
 			// An omitted width is passed as the constant 0.
 			return CodeGen.InvokeCircuitMethod(Syscalls.RawJtag.DeviceStoreValue(new CodePrimitiveExpression(true), deviceRef, value, width ?? CodeGen.GetConstantInteger(0)));
 		}
 
-		private ZendaRoStatement RawJtagIrDeviceStore(int lineNo, CodeExpression deviceRef, CodeExpression width, CodeExpression value)
+		private XJEaseStatement RawJtagIrDeviceStore(int lineNo, CodeExpression deviceRef, CodeExpression width, CodeExpression value)
 		{
-			bool valueIsString = (value.GetZendaRoType() == ExpressionType.String);
+			bool valueIsString = (value.GetXJEaseType() == ExpressionType.String);
 
-			if (width != null && width.GetZendaRoType() != ExpressionType.Integer)
+			if (width != null && width.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), "'IR': width must be an integer.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
 			if (!IsChainDefined())
 			{
 				SyntaxError(MakeLocation(lineNo), "Chain not defined.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if (deviceRef.GetZendaRoType() == ExpressionType.String)
+			if (deviceRef.GetXJEaseType() == ExpressionType.String)
 			{
 				if (deviceRef.IsConst())
 				{
@@ -439,25 +439,25 @@ namespace MELMELIA.ZendaRo.Compilation
 			else
 			{
 				SyntaxError(MakeLocation(lineNo), "Invalid expression.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if (value.GetZendaRoType() == ExpressionType.Integer)
+			if (value.GetXJEaseType() == ExpressionType.Integer)
 			{
 				return CodeGen.InvokeCircuitMethod(Syscalls.RawJtag.DeviceStoreValue(new CodePrimitiveExpression(false), deviceRef, value, width ?? CodeGen.GetConstantInteger(0)));
 			}
-			else if (value.GetZendaRoType() == ExpressionType.String)
+			else if (value.GetXJEaseType() == ExpressionType.String)
 			{
 				return CodeGen.InvokeCircuitMethod(Syscalls.RawJtag.DeviceStoreOpcode(deviceRef, value));
 			}
 
 			SyntaxError(MakeLocation(lineNo), "Invalid expression.");
-			return ZendaRoStatement.Empty;
+			return XJEaseStatement.Empty;
 		}
 
-		private ZendaRoStatement RawJtagDeviceLoad(int lineNo, CodeExpression variable, CodeExpression deviceRef, bool isDr)
+		private XJEaseStatement RawJtagDeviceLoad(int lineNo, CodeExpression variable, CodeExpression deviceRef, bool isDr)
 		{
-			if (deviceRef.GetZendaRoType() == ExpressionType.String)
+			if (deviceRef.GetXJEaseType() == ExpressionType.String)
 			{
 				if (deviceRef.IsConst())
 				{
@@ -467,10 +467,10 @@ namespace MELMELIA.ZendaRo.Compilation
 			else
 			{
 				SyntaxError(MakeLocation(lineNo), "Invalid expression.");
-				return ZendaRoStatement.Empty;
+				return XJEaseStatement.Empty;
 			}
 
-			if (IsAssignableExpression(lineNo, variable) && variable.GetZendaRoType() != ExpressionType.Integer)
+			if (IsAssignableExpression(lineNo, variable) && variable.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), "Invalid expression.");
 			}
@@ -534,7 +534,7 @@ namespace MELMELIA.ZendaRo.Compilation
 		{
 			CheckInRawJtag(lineNo, "'JTAGWAIT'");
 
-			if (clocks.GetZendaRoType() != ExpressionType.Integer)
+			if (clocks.GetXJEaseType() != ExpressionType.Integer)
 			{
 				SyntaxError(MakeLocation(lineNo), "'JTAGWAIT' argument must be an integer.");
 				return null;
@@ -547,7 +547,7 @@ namespace MELMELIA.ZendaRo.Compilation
 		{
 			CheckInRawJtag(lineNo, "'SETFREQ'");
 
-			if (freq.GetZendaRoType() == ExpressionType.Integer)
+			if (freq.GetXJEaseType() == ExpressionType.Integer)
 			{
 				if (freq.IsConst())
 				{
@@ -589,7 +589,7 @@ namespace MELMELIA.ZendaRo.Compilation
 			}
 
 			CheckInRawJtag(lineNo, "'SAFE' expression");
-			if (dev.GetZendaRoType() == ExpressionType.String)
+			if (dev.GetXJEaseType() == ExpressionType.String)
 			{
 				if (dev.IsConst())
 				{

@@ -2,12 +2,12 @@ using System;
 using System.CodeDom.Compiler;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
 	/// <summary>
 	/// The parser
 	/// </summary>
-	partial class ZendaRoParser : IDisposable
+	partial class XJEaseParser : IDisposable
 	{
 		[GeneratedCode ("lemon", "1.0-melmelia17")]
 		private void yy_parse_failed ()
@@ -37,7 +37,7 @@ namespace MELMELIA.ZendaRo.Compilation
 		}
 
 		[GeneratedCode ("lemon", "1.0-melmelia17")]
-		internal void Parse (ZendaRoToken majorToken, LexVal yyminor)
+		internal void Parse (XJEaseToken majorToken, LexVal yyminor)
 		{
 			MinorType _yyminorunion = new MinorType ();
 			int yymajor = (int)majorToken;

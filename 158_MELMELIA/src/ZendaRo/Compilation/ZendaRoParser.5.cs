@@ -8,12 +8,12 @@ using MELMELIA.Errors;
 
 #pragma warning disable CA1502 // Method too complex
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
 #pragma warning disable IDE1006 // Naming Styles
 
    [SuppressMessage("Style", "IDE0016:Use 'throw' expression", Justification="Will refactor at some point")]
-   internal partial class ZendaRoParser : IDisposable
+   internal partial class XJEaseParser : IDisposable
    {
       //: This defines the structure of the state tables and tokens
       //: in the parser.

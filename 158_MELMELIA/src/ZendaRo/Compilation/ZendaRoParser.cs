@@ -15,18 +15,18 @@ using MELMELIA.FlashTools.Feature;
 using MELMELIA.FlashTools.Flash;
 using MELMELIA.IO;
 using MELMELIA.ProjectClasses;
-using MELMELIA.ZendaRo.Compilation.Parser;
-using MELMELIA.ZendaRo.Compilation.Parser.DocTags;
-using MELMELIA.ZendaRo.Engine;
-using MELMELIA.ZendaRo.Symbols;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Compilation.Parser;
+using MELMELIA.XJEase.Compilation.Parser.DocTags;
+using MELMELIA.XJEase.Engine;
+using MELMELIA.XJEase.Symbols;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation
+namespace MELMELIA.XJEase.Compilation
 {
     /// <summary>
-    /// Compiler for the ZendaRo language.
+    /// Compiler for the XJEase language.
     /// </summary>
-    internal partial class ZendaRoParser : IDisposable
+    internal partial class XJEaseParser : IDisposable
     {
         /// <summary>
         /// Gets the list of errors generated during parsing.
@@ -49,10 +49,10 @@ namespace MELMELIA.ZendaRo.Compilation
         private int idx = -1;
         private string m_tracePrompt = "";
 
-        private ZendaRoParser(CircuitFileState circuitState, FileState fileState, CompilerMode mode)
+        private XJEaseParser(CircuitFileState circuitState, FileState fileState, CompilerMode mode)
         {
             m_mode = mode;
-            m_lexer = new ZendaRoLexer(m_mode);
+            m_lexer = new XJEaseLexer(m_mode);
             m_lexer.Errors.Subscribe(OnLexerError);
             m_circuitState = circuitState;
             m_fileState = fileState;
@@ -68,12 +68,12 @@ namespace MELMELIA.ZendaRo.Compilation
         }
 
         /// <summary>
-        /// Creates a new instance of ZendaRoParser.
+        /// Creates a new instance of XJEaseParser.
         /// </summary>
         /// <param name="circuitState">State is shared between all circuit files, stored in the project.</param>
         /// <param name="mode">Mode of compilation.</param>
         /// <exception cref="ArgumentException"><paramref name="mode"/> specifies a mode that is not valid for the parser.</exception>
-        public ZendaRoParser(CircuitFileState circuitState, CompilerMode mode = CompilerMode.Circuit)
+        public XJEaseParser(CircuitFileState circuitState, CompilerMode mode = CompilerMode.Circuit)
             : this(circuitState, circuitState, mode)
         {
             if (mode == CompilerMode.Device)
@@ -85,9 +85,9 @@ namespace MELMELIA.ZendaRo.Compilation
         }
 
         /// <summary>
-        /// Creates a new instance of ZendaRoParser in device file mode.
+        /// Creates a new instance of XJEaseParser in device file mode.
         /// </summary>
-        public ZendaRoParser(CircuitFileState circuitState, DeviceFileState deviceState)
+        public XJEaseParser(CircuitFileState circuitState, DeviceFileState deviceState)
             : this(circuitState, deviceState, CompilerMode.Device)
         {
             CodeGen = deviceState.CodeGenerator;
@@ -130,12 +130,12 @@ namespace MELMELIA.ZendaRo.Compilation
             m_isDisposed = true;
         }
 
-        private ZendaRoStatement ReduceSwitchStatement(CodeExpression switchExpr, int startLineNo, int endLineNo, List<SwitchCaseClause> clauses, CodeStatement endStmt)
+        private XJEaseStatement ReduceSwitchStatement(CodeExpression switchExpr, int startLineNo, int endLineNo, List<SwitchCaseClause> clauses, CodeStatement endStmt)
         {
             // The switch construct is popped first so that its ContainsBreak flag, set by any
             // BREAK reduced inside the body, is final before the break label is decided.
             var pop = PopControlFlowConstruct(ControlFlowType.Switch);
-            var exprType = switchExpr.GetZendaRoType();
+            var exprType = switchExpr.GetXJEaseType();
             if (exprType != ExpressionType.String
                 && exprType != ExpressionType.Integer)
             {
@@ -167,7 +167,7 @@ namespace MELMELIA.ZendaRo.Compilation
             // once even when many CASE clauses compare against it.
             string tempVarName = CodeGen.GetTemporaryVariableName("switch");
             var switchVarDecl = new CodeVariableDeclarationStatement(exprType.ToCodeType().Name, tempVarName, switchExpr);
-            var tempVarRef = new CodeVariableReferenceExpression(tempVarName).OfZendaRoType<CodeVariableReferenceExpression>(exprType);
+            var tempVarRef = new CodeVariableReferenceExpression(tempVarName).OfXJEaseType<CodeVariableReferenceExpression>(exprType);
 
             var stmts = new List<CodeStatement>(3)
             {
@@ -226,7 +226,7 @@ namespace MELMELIA.ZendaRo.Compilation
                 };
                 stmts.Add(breakLabel);
             }
-            return new ZendaRoStatement(stmts.ToArray());
+            return new XJEaseStatement(stmts.ToArray());
         }
 
         private CodeStatement ReduceBreakStatement(int lineNo)
@@ -365,7 +365,7 @@ namespace MELMELIA.ZendaRo.Compilation
             m_currentLineNo = 1;
 
             var t = new LexVal();
-            Parse(ZendaRoToken.TESTLISTITEM_START, t);
+            Parse(XJEaseToken.TESTLISTITEM_START, t);
 
             ParseFile();
 
@@ -420,7 +420,7 @@ namespace MELMELIA.ZendaRo.Compilation
 
             m_symbols.CloseScopes(Visibility.Global);
 
-            CodeGen.OnZendaRoParsingFinished();
+            CodeGen.OnXJEaseParsingFinished();
             m_fileState.GeneratedCode = CodeGen.Class;
 
             m_fileState.Preamble.CodeErrors.AddRange(m_errors);
@@ -465,7 +465,7 @@ namespace MELMELIA.ZendaRo.Compilation
                             throw new ParseException("Compile errors found.");
                         }
                     }
-                    catch (ZendaRoLexerException exc)
+                    catch (XJEaseLexerException exc)
                     {
                         SyntaxError(exc);
                         // Continue parsing next token
@@ -474,15 +474,15 @@ namespace MELMELIA.ZendaRo.Compilation
 
                 foreach (var compatVersion in m_lexer.CompatVersions)
                 {
-                    m_fileState.Preamble.AddZendaRoCompatVersion(compatVersion);
+                    m_fileState.Preamble.AddXJEaseCompatVersion(compatVersion);
                 }
 
                 if (m_lexer.FileDocs.Any())
                 {
                     // The doc-tag location takes the line of the first file doc, or 0 when that
                     // has none.
-                    var fileDocs = new ZendaRoFileDocTagCollection() { Location = new FileLocation(CurrentLocation, m_lexer.FileDocs.FirstOrDefault()?.LineNumber ?? 0) };
-                    ZendaRoDoc.Parse(m_lexer.FileDocs, fileDocs, CurrentLocation);
+                    var fileDocs = new XJEaseFileDocTagCollection() { Location = new FileLocation(CurrentLocation, m_lexer.FileDocs.FirstOrDefault()?.LineNumber ?? 0) };
+                    XJEaseDoc.Parse(m_lexer.FileDocs, fileDocs, CurrentLocation);
                     fileDocs.Warnings.ForEach(w => AddWarning(w));
                 }
             }
@@ -703,7 +703,7 @@ namespace MELMELIA.ZendaRo.Compilation
 
         private void EmitWarning(WarningId code, FileLocation location, params object[] args)
         {
-            var warning = new ZendaRoWarning(code, location, args);
+            var warning = new XJEaseWarning(code, location, args);
             AddWarning(warning);
         }
 
@@ -726,7 +726,7 @@ namespace MELMELIA.ZendaRo.Compilation
         {
             if (depVer.ShouldEmit())
             {
-                EmitWarning(WarningId.ZendaRoDeprecated, loc, message);
+                EmitWarning(WarningId.XJEaseDeprecated, loc, message);
             }
         }
 
@@ -757,9 +757,9 @@ namespace MELMELIA.ZendaRo.Compilation
             return location.WrapExpression();
         }
 
-        private void AddCompatVersion(ZendaRoCompatVersion version, string description)
+        private void AddCompatVersion(XJEaseCompatVersion version, string description)
         {
-            m_fileState.Preamble.AddZendaRoCompatVersion(version.ToInfo(description, m_lexer.CurrentCompatVersionSubItems));
+            m_fileState.Preamble.AddXJEaseCompatVersion(version.ToInfo(description, m_lexer.CurrentCompatVersionSubItems));
         }
 
         private void CheckReadInHoldoff()
@@ -767,14 +767,14 @@ namespace MELMELIA.ZendaRo.Compilation
             // A read inside HOLDOFF is recorded as needing compatibility version 3.11 rather than
             // reported as an error.
             if (m_holdoffDepth > 0)
-                AddCompatVersion(ZendaRoCompatVersion.v3_11, "The code performs a read inside a 'HOLDOFF' block");
+                AddCompatVersion(XJEaseCompatVersion.v3_11, "The code performs a read inside a 'HOLDOFF' block");
         }
 
         private SetDefault ReduceDefaultAssign(CodeExpression pinRef, CodeExpression value)
         {
             // An INPUT value is a drive mode rather than a value, so it takes the dedicated input
             // form.
-            if (value.GetZendaRoType() == ExpressionType.Input)
+            if (value.GetXJEaseType() == ExpressionType.Input)
             {
                 return SetDefault.CreateSetDefaultInput(pinRef);
             }
@@ -855,7 +855,7 @@ namespace MELMELIA.ZendaRo.Compilation
 
         private bool HasInvalidPinRef(CodeExpression pinRef, int lineNo)
         {
-            if (pinRef.GetZendaRoType() != ExpressionType.String)
+            if (pinRef.GetXJEaseType() != ExpressionType.String)
             {
                 SyntaxError(MakeLocation(lineNo), $"'PinRef' argument must be a STRING.");
                 return true;

@@ -4,7 +4,7 @@ using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.IO;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Maps a stack trace to the first frame whose source file has the .xje extension, reported
@@ -35,7 +35,7 @@ namespace MELMELIA.ZendaRo.Runtime
       var frames = stackTrace.GetFrames();
       // Frames are ordered innermost first, so the deepest script frame wins; frames without file
       // info are skipped.
-      var zendaroFrame = frames.FirstOrDefault(f => IsZendaRoFrame(f));
+      var zendaroFrame = frames.FirstOrDefault(f => IsXJEaseFrame(f));
       if (zendaroFrame == null)
       {
         // No script frame at all, for instance when called without debug symbols, yields the empty
@@ -48,7 +48,7 @@ namespace MELMELIA.ZendaRo.Runtime
       return new FileLocation(relativePath, (uint)zendaroFrame.GetFileLineNumber());
     }
 
-    private static bool IsZendaRoFrame(StackFrame frame)
+    private static bool IsXJEaseFrame(StackFrame frame)
     {
       var filename = frame.GetSourceFileName();
       return filename != null && filename.HasExtension(".xje");

@@ -1,6 +1,6 @@
 using MELMELIA.Runtime.Jtag;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Immutable snapshot of the JTAG access state: first-access flag, raw state and raw depth.

@@ -4,7 +4,7 @@ using System.Linq;
 using MELMELIA.Collections;
 using MELMELIA.ConnectionTest;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Serializable summary of one connection-test error: its type and the nets involved.
@@ -26,7 +26,7 @@ namespace MELMELIA.ZendaRo.Runtime
 
     public SimpleConnTestError(CTErrorReport error)
     {
-      ErrorType = error.ErrorType;
+      ErrorType = (SimpleConnTestErrorType)error.ErrorType;
       Nets = error.Nets.Select(n => new SimpleConnTestErrorNet(n)).ToList();
     }
 

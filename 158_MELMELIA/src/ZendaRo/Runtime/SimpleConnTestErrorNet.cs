@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Runtime.Circuit;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Serializable net entry of a connection-test error, holding its display name and the names of

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   internal static class StaplInitListParser
   {
@@ -18,14 +18,14 @@ namespace MELMELIA.ZendaRo.Runtime
       // here; an action containing '=' is rejected as well.
       if (products.Length == 0 || products[0].Length == 0 || products[0].Contains('='))
       {
-        throw new ZendaRoRuntimeException($"Invalid STAPL action: '{args}'");
+        throw new XJEaseRuntimeException($"Invalid STAPL action: '{args}'");
       }
       var initList = products.Skip(1).ToList();
       // Each token needs a non-blank name and value around '='; "a=" or "=b" is rejected.
       var badInit = initList.FirstOrDefault(p => !Regex.IsMatch(p, @"^\S+=\S+"));
       if (badInit != null)
       {
-        throw new ZendaRoRuntimeException($"Invalid STAPL variable assignment: {badInit}");
+        throw new XJEaseRuntimeException($"Invalid STAPL variable assignment: {badInit}");
       }
       action = products[0];
       return initList;

@@ -8,7 +8,7 @@ using MELMELIA.Runtime.Output;
 using MELMELIA.Stapl;
 using MELMELIA.Svf;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   internal class SvfStapl
   {
@@ -147,11 +147,11 @@ namespace MELMELIA.ZendaRo.Runtime
         }
         catch (StaplException ex)
         {
-          throw new ZendaRoRuntimeException($"{filename}: {ex.Message}", ex);
+          throw new XJEaseRuntimeException($"{filename}: {ex.Message}", ex);
         }
         catch (ParseException ex)
         {
-          throw new ZendaRoRuntimeException($"{filename}: {ex.Message}", ex);
+          throw new XJEaseRuntimeException($"{filename}: {ex.Message}", ex);
         }
       }
       finally
@@ -206,7 +206,7 @@ namespace MELMELIA.ZendaRo.Runtime
       }
       catch (ParseException ex)
       {
-        throw new ZendaRoRuntimeException(ex.Message, ex);
+        throw new XJEaseRuntimeException(ex.Message, ex);
       }
     }
 

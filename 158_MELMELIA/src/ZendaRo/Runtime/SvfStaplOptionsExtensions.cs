@@ -1,4 +1,4 @@
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   internal static class SvfStaplOptionsExtensions
   {

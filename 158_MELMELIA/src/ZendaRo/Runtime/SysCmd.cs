@@ -10,7 +10,7 @@ using MELMELIA.Common;
 using MELMELIA.Runtime.Output;
 using MELMELIA.Win32;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Runs a shell command through the command interpreter, streaming its combined stdout and stderr
@@ -120,7 +120,7 @@ namespace MELMELIA.ZendaRo.Runtime
       }
       catch (Win32Exception ex)
       {
-        throw new ZendaRoRuntimeException(ex.Message);
+        throw new XJEaseRuntimeException(ex.Message);
       }
     }
 
@@ -135,7 +135,7 @@ namespace MELMELIA.ZendaRo.Runtime
       var isFirst = true;
       // The first token is the program and may only be plain-quoted; the remaining tokens go
       // through EscapeArg.
-      foreach (var arg in SplitZendaRoCommandLine(command))
+      foreach (var arg in SplitXJEaseCommandLine(command))
       {
         if (isFirst)
         {
@@ -182,7 +182,7 @@ namespace MELMELIA.ZendaRo.Runtime
     /// Splits on spaces and tabs outside quotes; a quote preceded by ^ is literal, and the quotes
     /// themselves are dropped.
     /// </summary>
-    private static IEnumerable<string> SplitZendaRoCommandLine(string command)
+    private static IEnumerable<string> SplitXJEaseCommandLine(string command)
     {
       var buf = new StringBuilder();
       char lastChar = '\0';
@@ -257,7 +257,7 @@ namespace MELMELIA.ZendaRo.Runtime
       }
       catch (ObjectDisposedException)
       {
-        // This is a normal if ZendaRo is cancelled
+        // This is a normal if XJEase is cancelled
       }
       catch (Exception e)
       {

@@ -5,9 +5,9 @@ using MELMELIA.Common;
 using MELMELIA.PinMap;
 using MELMELIA.Runtime;
 using MELMELIA.Runtime.Circuit;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Class to capture waveform data on the runtime side
@@ -131,7 +131,7 @@ namespace MELMELIA.ZendaRo.Runtime
           continue;
         }
 
-        if ((comp.Type & ComponentType.ExternalHardware) != 0)
+        if ((comp.Type & NCCompType.External) != 0)
         {
           foreach (IActivePin pin in comp.Pins)
           {

@@ -4,9 +4,9 @@ using ProtoBuf;
 using MELMELIA.Common;
 using MELMELIA.Runtime;
 using MELMELIA.Runtime.Circuit;
-using MELMELIA.ZendaRo.Target.Serialization;
+using MELMELIA.XJEase.Target.Serialization;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Represents a waveform config "blob".

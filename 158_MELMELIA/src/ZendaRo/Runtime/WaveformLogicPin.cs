@@ -4,7 +4,7 @@ using System.Text;
 using MELMELIA.Runtime;
 using MELMELIA.Runtime.Circuit;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
   /// <summary>
   /// Stores a pin and the associated logic blocks for later processing

@@ -1,42 +1,42 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace MELMELIA.ZendaRo.Runtime
+namespace MELMELIA.XJEase.Runtime
 {
     /// <summary>
-    /// An exception thrown from ZendaRo jtag functions
+    /// An exception thrown from XJEase jtag functions
     /// </summary>
     [Serializable]
-    public class ZendaRoFunctionCallException : ZendaRoException
+    public class XJEaseFunctionCallException : XJEaseException
     {
         /// <summary>
-        /// Constructs a new ZendaRoFunctionCallException
+        /// Constructs a new XJEaseFunctionCallException
         /// </summary>
-        public ZendaRoFunctionCallException()
+        public XJEaseFunctionCallException()
         {
         }
 
         /// <summary>
-        /// Constructs a new ZendaRoFunctionCallException with a message
+        /// Constructs a new XJEaseFunctionCallException with a message
         /// </summary>
-        public ZendaRoFunctionCallException(string message)
+        public XJEaseFunctionCallException(string message)
             : base(message)
         {
         }
 
         /// <summary>
-        /// Constructs a new ZendaRoFunctionCallException with a message and
+        /// Constructs a new XJEaseFunctionCallException with a message and
         /// inner exception
         /// </summary>
-        public ZendaRoFunctionCallException(string message, Exception inner)
+        public XJEaseFunctionCallException(string message, Exception inner)
             : base(message, inner)
         {
         }
 
         /// <summary>
-        /// Used to deserialize the ZendaRoFunctionCallException
+        /// Used to deserialize the XJEaseFunctionCallException
         /// </summary>
-        protected ZendaRoFunctionCallException(SerializationInfo info,
+        protected XJEaseFunctionCallException(SerializationInfo info,
             StreamingContext context) : base(info, context)
         {
             

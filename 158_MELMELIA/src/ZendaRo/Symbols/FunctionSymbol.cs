@@ -8,11 +8,11 @@ using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.IO;
-using MELMELIA.ZendaRo.Compilation;
-using MELMELIA.ZendaRo.Compilation.Parser;
-using MELMELIA.ZendaRo.Compilation.Parser.DocTags;
+using MELMELIA.XJEase.Compilation;
+using MELMELIA.XJEase.Compilation.Parser;
+using MELMELIA.XJEase.Compilation.Parser.DocTags;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
    public partial class FunctionSymbol : Symbol
    {
@@ -33,7 +33,7 @@ namespace MELMELIA.ZendaRo.Symbols
             IsDeclaration = true;
 
          // Every function starts in the default test list. A test function doc tag may later clear
-         // this through ApplyZendaRoDocSettings.
+         // this through ApplyXJEaseDocSettings.
          IsDefault = true;
       }
 
@@ -191,12 +191,12 @@ namespace MELMELIA.ZendaRo.Symbols
          return sb.ToString();
       }
 
-      internal IEnumerable<Warning> ApplyZendaRoDocSettings(ZendaRoFunctionDocTagCollection functionDocTags)
+      internal IEnumerable<Warning> ApplyXJEaseDocSettings(XJEaseFunctionDocTagCollection functionDocTags)
       {
          var warnings = new List<Warning>();
 
          // When there are no doc tags, nothing is changed and the warning list comes back empty.
-         if (functionDocTags == ZendaRoFunctionDocTagCollection.Null)
+         if (functionDocTags == XJEaseFunctionDocTagCollection.Null)
             return warnings;
 
          TestFunctionTag testFunction = functionDocTags.GetTag<TestFunctionTag>();

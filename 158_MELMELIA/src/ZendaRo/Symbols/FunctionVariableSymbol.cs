@@ -1,7 +1,7 @@
 using System.CodeDom;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
    internal partial class FunctionVariableSymbol : VariableSymbol
    {

@@ -2,7 +2,7 @@ using System;
 using System.CodeDom;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
    internal partial class GlobalVariableSymbol : VariableSymbol
    {

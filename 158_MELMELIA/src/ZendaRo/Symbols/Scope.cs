@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	/// <summary>
 	/// One node in a tree of nested scopes. Functions, variables and busses are routed up through

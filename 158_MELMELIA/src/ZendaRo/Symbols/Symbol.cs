@@ -1,7 +1,7 @@
 using MELMELIA.Collections;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	/// <summary>
 	/// m_props packs Visibility into its low 4 bits and uses the higher bits for flags.
@@ -43,7 +43,7 @@ namespace MELMELIA.ZendaRo.Symbols
 		protected Symbol(string name, in FileLocation location)
 		{
 			Name = name;
-			CodeName = ZendaRo.Compilation.CodeGenerator.MakeCodeName(name);
+			CodeName = XJEase.Compilation.CodeGenerator.MakeCodeName(name);
 			Location = location;
 		}
 	}

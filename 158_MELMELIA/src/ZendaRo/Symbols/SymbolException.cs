@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	[Serializable]
 	public class SymbolException : Exception

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	/// <summary>
 	/// Equality and hashing are ordinal and case-sensitive, but Compare ignores case under the

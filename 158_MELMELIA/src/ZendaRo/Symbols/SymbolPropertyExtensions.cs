@@ -1,4 +1,4 @@
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	static class SymbolPropertyExtensions
 	{

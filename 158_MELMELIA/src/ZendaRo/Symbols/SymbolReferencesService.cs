@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Collections;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
 	/// <summary>
 	/// The reference indexes are built once, on first query, and never refreshed, so later symbol
@@ -93,7 +93,7 @@ namespace MELMELIA.ZendaRo.Symbols
 			// a Target.
 			var callSites = m_symbols.Scopes
 				.SelectMany(sc => sc.FunctionCalls.Select(fc => (fc, new ReferenceLocation { Location = fc.Location, ScopeType = sc.Type })))
-				.Where(c => c.fc.ResolvedState != ResolutionState.NoMatch);
+				.Where(c => c.fc.ResolvedState != FunctionCallSite.State.Unresolved);
 			var index = new MultiValueDictionary<FunctionSymbol, ReferenceLocation>();
 			foreach (var (fc, r) in callSites)
 			{

@@ -3,7 +3,7 @@ using System.CodeDom;
 using MELMELIA.Common;
 using MELMELIA.Common.XJInteger;
 
-namespace MELMELIA.ZendaRo.Symbols {
+namespace MELMELIA.XJEase.Symbols {
 	/// <summary>
 	/// Holds the type, width and flags of a script variable; subclasses decide how a switch to
 	/// mutable updates their generated declaration.

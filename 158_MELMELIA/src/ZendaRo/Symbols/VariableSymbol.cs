@@ -2,7 +2,7 @@ using System;
 using System.CodeDom;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Symbols
+namespace MELMELIA.XJEase.Symbols
 {
    public abstract partial class VariableSymbol : Symbol
    {

@@ -9,7 +9,7 @@ using Melnotro.Infrastructure.Wpf.Extensions;
 using Melnotro.Infrastructure.Wpf.ViewModels;
 using Melnotro.LayerStackManager.Abstractions;
 using Melnotro.LayerStackManager.Messages;
-using Melnotro.LayerStackManager.UI.Infrastructure;
+// using Melnotro.LayerStackManager.UI.Infrastructure; (no such namespace; declaring it would hide Melnotro.Infrastructure elsewhere)
 using Melnotro.LayerStackManager.UI.Properties;
 using Melnotro.LayerStackManager.UI.ViewModels.Support.Factories;
 using Melnotro.LayerStackManager.UI.ViewModels.Support.Parameters;
@@ -177,7 +177,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels.Board.SectionModels
 
             // A branch with no section list is handled as empty; the lists are cleared before
             // rebuilding so old sections and stack ids do not stay.
-            var branchSections = Document.Stackup.Branches.GetByKey(SourceBranch.Id).BranchSections ?? new List<IBranchSection>();
+            var branchSections = (IReadOnlyList<IBranchSection>)Document.Stackup.Branches.GetByKey(SourceBranch.Id).BranchSections ?? new List<IBranchSection>();
 
             BranchSections.Clear();
             UsedLayerStacks.Clear();

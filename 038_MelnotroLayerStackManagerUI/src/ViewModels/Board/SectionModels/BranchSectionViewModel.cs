@@ -347,7 +347,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels.Board.SectionModels
 
             // GetByKey is not null-checked here; IsValidSourceObject has already confirmed that
             // this section exists in the branch.
-            var branchSectionStacks = branch.BranchSections.GetByKey(this.SourceBranchSection.BranchSectionId.Id).Stacks ?? new List<IBranchSectionStack>();
+            var branchSectionStacks = (IReadOnlyList<IBranchSectionStack>)branch.BranchSections.GetByKey(this.SourceBranchSection.BranchSectionId.Id).Stacks ?? new List<IBranchSectionStack>();
 
             var surfaceFinishes = new List<string>();
             var layersCounts = new List<string>();
@@ -474,7 +474,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels.Board.SectionModels
                     .OrderBy(x => x.Item1)
                     .GroupBy(x => x.Item1, x => x);
 
-                viaStructureLabel.Append(EnumHelper<ViaSpanType>.GetDisplayValue(v.Key) + " ");
+                viaStructureLabel.Append(Melnotro.Controls.Wpf.EnumHelper<ViaSpanType>.GetDisplayValue(v.Key) + " ");
                 foreach (var gr in viaGroup)
                 {
                     // Spans of one type that share a start layer are written as "start:stop,stop".

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration.Providers.Models
 {
+    // The host's layer stack interfaces (this namespace's own ILayerStack* types would otherwise be taken).
+    using ILayerInfo = Rt_LayerStackManager.Interfaces.ILayerInfo;
+
     /// <summary>
     /// <see cref="PcbLayerInfo"/> realises the <see cref="Rt_LayerStackManager.Interfaces.ILayerInfo"/> interface in order to support layer-like entities from pcb document.
     /// </summary>

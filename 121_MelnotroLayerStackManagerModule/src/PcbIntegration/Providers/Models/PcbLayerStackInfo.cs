@@ -9,6 +9,10 @@ using Rt_LayerStackManager.Interfaces;
 
 namespace Melnotro.LayerStackManager.Module.PcbIntegration.Providers.Models
 {
+    // The host's layer stack interfaces (this namespace's own ILayerStack* types would otherwise be taken).
+    using ILayerInfo = Rt_LayerStackManager.Interfaces.ILayerInfo;
+    using ILayerStackInfo = Rt_LayerStackManager.Interfaces.ILayerStackInfo;
+
     /// <summary>
     /// <see cref="PcbLayerStackInfo"/> realises the <see cref="Rt_LayerStackManager.Interfaces.ILayerStackInfo"/> interface in order to implement layer stack-like entities for pcb documents.
     /// </summary>

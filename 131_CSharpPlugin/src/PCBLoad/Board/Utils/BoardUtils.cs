@@ -557,7 +557,7 @@ namespace CSharpPlugin.PCBLoad.Board.Utils
             }
         }
 
-        public static List<List<BoardPoint>> GetBoardCutouts(List<IPCB_Primitive> regions, BoardPoint boardOffset)
+        public static List<List<BoardPoint>> GetBoardCutouts(this List<IPCB_Primitive> regions, BoardPoint boardOffset)
         {
             var cutouts = new List<List<BoardPoint>>();
             foreach (var primitive in regions)
@@ -747,7 +747,7 @@ namespace CSharpPlugin.PCBLoad.Board.Utils
                 }
         }
 
-        public static BoardPoint BoardCoordinateTranslation(IPCB_Board board)
+        public static BoardPoint BoardCoordinateTranslation(this IPCB_Board board)
         {
 
             var offset = new BoardPoint(board.GetState_XOrigin(), board.GetState_YOrigin(), 0);
@@ -762,7 +762,7 @@ namespace CSharpPlugin.PCBLoad.Board.Utils
 
 
 
-        public static Dictionary<int, BoardLayer> CollectLayers(IPCB_Board board)
+        public static Dictionary<int, BoardLayer> CollectLayers(this IPCB_Board board)
         {
             var result = new Dictionary<int, BoardLayer>();
             // Walks the master stack from top to bottom. LayerStackIndex records that order,
@@ -957,7 +957,7 @@ namespace CSharpPlugin.PCBLoad.Board.Utils
         /// Every cutout is added as an extra contour to every region, whether or not the cutout
         /// overlaps it. The points are copied by reference.
         /// </summary>
-        public static void AddBoardCutouts(PartDesignData boardData, List<List<BoardPoint>> boardCutouts)
+        public static void AddBoardCutouts(this PartDesignData boardData, List<List<BoardPoint>> boardCutouts)
         {
             foreach (var boardRegion in boardData.BoardRegions)
             {
@@ -1509,7 +1509,7 @@ namespace CSharpPlugin.PCBLoad.Board.Utils
             return point;
         }
 
-        public static void CollectMasks(PartDesignData boardDesign,
+        public static void CollectMasks(this PartDesignData boardDesign,
             List<List<BoardPoint>> boardCutouts)
         {
             var regionsAndLayers =

@@ -6,7 +6,7 @@ using LibTessDotNet.Double;
 using ClipperLib;
 
 using CSharpPlugin.PCBLoad.Board.Items;
-using CSharpPlugin.PCBLoad.Board.Items.BoardRegion;
+using static CSharpPlugin.PCBLoad.Board.Items.BoardRegion;
 
 namespace CSharpPlugin.PCBLoad.Board.Utils
 {

@@ -1603,7 +1603,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation
             // throws.
             if (doExternalSafe)
             {
-                m_target.Jtag.ExternalSafe();
+                m_target.Jtag.ExternalSafe(FileLocation.Empty);
             }
         }
 

@@ -1,6 +1,6 @@
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Base for parsed access statements. Type is set once, at construction.

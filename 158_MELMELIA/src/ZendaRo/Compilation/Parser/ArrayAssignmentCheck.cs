@@ -1,9 +1,9 @@
 using System;
 using System.CodeDom;
 using MELMELIA.Common;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Checks a source expression against a variable of m_arrayDepth dimensions after m_targetDepth
@@ -45,7 +45,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                 UInt32 sourceDepth = m_arrayDepth - m_targetDepth;
                 try
                 {
-                    if (m_source.GetZendaRoType() == ExpressionType.Array)
+                    if (m_source.GetXJEaseType() == ExpressionType.Array)
                     {
                         var source = new ArrayExpression(m_arrayType, sourceDepth, m_source.GetArrayInitialisation());
                         RunAdditionalChecks(source);
@@ -82,9 +82,9 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
 
             // An element assignment compares against the element type, while a sub-array
             // assignment needs an Array expression.
-            if (checkType != m_source.GetZendaRoType())
+            if (checkType != m_source.GetXJEaseType())
             {
-                ErrorMessage = $"Cannot assign {m_source.GetZendaRoType().GetOutputFormat()} type expression to {checkType.GetOutputFormat()} type variable.";
+                ErrorMessage = $"Cannot assign {m_source.GetXJEaseType().GetOutputFormat()} type expression to {checkType.GetOutputFormat()} type variable.";
             }
         }
 

@@ -3,9 +3,9 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Common;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Used to check and parse array initialisation.
@@ -131,12 +131,12 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         /// <returns>An instance of the c# code for de/referencing the array.</returns>
         public CodeExpression WrapInitialiser()
         {
-            // A declaration without a list becomes new ZendaRoArray<...>() of this depth, still
+            // A declaration without a list becomes new XJEaseArray<...>() of this depth, still
             // tagged with its array depth and type.
             if (Initialisation == null)
             {
                 // This is a direct create instance expression and not an array intialistaion value (that allows mixing of types), wrap accordingly.
-                var createObjExpr = new CodeObjectCreateExpression(this.GetCodeTypeReference(Depth)).OfZendaRoType(ExpressionType.Array);
+                var createObjExpr = new CodeObjectCreateExpression(this.GetCodeTypeReference(Depth)).OfXJEaseType(ExpressionType.Array);
                 return ToCodeExpression(createObjExpr, Depth, Type, Initialisation);
             }
 
@@ -161,14 +161,14 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             // Depth 0 produces a null literal tagged as Array.
             if (depth == 0)
             {
-                return new CodePrimitiveExpression(null).OfZendaRoType(ExpressionType.Array);
+                return new CodePrimitiveExpression(null).OfXJEaseType(ExpressionType.Array);
             }
 
             var initialisation = new List<CodeExpression>();
 
             foreach (var item in Initialisation)
             {
-                if (item.GetZendaRoType() != ExpressionType.Array)
+                if (item.GetXJEaseType() != ExpressionType.Array)
                 {
                     // Not an array expression, fine as is
                     initialisation.Add(item);
@@ -178,7 +178,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                     // Weakly typed array found in list, apply create expression from array type of array of type array
                     var varSymbol = item.GetVariableSymbol();
                     // An array item with no list refers to an existing array. It becomes the
-                    // constructor argument of a new ZendaRoArray, typed from the variable's symbol
+                    // constructor argument of a new XJEaseArray, typed from the variable's symbol
                     // when one is attached and otherwise from the item's own array metadata.
                     if (varSymbol != null)
                     {
@@ -202,20 +202,20 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                 }
             }
 
-            // Emits ZendaRoArray<...>.CreateArrayWithParams(items...), a static call on the array
+            // Emits XJEaseArray<...>.CreateArrayWithParams(items...), a static call on the array
             // type of the requested depth.
             var expr = new CodeMethodInvokeExpression(
                 new CodeTypeReferenceExpression(this.GetCodeTypeReference(depth)),
                 "CreateArrayWithParams",
                 initialisation.ToArray()
-            ).OfZendaRoType(ExpressionType.Array);
+            ).OfXJEaseType(ExpressionType.Array);
 
             return ToCodeExpression(expr, depth, Type, Initialisation);
         }
 
         /// <summary>
         /// Used to wrap an array declaration. Strips off the array initialisation list (if present) and
-        /// returns an uninitialised, weakly typed ZendaRoArray.
+        /// returns an uninitialised, weakly typed XJEaseArray.
         /// </summary>
         /// <returns>An instance of the c# code for declaring the array type without an initialisation list.</returns>
         public CodeTypeReference WrapDeclaration()
@@ -225,7 +225,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
 
         /// <summary>
         /// Used to wrap an array declaration. Strips off the array initialisation list (if present) and
-        /// returns an uninitialised, weakly typed ZendaRoArray.
+        /// returns an uninitialised, weakly typed XJEaseArray.
         /// </summary>
         /// <param name="depth">The number of dimensions to wrap in to.</param>
         /// <returns>An instance of the c# code for declaring the array type without an initialisation list.</returns>
@@ -262,7 +262,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             // Changes expr in place: it is tagged as Array and given depth, element type and list,
             // which this class reads back through GetArrayDepth, GetArrayType and
             // GetArrayInitialisation.
-            expr.OfZendaRoType(ExpressionType.Array);
+            expr.OfXJEaseType(ExpressionType.Array);
             expr.WithArrayDepth(depth);
             expr.WithArrayType(type);
             return expr.WithArrayInitialiser(initialiser);
@@ -295,7 +295,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                     return true;
                 }
 
-                if (item.GetZendaRoType() == ExpressionType.Array && item.GetArrayInitialisation() == null)
+                if (item.GetXJEaseType() == ExpressionType.Array && item.GetArrayInitialisation() == null)
                 {
                     return true;
                 }
@@ -322,7 +322,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             foreach (var item in list)
             {
                 // Items in a depth 1 list are scalars, so recursion stops above that level.
-                if (item.GetZendaRoType() == ExpressionType.Array && depth > 1)
+                if (item.GetXJEaseType() == ExpressionType.Array && depth > 1)
                 {
                     this.UpdateNullArrays(item.GetArrayInitialisation(), depth - 1);
                 }
@@ -330,7 +330,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                 // Loose items (Invalid type) take the declared element type and this level's
                 // depth, and typed items are left alone. This changes metadata on expressions
                 // shared with the caller's list.
-                if (item.GetZendaRoType() == ExpressionType.Array && item.GetArrayType() == ExpressionType.Invalid)
+                if (item.GetXJEaseType() == ExpressionType.Array && item.GetArrayType() == ExpressionType.Invalid)
                 {
                     item.WithArrayDepth(depth);
                     item.WithArrayType(this.Type);
@@ -340,7 +340,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
 
         /// <summary>
         /// Builds nested generic references. Depth 2 gives
-        /// ZendaRoArray&lt;ZendaRoArray&lt;T&gt;&gt;, where T is the name from Type.ToCodeType(),
+        /// XJEaseArray&lt;XJEaseArray&lt;T&gt;&gt;, where T is the name from Type.ToCodeType(),
         /// and depth 0 gives T itself.
         /// </summary>
         CodeTypeReference GetCodeTypeReference(UInt32 depth)
@@ -350,7 +350,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                 return new CodeTypeReference(this.Type.ToCodeType().Name);
             }
 
-            return new CodeTypeReference("ZendaRoArray", this.GetCodeTypeReference(depth - 1));
+            return new CodeTypeReference("XJEaseArray", this.GetCodeTypeReference(depth - 1));
         }
 
         static (string, UInt32, ExpressionType) CreateError(string error)
@@ -372,7 +372,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
 
             foreach (var item in items)
             {
-                if (item.GetZendaRoType() == ExpressionType.Array)
+                if (item.GetXJEaseType() == ExpressionType.Array)
                 {
                     if (typeHit)
                     {
@@ -444,7 +444,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                     if (typeHit)
                     {
                         // Subsequent value, check type equality
-                        if (type != item.GetZendaRoType())
+                        if (type != item.GetXJEaseType())
                         {
                             return CreateError("Array initialisation types mismatch.");
                         }
@@ -452,7 +452,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                     }
 
                     // First value
-                    type = item.GetZendaRoType();
+                    type = item.GetXJEaseType();
                     depth = 1;
                     typeHit = true;
                 }

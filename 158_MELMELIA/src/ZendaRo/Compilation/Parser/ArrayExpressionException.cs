@@ -1,6 +1,6 @@
 using System;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Carries the user-facing mismatch message, which ArrayAssignmentCheck turns into its

@@ -1,10 +1,10 @@
 using System.CodeDom;
 using System.Collections.Generic;
 using MELMELIA.Common;
-using MELMELIA.ZendaRo.Target;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Target;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Start is always Integer-typed. End is null for a single bit and otherwise Integer-typed.
@@ -41,8 +41,8 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         {
             Guard.AgainstNull(start, nameof(start));
             // Both bounds are checked here, so the rest of the struct can treat them as Integer.
-            if (start.GetZendaRoType() != ExpressionType.Integer ||
-                (end != null && end.GetZendaRoType() != ExpressionType.Integer))
+            if (start.GetXJEaseType() != ExpressionType.Integer ||
+                (end != null && end.GetXJEaseType() != ExpressionType.Integer))
             {
                 throw new InternalCompilerException("Range must be an integer");
             }

@@ -1,7 +1,7 @@
 using System.CodeDom;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// What Dest and Source hold depends on Type. Reads put the variable in Dest and the bus in

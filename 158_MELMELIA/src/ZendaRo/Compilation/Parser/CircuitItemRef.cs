@@ -1,7 +1,7 @@
 using System.CodeDom;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// Pairs a generated expression with the file location of the script text it came from.

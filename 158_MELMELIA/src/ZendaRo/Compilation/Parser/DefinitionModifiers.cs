@@ -1,7 +1,7 @@
 using MELMELIA.Errors;
-using MELMELIA.ZendaRo.Symbols;
+using MELMELIA.XJEase.Symbols;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     internal struct DefinitionModifiers
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.CodeDom;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     // Allows delaying of adding CodeStatement object to a CodeConditionStatement object due to its
     // additive nature that is used to build if-else-if-else conditional statements. This is needed

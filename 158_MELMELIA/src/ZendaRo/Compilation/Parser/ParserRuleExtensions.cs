@@ -6,10 +6,10 @@ using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.ProjectClasses.Config;
-using MELMELIA.ZendaRo.Symbols;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Symbols;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser
+namespace MELMELIA.XJEase.Compilation.Parser
 {
     /// <summary>
     /// One ELSIF branch held until the chain is built; LineNo keeps the source line for
@@ -325,8 +325,8 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         public bool CheckType(ExpressionType type)
         {
             // Both bounds must have the switch type; a missing Upper is not checked.
-            return ((Lower.GetZendaRoType() == type)
-                    && (Upper == null || Upper.GetZendaRoType() == type));
+            return ((Lower.GetXJEaseType() == type)
+                    && (Upper == null || Upper.GetXJEaseType() == type));
         }
 
         public CodeExpression CreateExpression(CodeExpression switchExpr)
@@ -348,7 +348,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
 
             // The result is tagged Integer so that the OR chain and the condition treat it as an
             // integer.
-            return expr.OfZendaRoType(ExpressionType.Integer);
+            return expr.OfXJEaseType(ExpressionType.Integer);
         }
     }
 
@@ -388,7 +388,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         /// </summary>
         private static void CheckInitialisersAreConstant(CodeExpression source)
         {
-            var srcType = source.GetZendaRoType();
+            var srcType = source.GetXJEaseType();
             if (srcType == ExpressionType.Array)
             {
                 source.GetArrayInitialisation()?.ForEach(CheckInitialisersAreConstant);
@@ -415,10 +415,10 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         public CodeExpression Rhs;
         public bool IgnoreLhsWidth;
 
-        public ZendaRoStatement CreateStatement(ICodeGenerator codeGen)
+        public XJEaseStatement CreateStatement(ICodeGenerator codeGen)
         {
             VariableSymbol lhsSymbol = Lhs.GetVariableSymbol();
-            if (Lhs.GetZendaRoType() == ExpressionType.Array)   // Array Assignment
+            if (Lhs.GetXJEaseType() == ExpressionType.Array)   // Array Assignment
             {
                 if (lhsSymbol == null)
                 {
@@ -465,7 +465,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             if (bitRange.Start == null)
             {
                 CodeExpression rhs = Rhs;
-                var lhsType = Lhs.GetZendaRoType();
+                var lhsType = Lhs.GetXJEaseType();
 
                 // Integers are widened to the declared width of the target unless the caller opts
                 // out, in which case a plain cast is used.
@@ -487,14 +487,14 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
                 lhsSymbol.IsMutable = true;
             }
 
-            switch (Lhs.GetZendaRoType())
+            switch (Lhs.GetXJEaseType())
             {
                 case ExpressionType.Integer:
                     return new CodeMethodInvokeExpression(Lhs, "SetBits", bitRange.CreateExpression(), Rhs).ToStatement();
                 case ExpressionType.String:
                     return new CodeMethodInvokeExpression(Lhs, "SetChars", bitRange.CreateExpression(), Rhs).ToStatement();
                 default:
-                    throw new InternalCompilerException("Invalid type in bit assignment: " + Lhs.GetZendaRoType().ToString());
+                    throw new InternalCompilerException("Invalid type in bit assignment: " + Lhs.GetXJEaseType().ToString());
             }
         }
 
@@ -502,9 +502,9 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
         /// Reads the element into a temporary, sets its bits, then writes it back. The element
         /// cannot be modified in place through the indexer.
         /// </summary>
-        private ZendaRoStatement CreateArrayWithBitRange(VariableSymbol lhsSymbol, ICodeGenerator codeGen)
+        private XJEaseStatement CreateArrayWithBitRange(VariableSymbol lhsSymbol, ICodeGenerator codeGen)
         {
-            var lhsType = Lhs.GetZendaRoType();
+            var lhsType = Lhs.GetXJEaseType();
             if (lhsSymbol == null)
             {
                 return Lhs;
@@ -519,7 +519,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             }
 
             string name = codeGen.GetTemporaryVariableName("arrayValue");
-            CodeVariableReferenceExpression exprRef = new CodeVariableReferenceExpression(name).OfZendaRoType(Lhs.GetArrayType());
+            CodeVariableReferenceExpression exprRef = new CodeVariableReferenceExpression(name).OfXJEaseType(Lhs.GetArrayType());
 
             var tmpVarStmt = new CodeVariableDeclarationStatement(Lhs.GetArrayType().ToMutableCodeType().Name, name, array);
             var bitAssignStmt = new VariableAssign { Lhs = exprRef, LhsBitRange = new List<BitRangeExpression>() { LhsBitRange[LhsBitRange.Count - 1] }, Rhs = Rhs };
@@ -535,10 +535,10 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             var arrayAssignStmt = new CodeAssignStatement(result, exprRef);
 
             // Passing null leaves no symbol to mark mutable on the temporary.
-            return new ZendaRoStatement(tmpVarStmt, bitAssignStmt.CreateRhsScalarExpression(null), arrayAssignStmt);
+            return new XJEaseStatement(tmpVarStmt, bitAssignStmt.CreateRhsScalarExpression(null), arrayAssignStmt);
         }
 
-        private ZendaRoStatement DeepCopyArray()
+        private XJEaseStatement DeepCopyArray()
         {
             VariableSymbol lhsSymbol = Lhs.GetVariableSymbol();
             // Each selector removes one level, so the depth left is the number of dimensions still
@@ -609,32 +609,32 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
     }
 
     /// <summary>
-    /// Holds one statement or several. default(ZendaRoStatement) has both fields null.
+    /// Holds one statement or several. default(XJEaseStatement) has both fields null.
     /// </summary>
-    internal struct ZendaRoStatement : IEnumerable<CodeStatement>
+    internal struct XJEaseStatement : IEnumerable<CodeStatement>
     {
         public readonly CodeStatement Single;
         public readonly CodeStatement[] Multiple;
 
-        public ZendaRoStatement(CodeStatement stmt)
+        public XJEaseStatement(CodeStatement stmt)
         {
             Single = stmt;
             Multiple = null;
         }
 
-        public ZendaRoStatement(CodeExpression expr)
+        public XJEaseStatement(CodeExpression expr)
         {
             Single = expr.ToStatement();
             Multiple = null;
         }
 
-        public ZendaRoStatement(params CodeStatement[] stmts)
+        public XJEaseStatement(params CodeStatement[] stmts)
         {
             Single = null;
             Multiple = stmts;
         }
 
-        public ZendaRoStatement(params CodeExpression[] exprs)
+        public XJEaseStatement(params CodeExpression[] exprs)
         {
             Single = null;
             Multiple = new CodeStatement[exprs.Length];
@@ -645,12 +645,12 @@ namespace MELMELIA.ZendaRo.Compilation.Parser
             }
         }
 
-        public static implicit operator ZendaRoStatement(CodeStatement stmt) { return new ZendaRoStatement(stmt); }
-        public static implicit operator ZendaRoStatement(CodeStatement[] stmts) { return new ZendaRoStatement(stmts); }
-        public static implicit operator ZendaRoStatement(CodeExpression expr) { return new ZendaRoStatement(expr); }
-        public static implicit operator ZendaRoStatement(CodeExpression[] exprs) { return new ZendaRoStatement(exprs); }
-        public static implicit operator ZendaRoStatement(List<CodeStatement> exprs) { return new ZendaRoStatement(exprs.ToArray()); }
-        public static ZendaRoStatement Empty { get { return default(ZendaRoStatement); } }
+        public static implicit operator XJEaseStatement(CodeStatement stmt) { return new XJEaseStatement(stmt); }
+        public static implicit operator XJEaseStatement(CodeStatement[] stmts) { return new XJEaseStatement(stmts); }
+        public static implicit operator XJEaseStatement(CodeExpression expr) { return new XJEaseStatement(expr); }
+        public static implicit operator XJEaseStatement(CodeExpression[] exprs) { return new XJEaseStatement(exprs); }
+        public static implicit operator XJEaseStatement(List<CodeStatement> exprs) { return new XJEaseStatement(exprs.ToArray()); }
+        public static XJEaseStatement Empty { get { return default(XJEaseStatement); } }
 
         public IEnumerator<CodeStatement> GetEnumerator()
         {

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 using MELMELIA.Win32;
 
-namespace MELMELIA.ZendaRo.Runtime.Isolation {
+namespace MELMELIA.XJEase.Runtime.Isolation {
 	internal static class Handles {
 		/// <summary>
 		/// Copies a handle from this process into the target process with the same access rights,

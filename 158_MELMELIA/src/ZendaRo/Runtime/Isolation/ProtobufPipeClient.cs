@@ -5,7 +5,7 @@ using Microsoft.Win32.SafeHandles;
 
 using MELMELIA.Common.Serialization;
 
-namespace MELMELIA.ZendaRo.Runtime.Isolation {
+namespace MELMELIA.XJEase.Runtime.Isolation {
 	/// <summary>
 	/// An object that can send protobuf messages over an anonymous pipe.
 	/// 

@@ -7,7 +7,7 @@ using System.Threading;
 using MELMELIA.Common.Serialization;
 using MELMELIA.Win32;
 
-namespace MELMELIA.ZendaRo.Runtime.Isolation {
+namespace MELMELIA.XJEase.Runtime.Isolation {
 	/// <summary>
 	/// An object that can receive protobuf messages over an anonymous pipe.
 	///

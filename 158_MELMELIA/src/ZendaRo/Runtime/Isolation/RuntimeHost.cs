@@ -24,11 +24,11 @@ using MELMELIA.Runtime;
 using MELMELIA.Runtime.Circuit;
 using MELMELIA.Runtime.Output;
 using MELMELIA.Serialization;
-using MELMELIA.ZendaRo.Compilation;
-using MELMELIA.ZendaRo.Compilation.ExternalApi;
-using MELMELIA.ZendaRo.Target;
+using MELMELIA.XJEase.Compilation;
+using MELMELIA.XJEase.Compilation.ExternalApi;
+using MELMELIA.XJEase.Target;
 
-namespace MELMELIA.ZendaRo.Runtime.Isolation
+namespace MELMELIA.XJEase.Runtime.Isolation
 {
     /// <summary>
     /// Sends runner output down the pipe as IoItems. HTML formatters are held in the formatter
@@ -147,9 +147,9 @@ namespace MELMELIA.ZendaRo.Runtime.Isolation
 
         static RuntimeStartup()
         {
-            // The runtime and ZendaRo serializer modules must be registered before any instance is
+            // The runtime and XJEase serializer modules must be registered before any instance is
             // serialised or deserialised, so this is done in the static constructor.
-            RuntimeSerializer.RegisterModules(new RuntimeSerializerModule(), new ZendaRoSerializerModule());
+            RuntimeSerializer.RegisterModules(new RuntimeSerializerModule(), new XJEaseSerializerModule());
         }
 
         private RuntimeStartup(RTCircuit circuit, RuntimeChainDescription chain, uint serialNumber, string baseDir = null, string packFile = null,
@@ -228,7 +228,7 @@ namespace MELMELIA.ZendaRo.Runtime.Isolation
             // The project's IDCODE check and a clone of its connection test settings replace the
             // engine's. Cloning keeps the project's own object unchanged by the copy-back below.
             var config = engineConfig.Update(
-                idcodeCheck: project.Chain.IdcodeCheck,
+                idCodeCheckEnabled: project.Chain.IdcodeCheck,
                 connTestConfig: project.ConnectionTest.ConnTest?.Clone());
             // Ensure special options in the engine configuration are not overridden by the project
             if (config.ConnTestConfig != null && engineConfig.ConnTestConfig != null)
@@ -738,17 +738,17 @@ namespace MELMELIA.ZendaRo.Runtime.Isolation
             var candidates = target.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Where(m => m.Name == CodeName);
             if (!candidates.Any())
             {
-                throw new ZendaRoException("Cannot find function \"" + DisplayName + "\".");
+                throw new XJEaseException("Cannot find function \"" + DisplayName + "\".");
             }
             int totalArgCount = inputs.Length + outputs.Length;
             var method = candidates.FirstOrDefault(m => m.ReturnType == typeof(void) && m.GetParameters().Length == totalArgCount);
             if (method == null)
             {
-                throw new ZendaRoException("Incorrect number of arguments to function \"" + DisplayName + "\".");
+                throw new XJEaseException("Incorrect number of arguments to function \"" + DisplayName + "\".");
             }
             if (!MatchParameters(method, inputs, outputs))
             {
-                throw new ZendaRoException("Cannot match all the arguments to function \"" + DisplayName + "\".");
+                throw new XJEaseException("Cannot match all the arguments to function \"" + DisplayName + "\".");
             }
             // Found a match
             return method;

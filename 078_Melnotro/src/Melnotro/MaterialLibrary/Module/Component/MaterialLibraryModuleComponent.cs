@@ -1,4 +1,5 @@
 using Melnotro.Infrastructure.Components;
+using Melnotro.Infrastructure.Composition;
 using Melnotro.Infrastructure.IO.Modularity;
 using Melnotro.Infrastructure.Security;
 using Melnotro.Infrastructure.Wpf.Components;

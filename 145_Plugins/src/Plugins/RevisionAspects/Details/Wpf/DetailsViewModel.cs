@@ -61,7 +61,7 @@ namespace Plugins.RevisionAspects.Details.Wpf
             return title;
         }
 
-        public override sealed void SetState(DXP.IEDMS_Vault argVault, DXP.IULB_Item argItem, DXP.IULB_ItemRevision argRevision)
+        public override sealed void SetState(IEDMS_Vault argVault, IULB_Item argItem, IULB_ItemRevision argRevision)
         {
             base.SetState(argVault, argItem, argRevision);
             // The file load is asynchronous. The summary update below runs before the files

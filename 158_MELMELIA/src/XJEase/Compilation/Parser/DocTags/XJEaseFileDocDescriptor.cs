@@ -64,7 +64,7 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
                 // passed on as null.
                 var description = tag.GetTag<DescriptionTag>()?.Text ?? "";
                 var defaultValue = tag.GetTag<DefaultValueTag>()?.Text;
-                var variable = ConfigVariableFactory.Create(tag.Name, type, name, description, defaultValue, enumValues);
+                var variable = ConfigVariableFactory.Create(tag.Name, type, name, description, defaultValue, enumValues, null, false);
                 ConfigVariables.Add(new ConfigVariable(variable, tag.Location));
             }
         }

@@ -13,8 +13,8 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
             {
                 new SchemaNode<SummaryTag>(),
                 new SchemaNode<ParamTag>(),
-                new SchemaNode<DevicesTag>(minOccurrences : 1u),
-                new SchemaNode<TestFunctionTag>(minOccurrences : 1u)
+                new SchemaNode<DevicesTag>(minimumInstances : 1u),
+                new SchemaNode<TestFunctionTag>(minimumInstances : 1u)
             };
 
         /// <summary>

@@ -1,16 +1,16 @@
 using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.Errors;
-using MELMELIA.ZendaRo.Doc;
+using MELMELIA.XJEase.Doc;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
+namespace MELMELIA.XJEase.Compilation.Parser.DocTags
 {
-    internal class BusTag : ZendaRoDocTag
+    internal class BusTag : XJEaseDocTag
     {
         public override string TagName => "bus";
 
         public override System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>> HelpLinkOptions => new System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>>
-        { new HelpLinkOption<ZendaRoFileDocTagCollection, BusTag>() };
+        { new HelpLinkOption<XJEaseFileDocTagCollection, BusTag>() };
 
         /// <summary>
         /// Each sub-tag may appear at most once.
@@ -18,9 +18,9 @@ namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
         public override System.Collections.Generic.List<ISchemaNode<IXJEaseDocNode>> PermittedSubNodes =>
             new System.Collections.Generic.List<ISchemaNode<IXJEaseDocNode>>
             {
-                new SchemaNode<DisableValueTag>(exclusiveMax: 1),
+                new SchemaNode<DisableValueTag>(maximumInstances: 1),
 
-                new SchemaNode<TestCoverageTag>(exclusiveMax: 1)
+                new SchemaNode<TestCoverageTag>(maximumInstances: 1)
             };
 
         public override int? MinimumArguments => 1;

@@ -2,15 +2,15 @@ using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.ProjectClasses.Config;
-using MELMELIA.ZendaRo.Doc;
+using MELMELIA.XJEase.Doc;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
+namespace MELMELIA.XJEase.Compilation.Parser.DocTags
 {
-    internal class ConfigVariableTag : ZendaRoDocTag
+    internal class ConfigVariableTag : XJEaseDocTag
     {
         public override string TagName => "configvariable";
         public override System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>> HelpLinkOptions => new System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>>
-        { new HelpLinkOption<ZendaRoFileDocTagCollection, ConfigVariableTag>() };
+        { new HelpLinkOption<XJEaseFileDocTagCollection, ConfigVariableTag>() };
 
         /// <summary>
         /// Type and DisplayName are required once each; ListOption may repeat.
@@ -18,13 +18,13 @@ namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
         public override System.Collections.Generic.List<ISchemaNode<IXJEaseDocNode>> PermittedSubNodes =>
             new System.Collections.Generic.List<ISchemaNode<IXJEaseDocNode>>
             {
-                new SchemaNode<TypeTag>(exclusiveMin: 1, exclusiveMax: 1),
+                new SchemaNode<TypeTag>(minimumInstances: 1, maximumInstances: 1),
 
-                new SchemaNode<DisplayNameTag>(exclusiveMin: 1, exclusiveMax: 1),
+                new SchemaNode<DisplayNameTag>(minimumInstances: 1, maximumInstances: 1),
 
-                new SchemaNode<DescriptionTag>(exclusiveMax: 1),
+                new SchemaNode<DescriptionTag>(maximumInstances: 1),
 
-                new SchemaNode<DefaultValueTag>(exclusiveMax: 1),
+                new SchemaNode<DefaultValueTag>(maximumInstances: 1),
 
                 new SchemaNode<ListOptionTag>()
             };
@@ -45,7 +45,7 @@ namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
             {
                 AddWarning(WarningId.InvalidDocTagValue, Name.Sanitise(), new TagHelpLink<ConfigVariableTag>(),
                            "Configuration variable names may contain only the letters A-Z and a-z, digits 0-9 and underscores, " +
-                           "and may not start with an underscore, be an ZendaRo keyword or be an ZendaRo built-in function name.");
+                           "and may not start with an underscore, be an XJEase keyword or be an XJEase built-in function name.");
 
                 isValid = false;
             }

@@ -1,18 +1,18 @@
 using System;
 using MELMELIA.Common;
 
-namespace MELMELIA.ZendaRo.Compilation.Parser.DocTags
+namespace MELMELIA.XJEase.Compilation.Parser.DocTags
 {
-    internal class CopyTag : ZendaRoDocTag
+    internal class CopyTag : XJEaseDocTag
     {
-        protected override IXJEaseDocArgumentStringBuilder ArgumentStringBuilder { get; } = new ZendaRoDocSimpleStringBuilder();
+        protected override IXJEaseDocArgumentStringBuilder ArgumentStringBuilder { get; } = new XJEaseDocSimpleStringBuilder();
 
         public override string TagName => "copy";
 
         public override bool RequiresVerbatimArguments => true;
 
         public override System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>> HelpLinkOptions => new System.Collections.Generic.List<IHelpLinkOption<IXJEaseDocNode>>
-        { new HelpLinkOption<ZendaRoFileDocTagCollection, CopyTag>() };
+        { new HelpLinkOption<XJEaseFileDocTagCollection, CopyTag>() };
 
         public override int? MinimumArguments => 1;
 

@@ -3,6 +3,8 @@ using RT_ClientServerInterface;
 
 namespace Melnotro.MaterialLibrary.Module.Settings.OptionsPage
 {
+    using OptionsPage = DXP.OptionsPage;
+
     /// <summary>
     /// Options page that passes all save, load and migration work to the given data manager.
     /// </summary>

@@ -1,0 +1,2 @@
+// Namespaces the files import (using) but take no type from; declared here so the imports resolve.
+namespace Melnotro.LayerStackManager.StandardStackup.UI.ViewModels { }

@@ -1,0 +1,12 @@
+using Melnotro.Infrastructure.Wpf;
+
+namespace Melnotro.LayerStackManager.Module.Views
+{
+    public partial class LsmDocumentEditorView : DIView
+    {
+        public LsmDocumentEditorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

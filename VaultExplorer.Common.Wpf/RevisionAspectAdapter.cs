@@ -1,0 +1,46 @@
+using System.Windows.Forms;
+using System.Windows.Forms.Integration;
+using VaultExplorer.Common.RevisionAspects;
+
+namespace VaultExplorer.Common.RevisionAspects
+{
+    /// <summary>
+    /// A revision aspect's WPF view inside the WinForms control the explorer docks; the
+    /// explorer's calls go to the aspect's view model.
+    /// </summary>
+    public abstract class BaseRevisionAspectWpfFormAdapter : UserControl
+    {
+        protected BaseRevisionAspectWpfFormAdapter(System.Windows.UIElement view, IRevisionAspect aspect)
+        {
+            Aspect = aspect;
+            Controls.Add(new ElementHost { Dock = DockStyle.Fill, Child = view });
+        }
+
+        public IRevisionAspect Aspect { get; }
+
+        public void SetAspectName(string name) => Aspect.AspectName = name;
+
+        public string GetAspectName() => Aspect.AspectName;
+
+        public void SetRevisionDetailsFrame(IRevisionDetailsFrame frame) => Aspect.RevisionDetailsFrame = frame;
+
+        public void SetState(IEDMS_Vault vault, IULB_Item item, IULB_ItemRevision revision) => Aspect.SetState(vault, item, revision);
+
+        public string GetSummary() => Aspect.GetSummaryString();
+    }
+}
+
+namespace VaultExplorer.Common.Wpf
+{
+    public class RevisionAspectAdapter : BaseRevisionAspectWpfFormAdapter
+    {
+        /// <param name="newUiExperience">The aspect is shown in the explorer's newer (summary frame) layout.</param>
+        public RevisionAspectAdapter(System.Windows.UIElement view, IRevisionAspect aspect, bool newUiExperience)
+            : base(view, aspect)
+        {
+            NewUiExperience = newUiExperience;
+        }
+
+        public bool NewUiExperience { get; }
+    }
+}

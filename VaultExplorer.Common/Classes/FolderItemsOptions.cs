@@ -1,0 +1,23 @@
+namespace VaultExplorer.Common.Classes
+{
+    /// <summary>Which page of a folder's items is shown: page size, page number and a step to the next.</summary>
+    public struct FolderItemsShowPageInfo
+    {
+        public int Size { get; set; }
+        public int Number { get; set; }
+        public int Delta { get; set; }
+    }
+
+    public struct FolderItemsShowInfo
+    {
+        public bool AllPages { get; set; }
+    }
+
+    /// <summary>Sort of a folder's items by a column: Order is "ASC" or "DESC"; ColumnType the parameter type of the column.</summary>
+    public struct FolderItemsSortInfo
+    {
+        public string ColumnName { get; set; }
+        public string Order { get; set; }
+        public string ColumnType { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace VaultExplorer.Common.Utils
+{
+    public static class Helpers
+    {
+        /// <summary>
+        /// The vault's parameter types by GUID, with their readable names; the first is the text type.
+        /// Only the text type's GUID is in the first commit.
+        /// </summary>
+        public static IDictionary<string, string> ParameterTypes { get; } = new Dictionary<string, string>
+        {
+            { "4884412E-AAD1-4E69-922A-23C1C75250B1", "Text" },
+        };
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Melnotro.HostStandIn;
+using Melnotro.Infrastructure.Components;
+using Melnotro.Infrastructure.Composition;
+using Melnotro.Infrastructure.Composition.Unity;
+using Melnotro.Infrastructure.Interactivity;
+using Melnotro.Infrastructure.Messaging;
+using Melnotro.Infrastructure.Messaging.GalaSoft;
+using Melnotro.LayerStackManager;
+using Melnotro.LayerStackManager.Component;
+using Melnotro.LayerStackManager.Component.Configuration;
+using Melnotro.LayerStackManager.Components;
+using Melnotro.LayerStackManager.LayerSchema;
+using Melnotro.LayerStackManager.Module.PcbIntegration;
+using Melnotro.LayerStackManager.Module.PcbIntegration.Providers;
+using Xunit;
+
+namespace LsmUi.Tests
+{
+    /// <summary>
+    /// The layer stack editor plug-in (121) as the host runs it: started by its loader (095), and
+    /// its stack-up of a board opened from and saved back to the host's board. The editor's window
+    /// is WPF and does not run here; the board import and export under it do.
+    /// </summary>
+    public class LayerStackEditorTests : IDisposable
+    {
+        private const string Board =
+            "Layer;SolderMask;Top Solder;0.4\nLayer;Signal;Top Layer;1.4\nLayer;Prepreg;Prepreg 1;5\nLayer;Plane;GND;1.4\n" +
+            "Layer;Core;Core 1;40\nLayer;Signal;Bottom Layer;1.4\nLayer;SolderMask;Bottom Solder;0.4\n";
+
+        private readonly string boardFile = Path.Combine(Path.GetTempPath(), "LsmUi.Tests." + Guid.NewGuid().ToString("N") + ".PcbDoc");
+        private readonly UnityContainerAdapter container = new UnityContainerAdapter();
+        private readonly ComponentLoader loader;
+        private readonly ILayerStackManagerComponent lsm;
+        private readonly PcbBoard board;
+        protected PcbBoard TheBoard => board; protected ILayerStackManagerComponent Lsm => lsm;
+
+        public LayerStackEditorTests()
+        {
+            File.WriteAllText(boardFile, Board);
+            // The host with its PCB server (which the editor asks for layer sets), and a board of it.
+            var client = new HostClient(new IniFile(null), new StringWriter());
+            DXP.GlobalVars.Client = client;
+            client.StartServer(PcbServer.Name);
+            board = PcbBoard.Read(boardFile);
+
+            // The stack-up component and its technologies, loaded the way the editor's module loads them.
+            var provider = new ComponentProvider();
+            provider.AddFromAssembly(typeof(LayerStackManagerComponent).Assembly);
+            provider.AddFromAssembly(typeof(Melnotro.LayerStackManager.StandardStackup.Component.StandardStackupTechnologyComponent).Assembly);
+            provider.AddFromAssembly(typeof(Melnotro.LayerStackManager.PEStackup.Component.PEStackupTechnologyComponent).Assembly);
+            loader = new ComponentLoader(provider, container);
+            container.Configure(config =>
+            {
+                config.RegisterInstance<IComponentLoader>(loader);
+                config.RegisterType<IMessenger, GalaSoftMessenger>(LifetimePolicy.Singleton);
+                config.RegisterType<IInteractiveProcessFactory, InteractiveProcessFactory>(LifetimePolicy.Singleton);
+            });
+            DataSerializerConfig.SetupSerializers(container);
+            loader.RestoreDefaultComponentSet();
+            lsm = loader.GetComponent<ILayerStackManagerComponent>(new Guid(ComponentReferences.LsmComponentId));
+        }
+
+        public void Dispose()
+        {
+            loader.Dispose();
+            container.Dispose();
+            File.Delete(boardFile);
+        }
+
+        /// <summary>The board's stack-up as the editor's PCB document opens it (LsmPcbDocument.CreateStackupDocument).</summary>
+        private IStackupDocument OpenStackup()
+        {
+            var services = new PcbStackupIntegrationServicesProvider(lsm, new PcbLayerStackProviderManager(),
+                HostObject.Wrap<PCBInterfaces.IPCB_Board4>(board), Path.GetFileName(boardFile) + ".pcbstackup");
+            return lsm.CreateStackupDocument(services);
+        }
+
+        [Fact]
+        public void Loader_StartsTheEditorFromTheFolderTheLegacyOptionNames()
+        {
+            foreach (var option in new[] { "true", "false" })
+            {
+                var host = new ProcessStartInfo("mono", "\"" + typeof(HostClient).Assembly.Location + "\" CSharpPlugin.dll LayerStackManager OpenPcbLayerStack --option Legacy.PCB.LSM=" + option + " --exit")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                };
+                // The loader joins its folder and the editor's with a backslash.
+                host.EnvironmentVariables["MONO_IOMAP"] = "all";
+                string output;
+                using (var process = Process.Start(host))
+                {
+                    output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                }
+                // The editor's command then needs WPF (its documents hold WPF windows), which Mono lacks: only the start is checked.
+
+                var folder = option == "true" ? "LayerStackManager" : "LayerStackManager2";
+                Assert.Matches(@"\[server\] LayerStackManager started as LayerStackManager from .*[\\/]" + folder + @"[\\/]Melnotro\.LayerStackManager\.Module\.dll", output);
+            }
+        }
+
+        [Fact]
+        public void BoardStackup_OpensWithTheBoardsLayers()
+        {
+            using (var stackup = OpenStackup())
+            {
+                var layers = stackup.Stackup.DefaultStack.Layers;
+                Assert.Equal(new[] { "Top Solder", "Top Layer", "Prepreg 1", "GND", "Core 1", "Bottom Layer", "Bottom Solder" }, layers.Select(l => l.Name));
+                Assert.Equal(new[] { StandardLayerSchemaTypes.SignalLayerTypeId, StandardLayerSchemaTypes.PrepregLayerTypeId, StandardLayerSchemaTypes.PlaneLayerTypeId, StandardLayerSchemaTypes.CoreLayerTypeId },
+                    layers.Skip(1).Take(4).Select(l => l.TypeId));
+                Assert.Equal(40, layers[4].Thickness.ConvertTo(Melnotro.Data.Dimensional.LengthUnit.Mil).Value, 3);
+                // Layers and the stack keep the board's ids.
+                Assert.Equal(board.MasterStack.Layers.Select(l => new Guid(l.Id())), layers.Select(l => l.Id));
+                Assert.Equal(new Guid(board.MainStack.Id()), stackup.Stackup.DefaultStack.Id);
+            }
+        }
+
+        [Fact]
+        public void EditedStackup_IsSavedBackToTheBoard()
+        {
+            Guid prepregId;
+            using (var stackup = OpenStackup())
+            {
+                var stack = stackup.Stackup.DefaultStack;
+                var core = stack.Layers.Single(l => l.Name == "Core 1");
+                prepregId = stackup.DocumentEditor.LayerEditor.InsertDefaultLayer(StandardLayerSchemaTypes.PrepregLayerTypeId, stack.Id, core.Id, false).Id;
+                stackup.Save();
+            }
+
+            // The board got the new dielectric under the core, and the stack-up reopens from it.
+            // (Saving also adds the paste masks beside the solder masks.)
+            var added = board.MasterStack.Layers.SkipWhile(l => l.Name != "Core 1").ElementAt(1);
+            Assert.Equal(prepregId, new Guid(added.Id()));
+            Assert.Equal("Prepreg", added.Kind);
+            Assert.True(board.MainStack.Enabled.Contains(added));
+            Assert.NotNull(board.MasterStack.CustomData);
+            using (var reopened = OpenStackup())
+            {
+                var layers = reopened.Stackup.DefaultStack.Layers;
+                Assert.Equal(prepregId, layers[5].Id);
+                Assert.Equal(8, layers.Count);
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Reflection;
+using JtagController;
+using MELMELIA.Hwif;
+using MELMELIA.IO;
+using MELMELIA.PinMap.Parser;
+using MELMELIA.ProjectClasses;
+using MELMELIA.Runtime.Circuit;
+using MELMELIA.XJEase.Runtime;
+using MELMELIA.XJEase.Runtime.Isolation;
+using MELMELIA.XJEase.Target;
+using Xunit;
+
+namespace MelXjease.Tests
+{
+    public class RunTests : IDisposable
+    {
+        private const uint Serial = 4720;
+        private const string BoardPinMap = "MAPPING\n  TDI := 5;\n  TDO := 13;\n  TMS := 7;\n  TCK := 9;\nEND;\n";
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "melxjease-" + Guid.NewGuid().ToString("N"));
+
+        public RunTests()
+        {
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        [Fact]
+        public void ACompiledTestOnTheSimulatedControllerIsStoppedByTheLicenceCheck()
+        {
+            var controller = new SimulatedController(Serial, "Sim");
+            ControllerBus.Plug(controller);
+            try
+            {
+                // The test reads the PIO pins, as the code generator emits a PIO read statement.
+                var circuitClass = CompileTests.GeneratedCircuit("return Jtag.PioAccessReadWrite(new PioDriveValues(), true);");
+                using (var compiled = CompileTests.Compile(m_dir, "pio.xjp", circuitClass))
+                {
+                    var io = new BaseIoContext(m_dir);
+                    using (var project = new Project(io, "test.xjp"))
+                    {
+                        project.DoChecks = true;
+                        var config = new HardwareConfig { PinMap = new PinmapParser(BoardPinMap).Parse() };
+                        var circuit = new RTCircuit(project.NCCircuit);
+                        using (var hwif = XJLink.Find(Serial).GetHandle(config))
+                        {
+                            var args = new CircuitBaseArgs(new Lazy<RootIoContext>(() => io), circuit: circuit,
+                                chainDesc: new RuntimeChainDescription(circuit, project.Chain), jtagConfig: new JtagConfiguration(true, true, false, false),
+                                hardwareConfig: config, hardwareHandle: hwif, startupPinMap: config.PinMap);
+                            var type = Assembly.LoadFrom(compiled.AssemblyPath).GetType("Generated.Circuit");
+                            using (var target = (CircuitBase)Activator.CreateInstance(type, args))
+                            {
+                                var e = Assert.Throws<TargetInvocationException>(() => type.GetMethod("Sum").Invoke(target, null));
+                                Assert.IsType<LicensingException>(e.InnerException);
+                                Assert.Equal("You do not have a licence to run XJEase code.", e.InnerException.Message);
+                            }
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                ControllerBus.Unplug(controller);
+            }
+        }
+    }
+}
