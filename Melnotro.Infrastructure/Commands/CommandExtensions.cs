@@ -29,6 +29,15 @@ namespace Melnotro.Infrastructure.Commands.Interfaces
 
     public static class CommandContextExtensions
     {
+        /// <summary>Executes the command through the context; false when there is nothing to execute (null or empty).</summary>
+        public static bool Execute(this ICommand command, ICommandContext context)
+        {
+            if (command == null || command is MultiCommand multi && multi.IsEmpty)
+                return false;
+            context.Execute(command);
+            return true;
+        }
+
         /// <summary>Executes the commands (nulls skipped) as one undo step.</summary>
         public static void Execute(this ICommandContext context, IEnumerable<ICommand> commands)
         {

@@ -194,7 +194,8 @@ namespace Melnotro.Infrastructure.Commands.Interfaces
         ICommand GetCommand<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, bool skipIfPropertyValuesAreSame);
         ICommand GetCommand<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection);
         IEnumerable<ICommand> GetCommands(object item, IPropertySet state);
-        void SetProperty<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, ICommandContext commandContext);
+        /// <summary>Sets the property through the command context (undoable); false when it already had the value.</summary>
+        bool SetProperty<TObject, TProperty>(TObject obj, TProperty value, Expression<Func<TObject, TProperty>> projection, ICommandContext commandContext);
     }
 }
 

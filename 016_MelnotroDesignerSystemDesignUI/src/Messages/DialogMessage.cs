@@ -1,6 +1,6 @@
 namespace Melnotro.Designer.SystemDesign.UI.Messages
 {
-    using Infrastructure.Messaging.Interfaces;
+    using global::Infrastructure.Messaging.Interfaces;
 
     /// <summary>
     /// Carries a dialog type and an optional sender.

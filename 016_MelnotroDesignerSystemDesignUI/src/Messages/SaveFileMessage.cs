@@ -1,6 +1,6 @@
 namespace Melnotro.Designer.SystemDesign.UI.Messages
 {
-    using Infrastructure.Messaging.Interfaces;
+    using global::Infrastructure.Messaging.Interfaces;
 
     /// <summary>
     /// Carries the target path and its sender; the path is passed on exactly as given.

@@ -1,0 +1,77 @@
+using System;
+using System.Windows.Media;
+
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles
+{
+    /// <summary>How a line is drawn: colour, thickness and dash, each either explicit or taken from a preset.</summary>
+    public class LineStyle : ICloneable
+    {
+        public Color Color { get; set; } = Colors.Black;
+        public double Thickness { get; set; }
+        public double[] DashPattern { get; set; }
+        public int? ThicknessPresetId { get; set; }
+        public int? DashPatternPresetId { get; set; }
+
+        public LineStyle Clone()
+        {
+            var clone = (LineStyle)MemberwiseClone();
+            clone.DashPattern = (double[])DashPattern?.Clone();
+            return clone;
+        }
+
+        object ICloneable.Clone() => Clone();
+    }
+
+    /// <summary>A named dash pattern the user can pick for a line.</summary>
+    public class LineDashPatternPreset
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public double[] DashPattern { get; set; }
+        public bool IsSystem { get; set; }
+
+        public LineDashPatternPreset Clone()
+        {
+            var clone = (LineDashPatternPreset)MemberwiseClone();
+            clone.DashPattern = (double[])DashPattern?.Clone();
+            return clone;
+        }
+    }
+
+    /// <summary>A named line thickness the user can pick.</summary>
+    public class LineThicknessPreset
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public double Thickness { get; set; }
+        public bool IsSystem { get; set; }
+
+        public LineThicknessPreset Clone() => (LineThicknessPreset)MemberwiseClone();
+    }
+}
+
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.Font
+{
+    [Flags]
+    public enum FontDecorationFlags
+    {
+        None = 0,
+        Bold = 1,
+        Italic = 2,
+        Underline = 4,
+        StrikeOut = 8
+    }
+
+    /// <summary>Font family, size (points), decorations and colour of a text.</summary>
+    public class FontStyle : ICloneable
+    {
+        public string FamilyName { get; set; } = "Arial";
+        public double Size { get; set; } = 10;
+        public FontDecorationFlags Decorations { get; set; }
+        public Color Color { get; set; } = Colors.Black;
+
+        public FontStyle Clone() => (FontStyle)MemberwiseClone();
+
+        object ICloneable.Clone() => Clone();
+    }
+}

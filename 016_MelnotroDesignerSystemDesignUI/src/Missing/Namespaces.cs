@@ -1,0 +1,19 @@
+// Namespaces the System Design editor imports without using a type from them.
+namespace Melnotro.Designer.SystemDesign.UI.Annotations { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Contracts { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.DesignServices { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Dialogs { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Editors { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Extensions.UiExtensions { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.Document { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.FillStyles { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.ShapeStyles { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.GridOptions { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Editors { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Nets { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults.PrimitiveDefaultsOptions { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Contracts.Messaging { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Dialogs.ModuleEntryWizard { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.Editors.CableEditor { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Editors.File { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Editors.Parameters { internal class NsPlaceholder { } }
