@@ -103,6 +103,10 @@ namespace MELMELIA.ProjectClasses
         CompleteTapGroup GetCompleteTapGroup(TapGroup tapGroup);
         ChainDescriptionPin GetTDIPin(int index);
         ChainDescriptionPin GetTDOPin(int index);
+        bool TDIPinDefined(int index);
+        bool TDOPinDefined(int index);
+        void RemoveTDIPin(int index);
+        void RemoveTDOPin(int index);
         bool Resolve();
         void Detach();
     }

@@ -17,6 +17,7 @@ namespace MELMELIA.ProjectClasses
     {
         ReadOnlyStringKeyCollection<Board> Boards { get; }
         IChainDescription Chain { get; }
+        RootIoContext Io { get; }
     }
 
     /// <summary>

@@ -236,6 +236,10 @@ namespace Rt_EDMS
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetLifeCycleStateGUID();
         [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSourceGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSourceVaultGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
         string GetName();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetParameterByName([MarshalAs(UnmanagedType.BStr)] string argParameterNameMainFilename);
@@ -623,6 +627,10 @@ namespace Rt_EDMS
     [Guid("A3B2F6AA-32A8-4B0E-80BF-0F48D310B4A4")]
     public interface IEDMS_TaskAttribute
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHRID();
     }
 
     [ComVisible(true)]

@@ -52,6 +52,7 @@ namespace Rt_EDesignData
         void ShowInVaultExplorer([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argValue2, [MarshalAs(UnmanagedType.BStr)] string argValue3);
         [return: MarshalAs(UnmanagedType.I1)]
         bool ChooseRevision([MarshalAs(UnmanagedType.BStr)] ref string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] ref string argItemGuid, [MarshalAs(UnmanagedType.BStr)] ref string argRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argContentTypeGuid);
+        void ShowItemView([MarshalAs(UnmanagedType.BStr)] string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] string argItemGuid);
     }
 
     [ComVisible(true)]

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using MELMELIA.LayoutViewer.Shapes;
-using Line = MELMELIA.LayoutViewer.Shapes.Line;
+using Line = MELMELIA.LayoutViewer.BusinessLayer.Line;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {

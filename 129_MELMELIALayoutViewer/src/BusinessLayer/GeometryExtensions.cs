@@ -133,7 +133,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 			return Math.Sqrt( s );
 		}
 
-		public static RawRectangleF GetLineSegmentBounds( Vector2 a0, Vector2 a1 )
+		public static RawRectangleF GetLineSegmentBounds( this Vector2 a0, Vector2 a1 )
 		{
 			return new RawRectangleF(
 				Math.Min( a0.X, a1.X ), Math.Min( a0.Y, a1.Y ),

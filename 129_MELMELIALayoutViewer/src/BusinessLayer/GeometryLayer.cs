@@ -9,7 +9,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     /// One board layer holding its shapes, components, lines and the pin outlines of its
     /// components.
     /// </summary>
-    internal class GeometryLayer : Layer, IGeometryLayer
+    internal class GeometryLayer : LayerBase, IGeometryLayer
     {
         private bool m_disposed;
 

@@ -13,7 +13,7 @@ using Bitmap = SharpDX.Direct2D1.Bitmap;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {
-    internal class ImageLayer : Layer
+    internal class ImageLayer : LayerBase
     {
         private bool m_disposed;
 

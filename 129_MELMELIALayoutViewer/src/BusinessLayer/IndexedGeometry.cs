@@ -18,7 +18,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         public delegate double KeyDistance(SpatialKey key, double distLimit);
 
         public delegate (double Dist, Vector2 ThisPoint, Vector2 ThatPoint) SegmentDistance(
-                (Vector2 Start, Vector2 End) segment, double distLimit);
+                (Vector2 a, Vector2 b) segment, double distLimit);
 
         private enum Type
         {

@@ -7,7 +7,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     /// <summary>
     /// Base for all layers; new layers start disabled, white and fully opaque.
     /// </summary>
-    internal abstract class Layer : ILayer
+    internal abstract class LayerBase : ILayer
     {
         public bool Enabled { get; set; }
 
@@ -16,7 +16,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         public Color Colour { get; set; } = Color.White;
         public float Opacity { get; set; } = 1.0f;
         
-        protected Layer(string name)
+        protected LayerBase(string name)
         {
             Name = name;
         }

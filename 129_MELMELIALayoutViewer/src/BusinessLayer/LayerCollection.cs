@@ -8,7 +8,7 @@ using Autofac;
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {
     [Lifetime(Lifetime.SingleInstance, LifetimeScope.All)]
-    internal class LayerCollection : ILayerCollection
+    internal class ViewerLayerCollection : ILayerCollection
     {
         private readonly ConcurrentDictionary<string, ILayer> m_layerDictionary;
 
@@ -22,7 +22,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
                 orderby l.Order
                 select l;
 
-        public LayerCollection()
+        public ViewerLayerCollection()
         {
             // Layer names are matched without regard to case.
             m_layerDictionary = new ConcurrentDictionary<string, ILayer>(

@@ -133,7 +133,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             int index = 0;
             // The first and last signal or power-ground layers in order are taken as the top and
             // bottom copper, and they get fixed slots 1 and 2.
-            var copperLayers = m_layers.Where(l => l.Type == LayerType.signal || l.Type == LayerType.power_ground);
+            var copperLayers = m_layers.Where(l => l.Type == LayerType.Signal || l.Type == LayerType.PowerGround);
             var topLayer = copperLayers.FirstOrDefault();
             var bottomLayer = copperLayers.LastOrDefault();
 
@@ -181,7 +181,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         #region Helper
         private bool IsSilkScreenOrImageLayer(Layer layer)
         {
-            return layer.Type == LayerType.silk_screen || layer.IsImageLayer;
+            return layer.Type == LayerType.SilkScreen || layer.IsImageLayer;
         }
 
         private int GetNextIndex(int index)

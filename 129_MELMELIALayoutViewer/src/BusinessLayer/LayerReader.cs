@@ -43,7 +43,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         {
             await m_readLock.WaitAsync();
 
-            Layer layer = null;
+            LayerBase layer = null;
             var saved = false;
             try
             {

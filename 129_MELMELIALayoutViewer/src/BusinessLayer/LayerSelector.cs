@@ -388,7 +388,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             // selected so the board is not blank. When none exists, the null is ignored.
             if (m_enableLayers && !m_layers.Any(l => l.Value.Selected))
             {
-                var comp = m_layers.Values.FirstOrDefault(l => l.Type == Odb.LayerType.component.ToString());
+                var comp = m_layers.Values.FirstOrDefault(l => l.Type == Odb.LayerType.Component.ToString());
                 SetLayerSelectedCore(comp, true);
             }
         }

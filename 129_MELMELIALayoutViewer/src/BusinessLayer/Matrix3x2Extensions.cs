@@ -1,4 +1,5 @@
 using System.Drawing.Drawing2D;
+using Matrix = System.Drawing.Drawing2D.Matrix;
 using SharpDX;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer

@@ -190,7 +190,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         }
 
         private IEnumerable<Layer> GetSignalLayers() => m_odbReader.OdbLayers
-            .Where(ly => ly.Type == LayerType.Signal || ly.Type == LayerType.Power_Ground || ly.Type == LayerType.Mixed);
+            .Where(ly => ly.Type == LayerType.Signal || ly.Type == LayerType.PowerGround || ly.Type == LayerType.Mixed);
 
         private async Task<(IEnumerable<Shape>, IEnumerable<Line>, bool)> GetNetFeaturesForLayerAsync(Layer layer, IEnumerable<MELMELIA.Odb.Eda.Net> nets, IEnumerable<Layer> layers)
         {
@@ -238,7 +238,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
                             // On inner layers, features that only belong to reference subnets do
                             // not cause the layer to be selected, although their geometry is still
                             // shown.
-                            if (netFeatures.All(f => f.Type == Odb.Eda.SubnetType.Reference_2 || f.Type == Odb.Eda.SubnetType.Reference_1))
+                            if (netFeatures.All(f => f.Type == Odb.Eda.SubnetType.Via || f.Type == Odb.Eda.SubnetType.Plane))
                             {
                                 continue;
                             }

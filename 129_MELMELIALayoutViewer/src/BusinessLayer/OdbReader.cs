@@ -24,6 +24,9 @@ using Geometry = SharpDX.Direct2D1.Geometry;
 using LineShape = MELMELIA.LayoutViewer.Shapes.LineShape;
 using OdbException = MELMELIA.Odb.OdbException;
 using MELMELIA.Odb.Drawing;
+using Feature = MELMELIA.Odb.Features.Feature;
+using Layer = MELMELIA.Odb.Layer;
+using MelmeliaFile = MELMELIA.Common.MelmeliaFile;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {

@@ -9,7 +9,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     /// <summary>
     /// Class for dealing with net selection.
     /// </summary>
-    [Lifetime(ProxyDependencies.No, LifetimeScope.InstancePerMatchingLifetimeScope)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.InstancePerMatchingLifetimeScope)]
     internal class OpacityManager : IOpacityManager
     {
         private readonly ILayoutForm m_layoutForm;

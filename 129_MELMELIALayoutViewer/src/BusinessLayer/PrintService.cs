@@ -10,7 +10,7 @@ using MELMELIA.LayoutViewer.PresentationLayer;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {
-    [Lifetime(ProxyDependencies.No, LifetimeScope.InstancePerMatchingLifetimeScope)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.InstancePerMatchingLifetimeScope)]
     internal class PrintService
     {
         private readonly ILayoutForm m_layoutForm;

@@ -9,7 +9,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer {
   [Lifetime(Lifetime.ExternallyOwned, LifetimeScope.RootContainer)]
   internal class RenderTaskManager : IRenderTaskManager {
 
-    public RenderTaskManager(TaskPit taskPit, IRenderer renderer, MELMELIA.Controls.Threading.IUiInvoker uiInvoker) {
+    public RenderTaskManager(TaskPit taskPit, IRenderer renderer, IUiInvoker uiInvoker) {
       m_taskPit = taskPit;
       m_renderer = renderer;
       m_uiInvoker = uiInvoker;
@@ -89,7 +89,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer {
 
     private readonly TaskPit m_taskPit;
     private readonly IRenderer m_renderer;
-    private readonly MELMELIA.Controls.Threading.IUiInvoker m_uiInvoker;
+    private readonly IUiInvoker m_uiInvoker;
     private readonly List<Func<Task>> m_preemptedTasks = new List<Func<Task>>();
     private Task m_cancellingTask;
     private Task m_startedTask;

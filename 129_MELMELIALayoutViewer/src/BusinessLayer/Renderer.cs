@@ -21,6 +21,7 @@ using Component = MELMELIA.LayoutViewer.Shapes.Component;
 using PixelFormat = SharpDX.WIC.PixelFormat;
 using Point = System.Drawing.Point;
 using RectangleF = SharpDX.RectangleF;
+using Layer = SharpDX.Direct2D1.Layer;
 
 namespace MELMELIA.LayoutViewer.BusinessLayer
 {
@@ -216,7 +217,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         {
             var props = new HwndRenderTargetProperties
             {
-                Hwnd = m_renderControl.Parent.Invoke(() => m_renderControl.Handle),
+                Hwnd = m_renderControl.Parent.Invoke<IntPtr>(() => m_renderControl.Handle),
                 PixelSize = new Size2(m_renderSize.Width, m_renderSize.Height),
                 PresentOptions = PresentOptions.None,
             };
@@ -227,10 +228,10 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
                 0,
                 0,
                 RenderTargetUsage.GdiCompatible,
-                FeatureLevel.Default
+                FeatureLevel.Level_DEFAULT
                 );
 
-            m_windowRenderTarget = new WindowRenderTarget(m_factory2D, renderTargetProperties, props) { AntialiasMode = AntialiasMode.PerPrimitive, TextAntialiasMode = TextAntialiasMode.ClearType };
+            m_windowRenderTarget = new WindowRenderTarget(m_factory2D, renderTargetProperties, props) { AntialiasMode = AntialiasMode.PerPrimitive, TextAntialiasMode = TextAntialiasMode.Cleartype };
             
             InitialiseBuffers();
         }
@@ -915,7 +916,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 
         private static IEnumerable<Pin> SelectPins(DrawMode drawMode, Component component)
         {
-            var pins = component.Pins;
+            IEnumerable<Pin> pins = component.Pins;
 
             // For a highlighted component, all its pins are drawn. Otherwise, only pins that are
             // highlighted themselves are drawn.
@@ -929,7 +930,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 
         private static IEnumerable<Component> SelectComponents(DrawMode drawMode, IGeometryLayer layer)
         {
-            var comps = layer.Components;
+            IEnumerable<Component> comps = layer.Components;
 
             if (drawMode == DrawMode.Highlighted)
             {
@@ -1086,7 +1087,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 
             // OrderBy is stable: other layers keep their relative order, component layers go last,
             // and copper goes after non-copper.
-            geometryLayers = geometryLayers.OrderBy(l => l.Type == LayerType.Component).ThenBy(l => l.Type == LayerType.Copper);
+            geometryLayers = geometryLayers.OrderBy(l => l.Type == LayerType.Component).ThenBy(l => l.Type == LayerType.Signal);
 
             m_enabledLayers = geometryLayers;
         }
@@ -1353,7 +1354,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 
         public WicRenderTarget CreateWicRenderTarget(SharpDX.WIC.Bitmap wicBitmap)
         {
-            RenderTargetProperties props = new RenderTargetProperties(RenderTargetType.Default, m_pixelFormat, 0, 0, RenderTargetUsage.None, FeatureLevel.Default);
+            RenderTargetProperties props = new RenderTargetProperties(RenderTargetType.Default, m_pixelFormat, 0, 0, RenderTargetUsage.None, FeatureLevel.Level_DEFAULT);
             return new WicRenderTarget(m_factory2D, wicBitmap, props);
         }
 

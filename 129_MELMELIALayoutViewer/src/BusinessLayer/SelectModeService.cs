@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using SharpDX;
 using SharpDX.Mathematics.Interop;
 using MELMELIA.LayoutViewer.BusinessLayer.Settings;
-using MELMELIA.LayoutViewer.Controls;
+using MELMELIA.LayoutViewer.Controllers;
 using MELMELIA.LayoutViewer.PresentationLayer;
 using Point = System.Drawing.Point;
 

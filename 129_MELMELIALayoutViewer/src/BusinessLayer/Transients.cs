@@ -12,7 +12,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     /// </summary>
     internal class Transients
     {
-        public (Vector2 start, Vector2 end)? MeasureLine { get; set; }
+        public (Vector2 Start, Vector2 End)? MeasureLine { get; set; }
 
         public IEnumerable<Geometry> Geometries { get; set; } = new List<Geometry>();
 

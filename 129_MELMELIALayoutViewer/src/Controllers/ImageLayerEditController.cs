@@ -8,7 +8,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace MELMELIA.LayoutViewer.Controllers
 {
-    [Autofac.Lifetime(Autofac.Lifetime.Scope, LifetimeScope.RootScope)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.RootScope)]
     internal class ImageLayerEditController : IImageLayerEditController
     {
         /// <summary>

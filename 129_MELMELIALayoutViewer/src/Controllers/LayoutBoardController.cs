@@ -34,6 +34,9 @@ namespace MELMELIA.LayoutViewer.Controllers
     using MELMELIA.Odb.Rt;
     using MELMELIA.Controls.Settings;
     using MELMELIA.Controls.Selectors;
+    using Color = System.Drawing.Color;
+    using Point = System.Drawing.Point;
+    using Component = MELMELIA.LayoutViewer.Shapes.Component;
 
     [Lifetime(Lifetime.InstancePerLifetimeScope, LifetimeScope.LayoutFormController)]
     internal class LayoutBoardController : IDisposable

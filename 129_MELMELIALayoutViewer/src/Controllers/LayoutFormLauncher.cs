@@ -11,7 +11,7 @@ namespace MELMELIA.LayoutViewer.Controllers
     /// One launcher per form lifetime scope, so each board window gets its own launcher and netlist
     /// controller.
     /// </summary>
-    [Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, Controllers.LifetimeScope.Form)]
+    [Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Form)]
     class LayoutFormLauncher
     {
         private readonly Func<Owned<ILayoutForm>> m_mainFormFactory;

@@ -18,7 +18,7 @@ namespace MELMELIA.LayoutViewer.Controllers
     /// <summary>
     /// One collection per project scope; every open board of the project shares it.
     /// </summary>
-    [Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, Controllers.LifetimeScope.Project)]
+    [Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Project)]
     class LayoutViewerCollectionController : ILayoutViewerCollectionController, IDisposable
     {
         /// <summary>
@@ -137,12 +137,12 @@ namespace MELMELIA.LayoutViewer.Controllers
             /// </summary>
             public BoardEntry(ILifetimeScope parentScope, string boardName)
             {
-                this.FormScope = parentScope.BeginLifetimeScope(Controllers.LifetimeScope.Form);
+                this.FormScope = parentScope.BeginLifetimeScope(LifetimeScope.Form);
                 this.Launcher = this.FormScope.Resolve<LayoutFormLauncher>();
                 this.Launcher.CreateForm(boardName);
                 this.LayoutForm = this.Launcher.LayoutForm;
 
-                this.BoardScope = this.FormScope.BeginLifetimeScope(Controllers.LifetimeScope.Board);
+                this.BoardScope = this.FormScope.BeginLifetimeScope(LifetimeScope.Board);
                 this.Controller = this.BoardScope.Resolve<LayoutBoardController>();
                 this.BoardOpeningTask = new BoardOpeningTask();
             }

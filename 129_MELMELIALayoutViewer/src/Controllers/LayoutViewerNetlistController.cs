@@ -1,19 +1,20 @@
 using System.Collections.Generic;
 using MELMELIA.Common;
 using MELMELIA.Controls.NetlistElement;
+using NetlistElementDisplay = MELMELIA.Controls.Controllers.NetlistElementDisplay;
 namespace MELMELIA.LayoutViewer.Controllers
 {
     /// <summary>
     /// One per form scope, shared with the launcher of the same window.
     /// </summary>
-    [Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, Controllers.LifetimeScope.Form)]
+    [Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Form)]
     class LayoutViewerNetlistController : NetlistElementController
     {
         private IEnumerable<NetDescriptor> m_nets;
         private IEnumerable<PinDescriptor> m_pins;
         private IEnumerable<DeviceDescriptor> m_components;
 
-        public LayoutViewerNetlistController() => base.Display = NetlistElementDisplay.Components | NetlistElementDisplay.Pins | NetlistElementDisplay.Nets;
+        public LayoutViewerNetlistController() => base.Display = NetlistElementDisplay.Devices | NetlistElementDisplay.Pins | NetlistElementDisplay.Nets;
 
         /// <summary>
         /// The sequences are stored as given, not copied, and enumerated again on each refresh that

@@ -9,7 +9,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.LayoutViewer.Controllers
 {
-    [Lifetime(Autofac.Lifetime.SingleInstance)]
+    [Lifetime(Lifetime.SingleInstance)]
     public class NullLayoutViewerCollectionController : ILayoutViewerCollectionController
     {
         public LayoutViewerSettings Settings { get; set; }

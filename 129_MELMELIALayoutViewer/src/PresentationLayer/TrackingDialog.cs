@@ -5,6 +5,7 @@ using MELMELIA.Controls;
 using MELMELIA.Controls.Lists;
 using MELMELIA.LayoutViewer.BusinessLayer;
 using MELMELIA.Common;
+using MELMELIAListView = MELMELIA.Controls.Lists.MELMELIAListView;
 
 namespace MELMELIA.LayoutViewer.PresentationLayer
 {
@@ -110,7 +111,7 @@ namespace MELMELIA.LayoutViewer.PresentationLayer
             this.DiameterColumn,
             this.WarningColumn});
             this.TrackingList.Cursor = System.Windows.Forms.Cursors.Default;
-            this.TrackingList.CursorState = MELMELIA.Controls.Lists.MELMELIAListView.ListViewCursorState.Normal;
+            this.TrackingList.CursorState = MELMELIA.Controls.Lists.MELMELIAListView.ListViewCursorState.Default;
             this.TrackingList.FullRowSelect = true;
             this.TrackingList.GridLines = true;
             this.TrackingList.Location = new System.Drawing.Point(1, -1);

@@ -11,7 +11,7 @@ namespace MELMELIA.LayoutViewer.PresentationLayer
     /// Transient, so each Factory call builds a new form with its own subscription to the warning
     /// stream it is given.
     /// </summary>
-    [Autofac.Lifetime(Autofac.Lifetime.Transient)]
+    [Lifetime(Lifetime.Transient)]
     public class WarningsForm : XJForm
     {
         public delegate WarningsForm Factory(IObservable<Warning> warnings);

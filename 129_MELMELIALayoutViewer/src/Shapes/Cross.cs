@@ -61,7 +61,7 @@ namespace MELMELIA.LayoutViewer.Shapes
 
             // Needs to be adjusted only on rounded rendering
             Vector2 endAdjustment = default;
-            if (m_symbol.LineStyle == LineStyle.Rounded)
+            if (m_symbol.LineStyle == LineStyle.Round)
             {
                 endAdjustment = new Vector2(0, m_symbol.VerticalLineWidth / 2);
             }
@@ -70,7 +70,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             geometries.Add(CreateVerticalWidenedLine(crossCentreAdjusted, bottomLeft, endAdjustment, horizontalLineY));
 
             Vector2 endAdjustmentHorizontal = default;
-            if (m_symbol.LineStyle == LineStyle.Rounded)
+            if (m_symbol.LineStyle == LineStyle.Round)
             {
                 endAdjustmentHorizontal = new Vector2(m_symbol.HorizontalLineWidth / 2, 0);
             }
@@ -92,7 +92,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             var worldCrossX = m_centre.X + crossX;
             // When the arm end lies within the other bar's half width, a round cap would bulge
             // past that bar, so a square cap is used with no end shortening.
-            if (lineStyle == LineStyle.Rounded && LineEndIntersectsCrossPoint(endPoint.X, worldCrossX, m_symbol.VerticalLineWidth))
+            if (lineStyle == LineStyle.Round && LineEndIntersectsCrossPoint(endPoint.X, worldCrossX, m_symbol.VerticalLineWidth))
             {
                 lineStyle = LineStyle.Square;
                 endAdjustment = Vector2.Zero;
@@ -109,7 +109,7 @@ namespace MELMELIA.LayoutViewer.Shapes
         {
             var lineStyle = m_symbol.LineStyle;
             var worldCrossY = m_centre.Y + crossY;
-            if (lineStyle == LineStyle.Rounded && LineEndIntersectsCrossPoint(endPoint.Y, worldCrossY, m_symbol.HorizontalLineWidth))
+            if (lineStyle == LineStyle.Round && LineEndIntersectsCrossPoint(endPoint.Y, worldCrossY, m_symbol.HorizontalLineWidth))
             {
                 lineStyle = LineStyle.Square;
                 endAdjustment = Vector2.Zero;
@@ -163,7 +163,7 @@ namespace MELMELIA.LayoutViewer.Shapes
         private (StrokeStyle, float width) GetStrokeStyle(float lineWidth, LineStyle lineStyle)
         {
             ISymbol symbol;
-            if (lineStyle == LineStyle.Rounded)
+            if (lineStyle == LineStyle.Round)
             {
                 symbol = new EllipseSymbol(lineWidth);
             }

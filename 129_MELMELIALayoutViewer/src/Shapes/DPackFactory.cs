@@ -37,7 +37,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             float rectHeight = (m_symbol.Size.Height - (m_symbol.VerticalGap * (m_symbol.Rows - 1))) / m_symbol.Rows;
 
             var sizeRect = new SizeF(rectWidth, rectHeight);
-            var rectSymbol = new RoundedRectangleSymbol(sizeRect, m_symbol.CornerRadius, Corner.ALL);
+            var rectSymbol = new RoundedRectangleSymbol(sizeRect, m_symbol.CornerRadius, Corner.All);
 
             // Cells are placed from the lowest x and y corner. Each cell's centre is its offset
             // plus half the cell size.

@@ -70,7 +70,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             // Rounded ends pull the straight part in by half the line width at each end, so the
             // end caps stay inside the symbol width. For example, a width of 0.2 shortens each end
             // by 0.1.
-            if (m_symbol.LineStyle == LineStyle.ROUNDED)
+            if (m_symbol.LineStyle == LineStyle.Round)
             {
                 var halfWidth = new Vector2(width / 2f, 0);
                 start = start + halfWidth;
@@ -86,7 +86,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             var sink = lineGeometry.Open();
             sink.BeginFigure(bottomStartPoint, FigureBegin.Filled);
 
-            if (m_symbol.LineStyle == LineStyle.ROUNDED)
+            if (m_symbol.LineStyle == LineStyle.Round)
             {
                 //add start of line
                 if (segments.Item2.Any(a => a.Size == Size2F.Zero) && isTop)
@@ -119,7 +119,7 @@ namespace MELMELIA.LayoutViewer.Shapes
 
             sink.AddLine(topStartPoint);
 
-            if (m_symbol.LineStyle == LineStyle.ROUNDED)
+            if (m_symbol.LineStyle == LineStyle.Round)
             {
                 // The same square-end rule applies on the right, using the right arcs, which were
                 // clamped against the right edge.

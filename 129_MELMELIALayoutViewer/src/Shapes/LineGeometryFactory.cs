@@ -38,7 +38,7 @@ namespace MELMELIA.LayoutViewer.Shapes
                                     float width, LineStyle lineStyle)
         {
             ISymbol symbol;
-            if (lineStyle == LineStyle.round)
+            if (lineStyle == LineStyle.Round)
             {
                 // A round style is represented as a circle of the line width, which selects round
                 // caps. Any other style is treated as square.

@@ -5,6 +5,7 @@ using System.Drawing;
 using MELMELIA.Odb;
 using MELMELIA.Odb.Features;
 using Line = MELMELIA.Odb.Features.Line;
+using Orientation = MELMELIA.Odb.Features.Orientation;
 
 namespace MELMELIA.LayoutViewer.Shapes
 {

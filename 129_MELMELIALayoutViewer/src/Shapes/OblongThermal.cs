@@ -39,7 +39,7 @@ namespace MELMELIA.LayoutViewer.Shapes
         {
             // Round corners produce an oval thermal. Every other corner type falls back to square
             // corners.
-            if (m_oblongThermalSymbol.CornerType == LineStyle.round)
+            if (m_oblongThermalSymbol.CornerType == LineStyle.Round)
             {
                 return GetRoundedGeometry();
             }
@@ -50,7 +50,7 @@ namespace MELMELIA.LayoutViewer.Shapes
         {
             // The rectangle is built as an aperture variant using the same size, gap, spoke and
             // width values.
-            RectangleThermalSymbol symbol = new RectangleThermalSymbol(RectangleThermalSymbol.SymbolType.aperture,m_oblongThermalSymbol.Size, m_oblongThermalSymbol.GapAngle, m_oblongThermalSymbol.SpokeCount, m_oblongThermalSymbol.SpokeGap, m_oblongThermalSymbol.LineWidth);
+            RectangleThermalSymbol symbol = new RectangleThermalSymbol(RectangleThermalSymbol.SymbolType.Normal,m_oblongThermalSymbol.Size, m_oblongThermalSymbol.GapAngle, m_oblongThermalSymbol.SpokeCount, m_oblongThermalSymbol.SpokeGap, m_oblongThermalSymbol.LineWidth);
             RectangularThermalNormalFactory factory = new RectangularThermalNormalFactory(m_d2dFactory,symbol,m_centre);
             return factory.GetGeometry();
         }

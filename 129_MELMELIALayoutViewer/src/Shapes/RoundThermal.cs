@@ -22,7 +22,7 @@ namespace MELMELIA.LayoutViewer.Shapes
 
             ISymbol lineTerminateSymbol;
 
-            if (symbol.LineEndType == RoundThermalSymbol.Type.Round)
+            if (symbol.LineEndType == RoundThermalSymbol.Type.Rounded)
             {
                 // The line end style follows the spoke ends: round caps for Round and square caps
                 // otherwise.

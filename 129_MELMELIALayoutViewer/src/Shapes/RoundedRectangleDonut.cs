@@ -54,8 +54,8 @@ namespace MELMELIA.LayoutViewer.Shapes
             var innerFactory = new RoundedRectangleFactory(m_d2dFactory, innerSymbol, m_centre);
 
             // Alternate fill turns the nested inner rectangle into a hole.
-            return new GeometryGroup(m_d2dFactory, FillMode.Alternate, outerFactory.GetGeometry(),
-                innerFactory.GetGeometry());
+            return new GeometryGroup(m_d2dFactory, FillMode.Alternate, new[] { outerFactory.GetGeometry(),
+                innerFactory.GetGeometry() });
         }
     }
 }

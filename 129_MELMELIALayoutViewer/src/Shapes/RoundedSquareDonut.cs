@@ -45,7 +45,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             Geometry outerGeometry = GetRectangleGeometry(m_symbol.CornerRadius, m_symbol.OuterSize);
 
             // Alternate fill makes the smaller square a hole regardless of the order.
-            return new GeometryGroup(m_d2dFactory, FillMode.Alternate, innerGeometry, outerGeometry);
+            return new GeometryGroup(m_d2dFactory, FillMode.Alternate, new[] { innerGeometry, outerGeometry });
         }
 
         private Geometry GetRectangleGeometry(float innerRadius, float size)

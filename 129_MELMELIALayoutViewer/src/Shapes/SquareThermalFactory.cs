@@ -42,16 +42,16 @@ namespace MELMELIA.LayoutViewer.Shapes
             // A type not listed here returns null.
             switch (m_symbol.Type)
             {
-                case SymbolType.SQUARE_THERMAL:
+                case SymbolType.Normal:
                     geometry = GetSquareThermalGeometry();
                     break;
-                case SymbolType.SQUARE_THERMAL_OPEN_CORNERS:
+                case SymbolType.OpenCorners:
                     geometry = GetSquareThermalOpenCorners();
                     break;
-                case SymbolType.SQUARE_ROUND_THERMAL:
+                case SymbolType.SquareRound:
                     geometry = GetSquareRoundThermal();
                     break;
-                case SymbolType.MOIRE:
+                case SymbolType.RoundedCorners:
                     var lineGeometryFactory = new LineThermalFactory(m_d2dFactory, m_symbol, m_centre);
                     geometry = lineGeometryFactory.GetGeometry();
                     break;

@@ -29,7 +29,7 @@ namespace MELMELIA.LayoutViewer.Shapes
                 var prevPoint = firstPoint.EndPoint;
                 for (int i = 1; i < polygonPoints.Count; i++)
                 {
-                    if (polygonPoints[i].CurveType == CurveType.LINE)
+                    if (polygonPoints[i].CurveType == CurveType.None)
                     {
                         gs.AddLine(new SharpDX.Vector2(polygonPoints[i].EndPoint.X 
                                                      , polygonPoints[i].EndPoint.Y));

@@ -34,5 +34,12 @@ namespace MELMELIA.Odb.Archive
                     throw new OdbException($"Unrecognised extension for ODB++ job: {Path.GetExtension(fullPath)}");
             }
         }
+
+        /// <summary>
+        /// The layout of a board embedded in a pack file. The pack-file format is not in the code
+        /// base (commoncs refuses every pack operation), so there is none to read.
+        /// </summary>
+        public static IArchive GetEmbeddedViewer(IIoContext packIoContext, string board)
+            => throw new NotSupportedException($"The embedded layout of board '{board}' cannot be read: the pack-file format is not available.");
     }
 }

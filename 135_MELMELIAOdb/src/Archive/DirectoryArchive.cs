@@ -47,6 +47,8 @@ namespace MELMELIA.Odb.Archive
 
         public Stream OpenFile(string filename) => new FileStream(GetPath(filename), FileMode.Open, FileAccess.Read, FileShare.Read);
 
+        public bool IsWriteable => true;
+
         public void WriteFile(string filename, Action<TextWriter> write)
         {
             using (var writer = new StreamWriter(CreateFile(filename)))

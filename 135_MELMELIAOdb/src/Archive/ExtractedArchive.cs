@@ -56,6 +56,8 @@ namespace MELMELIA.Odb.Archive
             return m_base.OpenFile(filename);
         }
 
+        public bool IsWriteable => true;
+
         public void WriteFile(string filename, Action<TextWriter> write)
         {
             using (var writer = new StreamWriter(CreateFile(filename)))

@@ -11,6 +11,9 @@ namespace MELMELIA.Odb.Archive
     {
         bool FileExists(string filename);
 
+        /// <summary>Whether files can be written to and deleted from the job.</summary>
+        bool IsWriteable { get; }
+
         /// <summary>
         /// Throws FileNotFoundException when the job has no such file.
         /// </summary>

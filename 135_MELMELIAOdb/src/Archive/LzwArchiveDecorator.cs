@@ -55,6 +55,8 @@ namespace MELMELIA.Odb.Archive
             }
         }
 
+        public bool IsWriteable => m_inner.IsWriteable;
+
         public void WriteFile(string filename, Action<TextWriter> write) => m_inner.WriteFile(filename, write);
 
         public void WriteFile(string filename, Stream contents) => m_inner.WriteFile(filename, contents);

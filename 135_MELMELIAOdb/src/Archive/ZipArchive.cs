@@ -86,6 +86,8 @@ namespace MELMELIA.Odb.Archive
             return memory;
         }
 
+        public bool IsWriteable => false;
+
         public void WriteFile(string filename, Action<TextWriter> write) => throw new NotSupportedException("The zip file is read only");
 
         public void WriteFile(string filename, Stream contents) => throw new NotSupportedException("The zip file is read only");

@@ -141,6 +141,9 @@ namespace MELMELIA.Odb.Eda
 
         public float FinishedHoleSize { get; }
 
+        /// <summary>The pin's outline shape; null while the parser does not keep outline records.</summary>
+        public Feature Outline { get; internal set; }
+
         public override string ToString() => Name;
     }
 
@@ -162,6 +165,9 @@ namespace MELMELIA.Odb.Eda
         public RectangleF Bounds { get; }
 
         public IReadOnlyIntKeyCollection<PackagePin> Pins => m_pins;
+
+        /// <summary>The package's outline shape; null while the parser does not keep outline records.</summary>
+        public Feature Outline { get; internal set; }
 
         internal void Add(PackagePin pin) => m_pins.Add(pin);
 

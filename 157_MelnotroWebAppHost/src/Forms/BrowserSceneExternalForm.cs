@@ -34,7 +34,7 @@ namespace Melnotro.WebAppHost.Forms
             string destinationPath;
             // Only an absolute http or https document path is navigated to unchanged; anything
             // else is treated as relative to the base address.
-            if (System.Uri.TryCreate(documentPath, System.UriKind.RelativeOrAbsolute, out var relativeUri) &&
+            if (System.Uri.TryCreate(documentPath, System.UriKind.RelativeOrAbsolute, out var relativeUri) && relativeUri.IsAbsoluteUri &&
                 (relativeUri.Scheme == System.Uri.UriSchemeHttp || relativeUri.Scheme == System.Uri.UriSchemeHttps))
             {
                 destinationPath = documentPath;

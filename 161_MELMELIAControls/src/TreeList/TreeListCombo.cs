@@ -16,7 +16,7 @@ namespace MELMELIA.Controls.TreeList
 {
     [ConcreteClass(typeof(ConcreteTreeListCombo))]
     [TypeDescriptionProvider(typeof(ConcreteClassProvider))]
-    public abstract class TreeListCombo : MELMELIAListView
+    public abstract class TreeListCombo : Lists.MELMELIAListView
     {
         internal const int IMAGE_COLLAPSED    = 0;
         internal const int IMAGE_EXPANDED     = 1;

@@ -1,0 +1,15 @@
+using SharpDX;
+using SharpDX.Direct2D1;
+using MELMELIA.LayoutViewer.Shapes;
+using Color = System.Drawing.Color;
+using Feature = MELMELIA.Odb.Features.Feature;
+using ISymbol = MELMELIA.Odb.Features.ISymbol;
+
+namespace MELMELIA.LayoutViewer.BusinessLayer
+{
+    /// <summary>Implemented by Component, Line, Shape.</summary>
+    internal interface IHighlightable
+    {
+        bool IsHighlighted { get; set; }
+    }
+}
