@@ -85,6 +85,14 @@ namespace Bom.Tests
         }
 
         [Fact]
+        public void Excel_automation_without_an_installed_Excel_is_the_exporters_own_error()
+        {
+            var manager = BomManagerFactory.Instance.GetManagerForProject(Project);
+
+            Assert.Throws<Melnotro.BOM.Export.ExcelNotFoundException>(() => manager.Export("ExcelAutomation", Path.Combine(folder, "x.xlsx")));
+        }
+
+        [Fact]
         public void An_unknown_exporter_name_is_an_error()
         {
             var manager = BomManagerFactory.Instance.GetManagerForProject(Project);
