@@ -17,10 +17,44 @@ namespace MELMELIA.Docking
         private const string LayoutElement = "Layout";
         private const string NameAttribute = "Name";
 
+        public DockPanel()
+        {
+            Theme = new PlainTheme();
+            // Documents are docked windows, not MDI children (Mono's MDI cannot host them).
+            DocumentStyle = Lib.DocumentStyle.DockingWindow;
+        }
+
         /// <summary>
         /// The id part of a persist string: the content's type name without its namespace, as the
         /// default persist string of a content is its full type name.
         /// </summary>
+        /// <summary>
+        /// The id and the content's own data of a persist string "Id,data" (the id normalised).
+        /// </summary>
+        public static (string id, string data) SplitPersistString(string persistString)
+        {
+            int comma = persistString?.IndexOf(',') ?? -1;
+            return comma < 0
+                ? (NormalisePersistId(persistString), "")
+                : (NormalisePersistId(persistString.Substring(0, comma)), persistString.Substring(comma + 1));
+        }
+
+        private Lib.DockPanelSkin m_skin;
+
+        /// <summary>The skin the form designers set; the panel's look comes from its theme.</summary>
+        public new Lib.DockPanelSkin Skin
+        {
+            get => m_skin ?? Theme?.Skin;
+            set => m_skin = value;
+        }
+
+        /// <summary>Redraws the active pane and document pane, so the active window shows as such.</summary>
+        public void RefreshActiveWindow()
+        {
+            ActivePane?.Invalidate(true);
+            ActiveDocumentPane?.Invalidate(true);
+        }
+
         public static string NormalisePersistId(string persistId)
         {
             if (string.IsNullOrEmpty(persistId))
@@ -96,6 +130,33 @@ namespace MELMELIA.Docking
             };
         }
 
+        private System.Windows.Forms.Form m_mdiParent;
+
+        /// <summary>
+        /// The form the window is a document of. The dock panel parents its documents itself (as MDI
+        /// children only in its DockingMdi style), so the window is not made an MDI child here.
+        /// </summary>
+        public new System.Windows.Forms.Form MdiParent
+        {
+            get => base.MdiParent ?? m_mdiParent;
+            set => m_mdiParent = value;
+        }
+
+        /// <summary>The id the layout is saved under: by default the content's type name.</summary>
+        protected virtual string GetPersistId() => GetType().ToString();
+
+        protected override string GetPersistString() => GetPersistId();
+
+        /// <summary>Shows the window (on <paramref name="panel"/> when it is on no panel yet) and brings it forward.</summary>
+        public void ShowAndEnsureVisible(Lib.DockPanel panel)
+        {
+            if (DockPanel == null)
+                Show(panel);
+            else
+                Show();
+            Activate();
+        }
+
         /// <summary>Whether the window is docked in an auto-hide strip (shown only while hovered).</summary>
         public bool IsAutoHidden => Lib.DockHelper.IsDockStateAutoHide(DockState);
 
@@ -106,6 +167,11 @@ namespace MELMELIA.Docking
         public virtual void OnCreatingContextMenu(System.Windows.Forms.ContextMenu menu, string activeFileName)
         {
         }
+    }
+
+    public static class DockHelper
+    {
+        public static bool IsAutoHideState(Lib.DockState state) => Lib.DockHelper.IsDockStateAutoHide(state);
     }
 
     // The skin classes the form designers name in this namespace.

@@ -25,6 +25,12 @@ namespace MELMELIA.Controls
             Uninstall();
             m_ancestorControl = Control.FromHandle(ancestorHwnd);
 
+            // Native child windows of embedded engines exist on Windows only.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
+
             IntPtr found = IntPtr.Zero;
             User.EnumChildWindows(ancestorHwnd, (hwnd, _) =>
             {

@@ -48,7 +48,11 @@ namespace pdftron.PDF
         {
             doc = document;
             hScroll = vScroll = 0;
-            SetCurrentPage(1);
+            // The engine reports the first page once it has laid the document out, after this call
+            // has returned: the report is posted to the control's thread.
+            currentPage = GetPageCount() > 0 ? 1 : 0;
+            if (currentPage > 0 && IsHandleCreated)
+                BeginInvoke(new System.Action(() => pageHandler?.Invoke(currentPage, GetPageCount(), pageHandlerData)));
         }
 
         public PDFDoc GetDoc() => doc;

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace MelViewers.Tests
 {
-    public class HelpViewerTests : IDisposable
+    public partial class HelpViewerTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "belritix-" + Guid.NewGuid().ToString("N"));
 

@@ -795,6 +795,8 @@ namespace MELMELIA.Common
         Info = MessageBox,
         Dialog = MessageBox,
         Modal = MessageBox,
+        HelpContent = MessageBox,
+        Default = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

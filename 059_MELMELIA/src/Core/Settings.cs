@@ -33,7 +33,9 @@ namespace MELMELIA.Settings
     public enum SettingsFileScope
     {
         Version,
-        VersionAgnostic
+        VersionAgnostic,
+        /// <summary>The user's own file (window layouts), shared by all versions.</summary>
+        User
     }
 
     public interface ISettingsStoreContainer

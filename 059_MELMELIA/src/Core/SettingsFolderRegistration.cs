@@ -47,4 +47,30 @@ namespace MELMELIA.DI
             }
         }
     }
+
+    public static class NoProjectFallbackRegistrationExtensions
+    {
+        /// <summary>
+        /// Registers <typeparamref name="TService"/> as <typeparamref name="TImplementation"/>, or as
+        /// <typeparamref name="TFallback"/> where the implementation cannot be made because no
+        /// project is open (its project services are not registered).
+        /// </summary>
+        public static void RegisterTypeWithNoProjectFallback<TService, TImplementation, TFallback>(this ContainerBuilder builder)
+            where TImplementation : TService
+            where TFallback : TService
+        {
+            builder.RegisterType<TFallback>().AsSelf().PreserveExistingDefaults();
+            builder.Register<TService>(c =>
+            {
+                try
+                {
+                    return c.Resolve<TImplementation>();
+                }
+                catch (DependencyResolutionException)
+                {
+                    return c.Resolve<TFallback>();
+                }
+            });
+        }
+    }
 }

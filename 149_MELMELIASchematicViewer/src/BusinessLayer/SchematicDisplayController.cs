@@ -105,7 +105,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer
         /// <summary>
         /// Rebuilds the viewer around the supplied files rather than the project's boards.
         /// </summary>
-        public void DisplayNewFilesInSchematicViewer(string boardName, List<IO.MelmeliaFile> schematicFiles, IEnumerable<string> devices)
+        public void DisplayNewFilesInSchematicViewer(string boardName, List<MelmeliaFile> schematicFiles, IEnumerable<string> devices)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer
             m_form?.RefreshNetlistComboBox(boardName);
         }
 
-        public void SchematicPdfsModified(string boardName, IEnumerable<IO.MelmeliaFile> newPaths)
+        public void SchematicPdfsModified(string boardName, IEnumerable<MelmeliaFile> newPaths)
         {
             m_form?.RefreshSchematicFiles(boardName, newPaths);
         }

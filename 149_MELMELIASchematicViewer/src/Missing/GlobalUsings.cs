@@ -2,3 +2,5 @@
 global using MELMELIA.Common;
 global using IApplicationHelp = MELMELIA.Controls.Help.IApplicationHelp;
 global using IContainer = System.ComponentModel.IContainer;
+global using NetlistElementDisplay = MELMELIA.Controls.Controllers.NetlistElementDisplay;
+global using DockAreas = WeifenLuo.WinFormsUI.Docking.DockAreas;

@@ -618,7 +618,8 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
 
         void RevertToolStrip()
         {
-            ToolStripManager.RevertMerge(m_schematicToolsStrip);
+            // Nothing merged yet: .NET returns false, Mono throws for the missing source strip.
+            try { ToolStripManager.RevertMerge(m_schematicToolsStrip); } catch (ArgumentNullException) { }
         }
 
         void InitializeComponent()

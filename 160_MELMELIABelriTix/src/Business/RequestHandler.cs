@@ -8,7 +8,7 @@ namespace MELMELIA.BelriTix.Business
   {
     public event EventHandler<Uri> OpenUrlInTab;
 
-    public RequestHandler(Controls.Threading.IUiInvoker uiInvoker, ILaunchSchemeHandler launchHandler, IHelpViewFactory viewFactory, Config config)
+    public RequestHandler(Controls.IUiInvoker uiInvoker, ILaunchSchemeHandler launchHandler, IHelpViewFactory viewFactory, Config config)
     {
       m_uiInvoker = uiInvoker;
       m_launchHandler = launchHandler;
@@ -113,7 +113,7 @@ namespace MELMELIA.BelriTix.Business
       });
     }
 
-    private readonly Controls.Threading.IUiInvoker m_uiInvoker;
+    private readonly Controls.IUiInvoker m_uiInvoker;
     private readonly ILaunchSchemeHandler m_launchHandler;
     private readonly IHelpViewFactory m_viewFactory;
     private readonly Config m_config;

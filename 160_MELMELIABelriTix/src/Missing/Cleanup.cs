@@ -7,9 +7,13 @@ using MELMELIA.Tasks;
 namespace MELMELIA.Tasks
 {
     /// <summary>Collects work that must finish before the application closes.</summary>
+    /// <summary>Work to finish before the application closes.</summary>
+    public delegate Task CleanupHandler();
+
     public interface ICleanupManager
     {
-        IDisposable Register(Func<Task> cleanup);
+        IDisposable Register(CleanupHandler cleanup);
+        Task CleanupAsync();
     }
 }
 
@@ -17,10 +21,10 @@ namespace MELMELIA.Core.Global
 {
     public class CleanupManager : ICleanupManager
     {
-        private readonly List<Func<Task>> m_cleanups = new List<Func<Task>>();
+        private readonly List<CleanupHandler> m_cleanups = new List<CleanupHandler>();
 
         /// <summary>Disposing the returned registration removes the work again.</summary>
-        public IDisposable Register(Func<Task> cleanup)
+        public IDisposable Register(CleanupHandler cleanup)
         {
             lock (m_cleanups)
             {
@@ -32,7 +36,7 @@ namespace MELMELIA.Core.Global
         /// <summary>Runs every registered piece of work and waits for all of them.</summary>
         public Task CleanupAsync()
         {
-            Func<Task>[] cleanups;
+            CleanupHandler[] cleanups;
             lock (m_cleanups)
             {
                 cleanups = m_cleanups.ToArray();

@@ -35,11 +35,11 @@ namespace MELMELIA.Controls.Lists
             ShiftDown
         }
 
-        private static readonly VisualStyleRenderer m_selectedRenderer = new VisualStyleRenderer(VisualStyleElement.Header.Item.Hot);
-        private static readonly VisualStyleRenderer m_unselectedRenderer = new VisualStyleRenderer(VisualStyleElement.Header.Item.Normal);
+        private static VisualStyleRenderer m_selectedRenderer => new VisualStyleRenderer(VisualStyleElement.Header.Item.Hot);
+        private static VisualStyleRenderer m_unselectedRenderer => new VisualStyleRenderer(VisualStyleElement.Header.Item.Normal);
 
-        private static readonly VisualStyleRenderer m_sortAscendingRenderer = new VisualStyleRenderer(VisualStyleElement.Header.SortArrow.SortedUp);
-        private static readonly VisualStyleRenderer m_sortDescendingRenderer = new VisualStyleRenderer(VisualStyleElement.Header.SortArrow.SortedDown);
+        private static VisualStyleRenderer m_sortAscendingRenderer => new VisualStyleRenderer(VisualStyleElement.Header.SortArrow.SortedUp);
+        private static VisualStyleRenderer m_sortDescendingRenderer => new VisualStyleRenderer(VisualStyleElement.Header.SortArrow.SortedDown);
 
         private ListViewSortOrder m_sortOrder = DefaultSortOrder;
         private Dictionary<ColumnHeader, IComparer<string>> m_comparers = null;
@@ -867,6 +867,13 @@ namespace MELMELIA.Controls.Lists
         protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
         {
             base.OnDrawColumnHeader(e);
+
+            // Without visual styles (Mono) the renderers cannot be made: the header is drawn the default way.
+            if (!VisualStyleRenderer.IsSupported)
+            {
+                e.DrawDefault = true;
+                return;
+            }
 
             var renderer = e.State == ListViewItemStates.Selected
                 ? m_selectedRenderer

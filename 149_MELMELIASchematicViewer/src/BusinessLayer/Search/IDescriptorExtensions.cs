@@ -25,5 +25,15 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
                     throw new ArgumentException("Descriptor type not supported");
             }
         }
+
+        /// <summary>
+        /// The element's name without its board; with <paramref name="outputAlphaOnly"/>, only its
+        /// letters and digits.
+        /// </summary>
+        public static string ToString(this IDescriptor descriptor, bool outputAlphaOnly)
+        {
+            string text = descriptor.ToString(includeBoardName: false);
+            return outputAlphaOnly ? new string(Array.FindAll(text.ToCharArray(), char.IsLetterOrDigit)) : text;
+        }
     }
 }

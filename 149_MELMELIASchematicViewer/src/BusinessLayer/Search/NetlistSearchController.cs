@@ -346,7 +346,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
 
             var text = searchOverride.Text;
 
-            var position = new Common.Coordinates(searchOverride.Position.BLX, searchOverride.Position.BLY,
+            var position = new Coordinates(searchOverride.Position.BLX, searchOverride.Position.BLY,
                 searchOverride.Position.TRX, searchOverride.Position.TRY);
 
             SearchResult searchResult;
@@ -354,7 +354,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
             // position were saved; otherwise it becomes a plain result.
             if (descriptor is PinDescriptor && searchOverride.DevicePosition != null && searchOverride.DeviceText != null)
             {
-                var devicePosition = new Common.Coordinates(searchOverride.DevicePosition.BLX, searchOverride.DevicePosition.BLY,
+                var devicePosition = new Coordinates(searchOverride.DevicePosition.BLX, searchOverride.DevicePosition.BLY,
                     searchOverride.DevicePosition.TRX, searchOverride.DevicePosition.TRY);
 
                 var deviceSearchResult = new SearchResult(page, searchOverride.DeviceText, devicePosition, DescriptorType.Device);
