@@ -38,6 +38,13 @@ namespace Melnotro.Controls.Wpf
 
         public bool IsNotEmpty => Count > 0;
 
+        /// <summary>Makes room for that many items at once (before a large fill).</summary>
+        public void SetCapacity(int capacity)
+        {
+            if (Items is List<T> list && list.Capacity < capacity)
+                list.Capacity = capacity;
+        }
+
         public void SortBy<TKey>(Func<T, TKey> keySelector)
         {
             var sorted = this.OrderBy(keySelector).ToList();

@@ -50,6 +50,8 @@ namespace Melnotro.Sch.Data.Project.Annotation
     {
         public List<DesignatorAnnotationData> DesignatorAnnotations { get; } = new List<DesignatorAnnotationData>();
         public List<SheetNumberAnnotationData> SheetNumberAnnotations { get; } = new List<SheetNumberAnnotationData>();
+
+        public bool IsEmpty() => DesignatorAnnotations.Count == 0 && SheetNumberAnnotations.Count == 0;
     }
 
     /// <summary>

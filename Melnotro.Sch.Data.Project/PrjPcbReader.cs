@@ -9,11 +9,14 @@ namespace Melnotro.Sch.Data.Project.Project
     /// <summary>A document of a project file, with its full path.</summary>
     public class DocumentInfo
     {
-        public DocumentInfo(string fullPath, bool isDeviceSheet)
+        public DocumentInfo(string fullPath, bool isDeviceSheet, string documentUniqueId = "")
         {
             FullPath = fullPath;
             IsDeviceSheet = isDeviceSheet;
+            DocumentUniqueId = documentUniqueId ?? string.Empty;
         }
+
+        public string DocumentUniqueId { get; }
 
         public string FullPath { get; }
         public bool IsDeviceSheet { get; }
@@ -68,7 +71,7 @@ namespace Melnotro.Sch.Data.Project.Project
             string folder = Path.GetDirectoryName(projectFilePath) ?? string.Empty;
             return Sections("Document")
                 .Where(s => !string.IsNullOrEmpty(Get(s, "DocumentPath")))
-                .Select(s => new DocumentInfo(Path.GetFullPath(Path.Combine(folder, Get(s, "DocumentPath"))), GetBool(s, "IsDeviceSheet")))
+                .Select(s => new DocumentInfo(Path.GetFullPath(Path.Combine(folder, Get(s, "DocumentPath"))), GetBool(s, "IsDeviceSheet"), Get(s, "DocumentUniqueId")))
                 .ToList();
         }
 
@@ -77,7 +80,7 @@ namespace Melnotro.Sch.Data.Project.Project
             var result = new List<DocumentOptions>();
             foreach (var info in GetDocumentsInfoList())
             {
-                var options = new DocumentOptions(info.FullPath);
+                var options = new DocumentOptions(info.FullPath) { DocumentUniqueId = info.DocumentUniqueId };
                 if (info.IsDeviceSheet)
                 {
                     options.SetAsDeviceSheet();

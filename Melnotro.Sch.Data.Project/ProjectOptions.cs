@@ -26,7 +26,7 @@ namespace Melnotro.Sch.Data.Project.Project
         public bool PowerPortNamesTakePriority { get; set; }
         public bool AutoSheetNumbering { get; set; }
         public bool ReportSuppressedErrorsInMessages { get; set; }
-        public THierarchyMode HierarchyMode { get; set; }
+        public TFlattenMode HierarchyMode { get; set; }
         public TChannelRoomNamingStyle ChannelRoomNamingStyle { get; set; }
         public string ChannelRoomLevelSeparator { get; set; } = "_";
         public string ChannelDesignatorFormat { get; set; }
@@ -90,6 +90,7 @@ namespace Melnotro.Sch.Data.Project.Project
 
         public string DocumentFullPath { get; }
         public bool IsDeviceSheet { get; private set; }
+        public string DocumentUniqueId { get; set; } = string.Empty;
         public DocumentClassGenerationOptions ClassGenerationOptions { get; } = new DocumentClassGenerationOptions();
 
         public void SetAsDeviceSheet() => IsDeviceSheet = true;
@@ -111,6 +112,8 @@ namespace Melnotro.Sch.Data.Project.Project
         public void SetErrorLevel(TErrorKind kind, TErrorLevel level) => levels[kind] = level;
 
         public TErrorLevel GetErrorLevel(TErrorKind kind) => levels.TryGetValue(kind, out var level) ? level : TErrorLevel.eErrorLevelError;
+
+        public TErrorLevel GetErrorLevelByErrorKind(TErrorKind kind) => GetErrorLevel(kind);
     }
 
     /// <summary>Error level reported when two kinds of connection meet (the ERC matrix).</summary>
@@ -122,6 +125,8 @@ namespace Melnotro.Sch.Data.Project.Project
 
         public TErrorLevel GetErrorLevel(TConnectionCode row, TConnectionCode column) =>
             levels.TryGetValue((row, column), out var level) ? level : TErrorLevel.eErrorLevelNoReport;
+
+        public TErrorLevel ErrorLevel(TConnectionCode row, TConnectionCode column) => GetErrorLevel(row, column);
     }
 }
 

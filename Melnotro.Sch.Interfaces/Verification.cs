@@ -43,6 +43,11 @@ namespace Melnotro.Sch.Interfaces.Verification
         TErrorLevel GetErrorLevelByErrorKind(TErrorKind errorKind);
 
         TErrorLevel GetErrorLevelByConnectionCode(TConnectionCode code1, TConnectionCode code2);
+
+        /// <summary>Marks the schematic objects of the violations; returns how many were marked.</summary>
+        int PopulateSchematicObjectsErrorFields();
+
+        void CurrentDocumentChanged();
     }
 
     /// <summary>Takes the violations a check produced.</summary>

@@ -18,6 +18,8 @@ namespace DXP
 
         public static IDXPWorkSpace GetDXPWorkspace(RT_ClientServerInterface.IClient client) => client?.GetDXPWorkspace();
 
+        public static IGUIManager GetGUIManager(RT_ClientServerInterface.IClient client) => client?.GetGUIManager();
+
         public static RT_ClientServerInterface.IClientAPI_Interface GetClientAPI(RT_ClientServerInterface.IClient client) => client?.GetClientAPI();
     }
 

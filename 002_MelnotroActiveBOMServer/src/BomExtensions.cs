@@ -10,6 +10,8 @@ using Melnotro.ActiveBOM.Server.Common;
 using RT_Workspace;
 using SCH;
 using EDP;
+using IBomComponent = Melnotro.BOM.Schema.IBomComponent;
+using IBomParameterDictionary = Melnotro.BOM.Schema.IBomParameterDictionary;
 
 namespace Melnotro.ActiveBOM.Server
 {

@@ -14,5 +14,18 @@ namespace Melnotro.Sch.Core.Extensions
         }
 
         public static IEnumerable<T> TakeAllButLast<T>(this IList<T> items) => items.Take(items.Count - 1);
+
+        public static IEnumerable<T> TakeAllButLast<T>(this IEnumerable<T> items)
+        {
+            using var enumerator = items.GetEnumerator();
+            if (!enumerator.MoveNext())
+                yield break;
+            T previous = enumerator.Current;
+            while (enumerator.MoveNext())
+            {
+                yield return previous;
+                previous = enumerator.Current;
+            }
+        }
     }
 }

@@ -5,6 +5,18 @@ namespace Melnotro.Sch.Core.Extensions
 {
     public static class SchDataExtensions
     {
+        /// <summary>The children of the container that are of the given type, without a null check.</summary>
+        public static IEnumerable<T> GetObjects<T>(this ISchDataContainer container) where T : ISchDataObject
+        {
+            return Melnotro.Sch.Core.DesignUtils.SchematicUtils.GetObjects<T>(container.Count(), container.GetAt);
+        }
+
+        /// <summary>The children of the container that are of the given type.</summary>
+        public static IEnumerable<T> GetObjectsSafe<T>(this ISchDataContainer container) where T : ISchDataObject
+        {
+            return Melnotro.Sch.Core.DesignUtils.SchematicUtils.GetObjectsSafe<T>(container.Count, container.GetAt);
+        }
+
         /// <summary>The children of the container; with recursive, their children too (depth first).</summary>
         public static IEnumerable<ISchDataObject> GetAllChildrenOfSchData(this ISchDataContainer container, bool recursive)
         {

@@ -7,6 +7,7 @@ using Melnotro.BOM.Export;
 using Melnotro.BOM.Schema;
 using Melnotro.Controls.Wpf;
 using RT_Workspace;
+using IBomComponent = Melnotro.BOM.Schema.IBomComponent;
 
 namespace Melnotro.BOM.Report.Utils
 {

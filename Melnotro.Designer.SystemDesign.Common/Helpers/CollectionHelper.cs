@@ -24,12 +24,27 @@ namespace Melnotro.Designer.SystemDesign.Helpers
 
         public static T[] Concat<T>(T[] first, T[] second) => (first ?? Empty<T>()).Concat(second ?? Empty<T>()).ToArray();
 
-        public static T[] SubArray<T>(T[] source, int index, int length)
+        public static T[] SubArray<T>(this T[] source, int index, int length)
         {
             var result = new T[length];
             Array.Copy(source, index, result, 0, length);
             return result;
         }
+
+        /// <summary>Every item followed by all its descendants (depth first) as given by <paramref name="children"/>.</summary>
+        public static IEnumerable<T> RecursiveSelector<T>(this IEnumerable<T> items, Func<T, IEnumerable<T>> children)
+        {
+            foreach (var item in items)
+            {
+                yield return item;
+                foreach (var child in RecursiveSelector(children(item) ?? Enumerable.Empty<T>(), children))
+                    yield return child;
+            }
+        }
+
+        /// <summary>The items sorted with the comparer.</summary>
+        public static IOrderedEnumerable<T> OrderBy<T>(this IEnumerable<T> items, IComparer<T> comparer)
+            => items.OrderBy(item => item, comparer);
 
         public static IEnumerable<T> EnumValues<T>() where T : struct => Enum.GetValues(typeof(T)).Cast<T>();
 

@@ -12,6 +12,15 @@ namespace Melnotro.Infrastructure.Commands.Implementation
                 items.Add(item);
         }
 
+        /// <summary>Adds each command unless it is null or an empty multi command.</summary>
+        public static void AddIfNotNullOrEmpty(this MultiCommand target, IEnumerable<ICommand> commands)
+        {
+            if (commands == null)
+                return;
+            foreach (var command in commands)
+                target.AddIfNotNullOrEmpty(command);
+        }
+
         /// <summary>Adds the command unless it is null or a multi command without commands.</summary>
         public static void AddIfNotNullOrEmpty(this MultiCommand target, ICommand command)
         {
@@ -45,6 +54,13 @@ namespace Melnotro.Infrastructure.Commands.Interfaces
             if (!multi.IsEmpty)
                 context.Execute(multi);
         }
+
+        /// <summary>Executes the commands (nulls skipped) through the context as one undo step; false when there is none.</summary>
+        public static bool Execute(this IEnumerable<ICommand> commands, ICommandContext context)
+            => new MultiCommand(commands?.Where(c => c != null)).Execute(context);
+
+        /// <summary>Undoes the command.</summary>
+        public static void Rollback(this ICommand command) => command.UnExecute();
     }
 }
 

@@ -20,6 +20,8 @@ namespace Melnotro.Infrastructure.Commands.Interfaces
         bool CanUndo { get; }
         bool CanRedo { get; }
         void Execute(ICommand command);
+        /// <summary>Executes the commands (nulls skipped) as one undo step.</summary>
+        void Execute(params ICommand[] commands);
         void BeginTransaction();
         void CommitTransaction();
         void RollbackTransaction();
@@ -123,6 +125,8 @@ namespace Melnotro.Infrastructure.Commands.Implementation
 
         /// <summary>Raised after a transaction (or a single command) was committed, undone or redone.</summary>
         public event EventHandler Changed;
+
+        public void Execute(params ICommand[] commands) => this.Execute((IEnumerable<ICommand>)commands);
 
         public void Execute(ICommand command)
         {

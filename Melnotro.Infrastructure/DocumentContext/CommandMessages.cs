@@ -140,6 +140,20 @@ namespace Melnotro.Infrastructure.Commands.Messages
         public TransactionInfo Info { get; }
     }
 
+    /// <summary>An item added to or removed from a collection.</summary>
+    public class CollectionChange<TItem>
+    {
+        public CollectionChange(TItem item, AddOrRemoveOperation operation)
+        {
+            Item = item;
+            Operation = operation;
+        }
+
+        public TItem Item { get; }
+
+        public AddOrRemoveOperation Operation { get; }
+    }
+
     /// <summary>Reads the changes of an <see cref="IObjectPropertiesChangeMessage"/>.</summary>
     public static class ObjectPropertiesChangeMessageHelper
     {
@@ -157,6 +171,11 @@ namespace Melnotro.Infrastructure.Commands.Messages
             newValue = (T)changes.Last().NewValue;
             return true;
         }
+
+        /// <summary>The additions and removals of items of type <typeparamref name="TItem"/> in collections of the object, in order.</summary>
+        public static IEnumerable<CollectionChange<TItem>> FindCollectionChanges<TItem>(IObjectPropertiesChangeMessage message)
+            => message.Changes.OfType<CollectionItemChange>().Where(c => c.Item is TItem)
+                .Select(c => new CollectionChange<TItem>((TItem)c.Item, c.Operation)).ToList();
 
         /// <summary>The items of type <typeparamref name="TItem"/> added (and not removed again) to collections of the object.</summary>
         public static IEnumerable<TItem> FindAddedItems<TItem>(IObjectPropertiesChangeMessage message)

@@ -169,6 +169,8 @@ namespace Melnotro.Infrastructure.Implementation
 
             public bool CanRedo => redo.Count > 0 && transactions.Count == 0;
 
+            public void Execute(params ICommand[] commands) => this.Execute((IEnumerable<ICommand>)commands);
+
             public void Execute(ICommand command)
             {
                 if (command == null)

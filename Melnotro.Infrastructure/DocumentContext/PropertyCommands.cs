@@ -31,12 +31,26 @@ namespace Melnotro.Infrastructure.Commands.Implementation
 
     /// <summary>
     /// Adds an item to or removes it from a container (<see cref="DoAdd"/> / <see cref="DoRemove"/>); rollback does the
-    /// opposite. <c>onAdded</c> / <c>onRemoved</c> run after the item was added / removed, either way.
+    /// opposite. <c>onAdded</c> / <c>onRemoved</c> run after the item was added / removed, either way. Built with an
+    /// add and a remove delegate, it needs no subclass.
     /// </summary>
-    public abstract class AddOrRemoveCommand<TContainer, TItem> : CommandBase, IPropertyChangeCommand
+    public class AddOrRemoveCommand<TContainer, TItem> : CommandBase, IPropertyChangeCommand
     {
         private readonly System.Action onAdded;
         private readonly System.Action onRemoved;
+        private readonly System.Action<TContainer, TItem> add;
+        private readonly System.Action<TContainer, TItem> remove;
+
+        public AddOrRemoveCommand(TContainer container, TItem item, AddOrRemoveOperation operation, System.Action<TContainer, TItem> add,
+            System.Action<TContainer, TItem> remove, string propertyName = null, Types.OperationTag operationTag = null)
+            : this(container, item, operation, null, null, propertyName)
+        {
+            this.add = add;
+            this.remove = remove;
+            OperationTag = operationTag;
+        }
+
+        public Types.OperationTag OperationTag { get; }
 
         protected AddOrRemoveCommand(TContainer container, TItem item, AddOrRemoveOperation operation, System.Action onAdded, System.Action onRemoved, string propertyName)
         {
@@ -57,9 +71,9 @@ namespace Melnotro.Infrastructure.Commands.Implementation
 
         public override void Rollback() => Apply(Operation == AddOrRemoveOperation.Add ? AddOrRemoveOperation.Remove : AddOrRemoveOperation.Add);
 
-        protected abstract void DoAdd();
+        protected virtual void DoAdd() => add?.Invoke(Container, Item);
 
-        protected abstract void DoRemove();
+        protected virtual void DoRemove() => remove?.Invoke(Container, Item);
 
         private void Apply(AddOrRemoveOperation operation)
         {

@@ -11,6 +11,12 @@ namespace Infrastructure.Messaging.Interfaces
     public interface IMessenger : Melnotro.Infrastructure.Messaging.IMessenger
     {
     }
+
+    /// <summary>A message about a particular object (the Target).</summary>
+    public interface ISpecifiedMessage : IMessage
+    {
+        object Target { get; }
+    }
 }
 
 namespace Infrastructure.Messaging.Implementation

@@ -25,6 +25,9 @@ namespace Melnotro.Infrastructure.Validators
 
         protected PropertyAccessor<TObject, TProperty> Accessor { get; }
 
+        /// <summary>The value of the validated property of <paramref name="obj"/>.</summary>
+        protected TProperty GetValue(TObject obj) => Accessor.GetValue(obj);
+
         public string PropertyName => Accessor.PropertyName;
 
         public Type ObjectType => typeof(TObject);

@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
+using System.Windows.Media;
 using VaultExplorer.Common.Interfaces.Services;
 
 namespace VaultExplorer.Common.Wpf.Services
@@ -16,6 +17,12 @@ namespace VaultExplorer.Common.Wpf.Services
         public void ShowErrorMessage(string message)
         {
             MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+
+        public void ShowWarningMessage(string message, string details)
+        {
+            var text = string.IsNullOrEmpty(details) ? message : message + Environment.NewLine + details;
+            MessageBox.Show(text, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
 
         public bool SelectFolderSafe(string title, out string folder)
@@ -44,7 +51,7 @@ namespace VaultExplorer.Common.Wpf.Services
                 {
                     throw;
                 }
-                ShowErrorMessage(string.Format(Properties.Resources.ErrorMsg_PathTooLong, e.Message));
+                ShowErrorMessage(string.Format(VaultExplorer.Common.Properties.Resources.ErrorMsg_PathTooLong, e.Message));
             }
         }
     }
@@ -62,6 +69,11 @@ namespace VaultExplorer.Common.Wpf.Services
             {
                 Process.Start(folder);
             }
+        }
+
+        public Point GetScreenPosition(object element)
+        {
+            return element is Visual visual && PresentationSource.FromVisual(visual) != null ? visual.PointToScreen(new Point(0, 0)) : new Point();
         }
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using VaultExplorer.Common.Entities.SDK;
+using VaultExplorer.Common.EventArguments;
 using Melnotro.Controls.Wpf;
 using VaultExplorer.Common.RevisionAspects;
 
@@ -26,6 +29,17 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             Vault = argVault;
             Item = argItem;
             Revision = argRevision;
+        }
+
+        /// <summary>The host's design data server (releases, item views).</summary>
+        public Rt_EDesignData.IEDesignDataInterface EDesignData => DXP.GlobalVars.EDesignData;
+
+        /// <summary>A vault callback that hands the vault's result to the handler.</summary>
+        protected IEDM_AsyncCallback CreateCallback(EventHandler<AsyncCallbackEventArgs> handler)
+        {
+            var callback = new AsyncCallbackDXP();
+            callback.OnRecieveResult += handler;
+            return callback;
         }
 
         public abstract string GetSummaryString();

@@ -16,6 +16,14 @@ namespace VaultExplorer.Common.EventArguments
         /// </summary>
         public IEDM_AsyncResult Result { get; }
     }
+
+    /// <summary>What a view's request produced (or why it failed), for the view that asked (Id).</summary>
+    public class ResultsEventArgs : EventArgs
+    {
+        public string Id { get; set; }
+
+        public object Result { get; set; }
+    }
 }
 
 namespace VaultExplorer.Common.Entities.SDK

@@ -11,6 +11,8 @@ namespace VaultExplorer.Common.Classes
     public struct FolderItemsShowInfo
     {
         public bool AllPages { get; set; }
+        public bool HiddenItems { get; set; }
+        public bool LatestRevisions { get; set; }
     }
 
     /// <summary>Sort of a folder's items by a column: Order is "ASC" or "DESC"; ColumnType the parameter type of the column.</summary>

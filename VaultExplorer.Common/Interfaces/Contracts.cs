@@ -61,6 +61,7 @@ namespace VaultExplorer.Common.Interfaces.Services
     public interface IUserInteractionService
     {
         void ShowErrorMessage(string message);
+        void ShowWarningMessage(string message, string details);
         bool SelectFolderSafe(string title, out string folder);
         /// <summary>
         /// Runs the action; a path too long for the file system is reported to the user instead of thrown.
@@ -71,6 +72,9 @@ namespace VaultExplorer.Common.Interfaces.Services
     public interface IUiService
     {
         void ShowDocumentsDownloadedDialog(string folder, bool notAllDownloaded);
+
+        /// <summary>Where on the screen the element (a button the user clicked) is.</summary>
+        System.Windows.Point GetScreenPosition(object element);
     }
 }
 
@@ -80,5 +84,14 @@ namespace VaultExplorer.Common.Interfaces
     public interface IContentTypeGUIDProvider
     {
         string ContentTypeGUID { get; }
+    }
+}
+
+namespace VaultExplorer.Common.Interfaces.IDataProviders
+{
+    /// <summary>A view the explorer can ask to read its data again.</summary>
+    public interface IRefreshable
+    {
+        void Refresh();
     }
 }

@@ -10,6 +10,8 @@ namespace VaultExplorer.Common.Managers
     {
         public static void Debug(string message) => System.Diagnostics.Trace.WriteLine(message, "Debug");
 
+        public static void Debug(string format, params object[] args) => System.Diagnostics.Trace.WriteLine(string.Format(format, args), "Debug");
+
         public static void Debug(Exception exception) => System.Diagnostics.Trace.WriteLine(exception, "Debug");
 
         public static void DebugIf(bool condition, string message) => System.Diagnostics.Trace.WriteLineIf(condition, message, "Debug");

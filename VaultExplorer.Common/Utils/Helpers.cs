@@ -2,8 +2,14 @@ using System.Collections.Generic;
 
 namespace VaultExplorer.Common.Utils
 {
-    public static class Helpers
+    public static partial class Helpers
     {
+        /// <summary>Whether the host object implements the interface.</summary>
+        public static bool Supports(object instance, System.Type interfaceType)
+        {
+            return instance != null && interfaceType.IsInstanceOfType(instance);
+        }
+
         /// <summary>
         /// The vault's parameter types by GUID, with their readable names; the first is the text type.
         /// Only the text type's GUID is in the first commit.

@@ -175,7 +175,8 @@ namespace Melnotro.HostStandIn
         {
             get
             {
-                if (DM_DocumentKind() != "SCH" || !File.Exists(path))
+                // Board documents hold their placed components the same way (parameters X, Y, Layer, ...).
+                if (DM_DocumentKind() != "SCH" && DM_DocumentKind() != "PCB" || !File.Exists(path))
                 {
                     return new List<DesignComponent>();
                 }
@@ -240,12 +241,12 @@ namespace Melnotro.HostStandIn
 
         public int DM_ProjectVariantCount()
         {
-            return 0;
+            return variants.Count;
         }
 
-        public IProjectVariant DM_ProjectVariants(int argIndex)
+        public ProjectVariant DM_ProjectVariants(int argIndex)
         {
-            throw new ArgumentOutOfRangeException(nameof(argIndex));
+            return variants[argIndex];
         }
 
         public IProjectVariant DM_CurrentProjectVariant()
@@ -317,7 +318,7 @@ namespace Melnotro.HostStandIn
         }
     }
 
-    public class DesignComponent
+    public partial class DesignComponent
     {
         private static readonly string[] Properties = { "LibRef", "Library", "Footprint", "UniqueId", "Kind", "Pins" };
         private readonly WorkspaceDocument sheet;

@@ -17,6 +17,7 @@ namespace Gost.Tests
     /// with NPOI. Reports.* themselves show errors in a WPF message box and so do not run under Mono.
     /// One class: the writers share static numbering state and the extracted templates.
     /// </summary>
+    [Collection("GOST documents")]
     public class ExcelReportsTests
     {
         private static string[] Row(string designator, string name, string section, string fitted = "1")

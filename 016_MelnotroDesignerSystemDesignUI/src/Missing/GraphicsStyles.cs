@@ -12,6 +12,20 @@ namespace Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles
         public int? ThicknessPresetId { get; set; }
         public int? DashPatternPresetId { get; set; }
 
+        public LineStyle()
+        {
+        }
+
+        /// <summary>A copy of <paramref name="other"/> whose thickness is multiplied by <paramref name="thicknessScale"/>.</summary>
+        public LineStyle(LineStyle other, double thicknessScale)
+        {
+            Color = other.Color;
+            Thickness = other.Thickness * thicknessScale;
+            DashPattern = (double[])other.DashPattern?.Clone();
+            ThicknessPresetId = other.ThicknessPresetId;
+            DashPatternPresetId = other.DashPatternPresetId;
+        }
+
         public LineStyle Clone()
         {
             var clone = (LineStyle)MemberwiseClone();
@@ -59,12 +73,43 @@ namespace Melnotro.Designer.SystemDesign.UI.Graphics.Font
         Bold = 1,
         Italic = 2,
         Underline = 4,
-        StrikeOut = 8
+        StrikeOut = 8,
+        // Names the callers use for these members.
+        Strikeout = StrikeOut,
+        StrikeThrough = StrikeOut,
+        Strike = StrikeOut
+    }
+
+    /// <summary>The decoration flags under the name some callers use.</summary>
+    public static class FontDecorations
+    {
+        public const FontDecorationFlags Bold = FontDecorationFlags.Bold;
+        public const FontDecorationFlags Italic = FontDecorationFlags.Italic;
+        public const FontDecorationFlags Underline = FontDecorationFlags.Underline;
+        public const FontDecorationFlags StrikeOut = FontDecorationFlags.StrikeOut;
     }
 
     /// <summary>Font family, size (points), decorations and colour of a text.</summary>
     public class FontStyle : ICloneable
     {
+        public FontStyle()
+        {
+        }
+
+        public FontStyle(string familyName, double size)
+        {
+            FamilyName = familyName;
+            Size = size;
+        }
+
+        public FontStyle(FontStyle other)
+        {
+            FamilyName = other.FamilyName;
+            Size = other.Size;
+            Decorations = other.Decorations;
+            Color = other.Color;
+        }
+
         public string FamilyName { get; set; } = "Arial";
         public double Size { get; set; } = 10;
         public FontDecorationFlags Decorations { get; set; }

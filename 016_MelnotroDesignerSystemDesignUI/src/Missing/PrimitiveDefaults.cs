@@ -11,6 +11,9 @@ namespace Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults
     /// <summary>The defaults a new primitive of each kind gets in a document.</summary>
     public class DocumentDefault
     {
+        /// <summary>True when these defaults are kept for later sessions (saved), not only for the current one.</summary>
+        public bool IsPermanent { get; set; }
+
         public PrimitiveDefaultModule Module { get; set; } = new PrimitiveDefaultModule();
         public PrimitiveDefaultModuleEntry ModuleEntry { get; set; } = new PrimitiveDefaultModuleEntry();
         public PrimitiveDefaultFunctionalBlock FunctionalBlock { get; set; } = new PrimitiveDefaultFunctionalBlock();

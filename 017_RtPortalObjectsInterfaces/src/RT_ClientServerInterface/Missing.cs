@@ -549,6 +549,7 @@ namespace RT_ClientServerInterface
         string DM_ProjectFileName();
         void DM_RemoveSourceDocument([MarshalAs(UnmanagedType.BStr)] string argOldFile);
         void DM_SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
+        void DM_RemoveParameter(int argIndex);
         void DM_SetVCSProject(RT_VcsInterfaces.IVcsProject argVcsProject);
         object DM_DataModel(); // return type not evident from the callers
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -665,6 +666,9 @@ namespace RT_ClientServerInterface
         eLevelNoReport = eErrorLevelNoReport,
         eLevelWarning = eErrorLevelWarning,
         eWarning = eErrorLevelWarning,
+        CL_NONE = eErrorLevelNoReport,
+        CL_ERROR = eErrorLevelError,
+        CL_FATAL = eErrorLevelFatal,
     }
 
     public enum TFileOwnershipWarningLevel

@@ -183,6 +183,8 @@ namespace Rt_EDMS
     [Guid("C9F30BE2-6CDE-40CB-80CA-E964F64C048C")]
     public interface IULB_Item : IEDM_ShareableRecord, IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetContentTypeGUID();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetIsActive();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -211,6 +213,9 @@ namespace Rt_EDMS
     [Guid("46310D01-75C6-4B9F-BD68-1EDA06267E1E")]
     public interface IULB_ItemRevision : IEDM_ShareableRecord, IEDM_Record, IEDM_Object
     {
+        double GetCreatedDate();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool GetIsVisible();
         void SetAncestorRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
         void SetName([MarshalAs(UnmanagedType.BStr)] string argValue);
         void SetItemHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
@@ -463,6 +468,8 @@ namespace Rt_EDMS
     [Guid("C25240BC-DC96-450A-AC81-1D3C0DB3C6E6")]
     public interface IULB_LifeCycleStateChange : IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetItemRevisionGUID();
         double GetLastModifiedDate();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetNote();
@@ -801,6 +808,7 @@ namespace Rt_EDMS
         cwcSkipRefreshLogin = 8,
         cwcSynchronous = 9,
         EDMS_VAULT_NO_ACTIVITY_LOG = 10,
+        EDMVF_RESERVED1,
     }
 
     public enum TEDMS_InUseUserAction

@@ -50,5 +50,7 @@ namespace RT_MBA.Controller
     {
         MBA_CR_OK,
         MBA_CR_ERROR,
+        // Names the callers use for these members.
+        eResult_Success = MBA_CR_OK,
     }
 }

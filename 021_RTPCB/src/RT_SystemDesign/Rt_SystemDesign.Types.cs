@@ -42,10 +42,16 @@ namespace Rt_SystemDesign
     {
         MapByPinOrder,
         MapByOppositePinOrders,
-        MapByPairs
+        MapByPairs,
+        // Names the callers use for these members.
+        AlphaNumerical = MapByPinOrder,
+        AlphaNumericalReverse = MapByOppositePinOrders,
+        OddEvenSwap = MapByPairs
     }
 
-    public enum SheetSizingMode { Standard, Custom, Template }
+    public enum SheetSizingMode { Standard, Custom, Template,
+    // Names the callers use for these members.
+    StandardSize = Standard, CustomSize = Custom, FromTemplate = Template }
     public enum SourceType { Local, Managed,
     // Names the callers use for these members.
     ExternalFile = 2,

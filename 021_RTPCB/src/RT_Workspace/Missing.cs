@@ -38,6 +38,10 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDocument : IDMObject
     {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_IsDDMObject();
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool DM_OpenAndFocusDocument();
         RT_Workspace.IDocumentAnnotationOptions DM_AnnotationOptions();
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_IsDeviceSheet();
@@ -98,6 +102,10 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IProject : IDMObject
     {
+        void DM_ProjectStructureChanged();
+        void DM_ClearSchematicObjectsErrorFields([MarshalAs(UnmanagedType.BStr)] string documentHandle);
+        void DM_UpdateSchObjectErrorFields([MarshalAs(UnmanagedType.BStr)] string schHandle, TErrorKind errorKind,
+            RT_ClientServerInterface.TErrorLevel errorLevel, [MarshalAs(UnmanagedType.I1)] bool isSuppressed);
         RT_Workspace.INetInfo DM_NetInfoByName([MarshalAs(UnmanagedType.BStr)] string argNetName);
         void DM_AddControlPanel([MarshalAs(UnmanagedType.BStr)] string argValue0);
         void DM_AddGeneratedDocument([MarshalAs(UnmanagedType.BStr)] string argFileName);
@@ -146,7 +154,7 @@ namespace RT_Workspace
         bool DM_GetTimeStampedOutputFolder();
         RT_Workspace.IDocumentStructure DM_GetTopLevelDocumentStructure();
         RT_VcsInterfaces.IVcsProject DM_GetVCSProject();
-        RT_Workspace.THierarchyMode DM_HierarchyMode();
+        RT_Workspace.TFlattenMode DM_HierarchyMode();
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_InCompilation();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -180,6 +188,8 @@ namespace RT_Workspace
         int DM_ProjectVariantCount();
         RT_Workspace.IProjectVariant DM_ProjectVariants(int argIndex);
         void DM_RemoveSourceDocument([MarshalAs(UnmanagedType.BStr)] string argValue0);
+        RT_Workspace.IProjectVariant DM_AddProjectVariant();
+        void DM_RemoveProjectVariant(int argIndex);
         void DM_RemoveSubManagedProject([MarshalAs(UnmanagedType.BStr)] string argProjectGuid, [MarshalAs(UnmanagedType.BStr)] string argRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argLocalPath);
         [return: MarshalAs(UnmanagedType.I1)]
         bool DM_ReportSuppressedErrorsInMessages();
@@ -197,6 +207,7 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IWorkspace
     {
+        void DM_ShowMessageView();
         void DM_SetNavigationZoomPrecision(int argValue);
         RT_ClientServerInterface.IDXPMessagesManager DM_MessagesManager();
         void DM_PromptForDefaultPcbType([MarshalAs(UnmanagedType.BStr)] ref string argDefaultPcbType);
@@ -353,6 +364,8 @@ namespace RT_Workspace
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICrossSheet : IDMObject
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string DM_CrossSheetText();
     }
 
     [ComVisible(true)]
@@ -453,6 +466,7 @@ namespace RT_Workspace
         RT_Workspace.IComponentVariation DM_AddComponentVariation();
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_Description();
+        void DM_SetDescription([MarshalAs(UnmanagedType.BStr)] string argDescription);
         RT_Workspace.IComponentVariation DM_FindComponentVariationByUniqueId([MarshalAs(UnmanagedType.BStr)] string argValue0);
         int DM_ParameterCount();
         RT_Workspace.IParameter DM_Parameters(int argIndex);

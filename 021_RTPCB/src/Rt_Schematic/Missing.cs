@@ -324,7 +324,7 @@ namespace Rt_Schematic
         void DestroySchObject(ref Rt_Schematic.ISch_BasicContainer argOtherContainer);
         void DisableScrapCompile();
         void EnableScrapCompile();
-        object GetSchDocumentByPath([MarshalAs(UnmanagedType.BStr)] string argValue0); // return type not evident from the callers
+        ISch_Document GetSchDocumentByPath([MarshalAs(UnmanagedType.BStr)] string argValue0);
         Rt_Schematic.ISch_FontManager GetState_FontManager();
         Rt_Schematic.ISch_RobotManager GetState_RobotManager();
         Rt_Schematic.ISch_Preferences GetState_SchPreferences();
@@ -371,12 +371,20 @@ namespace Rt_Schematic
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISch_TextFrame : ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
     {
+        int GetState_FontId();
+        THorizontalAlign GetState_Alignment();
+        bool GetState_WordWrap();
+        bool GetState_ShowBorder();
+        bool GetState_ClipToRect();
+        int GetState_TextMargin();
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISch_Note : ISch_TextFrame, ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
     {
+        string GetState_Author();
+        bool GetState_Collapsed();
     }
 
     [ComVisible(true)]
@@ -425,6 +433,16 @@ namespace Rt_Schematic
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ISch_RoundRectangle : ISch_Rectangle, ISch_GraphicalObject, ISch_BasicContainer
     {
+        int GetState_CornerXRadius();
+        int GetState_CornerYRadius();
+    }
+
+    /// <summary>A label that links to a URL.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ISch_Hyperlink : ISch_Label, ISch_GraphicalObject, ISch_BasicContainer
+    {
+        string GetState_Url();
     }
 
     [ComVisible(true)]

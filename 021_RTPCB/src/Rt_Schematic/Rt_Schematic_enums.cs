@@ -1739,6 +1739,7 @@ namespace Rt_Schematic
         eSchHarnessConnector = 204,
         eSchHarnessEntry = 205,
         eSchHiddenPin = 206,
+        HiddenPin = eSchHiddenPin,
         eSchIdentifier_PIN = 207,
         eSchIdentifier_SHEET = 208,
         eSchIdentifier_TABLE = 209,

@@ -29,5 +29,10 @@ public enum ProgressType
     eLayer2,
     eLayer3,
     eUdm,
-    eNotification
+    eNotification,
+    // Names the callers use for these members.
+    ProjectLoading = eLayer2,
+    Compilation = eLayer3,
+    eProgressType_Design_Compile = eUdm,
+    Notification = eNotification,
 }

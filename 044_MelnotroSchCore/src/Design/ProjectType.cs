@@ -8,5 +8,7 @@ public enum ProjectType
     eUnknown,
     eRegular,
     eFreeDocuments,
-    eTemporary
+    eTemporary,
+    // A project opened from the history of a managed project.
+    Historic
 }

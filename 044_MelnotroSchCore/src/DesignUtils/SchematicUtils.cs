@@ -228,7 +228,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             return valuesStrings;
         }
 
-        public static TPinElectrical ConvertToPinElectrical(TPortIO valueToConvert, bool isConnectedToHarness)
+        public static TPinElectrical ConvertToPinElectrical(this TPortIO valueToConvert, bool isConnectedToHarness)
         {
             // Any port on a harness becomes passive regardless of its IO direction.
             if (isConnectedToHarness)
@@ -268,7 +268,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             }
         }
 
-        public static TObjectId ConvertToObjectId(ConnectionType valueToConvert)
+        public static TObjectId ConvertToObjectId(this ConnectionType valueToConvert)
         {
             switch (valueToConvert)
             {

@@ -6,6 +6,8 @@ namespace Melnotro.Sch.Core.Model
     public enum ActionId
     {
         eCommonAction = 0,
+        // Name the callers use for this member.
+        None = eCommonAction,
         eStructureChanged = 1,
         eUniqueIdsFixesMessage = 2
     };

@@ -11,5 +11,13 @@ namespace Melnotro.Sch.Core.Model
         eNone = 0,
         ePreCompile = 1,
         ePostCompile = 2,
+        // Names the callers use for these members.
+        None = eNone,
+        Pre = ePreCompile,
+        Post = ePostCompile,
+        DoPreCompile = ePreCompile,
+        DoPostCompile = ePostCompile,
+        // Sent once the compilation is done.
+        ProjectStructureChanged = ePostCompile,
     }
 }

@@ -20,6 +20,8 @@ namespace Melnotro.Sch.Core.Model
     public enum BusSignalParseResult
     {
         eSuccess,
+        // Name the callers use for this member.
+        eOk = eSuccess,
         eNotABusSignal,
         eLeftBracketMissing,
         eRightBracketMissing,

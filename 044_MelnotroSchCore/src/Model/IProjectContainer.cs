@@ -27,11 +27,11 @@ namespace Melnotro.Sch.Core.Model
         /// Callbacks are keyed by project version and by pre or post compile stage; the action id
         /// defaults to the common action.
         /// </summary>
-        void RegisterCompilationNotification(Action action, int projectVersion, CompileNotificationType type, ActionId actionId = ActionId.eCommonAction);
+        void RegisterCompilationNotification(Action action, int projectVersion, CompileNotificationType type = CompileNotificationType.ePostCompile, ActionId actionId = ActionId.eCommonAction);
         /// <summary>
         /// Registers the callback only once per action id for the given version and stage.
         /// </summary>
-        void RegisterUniqueCompilationNotification(Action action, int projectVersion, CompileNotificationType type, ActionId actionId);
+        void RegisterUniqueCompilationNotification(Action action, int projectVersion, CompileNotificationType type, ActionId actionId = ActionId.eCommonAction);
         bool HasAnyCompilationNotification(int projectVersion, CompileNotificationType type);
         /// <summary>
         /// Takes removes the returned callbacks, so each one is handed out once.

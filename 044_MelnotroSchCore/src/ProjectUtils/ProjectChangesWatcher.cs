@@ -459,7 +459,7 @@ namespace Melnotro.Sch.Core.ProjectUtils
         /// The builder is removed even when ProjectData has no schematic; then it returns a null
         /// sheet and eRemoved.
         /// </summary>
-        public (ISchDataSheet sheetData, SchematicDataState state, bool isDeviceSheet) DocumentRemoved(string documentFullPath)
+        public (ISchDataSheet DocumentData, SchematicDataState DocumentState, bool IsDeviceSheet) DocumentRemoved(string documentFullPath)
         {
             RemoveSchematicBuilder(documentFullPath);
 

@@ -262,7 +262,7 @@ namespace Melnotro.Sch.Core.ProjectUtils
             return createdSchematic;
         }
 
-        public static IReadOnlyDictionary<Layer2Id, string> GetSchematicIdToFilePath(ProjectData project)
+        public static IReadOnlyDictionary<Layer2Id, string> GetSchematicIdToFilePath(this ProjectData project)
         {
             var schematicIdsToPath = new Dictionary<Layer2Id, string>();
             foreach (var schematic in project.Schematics.Values)

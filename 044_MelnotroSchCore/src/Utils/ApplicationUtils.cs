@@ -40,7 +40,7 @@ namespace Melnotro.Sch.Core.Utils
         /// Copies options from the host project into projectData; does nothing when the project has
         /// no original host project.
         /// </summary>
-        public static void CollectProjectOptions(ProjectData projectData)
+        public static void CollectProjectOptions(this ProjectData projectData)
         {
             IProject project = projectData.Owner.OriginalProject;
             if (project == null)
@@ -171,7 +171,7 @@ namespace Melnotro.Sch.Core.Utils
         /// A null project gives an empty list; null variants are skipped but still use up their
         /// index, so indexes stay aligned with the host's.
         /// </summary>
-        public static List<ProjectVariant> GetProjectVariants(IProject project)
+        public static List<ProjectVariant> GetProjectVariants(this IProject project)
         {
             if (project == null) return new List<ProjectVariant>();
             

@@ -10,7 +10,7 @@ namespace Melnotro.Sch.Core.Utils
     /// </summary>
     public static class PartDefinitionUtils
     {
-        public static PartDefinition ReplicateUsingVariation(Part part, Variation variation, ProjectVariant projectVariant)
+        public static PartDefinition ReplicateUsingVariation(this Part part, Variation variation, ProjectVariant projectVariant)
         {
             // Returns null when the replica is not a component.
             if (!(part.SchData.Replicate() is RT_SchDataModel.ISchDataComponent variationComponentData))

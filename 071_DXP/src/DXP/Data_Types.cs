@@ -74,7 +74,8 @@ namespace DXP
         edmsWait,
         edmsForceRefresh,
         edmsRefreshAfterAddUpdate,
-        edmsShowDialog
+        edmsShowDialog,
+        EDMVF_RESERVED1
     }
 
     public enum TEDMS_VaultMode

@@ -26,6 +26,17 @@ namespace DXP
         }
     }
 
+    public static class IEDesignDataInterfaceHelper
+    {
+        /// <summary>
+        /// The design data server's release manager (it shows vault items in the explorer and item views).
+        /// </summary>
+        public static Rt_EDesignData.IEDesignData_ReleaseManager GetState_ReleaseManager(Rt_EDesignData.IEDesignDataInterface designData)
+        {
+            return designData?.GetState_ReleaseManager();
+        }
+    }
+
     public static class IEDMS_TaskBaseExtHelper
     {
         /// <summary>

@@ -108,6 +108,25 @@ namespace DXP
             //Notifications for 'Enhanced Change Order'
             public const int DocumentECO_Begin = 700;
             public const int DocumentECO_End = 701;
+            // Names the schematic compiler uses for these codes (project codes come with a project path).
+            public const int DOCUMENT_OPENING = DocumentOpening;
+            public const int PROJECT_OPENING = DocumentOpening;
+            public const int DOCUMENT_ACTIVATE = DocumentActivating;
+            public const int DOCUMENT_RENAMING = DocumentNameChanging;
+            public const int PROJECT_COMPILED = DocumentCompiled;
+            public const int PROJECT_CHANGED = DocumentProjectChanged;
+            public const int PROJECT_ACTIVATE = DocumentProjectActivating;
+            public const int PROJECT_CLOSING = ProjectClosing;
+            public const int DOCUMENT_CLOSED = DocumentClosed;
+            public const int DOCUMENT_REMOVED = DocumentRemoved;
+            public const int PROJECT_SETTINGS_CHANGED = ProjectOptionsChange;
+            public const int DOCUMENT_ADDED = DocumentAddedToProject;
+            public const int DOCUMENT_REMOVING = DocumentBeforeRemovedFromProject;
+            public const int DOCUMENT_INSERTED = DocumentExistingAddedToProject;
+            public const int PROJECT_IMPORT_STARTED = ProjectImportStarted;
+            public const int PROJECT_IMPORT_FINISHED = ProjectImportFinished;
+            public const int PROJECT_DOCUMENTS_ORDER_CHANGED = ProjectDocumentsOrderChanged;
+            public const int PROJECT_DDM_COMPILED = ProjectDDMCompiled;
             //Notifications for Silent Reloading of files
             public const int DocumentSilentReloaded = 800;
             //Notifications for Batch Opening of docs
@@ -388,6 +407,10 @@ namespace DXP
             /// Notification that navigation scope has changed
             /// </summary>
             public const int ScopeChanged = 210;
+            // Names the schematic compiler uses for these codes.
+            public const int APPLICATION_STARTUP = ApplicationStartupComplete;
+            public const int APPLICATION_CLOSE = ApplicationShutdownStarted;
+            public const int PROCESS_PRIV_LOADED = GuiShowed;
 
             /// <summary>
             /// Not for creating
@@ -633,6 +656,10 @@ namespace DXP
             /// </summary>
             public const int OS_PowerRestored = 100;
             public const int PreferencesChangedAndSaved = 101;
+            // Requests to change the editing of device sheets.
+            public const int REQ_READONLY_DEVICESHEETS = 102;
+            public const int REQ_READWRITE_DEVICESHEETS = 103;
+            public const int REQ_UPDATE_DEVICESHEETS = 104;
 
             /// <summary>
             /// Not for creating

@@ -105,6 +105,11 @@ namespace DXP {
 
         public TEDMS_VaultFlagSet() { }
         public TEDMS_VaultFlagSet(HashSet<TEDMS_VaultFlag> set) : base(set) { }
+
+        /// <summary>The set as the host's vault calls take it (the flags matched by name).</summary>
+        public static implicit operator Rt_EDMS.TEDMS_VaultFlags(TEDMS_VaultFlagSet set) {
+            return new Rt_EDMS.TEDMS_VaultFlags(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(set, f => (Rt_EDMS.TEDMS_VaultFlag)System.Enum.Parse(typeof(Rt_EDMS.TEDMS_VaultFlag), f.ToString()))));
+        }
     }
 
     /// <summary>

@@ -13,5 +13,8 @@ namespace Melnotro.Sch.Base.Settings
     Alphabetical = eAlpha,
     FullStop = eNumericDotSeparated,
     Colon = eNumericColonSeparated,
+    // No naming chosen: the default letters.
+    Disabled = eAlpha,
+    UseDot = eNumericDotSeparated,
   }
 }

@@ -512,7 +512,7 @@ namespace Melnotro.Sch.Base.Utils
 			return ConnectionCodeForShortString.TryGetValue(connectionCodeShortString, out connectionCode);
 		}
 
-		public static bool TryGetRuleKind(string ruleKindString, out RT_PCB.TRuleKind ruleKind)
+		public static bool TryGetRuleKind(this string ruleKindString, out RT_PCB.TRuleKind ruleKind)
 		{
 			// Throws ArgumentNullException for a null key; an unknown string returns false with
 			// the default rule kind.

@@ -279,7 +279,7 @@ namespace Melnotro.Sch.Base.Utils
                     fileName.EndsWith(SchFileExtension, StringComparison.OrdinalIgnoreCase));
         }
 
-        public static bool IsPcbProjectFile(string fileName) =>
+        public static bool IsPcbProjectFile(this string fileName) =>
             fileName?.EndsWith(PcbProjectFileExtension, StringComparison.OrdinalIgnoreCase) == true;
         
         public static bool IsHarnessFile(string fileName) =>

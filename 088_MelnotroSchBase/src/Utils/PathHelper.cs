@@ -80,7 +80,7 @@ namespace Melnotro.Sch.Base.Utils
         }
 
         // Returns the name of the file
-        public static String GetFileName(String path)
+        public static String GetFileName(this String path)
         {
             if (path != null)
             {

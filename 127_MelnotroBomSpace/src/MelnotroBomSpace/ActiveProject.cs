@@ -1,9 +1,9 @@
 using DXP;
 using ProjectPropertiesSpace;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 
 namespace MelnotroBomSpace
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// The project focused in the workspace, with its focused document and its parameters as
     /// project properties.

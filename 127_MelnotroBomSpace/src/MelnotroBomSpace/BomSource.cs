@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
-using PCB = Melnotro.PCB;
+using PCB = RT_PCB;
 using ProjectPropertiesSpace;
 using ConstantSpace;
 using SpacePCB = BOM_pcb.PcbBoardSpace;
@@ -15,6 +14,7 @@ using Comparers;
 
 namespace MelnotroBomSpace
 {
+    using EDP = RT_Workspace;
 //Source Bom of any project
     abstract class BomSource
     {

@@ -1,13 +1,13 @@
 using System;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 using SpacePCB = BOM_pcb.PcbBoardSpace;
-using PCB = Melnotro.PCB;
+using PCB = RT_PCB;
 using ConstantSpace;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
 namespace MelnotroBomSpace
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// Компонент проекта.
     /// </summary>

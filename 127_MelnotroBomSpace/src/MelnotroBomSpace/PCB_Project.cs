@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using SpacePCB = BOM_pcb.PcbBoardSpace;
 using ConstantSpace;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 using System.Windows.Forms;
 using SpisokSpace;
 using SpaceXML;
 
 namespace MelnotroBomSpace
 {
+    using EDP = RT_Workspace;
     //Source Bom of PCB project
     class PCB_Project : BomSource
     {

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 using SpacePCB = BOM_pcb.PcbBoardSpace;
 using ConstantSpace;
 using SpisokSpace;
-using PCB = Melnotro.PCB;
+using PCB = RT_PCB;
 
 namespace MelnotroBomSpace
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// Вариативная составляющая варианта исполнения.
     /// </summary>

@@ -4,10 +4,10 @@ using System.Linq;
 using System.Xml.Serialization;
 using ProjectPropertiesSpace;
 using WpfNotes;
-using EDP = Melnotro.Sdk.EdpStandardInterfaces;
 
 namespace NotesCADSpace
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// Section notes are stored as project parameters whose names contain the section key; each
     /// parameter value holds one note.
@@ -80,7 +80,7 @@ namespace NotesCADSpace
             // The same project object is cast to IDXPProject for parameter writes; the cast throws
             // if it does not implement that interface.
             iproject = active_project.Project;
-            idxpproject = (DXP.IDXPProject)iproject;
+            idxpproject = (RT_ClientServerInterface.IDXPProject)iproject;
         }
 
         #region OldWpfNotesCad
@@ -129,6 +129,6 @@ namespace NotesCADSpace
 
         private MelnotroBomSpace.ActiveProject active_project;
         private EDP.IProject iproject;
-        private DXP.IDXPProject idxpproject;
+        private RT_ClientServerInterface.IDXPProject idxpproject;
     }
 }

@@ -9,6 +9,7 @@ namespace Plugins.PartRequests.Wpf
 
     using VaultExplorer.Common.Classes;
     using VaultExplorer.Common.Utils;
+    using VaultExplorer.Common.Wpf.Classes.WorkspaceFramework;
 
     /// <summary>
     /// Wraps a vault task record as a part request, reading fields from its system and additional
@@ -35,7 +36,7 @@ namespace Plugins.PartRequests.Wpf
         /// <summary>
         /// Attachments are compared by identity, not by file content.
         /// </summary>
-        private readonly AttachmentsStorage attachments = new AttachmentsStorage(allowCompareByContent: false);
+        private readonly AttachmentsStorage attachments = new AttachmentsStorage(false);
         
         /// <summary>
         /// A null task leaves an empty wrapper: EdmsTask stays null and all lists stay empty.

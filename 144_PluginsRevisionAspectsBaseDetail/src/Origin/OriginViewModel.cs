@@ -29,7 +29,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Origin
 		/// Built from the class name plus the construction time, so each instance passes its own
 		/// key when asking the plugins manager for preview aspects.
 		/// </summary>
-		private readonly string uniqueID = $"{nameof(ModelOrigin)}{DateTime.Now}";
+		private readonly string uniqueID = $"{nameof(OriginViewModel)}{DateTime.Now}";
 
 		/// <summary>
 		/// Specific revision's source vault

@@ -86,7 +86,9 @@ namespace VaultExplorer.Common.Interfaces.Services
             try
             {
                 const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-                return type.GetProperties(all).All(p => p.PropertyType != null) && type.GetFields(all).All(f => f.FieldType != null);
+                return type.GetProperties(all).All(p => p.PropertyType != null) && type.GetFields(all).All(f => f.FieldType != null)
+                    && type.GetMethods(all).All(m => m.ReturnType != null && m.GetParameters().All(p => p.ParameterType != null))
+                    && type.GetConstructors(all).All(c => c.GetParameters().All(p => p.ParameterType != null));
             }
             catch (TypeLoadException)
             {

@@ -69,3 +69,13 @@ namespace DevExpress.XtraPrinting.Native
         }
     }
 }
+
+namespace DevExpress.XtraPrinting.Native
+{
+    public static class Helper
+    {
+        /// <summary>True when the sequence is null or has no items.</summary>
+        public static bool IsEmpty(System.Collections.IEnumerable items)
+            => items == null || !items.GetEnumerator().MoveNext();
+    }
+}

@@ -417,3 +417,11 @@ namespace DevExpress.XtraEditors.Popup
 }
 
 namespace DevExpress.XtraEditors.Mask { internal class NsPlaceholder { } }
+
+namespace DevExpress.XtraEditors.Controls
+{
+    /// <summary>A memory stream (the stand-in keeps no recently-used buffers).</summary>
+    public class MRUMemoryStream : System.IO.MemoryStream
+    {
+    }
+}

@@ -17,6 +17,7 @@ namespace RT_SystemDesign.ECO
 		sdctCable,
 		sdctHarness,
 		// Names the callers use for these members.
+		ECO_UNDEFINED = sdctUnassigned,
 		Bus = 6,
 		CABLE = sdctCable,
 		CT_Cable = sdctCable,

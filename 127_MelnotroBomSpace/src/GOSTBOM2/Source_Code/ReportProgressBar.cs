@@ -1,4 +1,6 @@
 using DXP;
+using IClient = RT_ClientServerInterface.IClient;
+using IGUIManager = RT_ClientServerInterface.IGUIManager;
 using GOSTBOM2.Source_Code;
 using System;
 

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 using Plugins.FolderAspects.FolderBrowseItems.Wpf;
 using Plugins.FolderAspects.FolderBrowseItems.Wpf.Views;
 using VaultExplorer.Common.Interfaces.Services;
-using DXP = VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
+using VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
 
 namespace VaultExplorer.Plugins {
     /// <summary>
@@ -18,7 +18,7 @@ namespace VaultExplorer.Plugins {
         /// <summary>
         /// Creates a new instance of the Browse Items Available Views Aspect
         /// </summary>
-        public object CreateAspect(string name, DXP.IClient client) {
+        public object CreateAspect(string name, IClient client) {
             if(name == CAspectNameBrowseVaultItems) {
                 
                 //*********************** Create WPF MVVM components section
@@ -35,7 +35,7 @@ namespace VaultExplorer.Plugins {
             }
             return null;
         }
-        private void CheckClient(DXP.IClient client) {
+        private void CheckClient(IClient client) {
             // The first client passed in is kept; later calls never replace it.
             if(DXP.GlobalVars.Client == null) {
                 DXP.GlobalVars.Client = client;

@@ -9,17 +9,17 @@ using VaultExplorer.Common.Utils;
 using VaultExplorer.Common.Wpf;
 using VaultExplorer.Common.Wpf.Interfaces;
 using VaultExplorer.Common.Wpf.ViewModels;
-using DXP = VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
+using VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
 
 namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
     /// <summary>
     /// The host calls these members by DispId, so the ids must stay unchanged.
     /// </summary>
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]   
-    public class FolderAspectAdapter : WpfExternalForm, DXP.IExternalFolderAspectView, DXP.IFolderAspectView, DXP.IVEN_Broadcaster, IRefreshable {
+    public class FolderAspectAdapter : WpfExternalForm, IExternalFolderAspectView, IFolderAspectView, IVEN_Broadcaster, IRefreshable {
 
         private readonly FolderBrowseItemsViewModel viewModel;
-        private DXP.IFolderDetailsFrame folderDetailsFrame;
+        private IFolderDetailsFrame folderDetailsFrame;
 
         public FolderAspectAdapter(System.Windows.Controls.UserControl argFrm, FolderBrowseItemsViewModel viewModel, bool wpfOnly = false) : base(argFrm) {
             this.viewModel = viewModel;
@@ -35,7 +35,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
 
         [System.Runtime.InteropServices.DispId(0x0E30)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public bool GetHitRevision(int argX, int argY, out DXP.IULB_ItemRevision argRevision) {
+        public bool GetHitRevision(int argX, int argY, out IULB_ItemRevision argRevision) {
             argRevision = viewModel.GetSelectedNativeRevision();
             return (argRevision != null);
         }
@@ -75,41 +75,41 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
         public async void ReceiveNotification(object argNotification) {
             // Besides COM notifications, the managed RevisionVaultAction type is accepted too. Any
             // other notification is dropped without a log entry.
-            if(Helpers.Supports(argNotification, typeof(DXP.IVEN_Revision_VaultAction)) || (argNotification is RevisionVaultAction)) {
+            if(Helpers.Supports(argNotification, typeof(IVEN_Revision_VaultAction)) || (argNotification is RevisionVaultAction)) {
                 // For a RevisionVaultAction that does not implement the COM interface, this cast
                 // yields null and GetAction receives null.
-                var notification = argNotification as DXP.IVEN_Revision_VaultAction;
-                DXP.TVaultActionNotification action = DXP.IVEN_Revision_VaultActionHelper.GetAction(notification);
+                var notification = argNotification as IVEN_Revision_VaultAction;
+                TVaultActionNotification action = IVEN_Revision_VaultActionHelper.GetAction(notification);
                 switch(action) {
-                    case DXP.TVaultActionNotification.vanItemRevisionDeleted:
+                    case TVaultActionNotification.vanItemRevisionDeleted:
                     // A restore is routed through the same handler as a delete.
-                    case DXP.TVaultActionNotification.vanItemRevisionRestored: {
+                    case TVaultActionNotification.vanItemRevisionRestored: {
                             viewModel.ProcessDeleteRevision(notification);
                             break;
                         }
-                    case DXP.TVaultActionNotification.vanDeleteFolder:
-                    case DXP.TVaultActionNotification.vanItemDeleted: {
+                    case TVaultActionNotification.vanDeleteFolder:
+                    case TVaultActionNotification.vanItemDeleted: {
                             viewModel.ProcessDeleteItems(notification);
                             break;
                         }
                     // The notification is passed on so the reload can use its details; a plain
                     // refresh reloads without them.
-                    case DXP.TVaultActionNotification.vanReloadView: {
+                    case TVaultActionNotification.vanReloadView: {
                             await viewModel.Reload(argNotification);
                             break;
                         }
-                    case DXP.TVaultActionNotification.vanRefresh: {
+                    case TVaultActionNotification.vanRefresh: {
                             await viewModel.Reload();
                             break;
                         }
                     // A folder rename has no branch of its own. Like any other action, it reloads
                     // only if it counts as an item or revision change.
-                    case DXP.TVaultActionNotification.vanFolderRenamed:
+                    case TVaultActionNotification.vanFolderRenamed:
                     default: {
                             // Exceptions thrown after the first await in this async void method
                             // reach the synchronization context instead of the host caller.
                             if(FolderAspectViewModelBase.IsVaultItemOrRevisionChanged(action)) await viewModel.Reload(argNotification);
-                            else Logger.Debug(" -- Browse Items: ReceiveNotification(): {0} - skipped", DXP.IVEN_Revision_VaultActionHelper.GetAction(notification));
+                            else Logger.Debug(" -- Browse Items: ReceiveNotification(): {0} - skipped", IVEN_Revision_VaultActionHelper.GetAction(notification));
                             break;
                         }
                 }
@@ -127,7 +127,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
         public void SetParentFolderDetailsFrame(object argFolderDetailsFrame) {
             // A frame that does not implement IFolderDetailsFrame is stored as null.
             // BroadcastNotification then fails until a valid frame is set.
-            this.folderDetailsFrame = argFolderDetailsFrame as DXP.IFolderDetailsFrame;
+            this.folderDetailsFrame = argFolderDetailsFrame as IFolderDetailsFrame;
             this.viewModel.FolderDetailsFrame = this.folderDetailsFrame;
         }
 
@@ -136,7 +136,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
         public async void SetState(object argVault, object argFolder, object argContext) {
             // The host gets control back before the state is loaded; the arguments are cast, and
             // any of a mismatched type becomes null.
-            await viewModel.SetState(argVault as DXP.IEDMS_Vault, argFolder as DXP.IULB_Folder, argContext as DXP.IEDM_AsyncContext);
+            await viewModel.SetState(argVault as IEDMS_Vault, argFolder as IULB_Folder, argContext as IEDM_AsyncContext);
         }
 
         #region IVEN_Broadcaster
@@ -144,7 +144,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
         [System.Runtime.InteropServices.DispId(0x0DA8)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void BroadcastNotification(object argNotification) {
-            ((DXP.INotificationTransmiter)this.folderDetailsFrame).TransmitToManager(argNotification);
+            ((INotificationTransmiter)this.folderDetailsFrame).TransmitToManager(argNotification);
         }
         #endregion
 

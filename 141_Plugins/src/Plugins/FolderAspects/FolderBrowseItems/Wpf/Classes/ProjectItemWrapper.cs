@@ -7,7 +7,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Classes
 		/// <summary>
 		/// The item argument is ignored and the base always gets null.
 		/// </summary>
-		public ProjectItemWrapper(DXP.IULB_Item item = null) : base(null)
+		public ProjectItemWrapper(IULB_Item item = null) : base(null)
 		{
 		}
 

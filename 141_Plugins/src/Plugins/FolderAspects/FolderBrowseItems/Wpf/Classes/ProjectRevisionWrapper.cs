@@ -4,7 +4,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Classes
 {
 	public sealed class ProjectRevisionWrapper : RevisionWrapper
 	{
-		public ProjectRevisionWrapper(DXP.IULB_Item item = null) : base(item)
+		public ProjectRevisionWrapper(IULB_Item item = null) : base(item)
 		{
 		}
 

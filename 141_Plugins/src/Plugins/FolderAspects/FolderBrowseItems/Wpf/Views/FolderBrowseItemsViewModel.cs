@@ -27,6 +27,7 @@ using VaultExplorer.Common.Wpf.Commands;
 using VaultExplorer.Common.Wpf.Interfaces;
 using VaultExplorer.Common.Wpf.ViewModels;
 using VaultExplorer.Common.Wpf.ViewModels.Columns;
+using VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
 
 // ReSharper disable once CheckNamespace
 namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
@@ -146,12 +147,12 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			return SelectedItemsList.CreateInterfaceListDxp(item => item.GetRevision());
 		}
 		
-		public override DXP.IULB_Item GetSelectedNativeItem()
+		public override IULB_Item GetSelectedNativeItem()
 		{
 			return SelectedItem?.GetItem();
 		}
 
-		public override DXP.IULB_ItemRevision GetSelectedNativeRevision()
+		public override IULB_ItemRevision GetSelectedNativeRevision()
 		{
 			return SelectedItem?.GetRevision();
 		}
@@ -193,7 +194,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 		}
 		#endregion
 
-		public override async Task SetState(DXP.IEDMS_Vault vault, DXP.IULB_Folder folder, DXP.IEDM_AsyncContext context)
+		public override async Task SetState(IEDMS_Vault vault, IULB_Folder folder, IEDM_AsyncContext context)
 		{
 			if (vault == null || folder == null || context == null)
 			{
@@ -233,10 +234,10 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 
 	    public override async Task Reload(object argNotification)
 	    {
-	        if (!(argNotification is DXP.IVEN_Revision_VaultAction notification))
+	        if (!(argNotification is IVEN_Revision_VaultAction notification))
 	            return;
 
-	        if (notification.GetAction() == DXP.TVaultActionNotification.VA_FolderSelected && !IsNavigationOptionFilteredSet(Context))
+	        if (notification.GetAction() == TVaultActionNotification.VA_FolderSelected && !IsNavigationOptionFilteredSet(Context))
 	        {
 	            await SetState(Vault, Folder, Context);
 	            return;
@@ -253,7 +254,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 		public override void ProcessDeleteItems(object argNotification)
 		{
 			var result = argNotification;
-			var ven = result as DXP.IVEN_Revision_VaultAction;
+			var ven = result as IVEN_Revision_VaultAction;
 			var parameters = ven?.GetParameters();
 		
 			if (!string.IsNullOrWhiteSpace(parameters))
@@ -444,8 +445,8 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 
 		private void OnGetFolderItemsRecieveResult(object sender, AsyncCallbackEventArgs e)
 		{
-			var result = e.Result as DXP.IULB_ItemsResult;
-			if (e.Result is DXP.IEDM_AsyncResult asyncResult)
+			var result = e.Result as IULB_ItemsResult;
+			if (e.Result is IEDM_AsyncResult asyncResult)
 			{
 				AsyncResultList.Remove(asyncResult);
 			}
@@ -602,10 +603,10 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			enumerator.EnumerateNextRange();
 		}
 
-		private void AddNewItemWithRevisions(DXP.IULB_Item dxpItem,
-			IList<KeyValuePair<string, DXP.IULB_ItemRevision>> dxpItemRevisions,
-			ILookup<string, DXP.IULB_LifeCycleStateChange> dxpLifeCycleStates,
-			System.Func<string, DXP.IULB_LifeCycleState> stateProvider)
+		private void AddNewItemWithRevisions(IULB_Item dxpItem,
+			IList<KeyValuePair<string, IULB_ItemRevision>> dxpItemRevisions,
+			ILookup<string, IULB_LifeCycleStateChange> dxpLifeCycleStates,
+			System.Func<string, IULB_LifeCycleState> stateProvider)
 		{
 			// The caller passes only items with at least one revision, so First does not throw
 			// here.
@@ -641,7 +642,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 
 		private DxpItemsEnumerator GetItemsResultEnumerator(AsyncCallbackEventArgs e)
 		{
-			if (!(e.Result is DXP.IULB_ItemsResult resultItems))
+			if (!(e.Result is IULB_ItemsResult resultItems))
 				throw new InvalidCastException(nameof(e.Result));
 			if (resultItems.GetResult() == null)
 				throw new InvalidOperationException("Search result is empty");
@@ -670,7 +671,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			// Below that, LifeCycleStateProvider stays null.
 			if (revsCount > 10)
 			{
-				var stateCache = new Dictionary<string, DXP.IULB_LifeCycleState>(StringComparer.OrdinalIgnoreCase);
+				var stateCache = new Dictionary<string, IULB_LifeCycleState>(StringComparer.OrdinalIgnoreCase);
 				enumerator.LifeCycleStateProvider = stateGuid =>
 				{
 					if (!stateCache.TryGetValue(stateGuid, out var state))
@@ -699,7 +700,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			await loader.LoadData(argColumns, items);
 		}
 
-		protected override DXP.IEDMS_GridDataProvider CreateAndInitExportDataProvider()
+		protected override IEDMS_GridDataProvider CreateAndInitExportDataProvider()
 		{
 			var cols = new DictionaryWideString();
 			foreach (var item in allColumns.OrderBy(i => i))
@@ -713,7 +714,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			return dataProvider;
 		}
 
-		private string GetItemHRIDFilter(DXP.IEDMS_Vault vault, DXP.IEDM_AsyncContext context)
+		private string GetItemHRIDFilter(IEDMS_Vault vault, IEDM_AsyncContext context)
 		{
 			if (!IsNavigationOptionFilteredSet(context))
 				return string.Empty;
@@ -726,7 +727,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			return focusedItem?.GetHRID() ?? string.Empty;
 		}
 
-		private void GetFolderItemsCount(DXP.IEDMS_Vault vault, DXP.IULB_Folder folder, DXP.IEDM_AsyncContext context)
+		private void GetFolderItemsCount(IEDMS_Vault vault, IULB_Folder folder, IEDM_AsyncContext context)
 		{
 			if (vault == null || folder == null || context == null)
 				return;
@@ -739,8 +740,8 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 
 		private void OnGetFolderItemsCountRecieveResult(object sender, AsyncCallbackEventArgs e)
 		{
-			var result = e.Result as DXP.IEDM_ItemsCountResult;
-			DXP.IEDM_AsyncContext context = null;
+			var result = e.Result as IEDM_ItemsCountResult;
+			IEDM_AsyncContext context = null;
 			if (result != null && !IsRequestOutdated(context = result.GetContext()))
 			{
 				SetResultProcessed(result, GetFolderItemsCountName);
@@ -756,7 +757,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			return "ResultProcessed_" + requestId;
 		}
 
-		private void SetResultProcessed(DXP.IEDM_AsyncResult result, string requestId)
+		private void SetResultProcessed(IEDM_AsyncResult result, string requestId)
 		{
 			if (!string.IsNullOrEmpty(requestId) && result != null)
 			{
@@ -769,7 +770,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			get { return FolderDetailsFrame?.GetContentTypeFilter() ?? string.Empty; }
 		}
 
-		private bool IsRequestOutdated(DXP.IEDM_AsyncContext context)
+		private bool IsRequestOutdated(IEDM_AsyncContext context)
 		{
 			// A missing or unparsable number reads as "-1", so a context without a request number
 			// counts as outdated.
@@ -777,7 +778,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 				   || Volatile.Read(ref lastRequestNumber) != requestNumber;
 		}
 
-		private void LoadFolderItems(DXP.IEDMS_Vault vault, DXP.IULB_Folder folder, DXP.IEDM_AsyncContext context)
+		private void LoadFolderItems(IEDMS_Vault vault, IULB_Folder folder, IEDM_AsyncContext context)
 		{
 			// Earlier outstanding requests are cancelled before a new page is requested, so their
 			// results do not fill this list.
@@ -837,7 +838,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			if (!IsRequestOutdated(enumerator.AsyncContext) && enumerator.CanContinue && IsNavigationOptionFilteredSet(enumerator.AsyncContext))
 			{
 				isSelectionNeeded = true;
-				var item = (DXP.IULB_Item)enumerator.Items.First();
+				var item = (IULB_Item)enumerator.Items.First();
 
 				// When revision nodes have focus, the selection moves to the item's last revision
 				// instead of the item row.
@@ -955,14 +956,14 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			/// The index has been processed if Index is larger than.
 			/// </summary>
 			public int Index { get; private set; }
-			public DXP.IEDM_AsyncContext AsyncContext { get; set; }
-			public DXP.IInterfaceList Items { get; set; }
-			public ILookup<string, DXP.IULB_ItemRevision> RevisionsLookup { get; set; }
-			public ILookup<string, DXP.IULB_LifeCycleStateChange> LifeCycleStatesLookup { get; set; }
-			public Func<string, DXP.IULB_LifeCycleState> LifeCycleStateProvider { get; set; }
+			public IEDM_AsyncContext AsyncContext { get; set; }
+			public IInterfaceList Items { get; set; }
+			public ILookup<string, IULB_ItemRevision> RevisionsLookup { get; set; }
+			public ILookup<string, IULB_LifeCycleStateChange> LifeCycleStatesLookup { get; set; }
+			public Func<string, IULB_LifeCycleState> LifeCycleStateProvider { get; set; }
 			public NativeItemDataProcessor ItemProcessor { get; set; }
 			public Action<DxpItemsEnumerator> Completed { get; set; }
-			public Func<DXP.IULB_Item, bool> Filter { get; set; }
+			public Func<IULB_Item, bool> Filter { get; set; }
 
 
 			public override string ToString()
@@ -993,7 +994,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 				{
 					while (CanContinue && Index < end)
 					{
-						var nativeItem = Items.Get(Index) as DXP.IULB_Item;
+						var nativeItem = Items.Get(Index) as IULB_Item;
 						if (nativeItem != null && (Filter == null || Filter(nativeItem)))
 						{
 							try
@@ -1038,10 +1039,10 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			}
 		}
 
-		private delegate bool NativeItemDataProcessor(DXP.IULB_Item nativeItem,
-			IList<KeyValuePair<string, DXP.IULB_ItemRevision>> nativeItemRevisions,
-			ILookup<string, DXP.IULB_LifeCycleStateChange> nativeStates,
-			Func<string, DXP.IULB_LifeCycleState> stateProvider,
+		private delegate bool NativeItemDataProcessor(IULB_Item nativeItem,
+			IList<KeyValuePair<string, IULB_ItemRevision>> nativeItemRevisions,
+			ILookup<string, IULB_LifeCycleStateChange> nativeStates,
+			Func<string, IULB_LifeCycleState> stateProvider,
 			bool isItemVisible);
 		
 		#endregion
@@ -1066,7 +1067,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 		
 		#endregion
 
-		public void ProcessDeleteRevision(DXP.IVEN_Revision_VaultAction notification)
+		public void ProcessDeleteRevision(IVEN_Revision_VaultAction notification)
 		{
 			var revisionParameters = notification?.GetParameters();
 			if (string.IsNullOrWhiteSpace(revisionParameters))

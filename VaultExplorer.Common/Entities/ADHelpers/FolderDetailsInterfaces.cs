@@ -1,0 +1,95 @@
+using System.Runtime.InteropServices;
+
+// The explorer's late-bound (IDispatch) view of the host's folder details frame, its notifications and
+// the folder aspects it hosts.
+namespace VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces
+{
+    public enum TVaultActionNotification
+    {
+        vanNone,
+        vanRefresh,
+        vanReloadView,
+        vanFolderRenamed,
+        vanDeleteFolder,
+        vanItemCreated,
+        vanItemUpdated,
+        vanItemDeleted,
+        vanItemRevisionCreated,
+        vanItemRevisionUpdated,
+        vanItemRevisionStateChanged,
+        vanItemRevisionDeleted,
+        vanItemRevisionRestored,
+        VA_FolderSelected
+    }
+
+    /// <summary>A vault action the explorer broadcasts: its kind and "Name=Value|..." parameters.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface IVEN_Revision_VaultAction
+    {
+        TVaultActionNotification GetAction();
+        string GetParameters();
+    }
+
+    public static class IVEN_Revision_VaultActionHelper
+    {
+        /// <summary>The notification's action; vanNone for no notification.</summary>
+        public static TVaultActionNotification GetAction(IVEN_Revision_VaultAction notification)
+        {
+            return notification?.GetAction() ?? TVaultActionNotification.vanNone;
+        }
+    }
+
+    public interface IVEN_Broadcaster
+    {
+        void BroadcastNotification(object argNotification);
+    }
+
+    public interface INotificationTransmiter
+    {
+        void TransmitToManager(object argNotification);
+    }
+
+    public interface IFolderDetailsFrame : INotificationTransmiter
+    {
+        string GetContentTypeFilter();
+    }
+
+    public interface IFolderAspectView
+    {
+        string GetAspectName();
+        void SetAspectName(string argValue);
+        void SetState(object argVault, object argFolder, object argContext);
+        void SetParentFolderDetailsFrame(object argFolderDetailsFrame);
+        void ReceiveNotification(object argNotification);
+        bool GetHitRevision(int argX, int argY, out IULB_ItemRevision argRevision);
+        object Internal_GetState_Item();
+        object Internal_GetState_Items();
+        object Internal_GetState_Revision();
+        object Internal_GetState_Revisions();
+    }
+
+    public interface IExternalFolderAspectView
+    {
+        object Internal_View();
+    }
+}
+
+namespace VaultExplorer.Common.Entities.SDK.Notifications
+{
+    using VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
+
+    /// <summary>A vault action raised by the explorer's own (managed) views.</summary>
+    public class RevisionVaultAction
+    {
+        public RevisionVaultAction(TVaultActionNotification action, string parameters)
+        {
+            Action = action;
+            Parameters = parameters;
+        }
+
+        public TVaultActionNotification Action { get; }
+
+        public string Parameters { get; }
+    }
+}
