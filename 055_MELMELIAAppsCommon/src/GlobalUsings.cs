@@ -29,3 +29,5 @@ global using System.IO;
 global using System.Threading.Tasks;
 global using System.Windows.Forms;
 global using System.Drawing;
+// The open project's tracker is the error tracker of MELMELIA.Errors (the project's ProjectTracker), not MELMELIA.Common's.
+global using ITracker = MELMELIA.Errors.ITracker;

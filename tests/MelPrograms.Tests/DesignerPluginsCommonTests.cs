@@ -13,7 +13,7 @@ using Xunit;
 namespace MelPrograms.Tests
 {
     /// <summary>The designer side of a plug-in: a board read from a design, turned into a netlist file.</summary>
-    public class DesignerPluginsCommonTests
+    public partial class DesignerPluginsCommonTests
     {
         [Fact]
         public void Builder_writes_the_design_as_a_netlist_file()

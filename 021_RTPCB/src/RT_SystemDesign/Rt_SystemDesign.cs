@@ -212,5 +212,7 @@ namespace Rt_SystemDesign {
         Output = 3,
         Plug = 4,
         Socket = 5,
+        // The type a free connection point starts with, before it is pinned to an entry.
+        Horizontal = 6,
     }
 }

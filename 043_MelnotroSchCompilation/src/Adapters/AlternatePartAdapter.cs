@@ -11,7 +11,7 @@ namespace Melnotro.Sch.Compilation.Adapters
         public new AlternatePartInfo PartInfo => base.PartInfo as AlternatePartInfo;
 
         public AlternatePartAdapter(Layer3Id id, AlternatePartInfo partInfo, Func<Layer2Id, HierarchyPath, DocumentAdapter> ownerDocumentProvider)
-            : base(id, partInfo, ownerDocumentProvider, permittedNetItems: null)
+            : base(id, partInfo, ownerDocumentProvider, pins: null)
         {
         }
 

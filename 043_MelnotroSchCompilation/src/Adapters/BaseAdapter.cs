@@ -238,7 +238,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public virtual string DM_ObjectKindString()
         {
-            return BasicTypes.GetWorkspaceObjectIdEnumAsString(DM_ObjectKind());
+            return Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(DM_ObjectKind());
         }
 
         public virtual string DM_ObjectKindStringForCrossProbe()
@@ -268,7 +268,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public virtual int DM_ImageIndex()
         {
-            return BasicTypes.GetImageIndicesForObjects(DM_ObjectKind());
+            return Melnotro.Sch.Base.Utils.BasicTypes.GetImageIndicesForObjects(DM_ObjectKind());
         }
 
         public virtual string DM_OwnerDocumentName()

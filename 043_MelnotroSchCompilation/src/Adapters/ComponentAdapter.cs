@@ -127,7 +127,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public override string DM_ObjectKindStringForCrossProbe()
         {
-            return BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.ePart);
+            return Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.ePart);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Rt_UnifiedDataModel;
 using RT_SchDataModel;
 using RT_Workspace;
 using Melnotro.Sch.Core.Design;
+using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.SignalCreator.Model;
 using Melnotro.Sch.SignalCreator.Project;
 using Melnotro.Sch.SignalCreator.Utils;
@@ -79,7 +80,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
 			if (GetSourceObject() is ISchDataSheet sheetData)
 			{
-				var parameterInfos = new ParametersProvider(TRuleObject.cmPARAMETER, GetCompilationType());
+				var parameterInfos = new ParametersProvider(TObjectId.eParameter, GetCompilationType());
 				foreach (var parameter in sheetData.GetObjects<ISchDataParameter>())
 				{
 					var parameterInfo = new ParameterInfo(parameter, false);
@@ -390,7 +391,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 		/// </summary>
 		public override IViolation DM_CreateViolation(TErrorKind argErrorKind, string argErrorString)
 		{
-			var errorLevel = Consts.cErrorKindSetUseConnectionMatrix.Contains(argErrorKind)
+			var errorLevel = RT_Workspace.Consts.cErrorKindSetUseConnectionMatrix.Contains(argErrorKind)
 				? Project.ViolationManager.GetErrorLevelByConnectionCode(TConnectionCode.eConnMatWhiteSpace, TConnectionCode.eConnMatWhiteSpace)
 				: Project.ViolationManager.GetErrorLevelByErrorKind(argErrorKind);
 			return new ViolationAdapter(Id, this, Project.ViolationManager, argErrorKind, errorLevel, argErrorString, TConnectionCode.eConnMatWhiteSpace, TConnectionCode.eConnMatWhiteSpace, false);

@@ -270,7 +270,7 @@ namespace Melnotro.Sch.Compilation.Adapters
         /// </summary>
         private bool IsUniqueInstance()
         {
-            IReadOnlyList<DocumentPhysicalAdapter> allPhysicalInstances = UDMUtils.GetObjectAdapters<DocumentPhysicalAdapter>(DocumentLogicalAdapter.DM_PhysicalDocumentCount(), DocumentLogicalAdapter.DM_PhysicalDocument);
+            IEnumerable<DocumentPhysicalAdapter> allPhysicalInstances = UDMUtils.GetObjectAdapters<DocumentPhysicalAdapter>(DocumentLogicalAdapter.DM_PhysicalDocumentCount(), DocumentLogicalAdapter.DM_PhysicalDocument);
             foreach (DocumentPhysicalAdapter documentPhysicalAdapter in allPhysicalInstances)
             {
                 if (!documentPhysicalAdapter.Id.Equals(Id) &&

@@ -252,7 +252,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public virtual bool DM_IntegratedModel()
         {
-            return Part != null && GlobalVars.IsIntLibrary(Part.DM_SourceLibraryName());
+            return Part != null && Part.DM_SourceLibraryName().IsIntegratedLibrary();
         }
 
         public bool DM_DatalinksLocked()

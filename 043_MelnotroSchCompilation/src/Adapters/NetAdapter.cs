@@ -474,7 +474,7 @@ namespace Melnotro.Sch.Compilation.Adapters
         }
         public string DM_ElectricalString()
         {
-            return Consts.cElectricalStrings[ElectricalType];
+            return RT_Workspace.Consts.cElectricalStrings[ElectricalType];
         }
 
         public string DM_SignalType()

@@ -264,7 +264,7 @@ namespace Melnotro.Sch.Compilation.Adapters
             rt_basic.TRect rect = default;
             // ClearRect must run first so that the first point sets every edge rather than being
             // compared with zero.
-            BoundingRectangleCalculator.ClearRect(ref rect);
+            BoundingRectangleCalculator.ClearRect(out rect);
             foreach (LineAdapter line in Lines)
             {
                 ProcessPoint(ref rect, line.DM_LX(), line.DM_LY());

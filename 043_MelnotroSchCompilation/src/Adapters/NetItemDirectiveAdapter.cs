@@ -1,3 +1,5 @@
+using Melnotro.Sch.Base.Utils;
+using Melnotro.Sch.Core.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,7 +129,7 @@ namespace Melnotro.Sch.Compilation.Adapters
       {
         string name = schDataParameter.GetName();
         if (!name.IsDirectiveParameterName())
-          parametersProvider.TryAdd(name, new ParameterInfo((ISchDataObject) schDataParameter, false), (TimeSpanCounter) null);
+          parametersProvider.TryAdd(name, new ParameterInfo(schDataParameter, false));
       }
     }
 

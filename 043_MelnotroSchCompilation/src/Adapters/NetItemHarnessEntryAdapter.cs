@@ -79,7 +79,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
     public override TPinElectrical DM_Electrical() => this.inputOutputType;
 
-    public override string DM_ElectricalString() => Consts.cElectricalStrings[this.inputOutputType];
+    public override string DM_ElectricalString() => RT_Workspace.Consts.cElectricalStrings[this.inputOutputType];
 
     public override ISheetSymbol DM_SheetSymbol() => (ISheetSymbol) this.ownerHarnessConnector;
 

@@ -350,7 +350,7 @@ namespace Melnotro.Sch.Compilation.Adapters
         public override string DM_ElectricalString()
         {
             // ElectricalType must be a key in Consts.cElectricalStrings.
-            return Consts.cElectricalStrings[ElectricalType];
+            return RT_Workspace.Consts.cElectricalStrings[ElectricalType];
         }
 
         public override IPart DM_Part()

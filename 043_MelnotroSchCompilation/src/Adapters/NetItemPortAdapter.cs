@@ -119,7 +119,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public override string DM_ElectricalString()
         {
-            return Consts.cElectricalStrings[InputOutputType];
+            return RT_Workspace.Consts.cElectricalStrings[InputOutputType];
         }
 
         public override string DM_BusPrefix()

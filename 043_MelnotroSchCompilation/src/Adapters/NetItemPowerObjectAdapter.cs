@@ -68,7 +68,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public override string DM_ElectricalString()
         {
-            return Consts.cElectricalStrings[TPinElectrical.eElectricPower];
+            return RT_Workspace.Consts.cElectricalStrings[TPinElectrical.eElectricPower];
         }
 
         public override bool DM_IsInferredFromHarness()

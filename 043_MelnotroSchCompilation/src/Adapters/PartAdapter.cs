@@ -153,7 +153,7 @@ namespace Melnotro.Sch.Compilation.Adapters
                     };
                 // The target file name is stored under the sheet object-kind name as the parameter
                 // key.
-                var sheetFileNamePropertyName = BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheet);
+                var sheetFileNamePropertyName = Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheet);
                 subProjectImplementation.DM_AddParameterBase(sheetFileNamePropertyName, componentData.GetTargetFileName());
 
                 result.Add(subProjectImplementation);
@@ -396,13 +396,13 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public string DM_ConfiguratorName()
 		{
-            var configuratorName = Consts.cSystemParameterNames[TSystemParameterKind.eSystemParameter_ConfigName];
+            var configuratorName = RT_Workspace.Consts.cSystemParameterNames[TSystemParameterKind.eSystemParameter_ConfigName];
             return UDMUtils.GetValueToReturn(DM_GetParameterByName(configuratorName)?.DM_Value());
 		}
 
         public string DM_ConfigurationParameters()
 		{
-            var configurationParameters = Consts.cSystemParameterNames[TSystemParameterKind.eSystemParameter_ConfigParameters];
+            var configurationParameters = RT_Workspace.Consts.cSystemParameterNames[TSystemParameterKind.eSystemParameter_ConfigParameters];
             return UDMUtils.GetValueToReturn(DM_GetParameterByName(configurationParameters)?.DM_Value());
         }
 

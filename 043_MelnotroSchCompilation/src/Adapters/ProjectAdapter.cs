@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Sch.Base.Utils;
-using Melnotro.Sch.Base.Utils.Extensions;
+using static Melnotro.Sch.Base.Utils.Extensions;
 using Melnotro.Sch.Compilation.Adapters.Collectors;
 using Melnotro.Sch.Compilation.AdaptersUtils;
 using Melnotro.Sch.Compilation.Compiler;
@@ -540,7 +540,7 @@ namespace Melnotro.Sch.Compilation.Adapters
             if (forceCompile)
             {
                 projectContainer?.BackgroundCompiler?.CompileIfNeeded(populateMessagesManager,
-                    notificationsBlocked: populateMessagesManager);
+                    issueNotifications: !populateMessagesManager);
             }
 
             // A missing container or one in any state other than loaded triggers project

@@ -64,7 +64,7 @@ public class RoomAdapter : BaseAdapter, IRoom, IRoomExt
         // no scope part and no doubled spaces.
         var name = string.IsNullOrEmpty(roomName) ? string.Empty : $" {roomName}";
         var scope1 = string.IsNullOrEmpty(scope1Expression) ? string.Empty : $" (Scope={scope1Expression})";
-        return $"Room{name}{scope1} {RT_PCB.Consts.cLayerStrings[layer]}";
+        return $"Room{name}{scope1} {Pcbtypes.Consts.cLayerStrings[layer]}";
     }
 
     public override IDocument DM_OwnerDocument()

@@ -4,6 +4,7 @@ using System.Linq;
 using Melnotro.Sch.SignalCreator.Model;
 using Pcbtypes;
 using RT_Workspace;
+using TRuleKind = RT_PCB.TRuleKind;
 
 namespace Melnotro.Sch.Compilation.Adapters;
 
@@ -71,8 +72,11 @@ public class RuleAdapter : BaseAdapter, IRule, IEquatable<RuleAdapter>
         return IDMObjectType.eRule;
     }
 
-    public bool DoesBelongToNetClass(string netClassName, bool strict = false)
+    public bool DoesBelongToNetClass(string netClassName, bool strict = false, bool excludeOtherMembers = false)
     {
+        // With excludeOtherMembers set, the rule must name this class and no other.
+        if (excludeOtherMembers && netClasses.Count > 1)
+            return false;
         // With strict set, a rule with no net classes counts as belonging to every class;
         // otherwise it needs a name match, ignoring case.
         return (strict && netClasses.Count == 0) || netClasses.Any(netClass => netClass.Equals(netClassName, StringComparison.OrdinalIgnoreCase));

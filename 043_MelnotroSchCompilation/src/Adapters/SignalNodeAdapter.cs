@@ -1,3 +1,4 @@
+using Melnotro.Sch.DataModel;
 using System;
 using Rt_Schematic;
 using RT_Workspace;

@@ -1,3 +1,4 @@
+using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.Compilation.Adapters;
 using Melnotro.Sch.Compilation.Compiler;
 using Melnotro.Sch.Core.Design;

@@ -78,7 +78,7 @@ public class NetItemsIdsProvider {
                     var diffPairName = new DifferentialPairNameInfo();
                     // When the text parses as a differential pair, the suffix is split off so a
                     // channel designator can be inserted before it.
-                    if (ConnectionSignalUtils.TryParseSignalNameAsDiffPair(busSignals.RawText, ref diffPairName)) {
+                    if (ConnectionSignalUtils.TryParseSignalNameAsDiffPair(busSignals.RawText, out diffPairName)) {
                         namePart = diffPairName.Name;
                         diffPairSuffix = diffPairName.DiffPairSuffix;
                     }

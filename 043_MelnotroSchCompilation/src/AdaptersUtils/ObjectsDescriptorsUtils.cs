@@ -164,7 +164,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
             // and others show the raw bus text.
             if (id.Length == 0)
                 id = isInferredObject ? busSignals.GetSignalName(busSignalIndex!.Value) : busSignals.RawText;
-            var objectKindString = BasicTypes.GetWorkspaceObjectIdEnumAsString(objectKind);
+            var objectKindString = Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(objectKind);
             return GetNetItemDescriptor(id, isInferredObject, objectKindString);
         }
 
@@ -212,7 +212,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
 
             // Entries inferred through a harness may map to a different electrical type, which
             // indexes the shared label table.
-            var electricalString = Consts.cElectricalStrings[
+            var electricalString = RT_Workspace.Consts.cElectricalStrings[
                 SchematicUtils.ConvertToPinElectrical(sheetEntry.SchData.GetIOType(),
                     objectInfo is { } && UDMUtils.IsInferredFromHarness(objectInfo))];
 
@@ -221,7 +221,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
 
         public static string GetSheetEntryDescriptor(bool isInferredObject, string parentSheetSymbolName, string id, string electricalString)
         {
-            var objectKindString = BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheetEntry);
+            var objectKindString = Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheetEntry);
             var inferredInfo = isInferredObject ? " (Inferred)" : string.Empty;
             // Format: "<kind> <sheet symbol>-<id>(<electrical>)", with no space before the
             // parenthesis.
@@ -246,7 +246,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
 
         public static string GetPinDescriptor(bool isInferredObject, string physicalPartDesignator, string id)
         {
-            var objectKindString = BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.ePin);
+            var objectKindString = Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.ePin);
             var inferredInfo = isInferredObject ? " (Inferred)" : string.Empty;
             // Format: "<kind> <part designator>-<pin id>", with an optional inferred suffix.
             return $"{objectKindString} {physicalPartDesignator}{'-'}{id}{inferredInfo}";
@@ -260,7 +260,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
         /// </summary>
         public static string GetParameterDescriptor(string name, string value, string uniqueId) => name + "=" + value + " UniqueID:" + uniqueId;
 
-        public static string GetSheetSymbolDescriptor(SheetSymbol sheetSymbol) => GetSheetSymbolDescriptor(BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheetSymbol),
+        public static string GetSheetSymbolDescriptor(SheetSymbol sheetSymbol) => GetSheetSymbolDescriptor(Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eSheetSymbol),
                                                                                                            sheetSymbol.GetDesignator());
 
         public static string GetSheetSymbolDescriptor(string objectKindString, string physicalDesignator) => objectKindString + " " + physicalDesignator;
@@ -268,11 +268,11 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
         public static string GetHarnessConnectorDescriptor(HarnessConnector harnessConnector) =>
             "Harness Connector " + harnessConnector.GetHarnessType();
 
-        public static string GetDifferentialPairDescriptor() => BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eDifferentialPairUdm);
+        public static string GetDifferentialPairDescriptor() => Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eDifferentialPairUdm);
 
         public static string GetDirectiveObjectDescriptor(DirectiveObject directiveObject) => directiveObject is NoErc
                                                                                                  ? "No ERC"
-                                                                                                 : BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eDirective);
+                                                                                                 : Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(TWorkspaceObjectId.eDirective);
 
         /// <summary>
         /// A schematic alone has no physical instance name, so only the file name is shown.

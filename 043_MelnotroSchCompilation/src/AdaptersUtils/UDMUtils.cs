@@ -46,7 +46,7 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
             }
         }
 
-        public static string GetValueToReturn(string originalValue)
+        public static string GetValueToReturn(this string originalValue)
         {
             // Empty and asterisk values both mean "no value" and come back as null.
             return string.IsNullOrEmpty(originalValue) || originalValue.IsAsterisk() ? null : originalValue;
@@ -90,11 +90,11 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
                    "Description".Equals(parameterName, StringComparison.OrdinalIgnoreCase) || "Footprint".Equals(parameterName, StringComparison.OrdinalIgnoreCase);
         }
 
-        public static bool IsSystemParameter(IParameter parameter) => parameter is not null && (parameter.DM_IsVirtual() || Consts.cSystemParameterNames.Values.Contains(parameter.DM_Name(), StringComparer.OrdinalIgnoreCase));
+        public static bool IsSystemParameter(IParameter parameter) => parameter is not null && (parameter.DM_IsVirtual() || RT_Workspace.Consts.cSystemParameterNames.Values.Contains(parameter.DM_Name(), StringComparer.OrdinalIgnoreCase));
 
         #endregion
 
-        public static bool IsCurrentOrPowerProbe(NetItemDirectiveAdapter directiveObject)
+        public static bool IsCurrentOrPowerProbe(this NetItemDirectiveAdapter directiveObject)
         {
             // Only current ("I") or power ("P") probes match, ignoring case; a missing parameter
             // means false.
@@ -290,9 +290,9 @@ namespace Melnotro.Sch.Compilation.AdaptersUtils
             return objectInfo.BusSignalIndex != null && !ConnectionSignalUtils.IsWideOrBusSignalCreationIndex((int)objectInfo.BusSignalIndex);
         }
 
-        public static bool IsInferredFromHarness(ObjectInfo objectInfo)
+        public static bool IsInferredFromHarness(this BaseObjectInfo baseObjectInfo)
         {
-            return objectInfo.HarnessEntriesPath != null && !objectInfo.HarnessEntriesPath.IsEmpty();
+            return baseObjectInfo is ObjectInfo objectInfo && objectInfo.HarnessEntriesPath != null && !objectInfo.HarnessEntriesPath.IsEmpty();
         }
 
         public static bool IsJumperPin(PinInfo pinInfo) => IsJumperPin(pinInfo.Value.OwnerObject.SchData.GetComponentKind());

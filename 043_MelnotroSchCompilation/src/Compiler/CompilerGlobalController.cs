@@ -5,6 +5,7 @@ namespace Melnotro.Sch.Compilation.Compiler
 
     using Melnotro.Sch.Interfaces.Compilation;
     using NLog;
+    using Melnotro.Sch.Compilation.Utils;
 
     /// <summary>
     /// Keeps one suspend controller per project path plus a global one; a project counts as

@@ -14,7 +14,6 @@ using Melnotro.Sch.Core.Model.ConsistencyStrategy;
 using Melnotro.Sch.Core.ProjectUtils;
 using Melnotro.Sch.Core.Utils;
 
-using Melnotro.Sch.Compilation.Annotations;
 using Melnotro.Sch.Compilation.Compiler.Settings;
 using Melnotro.Sch.Compilation.Adapters;
 using Melnotro.Sch.Compilation.Model;
@@ -1077,7 +1076,7 @@ namespace Melnotro.Sch.Compilation.Compiler
 
                 // Throws NullReferenceException when no original project was set for this path.
                 var projectVariants = projectContainer.OriginalProject.GetProjectVariants();
-                projectContainer.SetProjectVariants(projectVariants, raiseEvent: false);
+                projectContainer.SetProjectVariants(projectVariants, requestCompilation: false);
 
                 ProjectDataChanged(projectFullPath, "DCCW.ProjectSettingsChanged");
             }

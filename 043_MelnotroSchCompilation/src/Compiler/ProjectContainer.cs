@@ -335,7 +335,7 @@ namespace Melnotro.Sch.Compilation.Compiler
             return actions;
         }
 
-        public void RegisterUniqueIdMappings(IEnumerable<(int projectVersion, string documentId, IReadOnlyList<UniqueIdMappingInfo> uniqueIdMappings)> uniqueIdMappings)
+        public void RegisterUniqueIdMappings(IEnumerable<(int projectVersion, string logicalPath, IReadOnlyList<UniqueIdMappingInfo> uniqueIdMappings)> uniqueIdMappings)
         {
             compilerPluginsDataStorage.AddUniqueIdMappings(uniqueIdMappings);
         }

@@ -5,6 +5,7 @@ using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.Interfaces;
 using Melnotro.Sch.Data.Project;
+using Project = Melnotro.Sch.Data.Project.Project;
 using Melnotro.Sch.SignalCreator.Model;
 
 namespace Melnotro.Sch.Compilation.ModelUtils

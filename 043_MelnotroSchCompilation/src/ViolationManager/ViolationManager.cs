@@ -14,6 +14,8 @@ using Melnotro.Sch.Interfaces.Verification;
 using Melnotro.Sch.SignalCreator.Model;
 using DXP;
 using RT_ClientServerInterface;
+using TErrorLevel = RT_ClientServerInterface.TErrorLevel;
+using IMessagesManager = RT_ClientServerInterface.IDXPMessagesManager;
 using RT_Workspace;
 using Consts = RT_Workspace.Consts;
 using UDMUtils = Melnotro.Sch.Compilation.AdaptersUtils.UDMUtils;

@@ -6,6 +6,11 @@ namespace Melnotro.Sch.SignalCreator.Model
     public enum CompilationType
     {
         ePhysical,
-        eLogical
+        eLogical,
+        // Names the callers use for these members.
+        Physical = ePhysical,
+        Logical = eLogical,
+        Default = ePhysical,
+        DesignObject = eLogical,
     }
 }

@@ -120,6 +120,12 @@ namespace Melnotro.Sch.SignalCreator.Model
             this.description = description ?? string.Empty;
         }
 
+        /// <summary>A parameter of a schematic object that is not virtual.</summary>
+        public ParameterInfo(ISchDataParameter parameterData)
+            : this(parameterData, false)
+        {
+        }
+
         public ParameterInfo(ISchDataParameter parameterData, bool isVirtual)
         {
             // Splits "Width:Blue,Small" into "Width" and "Blue,Small"; this constructor is the

@@ -51,6 +51,15 @@ namespace Melnotro.Sch.SignalCreator.Model
         }
 
         /// <summary>
+        /// A name that does not come from a pin: no pin name.
+        /// </summary>
+        public SignalFullNameInfo(string name, CoreObject sourceObject, ChannelDesignatorKeywords? channelDesignatorKeywords, string channelDesignatorFormat,
+            string sheetNumber = "", string diffPairSuffix = "", string busSignalSuffix = "")
+            : this(name, sourceObject, channelDesignatorKeywords, channelDesignatorFormat, sheetNumber, diffPairSuffix, busSignalSuffix, string.Empty)
+        {
+        }
+
+        /// <summary>
         /// DefineFullName reads every property, so all of them must be assigned before the last
         /// line runs.
         /// </summary>

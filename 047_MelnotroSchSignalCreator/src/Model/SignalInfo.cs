@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Melnotro.Sch.SignalCreator.Model
 {
@@ -11,7 +12,17 @@ namespace Melnotro.Sch.SignalCreator.Model
         eSub,
         eWide,
         eBus,
-        eHarness
+        eHarness,
+        // Names the callers use for these members.
+        Net = eNormal,
+        Global = eNormal,
+        SubNet = eSub,
+        WideNet = eWide,
+        LogicalWideNet = eWide,
+        Bus = eBus,
+        Harness = eHarness,
+        // A plain wire of one sheet; the creators make no signal of this kind.
+        Wire,
     }
 
     public enum SignalRange
@@ -57,5 +68,8 @@ namespace Melnotro.Sch.SignalCreator.Model
         public void SortPins() => Context.SortPins();
         
         public void SortObjects() => Context.SortObjects();
+
+        /// <summary>The objects of the signal other than pins.</summary>
+        public int GetCountOfNonPinObjects() => Objects.Count(objectInfo => !(objectInfo.Value is Melnotro.Sch.Core.Design.PinBase));
     }
 }

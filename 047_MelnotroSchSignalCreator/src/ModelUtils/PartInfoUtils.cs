@@ -14,6 +14,8 @@ using Rt_Schematic;
 using RT_SchDataModel;
 using RT_Workspace;
 using ISchDataParameter = RT_SchDataModel.ISchDataParameter;
+using SchematicUtils = Melnotro.Sch.Core.DesignUtils.SchematicUtils;
+using Consts = RT_Workspace.Consts;
 
 namespace Melnotro.Sch.SignalCreator.ModelUtils
 {
@@ -30,7 +32,7 @@ namespace Melnotro.Sch.SignalCreator.ModelUtils
             ISchDataComponent schDataComponent = part.SchData;
 
             IEnumerable<ISchDataParameter> schDataParameters =
-                SchematicUtils.GetObjectsSafe(schDataComponent.Count, schDataComponent.GetAt);
+                SchematicUtils.GetObjectsSafe<ISchDataParameter>(schDataComponent.Count, schDataComponent.GetAt);
 
             foreach (var schDataParameter in schDataParameters)
             {
@@ -117,7 +119,7 @@ namespace Melnotro.Sch.SignalCreator.ModelUtils
         /// formula or unblock a parameter that refers to it. Stops once a pass fills nothing or
         /// after 10 passes, which bounds mutual references.
         /// </summary>
-        public static void TryToFindAndFillSpecialValues(PartInfo partInfo, ParametersProvider parametersProvider)
+        public static void TryToFindAndFillSpecialValues(this PartInfo partInfo, ParametersProvider parametersProvider)
         {
             int iterationsCounter = 0;
             int processedCounter;

@@ -471,7 +471,7 @@ namespace Melnotro.Sch.SignalCreator.ProjectUtils
         /// </summary>
         private bool IsDesignatorDuplicated(Layer2Id schematicId, string designatorToCheck, Layer2Id idToCheck)
         {
-            List<HierarchyPath> allHierarchies = hierarchies.GetAllHierarchy(schematicId);
+            IReadOnlyList<HierarchyPath> allHierarchies = hierarchies.GetAllHierarchy(schematicId);
             foreach (HierarchyPath hierarchyPath in allHierarchies)
             {
                 if (!hierarchyPath.IsEmpty() && hierarchyPath.GetBottomDesignator().Equals(designatorToCheck, StringComparison.OrdinalIgnoreCase))

@@ -251,7 +251,7 @@ namespace Melnotro.Sch.SignalCreator.ProjectUtils
 			AppendEntry(ProjectStructureFields.DesignItemId, sheetSymbolData.GetDesignItemId());
 			AppendEntry(ProjectStructureFields.SourceLibraryName, sheetSymbolData.GetSourceLibraryName());
 			AppendEntry(ProjectStructureFields.ObjectKind,
-					BasicTypes.GetWorkspaceObjectIdEnumAsString(RT_Workspace.TWorkspaceObjectId.eWorkspaceObjectId_ManagedSheet));
+					Melnotro.Sch.Base.Utils.BasicTypes.GetWorkspaceObjectIdEnumAsString(RT_Workspace.TWorkspaceObjectId.eWorkspaceObjectId_ManagedSheet));
 			AppendEntry(ProjectStructureFields.RevisionGuid, sheetSymbolData.GetRevisionGUID());
 			AppendEntry(ProjectStructureFields.ItemGuid, sheetSymbolData.GetItemGUID());
 			AppendEntry(ProjectStructureFields.VaultGuid, sheetSymbolData.GetVaultGUID(), isRecordLastEntry: true);

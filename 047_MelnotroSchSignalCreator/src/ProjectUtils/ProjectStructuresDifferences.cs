@@ -10,6 +10,9 @@ namespace Melnotro.Sch.SignalCreator.ProjectUtils
     {
         eNone = 0,
         eDifferentSchematicEntries = 1 << 0,
-        eDifferentSchDataSheets = 1 << 1
+        eDifferentSchDataSheets = 1 << 1,
+        // Names the callers use for these members.
+        StructuresAreDifferent = eDifferentSchematicEntries,
+        AutoSheetNumberingBlanketsCountHasChanged = eDifferentSchDataSheets
     }
 }

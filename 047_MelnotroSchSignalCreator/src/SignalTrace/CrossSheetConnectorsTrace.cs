@@ -1,3 +1,4 @@
+using TPrimitiveTypes = Rt_Schematic.TObjectId;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.ProjectUtils;
 using Melnotro.Sch.SignalCreator.Model;
@@ -23,7 +24,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
       SignalsCreatorUtils utils = signalsCreator.GetUtils();
       VisitedObjectsManager objectsManager = signalsCreator.GetVisitedObjectsManager();
       // In hierarchical scope modes only definition occurrences are collected.
-      bool onlyDefinitions = ProjectUtils.IsOneOfHierarchicalScopes(signalsCreator.HierarchyModeForCompile);
+      bool onlyDefinitions = Core.ProjectUtils.ProjectUtils.IsOneOfHierarchicalScopes(signalsCreator.HierarchyModeForCompile);
       foreach ((CoreObject key, SchematicData sourceSchematicData, HierarchyPath hierarchyPath) in utils.GetObjectsToProcess(srcCrossSheetName, TPrimitiveTypes.CrossSheetConnector, signalsCreator.ProjectScopeObjectsCollector.GetCrossSheetOccurrences(srcCrossSheetName, predicateToGetCrossSheets), schematicData, srcOutLink.HierarchyPath, false, onlyDefinitions))
       {
         // Connectors that carry a compile mask are skipped.

@@ -1,3 +1,4 @@
+using TPrimitiveTypes = Rt_Schematic.TObjectId;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.SignalCreator.Model;
 using Melnotro.Sch.SignalCreator.Project;

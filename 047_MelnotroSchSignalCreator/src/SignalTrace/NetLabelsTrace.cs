@@ -272,7 +272,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 							{
 								if ($"{dstNetLabel.Text}{iteration}".Equals(srcNetLabelText, StringComparison.OrdinalIgnoreCase))
 								{
-									return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, RepeatIteration: iteration);
+									return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, repeatValue: iteration);
 								}
 							}
 						}
@@ -289,7 +289,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 					var signalIdx = dstNetLabel.Signals.Value.GetSignalIdx(srcNetLabelText);
 					if (signalIdx != -1)
 					{
-						return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, BusSignalIndex: signalIdx);
+						return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, busSignalIndex: signalIdx);
 					}
 
 					break;
@@ -321,7 +321,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 					if (dstBusSignalIndexToUse != null)
 					{
 						return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath,
-							BusSignalIndex: dstBusSignalIndexToUse);
+							busSignalIndex: dstBusSignalIndexToUse);
 					}
 
 					break;
@@ -351,7 +351,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 							{
 								if ($"{dstNetLabel.Text}{iteration}".Equals(srcNetLabelSignalName, StringComparison.OrdinalIgnoreCase))
 								{
-									return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, RepeatIteration: iteration);
+									return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath, repeatValue: iteration);
 								}
 							}
 						}
@@ -409,7 +409,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 						//because a trace usually goes in the other direction and in the other ('OutLinkInSignalHarnessDestinationCase')
 						//method the signal is checked if it should be created
 						return new OutLinkInfo(Layer3Id.Create(), Rt_Schematic.TObjectId.eNetLabel, dstNetLabel, dstHierarchyPath,
-							BusSignalIndex: busSignalIndex);
+							busSignalIndex: busSignalIndex);
 					}
 					
 					break;

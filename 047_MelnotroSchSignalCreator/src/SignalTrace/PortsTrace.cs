@@ -179,11 +179,11 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
 
             switch (srcConnectionType)
             {
-                case ConnectionType.eBus:
-                case ConnectionType.eBusConnectionBetweenBusSignalsAndBusCollectingPoint:
+                case ConnectionType.Vector:
+                case ConnectionType.BusSignal_Harness:
                     return projectScopeObjectsCollector.GetPortOccurrences(srcPortSignals.RawText, predicateToGetPorts);
 
-                case ConnectionType.eBusConnection:
+                case ConnectionType.BusSignal_Vector:
                     var occurrences = projectScopeObjectsCollector.GetPortOccurrences(srcPortSignals.RawText, predicateToGetPorts);
                     // Without a usable member index (none, -2, or raw-value mode), only ports
                     // named exactly like the source are candidates.
@@ -237,7 +237,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
         {
             switch (srcConnectionType)
             {
-                case ConnectionType.eBus:
+                case ConnectionType.Vector:
                     if (!dstPort.Signals.Value.IsBusSignalsLabel())
                     {
                         return new PortInfo(Layer3Id.Create(), dstPort, dstHierarchyPath, null, null);
@@ -252,7 +252,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
                     }
 
                     break;
-                case ConnectionType.eBusConnection:
+                case ConnectionType.BusSignal_Vector:
                     if (dstPort.Signals.Value.IsBusSignalsLabel())
                     {
                         if (busSignalIndex.HasValue && busSignalIndex.Value != -2)
@@ -285,7 +285,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
                     }
 
                     break;
-                case ConnectionType.eBusConnectionBetweenBusSignalsAndBusCollectingPoint:
+                case ConnectionType.BusSignal_Harness:
                     if (!dstPort.Signals.Value.IsBusSignalsLabel())
                     {
                         return new PortInfo(Layer3Id.Create(), dstPort, dstHierarchyPath, busSignalIndex, harnessEntriesPath);

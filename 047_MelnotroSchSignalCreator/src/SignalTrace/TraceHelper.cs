@@ -23,7 +23,7 @@ namespace Melnotro.Sch.SignalCreator.SignalTrace
             BusSignals signals,
             OutLinkInfo srcOutLink,
             List<OutLinkInfo> outLinks,
-            bool checkLocalSchematic,
+            bool checkLocalSchematic = false,
             bool matchByRawValueOnly = false)
         {
             // Layer2Id.Empty widens the port search beyond this one schematic.

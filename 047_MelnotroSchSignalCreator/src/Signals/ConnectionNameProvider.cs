@@ -5,7 +5,7 @@ using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Data.Project;
 using Melnotro.Sch.SignalCreator.Model;
 using Melnotro.Sch.SignalCreator.Project;
-using static Melnotro.Sch.Data.Project.Project;
+using Melnotro.Sch.Data.Project.Project;
 using TObjectId = Rt_Schematic.TObjectId;
 
 namespace Melnotro.Sch.SignalCreator.Signals

@@ -558,7 +558,7 @@ namespace Melnotro.Sch.SignalCreator.Signals
             Layer2Id schematicIdToRemove = default;
             foreach (string sheetSymbolSchematicName in sheetSymbol.GetSymbolSchematicNames())
             {
-                if (this.schematics.TryGetId(sheetSymbolSchematicName, ref schematicIdToRemove) && schematicIdToRemove != schematicId)
+                if (this.schematics.TryGetId(sheetSymbolSchematicName, out schematicIdToRemove) && schematicIdToRemove != schematicId)
                     schematicIdContainedPowerObject.Add(schematicIdToRemove);
             }
             return SignalsCreatorUtils.GetPredicateAnyOf(schematicIdContainedPowerObject);

@@ -469,7 +469,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
     }
     public static string GetHarnessEntriesPartOfSignalName(
       HarnessEntriesPath harnessEntriesPath,
-      int? busSignalIndex)
+      int? busSignalIndex = null)
     {
       if (harnessEntriesPath.IsEmpty())
         return string.Empty;
@@ -493,7 +493,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
     /// -1 and -2 stand for a wide or whole-bus signal rather than one signal, so no single bus
     /// member is chosen.
     /// </summary>
-    public static bool IsWideOrBusSignalCreationIndex(int busSignalIndex) => busSignalIndex == -2 || busSignalIndex == -1;
+    public static bool IsWideOrBusSignalCreationIndex(this int busSignalIndex) => busSignalIndex == -2 || busSignalIndex == -1;
     public static bool IsNetOneOfBusSignals(
       ConnectionLink netLink,
       IMaskingDataProvider dataProvider,
@@ -544,7 +544,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
       }
       return false;
     }
-    public static bool IsAnyConnectedToHarness(IEnumerable<PinBase> pinsBase, Melnotro.Sch.Core.Design.SchematicData schematic)
+    public static bool IsAnyConnectedToHarness(this IEnumerable<PinBase> pinsBase, Melnotro.Sch.Core.Design.SchematicData schematic)
     {
       foreach (PinBase pinBase in pinsBase)
       {
@@ -553,14 +553,14 @@ namespace Melnotro.Sch.SignalCreator.Utils
       }
       return false;
     }
-    public static bool IsConnectedToHarness(PinBase pinBase, Melnotro.Sch.Core.Design.SchematicData schematic)
+    public static bool IsConnectedToHarness(this PinBase pinBase, Melnotro.Sch.Core.Design.SchematicData schematic)
     {
       Melnotro.Sch.Core.Design.Connection connection = schematic.GetObject<Melnotro.Sch.Core.Design.Connection>(pinBase.GetConnectionId());
       // A missing connection counts as not connected.
       return connection != null && connection.GetConnectionType() == Melnotro.Sch.Core.Design.ConnectionType.etHarness;
     }
     public static bool HasAnyHarnessTypeConnected(
-      ConnectionLink signalHarnessLink,
+      this ConnectionLink signalHarnessLink,
       IMaskingDataProvider dataProvider,
       out IReadOnlyList<string> harnessTypes)
     {
@@ -586,7 +586,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
       return (IReadOnlyList<string>) connectedHarnessTypes;
     }
     public static bool HasAnySuperHarnessTypeConnected(
-      ConnectionLink signalHarnessLink,
+      this ConnectionLink signalHarnessLink,
       IMaskingDataProvider dataProvider,
       out IReadOnlyList<Tuple<string, string>> superHarnessTypes)
     {
@@ -613,7 +613,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
       return (IReadOnlyList<Tuple<string, string>>) connectedSuperHarnessTypes;
     }
     public static bool DoesHarnessTypeContainGivenHarnessEntriesPathString(
-      string harnessType,
+      this string harnessType,
       string harnessEntriesPathStringToFind,
       ProjectData projectData,
       Melnotro.Sch.Core.Design.ConnectionType connectionsType,
@@ -711,7 +711,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
       return repeatsValues == null ? new int?() : new int?(Enumerable.First<int>((IEnumerable<int>) repeatsValues));
     }
     public static bool IsConnectedToRepeatSheetEntries(
-      IEnumerable<PinBase> connectedPins,
+      this IEnumerable<PinBase> connectedPins,
       out List<int> allRepeatsValues)
     {
       allRepeatsValues = ConnectionSignalUtils.GetAllRepeatsValues(connectedPins);

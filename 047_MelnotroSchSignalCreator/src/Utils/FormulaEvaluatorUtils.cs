@@ -1,3 +1,4 @@
+using TPrimitiveTypes = Rt_Schematic.TObjectId;
 using Melnotro.Sch.Base.Utils.FormulaEvaluator;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
@@ -13,7 +14,7 @@ using System.Linq;
 #nullable enable
 namespace Melnotro.Sch.SignalCreator.Utils
 {
-    public static class FormulaEvaluatorUtils
+    public static partial class FormulaEvaluatorUtils
     {
         public static string Evaluate(
             string formula,

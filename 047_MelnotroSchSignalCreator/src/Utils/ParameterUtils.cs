@@ -20,7 +20,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
 {
     public static class ParameterUtils
     {
-        public static bool IsFormulaString(string value)
+        public static bool IsFormulaString(this string value)
         {
             return FormulasUtils.IsFormulaString(value);
         }
@@ -73,7 +73,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
             return true;
         }
 
-        public static bool IsDirectiveParameterName(string parameterName)
+        public static bool IsDirectiveParameterName(this string parameterName)
         {
             return "Rule".Equals(parameterName, StringComparison.OrdinalIgnoreCase) || "ClassName".Equals(parameterName, StringComparison.OrdinalIgnoreCase) || "DifferentialPair".Equals(parameterName, StringComparison.OrdinalIgnoreCase) || "DifferentialPairClassName".Equals(parameterName, StringComparison.OrdinalIgnoreCase);
         }
@@ -84,7 +84,7 @@ namespace Melnotro.Sch.SignalCreator.Utils
           SchematicData schematic)
         {
             yield return new KeyValuePair<string, string>("Application_BuildNumber", ApplicationUtils.GetApplicationBuildNumber(project.SpecialStringResolver));
-            foreach (string str in (IEnumerable<string>) Consts.cEDM_SpecialStrings.Values)
+            foreach (string str in (IEnumerable<string>) Rt_EDMS.Consts.cEDM_SpecialStrings.Values)
                 yield return new KeyValuePair<string, string>(str, ApplicationUtils.GetEDMSpecialStringValue(str, project.SpecialStringResolver));
             // The project settings are read only on the main thread. Elsewhere VariantName falls
             // back to "[No Variations]" and no PCBConfigurationName is yielded.

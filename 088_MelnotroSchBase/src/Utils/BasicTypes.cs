@@ -21,7 +21,7 @@ namespace Melnotro.Sch.Base.Utils
 	/// Exports helper functions to be used in the Rulechecker and Techchecker 
 	/// or also in other places
 	/// </summary>
-	public static class BasicTypes
+	public static partial class BasicTypes
 	{
 		/// <summary>
 		/// Keyed by enum value. After the fill method runs, every named TWorkspaceObjectId has a

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Compilation.AdaptersUtils;
 using Melnotro.Sch.Core.ProjectContent.Project;
 using Melnotro.Sch.SignalCreator.Model;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Compilation.AdaptersUtils;
 using Melnotro.Sch.Core.ProjectContent.Project;
 using Melnotro.Sch.SignalCreator.Model;

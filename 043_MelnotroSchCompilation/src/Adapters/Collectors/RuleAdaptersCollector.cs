@@ -6,6 +6,7 @@ using Pcbtypes;
 using Melnotro.Sch.SignalCreator.Model;
 using Melnotro.Sch.SignalCreator.Utils;
 using RT_Workspace;
+using TRuleKind = RT_PCB.TRuleKind;
 using System;
 using System.Collections.Generic;
 using System.Linq;

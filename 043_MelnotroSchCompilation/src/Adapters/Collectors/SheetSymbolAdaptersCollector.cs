@@ -62,7 +62,7 @@ namespace Melnotro.Sch.Compilation.Adapters.Collectors
             var hierarchyMode = compiledData.HierarchyMode;
             foreach (SchematicData schematic in projectData.Schematics.Values)
             {
-                var sheetSymbols = schematic.GetSheetSymbols(sort: true).ToList();
+                var sheetSymbols = schematic.GetSheetSymbols(true).ToList();
                 // A schematic with no sheet symbols gets no entry in the per-schematic map at all,
                 // not an empty list.
                 if (sheetSymbols.Count > 0)

@@ -6,7 +6,7 @@ namespace Melnotro.Sch.Compilation.Adapters.Extension
     /// <summary>
     /// Write-only contract: unique id name and path have separate setters and no getters.
     /// </summary>
-    public interface IPartExt
+    public partial interface IPartExt
     {
         void SetUniqueIdName(string value);
         void SetUniqueIdPath(string value);

@@ -7,7 +7,7 @@ namespace Melnotro.Sch.Compilation.Adapters.Extension
     /// Annotation-side extension of IPart: setters that record designator, part-id and lock changes
     /// made by annotation, plus access to the part's footprint model.
     /// </summary>
-    public interface IPartExt:IPart
+    public partial interface IPartExt:IPart
     {
         void SetNewDesignator(string value);
         void SetPartIdLocked(bool value);

@@ -32,7 +32,7 @@ namespace Melnotro.Sch.Compilation.Compiler.Plugins
                 {
                     // Part replications are not redone here, since fixed variations already carry
                     // replicated part definitions.
-                    project.Owner.SetProjectVariants(projectVariants, redoPartReplications: false);
+                    project.Owner.SetProjectVariants(projectVariants, requestCompilation: false);
                 }
 
                 UniqueIdUtils.RegisterNotificationsRelatedToUniqueIdsFixes(project, uniqueIdMappingsMap);

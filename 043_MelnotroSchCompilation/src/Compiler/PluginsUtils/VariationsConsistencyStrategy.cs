@@ -1,3 +1,4 @@
+using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.Core.Model.ConsistencyStrategy;
@@ -93,7 +94,8 @@ namespace Melnotro.Sch.Compilation.Compiler.PluginsUtils
                 // MatchesCurrentPartDesignator read it during the base class lookup.
                 this.currentPartPhysicalDesignator = variation.Designator;
 
-                foreach (Variation fixedVariation in GetFixedVariations(variation, fixedProjectVariant, fixAction, out bool hasVariationChanged))
+                bool hasVariationChanged;
+                foreach (Variation fixedVariation in GetFixedVariations(variation, fixedProjectVariant, fixAction, out hasVariationChanged))
                 {
                     fixedProjectVariant.AddVariation(fixedVariation);
                 }

@@ -189,7 +189,7 @@ namespace Melnotro.Sch.Compilation.Compiler.Processors
                 }
                 else
                 {
-                    var subSignalInfo = this.signalsCreator.CreateSignal(busLink, busSignalBusLink.HierarchyPath, busIndex: i);
+                    var subSignalInfo = this.signalsCreator.CreateSignal(busLink, busSignalBusLink.HierarchyPath, busSignalIndex: i);
                     compilationState.AddVisitedConnectionLinks(subSignalInfo);
                     compilationState.AddVisitedPins(this.signalsCreator.GetVisitedPins(), subSignalInfo);
                     if (subSignalInfo.Context is SubSignalContext subSignalContext)
@@ -233,7 +233,7 @@ namespace Melnotro.Sch.Compilation.Compiler.Processors
             var schematic = this.signalsCreator.GetSchematic(busLink.GetSchematicId());
             if (busLink.HasAnyTraceObjectActive(schematic))
             {
-                var wideSignal = this.signalsCreator.CreateSignal(busLink, busLinkObjectInfo.HierarchyPath, busNotation: -2);
+                var wideSignal = this.signalsCreator.CreateSignal(busLink, busLinkObjectInfo.HierarchyPath, busSignalIndex: -2);
                 compilationState.AddVisitedConnectionLinks(wideSignal);
                 return wideSignal;
             }
@@ -326,7 +326,7 @@ namespace Melnotro.Sch.Compilation.Compiler.Processors
                 DifferentialPairNameInfo diffPair = default;
                 // A differential-pair prefix is split so that the range goes before the pair
                 // suffix.
-                if (TryParseSignalNameAsDiffPair(busPrefix, ref diffPair))
+                if (TryParseSignalNameAsDiffPair(busPrefix, out diffPair))
                 {
                     busPrefix = diffPair.Name;
                     diffPairSuffix = diffPair.DiffPairSuffix;

@@ -1,3 +1,4 @@
+using Melnotro.Sch.Core.Extensions;
 using Melnotro.Sch.Base.Settings;
 using Melnotro.Sch.Core.Collectors;
 using Melnotro.Sch.Core.Design;

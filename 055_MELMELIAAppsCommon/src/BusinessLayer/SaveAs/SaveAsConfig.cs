@@ -3,7 +3,7 @@ using System.Text;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 {
-    public record class SaveAsConfig : CopyProjectConfig
+    public partial record class SaveAsConfig : CopyProjectConfig
     {
         /// <summary>
         /// Only the destination varies; DontCopyFiles.None copies every project file and the flag

@@ -64,7 +64,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
         /// </summary>
         public virtual void OpenMelmeliaProject(IProgress<Progress> progress) {
             if (progress != null) {
-                progress.Report(new Progress("Opening MELMELIA project...", divider: false, important: false));
+                progress.Report(new Progress("Opening MELMELIA project...", complete: false, success: false));
             }
 
             OutputSource.Log.WriteLine("Opening MELMELIA project.");
@@ -116,7 +116,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
 
         public virtual void UpdateMelmeliaProject(bool updateDesigner, IProgress<Progress> progress) {
             if (progress != null) {
-                progress.Report(new Progress("Updating MELMELIA project...", divider: false, important: false));
+                progress.Report(new Progress("Updating MELMELIA project...", complete: false, success: false));
             }
 
             OutputSource.Log.WriteLine("Updating MELMELIA project.");
@@ -362,7 +362,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
 
         protected void CreateProject(string melmeliaFullProjectPath, IProgress<Progress> progress) {
             if (progress != null) {
-                progress.Report(new Progress("Creating new MELMELIA project...", divider: false, important: false));
+                progress.Report(new Progress("Creating new MELMELIA project...", complete: false, success: false));
             }
 
             OutputSource.Log.WriteLine("Creating new MELMELIA project.");
@@ -372,7 +372,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
             // A new project always gets the pin mapping set after its board is built and before
             // its first save.
             ProjectState.Preamble.Chain.PinMapping =
-                PinmapFactory.Create(PinMappingType.MELMELIA, false, PowerFromUsb.None);
+                PinmapFactory.Create(PinMappingType.MELMELIA, false, PowerFromUsb.Neither);
             SaveProject();
             OutputSource.Log.WriteLine("MELMELIA project creation successful.");
         }
