@@ -397,7 +397,7 @@ namespace RT_ClientServerInterface
     [Guid("C5CE4568-3135-4F54-BC6B-133F24EC3299")]
     public interface IOptionsManager
     {
-        RT_ClientServerInterface.IOptionsReader GetOptionsReader([MarshalAs(UnmanagedType.BStr)] string argServerName, [MarshalAs(UnmanagedType.BStr)] string argFileName);
+        RT_ClientServerInterface.IOptionsReader GetOptionsReader([MarshalAs(UnmanagedType.BStr)] string argServerName, [MarshalAs(UnmanagedType.BStr)] string argFileName = "");
         RT_ClientServerInterface.IOptionsReader GetOptionsReader_FromIniFile([MarshalAs(UnmanagedType.BStr)] string argPath);
         RT_ClientServerInterface.IOptionsWriter GetOptionsWriter([MarshalAs(UnmanagedType.BStr)] string argServerName);
         RT_ClientServerInterface.IOptionsWriter GetOptionsWriter_ForIniFile([MarshalAs(UnmanagedType.BStr)] string argPath);

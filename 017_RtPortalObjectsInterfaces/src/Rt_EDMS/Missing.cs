@@ -682,6 +682,8 @@ namespace Rt_EDMS
         eObjectClass_LifeCycleStateTransition,
         // Name the callers use for this member.
         EDM_OC_FOLDER = eObjectClass_Folder,
+        // No object class: a search over all classes.
+        EDM_OC_UNKNOWN = -1,
     }
 
     public enum TEDM_SearchConditionFieldType
