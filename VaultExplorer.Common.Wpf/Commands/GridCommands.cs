@@ -16,6 +16,8 @@ namespace VaultExplorer.Common.Wpf.Commands
         public Point? ScreenPosition { get; set; }
 
         public bool InColumnHeader { get; set; }
+
+        public bool InGroupPanel { get; set; }
     }
 
     /// <summary>Data dragged over a view and the effects its source allows.</summary>
@@ -63,12 +65,6 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Columns
         Custom
     }
 
-    public enum GridColumnSortOrder
-    {
-        None,
-        Ascending,
-        Descending
-    }
 
     /// <summary>A column of an explorer grid; columns order by their visible index.</summary>
     public class ColumnViewModel : ColumnVisibilityViewModel, IComparable<ColumnViewModel>
@@ -76,6 +72,29 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Columns
         private GridColumnSortOrder sortOrder;
 
         public GridColumnSortMode SortMode { get; set; }
+
+        public GridColumnType Type { get; set; }
+
+        public double Width { get; set; } = double.NaN;
+
+        public double MinWidth { get; set; }
+
+        public bool CanMove { get; set; } = true;
+
+        public bool CanResize { get; set; } = true;
+
+        public bool CanGroup { get; set; } = true;
+
+        public bool CanSort { get; set; } = true;
+
+        public bool CanFilter { get; set; } = true;
+
+        public bool AllowBestFit { get; set; } = true;
+
+        /// <summary>False: the filter applies when the filter popup's button is pressed.</summary>
+        public bool ImmediateUpdateColumnFilter { get; set; } = true;
+
+        public GridColumnFilterPopupMode FilterPopupMode { get; set; }
 
         public GridColumnSortOrder SortOrder
         {
@@ -86,15 +105,17 @@ namespace VaultExplorer.Common.Wpf.ViewModels.Columns
         public int CompareTo(ColumnViewModel other) => other == null ? 1 : VisibleIndex.CompareTo(other.VisibleIndex);
 
         /// <summary>A copy of the column's name and place for the column chooser.</summary>
-        public ColumnVisibilityModel CloneVisibilityModel()
+        public ColumnVisibilityViewModel CloneVisibilityModel()
         {
             return new ColumnVisibilityModel { FieldName = FieldName, Header = Header, VisibleIndex = VisibleIndex, Visible = VisibleIndex >= 0 };
         }
     }
 
     /// <summary>The column chooser's copy of a column; copies order by their visible index, hidden ones last.</summary>
-    public class ColumnVisibilityModel : ColumnVisibilityViewModel, IComparable<ColumnVisibilityModel>
+    public class ColumnVisibilityModel : ColumnVisibilityViewModel, IComparable<ColumnVisibilityModel>, IComparable
     {
+        public int CompareTo(object obj) => CompareTo(obj as ColumnVisibilityModel);
+
         public int CompareTo(ColumnVisibilityModel other)
         {
             if (other == null)

@@ -22,7 +22,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
     /// with its navigation parameters ("Nav_..."), the pending vault requests, and the notifications the
     /// aspect sends back through its broadcaster.
     /// </summary>
-    public abstract class FolderAspectViewModelBase : NotifyPropertyChangedBase
+    public abstract class FolderAspectViewModelBase : NotifyPropertyChangedBase, System.ComponentModel.Composition.IPartImportsSatisfiedNotification
     {
         private IEDMS_Vault vault;
         private IULB_Folder folder;
@@ -55,6 +55,26 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         public virtual Task Reload() => SetState(Vault, Folder, Context);
 
         public abstract Task Reload(object argNotification);
+
+        /// <summary>Called once the composition service has set the view model's imports.</summary>
+        public virtual void OnSatisfyImports()
+        {
+        }
+
+        void System.ComponentModel.Composition.IPartImportsSatisfiedNotification.OnImportsSatisfied() => OnSatisfyImports();
+
+        /// <summary>The native revision a grid row shows.</summary>
+        public virtual IULB_ItemRevision GetRevisionFromItem(object item) => item as IULB_ItemRevision;
+
+        /// <summary>The vault, item and revision GUIDs of the selected row, for navigating to it.</summary>
+        protected virtual bool GetItemNavigateToIDs(out string vaultID, out string itemID, out string revisionID)
+        {
+            var revision = GetSelectedNativeRevision();
+            vaultID = Vault?.GetVaultGUID();
+            itemID = GetSelectedNativeItem()?.GetGUID();
+            revisionID = revision?.GetGUID();
+            return !string.IsNullOrWhiteSpace(vaultID) && !string.IsNullOrWhiteSpace(revisionID);
+        }
 
         public virtual void ProcessDeleteItems(object argNotification)
         {
@@ -112,6 +132,32 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         {
             return !string.IsNullOrWhiteSpace(context?.GetParameter("Nav_FocusItemGUID", string.Empty))
                 || !string.IsNullOrWhiteSpace(context?.GetParameter("Nav_FocusRevisionGUID", string.Empty));
+        }
+
+        /// <summary>The frame lets the user place the selected items.</summary>
+        protected bool AllowPlace => FolderDetailsFrame?.GetAllowPlace() ?? false;
+
+        protected static string GetFocusedRevisionID(IEDM_AsyncContext context)
+        {
+            return context?.GetParameter("Nav_FocusRevisionGUID", string.Empty)?.Trim();
+        }
+
+        /// <summary>Tells the explorer the folder shows no items (so no item is selected).</summary>
+        protected void SendNotificationEmptyFolderLoaded()
+        {
+            FolderDetailsFrame?.TransmitToManager(new FolderEmptyLoaded(Vault?.GetVaultGUID(), Folder?.GetGUID()));
+        }
+
+        /// <summary>Asks the host to place the selected revision in the active document.</summary>
+        protected void DoPlaceSelection(object args)
+        {
+            var revision = GetSelectedNativeRevision();
+            if (revision == null || !AllowPlace)
+            {
+                return;
+            }
+            var parameters = $"VaultGUID={Vault?.GetVaultGUID()}|ItemGUID={GetSelectedNativeItem()?.GetGUID()}|RevisionGUID={revision.GetGUID()}";
+            DXP.GlobalVars.Client?.GetCommandLauncher().LaunchCommand("WorkspaceManager:PlaceItemRevision", ref parameters);
         }
 
         protected string GetFocusedItemID(IEDM_AsyncContext context)
@@ -175,6 +221,11 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         protected void ShowAddNewItemPopup(Point screenPosition)
         {
             ShowAddNewItemPopupImpl(screenPosition, false);
+        }
+
+        protected void ShowAddNewItemPopup(Point screenPosition, bool addNavigateToItem)
+        {
+            ShowAddNewItemPopupImpl(screenPosition, addNavigateToItem);
         }
 
         /// <summary>Asks the host to create an item in the folder (and to show it when addNavigateToItem).</summary>

@@ -18,8 +18,27 @@ namespace VaultExplorer.Common.Classes
     /// <summary>Sort of a folder's items by a column: Order is "ASC" or "DESC"; ColumnType the parameter type of the column.</summary>
     public struct FolderItemsSortInfo
     {
+        /// <summary>Sorts by the column (field name) in the grid's order: "ASC" or "DESC".</summary>
+        public FolderItemsSortInfo(string columnName, VaultExplorer.Common.Wpf.ViewModels.Columns.GridColumnSortOrder order)
+        {
+            ColumnName = columnName;
+            Order = order == VaultExplorer.Common.Wpf.ViewModels.Columns.GridColumnSortOrder.Descending ? "DESC" : "ASC";
+            ColumnType = null;
+        }
+
         public string ColumnName { get; set; }
         public string Order { get; set; }
         public string ColumnType { get; set; }
+    }
+}
+
+namespace VaultExplorer.Common.Wpf.ViewModels.Columns
+{
+    // Declared here (the grids' namespace) so the search requests can carry a grid's sort order.
+    public enum GridColumnSortOrder
+    {
+        None,
+        Ascending,
+        Descending
     }
 }

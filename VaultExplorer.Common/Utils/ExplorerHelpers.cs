@@ -42,6 +42,33 @@ namespace VaultExplorer.Common.Utils
             };
         }
 
+        /// <summary>The host asks to read the items again rather than from the cache ("Nav_ForceRefresh").</summary>
+        public static bool IsForceRefreshNeeded(this IEDM_AsyncContext context) => Flag(context, "Nav_ForceRefresh");
+
+        /// <summary>The host asks to read the folder itself again ("Nav_ForceFolderRefresh").</summary>
+        public static bool IsForceFolderRefreshNeeded(this IEDM_AsyncContext context) => Flag(context, "Nav_ForceFolderRefresh");
+
+        /// <summary>Logs the context's navigation parameters (only when detailed is set or debugging).</summary>
+        public static void PrintContext(this IEDM_AsyncContext context, string prefix, bool detailed)
+        {
+            if (detailed || System.Diagnostics.Debugger.IsAttached)
+            {
+                Helpers.PrintContext(context, prefix);
+            }
+        }
+
+        /// <summary>Clears a parameter (the context keeps no empty parameters apart from missing ones).</summary>
+        public static void RemoveParameter(this IEDM_AsyncContext context, string name)
+        {
+            context?.SetParameter(name, string.Empty);
+        }
+
+        /// <summary>A known vault parameter type GUID (not plain text-less data).</summary>
+        public static bool IsParameterType(this string typeGuid)
+        {
+            return !string.IsNullOrWhiteSpace(typeGuid) && Guid.TryParse(typeGuid, out _);
+        }
+
         private static bool Flag(IEDM_AsyncContext context, string name)
         {
             return bool.TryParse(context?.GetParameter(name, bool.FalseString), out var value) && value;
@@ -59,6 +86,20 @@ namespace VaultExplorer.Common.Utils
                 if (index > 0 && string.Equals(pair.Substring(0, index).Trim(), name, comparison))
                 {
                     return pair.Substring(index + 1);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The first value of the name in parameters with the given pair separator and assignment sign; null when absent.</summary>
+        public static string GetFirstValue(string parameters, string name, StringComparison comparison, string separator, string assignment)
+        {
+            foreach (var pair in (parameters ?? string.Empty).Split(new[] { separator }, StringSplitOptions.None))
+            {
+                var index = pair.IndexOf(assignment, StringComparison.Ordinal);
+                if (index > 0 && string.Equals(pair.Substring(0, index).Trim(), name, comparison))
+                {
+                    return pair.Substring(index + assignment.Length);
                 }
             }
             return null;
@@ -95,6 +136,20 @@ namespace VaultExplorer.Common.Licensing
     /// <summary>What the vault's licences allow the explorer to show.</summary>
     public static class LicenseAccessibility
     {
+        /// <summary>
+        /// A parameter (column) is shown unless the vault marks it as licensed ("License_&lt;Name&gt;");
+        /// then the signed-in user's licence must allow it.
+        /// </summary>
+        public static bool IsParameterAllowed(IEDMS_Vault vault, string parameterName)
+        {
+            if (vault == null || string.IsNullOrEmpty(parameterName) || !vault.IsFeatureSupported("License_" + parameterName))
+            {
+                return true;
+            }
+            var user = DXP.Edms.GetDxpServerManager()?.GetUserInfo();
+            return user != null && user.FeatureAllowed(parameterName);
+        }
+
         /// <summary>
         /// An item is shown when its content type is not held back by the vault: a content type the
         /// vault marks as licensed ("License_&lt;ContentTypeGUID&gt;") needs the signed-in user's licence.
@@ -141,7 +196,7 @@ namespace VaultExplorer.Common.Services
             }
         }
 
-        public static void SetVisibleColumns(string vaultGuid, string key, IList<string> columns)
+        public static void SetVisibleColumns(string vaultGuid, string key, IEnumerable<string> columns)
         {
             lock (visibleColumns)
             {

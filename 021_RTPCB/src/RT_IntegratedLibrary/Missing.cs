@@ -8,12 +8,17 @@ namespace RT_IntegratedLibrary
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IModelEditorSelectionListener
     {
+        void PinSelectionChanged([MarshalAs(UnmanagedType.BStr)] string newSelectedPins);
     }
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IModelEditorSelectionManager
     {
+        void RegisterSelectionListener([MarshalAs(UnmanagedType.Interface)] IModelEditorSelectionListener argListener, [MarshalAs(UnmanagedType.BStr)] string argId);
+        void UnregisterSelectionListener([MarshalAs(UnmanagedType.Interface)] IModelEditorSelectionListener argListener);
+        /// <summary>An editor (argId) changed its pin selection; the other registered listeners are told.</summary>
+        void SetSelectedPins([MarshalAs(UnmanagedType.BStr)] string argId, [MarshalAs(UnmanagedType.BStr)] string argSelectedPins);
     }
 
     [ComVisible(true)]

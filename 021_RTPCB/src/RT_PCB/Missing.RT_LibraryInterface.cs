@@ -33,5 +33,7 @@ namespace RT_LibraryInterface
         bool PlaceOfflineHWPartIntoDocumentWithParams(object argServerGuid, object argServerName, Rt_EDMS.IULB_ItemRevision argRevision, object argChildRevisions, object argChildItemRevisionLinks, object argConfigVisibilityFolder, int argSymbolPartIndex, object argFootprintGuid, [MarshalAs(UnmanagedType.BStr)] string argInfo);
         [return: MarshalAs(UnmanagedType.I1)]
         bool PlaceSimModelIntoSchematic(object argServerGuid, object argServerName, object argModelRevision, object argIsOfflineMode, [MarshalAs(UnmanagedType.BStr)] string argInfo);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool BrowseSymbol(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] ref string argLibraryIdentifier, [MarshalAs(UnmanagedType.BStr)] ref string argDesignItemID, [MarshalAs(UnmanagedType.BStr)] out string argLibraryPath, [MarshalAs(UnmanagedType.BStr)] out string argLibraryName);
     }
 }

@@ -333,6 +333,21 @@ namespace Rt_Schematic
         Rt_Schematic.ISch_Component LoadComponentFromLibraryWrapped([MarshalAs(UnmanagedType.BStr)] string argPattern, [MarshalAs(UnmanagedType.BStr)] string argFilePath);
         Rt_Schematic.ISch_Document LoadSchDocumentByPath([MarshalAs(UnmanagedType.BStr)] string argTemplateFileName);
         Rt_Schematic.ISch_BasicContainer SchObjectFactory(Rt_Schematic.TObjectId argEParameter, Rt_Schematic.TObjectCreationMode argENormal);
+        /// <summary>A painter form showing one library component (its parts, pins and selection).</summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Rt_Schematic.IComponentPainterView CreateComponentPainter();
+        /// <summary>A painter form showing a schematic document.</summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Rt_Schematic.IDocumentPainterView CreateDocumentPainter();
+    }
+
+    /// <summary>The schematic server's document painter (an external form).</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IDocumentPainterView
+    {
+        void SetState_DocumentToPaint([MarshalAs(UnmanagedType.Interface)] Rt_Schematic.ISch_Document argDocument);
+        void Refresh();
     }
 
     [ComVisible(true)]

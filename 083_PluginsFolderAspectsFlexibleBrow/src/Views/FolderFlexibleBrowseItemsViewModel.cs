@@ -33,11 +33,11 @@ using VaultExplorer.Common.Wpf.ViewModels;
 using VaultExplorer.Common.Wpf.ViewModels.Columns;
 using VaultExplorer.Datalayer.Entities;
 using VaultExplorer.Datalayer.Services.ItemsSearch;
-using DXP = DentedPixel.EnterpriseDataPlatform;
-using EDP = Melnotro.Connectivity.EnterpriseDataPlatform;
 
 namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
 {
+    using DXP = Rt_EDMS;
+    using EDP = EDP;
     /// <summary>
     /// This is a view model for <see cref="FlexibleBrowseItemsView"/> control.
     /// </summary>
@@ -332,14 +332,14 @@ namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
         /// <returns>Returns a task related to reload.</returns>
         public override async Task Reload(object notification)
         {
-            var argNotification = notification as DXP.IVEN_Revision_VaultAction;
+            var argNotification = notification as VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.IVEN_Revision_VaultAction;
             // Only revision vault actions cause a reload.
             if (argNotification == null)
             {
                 return;
             }
 
-            if (IsVaultItemOrRevisionChanged(DXP.IVEN_Revision_VaultActionHelper.GetAction(argNotification)))
+            if (IsVaultItemOrRevisionChanged(VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.IVEN_Revision_VaultActionHelper.GetAction(argNotification)))
             {
                 string itemGUID = ParseParametersHelper.GetFirstValue(argNotification.GetParameters(), @"ItemGUID",
                     StringComparison.Ordinal, @"|", @"=");
@@ -372,7 +372,7 @@ namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
         /// <param name="argNotification">Vault notification.</param>
         public override void ProcessDeleteItems(object argNotification)
         {
-            string arguments = (argNotification as DXP.IVEN_Revision_VaultAction)?.GetParameters();
+            string arguments = (argNotification as VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.IVEN_Revision_VaultAction)?.GetParameters();
 
             if (!string.IsNullOrWhiteSpace(arguments))
             {

@@ -53,6 +53,11 @@ namespace VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces
     public interface IFolderDetailsFrame : INotificationTransmiter
     {
         string GetContentTypeFilter();
+
+        /// <summary>Whether the frame lets the user place the selected items (in the active document).</summary>
+        bool GetAllowPlace();
+
+        void SetAllowPlace(bool argValue);
     }
 
     public interface IFolderAspectView
@@ -91,5 +96,32 @@ namespace VaultExplorer.Common.Entities.SDK.Notifications
         public TVaultActionNotification Action { get; }
 
         public string Parameters { get; }
+    }
+}
+
+namespace VaultExplorer.Common.Entities.SDK.Notifications
+{
+    /// <summary>Tells the folder details frame how many items a folder view has loaded (for its pager).</summary>
+    public class FolderItemsLoaded
+    {
+        public int TotalItemsCount { get; set; }
+
+        public int CurrentPageItemsCount { get; set; }
+
+        public int CurrentPage { get; set; }
+    }
+
+    /// <summary>Tells the explorer a folder view loaded no items (nothing is selected).</summary>
+    public class FolderEmptyLoaded
+    {
+        public FolderEmptyLoaded(string vaultGuid, string folderGuid)
+        {
+            VaultGUID = vaultGuid;
+            FolderGUID = folderGuid;
+        }
+
+        public string VaultGUID { get; }
+
+        public string FolderGUID { get; }
     }
 }

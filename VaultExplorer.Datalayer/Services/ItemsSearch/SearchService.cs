@@ -75,8 +75,8 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
 
         public SearchRequestState GetState(VaultSearchRequest request) => request != null && states.TryGetValue(request.CacheKey, out var state) ? state : null;
 
-        public IDictionary<string, SearchParameterInfo> GetCachedParameterTypes(VaultSearchRequest request)
-            => GetState(request)?.ParameterTypes ?? new Dictionary<string, SearchParameterInfo>();
+        public IDictionary<string, string> GetCachedParameterTypes(VaultSearchRequest request)
+            => (GetState(request)?.ParameterTypes ?? new Dictionary<string, SearchParameterInfo>()).ToDictionary(p => p.Key, p => p.Value.Type, StringComparer.OrdinalIgnoreCase);
 
         public int GetTotalAmount(VaultSearchRequest request) => GetState(request)?.TotalAmount ?? 0;
 

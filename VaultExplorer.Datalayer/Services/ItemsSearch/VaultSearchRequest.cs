@@ -29,6 +29,9 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
         public string SearchFilterGUID { get; }
         public bool IsSearchFilterAvailable => SearchFilter != null;
 
+        /// <summary>The search's full-text filter; empty for none.</summary>
+        public string Filter => SearchFilter?.GetFullTextSearchString() ?? string.Empty;
+
         /// <summary>Content type GUIDs (separated by ',' or ';') the items must have; empty for all.</summary>
         public string ContentTypeFilter { get; set; } = string.Empty;
         public string FilterItemGUID { get; set; }
@@ -48,6 +51,24 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
         /// The requests with the same key share their found items (one search, many pages).
         /// </summary>
         public string CacheKey => string.Join("|", Vault?.GetVaultGUID(), FolderGUID, SearchFilterGUID, ContentTypeFilter, FilterItemGUID, FilterItemRevisionGUID, SortOptions.ColumnName, SortOptions.Order);
+
+        /// <summary>
+        /// Whether the other request asks for the same items: the same vault and folder (source), search
+        /// filter and content types (filter), page, sort order and show options, each compared when its flag is set.
+        /// </summary>
+        public bool EqualTo(VaultSearchRequest other, bool compareSource, bool compareFilter, bool comparePage, bool compareSort, bool compareShowOptions)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+            return (!compareSource || (Vault?.GetVaultGUID() == other.Vault?.GetVaultGUID() && FolderGUID == other.FolderGUID))
+                && (!compareFilter || (SearchFilterGUID == other.SearchFilterGUID && Filter == other.Filter && ContentTypeFilter == other.ContentTypeFilter
+                    && FilterItemGUID == other.FilterItemGUID && FilterItemRevisionGUID == other.FilterItemRevisionGUID))
+                && (!comparePage || Equals(PageOptions, other.PageOptions))
+                && (!compareSort || Equals(SortOptions, other.SortOptions))
+                && (!compareShowOptions || Equals(ShowOptions, other.ShowOptions));
+        }
 
         public VaultSearchRequest Clone()
         {
@@ -95,7 +116,8 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
         System.Threading.Tasks.Task LoadDataAsync(VaultSearchRequest request);
         IEnumerable<Entities.ItemBase> GetItems(VaultSearchRequest request);
         SearchRequestState GetState(VaultSearchRequest request);
-        IDictionary<string, Entities.SearchParameterInfo> GetCachedParameterTypes(VaultSearchRequest request);
+        /// <summary>The type GUIDs of the parameters the found items have, by parameter name.</summary>
+        IDictionary<string, string> GetCachedParameterTypes(VaultSearchRequest request);
         int GetTotalAmount(VaultSearchRequest request);
         int GetLoadedCount(VaultSearchRequest request);
         int GetPageNumber(VaultSearchRequest request);

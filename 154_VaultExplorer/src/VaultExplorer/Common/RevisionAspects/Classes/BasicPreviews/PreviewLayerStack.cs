@@ -1,18 +1,15 @@
-using Melnotro.PCB;
-using Melnotro.MelnotroApplication;
+using RT_PCB;
+using DXP;
 
-using Melnotro.OleNativeInterfaces;
-using Melnotro.StaticFactories;
+using RT_ClientServerInterface;
 
-using Melnotro.Utilities;
 using System;
 using System.IO;
 using VaultExplorer.Common.Managers;
 
-using PCB = Melnotro.PCB;
-
 namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
 {
+    using PCB = RT_PCB;
     /// <summary>
     /// Layer stack preview. Paints a stackup document opened through the client into a PCB painter
     /// form that is created once per instance and reused across updates.
@@ -22,15 +19,15 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         /// <summary>
         /// Form for painting layer stack
         /// </summary>
-        private Melnotro.OleNativeInterfaces.IExternalForm painterForm = null;
+        private RT_ClientServerInterface.IExternalForm painterForm = null;
 
         /// <summary>
         /// IServerDocument for layer stackup document for preview by server
         /// </summary>
-        private Melnotro.OleNativeInterfaces.IServerDocument serverDocument;
+        private RT_ClientServerInterface.IServerDocument serverDocument;
 
 
-        protected override Melnotro.OleNativeInterfaces.IExternalForm CurrentExternalForm
+        protected override RT_ClientServerInterface.IExternalForm CurrentExternalForm
         {
             get
             {
@@ -57,7 +54,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         {
             get
             {
-                return Melnotro.PCB.GlobalVars.PCBServer;
+                return global::PCB.GlobalVars.PCBServer;
             }
         }
 
@@ -99,8 +96,8 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
             base.UpdateView(modelPath, componentName);
 
             //open document for preview
-            serverDocument = IClientHelper.OpenDocument(Melnotro.MelnotroApplication.GlobalVars.Client,
-                Melnotro.MelnotroApplication.GlobalVars.Client.GetDocumentKindFromDocumentPath(ModelPath), ModelPath);
+            serverDocument = IClientHelper.OpenDocument(DXP.GlobalVars.Client,
+                DXP.GlobalVars.Client.GetDocumentKindFromDocumentPath(ModelPath), ModelPath);
 
             if (serverDocument != null)
             {
@@ -145,7 +142,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
                     // documents opened just for this preview are closed.
                     if (!serverDocument.GetIsShown())
                     {
-                        Melnotro.MelnotroApplication.GlobalVars.Client.CloseDocument(serverDocument);
+                        DXP.GlobalVars.Client.CloseDocument(serverDocument);
                     }
 
                     serverDocument = null;

@@ -1,11 +1,9 @@
-using Melnotro.PCB;
-using Melnotro.MelnotroApplication;
+using RT_PCB;
+using DXP;
 
-using Melnotro.OleNativeInterfaces;
-using Melnotro.StaticFactories;
-using Melnotro.Utilities;
+using RT_ClientServerInterface;
+using RT_IntegratedLibrary;
 using System;
-using Melnotro.SCH;
 using VaultExplorer.Common.RevisionAspects.Classes.Args;
 
 namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
@@ -72,7 +70,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         {
             get
             {
-                return Melnotro.PCB.GlobalVars.PCBServer;
+                return global::PCB.GlobalVars.PCBServer;
             }
         }
         private IHighlightedModelEditor ModelEditor

@@ -1,14 +1,10 @@
-using Melnotro.PCB;
-using Melnotro.SCH;
-using Melnotro.StaticFactories;
-using Melnotro.OleNativeInterfaces;
+using Rt_Schematic;
+using RT_ClientServerInterface;
 using System;
 using System.Windows.Forms;
-using Melnotro.MelnotroApplication;
+using DXP;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.RevisionAspects.Utils;
-using Melnotro.SCH.GDI_View;
-using Melnotro.Utilities;
 using System.IO;
 
 namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
@@ -21,7 +17,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         /// <summary>
         /// IServerDocument for sch document for preview by server
         /// </summary>
-        private Melnotro.OleNativeInterfaces.IServerDocument serverDocument;
+        private RT_ClientServerInterface.IServerDocument serverDocument;
 
         /// <summary>
         /// ISch_Document for update controls by server
@@ -94,8 +90,8 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
             // The previously opened document is closed before the new one is opened.
             this.ClearView();
 
-            serverDocument = IClientHelper.OpenDocument(Melnotro.MelnotroApplication.GlobalVars.Client,
-                Melnotro.MelnotroApplication.GlobalVars.Client.GetDocumentKindFromDocumentPath(modelPath), modelPath);
+            serverDocument = IClientHelper.OpenDocument(DXP.GlobalVars.Client,
+                DXP.GlobalVars.Client.GetDocumentKindFromDocumentPath(modelPath), modelPath);
             schDocument = ISch_ServerInterfaceHelper.GetSchDocumentByPath(Server, modelPath);
 
             // Both the client document and the schematic object must exist; otherwise the view is
@@ -139,7 +135,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
                     // Documents the user already has open are left open.
                     if (!serverDocument.GetIsShown())
                     {
-                        Melnotro.MelnotroApplication.GlobalVars.Client.CloseDocument(serverDocument);
+                        DXP.GlobalVars.Client.CloseDocument(serverDocument);
                     }
 
                     serverDocument = null;

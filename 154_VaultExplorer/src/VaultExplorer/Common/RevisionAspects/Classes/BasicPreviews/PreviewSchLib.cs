@@ -1,4 +1,4 @@
-using Melnotro.SCH;
+using Rt_Schematic;
 using System;
 using System.IO;
 using System.Linq;
@@ -7,8 +7,8 @@ using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.RevisionAspects.Utils;
 using VaultExplorer.Common.Utils;
 using VaultExplorer.Common.EventArguments;
-using Melnotro.OleNativeInterfaces;
-using Melnotro.StaticFactories;
+using RT_ClientServerInterface;
+using RT_IntegratedLibrary;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.RevisionAspects.Classes.Args;
 
@@ -45,7 +45,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
                 if (currentExternalForm == null && Server != null)
                 {
                     componentPainter = ISch_ServerInterfaceHelper.CreateComponentPainter(Server);
-                    currentExternalForm = componentPainter as Melnotro.OleNativeInterfaces.IExternalForm;
+                    currentExternalForm = componentPainter as RT_ClientServerInterface.IExternalForm;
                     if (componentPainter != null && currentExternalForm != null && SelectionManager != null)
                     {
                         ModelEditorSelectionNotifier notifier = new ModelEditorSelectionNotifier(SelectionManager, Id);
@@ -128,7 +128,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
 
                     // The external component is hosted in the inner placeholder, so it can move
                     // between a tab page and the parent without being recreated.
-                    CurrentExternalComponent = new Melnotro.MelnotroApplication.ExternalFormComponent(this.placeholderControl);
+                    CurrentExternalComponent = new DXP.ExternalFormComponent(this.placeholderControl);
                     CurrentExternalComponent.SetExternalForm(CurrentExternalForm);
                 }
 
