@@ -152,6 +152,14 @@ namespace Melnotro.Infrastructure.Commands.PropertySets
             return clone;
         }
 
+        /// <summary>A set tracing the same properties, holding the values <paramref name="item"/> has now.</summary>
+        public PropertySet<T> Clone(T item)
+        {
+            var clone = Clone();
+            clone.Store(item);
+            return clone;
+        }
+
         /// <summary>Commands that set the saved values on <paramref name="item"/>, for the properties that differ.</summary>
         public IEnumerable<ICommand> GetPropertyChangeCommands(T item, IPropertyCommandService propertyCommandService)
             => entries.Select(e => e.Command(item, e.Value, propertyCommandService)).Where(c => c != null).ToList();

@@ -40,6 +40,9 @@ namespace Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults
         public bool LockPropertyValue { get; set; }
         public bool ShowPropertyName { get; set; }
         public FontStyle FontStyle { get; set; } = new FontStyle();
+
+        /// <summary>A copy to start the defaults mapping from; the font style is copied by the map.</summary>
+        public PrimitiveDefaultLinkedProperty Clone() => (PrimitiveDefaultLinkedProperty)MemberwiseClone();
     }
 
     /// <summary>A line style with the dash and thickness presets it may choose from.</summary>

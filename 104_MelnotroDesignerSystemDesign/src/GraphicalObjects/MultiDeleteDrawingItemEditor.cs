@@ -201,7 +201,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects
         /// Registry keyed by the exact item type; ToDictionary throws if the same type is
         /// registered twice.
         /// </summary>
-        private readonly Dictionary<Type, TypeEditorDescriptor> registeredTypes = new[]
+        private readonly Dictionary<Type, TypeEditorDescriptor> registeredTypes = new TypeEditorDescriptor[]
         {
             new TypeEditorDescription<ModuleDocumentItem>(
 

@@ -13,7 +13,7 @@ namespace Melnotro.Designer.SystemDesign.Commands.GraphicalCommands
     /// </summary>
     public class AddOrRemoveDocumentItemCommand : PropertyChangeCollectionCommand<DrawingDocumentPage, IEnumerable<DrawingDocumentItem>, DrawingDocumentItem>
     {
-        public AddOrRemoveDocumentItemCommand(DrawingDocumentPage page, DrawingDocumentItem item, AddOrRemoveOperation operation)
+        public AddOrRemoveDocumentItemCommand(DrawingDocumentPage page, DrawingDocumentItem item, AddOrRemoveOperation operation = AddOrRemoveOperation.Add)
             : base(page, "Items", page.Items, item, operation)
         {
         }

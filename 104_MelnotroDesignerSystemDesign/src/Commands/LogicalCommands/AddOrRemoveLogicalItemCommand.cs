@@ -14,7 +14,7 @@ namespace Melnotro.Designer.SystemDesign.Commands.LogicalCommands
     {
         public AddOrRemoveLogicalItemCommand(IContainer container, 
                                              BaseLogicalObject item, 
-                                             AddOrRemoveOperation operation) 
+                                             AddOrRemoveOperation operation = AddOrRemoveOperation.Add) 
             : base(container, item, operation, null, null, null)
         {
         }

@@ -70,7 +70,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
         }
 
         protected override void CreateCommands(
-            Commands.GraphicalCommands.CommandBuilders.CommandBuilder commandBuilder,
+            SystemDesign.Commands.GraphicalCommands.CommandBuilders.CommandBuilder commandBuilder,
             bool cancel)
         {
             var connection = (ConnectionDocumentItemBase)this.EditingItem;

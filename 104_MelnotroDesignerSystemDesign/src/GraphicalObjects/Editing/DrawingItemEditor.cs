@@ -41,7 +41,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
             // Existing items must match T exactly, since subclasses do not count; in Inserting
             // mode the item type is mapped to its primitive type instead.
             return (editingData?.Item != null && editingData.Item.GetType() == primitiveType) ||
-                   (data.EditingMode == DrawingItemEditingMode.Inserting && PrimitiveDefaultsService.GetPrimitiveTypeByItemType(editingData.ItemType) == primitiveType);
+                   (data.EditingMode == DrawingItemEditingMode.Creation && PrimitiveDefaultsService.GetPrimitiveTypeByItemType(editingData.ItemType) == primitiveType);
         }
 
         public override void OnBeginEdit(DrawingDocumentEditingData data)

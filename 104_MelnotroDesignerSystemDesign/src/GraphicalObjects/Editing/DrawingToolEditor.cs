@@ -32,7 +32,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
         #region Fields
         private Cursor previousCursor;
         #endregion
-        protected ModuleEntry[] EntriesBeforeEdit { get; set; }
+        protected LogicalObjects.Implementation.Modules.ModuleEntry[] EntriesBeforeEdit { get; set; }
         protected Cursor CustomCursor { get; set; }
         protected TDrawingTool DrawingTool { get; set; }
         protected DrawingToolContext DrawingToolContext { get; set; }
@@ -109,7 +109,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
                 data.UI.MouseCursor = this.CustomCursor;
             }
 
-            this.EntriesBeforeEdit = new ModuleEntry[] { };
+            this.EntriesBeforeEdit = new LogicalObjects.Implementation.Modules.ModuleEntry[] { };
             // Contexts are updated after the editing data is set by the base call.
             this.DrawingToolContext.UpdateContexts(data.UI);
         }

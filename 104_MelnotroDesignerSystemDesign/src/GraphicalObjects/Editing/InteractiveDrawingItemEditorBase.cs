@@ -292,7 +292,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
         /// <returns>
         /// The resulting point.
         /// </returns>
-        protected Point SnapPoint(Point point, DrawingSnapPrimitive snap, DrawingDocumentPage page, Func<DrawingDocumentItem, bool> checkPrimitiveFunction)
+        protected Point SnapPoint(Point point, DrawingSnapPrimitive snap, DrawingDocumentPage page, Func<DrawingDocumentItem, bool> checkPrimitiveFunction = null)
         {
             // Behaves the same as GetEditingPoint using the page's sheet properties;
             // checkPrimitiveFunction is not consulted here, so page must be non-null only when

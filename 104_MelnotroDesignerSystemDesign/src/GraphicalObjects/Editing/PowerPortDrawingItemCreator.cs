@@ -65,9 +65,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
                     ICommand[] commands = new ICommand[]
                     {
                         new AddOrRemoveLogicalObjectCommand<PowerPort>(logicalDocument, Model.LogicalObject,
-                            Infrastructure.Commands.Types.AddOrRemoveOperation.Add, nameof(logicalDocument.PowerPorts)),
+                            Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Add, nameof(logicalDocument.PowerPorts)),
                         new AddOrRemoveDocumentItemCommand(drawingDocumentPage, Model,
-                            Infrastructure.Commands.Types.AddOrRemoveOperation.Add)
+                            Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Add)
                     };
 
                     drawingDocumentPage.Document.CommandContext.Execute(commands);

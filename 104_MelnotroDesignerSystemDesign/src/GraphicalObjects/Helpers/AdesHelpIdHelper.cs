@@ -29,7 +29,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers
                 {
                     connectionGroupDrawingDocumentItem = (ConnectionGroupDrawingDocumentItem) item;
                 }
-                return connectionGroupDrawingDocumentItem.ConnectionType.GetDescription(true);
+                return CollectionHelper.GetDescription(connectionGroupDrawingDocumentItem.ConnectionType);
             }
             return item.ItemType.ToString();
         }

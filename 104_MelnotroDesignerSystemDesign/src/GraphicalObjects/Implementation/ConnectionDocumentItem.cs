@@ -14,6 +14,7 @@ using Melnotro.Designer.SystemDesign.Interfaces.Data.Document;
 using Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SystemDesign.Interfaces.UI;
 using RT_SystemDesign;
+using ECO = RT_SystemDesign.ECO;
 
 namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
 {

@@ -21,6 +21,7 @@ using Rt_SystemDesign;
 using Melnotro.Infrastructure.Helpers;
 using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Modules;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours;
+using FillStyle = Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.FillStyle;
 
 namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
 {

@@ -18,6 +18,8 @@ using Melnotro.Designer.SystemDesign.Interfaces.Rendering.Selection;
 using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 using PdfSharp.Drawing;
 using Rt_SystemDesign;
+using LineStyle = Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles.LineStyle;
+using FillStyle = Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.FillStyle;
 
 namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering
 {

@@ -37,10 +37,10 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering
                     result = new LineDrawingItemRenderer((LineDocumentItem)item, pageRenderer);
                     break;
                 case DrawingDocumentItemType.Callout:
-                    result = new CalloutDrawingItemRenderer((Interfaces.Data.Document.Page.Items.Callout.CalloutDocumentItem)item, pageRenderer);
+                    result = new CalloutDrawingItemRenderer((SystemDesign.Interfaces.Data.Document.Page.Items.Callout.CalloutDocumentItem)item, pageRenderer);
                     break;
                 case DrawingDocumentItemType.Note:
-                    result = new NoteDrawingItemRenderer((Interfaces.Data.Document.Page.Items.Note.NoteDocumentItem)item, pageRenderer);
+                    result = new NoteDrawingItemRenderer((SystemDesign.Interfaces.Data.Document.Page.Items.Note.NoteDocumentItem)item, pageRenderer);
                     break;
                 case DrawingDocumentItemType.Rectangle:
                     result = new RectangleDrawingItemRenderer((RectangleDocumentItem)item, pageRenderer);

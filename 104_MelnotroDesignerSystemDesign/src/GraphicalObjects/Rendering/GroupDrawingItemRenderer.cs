@@ -37,9 +37,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering
         /// <summary>
         /// A new empty array on every call; callers get nothing to drag.
         /// </summary>
-        public override Interfaces.Rendering.ControlPointData[] ControlPoints
+        public override SystemDesign.Interfaces.Rendering.ControlPointData[] ControlPoints
         {
-            get { return new Interfaces.Rendering.ControlPointData[0]; }
+            get { return new SystemDesign.Interfaces.Rendering.ControlPointData[0]; }
         }
 
         /// <summary>

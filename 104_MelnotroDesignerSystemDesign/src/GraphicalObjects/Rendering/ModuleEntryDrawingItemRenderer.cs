@@ -331,7 +331,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering
                 context.PushTransform(t);
             }
 
-            var glyph = Glyphs.ModuleEntry.GetGlyph(SheetSymbol.EntryType == Rt_SystemDesign.EntryType.Output ? ModuleEntryGlyph.Output : ModuleEntryGlyph.Input);
+            var glyph = Glyphs.ModuleEntry.GetGlyph(SheetSymbol.EntryType == Rt_SystemDesign.EntryType.Output ? ModuleEntryGlyph.Male : ModuleEntryGlyph.Female);
             // The styles are cloned so that recolouring for selection does not change the item's
             // shared style objects or the default styles.
             var lineStyle = (SheetSymbol.HasErrors ? RenderingDefaults.ModuleEntry.InactiveStyle : SheetSymbol.LineStyle).Clone();

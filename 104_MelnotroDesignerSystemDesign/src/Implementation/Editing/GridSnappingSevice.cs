@@ -7,6 +7,8 @@ using Melnotro.Designer.SystemDesign.Interfaces.Editing;
 
 namespace Melnotro.Designer.SystemDesign.Implementation.Editing
 {
+
+    using Math = System.Math;
     [Export(typeof(IGridSnappingSevice))]
     class GridSnappingSevice : IGridSnappingSevice
     {

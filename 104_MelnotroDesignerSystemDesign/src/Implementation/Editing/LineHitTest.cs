@@ -5,6 +5,8 @@ using Melnotro.Designer.SystemDesign.Interfaces.Editing;
 
 namespace Melnotro.Designer.SystemDesign.Implementation.Editing
 {
+
+    using Math = System.Math;
     /// <summary>
     /// Tests whether a point lies within the tolerance of the segment, measured along one axis
     /// rather than perpendicular to the line.

@@ -25,5 +25,9 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Hosting
         /// MBAssembly.
         /// </summary>
         MBA,
+
+        SCH_LIB,
+
+        PCB_LIB,
     }
 }

@@ -381,7 +381,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Hosting
                     drawingDocumentUi.SetDrawingDocument(drawingDocument);
                     drawingDocumentUiService.RegisterDrawingDocumentUi(drawingDocumentUi.DrawingDocument, drawingDocumentUi);
 
-                    drawingDocument.Context.SendMessage(new GraphicalObjects.Behaviours.Messages.DocumentLoadedMessage(this, drawingDocument));
+                    drawingDocument.Context.SendMessage(new Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Messages.DocumentLoadedMessage(this, drawingDocument));
                 }
                 catch (Exception)
                 {

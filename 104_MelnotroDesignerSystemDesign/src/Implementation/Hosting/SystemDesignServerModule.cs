@@ -32,7 +32,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Hosting
 {
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
-    public class SystemDesignServerModule : DXP.ServerModule, ISystemDesignServerModule
+    public partial class SystemDesignServerModule : DXP.ServerModule, ISystemDesignServerModule
     {
         [Import]
         private IHostingInteractionService hostingInteractionService;

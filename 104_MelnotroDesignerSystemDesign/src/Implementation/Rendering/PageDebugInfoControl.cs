@@ -84,7 +84,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Rendering
             // shown, so it is dropped.
             if (name == item.GetType().FullName)
                 name = string.Empty;
-            if (collisionService.HasCollisions(item, includeBaseItemCollision:false))
+            if (collisionService.HasCollisions(item, false))
             {
                 brush = new SolidColorBrush(Colors.Red);
                 name += " Collision " + string.Join(",", collisionService.GetCollisions(item).Select(c => string.Format("{0}x{1}", c.Item1, c.Item2)));

@@ -18,14 +18,14 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
     [PartCreationPolicy(CreationPolicy.Shared)]
     public class MapperFactory : IMapperFactory
     {
-        private readonly Dictionary<MapperDestination, ConfigurationStore> configurations = new Dictionary<MapperDestination, ConfigurationStore>();
+        private readonly Dictionary<MapperDestination, MapperConfiguration> configurations = new Dictionary<MapperDestination, MapperConfiguration>();
         private readonly object lockObject = new object();
 
         /// <summary>
         /// Builds each destination's configuration once and caches it; every call returns a new
         /// engine over the cached configuration.
         /// </summary>
-        public IMappingEngine GetMapper(MapperDestination type)
+        public IMapper GetMapper(MapperDestination type)
         {
             // The lock keeps concurrent first calls from building a destination twice or
             // corrupting the dictionary.
@@ -33,31 +33,30 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
             {
                 if (!configurations.ContainsKey(type))
                 {
-                    var typeMapFactory = new TypeMapFactory();
-                    ConfigurationStore configuration;
+                    MapperConfiguration configuration;
                     switch (type)
                     {
                         case MapperDestination.PrimitiveDefaults:
-                            configuration = new PrimitiveDefaultsConfiguration(typeMapFactory, MapperRegistry.Mappers);
+                            configuration = new MapperConfiguration(cfg => cfg.AddProfile(new PrimitiveDefaultsConfiguration()));
                             break;
                         case MapperDestination.Serialization:
-                            configuration = new SerializationConfiguration(typeMapFactory, MapperRegistry.Mappers);
+                            configuration = new MapperConfiguration(cfg => cfg.AddProfile(new SerializationConfiguration()));
                             break;
                         case MapperDestination.Dialog:
-                            configuration = new DialogMappingConfiguration(typeMapFactory, MapperRegistry.Mappers);
+                            configuration = new MapperConfiguration(cfg => cfg.AddProfile(new DialogMappingConfiguration()));
                             break;
                         case MapperDestination.Templates:
-                            configuration = new TemplateMappingConfiguration(typeMapFactory, MapperRegistry.Mappers);
+                            configuration = new MapperConfiguration(cfg => cfg.AddProfile(new TemplateMappingConfiguration()));
                             break;
                         // Any unlisted destination gets an empty configuration with only the
                         // registry's built-in mappers.
                         default:
-                            configuration = new ConfigurationStore(typeMapFactory, MapperRegistry.Mappers);
+                            configuration = new MapperConfiguration(cfg => { });
                             break;
                     }
                     configurations.Add(type, configuration);
                 }
-                return new MappingEngine(configurations[type]);
+                return configurations[type].CreateMapper();
             }
         }
     }
@@ -71,8 +70,11 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         public static IMappingExpression<TSource, TDest> IgnoreAllNullStructure<TSource, TDest>
         (this IMappingExpression<TSource, TDest> expression)
         {
+            // The condition's value comes already converted to the member type (a null int? as 0), so the
+            // same-named source member is read itself.
             expression.ForAllMembers
-                (opt => opt.Condition(context => !context.DestinationType.IsValueType || context.SourceValue != null));
+                (opt => opt.Condition((source, destination, sourceValue) => !((opt.DestinationMember as System.Reflection.PropertyInfo)?.PropertyType.IsValueType ?? false)
+                    || (source.GetType().GetProperty(opt.DestinationMember.Name) == null ? sourceValue : source.GetType().GetProperty(opt.DestinationMember.Name).GetValue(source)) != null));
             return expression;
         }
 

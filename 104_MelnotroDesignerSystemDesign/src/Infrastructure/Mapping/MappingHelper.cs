@@ -21,10 +21,10 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// Returns the saved id of the style read from the source, or 0 when the style is null, the
         /// normalization result is missing from the mapping options, or the style has no id.
         /// </summary>
-        public static int GetStyleId<TSource, TStyle>(ResolutionResult resolutionResult, StyleType styleType, TSource source, Func<TSource, TStyle> styleGetter)
+        public static int GetStyleId<TSource, TStyle>(this ResolutionContext resolutionResult, StyleType styleType, TSource source, Func<TSource, TStyle> styleGetter)
         {
             object styleValue = styleGetter(source);
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
             const string StyleNormalizationResult = "StyleNormalizationResult";
             if (!options.Items.ContainsKey(StyleNormalizationResult))
             {
@@ -32,7 +32,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
             }
 
             // The key may exist with a null value, hence the null check below.
-            var normalizationResult = (StyleNormalizationResult)options.Items[StyleNormalizationResult];
+            var normalizationResult = (GraphicalObjects.Implementation.Styles.StyleNormalizationResult)options.Items[StyleNormalizationResult];
             if ((styleValue == null) || (normalizationResult == null))
             {
                 return 0;
@@ -100,20 +100,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// id yields a copy of the default. Results are always clones, so mapped objects never
         /// share a style instance.
         /// </summary>
-        public static LineStyle GetLineStyleById<TSource>(ResolutionResult resolutionResult, TSource source, Func<TSource, int> styleGetter)
+        public static LineStyle GetLineStyleById<TSource>(this ResolutionContext resolutionResult, TSource source, Func<TSource, int> styleGetter)
         {
             if (source == null)
             {
                 return RenderingDefaults.DefaultLineStyle.Clone();
             }
             var id = styleGetter(source);
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
             const string StyleDenormalizationResult = "StyleDenormalizationResult";
             if (!options.Items.ContainsKey(StyleDenormalizationResult))
             {
                 return RenderingDefaults.DefaultLineStyle.Clone();
             }
-            var styleNormalizationResult = (StyleDenormalizationResult)resolutionResult.Context.Options.Items["StyleDenormalizationResult"];
+            var styleNormalizationResult = (SystemDesign.Interfaces.Data.Document.Parameters.StyleDenormalizationResult)resolutionResult.Options.Items["StyleDenormalizationResult"];
             if (styleNormalizationResult.LineStyleIdToLineStyle.ContainsKey(id))
             {
                 return styleNormalizationResult.LineStyleIdToLineStyle[id].Clone();
@@ -124,20 +124,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// <summary>
         /// Same rules as GetLineStyleById, for fill styles.
         /// </summary>
-        public static FillStyle GetFillStyleById<TSource>(ResolutionResult resolutionResult, TSource source, Func<TSource, int> styleGetter)
+        public static FillStyle GetFillStyleById<TSource>(this ResolutionContext resolutionResult, TSource source, Func<TSource, int> styleGetter)
         {
             if (source == null)
             {
                 return RenderingDefaults.DefaultFillStyle.Clone();
             }
             var id = styleGetter(source);
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
             const string StyleDenormalizationResult = "StyleDenormalizationResult";
             if (!options.Items.ContainsKey(StyleDenormalizationResult))
             {
                 return RenderingDefaults.DefaultFillStyle.Clone();
             }
-            var styleNormalizationResult = (StyleDenormalizationResult)resolutionResult.Context.Options.Items["StyleDenormalizationResult"];
+            var styleNormalizationResult = (SystemDesign.Interfaces.Data.Document.Parameters.StyleDenormalizationResult)resolutionResult.Options.Items["StyleDenormalizationResult"];
             if (styleNormalizationResult.FillStyleIdToFillStyle.ContainsKey(id))
             {
                 return styleNormalizationResult.FillStyleIdToFillStyle[id].Clone();
@@ -148,20 +148,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// <summary>
         /// Same rules as GetLineStyleById, for font styles.
         /// </summary>
-        public static FontStyle GetFontStyleById<TSource>(ResolutionResult resolutionResult, TSource source, Func<TSource, int> styleGetter)
+        public static FontStyle GetFontStyleById<TSource>(this ResolutionContext resolutionResult, TSource source, Func<TSource, int> styleGetter)
         {
             if (source == null)
             {
                 return RenderingDefaults.DefaultFontStyle.Clone();
             }
             var id = styleGetter(source);
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
             const string StyleDenormalizationResult = "StyleDenormalizationResult";
             if (!options.Items.ContainsKey(StyleDenormalizationResult))
             {
                 return RenderingDefaults.DefaultFontStyle.Clone();
             }
-            var styleNormalizationResult = (StyleDenormalizationResult)resolutionResult.Context.Options.Items["StyleDenormalizationResult"];
+            var styleNormalizationResult = (SystemDesign.Interfaces.Data.Document.Parameters.StyleDenormalizationResult)resolutionResult.Options.Items["StyleDenormalizationResult"];
             if (styleNormalizationResult.FontStyleIdToFontStyle.ContainsKey(id))
             {
                 return styleNormalizationResult.FontStyleIdToFontStyle[id].Clone();
@@ -172,20 +172,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// <summary>
         /// Same rules as GetLineStyleById, for arrow styles.
         /// </summary>
-        public static ArrowStyle GeArrowStyleById<TSource>(ResolutionResult resolutionResult, TSource source, Func<TSource, int> styleGetter)
+        public static ArrowStyle GeArrowStyleById<TSource>(this ResolutionContext resolutionResult, TSource source, Func<TSource, int> styleGetter)
         {
             if (source == null)
             {
                 return RenderingDefaults.DefaultArrowStyle.Clone();
             }
             var id = styleGetter(source);
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
             const string StyleDenormalizationResult = "StyleDenormalizationResult";
             if (!options.Items.ContainsKey(StyleDenormalizationResult))
             {
                 return RenderingDefaults.DefaultArrowStyle.Clone();
             }
-            var styleNormalizationResult = (StyleDenormalizationResult)resolutionResult.Context.Options.Items["StyleDenormalizationResult"];
+            var styleNormalizationResult = (SystemDesign.Interfaces.Data.Document.Parameters.StyleDenormalizationResult)resolutionResult.Options.Items["StyleDenormalizationResult"];
             if (styleNormalizationResult.ArrowStyleIdToArrowStyle.ContainsKey(id))
             {
                 return styleNormalizationResult.ArrowStyleIdToArrowStyle[id].Clone();
@@ -196,7 +196,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// <summary>
         /// A picture without a bitmap is saved as an empty array rather than null.
         /// </summary>
-        public static byte[] GetArrayFromBitmap(PictureDocumentItem picture)
+        public static byte[] GetArrayFromBitmap(this PictureDocumentItem picture)
         {
             if (picture.Bitmap != null)
             {
@@ -208,7 +208,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// <summary>
         /// A null or empty array loads as a picture without a bitmap, mirroring GetArrayFromBitmap.
         /// </summary>
-        public static System.Drawing.Bitmap GetBitmapFromArray(PictureDocumentItemData data)
+        public static System.Drawing.Bitmap GetBitmapFromArray(this PictureDocumentItemData data)
         {
             if (!data.Bitmap.IsNullOrEmpty())
             {
@@ -221,9 +221,9 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
         /// Resolves the linked logical object through the drawing document in the mapping options;
         /// returns null without that document, for a null source or when there is no id.
         /// </summary>
-        public static BaseLogicalObject GetLogicalObject<TSource>(ResolutionResult resolutionResult, TSource source, Func<TSource, int?> logicalIdGetter)
+        public static BaseLogicalObject GetLogicalObject<TSource>(this ResolutionContext resolutionResult, TSource source, Func<TSource, int?> logicalIdGetter)
         {
-            MappingOperationOptions options = resolutionResult.Context.Options;
+            IMappingOperationOptions options = resolutionResult.Options;
 
             const string DrawingDocument = "DrawingDocument";
             if (!options.Items.ContainsKey(DrawingDocument) || source == null)

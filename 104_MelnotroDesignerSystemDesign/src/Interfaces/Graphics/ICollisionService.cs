@@ -10,7 +10,7 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Graphics
     /// </summary>
     public interface ICollisionService
     {
-        bool HasCollisions(DrawingDocumentItem item, bool ignoreChildren);
+        bool HasCollisions(DrawingDocumentItem item, bool ignoreChildren = false);
 
         bool HasCollisions(DrawingDocumentItem item, bool ignoreChildren, string[] excludeRules);
 

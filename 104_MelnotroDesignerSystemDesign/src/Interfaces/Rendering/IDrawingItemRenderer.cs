@@ -47,7 +47,7 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering
         /// The array is expected to follow the same order as ControlPoints, since each location is
         /// matched to its control point.
         /// </summary>
-        void ApplyControlPointLocations ( ControlPointData[] locations );
+        void ApplyControlPointLocations ( params ControlPointData[] locations );
 
         event EventHandler ControlPointsChanged;
         SelectionIndicatorPrimitive[] SelectionIndicators { get; }

@@ -7,7 +7,7 @@ using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.PhysicalConne
 
 namespace Melnotro.Designer.SystemDesign.LogicalObjects.Helpers
 {
-    internal static class ConnectionHelper
+    internal static partial class ConnectionHelper
     {
         internal static IEnumerable<ConnectionEntry> GetConnectionEntries(this LogicalConnection connection)
         {

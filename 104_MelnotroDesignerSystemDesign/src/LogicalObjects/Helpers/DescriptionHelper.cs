@@ -32,7 +32,7 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Helpers
         /// Builds "[id] (net)" with the owning component's or entry's designator in front, and the
         /// owner's designator and "-" ahead of that when asked.
         /// </summary>
-        internal static string GetDescription2(this Pin pin, bool withComponentOwner)
+        internal static string GetDescription2(this Pin pin, bool withComponentOwner = false)
         {
             if (pin == null)
             {

@@ -48,7 +48,7 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Helpers
         /// True only when the component has at least one pin on this entry and none of its pins
         /// maps to a different entry; unmapped pins are allowed.
         /// </summary>
-        internal static bool IsComponentBelongsToEntryEntirely(Component component, BaseEntry entry)
+        internal static bool IsComponentBelongsToEntryEntirely(this Component component, BaseEntry entry)
         {
             var entryPinMap = entry.GetEntryPinMap();
             if (!entryPinMap.GetEntryPins(entry).Any(pin => pin.Component == component)) return false;
@@ -91,7 +91,7 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Helpers
             return GetOwnerDesignator((ParametrizedObject) entry);
         }
 
-        internal static string GetPartsDesignators(this BaseEntry entry, bool withOwner)
+        internal static string GetPartsDesignators(this BaseEntry entry, bool withOwner = false)
         {
             // A null prefix function leaves the designators without an owner prefix.
             return ComponentHelper.GetComponentsDesignators(entry.GetParts(), withOwner ? GetOwnerDesignator : (System.Func<Component, string>) null);

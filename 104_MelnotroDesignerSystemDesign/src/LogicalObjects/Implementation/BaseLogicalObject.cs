@@ -106,7 +106,7 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation
                 BaseLogicalObject iter = this.Owner;
                 while (iter != null)
                 {
-                if(iter.Kind == LogicalObjectKind.LogicalDocument)
+                if(iter.Kind == LogicalObjectKind.Document)
                 {
                     return (LogicalDocument)iter;
                 }

@@ -96,7 +96,7 @@ namespace Melnotro.Designer.SystemDesign.Services.Move
                 // This is a temporary trial placement; the entry is put back to its old state
                 // whichever result the collision check gives.
                 newState.Apply(entry);
-                var result = CollisionService.HasCollisions(module, ignoreCollidedInPasteMode: false);
+                var result = CollisionService.HasCollisions(module, false);
                 oldState.Apply(entry);
                 return !result;
             }

@@ -38,7 +38,7 @@ namespace Melnotro.Designer.SystemDesign.Services.Serialization
 
         private readonly IDocumentParameterService documentParameterService;
 
-        private readonly IMappingEngine mapper;
+        private readonly IMapper mapper;
 
         [ImportingConstructor]
         public DrawingDocumentLoader([Import] IComponentCompositionService compositionService,

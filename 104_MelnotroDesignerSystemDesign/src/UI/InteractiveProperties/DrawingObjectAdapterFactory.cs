@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connection;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
-using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Module;
 using Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Note;
 using Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters;
 using Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Connection;
@@ -61,7 +60,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties
                 // connection item is shown through its whole connection group.
                 if (connectionPointDocumentItem?.LogicalObject != null)
                 {
-                    adapter = new ConnectionEntryDrawingObjectAdapter(connectionPointDocumentItem, document);
+                    adapter = new Adapters.Entries.ConnectionEntries.ConnectionEntryDrawingObjectAdapter(connectionPointDocumentItem, document);
                 }
                 else
                 {

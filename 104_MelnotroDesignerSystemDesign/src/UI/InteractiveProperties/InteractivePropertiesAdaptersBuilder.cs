@@ -8,7 +8,6 @@ using Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
-using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Module;
 using Melnotro.Designer.SystemDesign.Helpers;
 using Melnotro.Designer.SystemDesign.Interfaces.UI;
 using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Entries;

@@ -174,7 +174,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
         {
             if (connection.FirstPoint == point || connection.SecondPoint == point)
             {
-                if (point.ConnectionItemType == ConnectionDrawingItemTypes.Real)
+                if (point.ConnectionItemType == ConnectionDrawingItemTypes.Branch)
                 {
                     var secondP = GraphicConnectionHelper.OtherPoint(connection, point);
 

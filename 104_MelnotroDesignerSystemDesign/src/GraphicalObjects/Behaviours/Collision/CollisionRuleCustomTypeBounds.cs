@@ -17,17 +17,17 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
         /// item of type T, or the cast throws.
         /// </summary>
         public CollisionRuleCustomTypeBounds(Func<T, Rect> bounds,
-            params Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => new[] { new Bounds(bounds((T)c.Container)) }, itemTypes))
+            params SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => new[] { new Bounds(bounds((T)c.Container)) }, itemTypes))
         {
         }
 
         public CollisionRuleCustomTypeBounds(Func<T, IEnumerable<Rect>> bounds,
-            params Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => bounds((T)c.Container).Select(bound => new Bounds(bound)), itemTypes))
+            params SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => bounds((T)c.Container).Select(bound => new Bounds(bound)), itemTypes))
         {
         }
 
         public CollisionRuleCustomTypeBounds(Func<T, IEnumerable<Bounds>> bounds,
-            params Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => bounds((T)c.Container), itemTypes))
+            params SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes) : base((c, o) => GetContainerBoundsByType(o, () => bounds((T)c.Container), itemTypes))
         {
         }
 
@@ -36,7 +36,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
         /// array.
         /// </summary>
         public CollisionRuleCustomTypeBounds(Func<T, IEnumerable<Bounds>> bounds,
-            Interfaces.Data.Document.Page.Items.DrawingDocumentItemType itemType) : this(bounds, new[] { itemType })
+            SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType itemType) : this(bounds, new[] { itemType })
         {
         }
 
@@ -54,7 +54,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
         /// The bounds function is passed as a delegate so it only runs when the type matches. An
         /// empty itemTypes array never matches, so the result is always empty.
         /// </summary>
-        private static IEnumerable<Bounds> GetContainerBoundsByType(ColliderBehaviour colliderBehaviour, Func<IEnumerable<Bounds>> bounds, params Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes)
+        private static IEnumerable<Bounds> GetContainerBoundsByType(ColliderBehaviour colliderBehaviour, Func<IEnumerable<Bounds>> bounds, params SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType[] itemTypes)
         {
             return itemTypes.Any(itemType => itemType == colliderBehaviour.Container.ItemType) ? bounds() : emptyBounds;
         }

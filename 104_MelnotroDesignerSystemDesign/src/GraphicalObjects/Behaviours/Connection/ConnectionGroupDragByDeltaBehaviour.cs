@@ -62,7 +62,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Connection
                         // Only the group of the first item's connection point is edited, even when
                         // several items are dragged.
                         Item = point.ConnectionGroup,
-                        ItemType = Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.ConnectionGroup
+                        ItemType = SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.ConnectionGroup
                     }
                 },
                 UI = this.uiService.GetDocumentUi(host.Document)

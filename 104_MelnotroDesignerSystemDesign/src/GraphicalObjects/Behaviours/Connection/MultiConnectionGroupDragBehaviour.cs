@@ -97,7 +97,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Connection
             return iConnectionGroupDragBehaviour;
         }
 
-        public void EndEdit(bool cancel)
+        public void EndEdit(bool cancel = false)
         {
             ExecuteBehaviours(i => i.EndEdit(cancel));
         }

@@ -51,7 +51,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Connection
             foreach (var connectionGroup in r.ChangedItems.ConnectionGroups())
             {
                 // Groups whose points changed get their linked-property visuals refreshed.
-                commandBuilder.AddInvalidateVisualCommand(connectionGroup, Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty);
+                commandBuilder.AddInvalidateVisualCommand(connectionGroup, SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty);
             }
         }
 

@@ -17,6 +17,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
     using Services.Settings;
     using Melnotro.Designer.SystemDesign.Implementation.Extensions;
     using Interfaces.Graphics;
+using ICollisionService = Melnotro.Designer.SystemDesign.Interfaces.Graphics.ICollisionService;
+using IAdvancedSettingsService = Melnotro.Designer.SystemDesign.Services.Settings.IAdvancedSettingsService;
 
     public class ConnectionBranchPointDragDrawingTool : DrawingTool<ConnectionDocumentItem>
     {
@@ -129,7 +131,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
 
         public void MovePoint()
         {
-            hostMouseOverBehaviour.HostHitTest();
+            hostMouseOverBehaviour.HostHitTest(EditPoint);
             // Host hit testing runs on every move so the host highlight follows the mouse, but the
             // point itself only moves once the edit has started.
             if (!IsStarted || !isMovementTresholdPassed)

@@ -12,6 +12,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
     using RT_SystemDesign.ECO;
     using System.ComponentModel.Composition;
     using System.Windows;
+using ICollisionService = Melnotro.Designer.SystemDesign.Interfaces.Graphics.ICollisionService;
 
     /// <summary>
     /// Drags a run of same-direction connection segments sideways, adding a joint and a new line at

@@ -9,8 +9,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
     using Behaviours;
     using Implementation;
     using Implementation.Page;
-    using Infrastructure.Composition;
+    using Melnotro.Infrastructure.Composition;
     using Interfaces.Editing;
+using IGridSnappingSevice = Melnotro.Designer.SystemDesign.Interfaces.Editing.IGridSnappingSevice;
 
     public abstract class DrawingTool<T> : IDrawingTool
     {

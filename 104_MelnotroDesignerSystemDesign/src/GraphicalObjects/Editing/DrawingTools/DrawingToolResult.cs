@@ -7,7 +7,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
 {
     using System.Linq;
     using Implementation;
-    using Infrastructure.Commands.PropertySets;
+    using Melnotro.Infrastructure.Commands.PropertySets;
 
     /// <summary>
     /// A snapshot of a tool's builder: its new items, the items it saved before changing, and their

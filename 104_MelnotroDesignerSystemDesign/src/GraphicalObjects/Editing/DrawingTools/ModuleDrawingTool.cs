@@ -57,7 +57,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
         private MultiConnectionGroupDragBehaviour multiConnectionGroupDragBehaviour;
 
         public ModuleDrawingTool(DrawingDocumentPage page)
-            : base(page)
+            : base(page, new DrawingToolContext())
         {
             // empty
         }
@@ -112,7 +112,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
             var ok = behaviour?.Execute(rect, controlPointIndex) ?? true;
 
             // locate connected connection points
-            multiConnectionGroupDragBehaviour.BeginDragChildren(Item, ok);
+            multiConnectionGroupDragBehaviour.BeginDragChildren<ModuleEntryDocumentItem>(Item, ok);
 
             if (!ok)
             {

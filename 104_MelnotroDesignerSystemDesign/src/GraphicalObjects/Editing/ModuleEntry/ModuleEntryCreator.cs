@@ -25,13 +25,13 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
         /// </summary>
         public override bool RepeatCreationAfterThisFinishes => true;
 
-        public override bool CanEdit(Interfaces.Editing.DrawingDocumentEditingData data)
+        public override bool CanEdit(SystemDesign.Interfaces.Editing.DrawingDocumentEditingData data)
         {
             return base.CanEdit(data) &&
                 data.EditingMode == DrawingItemEditingMode.Creation;
         }
 
-        public override void OnBeginEdit(Interfaces.Editing.DrawingDocumentEditingData data)
+        public override void OnBeginEdit(SystemDesign.Interfaces.Editing.DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
             BeginEditing();
@@ -78,7 +78,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
                     Model.LogicalObject = logicalEntry;
                     builder.CreateLinkedProperty(Model);
                     builder.ApplyEntryStyle(Model);
-                    builder.AddInvalidateVisualCommand(Model, Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty);
+                    builder.AddInvalidateVisualCommand(Model, SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty);
                     commandContext.Execute(builder.ToMultiCommand());
 
                     commandContext.CommitTransaction();
@@ -108,7 +108,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
             var hitTestResult = EditingData.UI.HitTest(
                 cursorLocationInWindow,
                 DrawingHitTestOptions.None,
-                item => item.ItemType == Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
+                item => item.ItemType == SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
 
             // A click off a module, on another page, with errors or collisions is ignored and the
             // preview keeps following the mouse.
@@ -128,7 +128,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
             var hitTestResult = EditingData.UI.HitTest(
                 cursorLocationInWindow,
                 DrawingHitTestOptions.None,
-                item => item.ItemType == Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
+                item => item.ItemType == SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
 
             if (hitTestResult.Page is null)
             {
@@ -147,7 +147,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
 
             // With no module under the cursor, the entry is drawn free with a right dock and its
             // offset holds the absolute page position.
-            var docSide = Interfaces.Data.Document.Page.Dock.Right;
+            var docSide = SystemDesign.Interfaces.Data.Document.Page.Dock.Right;
             Point newLocation;
             if (hitTestResult.DrawingItem != null)
             {
@@ -166,7 +166,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
                 Model.Parent = module;
 
                 Model.DockedToModuleSide = docSide;
-                Model.Offset = (docSide == Interfaces.Data.Document.Page.Dock.Bottom || docSide == Interfaces.Data.Document.Page.Dock.Right) ?
+                Model.Offset = (docSide == SystemDesign.Interfaces.Data.Document.Page.Dock.Bottom || docSide == SystemDesign.Interfaces.Data.Document.Page.Dock.Right) ?
                     newLocation - module.GetBounds().BottomRight :
                     newLocation - module.GetBounds().TopLeft;
             }

@@ -42,7 +42,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
         /// </summary>
         private struct EntryItemState
         {
-            public EntryItemState(ModuleEntryDocumentItem item, Vector offset, Interfaces.Data.Document.Page.Dock dock)
+            public EntryItemState(ModuleEntryDocumentItem item, Vector offset, SystemDesign.Interfaces.Data.Document.Page.Dock dock)
             {
                 this.Item = item;
                 this.Offset = offset;
@@ -53,18 +53,18 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
 
             public Vector Offset { get; }
 
-            public Interfaces.Data.Document.Page.Dock Dock { get; }
+            public SystemDesign.Interfaces.Data.Document.Page.Dock Dock { get; }
         }
 
         public override bool NeedGridCursor => false;
 
-        public override bool CanEdit(Interfaces.Editing.DrawingDocumentEditingData data)
+        public override bool CanEdit(SystemDesign.Interfaces.Editing.DrawingDocumentEditingData data)
         {
             return base.CanEdit(data) &&
                 data.EditingMode == DrawingItemEditingMode.ObjectDrag;
         }
 
-        public override void OnBeginEdit(Interfaces.Editing.DrawingDocumentEditingData data)
+        public override void OnBeginEdit(SystemDesign.Interfaces.Editing.DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
             // While the delay behaviour is active, mouse moves are ignored so a click is not read
@@ -177,7 +177,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
             var hitTestResult = this.EditingData.UI.HitTest(
                 cursorLocationInWindow,
                 DrawingHitTestOptions.None,
-                item => item.ItemType == Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
+                item => item.ItemType == SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Module);
 
             if (hitTestResult.Page is null)
             {
@@ -222,7 +222,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.ModuleEntry
 
             // Bottom and right docks store the offset from the bottom-right corner, top and left
             // from the top-left, so entries keep their place when the module is resized.
-            Model.Offset = (docSideId == Interfaces.Data.Document.Page.Dock.Bottom || docSideId == Interfaces.Data.Document.Page.Dock.Right) ?
+            Model.Offset = (docSideId == SystemDesign.Interfaces.Data.Document.Page.Dock.Bottom || docSideId == SystemDesign.Interfaces.Data.Document.Page.Dock.Right) ?
                 possibleLocation - Model.Parent.GetBounds().BottomRight :
                 possibleLocation - Model.Parent.GetBounds().TopLeft;
 

@@ -19,6 +19,7 @@ using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 using Melnotro.Infrastructure.Helpers;
 using JetBrains.Annotations;
 using RT_SystemDesign.ECO;
+using FontStyle = Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle;
 
 namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connection
 {

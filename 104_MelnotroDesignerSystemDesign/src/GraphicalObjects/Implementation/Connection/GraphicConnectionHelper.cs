@@ -306,7 +306,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
       return item.GetConnectionPointConnected()?.ConnectionGroup?.ConnectionPoints ?? Enumerable.Empty<ConnectionPointDocumentItem>();
     }
 
-    public static LogicalConnection GetLogicalConnection(ConnectionDocumentItemBase item)
+    public static LogicalConnection GetLogicalConnection(this ConnectionDocumentItemBase item)
     {
       return item.ConnectionGroup.LogicalConnection;
     }
@@ -388,7 +388,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
              first.IsLineZero;
     }
 
-    public static bool IsStartOfConnectionBranch(ConnectionDocumentItemBase item)
+    public static bool IsStartOfConnectionBranch(this ConnectionDocumentItemBase item)
     {
       if (item is ConnectionDocumentItem)
       {

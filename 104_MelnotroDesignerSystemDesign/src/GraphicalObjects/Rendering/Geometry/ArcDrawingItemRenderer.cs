@@ -230,7 +230,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering.Geometry
         {
             // Only a change to LineStyleSettings matters, and only when this arc uses a preset
             // that could have changed.
-            if (e.PropertyName == nameof(Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.DrawingDocument.LineStyleSettings))
+            if (e.PropertyName == nameof(Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document.DrawingDocument.LineStyleSettings))
             {
                 if (Arc.LineStyle.DashPatternPresetId != null || Arc.LineStyle.ThicknessPresetId != null)
                 {

@@ -49,7 +49,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering.Geometry
 
         private void OnDocumentOptionsChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.DrawingDocument.LineStyleSettings))
+            if (e.PropertyName == nameof(Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document.DrawingDocument.LineStyleSettings))
             {
                 // Only a change to LineStyleSettings matters, and only when the region line style
                 // uses a preset.
@@ -87,7 +87,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering.Geometry
             // Arcs whose two angles are equal have no length and are dropped before the figure is
             // built.
             var segments = Region.Segments.Where( s => s.Kind != PolySegmentKind.Arc || s.Angle1 != s.Angle2 );
-            PolygonRenderingService.RenderPolySegments(geometry, segments, closeFigure: true );
+            PolygonRenderingService.RenderPolySegments(geometry, segments, isClosed: true );
 
             geometry.Draw( Region.LineStyle, Region.FillStyle );
         }

@@ -7,12 +7,12 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1
 	/// </summary>
 	static class Units
 	{
-		public static double PointsData(double points)
+		public static double PointsData(this double points)
 		{
 			return points;
 		}
 
-		public static double AngleDegreesData(double points)
+		public static double AngleDegreesData(this double points)
 		{
 			return points;
 		}

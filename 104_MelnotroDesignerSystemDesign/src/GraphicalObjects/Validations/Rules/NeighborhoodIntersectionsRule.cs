@@ -11,7 +11,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Validations.Rules
 
         private readonly DrawingDocumentItemType[] neighborhoodTypes;
 
-        public NeighborhoodIntersectionsRule(string propertyName, DrawingDocumentItemType[] types)
+        public NeighborhoodIntersectionsRule(string propertyName, params DrawingDocumentItemType[] types)
             : base(propertyName, ErrorMessage)
         {
             this.neighborhoodTypes = types;

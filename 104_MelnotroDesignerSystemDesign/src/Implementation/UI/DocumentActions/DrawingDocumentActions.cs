@@ -47,6 +47,7 @@ using Melnotro.Infrastructure.Commands;
 using Melnotro.Infrastructure.Commands.Interfaces;
 using Melnotro.Designer.SystemDesign.Services.Move;
 using RT_SystemDesign.ECO;
+using Module = Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Modules.Module;
 
 namespace Melnotro.Designer.SystemDesign.Implementation.UI.DocumentActions
 {
@@ -484,7 +485,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.UI.DocumentActions
                 using (var pdfViewer = new DevExpress.XtraPdfViewer.PdfViewer())
                 {
                     pdfViewer.LoadDocument(tempFileName);
-                    pdfViewer.ApplySkin();
+                    Melnotro.Controls.Style.ApplySkin(pdfViewer);
                     pdfViewer.Print();
                 }
             }

@@ -7,7 +7,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
     /// <summary>
     /// The net name may be edited only when both end pins lack an external net name.
     /// </summary>
-    public class CanEditWireNetNameResolver : IValueResolver
+    public class CanEditWireNetNameResolver
     {
         public ResolutionResult Resolve(ResolutionResult source)
         {

@@ -22,10 +22,10 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
     internal class ConnectionAddressTypeConverter :
         ITypeConverter<Tuple<LogicalDocument, IComponentCompositionService>, IEnumerable<ConnectionAddressModel>>
     {
-        public IEnumerable<ConnectionAddressModel> Convert(ResolutionContext context)
+        public IEnumerable<ConnectionAddressModel> Convert(Tuple<LogicalDocument, IComponentCompositionService> source, IEnumerable<ConnectionAddressModel> destination, ResolutionContext context)
         {
             var result = new List<ConnectionAddressModel>();
-            var parameters = (Tuple<LogicalDocument, IComponentCompositionService>) context.SourceValue;
+            var parameters = source;
             var document = parameters.Item1;
             var compositionService = parameters.Item2;
             foreach (var connection in document.Connections)
@@ -36,7 +36,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
                 var toConflictSources = new List<ConnectionConflictSource>();
                 foreach (var wrapper in wrappers)
                 {
-                    var model = context.Engine.Map<ConnectionAddressModel>(wrapper);
+                    var model = context.Mapper.Map<ConnectionAddressModel>(wrapper);
                     var fromConflictSource = GetConflictByAffectedPin(wrapper.FirstPin, document);
                     if (fromConflictSource != null)
                     {

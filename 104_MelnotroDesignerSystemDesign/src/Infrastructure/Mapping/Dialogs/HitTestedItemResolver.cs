@@ -16,23 +16,23 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
     /// </summary>
     class HitTestedItemResolver : ITypeConverter<DrawingHitTestResult, HitTestedItem>
     {
-        public HitTestedItem Convert(ResolutionContext context)
+        public HitTestedItem Convert(DrawingHitTestResult source, HitTestedItem destination, ResolutionContext context)
         {
             var result = new HitTestedItem();
             // The cast assumes this converter is registered only for DrawingHitTestResult sources.
-            var sourceValue = (DrawingHitTestResult)context.SourceValue;
+            var sourceValue = source;
 
             DrawingDocumentItem documentItem = sourceValue.DrawingItem;
             result.SourceObject = sourceValue;
 
             switch (documentItem.ItemType)
             {
-                case Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty:
+                case SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.LinkedProperty:
                     var linkedPropertyDocumentItem = (LinkedPropertyDocumentItem) documentItem;
                     result.Name = GetLinkedPropertyName(linkedPropertyDocumentItem);
                     result.Description = GetComponentDescription(documentItem);
                     break;
-                case Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Connection:
+                case SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Connection:
                         var connectionItem = (ConnectionDocumentItem) documentItem;
                         string branchDescription = String.Empty;
                         // A connection that starts a branch gets the branch description appended
@@ -86,9 +86,9 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
             var propertyTypeDescription = GetPropertyTypeDescription(property);
             var objectDescription = property.Parent.ItemType.GetDescription();
             // Properties owned by a connection group are labelled as belonging to a connection.
-            if (property.Parent.ItemType == Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.ConnectionGroup)
+            if (property.Parent.ItemType == SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.ConnectionGroup)
             {
-                objectDescription = Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Connection.GetDescription();
+                objectDescription = SystemDesign.Interfaces.Data.Document.Page.Items.DrawingDocumentItemType.Connection.GetDescription();
             }
             
             return $"{objectDescription} {propertyTypeDescription}";

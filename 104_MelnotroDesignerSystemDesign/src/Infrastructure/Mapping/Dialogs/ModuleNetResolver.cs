@@ -6,7 +6,7 @@ using AutoMapper;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
 {
-    internal class ModuleNetResolver : IValueResolver
+    internal class ModuleNetResolver
     {
         private const string NO_NETS = "No net";
         private const string NOT_CONNECT = "No Connection";
@@ -83,7 +83,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
         {
             Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Components.Pin pin;
             // Any member other than FromModuleNet is treated as the To end.
-            if (source.Context.MemberName == nameof(ConnectionAddressModel.FromModuleNet))
+            if (source.MemberName == nameof(ConnectionAddressModel.FromModuleNet))
             {
                 result.ModuleName = wrapper.FromModule?.Designator ?? string.Empty;
                 if (ConnectionHelper.IsHarnessOrCable(wrapper.LogicalConnection))

@@ -8,7 +8,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
     /// Shows "No net" only when both end pins lack an external net name; a null pin counts as
     /// missing, and otherwise the wrapper's NetName is used.
     /// </summary>
-    public class WrapperNetNameResolver : IValueResolver
+    public class WrapperNetNameResolver
     {
         public ResolutionResult Resolve(ResolutionResult source)
         {

@@ -21,14 +21,14 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.PrimitiveDefault
     /// same type. Every map is registered from the constructor, so the store is complete as soon as
     /// it is built.
     /// </summary>
-    public class PrimitiveDefaultsConfiguration : ConfigurationStore
+    public class PrimitiveDefaultsConfiguration : Profile
     {
         /// <summary>
         /// The factory and mappers go straight to ConfigurationStore. The maps are added
         /// afterwards, so they rely on the base being fully set up.
         /// </summary>
-        public PrimitiveDefaultsConfiguration(ITypeMapFactory typeMapFactory, IEnumerable<IObjectMapper> mappers)
-            : base(typeMapFactory, mappers)
+        public PrimitiveDefaultsConfiguration()
+            : base()
         {
             ConfigurationPrimitiveDefaults();
         }

@@ -44,7 +44,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
     /// Правило работает так, что при использовании одного и того же правила и в сериализации
     /// и в дсериализации правило должно быть двунаправленным для любых значений.
     /// </summary>
-    public partial class SerializationConfiguration : AutoMapper.ConfigurationStore
+    public partial class SerializationConfiguration : AutoMapper.Profile
     {
         #region Private voids
         /// <summary>

@@ -9,7 +9,7 @@ using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
 {
-    public partial class SerializationConfiguration : ConfigurationStore
+    public partial class SerializationConfiguration : Profile
     {
         /// <summary>
         /// Each shape is registered as a pair of maps: item to saved data on save, and saved data
@@ -22,8 +22,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // rectangle items as its source.
             CreateMap<AS.GraphicalObjects.Implementation.Geometry.RectangleDocumentItem, RectangleDocumentItemData>()
                 .IncludeBase<GraphicalObjects.Implementation.DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.RectangleDocumentItem)res.Value, s => s.LineStyle)))
-                .ForMember(data => data.FillStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.FillStyle, (GraphicalObjects.Implementation.Geometry.RectangleDocumentItem)res.Value, s => s.FillStyle)));
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.RectangleDocumentItem)src, s => s.LineStyle)))
+                .ForMember(data => data.FillStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.FillStyle, (GraphicalObjects.Implementation.Geometry.RectangleDocumentItem)src, s => s.FillStyle)));
 
 
             // The load side turns the saved LineStyleId and FillStyleId back into style objects
@@ -31,8 +31,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             CreateMap<RectangleDocumentItemData, GraphicalObjects.Implementation.Geometry.RectangleDocumentItem>()
                 .IncludeBase<DrawingDocumentItemData, GraphicalObjects.Implementation.DrawingDocumentItem>()
                 .IgnoreAllNullStructure()
-                .ForMember(data => data.LineStyle, opts => opts.ResolveUsing(res=> MappingHelper.GetLineStyleById(res, (RectangleDocumentItemData) res.Value, s=> s.LineStyleId)))
-                .ForMember(data => data.FillStyle, opts => opts.ResolveUsing(res => MappingHelper.GetFillStyleById(res, (RectangleDocumentItemData)res.Value, s => s.FillStyleId)));
+                .ForMember(data => data.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLineStyleById(res, (RectangleDocumentItemData) src, s=> s.LineStyleId)))
+                .ForMember(data => data.FillStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetFillStyleById(res, (RectangleDocumentItemData)src, s => s.FillStyleId)));
 
         }
 
@@ -43,16 +43,16 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             CreateMap<AS.GraphicalObjects.Implementation.Geometry.CircleDocumentItem, CircleDocumentItemData>()
                 .IncludeBase<GraphicalObjects.Implementation.DrawingDocumentItem, DrawingDocumentItemData>()
                 .ForMember(data => data.Radius, opts => opts.MapFrom(i => Units.PointsData(i.Radius)))
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.CircleDocumentItem)res.Value, s => s.LineStyle)))
-                .ForMember(data => data.FillStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.FillStyle, (GraphicalObjects.Implementation.Geometry.CircleDocumentItem)res.Value, s => s.FillStyle)));
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.CircleDocumentItem)src, s => s.LineStyle)))
+                .ForMember(data => data.FillStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.FillStyle, (GraphicalObjects.Implementation.Geometry.CircleDocumentItem)src, s => s.FillStyle)));
 
             // The saved Radius has no explicit member here, so on load it is mapped by name
             // without the Units conversion used on save.
             CreateMap<CircleDocumentItemData, GraphicalObjects.Implementation.Geometry.CircleDocumentItem>()
                 .IncludeBase<DrawingDocumentItemData, GraphicalObjects.Implementation.DrawingDocumentItem>()
                 .IgnoreAllNullStructure()
-                .ForMember(data => data.LineStyle, opts => opts.ResolveUsing(res => MappingHelper.GetLineStyleById(res, (CircleDocumentItemData)res.Value, s => s.LineStyleId)))
-                .ForMember(data => data.FillStyle, opts => opts.ResolveUsing(res => MappingHelper.GetFillStyleById(res, (CircleDocumentItemData)res.Value, s => s.FillStyleId)));
+                .ForMember(data => data.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLineStyleById(res, (CircleDocumentItemData)src, s => s.LineStyleId)))
+                .ForMember(data => data.FillStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetFillStyleById(res, (CircleDocumentItemData)src, s => s.FillStyleId)));
         }
 
 
@@ -63,14 +63,14 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
         private void RegisterLine()
         {
             CreateMap<AS.GraphicalObjects.Implementation.Geometry.LineDocumentItem, LineDocumentItemData>()
-                .ForMember(data => data.StyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.LineDocumentItem)res.Value, s => s.LineStyle)))
+                .ForMember(data => data.StyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.LineDocumentItem)src, s => s.LineStyle)))
                 .IncludeBase<GraphicalObjects.Implementation.DrawingDocumentItem, DrawingDocumentItemData>();
 
             // The load side reads StyleId, the same member the save side wrote, to find the line
             // style again.
             CreateMap<LineDocumentItemData, GraphicalObjects.Implementation.Geometry.LineDocumentItem>()
                 .IgnoreAllNullStructure()
-                .ForMember(data => data.LineStyle, opts => opts.ResolveUsing(res => MappingHelper.GetLineStyleById(res, (LineDocumentItemData)res.Value, s => s.StyleId)))
+                .ForMember(data => data.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLineStyleById(res, (LineDocumentItemData)src, s => s.StyleId)))
                 .IncludeBase<DrawingDocumentItemData, GraphicalObjects.Implementation.DrawingDocumentItem>();
         }
 
@@ -83,14 +83,14 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
 
             CreateMap<AS.GraphicalObjects.Implementation.Geometry.TextDocumentItem, TextData>()
                 .IncludeBase<GraphicalObjects.Implementation.DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.FontStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.FontStyle, (GraphicalObjects.Implementation.Geometry.TextDocumentItem)res.Value, s => s.Font)));
+                .ForMember(data => data.FontStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.FontStyle, (GraphicalObjects.Implementation.Geometry.TextDocumentItem)src, s => s.Font)));
 
             // The font is looked up again from FontStyleId through GetFontStyleById, not the line
             // or fill lookups.
             CreateMap<TextData, GraphicalObjects.Implementation.Geometry.TextDocumentItem>()
                 .IgnoreAllNullStructure()
                 .IncludeBase<DrawingDocumentItemData, GraphicalObjects.Implementation.DrawingDocumentItem>()
-                .ForMember(item => item.Font, opts => opts.ResolveUsing(res => MappingHelper.GetFontStyleById(res, (TextData)res.Value, s => s.FontStyleId)));
+                .ForMember(item => item.Font, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetFontStyleById(res, (TextData)src, s => s.FontStyleId)));
 
         }
 
@@ -101,7 +101,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
         private void RegisterArc()
         {
             CreateMap<AS.GraphicalObjects.Implementation.Geometry.ArcDocumentItem, ArcDocumentItemData>()
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.ArcDocumentItem)res.Value, s => s.LineStyle)))
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId(res, StyleType.LineStyle, (GraphicalObjects.Implementation.Geometry.ArcDocumentItem)src, s => s.LineStyle)))
                 .IncludeBase<GraphicalObjects.Implementation.DrawingDocumentItem, DrawingDocumentItemData>();
 
 
@@ -109,7 +109,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // given arc data as its source.
             CreateMap<ArcDocumentItemData, GraphicalObjects.Implementation.Geometry.ArcDocumentItem>()
                 .IgnoreAllNullStructure()
-                .ForMember(data => data.LineStyle, opts => opts.ResolveUsing(res => MappingHelper.GetLineStyleById(res, (ArcDocumentItemData)res.Value, s=>s.LineStyleId)))
+                .ForMember(data => data.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLineStyleById(res, (ArcDocumentItemData)src, s=>s.LineStyleId)))
                 .IncludeBase<DrawingDocumentItemData, GraphicalObjects.Implementation.DrawingDocumentItem>();
         }
     }

@@ -15,7 +15,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
     using Melnotro.Designer.SystemDesign.Services.Serialization;
     using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 
-    public partial class SerializationConfiguration : ConfigurationStore
+    public partial class SerializationConfiguration : Profile
     {
         /// <summary>
         /// Registers both directions for region items. Line and fill styles are saved as ids and
@@ -26,24 +26,24 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             this.CreateMap<RegionDocumentItem, RegionDocumentItemData>()
                 .ForMember(data => data.LineStyleId, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         // The cast is valid because this resolver only runs for RegionDocumentItem
                         // sources. The lambda picks which style property is turned into an id.
                         return MappingHelper.GetStyleId(
                             res,
                             StyleType.LineStyle,
-                            (RegionDocumentItem)res.Value,
+                            (RegionDocumentItem)src,
                             (s) => s.LineStyle);
                     });
                 }).ForMember(data => data.FillStyleId, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetStyleId(
                             res,
                             StyleType.FillStyle,
-                            (RegionDocumentItem)res.Value,
+                            (RegionDocumentItem)src,
                             (s) => s.FillStyle);
                     });
                 })
@@ -55,21 +55,21 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
                 .IgnoreAllNullStructure()
                 .ForMember(data => data.LineStyle, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetLineStyleById(
                             res,
-                            (RegionDocumentItemData)res.Value,
+                            (RegionDocumentItemData)src,
                             (s) => s.LineStyleId);
                     });
                 })
                 .ForMember(data => data.FillStyle, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetFillStyleById(
                             res,
-                            (RegionDocumentItemData)res.Value,
+                            (RegionDocumentItemData)src,
                             (s) => s.FillStyleId);
                     });
                 })
@@ -99,12 +99,12 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
                 })
                 .ForMember(data => data.FontStyleId, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetStyleId(
                             res,
                             StyleType.FontStyle,
-                            (LinkedPropertyDocumentItem)res.Value,
+                            (LinkedPropertyDocumentItem)src,
                             (s) => s.Font);
                     });
                 })
@@ -136,23 +136,23 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
                 })
                 .ForMember(item => item.Source, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         // The id read by this selector is the one written from Source.Id when the
                         // item was saved.
                         return MappingHelper.GetLogicalObject(
                             res,
-                            (LinkedPropertyData)res.Value,
+                            (LinkedPropertyData)src,
                             (s) => s.LogicalObjectId);
                     });
                 })
                 .ForMember(data => data.PropertyFont, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetFontStyleById(
                             res,
-                            (LinkedPropertyData)res.Value,
+                            (LinkedPropertyData)src,
                             (s) => s.FontStyleId);
                     });
                 })
@@ -183,25 +183,25 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
                 .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
                 .ForMember(data => data.LineStyleId, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         // Same id conversion as for regions. The cast holds because only
                         // ModuleDocumentItem sources reach this resolver.
                         return MappingHelper.GetStyleId(
                             res,
                             StyleType.LineStyle,
-                            (ModuleDocumentItem)res.Value,
+                            (ModuleDocumentItem)src,
                             (s) => s.LineStyle);
                     });
                 })
                 .ForMember(data => data.FillStyleId, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetStyleId(
                             res,
                             StyleType.FillStyle,
-                            (ModuleDocumentItem)res.Value,
+                            (ModuleDocumentItem)src,
                             (s) => s.FillStyle);
                     });
                     
@@ -218,34 +218,34 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
                 })
                 .ForMember(item => item.LineStyle, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetLineStyleById(
                             res, 
-                            (ModuleData)res.Value, 
+                            (ModuleData)src, 
                             (s) => s.LineStyleId);
                     });
                 })
                 .ForMember(item => item.FillStyle, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         return MappingHelper.GetFillStyleById(
                             res,
-                            (ModuleData)res.Value,
+                            (ModuleData)src,
                             (s) => s.FillStyleId);
                     });
                 })
                 .ForMember(item => item.LogicalObject, opts =>
                 {
-                    opts.ResolveUsing(res =>
+                    opts.MapFrom((src, dst, mbr, res) =>
                     {
                         // This resolves the logical object from the saved id, using the same
                         // helper as linked properties so both item kinds restore links the same
                         // way.
                         return MappingHelper.GetLogicalObject(
                             res, 
-                            (ModuleData)res.Value,
+                            (ModuleData)src,
                             (s) => s.LogicalObjectId);
                     });
                 });

@@ -15,7 +15,7 @@ using AutoMapper;
 using ModuleEntryData = Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.ModuleEntryData;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization {
-    public partial class SerializationConfiguration : ConfigurationStore {
+    public partial class SerializationConfiguration : Profile {
 
         /// <summary>
         /// Registers both directions of the module entry mapping. Both maps call IncludeBase, so
@@ -29,10 +29,10 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization {
             // written as DockType through Dock.
             CreateMap<ModuleEntryDocumentItem, ModuleEntryData>()
               .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
-              .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId<ModuleEntryDocumentItem, LineStyle>(res, Designer.SystemDesign.Services.Serialization.StyleType.LineStyle,
-                      (ModuleEntryDocumentItem)res.Value, s => s.LineStyle)))
-              .ForMember(data => data.FillStyleId, opts => opts.ResolveUsing(res => MappingHelper.GetStyleId<ModuleEntryDocumentItem, FillStyle>(res, Designer.SystemDesign.Services.Serialization.StyleType.FillStyle,
-                      (ModuleEntryDocumentItem)res.Value, s => s.FillStyle)))
+              .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId<ModuleEntryDocumentItem, LineStyle>(res, Designer.SystemDesign.Services.Serialization.StyleType.LineStyle,
+                      (ModuleEntryDocumentItem)src, s => s.LineStyle)))
+              .ForMember(data => data.FillStyleId, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetStyleId<ModuleEntryDocumentItem, FillStyle>(res, Designer.SystemDesign.Services.Serialization.StyleType.FillStyle,
+                      (ModuleEntryDocumentItem)src, s => s.FillStyle)))
               .ForMember(data => data.LogicalObjectId, opts => opts.Condition(i => i.LogicalObject != null))
               .ForMember(data => data.ParentId, opts => opts.Condition(item => item.Parent != null))
               .ForMember(data => data.DockType, opts => opts.MapFrom<Dock>(i => i.DockedToModuleSide))
@@ -43,9 +43,9 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization {
             CreateMap<ModuleEntryData, ModuleEntryDocumentItem>()
               .IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>()
               .IgnoreAllNullStructure()
-              .ForMember(dataItem => dataItem.LineStyle, opts => opts.ResolveUsing(res => MappingHelper.GetLineStyleById<ModuleEntryData>(res, (ModuleEntryData)res.Value, s => s.LineStyleId)))
-              .ForMember(dataItem => dataItem.FillStyle, opts => opts.ResolveUsing(res => MappingHelper.GetFillStyleById<ModuleEntryData>(res, (ModuleEntryData)res.Value, s => s.FillStyleId)))
-              .ForMember(dataItem => dataItem.LogicalObject, opts => opts.ResolveUsing(res => MappingHelper.GetLogicalObject<ModuleEntryData>(res, (ModuleEntryData)res.Value, s => s.LogicalObjectId)))
+              .ForMember(dataItem => dataItem.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLineStyleById<ModuleEntryData>(res, (ModuleEntryData)src, s => s.LineStyleId)))
+              .ForMember(dataItem => dataItem.FillStyle, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetFillStyleById<ModuleEntryData>(res, (ModuleEntryData)src, s => s.FillStyleId)))
+              .ForMember(dataItem => dataItem.LogicalObject, opts => opts.MapFrom((src, dst, mbr, res) => MappingHelper.GetLogicalObject<ModuleEntryData>(res, (ModuleEntryData)src, s => s.LogicalObjectId)))
               .ForMember(data => data.DockedToModuleSide, opts => opts.MapFrom<Dock>(i => i.DockType));
         }
     }

@@ -10,7 +10,7 @@ using AutoMapper;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
 {
-    public partial class SerializationConfiguration : ConfigurationStore
+    public partial class SerializationConfiguration : Profile
     {
         /// <summary>
         /// Функциональный блок
@@ -22,8 +22,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // are written only when the block has a parent or a linked object.
             CreateMap<FunctionalBlockDocumentItem, FunctionalBlockData>()
                 .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => res.GetStyleId<FunctionalBlockDocumentItem, LineStyle>(StyleType.LineStyle, (FunctionalBlockDocumentItem)res.Value, s => s.LineStyle)))
-                .ForMember(data => data.FillStyleId, opts => opts.ResolveUsing(res => res.GetStyleId<FunctionalBlockDocumentItem, FillStyle>(StyleType.FillStyle, (FunctionalBlockDocumentItem)res.Value, s => s.FillStyle)))
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => res.GetStyleId<FunctionalBlockDocumentItem, LineStyle>(StyleType.LineStyle, (FunctionalBlockDocumentItem)src, s => s.LineStyle)))
+                .ForMember(data => data.FillStyleId, opts => opts.MapFrom((src, dst, mbr, res) => res.GetStyleId<FunctionalBlockDocumentItem, FillStyle>(StyleType.FillStyle, (FunctionalBlockDocumentItem)src, s => s.FillStyle)))
                 .ForMember(data => data.ParentId, opts => opts.Condition(item => ((FunctionalBlockDocumentItem)item).Parent != null))
                 .ForMember(data => data.LogicalObjectId, opts => opts.Condition(i => ((FunctionalBlockDocumentItem)i).LogicalObject != null));
 
@@ -33,9 +33,9 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             CreateMap<FunctionalBlockData, FunctionalBlockDocumentItem>().
                   IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>().IgnoreAllNullStructure()
                .ForMember(item => item.LogicalObject, opts => opts.Condition(i => ((FunctionalBlockData)i).LogicalObjectId != null))
-               .ForMember(item => item.LineStyle, opts => opts.ResolveUsing(res => res.GetLineStyleById((FunctionalBlockData)res.Value, s => s.LineStyleId)))
-               .ForMember(item => item.FillStyle, opts => opts.ResolveUsing(res => res.GetFillStyleById((FunctionalBlockData)res.Value, s => s.FillStyleId)))
-               .ForMember(item => item.LogicalObject, opts => opts.ResolveUsing(res => res.GetLogicalObject((FunctionalBlockData)res.Value, s => s.LogicalObjectId)));
+               .ForMember(item => item.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => res.GetLineStyleById((FunctionalBlockData)src, s => s.LineStyleId)))
+               .ForMember(item => item.FillStyle, opts => opts.MapFrom((src, dst, mbr, res) => res.GetFillStyleById((FunctionalBlockData)src, s => s.FillStyleId)))
+               .ForMember(item => item.LogicalObject, opts => opts.MapFrom((src, dst, mbr, res) => res.GetLogicalObject((FunctionalBlockData)src, s => s.LogicalObjectId)));
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // A power port stores only a line style, with no fill style, and it has no parent id.
             CreateMap<PowerPortDocumentItem, PowerPortData>()
                 .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res => res.GetStyleId<PowerPortDocumentItem, LineStyle>(StyleType.LineStyle, (PowerPortDocumentItem)res.Value, s => s.LineStyle)))
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) => res.GetStyleId<PowerPortDocumentItem, LineStyle>(StyleType.LineStyle, (PowerPortDocumentItem)src, s => s.LineStyle)))
                 .ForMember(data => data.LogicalObjectId, opts => opts.Condition(i => ((PowerPortDocumentItem)i).LogicalObject != null));
 
             // On load, the logical object is resolved only when the saved data has a
@@ -55,8 +55,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             CreateMap<PowerPortData, PowerPortDocumentItem>().
                   IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>().IgnoreAllNullStructure()
                .ForMember(item => item.LogicalObject, opts => opts.Condition(i => ((PowerPortData)i).LogicalObjectId != null))
-               .ForMember(item => item.LogicalObject, opts => opts.ResolveUsing(res => res.GetLogicalObject((PowerPortData)res.Value, s => s.LogicalObjectId)))
-               .ForMember(item => item.LineStyle, opts => opts.ResolveUsing(res => res.GetLineStyleById((PowerPortData)res.Value, s => s.LineStyleId)));
+               .ForMember(item => item.LogicalObject, opts => opts.MapFrom((src, dst, mbr, res) => res.GetLogicalObject((PowerPortData)src, s => s.LogicalObjectId)))
+               .ForMember(item => item.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) => res.GetLineStyleById((PowerPortData)src, s => s.LineStyleId)));
         }
 
         /// <summary>
@@ -70,8 +70,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // font-style ids are stored.
             CreateMap<NoteDocumentItem, NoteDocumentItemData>()
                 .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.TitleFontStyleId, opts => opts.ResolveUsing(res => res.GetStyleId<NoteDocumentItem, FontStyle>(StyleType.FontStyle, (NoteDocumentItem)res.Value, s => s.TitleFont)))
-                .ForMember(data => data.ElementFontStyleId, opts => opts.ResolveUsing(res => res.GetStyleId<NoteDocumentItem, FontStyle>(StyleType.FontStyle, (NoteDocumentItem)res.Value, s => s.ElementFont)));
+                .ForMember(data => data.TitleFontStyleId, opts => opts.MapFrom((src, dst, mbr, res) => res.GetStyleId<NoteDocumentItem, FontStyle>(StyleType.FontStyle, (NoteDocumentItem)src, s => s.TitleFont)))
+                .ForMember(data => data.ElementFontStyleId, opts => opts.MapFrom((src, dst, mbr, res) => res.GetStyleId<NoteDocumentItem, FontStyle>(StyleType.FontStyle, (NoteDocumentItem)src, s => s.ElementFont)));
 
             // The note entries are mapped by their own map, so NoteDocumentItem can carry its
             // element list through the member rules.
@@ -81,8 +81,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // font can differ.
             CreateMap<NoteDocumentItemData, NoteDocumentItem>()
                 .IncludeBase<DrawingDocumentItemData, NoteDocumentItem>().IgnoreAllNullStructure()
-                .ForMember(data => data.TitleFont, opts => opts.ResolveUsing(res => res.GetFontStyleById((NoteDocumentItemData)res.Value, s => s.TitleFontStyleId)))
-                .ForMember(data => data.ElementFont, opts => opts.ResolveUsing(res => res.GetFontStyleById((NoteDocumentItemData)res.Value, s => s.ElementFontStyleId)));
+                .ForMember(data => data.TitleFont, opts => opts.MapFrom((src, dst, mbr, res) => res.GetFontStyleById((NoteDocumentItemData)src, s => s.TitleFontStyleId)))
+                .ForMember(data => data.ElementFont, opts => opts.MapFrom((src, dst, mbr, res) => res.GetFontStyleById((NoteDocumentItemData)src, s => s.ElementFontStyleId)));
         }
 
         /// <summary>
@@ -94,11 +94,11 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // has no image, so the saved Bitmap stays unset.
             CreateMap<PictureDocumentItem, PictureDocumentItemData>().IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
                 .ForMember(data => data.Bitmap, opts => opts.Condition(i => ((PictureDocumentItem)i).Bitmap != null))
-                .ForMember(data => data.Bitmap, opts => opts.ResolveUsing(res => ((PictureDocumentItem)res.Value).GetArrayFromBitmap()));
+                .ForMember(data => data.Bitmap, opts => opts.MapFrom((src, dst, mbr, res) => ((PictureDocumentItem)src).GetArrayFromBitmap()));
 
             // The byte array is turned back into a bitmap on load.
             CreateMap<PictureDocumentItemData, PictureDocumentItem>().IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>().IgnoreAllNullStructure()
-                .ForMember(data => data.Bitmap, opts => opts.ResolveUsing(res => ((PictureDocumentItemData)res.Value).GetBitmapFromArray()));
+                .ForMember(data => data.Bitmap, opts => opts.MapFrom((src, dst, mbr, res) => ((PictureDocumentItemData)src).GetBitmapFromArray()));
         }
     }
 }

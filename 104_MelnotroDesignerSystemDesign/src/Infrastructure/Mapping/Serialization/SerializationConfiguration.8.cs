@@ -22,12 +22,11 @@ using Melnotro.Designer.SystemDesign.UI.Graphics.FillStyles;
 using Melnotro.Designer.SystemDesign.UI.Graphics.Font;
 using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 using AutoMapper;
-using Point = Melnotro.Designer.SystemDesign.Common.External.Wpf.Point;
-using Size = Melnotro.Designer.SystemDesign.Common.External.Wpf.Size;
+using FontStyle = Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
 {
-    public partial class SerializationConfiguration : ConfigurationStore
+    public partial class SerializationConfiguration : Profile
     {
         /// <summary>
         /// register callout mappings
@@ -46,15 +45,15 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // is skipped when null; an empty list is still written.
             CreateMap<CalloutDocumentItem, CalloutDocumentItemData>()
                 .IncludeBase<DrawingDocumentItem, DrawingDocumentItemData>()
-                .ForMember(data => data.LineStyleId, opts => opts.ResolveUsing(res =>
+                .ForMember(data => data.LineStyleId, opts => opts.MapFrom((src, dst, mbr, res) =>
                     MappingHelper.GetStyleId<CalloutDocumentItem, LineStyle>(res, StyleType.LineStyle,
-                        (CalloutDocumentItem)res.Value, s => s.LineStyle)))
-                .ForMember(data => data.FontStyleId, opts => opts.ResolveUsing(res =>
+                        (CalloutDocumentItem)src, s => s.LineStyle)))
+                .ForMember(data => data.FontStyleId, opts => opts.MapFrom((src, dst, mbr, res) =>
                     MappingHelper.GetStyleId<CalloutDocumentItem, FontStyle>(res, StyleType.FontStyle,
-                        (CalloutDocumentItem)res.Value, s => s.FontStyle)))
-                .ForMember(data => data.ArrowStyleId, opts => opts.ResolveUsing(res =>
+                        (CalloutDocumentItem)src, s => s.FontStyle)))
+                .ForMember(data => data.ArrowStyleId, opts => opts.MapFrom((src, dst, mbr, res) =>
                     MappingHelper.GetStyleId<CalloutDocumentItem, ArrowStyle>(res, StyleType.ArrowStyle,
-                        (CalloutDocumentItem)res.Value, s => s.ArrowStyle)))
+                        (CalloutDocumentItem)src, s => s.ArrowStyle)))
                 .ForMember(data => data.Sources, opts => opts.Condition(i => i.Sources != null));
 
             // reverse
@@ -71,14 +70,14 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // null.
             CreateMap<CalloutDocumentItemData, CalloutDocumentItem>()
                 .IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>().IgnoreAllNullStructure()
-                .ForMember(data => data.LineStyle, opts => opts.ResolveUsing(res =>
-                    MappingHelper.GetLineStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)res.Value,
+                .ForMember(data => data.LineStyle, opts => opts.MapFrom((src, dst, mbr, res) =>
+                    MappingHelper.GetLineStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)src,
                         s => s.LineStyleId)))
-                .ForMember(data => data.FontStyle, opts => opts.ResolveUsing(res =>
-                    MappingHelper.GetFontStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)res.Value,
+                .ForMember(data => data.FontStyle, opts => opts.MapFrom((src, dst, mbr, res) =>
+                    MappingHelper.GetFontStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)src,
                         s => s.FontStyleId)))
-                .ForMember(data => data.ArrowStyle, opts => opts.ResolveUsing(res =>
-                    MappingHelper.GeArrowStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)res.Value,
+                .ForMember(data => data.ArrowStyle, opts => opts.MapFrom((src, dst, mbr, res) =>
+                    MappingHelper.GeArrowStyleById<CalloutDocumentItemData>(res, (CalloutDocumentItemData)src,
                         s => s.ArrowStyleId)))
                 .ForMember(data => data.Sources, opts => opts.Condition(i => i.Sources != null));
         }

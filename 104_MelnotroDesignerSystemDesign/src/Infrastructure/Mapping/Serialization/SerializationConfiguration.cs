@@ -12,10 +12,10 @@ using Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults;
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
 {
-    public partial class SerializationConfiguration : ConfigurationStore
+    public partial class SerializationConfiguration : Profile
     {
-        public SerializationConfiguration(ITypeMapFactory typeMapFactory, IEnumerable<IObjectMapper> mappers)
-            : base(typeMapFactory, mappers)
+        public SerializationConfiguration()
+            : base()
         {
             // All maps are registered in the constructor, so the configuration is complete before
             // any conversion runs.
@@ -31,8 +31,8 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // from the document. Every save therefore records the current format version and
             // modification value.
             CreateMap<DrawingDocument, CoreData>()
-                .ForMember(data => data.Version, opts => opts.UseValue(CoreDataConverter.CurrentVersion))
-                .ForMember(data=>data.Modified, opts=>opts.UseValue(CoreDataConverter.CurrentModified));
+                .ForMember(data => data.Version, opts => opts.MapFrom(s => CoreDataConverter.CurrentVersion))
+                .ForMember(data=>data.Modified, opts=>opts.MapFrom(s => CoreDataConverter.CurrentModified));
 
             CreateMap<DrawingDocumentPage, PageData>()
                 .ForMember(data => data.HorizontalZoneCount, opts => opts.MapFrom(item => item.ZoneCountHorizontal))
@@ -97,31 +97,31 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // DesignatorText. The reverse map above matches members by name only, so check both
             // directions before renaming these members.
             CreateMap<PrimitiveDefaultModuleData, PrimitiveDefaultModule>()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText))
-                .ForMember(m => m.Title, o => o.MapFrom(d => d.DesignatorText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator))
+                .ForMember(m => m.Title, o => o.MapFrom(d => d.Title));
 
             CreateMap<PrimitiveDefaultModuleEntryData, PrimitiveDefaultModuleEntry>()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             CreateMap<PrimitiveDefaultFunctionalBlockData, PrimitiveDefaultFunctionalBlock>();
 
             CreateMap<PrimitiveDefaultDirectConnectionData, PrimitiveDefaultDirectConnection>()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             CreateMap<PrimitiveDefaultWireConnectionData, PrimitiveDefaultWireConnection>()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             // Among the primitive defaults read back from saved data, only the cable connection
             // map skips null members. Empty values therefore keep the current cable defaults.
             CreateMap<PrimitiveDefaultCableConnectionData, PrimitiveDefaultCableConnection>()
                 .IgnoreAllNullStructure()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             CreateMap<PrimitiveDefaultHarnessConnectionData, PrimitiveDefaultHarnessConnection>()
-                .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+                .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             CreateMap<PrimitiveDefaultPowerPortData, PrimitiveDefaultPowerPort>()
-               .ForMember(m => m.Designator, o => o.MapFrom(d => d.ReferenceText));
+               .ForMember(m => m.Designator, o => o.MapFrom(d => d.Designator));
 
             // FontStyle is mapped explicitly. The remaining members are matched by name.
             CreateMap<PrimitiveDefaultLinkedPropertySourceData, PrimitiveDefaultLinkedProperty>()

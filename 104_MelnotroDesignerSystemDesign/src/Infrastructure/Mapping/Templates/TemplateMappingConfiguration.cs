@@ -26,7 +26,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates
 	/// DrawingDocument. Each item map reads the target document from the mapping options under the
 	/// key "DrawingDocument", so every Map call must pass it there or construction fails.
 	/// </summary>
-	public class TemplateMappingConfiguration : ConfigurationStore
+	public class TemplateMappingConfiguration : Profile
 	{
 		private const int CircleInDegrees = 360;
 		/// <summary>
@@ -37,23 +37,23 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates
 		private readonly FirstExtremePointEditStrategy extremePoint1EditStrategy = new FirstExtremePointEditStrategy();
 		private readonly SecondExtremePointEditStrategy extremePoint2EditStrategy = new SecondExtremePointEditStrategy();
 
-		public TemplateMappingConfiguration(ITypeMapFactory typeMapFactory, IEnumerable<IObjectMapper> mappers)
-			: base(typeMapFactory, mappers)
+		public TemplateMappingConfiguration()
+			: base()
 		{
 			// Shared base map: every template item is non-selectable and flagged as coming from
 			// the template, so the border and title block stay fixed on the page.
 			CreateMap<SheetTemplatePrimitive, DrawingDocumentItem>()
 				.ForMember(item => item.Selectable,
-					opts => { opts.UseValue(false); })
+					opts => { opts.MapFrom(s => false); })
 				.ForMember(item => item.OriginatedFromTemplate,
-					opts => { opts.UseValue(true); });
+					opts => { opts.MapFrom(s => true); });
 
 			CreateMap<LineTemplatePrimitive, LineDocumentItem>()
 				.IncludeBase<SheetTemplatePrimitive, DrawingDocumentItem>()
-				.ConstructUsing(context => new LineDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
-				.ForMember(item => item.StartPoint, opts => { opts.ResolveUsing<PointResolver>(); })
-				.ForMember(item => item.EndPoint, opts => { opts.ResolveUsing<PointResolver>(); })
-				.ForMember(item => item.LineStyle, opts => opts.ResolveUsing(primitive => new LineStyle
+				.ConstructUsing((primitive, context) => new LineDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
+				.ForMember(item => item.StartPoint, opts => { opts.MapFrom((src, dst, mbr, ctx) => (Point)new PointResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value); })
+				.ForMember(item => item.EndPoint, opts => { opts.MapFrom((src, dst, mbr, ctx) => (Point)new PointResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value); })
+				.ForMember(item => item.LineStyle, opts => opts.MapFrom(primitive => new LineStyle
 				{
 					Color = primitive.Color,
 					DashPattern = LineStyleTemplateConverter.Convert(primitive.Style).DashPattern,
@@ -62,20 +62,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates
 
 			CreateMap<ImageTemplatePrimitive, PictureDocumentItem>()
 				.IncludeBase<SheetTemplatePrimitive, DrawingDocumentItem>()
-				.ConstructUsing(context => new PictureDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
-				.ForMember(item => item.Rect, opts => opts.ResolveUsing<RectangleResolver>())
-				.ForMember(item => item.Bitmap, opts => opts.ResolveUsing(result => new BitmapResolver("ImagePath").Resolve(result)?.Value));
+				.ConstructUsing((primitive, context) => new PictureDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
+				.ForMember(item => item.Rect, opts => opts.MapFrom((src, dst, mbr, ctx) => (Rect)new RectangleResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value))
+				.ForMember(item => item.Bitmap, opts => opts.MapFrom((src, dst, mbr, ctx) => (System.Drawing.Bitmap)new BitmapResolver("ImagePath").Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx))?.Value));
 
 			CreateMap<RectangleTemplatePrimitive, RectangleDocumentItem>()
 				.IncludeBase<SheetTemplatePrimitive, DrawingDocumentItem>()
-				.ConstructUsing(context => new RectangleDocumentItem(((DrawingDocument)context.Options.Items["DrawingDocument"]).GenItemId()))
-				.ForMember(item => item.Rect, opts => opts.ResolveUsing<RectangleResolver>())
-				.ForMember(item => item.LineStyle, opts => opts.ResolveUsing(primitive => new LineStyle
+				.ConstructUsing((primitive, context) => new RectangleDocumentItem(((DrawingDocument)context.Options.Items["DrawingDocument"]).GenItemId()))
+				.ForMember(item => item.Rect, opts => opts.MapFrom((src, dst, mbr, ctx) => (Rect)new RectangleResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value))
+				.ForMember(item => item.LineStyle, opts => opts.MapFrom(primitive => new LineStyle
 				{
 					Color = primitive.Color,
 					Thickness = LineThicknessTemplateConverter.Convert(primitive.Size).Thickness
 				}))
-				.ForMember(item => item.FillStyle, opts => opts.ResolveUsing(primitive => new SdDrawing.Interfaces.Data.Document.Page.Items.FillStyle
+				.ForMember(item => item.FillStyle, opts => opts.MapFrom(primitive => new SdDrawing.Interfaces.Data.Document.Page.Items.FillStyle
 				{
 					Color = primitive.IsTransparent
 						? Color.FromArgb(127, primitive.FillColor.R, primitive.FillColor.G, primitive.FillColor.B)
@@ -84,20 +84,20 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates
 
 			CreateMap<ArcTemplatePrimitive, ArcDocumentItem>()
 				.IncludeBase<SheetTemplatePrimitive, DrawingDocumentItem>()
-				.ConstructUsing(context => new ArcDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
+				.ConstructUsing((primitive, context) => new ArcDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
 				.ForMember(item => item.CenterPoint,
-					opts => opts.ResolveUsing(result =>
+					opts => opts.MapFrom((src, dst, mbr, ctx) =>
 					{
 						// The arc's centre is the middle of its bounding rect, e.g. a rect at
 						// (10,20) sized 40x60 gives a centre of (30,50).
-						Rect rect = (Rect) new RectangleResolver("Rect").Resolve(result).Value;
+						Rect rect = (Rect) new RectangleResolver("Rect").Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value;
 
 						return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
 					}))
 				.ForMember(item => item.StartAngle, opts => opts.MapFrom(i => i.StartAngle))
 				.ForMember(item => item.EndAngle, opts => opts.MapFrom(i => i.EndAngle))
-				.ForMember(item => item.Radius, opts => opts.ResolveUsing<RadiusResolver>())
-				.ForMember(item => item.LineStyle, opts => opts.ResolveUsing(primitive => new LineStyle
+				.ForMember(item => item.Radius, opts => opts.MapFrom((src, dst, mbr, ctx) => (double)new RadiusResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value))
+				.ForMember(item => item.LineStyle, opts => opts.MapFrom(primitive => new LineStyle
 				{
 					Color = primitive.Color,
 					Thickness = LineThicknessTemplateConverter.Convert(primitive.Size).Thickness
@@ -123,25 +123,25 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates
 			// survives; none set gives None.
 			CreateMap<TemplatePrimitiveFont, FontStyle>()
 				.ForMember(item => item.Size, opts => opts.MapFrom(i => i.Size * RenderCoefficient))
-				.ForMember(item => item.Color, opts => opts.ResolveUsing(primitive => primitive.Color))
+				.ForMember(item => item.Color, opts => opts.MapFrom(primitive => primitive.Color))
 				.ForMember(item => item.FamilyName, opts => opts.MapFrom(i => i.FontName))
-				.ForMember(item => item.Decorations, opts => opts.ResolveUsing(primitive =>
+				.ForMember(item => item.Decorations, opts => opts.MapFrom(primitive =>
 					(
 						(primitive.Bold ? FontDecorationFlags.Bold : FontDecorationFlags.None) |
 						(primitive.Italic ? FontDecorationFlags.Italic : FontDecorationFlags.None) |
 						(primitive.StrikeOut ? FontDecorationFlags.StrikeThrough : FontDecorationFlags.None) |
-						(primitive.Underline ? FontDecorationFlags.UnderLine : FontDecorationFlags.None)
+						(primitive.Underline ? FontDecorationFlags.Underline : FontDecorationFlags.None)
 					)));
 
 			CreateMap<LabelTemplatePrimitive, TextDocumentItem>()
 				.IncludeBase<SheetTemplatePrimitive, DrawingDocumentItem>()
-				.ConstructUsing(context => new TextDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
-				.ForMember(item => item.UseDocumentFont, opts => opts.UseValue(false))
+				.ConstructUsing((primitive, context) => new TextDocumentItem(((DrawingDocument) context.Options.Items["DrawingDocument"]).GenItemId()))
+				.ForMember(item => item.UseDocumentFont, opts => opts.MapFrom(s => false))
 				.ForMember(item => item.Text, opts => opts.MapFrom(i => i.Text))
 				.ForMember(item => item.Color, opts => opts.MapFrom(i => i.Font.Color))
 				.ForMember(item => item.Font, opts => opts.MapFrom(i => i.Font))
-				.ForMember(item => item.Rect, opts => opts.ResolveUsing<RectangleResolver>())
-				.ForMember(item => item.Rotation, opts => opts.ResolveUsing(p => RotationTemplateConverter.Convert(p.Orientation)))
+				.ForMember(item => item.Rect, opts => opts.MapFrom((src, dst, mbr, ctx) => (Rect)new RectangleResolver().Resolve(new ResolutionResult(src, opts.DestinationMember.Name, ctx)).Value))
+				.ForMember(item => item.Rotation, opts => opts.MapFrom(p => RotationTemplateConverter.Convert(p.Orientation)))
 				.AfterMap((primitive, item) =>
 				{
 					// Rect is copied out, shifted by Offset and written back, so the change only

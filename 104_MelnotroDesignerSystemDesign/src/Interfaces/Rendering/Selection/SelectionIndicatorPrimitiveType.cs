@@ -6,6 +6,7 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering.Selection
     public enum SelectionIndicatorPrimitiveType
     {
         Polyline,
-        Arc
+        Arc,
+        Polygon
     }
 }

@@ -9,6 +9,9 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering.Snaps
         ComponentBounds,
         LineCenter,
         CircleCenter,
+        Endpoint,
+        Vertex,
+        VerticeObject,
     }
 
     public enum DrawingSnapType
@@ -16,6 +19,12 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering.Snaps
         Point,
         Rectangle,
         Line,
-        Arc
+        Arc,
+        Vertex,
+        Centers,
+        Finite,
+        PointBased,
+        PointObject,
+        TwoD
     }
 }

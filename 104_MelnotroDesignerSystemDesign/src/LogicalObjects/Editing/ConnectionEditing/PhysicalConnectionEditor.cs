@@ -15,7 +15,6 @@ using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Nets;
 using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.PhysicalConnections;
 using Melnotro.Designer.SystemDesign.LogicalObjects.Interfaces;
 using Melnotro.Infrastructure.Commands.Interfaces;
-using Rt_SystemDesign = Melnotro.Designer.SystemDesign.Generated.RealTypes.Melnotro_Series_Module_Types;
 
 
 namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing.ConnectionEditing

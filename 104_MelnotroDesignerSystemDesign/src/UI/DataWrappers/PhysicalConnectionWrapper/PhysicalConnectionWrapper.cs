@@ -64,12 +64,12 @@ namespace Melnotro.Designer.SystemDesign.UI.DataWrappers.PhysicalConnectionWrapp
 
         protected int PenultimatePinIndex => InvertDirection ? 1 : (PinCount - 2);
 
-        public virtual string GetFirstPinDescription(bool withComponentOwner) {
-            return FirstPin?.GetDescription(withComponentOwner) ?? "No Connection";
+        public virtual string GetFirstPinDescription(bool withComponentOwner = false) {
+            return FirstPin?.GetDescription2(withComponentOwner) ?? "No Connection";
         }
 
         public virtual string GetLastPinDescription(bool withComponentOwner) {
-            return LastPin?.GetDescription(withComponentOwner) ?? "No Connection";
+            return LastPin?.GetDescription2(withComponentOwner) ?? "No Connection";
         }
 
         public abstract Pin FirstPin { get; set; }
@@ -121,6 +121,9 @@ namespace Melnotro.Designer.SystemDesign.UI.DataWrappers.PhysicalConnectionWrapp
         internal abstract IEnumerable<Pin> GetAvailablePinsAsFirst();
 
         internal abstract IEnumerable<Pin> GetAvailablePinsAsLast();
+
+        /// <summary>Id of the object the connection's pin is mated to (pin or wire); -1 when not mated.</summary>
+        internal virtual int MatedObjectId { get; set; } = -1;
 
     }
 

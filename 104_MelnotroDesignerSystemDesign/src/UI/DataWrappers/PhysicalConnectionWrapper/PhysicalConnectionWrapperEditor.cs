@@ -86,12 +86,12 @@ namespace Melnotro.Designer.SystemDesign.UI.DataWrappers.PhysicalConnectionWrapp
         }
 
         internal void MatePins(Pin pin1, Pin pin2) {
-            var command = PhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, pin1, pin2);
+            var command = PhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, pin1, pin2, false);
             CommandContext.Execute(command);
         }
 
         internal void InternalMatePins(Pin pin1, Pin pin2, EntriesConnection entriesConnection) {
-            var command = InternalPhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, pin1, pin2, entriesConnection);
+            var command = InternalPhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, pin1, pin2, entriesConnection, false);
             CommandContext.Execute(command);
         }
 

@@ -237,7 +237,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
         /// </summary>
         MeasurementSystem GetMeasurementSystemImpl()
         {
-            if (drawingDocument.MeasurementSystem == Melnotro.Designer.SystemDesign.UI.Graphics.MeasurementSystem.Metric)
+            if (drawingDocument.MeasurementSystem == Melnotro.Designer.SystemDesign.Interfaces.Units.MeasurementSystem.Metric)
                 return MeasurementSystem.Metric;
             return MeasurementSystem.Imperial;
         }

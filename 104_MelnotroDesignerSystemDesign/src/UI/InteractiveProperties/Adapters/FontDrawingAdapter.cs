@@ -49,7 +49,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
                 return;
 
             // Builds a new style from the current font with only the name replaced.
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontName: value);
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontFamilyName: value);
             // The cast assumes the host is an IFontStyleHolder; on the empty adapter, host is
             // null.
             this.ExecutePropertyChangeCommand(host, x => ((IFontStyleHolder)x).Font, fontStyle);
@@ -84,7 +84,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 
             // Colour is stored both inside the font style and on the holder, so both are set
             // below.
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, primitiveColor: value);
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, color: value);
 
             // The three commands are queued and then run together, so the colour change, font
             // change and repaint form one step.
@@ -106,7 +106,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 
             // Only Bold is set; the other flags stay null, so the converter changes just this
             // decoration.
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontDecorations: new FontDecorationAdapter { Bold = value });
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, decoration: new FontDecorationAdapter { Bold = value });
             this.ExecutePropertyChangeCommand(host, x => ((IFontStyleHolder)x).Font, fontStyle);
         }
 
@@ -120,7 +120,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             if (value == GetFontItalic())
                 return;
 
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontDecorations: new FontDecorationAdapter { Italic = value });
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, decoration: new FontDecorationAdapter { Italic = value });
             this.ExecutePropertyChangeCommand(host, x => ((IFontStyleHolder)x).Font, fontStyle);
         }
 
@@ -134,7 +134,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             if (value == GetFontStrikeOut())
                 return;
 
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontDecorations: new FontDecorationAdapter { StrikeOut = value });
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, decoration: new FontDecorationAdapter { StrikeOut = value });
             this.ExecutePropertyChangeCommand(host, x => ((IFontStyleHolder)x).Font, fontStyle);
         }
 
@@ -148,7 +148,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             if (value == GetFontUnderline())
                 return;
 
-            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, fontDecorations: new FontDecorationAdapter { Underline = value });
+            var fontStyle = FontStyleConverter.ConvertFrom(FontStyleHolder?.Font, decoration: new FontDecorationAdapter { Underline = value });
             this.ExecutePropertyChangeCommand(host, x => ((IFontStyleHolder)x).Font, fontStyle);
         }
     }

@@ -1,6 +1,7 @@
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.UI.Messaging.InteractiveProperties.Converters;
 using Rt_SystemDesign;
+using ILineStyleHolder = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.ILineStyleHolder;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 {
@@ -49,7 +50,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             {
                 // A missing style is passed as null with the line settings, so the converter can
                 // build a full style with just the colour changed.
-                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), primitiveColor: value);
+                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), color: value);
                 this.ExecutePropertyChangeCommand(Model, obj => ((ILineStyleHolder)obj).LineStyle, lineStyle);
             }
         }
@@ -72,7 +73,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             // InvalidCastException.
             if ((int?)value != (int?)GetThicknessPresetId())
             {
-                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), thicknessId: (int?)value);
+                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), thicknessPresetId: (int?)value);
                 this.ExecutePropertyChangeCommand(Model, obj => ((ILineStyleHolder)obj).LineStyle, lineStyle);
             }
         }
@@ -91,7 +92,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 
             if ((int?)value != (int?)GetDashPatternPresetId())
             {
-                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), dashPatternId: (int?)value);
+                var lineStyle = LineStyleConverter.ConvertFrom(Model?.LineStyle, GetLineStyleSettings(), dashPatternPresetId: (int?)value);
                 this.ExecutePropertyChangeCommand(Model, obj => ((ILineStyleHolder)obj).LineStyle, lineStyle);
             }
         }

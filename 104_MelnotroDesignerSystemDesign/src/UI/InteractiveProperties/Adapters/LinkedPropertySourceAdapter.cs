@@ -77,7 +77,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
         {
             if (Property != null)
             {
-                ExecutePropertyChangeCommand(Property, item => item.ShowPropertyName, show, DrawingDocumentItemType.LinkedProperty);
+                ExecutePropertyChangeCommand<bool>(Property, item => item.ShowPropertyName, show, DrawingDocumentItemType.LinkedProperty);
             }
         }
         public bool GetLockPropertyValue()
@@ -88,7 +88,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
         {
             if (Property != null)
             {
-                ExecutePropertyChangeCommand(Property, item => item.LockPropertyValue, @lock, DrawingDocumentItemType.LinkedProperty);
+                ExecutePropertyChangeCommand<bool>(Property, item => item.LockPropertyValue, @lock, DrawingDocumentItemType.LinkedProperty);
             }
         }
         public void SetFontStyle(FontStyle fontStyle)
@@ -98,8 +98,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
                 // Passing null invalidates every item type of the host, not only linked
                 // properties, presumably because a font change can alter layout; this second call
                 // produces a separate command from the colour change.
-                ExecutePropertyChangeCommand(Property, item => item.PropertyFont, FontStyleConverter.ConvertFrom(fontStyle), null);
-                ExecutePropertyChangeCommand(Property, item => item.Color, ColorConverter.ConvertFrom(fontStyle.Color), DrawingDocumentItemType.LinkedProperty);
+                ExecutePropertyChangeCommand<Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle>(Property, item => item.PropertyFont, FontStyleConverter.ConvertFrom(fontStyle), null);
+                ExecutePropertyChangeCommand<Color>(Property, item => item.Color, ColorConverter.ConvertFrom(fontStyle.Color), DrawingDocumentItemType.LinkedProperty);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
         {
             if (Property != null)
             {
-                ExecutePropertyChangeCommand(Property,item=>item.IsVisible,visible, DrawingDocumentItemType.LinkedProperty);
+                ExecutePropertyChangeCommand<bool>(Property,item=>item.IsVisible,visible, DrawingDocumentItemType.LinkedProperty);
             }
         }
 

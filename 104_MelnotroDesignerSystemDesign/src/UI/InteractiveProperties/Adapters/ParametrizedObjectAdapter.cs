@@ -108,11 +108,11 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
                 commands.Add(new ResetRelativePositionCommand(drawingParameter, relativePositionBehavior));
             }
 
-            commands.Add(new AddOrRemoveDocumentItemCommand(host.Page, drawingParameter, Infrastructure.Commands.Types.AddOrRemoveOperation.Add));
+            commands.Add(new AddOrRemoveDocumentItemCommand(host.Page, drawingParameter, Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Add));
 
-            commands.Add(new AddOrRemoveChildrenCommand(Infrastructure.Commands.Types.ModifyAction.Add, host, drawingParameter, Placement.Default));
+            commands.Add(new AddOrRemoveChildrenCommand(Melnotro.Infrastructure.Commands.Types.ModifyAction.Add, host, drawingParameter, Placement.Default));
 
-            commands.Add(new AddOrRemoveLogicalObjectCommand<Parameter>(parametrizedObject, parameter, Infrastructure.Commands.Types.AddOrRemoveOperation.Add, "Parameters"));
+            commands.Add(new AddOrRemoveLogicalObjectCommand<Parameter>(parametrizedObject, parameter, Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Add, "Parameters"));
 
             commands.Add(new InvalidateVisualCommand(this, drawingParameter));
 
@@ -138,11 +138,11 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 
             // Removal runs in the reverse order of AddParameter, so undo restores the logical
             // object, the child link and the page item consistently.
-            commands.Add(new AddOrRemoveLogicalObjectCommand<Parameter>(parametrizedObject, parameter, Infrastructure.Commands.Types.AddOrRemoveOperation.Remove, "Parameters"));
+            commands.Add(new AddOrRemoveLogicalObjectCommand<Parameter>(parametrizedObject, parameter, Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Remove, "Parameters"));
 
-            commands.Add(new AddOrRemoveChildrenCommand(Infrastructure.Commands.Types.ModifyAction.Remove, host, adapter.Property, Placement.Default));
+            commands.Add(new AddOrRemoveChildrenCommand(Melnotro.Infrastructure.Commands.Types.ModifyAction.Remove, host, adapter.Property, Placement.Default));
 
-            commands.Add(new AddOrRemoveDocumentItemCommand(host.Page, adapter.Property, Infrastructure.Commands.Types.AddOrRemoveOperation.Remove));
+            commands.Add(new AddOrRemoveDocumentItemCommand(host.Page, adapter.Property, Melnotro.Infrastructure.Commands.Types.AddOrRemoveOperation.Remove));
 
             if (relativePositionBehavior != null)
             {

@@ -114,7 +114,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Text
             return hitTestResult.PageRenderer.GetClosestSnap(hitTestResult.PointOnPage, options.SnappingDistance,
                                                                 item => item != Model,
                                                                 (i, s) => ((s.SnapType == DrawingSnapType.Centers) &&
-                                                                           ((options.SnapToVertices && s.SnapDesignation == Interfaces.Rendering.Snaps.DrawingSnapDesignation.Vertex)
+                                                                           ((options.SnapToVertices && s.SnapDesignation == SystemDesign.Interfaces.Rendering.Snaps.DrawingSnapDesignation.Vertex)
                                                                             || (options.SnapToLineCenters && s.SnapDesignation == DrawingSnapDesignation.LineCenter)
                                                                             || (options.SnapToCircleCenters && s.SnapDesignation == DrawingSnapDesignation.CircleCenter))),
                                                                 out renderer);

@@ -41,7 +41,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region.EdgeEdi
             Max = double.IsNaN(max) ? double.PositiveInfinity : max;
         }
 
-        public static Bounds CreateByValues(double[] values)
+        public static Bounds CreateByValues(params double[] values)
         {
             // Null or empty input gives the zero-width range [0; 0].
             if (values == null || values.Length == 0)

@@ -6,6 +6,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region.Propert
     using Melnotro.Designer.SdDrawing.Implementation.Extensions;
     using Melnotro.Designer.SystemDesign.Commands.GraphicalCommands;
     using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region;
+    using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region.SegmentCreators;
     using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
     using Melnotro.Designer.SystemDesign.Services.PolygonRendering;
     using Melnotro.Infrastructure.Commands.Interfaces;

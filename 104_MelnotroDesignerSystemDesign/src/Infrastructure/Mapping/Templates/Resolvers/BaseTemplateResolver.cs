@@ -10,7 +10,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates.Resolv
     /// Base for template value resolvers; picks the unit conversion from the sheet template passed
     /// in the mapping options.
     /// </summary>
-    public abstract class BaseTemplateResolver : IValueResolver
+    public abstract class BaseTemplateResolver
     {
         public abstract ResolutionResult Resolve(ResolutionResult source);
 

@@ -14,7 +14,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates.Resolv
     {
         public override ResolutionResult Resolve(ResolutionResult source)
         {
-            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, source.Context.MemberName);
+            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, source.MemberName);
             if (v == null)
             {
                 // A missing value maps to the origin.

@@ -15,7 +15,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates.Resolv
     {
         public override ResolutionResult Resolve(ResolutionResult source)
         {
-            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, source.Context.MemberName);
+            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, source.MemberName);
             // A missing value maps to a zero radius rather than failing the mapping.
             if (v == null)
             {

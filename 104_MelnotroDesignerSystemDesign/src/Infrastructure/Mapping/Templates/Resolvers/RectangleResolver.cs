@@ -26,7 +26,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Templates.Resolv
 
         public override ResolutionResult Resolve(ResolutionResult source)
         {
-            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, propertyPath ?? source.Context.MemberName);
+            object v = ObjectHelper.GetPropertyValue((SheetTemplatePrimitive)source.Value, propertyPath ?? source.MemberName);
             if (v == null)
             {
                 return source.New(new Rect());

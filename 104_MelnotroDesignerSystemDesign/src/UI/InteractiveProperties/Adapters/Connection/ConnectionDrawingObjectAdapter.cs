@@ -291,7 +291,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Conne
                 ConnectionEntry entry = connection?.Entries.FirstOrDefault(e => e.Id == currentEntry.GetEntryId());
                 if (entry != null)
                 {
-                    entry.AddPartToEntry(PropertyCommandService, Document.CommandContext);
+                    LogicalConnectionEditorEx.AddPartToEntry(entry, PropertyCommandService, Document.CommandContext);
                 }
             }
         }
@@ -302,7 +302,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Conne
             ConnectionEntry entry = connection?.Entries.FirstOrDefault(e => e.Id == key);
             if (entry != null && Document != null)
             {
-                entry.RemovePartFromEntry(PropertyCommandService, Document.CommandContext);
+                LogicalConnectionEditorEx.RemovePartFromEntry(entry, PropertyCommandService, Document.CommandContext);
             }
         }
 

@@ -13,7 +13,7 @@ using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Entries;
 using Melnotro.Infrastructure.Commands.Interfaces;
 using Melnotro.Infrastructure.Interfaces;
 
-using DrawingPrimitiveChangedMessage = Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Document.DrawingPrimitiveChangedMessage;
+using DrawingPrimitiveChangedMessage = Melnotro.Designer.SystemDesign.UI.InteractiveProperties.DrawingPrimitiveChangedMessage;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Connection
 {

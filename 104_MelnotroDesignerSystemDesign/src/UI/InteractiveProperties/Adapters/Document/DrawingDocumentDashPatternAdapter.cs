@@ -4,7 +4,9 @@ using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 using Melnotro.Infrastructure.Commands.Implementation;
 using Melnotro.Infrastructure.Commands.Interfaces;
 using Melnotro.Infrastructure.Interfaces;
+using Melnotro.Infrastructure.Commands.Types;
 using Rt_SystemDesign;
+using LineDashPatternPreset = Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles.LineDashPatternPreset;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Document
 {

@@ -27,7 +27,7 @@ using Melnotro.Infrastructure.Commands.Interfaces;
 using Melnotro.Infrastructure.Commands.Types;
 using Melnotro.Infrastructure.Composition;
 using Melnotro.Infrastructure.Interfaces;
-using Rt_SystemDesign = Melnotro.Designer.SystemDesign.UI.Rt;
+using ReferenceZoneStyle = Melnotro.Designer.Templates.Primitives.TemplateReferenceZoneStyle;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Document
 {
@@ -272,7 +272,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         /// </summary>
         private Rt_SystemDesign.MeasurementSystem GetMeasurementSystemImpl()
         {
-            return document.MeasurementSystem == MeasurementUnitsSystem.Imperial
+            return document.MeasurementSystem == Melnotro.Designer.SystemDesign.Interfaces.Units.MeasurementSystem.Imperial
                      ? Rt_SystemDesign.MeasurementSystem.Imperial
                      : Rt_SystemDesign.MeasurementSystem.Metric;
         }
@@ -613,8 +613,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
             // By-row templates number zones from the upper left corner; every other style uses the
             // lower left.
             var zoneRefStyle = template.Properties.ReferenceZoneStyle == ReferenceZoneStyle.ByRow
-                              ? ZoneOrigin.UpperLeft
-                              : ZoneOrigin.LowerLeft;
+                              ? ZoneOrigin.TopLeft
+                              : ZoneOrigin.BottomRight;
             commands.AddIfNotNull(propertyCommandService
                 .GetCommand<PageProperties, Margin>(page.SheetProperties, margin, p => p.Margin));
             commands.AddIfNotNull(propertyCommandService

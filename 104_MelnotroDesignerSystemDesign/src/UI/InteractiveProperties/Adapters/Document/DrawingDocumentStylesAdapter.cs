@@ -6,6 +6,8 @@ using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
 using Melnotro.Infrastructure.Commands.Implementation;
 using Melnotro.Infrastructure.Commands.Interfaces;
 using Rt_SystemDesign;
+using LineDashPatternPreset = Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles.LineDashPatternPreset;
+using LineThicknessPreset = Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles.LineThicknessPreset;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Document
 {
@@ -32,7 +34,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
             DocumentContext = document.Context;
         }
 
-        private Infrastructure.Interfaces.IDocumentContext DocumentContext { get; }
+        private Melnotro.Infrastructure.Interfaces.IDocumentContext DocumentContext { get; }
 
         private ICommandContext CommandContext => DocumentContext.CommandContext;
 

@@ -4,6 +4,7 @@ using Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Converters;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
 using Melnotro.Infrastructure.Commands.Interfaces;
 using Rt_SystemDesign;
+using LineThicknessPreset = Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles.LineThicknessPreset;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Document
 {
@@ -24,7 +25,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         }
 
         private DrawingDocument DrawingDocument { get; }
-        private Infrastructure.Interfaces.IDocumentContext DocumentContext => DrawingDocument.Context;
+        private Melnotro.Infrastructure.Interfaces.IDocumentContext DocumentContext => DrawingDocument.Context;
         private ICommandContext CommandContext => DocumentContext.CommandContext;
 
         public int GetId() => lineThicknessPreset.Id;
@@ -68,7 +69,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         /// Maps the designer's measurement system enum to the converter's; any value other than
         /// Metric is treated as Imperial.
         /// </summary>
-        private Rt_SystemDesign.MeasurementSystem GetMeasurementSystemImpl() => DrawingDocument.MeasurementSystem == Melnotro.Designer.SystemDesign.Utils.MeasurementSystem.Metric ? Rt_SystemDesign.MeasurementSystem.Metric : Rt_SystemDesign.MeasurementSystem.Imperial;
+        private Rt_SystemDesign.MeasurementSystem GetMeasurementSystemImpl() => DrawingDocument.MeasurementSystem == Melnotro.Designer.SystemDesign.Interfaces.Units.MeasurementSystem.Metric ? Rt_SystemDesign.MeasurementSystem.Metric : Rt_SystemDesign.MeasurementSystem.Imperial;
         public double GetThicknessInMm() => lineThicknessPreset.Thickness;
     }
 }

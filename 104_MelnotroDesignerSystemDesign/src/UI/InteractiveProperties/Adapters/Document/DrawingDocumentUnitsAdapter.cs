@@ -50,7 +50,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
 
         public MeasurementSystem GetMeasurementSystem()
         {
-            return this.document.MeasurementSystem;
+            return (MeasurementSystem)this.document.MeasurementSystem;
         }
 
         public void SetMeasurementSystem(MeasurementSystem measurementSystem)

@@ -15,7 +15,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         private readonly DrawingDocument drawingDocument;
         private readonly string description;
 
-        public SelectableObject(DrawingDocument document, string description, DrawingDocumentItemType[] itemTypes)
+        public SelectableObject(DrawingDocument document, string description, params DrawingDocumentItemType[] itemTypes)
         {
             this.itemTypes = itemTypes;
             this.description = description;

@@ -154,7 +154,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Entri
 
                 if (component != null && component != toPart)
                 {
-                    command = PhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, FromPins, component.Pins);
+                    command = PhysicalConnectionEditor.GetMatePinsCommand(propertyCommandService, FromPins, component.Pins, Rt_SystemDesign.PinMappingType.MapByPinOrder);
                 }
             }
 

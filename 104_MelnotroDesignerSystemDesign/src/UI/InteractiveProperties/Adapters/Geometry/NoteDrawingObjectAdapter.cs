@@ -11,6 +11,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Geome
 
     using Color = System.Windows.Media.Color;
     using FontStyle = Rt_SystemDesign.FontStyle;
+    using FontStyleConverter = Melnotro.Designer.SystemDesign.UI.Messaging.InteractiveProperties.Converters.FontStyleConverter;
 
     /// <summary>
     /// Adapter for a note in document data.

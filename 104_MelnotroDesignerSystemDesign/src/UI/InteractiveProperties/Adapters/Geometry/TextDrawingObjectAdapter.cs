@@ -14,6 +14,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Geome
     using FontStyle = Rt_SystemDesign.FontStyle;
     using HorizontalAlignment = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment;
     using VerticalAlignment = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.VerticalAlignment;
+    using FontStyleConverter = Melnotro.Designer.SystemDesign.UI.Messaging.InteractiveProperties.Converters.FontStyleConverter;
 
     /// <summary>
     /// Adapter for a Text Drawing Item.

@@ -37,20 +37,20 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Modul
         {
             // Each setter records one undoable command for its single property, tagged as a
             // FunctionalBlock change.
-            this.ExecutePropertyChangeCommand(this.block, c => c.Designator, value, DrawingDocumentItemType.FunctionalBlock);
+            this.ExecutePropertyChangeCommand<string>(this.block, c => c.Designator, value, DrawingDocumentItemType.FunctionalBlock);
         }
 
         public void SetSource(string value)
         {
             // Source is changed on its own, leaving designator and title untouched.
-            this.ExecutePropertyChangeCommand(this.block, c => c.Source, value, DrawingDocumentItemType.FunctionalBlock);
+            this.ExecutePropertyChangeCommand<string>(this.block, c => c.Source, value, DrawingDocumentItemType.FunctionalBlock);
         }
 
         public void SetTitle(string value)
         {
             // Title is stored exactly as passed; any check on the value happens inside the
             // command.
-            this.ExecutePropertyChangeCommand(this.block, c => c.Title, value, DrawingDocumentItemType.FunctionalBlock);
+            this.ExecutePropertyChangeCommand<string>(this.block, c => c.Title, value, DrawingDocumentItemType.FunctionalBlock);
         }
     }
 }

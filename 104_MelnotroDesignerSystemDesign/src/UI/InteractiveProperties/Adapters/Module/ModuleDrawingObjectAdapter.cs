@@ -31,7 +31,7 @@ using Melnotro.Designer.SystemDesign.Helpers;
 using System.Reflection;
 using Melnotro.Controls.Wpf;
 using Melnotro.Designer.SystemDesign.Services.DialogDirector;
-using Basic.DotNetHelpers;
+using static Basic.DotNetHelpers;
 using MessageBox = Melnotro.Controls.Wpf.MessageBox;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Module

@@ -345,7 +345,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Primi
         {
             // The converter starts from the current border style and changes only the color, so
             // thickness and dash pattern stay as they are.
-            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Module.BorderStyle, this.GetLineStyleSettings(), lineColor: value);
+            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Module.BorderStyle, this.GetLineStyleSettings(), color: value);
             this.DocumentDefaults.Module.BorderStyle = convertedStyle;
             this.SetModified();
         }
@@ -361,7 +361,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Primi
         {
             // The value must be null or a boxed int; any other type makes this cast throw an
             // InvalidCastException.
-            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Module.BorderStyle, this.GetLineStyleSettings(), lineThicknessPresetId: (int?)value);
+            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Module.BorderStyle, this.GetLineStyleSettings(), thicknessPresetId: (int?)value);
             this.DocumentDefaults.Module.BorderStyle = convertedStyle;
             this.SetModified();
         }

@@ -173,7 +173,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Primi
         {
             // The converter starts from the current line style and changes only the color, so
             // thickness and dash pattern stay as they are.
-            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Rectangle.LineStyle, this.GetLineStyleSettings(), lineColor: value);
+            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Rectangle.LineStyle, this.GetLineStyleSettings(), color: value);
             this.DocumentDefaults.Rectangle.LineStyle = convertedStyle;
             this.SetModified();
         }
@@ -189,7 +189,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Primi
         {
             // The value must be null or a boxed int; any other type makes this cast throw an
             // InvalidCastException.
-            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Rectangle.LineStyle, this.GetLineStyleSettings(), lineThicknessPresetId: (int?)value);
+            var convertedStyle = LineStyleConverter.ConvertFrom(this.DocumentDefaults.Rectangle.LineStyle, this.GetLineStyleSettings(), thicknessPresetId: (int?)value);
             this.DocumentDefaults.Rectangle.LineStyle = convertedStyle;
             this.SetModified();
         }

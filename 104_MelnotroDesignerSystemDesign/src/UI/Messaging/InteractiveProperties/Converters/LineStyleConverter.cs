@@ -1,6 +1,5 @@
 using System.Linq;
 
-using Rt_SystemDesign = Melnotro.Designer.SystemDesign.RoundTripping.SystemDesign;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering;
 using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 
@@ -32,8 +31,8 @@ namespace Melnotro.Designer.SystemDesign.UI.Messaging.InteractiveProperties.Conv
                 Color = ColorConverter.ConvertFrom(lineStyle.Color),
                 Thickness = lineStyle.Thickness,
                 DashPattern = lineStyle.DashPattern,
-                DashPatternPresetId = lineStyle.DashPatternPresetId,
-                ThicknessPresetId = lineStyle.ThicknessPresetId                
+                DashPatternPresetId = (int?)lineStyle.DashPatternPresetId,
+                ThicknessPresetId = (int?)lineStyle.ThicknessPresetId                
             };
         }
 

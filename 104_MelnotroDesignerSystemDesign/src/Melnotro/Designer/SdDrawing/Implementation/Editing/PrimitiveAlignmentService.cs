@@ -14,6 +14,8 @@ using Melnotro.Designer.SystemDesign.Interfaces.Rendering;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Editing
 {
+
+    using Math = System.Math;
     [Export(typeof(IPrimitiveAlignmentService))]
     internal class PrimitiveAlignmentService : IPrimitiveAlignmentService
     {

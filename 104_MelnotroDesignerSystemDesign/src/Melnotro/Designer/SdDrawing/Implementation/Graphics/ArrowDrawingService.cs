@@ -11,6 +11,8 @@ using FillStyle = Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Item
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Graphics
 {
+
+    using Math = System.Math;
     /// <summary>
     /// Draws arrowheads and shortens line ends so that thick lines join arrowheads with a sharp tip
     /// instead of poking past it.

@@ -8,6 +8,7 @@ using Melnotro.Designer.SystemDesign.UI.Graphics.Font;
 using Melnotro.Designer.SystemDesign.UI.Graphics.LineStyles;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -26,6 +26,9 @@ using PdfSharp.Pdf;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
 {
+
+    using Math = System.Math;
+    using DocumentOptions = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document.DrawingDocumentOptions;
     /// <summary>
     /// Canvas that stacks one DocumentPageControl per document page vertically, centred
     /// horizontally, and applies scroll and zoom as a single render transform.

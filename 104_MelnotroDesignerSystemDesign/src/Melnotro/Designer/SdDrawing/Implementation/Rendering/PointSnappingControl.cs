@@ -99,7 +99,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
                         // screen. Inline alignments are drawn blue and all others green.
                         var lineStyle = new LineStyle
                             {
-                                Color = alignmentLine.AlignmentType == AlignmentType.Inline ? Colors.MediumBlue : Colors.Green,
+                                Color = alignmentLine.AlignmentType == AlignmentType.Edge ? Colors.MediumBlue : Colors.Green,
                                 Thickness = 0.5 / zoomLevel,
                                 DashPattern = new[] { alignmentDashpatternLength, alignmentDashpatternLength },
                             };

@@ -16,6 +16,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
     using Melnotro.Infrastructure.Composition;
 
     using PdfSharp.Drawing;
+    using FontStyle = Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle;
 
     
 

@@ -13,6 +13,7 @@ using BaseEntry = Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.E
 using Connection = Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Connections.Connection;
 using Expression = System.Linq.Expressions.Expression;
 using Pin = Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Components.Pin;
+using LinkedPropertyDocumentItem = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.LinkedPropertyDocumentItem;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Entries.ConnectionEntries
 {

@@ -102,7 +102,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items
                     {
                         var alignmentLineStyle = new LineStyle
                         {
-                            Color = (alignmentLine.AlignmentType == AlignmentLineType.Normal) ? Colors.MediumBlue : Colors.Green,
+                            Color = (alignmentLine.AlignmentType == AlignmentType.Edge) ? Colors.MediumBlue : Colors.Green,
                             Thickness = 0.5 / zoomLevel,
                             DashPattern = new double[] { scaledDashSize, scaledDashSize }
                         };

@@ -123,7 +123,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
 
         public abstract void DrawRectangle(Rect rect,
             LineStyle lineStyle,
-            FillStyle fillStyle);
+            FillStyle fillStyle = null);
 
         public abstract void DrawRoundedRectangle(Rect rect,
             Size radius,

@@ -24,6 +24,8 @@ using VerticalAlignment = Melnotro.Designer.SystemDesign.GraphicalObjects.Implem
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext
 {
+
+    using Math = System.Math;
     /// <summary>
     /// Renders into a PDFsharp XGraphics. Input is in points and each coordinate is converted with
     /// PointsToPdf; transforms and clips are undone by restoring saved state, so every push needs a
@@ -129,10 +131,10 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
                 NativeMethods.DeleteObject(hbitmap);
             }
 
-            XImage image = XImage.FromBitmapSource(bitmapSource);
+            XImage image = PdfWpf.FromBitmapSource(bitmapSource);
             DrawingContext.DrawImage(
                 image, 
-                new XRect(
+                PdfWpf.ToXRect(
                     new Rect(
                         measurementUnitsService.PointsToPdf(rect.TopLeft), 
                         measurementUnitsService.PointsToPdf(rect.BottomRight)
@@ -164,7 +166,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
             PathGeometry geometry = glyph.GlyphGeometry.GetFlattenedPathGeometry();
             // Scaled first, then moved so its bounds' top-left sits on the rectangle's top-left.
             PathGeometry scaledGeometry = GetScaledGeometry(geometry, pdfRect);
-            XGraphicsPath path = new XGraphicsPath(GetTranslatedGeometry(pdfRect, scaledGeometry));
+            XGraphicsPath path = PdfWpf.ToPath(GetTranslatedGeometry(pdfRect, scaledGeometry));
 
             DrawingContext.DrawGeometry(
                 graphicResourcesService.GetPdfPen(lineStyle),
@@ -188,7 +190,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
                     lineStyle == null ? null : graphicResourcesService.GetPdfPen(lineStyle),
                     fillStyle == null ? null : graphicResourcesService.GetPdfBrush(fillStyle),
                     
-                    new XRect(
+                    PdfWpf.ToXRect(
                         new Rect(
                             measurementUnitsService.PointsToPdf(rect.TopLeft), 
                             measurementUnitsService.PointsToPdf(rect.BottomRight)
@@ -231,7 +233,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
 
                 string txt = text.Substring(line.TextStartIndex, line.TextLength);
                 PdfSharp.Drawing.XRect rect = new PdfSharp.Drawing.XRect();
-                rect.Location = measurementUnitsService.PointsToPdf(currLocation);
+                rect.Location = PdfWpf.ToXPoint(measurementUnitsService.PointsToPdf(currLocation));
 
                 if( maxTextWidth.HasValue )
                 {
@@ -292,7 +294,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
 
         public override void PopTransform()
         {
-            DrawingContext.Transform = transformStack.Pop();
+            DrawingContext.SetTransform(transformStack.Pop());
         }
 
         public override void PushRotateTransform(double angleInDegrees, double centerX, double centerY)

@@ -28,6 +28,8 @@ using VerticalAlignment = Melnotro.Designer.SystemDesign.GraphicalObjects.Implem
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
 {
+
+    using Math = System.Math;
     /// <summary>
     /// Renders one callout item: a leader from the anchor point to the leader end, an optional
     /// elbow segment, the tag text and its border. Geometry is recomputed from the anchor on every
@@ -153,7 +155,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
             // Only the first source is rendered; an empty Sources list throws here.
             var source = Callout.Sources.First();
 
-            if (source.SourceType == CalloutSourceType.Custom)
+            if (source.SourceType == CalloutSourceType.CustomText)
             {
                 return documentParameterService.ProcessParameters(source.CustomText, Callout);
             }
@@ -181,7 +183,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
         private ReferenceBorderStyle GetBorderStyle()
         {
             var source = Callout.Sources.First();
-            if (source.SourceType == CalloutSourceType.Custom)
+            if (source.SourceType == CalloutSourceType.CustomText)
             {
                 return source.BorderStyle;
             }
@@ -230,7 +232,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
             }
             
             var tagText = GetTagText();
-            var tagLabel = textCachingService.GetFormattedText(tagText, callout.FontStyle, Colors.Black, HorizontalAlignment.Left);
+            var tagLabel = textCachingService.GetFormattedText(tagText, callout.FontStyle, Colors.Black, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment.Left);
 
             Point elbowPosition;
             Point tagPosition;
@@ -363,7 +365,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
                 if (borderStyle == ReferenceBorderStyle.Triangle) elbowPosition -= new Vector(0, borderLineOffset/6);
             }
 
-            context.DrawText(tagText, elbowPosition, callout.FontStyle, callout.LineStyle.Color, HorizontalAlignment.Left, VerticalAlignment.Top);
+            context.DrawText(tagText, elbowPosition, callout.FontStyle, callout.LineStyle.Color, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment.Left, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.VerticalAlignment.Top);
 
 
             // The leader runs from the leader end back to the anchor. The head is drawn on the raw

@@ -13,6 +13,8 @@ using Melnotro.Designer.SystemDesign.Interfaces.Rendering.Snaps;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
 {
+
+    using Math = System.Math;
     [Export(typeof(ICalloutSnappingService))]
     internal class CalloutSnappingService : ICalloutSnappingService
     {
@@ -65,7 +67,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Callouts
             // item content units to page units.
             var anchorOffset = anchor.SnapPointOffset;
 
-            if (anchor.AnchorType == CalloutAnchorType.AbsoluteLocation)
+            if (anchor.AnchorType == CalloutAnchorType.PointOnPage)
             {
                 location = anchor.PointOnPage;
             }

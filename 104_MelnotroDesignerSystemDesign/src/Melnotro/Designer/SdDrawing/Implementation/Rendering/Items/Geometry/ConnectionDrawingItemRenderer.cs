@@ -10,7 +10,6 @@ using Melnotro.Designer.SdDrawing.Interfaces.Rendering.Snaps;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connection;
-using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.ModuleEntry;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering;
 using Melnotro.Designer.SystemDesign.Helpers;
 using Melnotro.Designer.SystemDesign.Implementation.Editing;
@@ -235,7 +234,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
             Size glyphSize = new Size(gridSize, gridSize);
             RenderGlyph(screenPoint, glyphSize, (rect, size) => context.DrawRoundedRectangle(
                 rect: rect,
-                cornerRadius: size,
+                radius: size,
                 lineStyle: RenderingDefaults.ModuleEntry.OpenEnd.AcceptingLineStyle,
                 fillStyle: RenderingDefaults.ModuleEntry.OpenEnd.AcceptingFillStyle));
         }
@@ -250,9 +249,9 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
             p2.Offset(0, 15);
 
             context.DrawText($"C:{Connection.Id},P:{Connection.FirstPoint?.Id}", PageRenderer.PointOnPageToCanvas(p1), RenderingDefaults.DefaultFontStyle,
-                        System.Windows.Media.Colors.CornflowerBlue, HorizontalAlignment.Left, VerticalAlignment.Top);
+                        System.Windows.Media.Colors.CornflowerBlue, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment.Left, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.VerticalAlignment.Top);
             context.DrawText($"C:{Connection.Id},P:{Connection.SecondPoint?.Id}", PageRenderer.PointOnPageToCanvas(p2), RenderingDefaults.DefaultFontStyle,
-                        System.Windows.Media.Colors.CornflowerBlue, HorizontalAlignment.Left, VerticalAlignment.Top);
+                        System.Windows.Media.Colors.CornflowerBlue, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment.Left, Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.VerticalAlignment.Top);
         }
 
         private void RenderGlyph(Point screenPoint, Size glyphSize, Action<Rect, Size> renderAction)

@@ -22,6 +22,8 @@ using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
 {
+
+    using Math = System.Math;
     /// <summary>
     /// Renderer for a placed picture: draws the bitmap, or an outline when there is none, rotated
     /// about its centre, and offers four corner handles that resize it with an optional fixed

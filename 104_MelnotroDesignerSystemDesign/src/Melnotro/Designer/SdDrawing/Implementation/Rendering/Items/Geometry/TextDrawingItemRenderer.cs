@@ -23,6 +23,8 @@ using PdfSharp.Drawing;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
 {
+
+    using Math = System.Math;
     internal class TextDrawingItemRenderer : DrawingItemRendererBase
     {
         private ITextCachingService textCachingService;
@@ -217,7 +219,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
                 // Rotation is about the centre of the unrotated rect, and the push here is matched
                 // by a pop after DrawText. Both are skipped for Rotation.Top, so the transform
                 // stack stays balanced.
-                if (Text.Rotation != Rotation.Top)
+                if (Text.Rotation != OrthogonalRotation.Ccw0)
                 {
                     var center = bounds.Location + 0.5 * (Vector)bounds.Size;
                     context.PushTransform(new RotateTransform(-RotationHelper.GetViewRotationValue(Text.Rotation), center.X, center.Y));
@@ -231,7 +233,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
                     Text.ClipToBounds ? bounds.Width : (double?)formattedText.Width,
                     Text.ClipToBounds ? bounds.Height : (double?)formattedText.Height);
 
-                if (Text.Rotation != Rotation.Top)
+                if (Text.Rotation != OrthogonalRotation.Ccw0)
                 {
                     context.PopTransform();
                 }

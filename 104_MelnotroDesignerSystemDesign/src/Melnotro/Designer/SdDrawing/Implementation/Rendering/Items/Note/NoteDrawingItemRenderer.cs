@@ -26,6 +26,8 @@ using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Note
 {
 
+    using Math = System.Math;
+
     internal class NoteDrawingItemRenderer : 
         DrawingItemRendererBase, 
         Melnotro.Designer.SdDrawing.Interfaces.Rendering.INoteDocumentItemRenderer
