@@ -11,3 +11,5 @@ global using MELMELIA.Controls;
 global using System;
 global using System.Collections.Generic;
 global using System.Linq;
+// RegexPatternHelper stands in both 055 (MELMELIA.AppsCommon) and commoncs (MELMELIA.Common), which files here import together.
+global using RegexPatternHelper = MELMELIA.Common.RegexPatternHelper;

@@ -9,5 +9,6 @@ namespace MELMELIA.Controls
         Small,
         Start,
         Hidden,
+        Dark,
     }
 }

@@ -1,10 +1,10 @@
 using MELMELIA.Melnotro.PresentationLayer;
 using MELMELIA.Common;
 using DXP = Melnotro.CommonClient;
-using EDP = Melnotro.Designer.ProjectClasses;
 
 namespace MELMELIA.Melnotro
 {
+	using EDP = RT_Workspace;
 	public class Commands
 	{
         internal void Command_OpenDftAssistant(DXP.IServerDocumentView argView, ref string argParameters)

@@ -74,7 +74,7 @@ namespace MELMELIA.AppsCommon.CircuitView
         /// the nets. An error still counts as handled, so the caller reports it and does not treat
         /// the link as something else.
         /// </summary>
-        public (bool handledOrSelected, Error error) GotoNet(string netDescription)
+        public (bool Success, Error Error) GotoNet(string netDescription)
         {
             Error error = null;
 
@@ -231,7 +231,7 @@ namespace MELMELIA.AppsCommon.CircuitView
         /// The first result is true for any scheme handled here, even if nothing opened, so the
         /// browser does not navigate to the link itself.
         /// </summary>
-        public (bool isCircuit, Error error) HandleUrl(Uri url)
+        public (bool Success, Error Error) HandleUrl(Uri url)
         {
             Error error = null;
 

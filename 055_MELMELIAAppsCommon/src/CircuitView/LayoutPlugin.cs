@@ -235,7 +235,7 @@ namespace MELMELIA.AppsCommon.CircuitView
     /// Adapter for the Layout Viewer     
     /// </summary>
     [Lifetime(Lifetime.Singleton, LifetimeScope.ProjectRoot)]
-    public class LayoutViewerAvailability : LayoutViewer.BusinessLayer.ILayoutViewerAvailability
+    public class LayoutViewerAvailability : LayoutViewer.BusinessLayer.Settings.ILayoutViewerAvailability
     {
         public LayoutViewerAvailability(ProjectClasses.IProject project)
         {

@@ -46,12 +46,12 @@ namespace MELMELIA.AppsCommon.CircuitView
         /// <summary>
         /// Reports success so callers do not surface an error when no circuit view exists.
         /// </summary>
-        public (bool success, Error error) GotoNet(string netDescription)
+        public (bool Success, Error Error) GotoNet(string netDescription)
         {
             return (true, null);
         }
 
-        public (bool success, Error error) HandleUrl(Uri url)
+        public (bool Success, Error Error) HandleUrl(Uri url)
         {
             return (true, null);
         }

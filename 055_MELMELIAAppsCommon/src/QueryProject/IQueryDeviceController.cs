@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MELMELIA.AppsCommon.Categorisation;
+using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.IO;
 using MELMELIA.Library;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using MELMELIA.Common;
+using MELMELIA.Collections;
 
 namespace MELMELIA.AppsCommon.QueryProject
 {

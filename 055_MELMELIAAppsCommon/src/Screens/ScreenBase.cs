@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using Autofac;
+using IContainer = System.ComponentModel.IContainer;
+using System.Threading;
 using MELMELIA.Common;
 using MELMELIA.Controls;
 using MELMELIA.Service.Interface.Users;

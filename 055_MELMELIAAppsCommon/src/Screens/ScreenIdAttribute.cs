@@ -1,5 +1,6 @@
 using System;
 using MELMELIA.Common;
+using MELMELIA.Controls.Util;
 
 namespace MELMELIA.AppsCommon.Screens
 {

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using MELMELIA.Common;
+using MELMELIA.Controls.Util;
 
 namespace MELMELIA.AppsCommon.Screens
 {

@@ -6,6 +6,8 @@ namespace MELMELIA.Common
         /// Unknown is first, so it is the default (zero) value.
         /// </summary>
         Unknown,
+        // The application framework's (055) name for Unknown.
+        Undefined = Unknown,
         Circuit,
         BSDL,
         Device,

@@ -43,6 +43,12 @@ namespace MELMELIA
         // The Lordalia plug-in's (164) names: one instance in its tagged session scope, one per scope.
         Global = Scope,
         InstancePerScope = Scope,
+        // The Developer part's (066) names.
+        Isolated = InstancePerDependency,
+        // The application framework's (055) names.
+        ApplicationSingleton = SingleInstance,
+        MultipleInstance = InstancePerDependency,
+        PerScope = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -85,6 +91,20 @@ namespace MELMELIA
         InstancePerLifetimeScope = MatchingScope,
         // The Lordalia plug-in's (164) session scope.
         SwIntegration,
+        // The Developer application's (066) container scope.
+        DependencyInjection,
+        // The application framework's (055) scopes: a running test list, a save-as, a live query session,
+        // the workspace (project and its viewers) and the separate instances of a service.
+        App = Application,
+        ProjectScope = Project,
+        ProjectRoot = Project,
+        Runtime,
+        TestRun,
+        SaveAs,
+        Session,
+        Workspace,
+        Global,
+        SeparateInstances,
     }
 }
 

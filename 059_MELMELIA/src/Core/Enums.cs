@@ -655,6 +655,8 @@ namespace MELMELIA.Common
         Input,
         DontCare,
         Bidir,
+        // The application framework's (055) name for Bidir.
+        Bidirectional = Bidir,
         UseFloatSetting,
         Resistive,
         NoneOrBoth,

@@ -164,5 +164,6 @@ namespace MELMELIA.Win32
         WM_SETCURSOR = 0x0020,
         WM_SYSCOMMAND = 0x0112,
         EmSetCueBanner = 0x1501,
+        CB_SETCUEBANNER = 0x1703,
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using MELMELIA.Common;
+using MELMELIA.Controls.ChainDiagram;
 using MELMELIA.Errors;
 using MELMELIA.ProjectClasses;
 

@@ -226,7 +226,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
                                 return;
                             }
 
-                            m_projectController.UpdateMelmeliaProject(updateModifiedDataOnly: true, progress: progress);
+                            m_projectController.UpdateMelmeliaProject(updateDesigner: true, progress: progress);
                         }
                         else
                         {

@@ -1,10 +1,10 @@
 using System;
 using MELMELIA.Common;
 using MELMELIA.Melnotro.BusinessLayer.NetClasses;
-using EDP = Melnotro.Designer.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// Each operation takes a design project and reports progress as GenerateNetlistProgress
     /// values.

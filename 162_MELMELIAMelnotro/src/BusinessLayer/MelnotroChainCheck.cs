@@ -9,6 +9,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using EDP = RT_Workspace;
     class MelnotroException : Exception
     {
         public MelnotroException(string message)

@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+	using EDP = RT_Workspace;
 	// This class provides basic schematic functionality, like searching for
 	// wires, components, etc. There are various enumerations possible. Melnotro's inheritance from
 	// Sch_BasicContainer suggests that anything fits into anything, which is not true, so I've

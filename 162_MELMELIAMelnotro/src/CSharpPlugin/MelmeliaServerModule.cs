@@ -6,10 +6,10 @@ using MELMELIA.Melnotro.DialogLayer;
 using MELMELIA.Melnotro.PresentationLayer;
 using MELMELIA.Common;
 using DXP = Melnotro.CommonClient;
-using EDP = Melnotro.Designer.ProjectClasses;
 
 namespace CSharpPlugin
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// With no class interface, COM callers reach this type only through IPluginFactory.
     /// </summary>

@@ -1,4 +1,5 @@
 namespace MELMELIA.Melnotro.PresentationLayer {
+	using EDP = RT_Workspace;
 	using Autofac;
 	using Autofac.Features.OwnedInstances;
 	using BusinessLayer;

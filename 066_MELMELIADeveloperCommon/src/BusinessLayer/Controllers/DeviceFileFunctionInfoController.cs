@@ -1,5 +1,5 @@
 using System.Linq;
-using Autofac.Module;
+using Autofac;
 using MELMELIA.AppsCommon;
 using MELMELIA.Common;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;

@@ -1,4 +1,4 @@
-using Autofac.Module;
+using Autofac;
 using MELMELIA.Common;
 using MELMELIA.Controls.Settings;
 

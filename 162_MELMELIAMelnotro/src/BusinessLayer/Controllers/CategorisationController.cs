@@ -16,6 +16,7 @@ using MELMELIA.ProjectClasses.Parser;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// One instance exists per project lifetime scope, so every caller within a project shares the
     /// same board and library references.

@@ -8,6 +8,7 @@ using MELMELIA.Common.Container;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// This short lifetime scoped instance looks after just the colouring of wires in the current project's schematic.
     /// It should be kept alive for just long enough to colour all the wire required and then should be let go.

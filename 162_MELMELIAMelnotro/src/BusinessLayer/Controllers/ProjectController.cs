@@ -12,6 +12,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// One instance per application. The constructor hooks compile, activate, close and shutdown
     /// notifications, so every project this plug-in sees goes through this controller.

@@ -5,6 +5,7 @@ using MELMELIA.Common;
 
 namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
 {
+    using EDP = RT_Workspace;
     /// <summary>
     /// Wraps one editor component. Parts sharing its physical designator can be added, but every
     /// property except PartNames reads from the first part only.

@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
 {
+    using EDP = RT_Workspace;
     internal class MelnotroNet
     {
         private readonly EDP.INet m_baseNet;

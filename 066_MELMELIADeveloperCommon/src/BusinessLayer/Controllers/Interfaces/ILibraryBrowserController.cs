@@ -1,4 +1,3 @@
-using MELMELIA.Events;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;

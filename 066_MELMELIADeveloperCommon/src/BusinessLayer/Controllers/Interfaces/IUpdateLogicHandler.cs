@@ -1,4 +1,4 @@
-using MELMELIA.Common;
+using MELMELIA.Collections;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces
 {

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using MELMELIA.Controls.GridModel;
+using MELMELIA.Errors;
+using MELMELIA.NetClasses;
+using MELMELIA.ProjectClasses;
+using MELMELIA.ProjectClasses.Config;
+
+namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces
+{
+    /// <summary>Gives the configuration values set on a device.</summary>
+    public interface IQueryConfigValue
+    {
+        IEnumerable<ConfigValue> GetConfigValues(DeviceDescriptor device);
+    }
+
+    /// <summary>Decides whether a library device file fits a netlist component, with a match score.</summary>
+    public interface IDeviceFileMatcher
+    {
+        bool MatchFileToComponent(NCComponent component, DeviceFile deviceFile, out int score);
+    }
+
+    /// <summary>Translates company part numbers to public ones through a two-column CSV file.</summary>
+    public interface ICompanyPartNumbersController
+    {
+        string FullPath { get; set; }
+        Error ValidateCsv();
+        IEnumerable<string> TranslatePartNumbers(IEnumerable<string> companyPartNumbers, out Error error);
+    }
+
+    /// <summary>Builds the configuration grid of a device file and reads configuration defaults from the BOM.</summary>
+    public interface IDeviceConfigurationController
+    {
+        IQueryConfigValue QueryConfig { get; set; }
+        IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df, IEnumerable<DeviceDescriptor> devices);
+        IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df);
+        ConfigValueCollection GetDefaultConfigFromBom(ConfigurationCollection configCollection, DeviceDescriptor device);
+    }
+}

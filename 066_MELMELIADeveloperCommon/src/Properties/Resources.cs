@@ -1,0 +1,17 @@
+using System.Drawing;
+
+namespace MELMELIA.DeveloperCommon.Properties
+{
+    /// <summary>
+    /// The part's resources. Its images are not in the code base: they are blank placeholders of the
+    /// editor margin's size.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static Bitmap CodeEditorArrow => new Bitmap(16, 16);
+        internal static Bitmap CodeEditorSubframeArrow => new Bitmap(16, 16);
+        internal static Bitmap CodeEditorBreakpoint => new Bitmap(16, 16);
+        internal static Bitmap CodeEditorBreakpointSelected => new Bitmap(16, 16);
+        internal static Bitmap CodeEditorBreakpointSubframeArrow => new Bitmap(16, 16);
+    }
+}
