@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -26,6 +27,14 @@ namespace VaultExplorer.Common.Wpf.Utils
                     break;
             }
             return element;
+        }
+
+        /// <summary>Gives a dialog (window, context menu) the resources of the host's current theme layout.</summary>
+        public static void ApplyDialogsTheme(this FrameworkElement element)
+        {
+            var theme = Melnotro.Controls.Wpf.Themes.ThemeManager.GetThemeResourceDictionary(Melnotro.Controls.Wpf.Themes.ThemeManager.LayoutId);
+            if (!element.Resources.MergedDictionaries.Any(d => d.Source == theme.Source))
+                element.Resources.MergedDictionaries.Add(theme);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace VaultExplorer.Common.Classes
         public StringItemWithID(string id, string value)
         {
             ID = id;
-            Value = value;
+            Item = value;
         }
 
         public StringItemWithID(KeyValuePair<string, string> pair)
@@ -20,11 +20,11 @@ namespace VaultExplorer.Common.Classes
 
         public string ID { get; set; }
 
-        public string Value { get; set; }
+        public string Item { get; set; }
 
         /// <summary>The object the item was made from, or a row key.</summary>
         public object Tag { get; set; }
 
-        public override string ToString() => Value;
+        public override string ToString() => Item;
     }
 }

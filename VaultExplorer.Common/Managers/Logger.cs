@@ -14,6 +14,8 @@ namespace VaultExplorer.Common.Managers
 
         public static void Debug(Exception exception) => System.Diagnostics.Trace.WriteLine(exception, "Debug");
 
+        public static void Debug(Exception exception, string message) => System.Diagnostics.Trace.WriteLine(message == null ? exception.ToString() : message + Environment.NewLine + exception, "Debug");
+
         public static void DebugIf(bool condition, string message) => System.Diagnostics.Trace.WriteLineIf(condition, message, "Debug");
 
         public static void Trace(string message) => System.Diagnostics.Trace.WriteLine(message, "Trace");

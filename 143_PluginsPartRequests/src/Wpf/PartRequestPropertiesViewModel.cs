@@ -15,14 +15,9 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 
 using VaultExplorer.Common.Classes;
-using VaultExplorer.Common.Extensions;
-using VaultExplorer.Common.Interfaces.Helpers;
 using VaultExplorer.Common.Interfaces.Services;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
-using VaultExplorer.Common.Utils.Attributes;
-using VaultExplorer.Common.Wpf.DataProviders;
-using VaultExplorer.Common.Wpf.Helpers;
 using VaultExplorer.Common.Wpf.Views;
 
 namespace Plugins.PartRequests.Wpf
