@@ -30,6 +30,27 @@ namespace MELMELIA.AppsCommon
 
         public abstract string[] LogText { get; }
 
+        /// <summary>True for the categorisation of a connect (passive) device.</summary>
+        public bool IsConnectDevice { get; protected set; }
+
+        public abstract void Accept(IDeviceSettingsDescriptorVisitor v);
+
+        /// <summary>The JTAG part of this categorisation (itself, or the JTAG half of a JTAG test device), else null.</summary>
+        public JTAGDeviceDescriptor AsJtagDevice() => this switch
+        {
+            JTAGDeviceDescriptor jtag => jtag,
+            JTAGTestDeviceDescriptor jtagTest => jtagTest.JTAGSettings,
+            _ => null,
+        };
+
+        /// <summary>The test part of this categorisation (itself, or the test half of a JTAG test device), else null.</summary>
+        public TestDeviceDescriptor AsTestDevice() => this switch
+        {
+            TestDeviceDescriptor test => test,
+            JTAGTestDeviceDescriptor jtagTest => jtagTest.TestSettings,
+            _ => null,
+        };
+
         public virtual bool Equals(DeviceSettingsDescriptor other)
         {
             return other != null

@@ -165,7 +165,7 @@ namespace MELMELIA.AppsCommon
 
             return new JTAGDeviceDescriptor(
                 Device,
-                MelmeliaFile.GetEmptyFile(MelmeliaFileType.JTAGec),
+                MelmeliaFile.GetEmptyFile(MelmeliaFileType.Mcd),
                 core != null
                     ? new[] { core }
                     : System.Linq.Enumerable.Empty<JtagCoreDescriptor>(),

@@ -105,6 +105,8 @@ namespace MELMELIA.ProjectClasses
         ChainDescriptionPin GetTDOPin(int index);
         bool TDIPinDefined(int index);
         bool TDOPinDefined(int index);
+        void AddTDIPin(int index, PinRef pin);
+        void AddTDOPin(int index, PinRef pin);
         void RemoveTDIPin(int index);
         void RemoveTDOPin(int index);
         bool Resolve();

@@ -27,6 +27,7 @@ namespace Lordalia.DB
 
     public interface IZDG_SchSheetNode : IZDG_SchObject
     {
+        string Name { get; }
         IZDG_SchEnumObjects BlockNodes { get; }
     }
 

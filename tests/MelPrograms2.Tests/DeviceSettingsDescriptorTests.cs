@@ -1,6 +1,7 @@
 using MELMELIA.AppsCommon;
 using MELMELIA.Common;
 using MELMELIA.IO;
+using MELMELIA.ProjectClasses;
 using Xunit;
 
 namespace MelPrograms2.Tests
@@ -17,6 +18,7 @@ namespace MelPrograms2.Tests
             public override DeviceSettingsDescriptor DeepClone() => this;
             public override DeviceSettingsDescriptor SubstituteDevice(DeviceDescriptor newDevice) => this;
             public override string[] LogText => new string[0];
+            public override void Accept(IDeviceSettingsDescriptorVisitor v) { }
         }
 
         [Fact]
@@ -27,6 +29,26 @@ namespace MelPrograms2.Tests
             Assert.True(new FileDescriptor(null).Equals(new FileDescriptor(null)));
             Assert.False(new FileDescriptor(null).Equals(named));
             Assert.False(named.Equals(new FileDescriptor(null)));
+        }
+
+        [Fact]
+        public void ConvertSingle_KeepsOnlyTheFirstCoreAndDropsTheMcdFile()
+        {
+            MelmeliaFile Bsdl(string name) => new MelmeliaFile(name, "/tmp", MelmeliaFileType.BSDL, (BaseIoContext)null);
+            var cores = new[]
+            {
+                new JtagCoreDescriptor("core1", Bsdl("c1.bsd"), new System.Collections.Generic.List<string>(), false),
+                new JtagCoreDescriptor("core2", Bsdl("c2.bsd"), new System.Collections.Generic.List<string>(), false),
+            };
+            var multi = new JTAGDeviceDescriptor(new DeviceDescriptor("Board", "U1"),
+                new MelmeliaFile("u1.mcd", "/tmp", MelmeliaFileType.Mcd, (BaseIoContext)null), cores, "note", false, JtagPinNumbers.Null);
+
+            var single = multi.ConvertSingle();
+
+            Assert.False(single.IsMulticore);
+            Assert.Equal("core1", Assert.Single(single.Cores).Name);
+            Assert.Equal(cores[0].BsdlFile, single.Filename);
+            Assert.Throws<System.InvalidOperationException>(() => single.ModifyMulti());
         }
     }
 }

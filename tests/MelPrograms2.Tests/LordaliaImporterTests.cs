@@ -116,6 +116,7 @@ namespace MelPrograms2.Tests
 
         private class SheetNode : IZDG_SchSheetNode
         {
+            public string Name => "sht1";
             public IZDG_SchEnumObjects BlockNodes { get; } = new Objects();
             public string IdString => "sht1";
             public string HierarchyIdString => "top/sht1";

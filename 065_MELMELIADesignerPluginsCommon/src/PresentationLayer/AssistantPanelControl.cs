@@ -24,7 +24,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
     using MELMELIA.NetClasses;
     using MELMELIA.ProjectClasses;
 
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     public class AssistantPanelControl : UserControl
     {
         private const int DefaultDpi = 96;

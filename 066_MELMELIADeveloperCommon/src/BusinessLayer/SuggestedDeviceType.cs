@@ -13,5 +13,8 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
         OnlyTest,
         OnlyUnfitted,
         OnlyIgnored,
+
+        // Name the designer plug-ins (065) use for OnlyPassive
+        Passive = OnlyPassive,
     }
 }

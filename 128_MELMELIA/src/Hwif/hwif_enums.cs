@@ -68,6 +68,12 @@ namespace MELMELIA.Hwif
 
     // Name the runtime uses for the value above
     XJLink = Hardware,
+    // Name the designer plug-ins use for the XJDeveloper licence; the same attributes as XJEase,
+    // since ToString of that value may give this name
+    [MELMELIA.Common.EnumString("XJEase")]
+    [FeatureName("xjdeveloper")]
+    [AuthIndex(1)]
+    DeveloperLicense = XJEase,
   }
 
   /// <summary>

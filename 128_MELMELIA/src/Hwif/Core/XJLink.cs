@@ -54,6 +54,14 @@ namespace MELMELIA.Hwif
         /// <summary>The plugged XJLink with this serial number, or null.</summary>
         public static XJLink Find(uint serialNumber) => All.FirstOrDefault(x => x.SerialNumber == serialNumber);
 
+        /// <summary>
+        /// Makes sure the plugged XJLinks can be listed before a licence check. Here they are read
+        /// straight from the controller bus, so there is no manager process to start.
+        /// </summary>
+        public static void EnsureXJLinkManager()
+        {
+        }
+
         internal static void OnPlugged(XJLink link) => Plugged?.Invoke(null, new XJLinkEventArgs(link));
 
         internal static void OnUnplugged(XJLink link) => Unplugged?.Invoke(null, new XJLinkEventArgs(link));

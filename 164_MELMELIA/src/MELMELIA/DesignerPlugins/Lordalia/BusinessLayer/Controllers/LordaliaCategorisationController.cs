@@ -14,13 +14,13 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
     /// <summary>
     /// One instance per open project, so device ids and sheet ids are never shared across projects.
     /// </summary>
-    [PerProject]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     class LordaliaCategorisationController : CategorisationControllerBase
     {
         private readonly IZDG_DEApplication m_zdgApp;
 
         public LordaliaCategorisationController(IProjectState projState, IXJEaseLibraryController library, IDesignerMessages messages, 
-                                             IProjectSaver saver, INetlistBuilder importer, IZDG_DEApplication zdgApp)
+                                             IProjectSaveManager saver, INetlistBuilder importer, IZDG_DEApplication zdgApp)
             : base(projState, library, messages, saver, importer)
         {
             m_zdgApp = zdgApp;

@@ -5,7 +5,7 @@ using Lordalia.DE;
 
 namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
 {
-    [OnApplication]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
     internal partial class LordaliaNotificationController : INotificationController, IDisposable
     {
         private readonly _ZDG_DEAppEvents_Event m_zdgEvents;

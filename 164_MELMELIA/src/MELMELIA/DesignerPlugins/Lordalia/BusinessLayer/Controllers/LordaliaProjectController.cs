@@ -10,13 +10,13 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
     /// One instance for the whole application, so it follows project open and close events through
     /// the shared notifications.
     /// </summary>
-    [OnApplication]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
     internal class LordaliaProjectController : ProjectControllerBase
     {
         private readonly INotificationController m_notifications;
         private readonly IZDG_DEApplication m_zdgApp;
 
-        public override bool EnableNetlistSettings => false;
+        public override bool RequireNetlistSettings => false;
 
         public override string DesignerProjectFullPath
         {
@@ -33,7 +33,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
             }
         }
 
-        public LordaliaProjectController(ProjectScopeManager projectScopeManager, IProjectOpener projectOpener, IProjectSaver projectSaver,
+        public LordaliaProjectController(ProjectScopeManager projectScopeManager, IProjectOpener projectOpener, IProjectSaveManager projectSaver,
                                            IDesignerMessages messages, INotificationController notifications, INetlistBuilder netlistBuilder, 
                                            IZDG_DEApplication zdgApp) 
                                            : base(projectScopeManager, projectOpener, projectSaver, messages, netlistBuilder)

@@ -22,7 +22,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.NetClasses
         /// Parses the number after "sht" in the last '/' part, e.g. "sht12" gives 12. Returns -1 if
         /// that part is null, shorter than four characters, or not numeric.
         /// </summary>
-        public static int GetSheetNumberFromId(string sheetId)
+        public static int GetSheetNumberFromId(this string sheetId)
         {
             var sheetString = sheetId?.Split('/')?.Last();
             if (sheetString == null || sheetString.Length < 4)
