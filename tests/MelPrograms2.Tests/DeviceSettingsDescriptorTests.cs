@@ -32,7 +32,7 @@ namespace MelPrograms2.Tests
         }
 
         [Fact]
-        public void ConvertSingle_KeepsOnlyTheFirstCoreAndDropsTheMcdFile()
+        public void ConvertSingle_KeepsOnlyTheFirstCore_AndConvertMultiMakesItOneOptionalCoreWithAnEmptyMcdFile()
         {
             MelmeliaFile Bsdl(string name) => new MelmeliaFile(name, "/tmp", MelmeliaFileType.BSDL, (BaseIoContext)null);
             var cores = new[]
@@ -49,6 +49,11 @@ namespace MelPrograms2.Tests
             Assert.Equal("core1", Assert.Single(single.Cores).Name);
             Assert.Equal(cores[0].BsdlFile, single.Filename);
             Assert.Throws<System.InvalidOperationException>(() => single.ModifyMulti());
+
+            var back = single.ConvertMulti();
+            Assert.True(back.IsMulticore);
+            Assert.True(Assert.Single(back.Cores).Optional);
+            Assert.Equal("", back.Filename.FileName);
         }
     }
 }

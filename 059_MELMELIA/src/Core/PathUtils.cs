@@ -51,6 +51,9 @@ namespace MELMELIA.IO
         /// <summary>Full path with one separator style and no trailing separator.</summary>
         public static string Canonicalise(string path)
         {
+            // MelmeliaFile canonicalises invalid names too (an empty file's ""): they are kept as they are.
+            if (!IsPathValid(path))
+                return path;
             string full = Path.GetFullPath(path.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar));
             string root = Path.GetPathRoot(full);
             return full.Length > root.Length ? full.TrimEnd(Path.DirectorySeparatorChar) : full;
