@@ -10,6 +10,7 @@ using Xunit;
 
 namespace MelUi.Tests
 {
+    [Collection("On screen")]
     public class ControlsOnScreenTests
     {
         /// <summary>

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MelUi.Tests
 {
+    [Collection("On screen")]
     public class TreeListSortTests
     {
         private sealed class PartsTree : TreeListComboSortable
