@@ -1,4 +1,5 @@
 using System;
+using Melnotro.Sch.DataModel;
 using Melnotro.Sch.DataModel.EngineObjects.Utils;
 using Rt_Schematic;
 
@@ -17,16 +18,6 @@ namespace Melnotro.Sch.Core.Extensions
 
         public static TLeftRightSide Convert(this TRotationBy90 rotation) => GeometryUtils.Convert(rotation);
 
-        public static TLeftRightSide Opposite(this TLeftRightSide side)
-        {
-            switch (side)
-            {
-                case TLeftRightSide.eLeftSide: return TLeftRightSide.eRightSide;
-                case TLeftRightSide.eRightSide: return TLeftRightSide.eLeftSide;
-                case TLeftRightSide.eTopSide: return TLeftRightSide.eBottomSide;
-                case TLeftRightSide.eBottomSide: return TLeftRightSide.eTopSide;
-                default: throw new ArgumentOutOfRangeException($"Unhandled value for side: {side}");
-            }
-        }
+        public static TLeftRightSide Opposite(this TLeftRightSide side) => side.GetOppositeSide();
     }
 }

@@ -30,14 +30,6 @@ namespace Melnotro.BOM.Repository
         }
     }
 
-    /// <summary>
-    /// GUIDs of the vault's tag families.
-    /// </summary>
-    internal static class TagFamilyGuid
-    {
-        public const string ComponentType = "4D9E8D0B-5C9B-43FD-8668-DD6BDD97C109";
-    }
-
     internal static class RepositoryStringExtensions
     {
         /// <summary>

@@ -1,23 +1,13 @@
-using System;
 using System.Windows.Forms;
+using MELMELIA.Common;
 
 namespace MELMELIA.Controls
 {
     /// <summary>Stops a list view redrawing until disposed (BeginUpdate / EndUpdate).</summary>
-    public sealed class ListViewUpdater : IDisposable
+    public sealed class ListViewUpdater : ActionDisposable
     {
-        private ListView m_listView;
-
-        public ListViewUpdater(ListView listView)
+        public ListViewUpdater(ListView listView) : base(listView.BeginUpdate, listView.EndUpdate)
         {
-            m_listView = listView;
-            m_listView.BeginUpdate();
-        }
-
-        public void Dispose()
-        {
-            m_listView?.EndUpdate();
-            m_listView = null;
         }
     }
 }

@@ -6,54 +6,19 @@ using MELMELIA.Win32;
 namespace MELMELIA.Controls
 {
     /// <summary>
-    /// Listens on a native child window (found by its window class under an ancestor control) and
-    /// hands some of its input on to that ancestor, for embedded engines that keep input to
-    /// themselves.
+    /// A <see cref="RouterBase"/> for the child windows of embedded engines, handing some of their
+    /// input on to the ancestor control; such native windows exist on Windows only.
     /// </summary>
-    public abstract class WindowRouter : NativeWindow
+    public abstract class WindowRouter : RouterBase
     {
-        protected Control m_ancestorControl;
-
-        /// <summary>Window class of the child window to listen on.</summary>
-        protected abstract string WindowClass { get; }
-
-        public bool IsInstalled => Handle != IntPtr.Zero;
-
-        /// <summary>Listens on the first child window of the class under the ancestor; does nothing if there is none yet.</summary>
-        public void Install(nint ancestorHwnd)
+        public override void Install(IntPtr ancestorHwnd)
         {
-            Uninstall();
-            m_ancestorControl = Control.FromHandle(ancestorHwnd);
-
-            // Native child windows of embedded engines exist on Windows only.
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 return;
             }
 
-            IntPtr found = IntPtr.Zero;
-            User.EnumChildWindows(ancestorHwnd, (hwnd, _) =>
-            {
-                if (User.GetClassName(hwnd) == WindowClass)
-                {
-                    found = hwnd;
-                    return false;
-                }
-                return true;
-            }, IntPtr.Zero);
-
-            if (found != IntPtr.Zero)
-            {
-                AssignHandle(found);
-            }
-        }
-
-        public void Uninstall()
-        {
-            if (Handle != IntPtr.Zero)
-            {
-                ReleaseHandle();
-            }
+            base.Install(ancestorHwnd);
         }
     }
 

@@ -80,15 +80,7 @@ namespace VaultExplorer.Common.Utils
         /// <summary>The first value of the name in "Name=Value|Name=Value" parameters; null when absent.</summary>
         public static string GetFirstValue(string parameters, string name, StringComparison comparison)
         {
-            foreach (var pair in (parameters ?? string.Empty).Split('|'))
-            {
-                var index = pair.IndexOf('=');
-                if (index > 0 && string.Equals(pair.Substring(0, index).Trim(), name, comparison))
-                {
-                    return pair.Substring(index + 1);
-                }
-            }
-            return null;
+            return GetFirstValue(parameters, name, comparison, "|", "=");
         }
 
         /// <summary>The first value of the name in parameters with the given pair separator and assignment sign; null when absent.</summary>

@@ -69,8 +69,12 @@ namespace Melnotro.HostStandIn
 
         private void SignIn()
         {
+            if (tried)
+            {
+                return;
+            }
             var url = reader.ReadString("WorkspaceServer", "Url", null);
-            if (tried || string.IsNullOrEmpty(url) || string.IsNullOrEmpty(UserName))
+            if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(UserName))
             {
                 return;
             }

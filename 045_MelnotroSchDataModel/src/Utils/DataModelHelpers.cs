@@ -374,14 +374,14 @@ namespace Melnotro.Sch.DataModel
     public static class ValueExtensions
     {
         /// <summary>
-        /// True when the value equals one of the candidates.
-        /// </summary>
-        /// <summary>
         /// Releases a COM wrapper the engine holds (see ComObjectReleaser); managed objects are left
         /// alone.
         /// </summary>
         public static void ReleaseComObject(this object comObject) => Melnotro.Edp.Classes.Utils.ComObjectReleaser.ReleaseComObject(comObject);
 
+        /// <summary>
+        /// True when the value equals one of the candidates.
+        /// </summary>
         public static bool OneOf<T>(this T value, params T[] candidates)
         {
             if (candidates == null)

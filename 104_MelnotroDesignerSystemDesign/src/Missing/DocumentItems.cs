@@ -26,34 +26,19 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public Point StartPoint
         {
             get { return startPoint; }
-            set
-            {
-                if (Equals(startPoint, value)) return;
-                startPoint = value;
-                OnPropertyChanged("StartPoint");
-            }
+            set { SetAndNotify(ref startPoint, value); }
         }
 
         public Point EndPoint
         {
             get { return endPoint; }
-            set
-            {
-                if (Equals(endPoint, value)) return;
-                endPoint = value;
-                OnPropertyChanged("EndPoint");
-            }
+            set { SetAndNotify(ref endPoint, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public LineDocumentItem(int id)
@@ -88,45 +73,25 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public Point Center
         {
             get { return center; }
-            set
-            {
-                if (Equals(center, value)) return;
-                center = value;
-                OnPropertyChanged("Center");
-            }
+            set { SetAndNotify(ref center, value); }
         }
 
         public double Radius
         {
             get { return radius; }
-            set
-            {
-                if (Equals(radius, value)) return;
-                radius = value;
-                OnPropertyChanged("Radius");
-            }
+            set { SetAndNotify(ref radius, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public FillStyle FillStyle
         {
             get { return fillStyle; }
-            set
-            {
-                if (Equals(fillStyle, value)) return;
-                fillStyle = value;
-                OnPropertyChanged("FillStyle");
-            }
+            set { SetAndNotify(ref fillStyle, value); }
         }
 
         public CircleDocumentItem(int id)
@@ -167,100 +132,55 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public Point CenterPoint
         {
             get { return centerPoint; }
-            set
-            {
-                if (Equals(centerPoint, value)) return;
-                centerPoint = value;
-                OnPropertyChanged("CenterPoint");
-            }
+            set { SetAndNotify(ref centerPoint, value); }
         }
 
         public double Radius
         {
             get { return radius; }
-            set
-            {
-                if (Equals(radius, value)) return;
-                radius = value;
-                OnPropertyChanged("Radius");
-            }
+            set { SetAndNotify(ref radius, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public double StartAngle
         {
             get { return startAngle; }
-            set
-            {
-                if (Equals(startAngle, value)) return;
-                startAngle = value;
-                OnPropertyChanged("StartAngle");
-            }
+            set { SetAndNotify(ref startAngle, value); }
         }
 
         public double EndAngle
         {
             get { return endAngle; }
-            set
-            {
-                if (Equals(endAngle, value)) return;
-                endAngle = value;
-                OnPropertyChanged("EndAngle");
-            }
+            set { SetAndNotify(ref endAngle, value); }
         }
 
         public Point ExtremePoint1
         {
             get { return extremePoint1; }
-            set
-            {
-                if (Equals(extremePoint1, value)) return;
-                extremePoint1 = value;
-                OnPropertyChanged("ExtremePoint1");
-            }
+            set { SetAndNotify(ref extremePoint1, value); }
         }
 
         public Point ExtremePoint2
         {
             get { return extremePoint2; }
-            set
-            {
-                if (Equals(extremePoint2, value)) return;
-                extremePoint2 = value;
-                OnPropertyChanged("ExtremePoint2");
-            }
+            set { SetAndNotify(ref extremePoint2, value); }
         }
 
         public Point MiddlePoint
         {
             get { return middlePoint; }
-            set
-            {
-                if (Equals(middlePoint, value)) return;
-                middlePoint = value;
-                OnPropertyChanged("MiddlePoint");
-            }
+            set { SetAndNotify(ref middlePoint, value); }
         }
 
         public bool IsClockwiseAngle
         {
             get { return isClockwiseAngle; }
-            set
-            {
-                if (Equals(isClockwiseAngle, value)) return;
-                isClockwiseAngle = value;
-                OnPropertyChanged("IsClockwiseAngle");
-            }
+            set { SetAndNotify(ref isClockwiseAngle, value); }
         }
 
         public ArcDocumentItem(int id)
@@ -304,23 +224,13 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public FillStyle FillStyle
         {
             get { return fillStyle; }
-            set
-            {
-                if (Equals(fillStyle, value)) return;
-                fillStyle = value;
-                OnPropertyChanged("FillStyle");
-            }
+            set { SetAndNotify(ref fillStyle, value); }
         }
 
         public RectangleDocumentItem(int id)
@@ -354,34 +264,19 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public OrthogonalRotation Rotation
         {
             get { return rotation; }
-            set
-            {
-                if (Equals(rotation, value)) return;
-                rotation = value;
-                OnPropertyChanged("Rotation");
-            }
+            set { SetAndNotify(ref rotation, value); }
         }
 
         public bool MaintainAspectRatio
         {
             get { return maintainAspectRatio; }
-            set
-            {
-                if (Equals(maintainAspectRatio, value)) return;
-                maintainAspectRatio = value;
-                OnPropertyChanged("MaintainAspectRatio");
-            }
+            set { SetAndNotify(ref maintainAspectRatio, value); }
         }
 
         public System.Drawing.Bitmap Bitmap
         {
             get { return bitmap; }
-            set
-            {
-                if (Equals(bitmap, value)) return;
-                bitmap = value;
-                OnPropertyChanged("Bitmap");
-            }
+            set { SetAndNotify(ref bitmap, value); }
         }
 
         public PictureDocumentItem(int id)
@@ -416,34 +311,19 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public FillStyle FillStyle
         {
             get { return fillStyle; }
-            set
-            {
-                if (Equals(fillStyle, value)) return;
-                fillStyle = value;
-                OnPropertyChanged("FillStyle");
-            }
+            set { SetAndNotify(ref fillStyle, value); }
         }
 
         public List<DrawingPolySegment> Segments
         {
             get { return segments; }
-            set
-            {
-                if (Equals(segments, value)) return;
-                segments = value;
-                OnPropertyChanged("Segments");
-            }
+            set { SetAndNotify(ref segments, value); }
         }
 
         public RegionDocumentItem(int id)
@@ -496,144 +376,79 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Not
         public Point StartPoint
         {
             get { return startPoint; }
-            set
-            {
-                if (Equals(startPoint, value)) return;
-                startPoint = value;
-                OnPropertyChanged("StartPoint");
-            }
+            set { SetAndNotify(ref startPoint, value); }
         }
 
         public FontStyle TitleFont
         {
             get { return titleFont; }
-            set
-            {
-                if (Equals(titleFont, value)) return;
-                titleFont = value;
-                OnPropertyChanged("TitleFont");
-            }
+            set { SetAndNotify(ref titleFont, value); }
         }
 
         public FontStyle ElementFont
         {
             get { return elementFont; }
-            set
-            {
-                if (Equals(elementFont, value)) return;
-                elementFont = value;
-                OnPropertyChanged("ElementFont");
-            }
+            set { SetAndNotify(ref elementFont, value); }
         }
 
         public double Width
         {
             get { return width; }
-            set
-            {
-                if (Equals(width, value)) return;
-                width = value;
-                OnPropertyChanged("Width");
-            }
+            set { SetAndNotify(ref width, value); }
         }
 
         public double VerticalSpacing
         {
             get { return verticalSpacing; }
-            set
-            {
-                if (Equals(verticalSpacing, value)) return;
-                verticalSpacing = value;
-                OnPropertyChanged("VerticalSpacing");
-            }
+            set { SetAndNotify(ref verticalSpacing, value); }
         }
 
         public double HorizontalSpacing
         {
             get { return horizontalSpacing; }
-            set
-            {
-                if (Equals(horizontalSpacing, value)) return;
-                horizontalSpacing = value;
-                OnPropertyChanged("HorizontalSpacing");
-            }
+            set { SetAndNotify(ref horizontalSpacing, value); }
         }
 
         public string Title
         {
             get { return title; }
-            set
-            {
-                if (Equals(title, value)) return;
-                title = value;
-                OnPropertyChanged("Title");
-            }
+            set { SetAndNotify(ref title, value); }
         }
 
         public bool TitleVisible
         {
             get { return titleVisible; }
-            set
-            {
-                if (Equals(titleVisible, value)) return;
-                titleVisible = value;
-                OnPropertyChanged("TitleVisible");
-            }
+            set { SetAndNotify(ref titleVisible, value); }
         }
 
         public List<NoteElementItem> Elements
         {
             get { return elements; }
-            set
-            {
-                if (Equals(elements, value)) return;
-                elements = value;
-                OnPropertyChanged("Elements");
-            }
+            set { SetAndNotify(ref elements, value); }
         }
 
         public bool UseDocumentFontForTitle
         {
             get { return useDocumentFontForTitle; }
-            set
-            {
-                if (Equals(useDocumentFontForTitle, value)) return;
-                useDocumentFontForTitle = value;
-                OnPropertyChanged("UseDocumentFontForTitle");
-            }
+            set { SetAndNotify(ref useDocumentFontForTitle, value); }
         }
 
         public bool UseDocumentFontForElements
         {
             get { return useDocumentFontForElements; }
-            set
-            {
-                if (Equals(useDocumentFontForElements, value)) return;
-                useDocumentFontForElements = value;
-                OnPropertyChanged("UseDocumentFontForElements");
-            }
+            set { SetAndNotify(ref useDocumentFontForElements, value); }
         }
 
         public Color TitleTextColor
         {
             get { return titleTextColor; }
-            set
-            {
-                if (Equals(titleTextColor, value)) return;
-                titleTextColor = value;
-                OnPropertyChanged("TitleTextColor");
-            }
+            set { SetAndNotify(ref titleTextColor, value); }
         }
 
         public Color ElementTextColor
         {
             get { return elementTextColor; }
-            set
-            {
-                if (Equals(elementTextColor, value)) return;
-                elementTextColor = value;
-                OnPropertyChanged("ElementTextColor");
-            }
+            set { SetAndNotify(ref elementTextColor, value); }
         }
 
         public NoteDocumentItem(int id)
@@ -709,100 +524,55 @@ namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Cal
         public List<CalloutSource> Sources
         {
             get { return sources; }
-            set
-            {
-                if (Equals(sources, value)) return;
-                sources = value;
-                OnPropertyChanged("Sources");
-            }
+            set { SetAndNotify(ref sources, value); }
         }
 
         public CalloutAnchor TargetAnchor
         {
             get { return targetAnchor; }
-            set
-            {
-                if (Equals(targetAnchor, value)) return;
-                targetAnchor = value;
-                OnPropertyChanged("TargetAnchor");
-            }
+            set { SetAndNotify(ref targetAnchor, value); }
         }
 
         public CalloutElbowStyle ElbowStyle
         {
             get { return elbowStyle; }
-            set
-            {
-                if (Equals(elbowStyle, value)) return;
-                elbowStyle = value;
-                OnPropertyChanged("ElbowStyle");
-            }
+            set { SetAndNotify(ref elbowStyle, value); }
         }
 
         public double ElbowLength
         {
             get { return elbowLength; }
-            set
-            {
-                if (Equals(elbowLength, value)) return;
-                elbowLength = value;
-                OnPropertyChanged("ElbowLength");
-            }
+            set { SetAndNotify(ref elbowLength, value); }
         }
 
         public CalloutElbowPosition ElbowPosition
         {
             get { return elbowPosition; }
-            set
-            {
-                if (Equals(elbowPosition, value)) return;
-                elbowPosition = value;
-                OnPropertyChanged("ElbowPosition");
-            }
+            set { SetAndNotify(ref elbowPosition, value); }
         }
 
         public Vector Leader
         {
             get { return leader; }
-            set
-            {
-                if (Equals(leader, value)) return;
-                leader = value;
-                OnPropertyChanged("Leader");
-            }
+            set { SetAndNotify(ref leader, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public FontStyle FontStyle
         {
             get { return fontStyle; }
-            set
-            {
-                if (Equals(fontStyle, value)) return;
-                fontStyle = value;
-                OnPropertyChanged("FontStyle");
-            }
+            set { SetAndNotify(ref fontStyle, value); }
         }
 
         public ArrowStyle ArrowStyle
         {
             get { return arrowStyle; }
-            set
-            {
-                if (Equals(arrowStyle, value)) return;
-                arrowStyle = value;
-                OnPropertyChanged("ArrowStyle");
-            }
+            set { SetAndNotify(ref arrowStyle, value); }
         }
 
         public CalloutDocumentItem(int id)
@@ -910,56 +680,31 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         public Rect Rect
         {
             get { return rect; }
-            set
-            {
-                if (Equals(rect, value)) return;
-                rect = value;
-                OnPropertyChanged("Rect");
-            }
+            set { SetAndNotify(ref rect, value); }
         }
 
         public OrthogonalRotation Rotation
         {
             get { return rotation; }
-            set
-            {
-                if (Equals(rotation, value)) return;
-                rotation = value;
-                OnPropertyChanged("Rotation");
-            }
+            set { SetAndNotify(ref rotation, value); }
         }
 
         public bool ClipToBounds
         {
             get { return clipToBounds; }
-            set
-            {
-                if (Equals(clipToBounds, value)) return;
-                clipToBounds = value;
-                OnPropertyChanged("ClipToBounds");
-            }
+            set { SetAndNotify(ref clipToBounds, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public double PinSize
         {
             get { return pinSize; }
-            set
-            {
-                if (Equals(pinSize, value)) return;
-                pinSize = value;
-                OnPropertyChanged("PinSize");
-            }
+            set { SetAndNotify(ref pinSize, value); }
         }
 
         public PowerPortDocumentItem(int id)
@@ -996,45 +741,25 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         public Rect Rect
         {
             get { return rect; }
-            set
-            {
-                if (Equals(rect, value)) return;
-                rect = value;
-                OnPropertyChanged("Rect");
-            }
+            set { SetAndNotify(ref rect, value); }
         }
 
         public LineStyle LineStyle
         {
             get { return lineStyle; }
-            set
-            {
-                if (Equals(lineStyle, value)) return;
-                lineStyle = value;
-                OnPropertyChanged("LineStyle");
-            }
+            set { SetAndNotify(ref lineStyle, value); }
         }
 
         public FillStyle FillStyle
         {
             get { return fillStyle; }
-            set
-            {
-                if (Equals(fillStyle, value)) return;
-                fillStyle = value;
-                OnPropertyChanged("FillStyle");
-            }
+            set { SetAndNotify(ref fillStyle, value); }
         }
 
         public int? RotationPointIndex
         {
             get { return rotationPointIndex; }
-            set
-            {
-                if (Equals(rotationPointIndex, value)) return;
-                rotationPointIndex = value;
-                OnPropertyChanged("RotationPointIndex");
-            }
+            set { SetAndNotify(ref rotationPointIndex, value); }
         }
 
         public ModuleDocumentItem(int id)
@@ -1079,144 +804,79 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         public Vector Offset
         {
             get { return offset; }
-            set
-            {
-                if (Equals(offset, value)) return;
-                offset = value;
-                OnPropertyChanged("Offset");
-            }
+            set { SetAndNotify(ref offset, value); }
         }
 
         public Color Color
         {
             get { return color; }
-            set
-            {
-                if (Equals(color, value)) return;
-                color = value;
-                OnPropertyChanged("Color");
-            }
+            set { SetAndNotify(ref color, value); }
         }
 
         public string DirectName
         {
             get { return directName; }
-            set
-            {
-                if (Equals(directName, value)) return;
-                directName = value;
-                OnPropertyChanged("DirectName");
-            }
+            set { SetAndNotify(ref directName, value); }
         }
 
         public string DirectValue
         {
             get { return directValue; }
-            set
-            {
-                if (Equals(directValue, value)) return;
-                directValue = value;
-                OnPropertyChanged("DirectValue");
-            }
+            set { SetAndNotify(ref directValue, value); }
         }
 
         public string PropertyValuePath
         {
             get { return propertyValuePath; }
-            set
-            {
-                if (Equals(propertyValuePath, value)) return;
-                propertyValuePath = value;
-                OnPropertyChanged("PropertyValuePath");
-            }
+            set { SetAndNotify(ref propertyValuePath, value); }
         }
 
         public string PropertyNamePath
         {
             get { return propertyNamePath; }
-            set
-            {
-                if (Equals(propertyNamePath, value)) return;
-                propertyNamePath = value;
-                OnPropertyChanged("PropertyNamePath");
-            }
+            set { SetAndNotify(ref propertyNamePath, value); }
         }
 
         public FontStyle PropertyFont
         {
             get { return propertyFont; }
-            set
-            {
-                if (Equals(propertyFont, value)) return;
-                propertyFont = value;
-                OnPropertyChanged("PropertyFont");
-            }
+            set { SetAndNotify(ref propertyFont, value); }
         }
 
         public bool Autoposition
         {
             get { return autoposition; }
-            set
-            {
-                if (Equals(autoposition, value)) return;
-                autoposition = value;
-                OnPropertyChanged("Autoposition");
-            }
+            set { SetAndNotify(ref autoposition, value); }
         }
 
         public AnchorType AnchorType
         {
             get { return anchorType; }
-            set
-            {
-                if (Equals(anchorType, value)) return;
-                anchorType = value;
-                OnPropertyChanged("AnchorType");
-            }
+            set { SetAndNotify(ref anchorType, value); }
         }
 
         public LinkedPropertyGroupType Group
         {
             get { return group; }
-            set
-            {
-                if (Equals(group, value)) return;
-                group = value;
-                OnPropertyChanged("Group");
-            }
+            set { SetAndNotify(ref group, value); }
         }
 
         public int Order
         {
             get { return order; }
-            set
-            {
-                if (Equals(order, value)) return;
-                order = value;
-                OnPropertyChanged("Order");
-            }
+            set { SetAndNotify(ref order, value); }
         }
 
         public bool ShowPropertyName
         {
             get { return showPropertyName; }
-            set
-            {
-                if (Equals(showPropertyName, value)) return;
-                showPropertyName = value;
-                OnPropertyChanged("ShowPropertyName");
-            }
+            set { SetAndNotify(ref showPropertyName, value); }
         }
 
         public bool LockPropertyValue
         {
             get { return lockPropertyValue; }
-            set
-            {
-                if (Equals(lockPropertyValue, value)) return;
-                lockPropertyValue = value;
-                OnPropertyChanged("LockPropertyValue");
-            }
+            set { SetAndNotify(ref lockPropertyValue, value); }
         }
 
         public LinkedPropertyDocumentItem(int id)

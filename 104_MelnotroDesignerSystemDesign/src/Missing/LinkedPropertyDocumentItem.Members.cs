@@ -45,34 +45,19 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         public BaseLogicalObject Source
         {
             get { return source; }
-            set
-            {
-                if (Equals(source, value)) return;
-                source = value;
-                OnPropertyChanged("Source");
-            }
+            set { SetAndNotify(ref source, value); }
         }
 
         public bool UseDocumentFont
         {
             get { return useDocumentFont; }
-            set
-            {
-                if (Equals(useDocumentFont, value)) return;
-                useDocumentFont = value;
-                OnPropertyChanged("UseDocumentFont");
-            }
+            set { SetAndNotify(ref useDocumentFont, value); }
         }
 
         public OrthogonalRotation Rotation
         {
             get { return rotation; }
-            set
-            {
-                if (Equals(rotation, value)) return;
-                rotation = value;
-                OnPropertyChanged("Rotation");
-            }
+            set { SetAndNotify(ref rotation, value); }
         }
 
         /// <summary>The font the label is drawn with: the document font or its own.</summary>

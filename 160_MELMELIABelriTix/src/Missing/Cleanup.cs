@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MELMELIA.Common;
 using MELMELIA.Tasks;
 
 namespace MELMELIA.Tasks
 {
-    /// <summary>Collects work that must finish before the application closes.</summary>
     /// <summary>Work to finish before the application closes.</summary>
     public delegate Task CleanupHandler();
 
@@ -30,7 +30,7 @@ namespace MELMELIA.Core.Global
             {
                 m_cleanups.Add(cleanup);
             }
-            return new Registration(() => { lock (m_cleanups) { m_cleanups.Remove(cleanup); } });
+            return new ActionDisposable(() => { lock (m_cleanups) { m_cleanups.Remove(cleanup); } });
         }
 
         /// <summary>Runs every registered piece of work and waits for all of them.</summary>
@@ -42,22 +42,6 @@ namespace MELMELIA.Core.Global
                 cleanups = m_cleanups.ToArray();
             }
             return Task.WhenAll(cleanups.Select(c => c()));
-        }
-
-        private sealed class Registration : IDisposable
-        {
-            private Action m_remove;
-
-            public Registration(Action remove)
-            {
-                m_remove = remove;
-            }
-
-            public void Dispose()
-            {
-                m_remove?.Invoke();
-                m_remove = null;
-            }
         }
     }
 }
