@@ -60,6 +60,19 @@ namespace Sch.Tests
         }
 
         [Fact]
+        public void A_no_erc_marker_on_the_sheet_is_drawn()
+        {
+            var maker = PaintSheet(new SchematicFixture(wrapInEngineObjects: true, withNoErc: true));
+            var canvas = new RecordingGraphics();
+
+            maker.Present(canvas, Everything, 1f);
+
+            var lines = canvas.Polylines.Select(Points).ToList();
+            Assert.Contains("5.8,5.8 6.2,6.2", lines);      // the default cross marker at 6,6
+            Assert.Contains("5.8,6.2 6.2,5.8", lines);
+        }
+
+        [Fact]
         public void A_wire_outside_any_document_is_not_drawn()
         {
             var s = new SchematicFixture(wrapInEngineObjects: true);

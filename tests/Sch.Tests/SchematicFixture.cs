@@ -29,7 +29,7 @@ namespace Sch.Tests
         /// <summary>The engine objects wrapping the data objects, the sheet first.</summary>
         public List<ISch_BasicContainer> EngineObjects { get; } = new List<ISch_BasicContainer>();
 
-        public SchematicFixture(bool wrapInEngineObjects = false)
+        public SchematicFixture(bool wrapInEngineObjects = false, bool withNoErc = false)
         {
             var model = SchDataModel.Instance;
             Sheet = (ISchDataSheet)model.CreateDataModelObject(null, TObjectId.eSheet);
@@ -64,6 +64,13 @@ namespace Sch.Tests
             ((SchDataPort)Port).SetWidth(3 * Grid);
             ((SchDataPort)Port).SetHeight(Grid);
             Sheet.AddEx(Port);
+
+            if (withNoErc)
+            {
+                var noErc = (ISchDataNoERC)model.CreateDataModelObject(null, TObjectId.eNoERC);
+                noErc.SetLocation(Loc(6, 6));
+                Sheet.AddEx(noErc);
+            }
 
             if (wrapInEngineObjects)
             {
