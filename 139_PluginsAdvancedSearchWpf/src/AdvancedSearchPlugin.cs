@@ -6,8 +6,8 @@ using VaultExplorer.Common.Interfaces.Services;
 using VaultExplorer.Common.Wpf.ViewModels;
 using VaultExplorer.Common.Managers;
 using Plugins.AdvancedSearch.Wpf.Properties;
-using DxpEnterpriseVault = global::DXP.IEDMS_Vault;
-using DxpGuiManagerInterface = global::DXP.IGUIManagerInterface;
+using DxpEnterpriseVault = global::Rt_EDMS.IEDMS_Vault;
+using DxpGuiManagerInterface = global::RT_ClientServerInterface.IGUIManager;
 using Plugins.AdvancedSearch.Wpf.ViewModels;
 using Plugins.AdvancedSearch.Wpf.Views;
 using VaultExplorer.Common.EventArguments;
@@ -130,11 +130,11 @@ namespace Plugins.AdvancedSearch.Wpf
         /// Cached on first successful lookup; a null result is not cached, so the lookup is retried
         /// on the next access.
         /// </summary>
-        private static global::DXP.IEDMS_DXPServerManager dxpServerManager;
+        private static global::Rt_EDMS.IEDMS_DXPServerManager dxpServerManager;
         /// <summary>
         /// DxpServerManager
         /// </summary>
-        public static global::DXP.IEDMS_DXPServerManager DXPServerManager => dxpServerManager ?? (dxpServerManager = EDP.Utils.GetDXPServerManager());
+        public static global::Rt_EDMS.IEDMS_DXPServerManager DXPServerManager => dxpServerManager ?? (dxpServerManager = EDP.Utils.GetDXPServerManager());
 
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace Plugins.AdvancedSearch.Wpf
         /// <summary>
         /// Get the Search Template Service
         /// </summary>
-        public static global::DXP.IEDMS_SearchTemplatesService SearchTemplateService
+        public static global::Rt_EDMS.IEDMS_SearchTemplatesService SearchTemplateService
         {
             get
             {
@@ -171,7 +171,7 @@ namespace Plugins.AdvancedSearch.Wpf
         /// <summary>
         /// Get the Enterprise Vault
         /// </summary>
-        public static global::DXP.IEDMS_Vault Vault
+        public static global::Rt_EDMS.IEDMS_Vault Vault
         {
             get
             {

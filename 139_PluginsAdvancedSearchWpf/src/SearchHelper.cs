@@ -192,7 +192,7 @@ namespace Plugins.AdvancedSearch.Wpf
         /// <summary>
         /// For debugging purpose.
         /// </summary>
-        public static string ConvertVaultTemplateToString(IEDMS_SearchTemplate template)
+        public static string ConvertVaultTemplateToString(this IEDMS_SearchTemplate template)
         {
             // Builds a one-line text summary of a vault template for logging.
             return $"EDMS_Search({template.GetGUID()}, Name:{template.GetHRID()}, Public:{template.GetAccessType()}, CompTypes:{template.GetComponentTypes()}, Params:{template.GetComponentTypes()}";

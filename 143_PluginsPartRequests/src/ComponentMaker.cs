@@ -180,7 +180,7 @@ namespace Plugins.PartRequests
             // i holds the count taken once before the loop; j is the index.
             for (int i = itemRevisions.GetCount(), j = 0; j < i; ++j)
             {
-                var itemRevision = itemRevisions.Get(j) as DXP.IULB_ItemRevision;
+                var itemRevision = itemRevisions.Get(j) as IULB_ItemRevision;
 
                 string ItemGuid;
 

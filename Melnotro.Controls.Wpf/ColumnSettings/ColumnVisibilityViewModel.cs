@@ -1,7 +1,7 @@
 namespace Melnotro.Controls.Wpf.ColumnSettings
 {
     /// <summary>A grid column in the column chooser: hidden columns have a negative VisibleIndex.</summary>
-    public class ColumnVisibilityViewModel : NotifyPropertyChangedBase
+    public class ColumnVisibilityViewModel : NotifyPropertyChangedBase, System.IComparable
     {
         private string header;
         private int visibleIndex = -1;
@@ -31,5 +31,12 @@ namespace Melnotro.Controls.Wpf.ColumnSettings
 
         /// <summary>The column's place in the grouping, -1 when not grouped.</summary>
         public int GroupIndex { get; set; } = -1;
+
+        /// <summary>Columns order by their visible index, hidden ones last.</summary>
+        int System.IComparable.CompareTo(object obj)
+        {
+            var other = obj as ColumnVisibilityViewModel;
+            return other == null ? 1 : (IsVisible ? VisibleIndex : int.MaxValue).CompareTo(other.IsVisible ? other.VisibleIndex : int.MaxValue);
+        }
     }
 }

@@ -18,6 +18,9 @@ namespace VaultExplorer.Common.Wpf.Commands
         public bool InColumnHeader { get; set; }
 
         public bool InGroupPanel { get; set; }
+
+        /// <summary>The event happened on a data row.</summary>
+        public bool InRow { get; set; }
     }
 
     /// <summary>Data dragged over a view and the effects its source allows.</summary>

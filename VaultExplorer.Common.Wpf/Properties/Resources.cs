@@ -14,5 +14,6 @@ namespace VaultExplorer.Common.Wpf.Properties
         public static string Column_Assignee => "Assignee";
         public static string Column_State => "State";
         public static string Column_ComponentType => "Component Type";
+        public static string Message_TaskServiceIsNotInitialized => "The task service is not initialized.";
     }
 }

@@ -19,6 +19,11 @@ namespace VaultExplorer.Common.Wpf.Services
             MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
+        public bool ConfirmNoYes(string message)
+        {
+            return MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes;
+        }
+
         public void ShowWarningMessage(string message, string details)
         {
             var text = string.IsNullOrEmpty(details) ? message : message + Environment.NewLine + details;
@@ -37,6 +42,26 @@ namespace VaultExplorer.Common.Wpf.Services
                 folder = dialog.SelectedPath;
                 return true;
             }
+        }
+
+        public bool ConfirmNoYesWithNote(string message, string notePrompt, out string note, int maxNoteLength)
+        {
+            var noteBox = new System.Windows.Controls.TextBox { MaxLength = maxNoteLength, AcceptsReturn = true, Height = 60, Margin = new Thickness(0, 4, 0, 8) };
+            var yes = new System.Windows.Controls.Button { Content = "Yes", Width = 75, Margin = new Thickness(0, 0, 8, 0) };
+            var no = new System.Windows.Controls.Button { Content = "No", Width = 75, IsCancel = true, IsDefault = true };
+            var buttons = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            buttons.Children.Add(yes);
+            buttons.Children.Add(no);
+            var panel = new System.Windows.Controls.StackPanel { Margin = new Thickness(12) };
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = message, TextWrapping = TextWrapping.Wrap });
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = notePrompt, Margin = new Thickness(0, 8, 0, 0) });
+            panel.Children.Add(noteBox);
+            panel.Children.Add(buttons);
+            var window = new Window { Content = panel, Width = 400, SizeToContent = SizeToContent.Height, ResizeMode = ResizeMode.NoResize, WindowStartupLocation = WindowStartupLocation.CenterScreen, Title = Application.Current?.MainWindow?.Title ?? string.Empty };
+            yes.Click += (s, e) => window.DialogResult = true;
+            var accepted = window.ShowDialog() == true;
+            note = accepted ? noteBox.Text : string.Empty;
+            return accepted;
         }
 
         public void InvokedWithoutPathTooLongException(Action action, bool showError)

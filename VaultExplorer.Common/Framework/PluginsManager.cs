@@ -43,6 +43,9 @@ namespace VaultExplorer.Common.Framework
         /// The host's (native) revision aspects for a content type; each owner (ownerID) gets its own views.
         /// </summary>
         IEnumerable<AspectViewInfo> GetRevisionAspectsDelphi(string contentTypeGUID, string ownerID);
+
+        /// <summary>The folder view plug-ins composed (each gives a pane's folder and revision details).</summary>
+        IEnumerable<VaultExplorer.Common.Interfaces.IFolderViewPlugin> FolderViewPlugin { get; }
     }
 
     /// <summary>
@@ -54,6 +57,9 @@ namespace VaultExplorer.Common.Framework
     {
         private readonly List<Tuple<PluginDescriptor, Func<IAspectView>>> revisionAspects = new List<Tuple<PluginDescriptor, Func<IAspectView>>>();
         private readonly Dictionary<string, IAspectView> views = new Dictionary<string, IAspectView>(StringComparer.OrdinalIgnoreCase);
+
+        [ImportMany]
+        public IEnumerable<VaultExplorer.Common.Interfaces.IFolderViewPlugin> FolderViewPlugin { get; set; } = new List<VaultExplorer.Common.Interfaces.IFolderViewPlugin>();
 
         public void RegisterRevisionAspect(PluginDescriptor descriptor, Func<IAspectView> createView)
         {
@@ -89,6 +95,18 @@ namespace VaultExplorer.Common.Managers
         {
             var vault = DXP.Edms.GetDxpServerManager()?.GetEnterpriseVault();
             return vault != null && string.Equals(vault.GetVaultGUID(), vaultGUID, StringComparison.OrdinalIgnoreCase) ? vault : null;
+        }
+
+        /// <summary>The vaults the host is connected to (only the enabled ones when onlyEnabled).</summary>
+        public System.Collections.Generic.IList<IEDMS_Vault> GetAllVaults(bool onlyEnabled)
+        {
+            var vault = DXP.Edms.GetDxpServerManager()?.GetEnterpriseVault();
+            var vaults = new System.Collections.Generic.List<IEDMS_Vault>();
+            if (vault != null && (!onlyEnabled || vault.GetEnabled()))
+            {
+                vaults.Add(vault);
+            }
+            return vaults;
         }
     }
 }

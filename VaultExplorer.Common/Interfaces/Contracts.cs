@@ -44,12 +44,31 @@ namespace VaultExplorer.Common.Interfaces.UI
         IEDMS_Vault Vault { get; }
         IULB_Folder Folder { get; }
         void SetState(IEDMS_Vault vault, IULB_Folder folder);
+
+        /// <summary>The folder of a search: its items are the ones the filter finds.</summary>
+        void SetState(IEDMS_Vault vault, IULB_Folder folder, IEDM_SearchFilter filter);
+        VaultExplorer.Common.Entities.SDK.FolderEntities.FolderDetailsFrame FolderDetailsFrame { get; set; }
+        IFolderDetailsHeaderView HeaderView { get; }
+        /// <summary>Raised when the user changes how the items are browsed (the frame's options).</summary>
+        event EventHandler OnBrowseOptionsChanged;
+        void ShowEmptyMessage(bool show);
+        /// <summary>Keeps the browse options the user set in the frame for the filter (by its GUID).</summary>
+        void SaveUserDefinedBrowseItemsOptions(IEDM_SearchFilter filter);
+        IULB_Item GetSelectedItem { get; }
+        IInterfaceList GetSelectedItems { get; }
+        IULB_ItemRevision GetSelectedRevision { get; }
+        IInterfaceList GetSelectedRevisions { get; }
     }
 
     public interface IRevisionDetailsView
     {
         IULB_ItemRevision Revision { get; }
         void SetState(IEDMS_Vault vault, IULB_Item item, IULB_ItemRevision revision);
+
+        VaultExplorer.Common.Entities.SDK.RevisionEntities.RevisionDetailsFrame DetailsFrame { get; set; }
+        void ShowEmptyMessage(bool show);
+        /// <summary>Shows the aspects (views) for the content type of the notification's revision.</summary>
+        void UpdateUI(System.Collections.Generic.IEnumerable<VaultExplorer.Common.Framework.AspectViewInfo> viewInfos, string contentTypeGUID, VaultExplorer.Common.NotificationEntities.VaultNotification notification);
     }
 }
 
@@ -61,7 +80,11 @@ namespace VaultExplorer.Common.Interfaces.Services
     public interface IUserInteractionService
     {
         void ShowErrorMessage(string message);
+        /// <summary>Asks the question with No as the default answer; true for Yes.</summary>
+        bool ConfirmNoYes(string message);
         void ShowWarningMessage(string message, string details);
+        /// <summary>Asks No/Yes with a note of at most maxNoteLength characters; true for Yes.</summary>
+        bool ConfirmNoYesWithNote(string message, string notePrompt, out string note, int maxNoteLength);
         bool SelectFolderSafe(string title, out string folder);
         /// <summary>
         /// Runs the action; a path too long for the file system is reported to the user instead of thrown.

@@ -114,6 +114,18 @@ namespace VaultExplorer.Common.Utils
             return vault != null && vault.IsFeatureSupported("AfsLifecycle");
         }
 
+        /// <summary>The vault's server has the part request service.</summary>
+        public static bool PartRequestsIsAvailable(IEDMS_Vault vault)
+        {
+            return vault != null && vault.IsFeatureSupported("PartRequestsSupport");
+        }
+
+        /// <summary>The signed-in user may use part requests.</summary>
+        public static bool PartRequestsIsAllowed(IEDMS_Vault vault)
+        {
+            return DXP.Utils.IsFeatureAllowed(vault, "PartRequests");
+        }
+
         public static void ShowError(string message)
         {
             Logger.Debug("Error: " + message);
@@ -159,6 +171,31 @@ namespace VaultExplorer.Common.Licensing
             }
             var user = DXP.Edms.GetDxpServerManager()?.GetUserInfo();
             return user != null && user.FeatureAllowed(contentType);
+        }
+
+        /// <summary>
+        /// A revision aspect is shown for a content type unless the vault marks the aspect or the content
+        /// type as licensed ("License_&lt;GUID&gt;"); then the signed-in user's licence must allow each marked one.
+        /// </summary>
+        public static bool IsAspectAllowed(VaultExplorer.Common.Framework.AspectViewInfo aspect, IEDMS_Vault vault, string contentTypeGuid)
+        {
+            if (aspect == null || vault == null)
+            {
+                return false;
+            }
+            foreach (var feature in new[] { aspect.PluginDescriptor?.AspectGUID, contentTypeGuid })
+            {
+                if (string.IsNullOrEmpty(feature) || !vault.IsFeatureSupported("License_" + feature))
+                {
+                    continue;
+                }
+                var user = DXP.Edms.GetDxpServerManager()?.GetUserInfo();
+                if (user == null || !user.FeatureAllowed(feature))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 }

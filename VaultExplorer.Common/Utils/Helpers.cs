@@ -10,6 +10,14 @@ namespace VaultExplorer.Common.Utils
             return instance != null && interfaceType.IsInstanceOfType(instance);
         }
 
+        /// <summary>The name of a released file type's folder (in the vault and its file cache): "Released" for eReleasedFileType_Released.</summary>
+        public static string ULB_ReleasedFileTypeToString(TULB_ReleasedFileType fileType)
+        {
+            const string prefix = "eReleasedFileType_";
+            var name = fileType.ToString();
+            return name.StartsWith(prefix, System.StringComparison.Ordinal) ? name.Substring(prefix.Length) : name;
+        }
+
         /// <summary>
         /// The vault's parameter types by GUID, with their readable names; the first is the text type.
         /// Only the text type's GUID is in the first commit.

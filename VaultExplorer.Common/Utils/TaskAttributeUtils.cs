@@ -6,7 +6,7 @@ namespace VaultExplorer.Common.Utils
     public static class TaskAttributeUtils
     {
         /// <summary>The value of the named attribute, or null when the list has none.</summary>
-        public static string GetFieldValue(IEDMS_TaskAttributeList attributes, string name)
+        public static string GetFieldValue(this IEDMS_TaskAttributeList attributes, string name)
         {
             if (attributes == null)
             {
@@ -21,6 +21,28 @@ namespace VaultExplorer.Common.Utils
                 }
             }
             return null;
+        }
+
+        /// <summary>Puts the list's attributes into the map (name to value), replacing the map's values of the same names.</summary>
+        public static void FillParametersMap(System.Collections.Generic.IDictionary<string, string> map, IEDMS_TaskAttributeList attributes)
+        {
+            for (int index = 0, count = attributes?.GetCount() ?? 0; index < count; index++)
+            {
+                var attribute = attributes.GetAttribute(index);
+                if (attribute != null)
+                {
+                    map[attribute.GetGUID()] = attribute.GetHRID();
+                }
+            }
+        }
+
+        /// <summary>The task's system parameters and then its own parameters (which win on a shared name).</summary>
+        public static System.Collections.Generic.Dictionary<string, string> GetAllTaskParameters(IEDMS_TaskBase task)
+        {
+            var map = new System.Collections.Generic.Dictionary<string, string>();
+            FillParametersMap(map, task.GetSystemParameters());
+            FillParametersMap(map, task.GetParameters());
+            return map;
         }
     }
 

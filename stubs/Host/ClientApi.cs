@@ -176,6 +176,8 @@ namespace Melnotro.HostStandIn
         }
 
         public bool AddKeyToBuffer(ushort argKeyID, bool argLAlt, bool argLShift, bool argLCtrl) { return false; }
+        // The stand-in's menus hold no action trees.
+        public IExternalActionItemList GetActionListFromTree(string argTreeName) { return null; }
         public void BeginDragDrop(object argDragList) { }
         public bool CanResizePanel(string argViewName) { return false; }
         public IProcessLauncherInfo GetActivePLByCommand(string argDocumentKind, string argProcessLauncherId, string argParameters) { return null; }

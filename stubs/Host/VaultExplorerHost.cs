@@ -42,6 +42,11 @@ namespace Melnotro.HostStandIn
                 var common = Assembly.LoadFrom(Path.Combine(folder, "VaultExplorer.Common.dll"));
                 var datalayer = Assembly.LoadFrom(Path.Combine(folder, "VaultExplorer.Datalayer.dll"));
                 var composition = Activator.CreateInstance(common.GetType("VaultExplorer.Common.Interfaces.Services.ComponentCompositionService"), folder);
+                if (string.Equals(process, "PartRequests", StringComparison.OrdinalIgnoreCase))
+                {
+                    ListPartRequests(client, composition, file, vault, output);
+                    return client.ErrorCount > 0 ? 1 : 0;
+                }
                 var exportType = datalayer.GetType("VaultExplorer.Datalayer.Services.ItemsSearch.IFlexibleBrowserExportDataService");
                 var export = composition.GetType().GetMethod("GetExportedValue").MakeGenericMethod(exportType).Invoke(composition, null);
 
@@ -55,6 +60,8 @@ namespace Melnotro.HostStandIn
                     case "SEARCH":
                         filter = SearchTemplate(folder, values);
                         break;
+                    case "WHEREUSED":
+                        return RevisionAspectsHost.WhereUsed(client, Assembly.LoadFrom(file), vault, values, output);
                     default:
                         client.Report("error", "The explorer has no process '" + process + "'.");
                         return 1;
@@ -77,6 +84,42 @@ namespace Melnotro.HostStandIn
                 client.Report("error", "The explorer failed: " + cause.GetType().Name + ": " + cause.Message);
             }
             return client.ErrorCount > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// "Host Plugins.PartRequests.dll VaultExplorer PartRequests": the plug-in's virtual folder
+        /// (IPluginVirtualFolder), as the explorer composes it, shown for the server's vault; its rows
+        /// are the part requests the server's task service lists.
+        /// </summary>
+        private static void ListPartRequests(HostClient client, object composition, string file, Rt_EDMS.IEDMS_Vault vault, TextWriter output)
+        {
+            var folderType = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VaultExplorer.Common.Wpf.dll")).GetType("VaultExplorer.Common.VirtualFolders.IPluginVirtualFolder");
+            var container = composition.GetType().GetProperty("Container").GetValue(composition);
+            var getAll = container.GetType().GetMethods().Single(m => m.Name == "GetExportedValues" && m.IsGenericMethodDefinition && m.GetParameters().Length == 0);
+            var plugin = ((System.Collections.IEnumerable)getAll.MakeGenericMethod(folderType).Invoke(container, null)).Cast<object>()
+                .FirstOrDefault(p => string.Equals(Path.GetFileName(p.GetType().Assembly.Location), Path.GetFileName(file), StringComparison.OrdinalIgnoreCase));
+            if (plugin == null)
+            {
+                client.Report("error", "The explorer has no virtual folder from " + Path.GetFileName(file) + " (its types do not load here).");
+                return;
+            }
+            var folder = plugin.GetType().GetProperty("RequestManager").GetValue(plugin);
+            using (var updated = new System.Threading.ManualResetEventSlim())
+            {
+                Action<bool, bool> onUpdated = (onlyNotification, select) => updated.Set();
+                folder.GetType().GetEvent("Updated").AddEventHandler(folder, onUpdated);
+                folderType.GetMethod("SetState").Invoke(plugin, new object[] { vault, null });
+                if (!updated.Wait(TimeSpan.FromMinutes(1)))
+                {
+                    client.Report("error", "The part request folder did not finish listing.");
+                    return;
+                }
+            }
+            var rows = ((System.Collections.IEnumerable)folder.GetType().GetProperty("Items").GetValue(folder)).Cast<object>()
+                .Select(i => string.Join(" | ", new[] { "RequestId", "State", "Description", "Assignee" }.Select(n => Convert.ToString(i.GetType().GetProperty(n).GetValue(i))))).ToList();
+            output.WriteLine("[columns] Request ID | State | Description | Assignee");
+            rows.ForEach(r => output.WriteLine("[item] " + r));
+            output.WriteLine("[result] " + rows.Count + " part requests");
         }
 
         /// <summary>

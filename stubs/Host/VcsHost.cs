@@ -197,6 +197,8 @@ namespace Melnotro.HostStandIn
         public Rt_EDMS.IEDMS_ServersSettings GetServersSettings() { return null; }
         public string GetSessionID() { return ServerConnection.SessionId ?? string.Empty; }
         public Rt_EDMS.IEDMS_SettingsService GetSettingsService() { return null; }
+        public Rt_EDMS.IEDMS_TaskService GetTaskService() { return null; }
+        public Rt_EDMS.IEDMS_SearchTemplatesService GetSearchTemplatesService() { return null; }
         public Rt_EDMS.IEDM_ShareManager GetShareManager() { return null; }
         public Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo() { return ServerConnection.User; }
         public bool LoginWithUI(string argEmpty) { return false; }

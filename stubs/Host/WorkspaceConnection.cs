@@ -114,7 +114,7 @@ namespace Melnotro.HostStandIn
     }
 
     /// <summary>The server's vault (IEDMS_Vault): its identity, session and features.</summary>
-    public class EnterpriseVault
+    public partial class EnterpriseVault
     {
         private readonly WorkspaceConnection connection;
         private readonly VaultInfo info;

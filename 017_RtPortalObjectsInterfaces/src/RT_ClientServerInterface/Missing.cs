@@ -448,6 +448,9 @@ namespace RT_ClientServerInterface
     [Guid("A0686DF3-2C65-4875-947F-DE69A3B16E2A")]
     public interface IGUIManager
     {
+        /// <summary>The actions of a host menu tree, by the tree's resource name (null when the host has no such tree).</summary>
+        [return: MarshalAs(UnmanagedType.Interface)]
+        RT_ClientServerInterface.IExternalActionItemList GetActionListFromTree([MarshalAs(UnmanagedType.BStr)] string argTreeName);
         [return: MarshalAs(UnmanagedType.I1)]
         bool AddKeyToBuffer(ushort argKeyID, [MarshalAs(UnmanagedType.I1)] bool argLAlt, [MarshalAs(UnmanagedType.I1)] bool argLShift, [MarshalAs(UnmanagedType.I1)] bool argLCtrl);
         void BeginDragDrop(object argDragList);

@@ -159,7 +159,7 @@ namespace Rt_EDMS
         /// shift every later method and break existing hosts.
         /// </summary>
         void DoNotUse_GetSearchTemplateSharing_11();
-        void DoNotUse_HasPermissionOnTemplate_12();
+        [return: MarshalAs(UnmanagedType.I1)] bool HasPermissionOnTemplate([In, MarshalAs(UnmanagedType.BStr)] string argTemplateGUID, [In] int argAccessRights, [MarshalAs(UnmanagedType.BStr)] out string argErrorMsg);
         /// <summary>
         /// New methods belong only at the end of the interface; inserting one earlier changes the
         /// slot of everything after it.

@@ -51,6 +51,13 @@ namespace Rt_EDMS
     [Guid("EC17BE8B-E72B-4031-AF17-1424CF8528EC")]
     public interface IEDM_RawSearchParametersResult : IEDM_Result, IEDM_Object
     {
+        /// <summary>The parameters the search can filter on ("Name:TypeGUID", names encoded), then the dynamic (part choice) ones.</summary>
+        int GetItemsCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetItems(int argIndex);
+        int GetDynamicItemsCount();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDynamicItems(int argIndex);
     }
 
     [ComVisible(true)]
@@ -285,6 +292,10 @@ namespace Rt_EDMS
         void SetParameter([MarshalAs(UnmanagedType.BStr)] string argValue0, [MarshalAs(UnmanagedType.BStr)] string argCaption);
         void SetParentItemGUID([MarshalAs(UnmanagedType.BStr)] string argItemGuid);
         void SetParentVaultGUID([MarshalAs(UnmanagedType.BStr)] string argVaultGuid);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetParentItemGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetParentVaultGUID();
     }
 
     [ComVisible(true)]
@@ -308,6 +319,10 @@ namespace Rt_EDMS
         void SetCreatedByName([MarshalAs(UnmanagedType.BStr)] string argValue);
         void ClearParameters();
         void SetParameter([MarshalAs(UnmanagedType.BStr)] string argName, [MarshalAs(UnmanagedType.BStr)] string argValue);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetParentItemRevisionGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetParentVaultGUID();
     }
 
     [ComVisible(true)]
@@ -379,6 +394,8 @@ namespace Rt_EDMS
     [Guid("29963E9E-201C-494A-A4BB-60E83BF221AC")]
     public interface IULB_ContentType : IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDescription();
     }
 
     [ComVisible(true)]
@@ -638,6 +655,7 @@ namespace Rt_EDMS
         string GetGUID();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetHRID();
+        void SetHRID([MarshalAs(UnmanagedType.BStr)] string argValue);
     }
 
     [ComVisible(true)]
@@ -645,6 +663,12 @@ namespace Rt_EDMS
     [Guid("49D6137C-8390-4BEC-8572-7B51DA8DE8F2")]
     public interface IEDMS_TaskStreamItemChange
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetName();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDataBefore();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDataAfter();
     }
 
     [ComVisible(true)]
@@ -794,6 +818,8 @@ namespace Rt_EDMS
         // Names the callers use for these members.
         cwcgo_Refresh,
         cwcgo_SkipUnknownLogin,
+        GetOption_IncludeAttachments,
+        GetOption_IncludeChildren,
     }
 
     public enum TEDMS_VaultFlag
@@ -803,6 +829,7 @@ namespace Rt_EDMS
         edmsRefreshAfterAddUpdate,
         edmsShowDialog,
         // Names the callers use for these members.
+        VaultFlag_WaitForever = edmsWait,
         eTEDMS_VaultGetByGUID = 4,
         vfCompleteBrowse = 5,
         eEDMS_VaultFlagNone = 6,
@@ -811,6 +838,8 @@ namespace Rt_EDMS
         cwcSynchronous = 9,
         EDMS_VAULT_NO_ACTIVITY_LOG = 10,
         EDMVF_RESERVED1,
+        IDM_VLT_FORCE_REQUEST,
+        CONSTRUCTOR_CAN_THROW_EXCEPTIONS,
     }
 
     public enum TEDMS_InUseUserAction
@@ -885,6 +914,7 @@ namespace Rt_EDMS
     public interface IEDMS_DXPServerManager
     {
         Rt_EDMS.IEDMS_CommentsService GetCommentsService();
+        Rt_EDMS.IEDMS_TaskService GetTaskService();
         IEDMS_ConfigManager GetConfigManager();
         Rt_EDMS.IEDMS_ConnectivityMonitor GetConnectivityMonitor();
         Rt_EDMS.IEDMS_DiscoveryServiceManager GetDiscoveryService();
@@ -904,6 +934,8 @@ namespace Rt_EDMS
         bool RefreshSession();
         /// <summary>Text messages the server pushes to the signed-in client go to each handler registered here.</summary>
         void RegisterTextMessageHandler(Rt_EDMS.IEDMS_TextMessageHandler argHandler);
+        /// <summary>The saved searches (search templates) of the signed-in workspace; null when it keeps none.</summary>
+        Rt_EDMS.IEDMS_SearchTemplatesService GetSearchTemplatesService();
     }
 
     [ComVisible(true)]

@@ -68,6 +68,10 @@ namespace Rt_EDesignData
         void CloneItemRevision(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_Folder argFolder, Rt_EDMS.IULB_Item argItem, Rt_EDMS.IULB_ItemRevision argItemRevision);
         void EditItemRevision(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_Folder argFolder, Rt_EDMS.IULB_Item argItem, Rt_EDMS.IULB_ItemRevision argRevision);
         void OpenItemHistory(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] string argItemGuid);
+        void CreateAndEditItem(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_Folder argFolder, [MarshalAs(UnmanagedType.BStr)] string argContentTypeGuid, object argParameters);
+        void ExportData([MarshalAs(UnmanagedType.Interface)] Rt_EDMS.IEDMS_NamedInterfaceList argParameters);
+        /// <summary>Places the revision (its component) in the active document.</summary>
+        void PlaceItemRevision(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argRevision);
     }
 
     [ComVisible(true)]
@@ -79,6 +83,9 @@ namespace Rt_EDesignData
         bool BatchItemComponentTypeChange(Rt_EDMS.IEDMS_Vault argVault, object argItemGuids, [MarshalAs(UnmanagedType.BStr)] string argComponentTypeToFocus, [MarshalAs(UnmanagedType.BStr)] out string argErrorMessage);
         [return: MarshalAs(UnmanagedType.I1)]
         bool BrowseComponentType(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] ref string argComponentTypeGuid);
+        /// <summary>The host's item browser: the revisions the user picked, as GUIDs joined with "|".</summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool BrowseItemRevisions(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] ref string argSelectedRevisionGuids);
         [return: MarshalAs(UnmanagedType.I1)]
         bool BrowseFolders(Rt_EDMS.IEDMS_Vault argValue0, [MarshalAs(UnmanagedType.BStr)] string argEmpty, [MarshalAs(UnmanagedType.BStr)] string argEmpty_, object argValue3, ref Rt_EDMS.IULB_Folder argWarehouse, [MarshalAs(UnmanagedType.BStr)] ref string argSelectedFolder, [MarshalAs(UnmanagedType.BStr)] string argEmpty__);
     }

@@ -12,6 +12,17 @@ namespace RT_Workspace
     public static class IProjectHelper
     {
         public static IProjectVariant DM_ProjectVariants(IProject argProject, int argIndex) => argProject.DM_ProjectVariants(argIndex);
+
+        public static IDocument DM_LogicalDocuments(IProject argProject, int argIndex) => argProject.DM_LogicalDocuments(argIndex);
+
+        public static IDocument DM_PhysicalDocuments(IProject argProject, int argIndex) => argProject.DM_PhysicalDocuments(argIndex);
+    }
+
+    public static class IDocumentHelper
+    {
+        public static INet DM_Nets(IDocument argDocument, int argIndex) => argDocument.DM_Nets(argIndex);
+
+        public static IPart DM_Parts(IDocument argDocument, int argIndex) => argDocument.DM_Parts(argIndex);
     }
 
     /// <summary>A line of a BOM document (the BOM server hands these out as Melnotro.BOM.Proxy.IProxyBomComponent).</summary>

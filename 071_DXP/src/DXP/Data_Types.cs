@@ -19,7 +19,9 @@ namespace DXP
         eBrowseItemsOption_PlannedRevisionsOnly,
         eBrowseItemsOption_AllowEditing,
         eBrowseItemsOption_AllowVaultChange,
-        eBrowseItemsOption_SimpleMode
+        eBrowseItemsOption_SimpleMode,
+        // Name the callers use for this member.
+        IDM_BUI_HideVerbs
     }
 
 
@@ -65,7 +67,14 @@ namespace DXP
         eGetOption_GetEffectiveItemRevision,
         eGetOption_GetStateChanges,
         eGetOption_ExcludeParameters,
-        eGetOption_IncludeHiddenRevisions
+        eGetOption_IncludeHiddenRevisions,
+        // Names the explorer's revision aspects use: the item with all its revisions, or with its latest one.
+        defined_GetOptionRevisions,
+        eGetOption_LatestRevision,
+        F_lb_LatestRevision,
+        // The item's attachments and children along with it (part requests).
+        GetOption_IncludeAttachments,
+        GetOption_IncludeChildren
     }
 
 
@@ -75,7 +84,11 @@ namespace DXP
         edmsForceRefresh,
         edmsRefreshAfterAddUpdate,
         edmsShowDialog,
-        EDMVF_RESERVED1
+        EDMVF_RESERVED1,
+        // Names the callers use for these members.
+        IDM_VLT_FORCE_REQUEST,
+        CONSTRUCTOR_CAN_THROW_EXCEPTIONS,
+        VaultFlag_WaitForever = edmsWait
     }
 
     public enum TEDMS_VaultMode
@@ -312,14 +325,18 @@ namespace DXP
         stRejected,
         stCancelled,
         stCompleted,
-        stInProgress
+        stInProgress,
+        // The kind of a custom (part request) state: still open, or closed.
+        TASK_STATE_FINISHED = stCompleted,
+        TASK_STATE_ACTIVE = stInProgress
     }
 
     public enum TTaskType
     {
         ttUnknow,
         ttLyfeCycleChangeRequest,
-        ttPartRequest
+        ttPartRequest,
+        TASK_TYPE_PART_REQUEST = ttPartRequest
     }
 
     public enum TTaskUserActionType

@@ -9,6 +9,22 @@ namespace DXP
     /// </summary>
     public static class IEDMS_VaultHelper
     {
+        /// <summary>A new (unsaved) folder object of the vault.</summary>
+        public static Rt_EDMS.IULB_Folder CreateFolder(Rt_EDMS.IEDMS_Vault vault) => vault.CreateFolder();
+
+        /// <summary>The revisions of the items a result holds.</summary>
+        public static System.Collections.Generic.IEnumerable<Rt_EDMS.IULB_ItemRevision> AsEnumerableRevisions(this Rt_EDMS.IULB_ItemsResult result)
+        {
+            var revisions = result?.GetItemRevisions();
+            for (int i = 0, count = revisions?.GetCount() ?? 0; i < count; i++)
+            {
+                if (revisions.Get(i) is Rt_EDMS.IULB_ItemRevision revision)
+                {
+                    yield return revision;
+                }
+            }
+        }
+
         public static Rt_EDMS.IULB_DataFoldersResult GetDataFilesForItemRevision(Rt_EDMS.IEDMS_Vault vault, string itemRevisionGuids,
             Rt_EDMS.TULB_ReleasedFileTypeSet fileTypes, TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context)
         {
@@ -23,6 +39,24 @@ namespace DXP
             RT_CommonInterfaces.IStrings parameterNameTypePairs, TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback)
         {
             return vault.RawSearchValuesForTypedParameters(options, parameterNameTypePairs, IEDMS_SetHelper.ToHost(flags), callback);
+        }
+
+        public static Rt_EDMS.IEDM_AsyncContext CreateAsyncContext(Rt_EDMS.IEDMS_Vault vault) => vault?.CreateAsyncContext();
+
+        /// <summary>The revision of that GUID as the vault holds it; null when there is none.</summary>
+        public static Rt_EDMS.IULB_ItemRevision ItemRevisionByGUID(Rt_EDMS.IEDMS_Vault vault, string guid) => vault?.ItemRevisionByGUID(guid);
+
+        /// <summary>The items (and, as the options ask, their revisions) of the '|'-separated GUIDs.</summary>
+        public static Rt_EDMS.IULB_ItemsResult GetItemsByGUID(this Rt_EDMS.IEDMS_Vault vault, string itemGuids, TEDMS_GetOptionSet options,
+            TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback = null, Rt_EDMS.IEDM_AsyncContext context = null)
+        {
+            return vault.GetItemsByGUID(itemGuids, IEDMS_SetHelper.ToHost(options), IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+
+        public static Rt_EDMS.IULB_ItemRevisionsResult GetItemRevisionsByGUID(this Rt_EDMS.IEDMS_Vault vault, string itemRevisionGuids,
+            TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback = null, Rt_EDMS.IEDM_AsyncContext context = null)
+        {
+            return vault.GetItemRevisionsByGUID(itemRevisionGuids, IEDMS_SetHelper.ToHost(flags), callback, context);
         }
     }
 
@@ -50,6 +84,16 @@ namespace DXP
         }
     }
 
+    public static class IEDMS_VaultFileCacheHelper
+    {
+        /// <summary>Asks the vault file cache for the revision's files (downloaded into the cache when missing).</summary>
+        public static Rt_EDMS.IEDM_AsyncFileResult GetCachedFilesForItemRevision(Rt_EDMS.IEDMS_VaultFileCache cache, Rt_EDMS.IEDMS_Vault vault, string itemRevisionGuid,
+            TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context)
+        {
+            return cache?.GetCachedFilesForItemRevision(vault, itemRevisionGuid, IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+    }
+
     public static class IEDMS_SetHelper
     {
         /// <summary>
@@ -58,6 +102,27 @@ namespace DXP
         public static Rt_EDMS.TEDMS_VaultFlags ToHost(TEDMS_VaultFlagSet flags)
         {
             return new Rt_EDMS.TEDMS_VaultFlags((flags ?? new TEDMS_VaultFlagSet()).Select(f => (Rt_EDMS.TEDMS_VaultFlag)Enum.Parse(typeof(Rt_EDMS.TEDMS_VaultFlag), f.ToString())).ToArray());
+        }
+
+        /// <summary>
+        /// The SDK's get options as the host's packed set: all revisions for defined_GetOptionRevisions,
+        /// the effective (latest) revision for the latest-revision names, the others by name.
+        /// </summary>
+        public static Rt_EDMS.TEDMS_GetOptions ToHost(TEDMS_GetOptionSet options)
+        {
+            return new Rt_EDMS.TEDMS_GetOptions((options ?? new TEDMS_GetOptionSet()).Select(o =>
+            {
+                switch (o)
+                {
+                    case TEDMS_GetOption.defined_GetOptionRevisions:
+                        return Rt_EDMS.TEDMS_GetOption.eGetOption_GetAllItemRevisions;
+                    case TEDMS_GetOption.eGetOption_LatestRevision:
+                    case TEDMS_GetOption.F_lb_LatestRevision:
+                        return Rt_EDMS.TEDMS_GetOption.eGetOption_GetEffectiveItemRevision;
+                    default:
+                        return (Rt_EDMS.TEDMS_GetOption)Enum.Parse(typeof(Rt_EDMS.TEDMS_GetOption), o.ToString());
+                }
+            }).Distinct().ToArray());
         }
     }
 }

@@ -782,7 +782,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
       var searchTemplateDialog = new SearchEditDialogView();
       var unmanagedDelphi = GlobalVars.Client?.GetCurrentView();
       // The dialog is parented to the host window handle so it stays modal over it.
-      if( unmanagedDelphi != null ) new System.Windows.Interop.WindowInteropHelper( searchTemplateDialog ) { Owner = new IntPtr( unmanagedDelphi.GetHandle()) };
+      if( unmanagedDelphi != null ) new System.Windows.Interop.WindowInteropHelper( searchTemplateDialog ) { Owner = unmanagedDelphi.GetHandle() };
       searchTemplateDialog.DataContext = viewModel;
       if( searchTemplateDialog.ShowDialog() == true )
       {

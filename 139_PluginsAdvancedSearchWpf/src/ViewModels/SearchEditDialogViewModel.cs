@@ -17,6 +17,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
     using Properties;
     using Utils;
     using VaultExplorer.Common.Interfaces.Services;
+    using Window = System.Windows.Window;
 
     /// <summary>
     /// Dialog state for creating or editing a search template. A copy of the template is edited,

@@ -1041,7 +1041,7 @@ namespace Plugins.PartRequests.Wpf
             if (wnd != null)
             {
                 // Make AD modal dialog
-                new WindowInteropHelper(partReqProps).Owner = new IntPtr(wnd.GetHandle());
+                new WindowInteropHelper(partReqProps).Owner = wnd.GetHandle();
             }
 
             partReqProps.DataContext = viewModel;

@@ -6,6 +6,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
     using Plugins.RevisionAspects.BaseDetails.Wpf.Common;
     using VaultExplorer.Common.Classes;
     using VaultExplorer.Common.EventArguments;
+    using ItemWrapper = Plugins.RevisionAspects.BaseDetails.Wpf.Common.ItemWrapper;
 
     /// <summary>
     /// Exports where-used rows; each requested column name is resolved to an ItemWrapper field.

@@ -34,10 +34,11 @@ using VaultExplorer.Common.Entities.SDK;
 using VaultExplorer.Common.EventArguments;
 using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.Utils;
+using InterfaceListDxp = VaultExplorer.Common.Classes.InterfaceListDxp;
 
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
 {
-	public sealed class WhereUsedViewModel : RevisionAspectGridViewModelBase, ICustomSortHandler
+	public sealed partial class WhereUsedViewModel : RevisionAspectGridViewModelBase, ICustomSortHandler
 	{
 		public Dictionary<string, ColumnVisibilityViewModel> ColumnVisibility { get; }
 

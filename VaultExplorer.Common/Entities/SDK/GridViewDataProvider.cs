@@ -42,7 +42,7 @@ namespace VaultExplorer.Common.Entities.SDK
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    public class GridViewDataProvider : IEDMS_GridDataProvider
+    public class GridViewDataProvider : IEDMS_GridDataProvider, Rt_EDMS.IEDMS_InterfaceContainer
     {
         private IEDMS_DictionaryWideString columns = new DictionaryWideString();
         private IEDMS_DictionaryWideString parameters = new DictionaryWideString();

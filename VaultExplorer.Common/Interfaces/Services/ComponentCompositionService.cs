@@ -55,6 +55,7 @@ namespace VaultExplorer.Common.Interfaces.Services
         public void SatisfyImportsOnce(object part)
         {
             container.SatisfyImportsOnce(part);
+            (part as IComponentCompositionTarget)?.OnSatisfyImports();
         }
 
         public T GetExportedValue<T>()
@@ -86,7 +87,8 @@ namespace VaultExplorer.Common.Interfaces.Services
             try
             {
                 const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-                return type.GetProperties(all).All(p => p.PropertyType != null) && type.GetFields(all).All(f => f.FieldType != null)
+                // A nested type (an iterator's state) loads only with the type it belongs to.
+                return (type.DeclaringType == null || MembersLoad(type.DeclaringType)) && type.GetProperties(all).All(p => p.PropertyType != null) && type.GetFields(all).All(f => f.FieldType != null)
                     && type.GetMethods(all).All(m => m.ReturnType != null && m.GetParameters().All(p => p.ParameterType != null))
                     && type.GetConstructors(all).All(c => c.GetParameters().All(p => p.ParameterType != null));
             }

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Sch.Tests;
+using VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews;
+using Xunit;
+
+namespace Vault.Tests
+{
+    public class RevisionPreviewTests
+    {
+        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
+            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
+
+        [Fact]
+        public void PreviewShowsTheRevisionsCachedFileByItsExtension()
+        {
+            // The file cache holds the released file under the type's folder, its name's illegal characters percent-encoded.
+            var cacheRoot = Path.Combine(Path.GetTempPath(), "preview-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(cacheRoot, "Released", "Parts"));
+            File.WriteAllText(Path.Combine(cacheRoot, "Released", "Parts", "CAP%3A100.rtf"), @"{\rtf1\ansi Ceramic capacitor}");
+            var parameters = new Dictionary<string, string>();
+            var context = Stub<IEDM_AsyncContext>(("GetParameter", a => parameters.TryGetValue((string)a[0], out var v) ? v : (string)a[1]), ("SetParameter", a => { parameters[(string)a[0]] = (string)a[1]; return null; }));
+            var vault = Stub<IEDMS_Vault>(("CreateAsyncContext", a => context), ("ItemRevisionByGUID", a => Stub<IULB_ItemRevision>(("GetFolderGUID", b => "F-1"))));
+            string askedRevision = null;
+            var files = Stub<IEDM_AsyncFileResult>(("GetContext", a => context), ("GetResult", a => Stub<Rt_EDMS.IEDM_FileResult>(("GetSuccess", b => true), ("GetFilePath", b => cacheRoot))));
+            var cache = Stub<Rt_EDMS.IEDMS_VaultFileCache>(("GetCachedFilesForItemRevision", a => { askedRevision = (string)a[1]; ((IEDM_AsyncCallback)a[3]).HandleResult(files); return files; }));
+            var cacheField = typeof(EDP.Utils).GetField("vaultFileCache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var hostCache = cacheField.GetValue(null);
+            cacheField.SetValue(null, cache);
+            try
+            {
+                using (var manager = new PreviewManager())
+                {
+                    manager.SetState(vault, "Parts/CAP:100.rtf", "R-1", TULB_ReleasedFileType.eReleasedFileType_Released);
+
+                    Assert.Equal("R-1", askedRevision);
+                    Assert.Equal("Released", parameters["FileType"]);
+                    Assert.Equal("F-1", parameters["ParentFolderGUID"]);
+                    var text = manager.GetControl().Controls[0].Controls.OfType<UserControl>().Single().Controls.OfType<RichTextBox>().Single();
+                    Assert.Contains("Ceramic capacitor", text.Text);
+                }
+            }
+            finally
+            {
+                cacheField.SetValue(null, hostCache);
+                Directory.Delete(cacheRoot, true);
+            }
+        }
+    }
+}
