@@ -16,8 +16,8 @@ namespace MELMELIA.AppsCommon
   /// <summary>
   /// Class responsible for the platform-specific device filters - business logic.
   /// </summary>
-  [Lifetime(Lifetime.Singleton, LifetimeScope.GlobalScope),
-   SettingsFolderId(Settings.FolderId.AppsCommon)]
+  [Lifetime(Lifetime.Scope, LifetimeScope.GlobalScope),
+   SettingsFolderId(FolderId.AppsCommon)]
   public class DeviceFiltersController : FiltersController<DeviceCategory>,
     IDeviceFiltersController
   {

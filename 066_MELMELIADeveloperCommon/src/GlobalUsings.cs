@@ -13,3 +13,5 @@ global using System.Collections.Generic;
 global using System.Linq;
 // RegexPatternHelper stands in both 055 (MELMELIA.AppsCommon) and commoncs (MELMELIA.Common), which files here import together.
 global using RegexPatternHelper = MELMELIA.Common.RegexPatternHelper;
+// The passive suggester names the built-in filter types through their namespace's last part.
+global using Categories = MELMELIA.AppsCommon.Categories;

@@ -90,6 +90,7 @@ namespace MELMELIA.ProjectClasses
         AutoSkewConfig AutoSkew { get; set; }
         bool IdcodeCheck { get; set; }
         bool IncludeTerminationCheck { get; set; }
+        ChainCheck ChainCheck { get; }
         List<Subchain> Subchains { get; set; }
         ReadOnlyCollection<Profile> Profiles { get; set; }
         Profile DefaultProfile { get; }

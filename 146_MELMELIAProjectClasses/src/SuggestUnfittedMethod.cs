@@ -40,6 +40,18 @@ namespace MELMELIA.ProjectClasses
         /// <summary>Suggest that device may be missing from the MELMELIA Project if it has a part number in the passed in BOM file, but is not in the MELMELIA Project</summary>
         MissingFromBomFile = 4,
 
+        /// <summary>Suggest a device whose BOM values match any of the unfitted filter's attribute patterns (the fitted status aside).</summary>
+        AnyAttribute = 8,
+
+        /// <summary>Suggest a device whose BOM fitted-status attribute matches the unfitted filter.</summary>
+        Attribute = 16,
+
+        /// <summary>Suggest a device by the project's unfitted options.</summary>
+        UnfittedOptions = 32,
+
+        /// <summary>Suggest a device whose reference matches the unfitted filter's patterns.</summary>
+        ReferenceMatchingPatterns = 64,
+
         /// <summary><see cref="MissingFromBomFile"/> and <see cref="MissingFromNetlistBom"/> combinator.</summary>
         MissingFromBomFileAndNetlistBom = MissingFromBomFile | MissingFromNetlistBom,
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using MELMELIA.Controls.GridModel;
 using MELMELIA.Controls.SGrid.Cells.Editors;
+using MELMELIA.Controls.SGrid.Controllers;
 using SourceGrid;
 using SourceGrid.Cells;
 
@@ -43,6 +44,38 @@ namespace MELMELIA.Controls
             AutoSizeCells();
         }
 
+        /// <summary>Fills the grid from rows of cells, the first row usually the column headers.</summary>
+        public void SetModel(IEnumerable<IEnumerable<IGridCell>> rows) => SetModel(new ModelGridModel(rows));
+
+        /// <summary>Replaces the cells of one row from startColumn on; a null cell leaves its place empty.</summary>
+        public void UpdateRowModel(IEnumerable<IGridCell> cells, int row, int startColumn)
+        {
+            int column = startColumn;
+            foreach (var cell in cells)
+            {
+                UpdateCell(row, column++, cell);
+            }
+        }
+
+        /// <summary>Calls the handler when the user picks another entry in the combo box cell at the position.</summary>
+        public void SetNewComboBoxValueChangedController(int row, int column, Action<CellContext> onValueChanged)
+        {
+            var controller = new ComboBoxValueChangedController(GetContext(row, column));
+            controller.OnComboBoxValueChanged += context => onValueChanged(context);
+            this[row, column].AddController(controller);
+        }
+
+        /// <summary>Calls the handler when the value of the cell at the position changes.</summary>
+        public void SetNewValueChangedController(int row, int column, Action<CellContext> onValueChanged)
+        {
+            var controller = new ValueChangedController();
+            controller.ValueChanged += context => onValueChanged(context);
+            this[row, column].AddController(controller);
+        }
+
+        /// <summary>The value shown in the cell at the position, or default(T) when it is not a T.</summary>
+        public T GetValueInCell<T>(int row, int column) => this[row, column]?.Value is T value ? value : default(T);
+
         /// <summary>Rebuilds the grid cells of one row from its model row.</summary>
         public void UpdateRowModel(int row, ModelGridRow rowModel)
         {
@@ -63,6 +96,11 @@ namespace MELMELIA.Controls
 
         private void UpdateCell(int row, int column, IGridCell modelCell)
         {
+            if (modelCell == null)
+            {
+                this[row, column] = null;
+                return;
+            }
             var builder = new CellBuilder();
             modelCell.Accept(builder);
             Cell cell = builder.Cell;
@@ -161,5 +199,12 @@ namespace MELMELIA.Controls
         }
 
         public ModelGrid Grid { get; }
+
+        /// <summary>Sizes the cells to their content and lets the panel scroll over the whole grid.</summary>
+        public void SetGridSizeToFitCells()
+        {
+            Grid.AutoSizeCells();
+            AutoScrollMinSize = new Size(Grid.Columns.Where(c => c.Visible).Sum(c => c.Width), Grid.Rows.Where(r => r.Visible).Sum(r => r.Height));
+        }
     }
 }

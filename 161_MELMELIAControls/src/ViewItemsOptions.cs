@@ -14,5 +14,8 @@ namespace MELMELIA.Controls
         SchematicViewer = 0b_0100,
         LayoutViewer   = 0b_1000,
         All            = 0b_1111,
+        // The developer application's views of a device's logic and test definitions.
+        Logic          = 0b_1_0000,
+        Test           = 0b_10_0000,
     }
 }

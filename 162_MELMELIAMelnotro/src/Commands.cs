@@ -1,22 +1,22 @@
 using MELMELIA.Melnotro.PresentationLayer;
 using MELMELIA.Common;
-using DXP = Melnotro.CommonClient;
 
 namespace MELMELIA.Melnotro
 {
 	using EDP = RT_Workspace;
+	using DXP = RT_ClientServerInterface;
 	public class Commands
 	{
         internal void Command_OpenDftAssistant(DXP.IServerDocumentView argView, ref string argParameters)
         {
-            DXP.IClient client = DXP.GlobalVars.Client;
+            DXP.IClient client = global::DXP.GlobalVars.Client;
             // Without a host client or GUI manager, the command does nothing and reports nothing.
             if (client == null)
             {
                 return;
             }
 
-            DXP.IGUIManager gUIManager = DXP.IClientHelper.GetGUIManager(client);
+            DXP.IGUIManager gUIManager = client.GetGUIManager();
             if (gUIManager == null)
             {
                 return;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Autofac;
 using MELMELIA.Melnotro.BusinessLayer;
-using MELMELIA.Melnotro.Workspace;
 using MELMELIA.Common;
 using MELMELIA.Common.Container;
 

@@ -14,6 +14,8 @@ namespace SourceGrid.Cells
         Views.IView View { get; set; }
         Editors.EditorBase Editor { get; set; }
         object Tag { get; set; }
+        object Value { get; set; }
+        Controllers.ControllerContainer Controller { get; }
         void AddController(Controllers.IController controller);
     }
 
@@ -33,7 +35,6 @@ namespace SourceGrid.Cells
             Editor = new Editors.TextBox(type);
         }
 
-        public object Value { get; set; }
         public virtual string DisplayText => Value?.ToString() ?? "";
         public string ToolTipText { get; set; }
         public int RowSpan { get; set; } = 1;
@@ -101,6 +102,8 @@ namespace SourceGrid.Cells.Virtual
         public Editors.EditorBase Editor { get; set; }
         public Views.IView View { get; set; } = Views.Cell.Default;
         public object Tag { get; set; }
+        public object Value { get; set; }
+        public Controllers.ControllerContainer Controller => new Controllers.ControllerContainer(controllers);
 
         public void AddController(Controllers.IController controller) => controllers.Add(controller);
 
@@ -272,5 +275,30 @@ namespace SourceGrid.Cells.Controllers
         public virtual void OnEditEnded(CellContext sender, EventArgs e)
         {
         }
+    }
+}
+
+namespace SourceGrid.Cells.Controllers
+{
+    /// <summary>The controllers of one cell.</summary>
+    public class ControllerContainer
+    {
+        private readonly IEnumerable<IController> controllers;
+
+        public ControllerContainer(IEnumerable<IController> controllers)
+        {
+            this.controllers = controllers;
+        }
+
+        /// <summary>The first controller of the type, or null.</summary>
+        public IController FindController(Type type) => controllers.FirstOrDefault(type.IsInstanceOfType);
+    }
+
+    /// <summary>A controller that passes the cell events it receives on as events.</summary>
+    public class CustomEvents : ControllerBase
+    {
+        public event EventHandler DoubleClick;
+
+        public override void OnDoubleClick(CellContext sender, EventArgs e) => DoubleClick?.Invoke(sender, e);
     }
 }

@@ -49,6 +49,11 @@ namespace SourceGrid
             Cell = cell;
         }
 
+        public CellContext(Grid grid, Position position)
+            : this(grid, position, grid?.GetCell(position))
+        {
+        }
+
         public Grid Grid { get; }
         public Position Position { get; }
         public ICell Cell { get; }
@@ -362,6 +367,16 @@ namespace SourceGrid
                 SortRangeRows(FixedRows, RowsCount - 1, position.Column, sortAscending,
                     header.SortComparer ?? Comparer<object>.Create((a, b) => string.Compare((a as Cell)?.DisplayText, (b as Cell)?.DisplayText, StringComparison.CurrentCulture)));
             }
+        }
+
+        /// <summary>A double click goes to the controllers of the cell under the pointer.</summary>
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            var position = PositionAtPoint(e.Location);
+            if (GetCell(position) is Cell cell)
+                foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
+                    controller.OnDoubleClick(GetContext(position.Row, position.Column), e);
         }
 
         /// <summary>Sorts the rows between startRow and endRow by a column, then reports it.</summary>

@@ -128,7 +128,7 @@ namespace MELMELIA.AppsCommon.Categories
             }
         }
 
-        public void AddCategories(IEnumerable<FilteredDeviceCategory> categories)
+        public void AddCategories(params FilteredDeviceCategory[] categories)
         {
             foreach (FilteredDeviceCategory category in categories)
             {

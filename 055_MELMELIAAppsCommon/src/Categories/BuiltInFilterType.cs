@@ -40,6 +40,8 @@ namespace MELMELIA.AppsCommon.Categories
 		/// Matches any non-empty designator, so this pattern alone does not narrow anything down.
 		/// </summary>
 		[OutputFormat("Unfitted Devices"), DefaultRegex("^.+")]
-		Unfitted
+		Unfitted,
+
+		UserDefined
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.Controls.Selectors;
+using MELMELIA.NetClasses;
 
 namespace MELMELIA.AppsCommon.Categories
 {

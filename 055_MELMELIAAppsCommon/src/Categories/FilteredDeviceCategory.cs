@@ -26,6 +26,14 @@ namespace MELMELIA.AppsCommon.Categories
             m_subCatSelector = subCatSelector;
         }
 
+        public FilteredDeviceCategory(string displayName, string regExp, Predicate<DeviceDescriptor> filter, params string[] possibleDeviceFilePaths) : this(displayName, regExp, filter, (IEnumerable<string>)possibleDeviceFilePaths)
+        {
+        }
+
+        public FilteredDeviceCategory(string displayName, string regExp, Predicate<DeviceDescriptor> filter, Func<DeviceDescriptor, string> subCatSelector, params string[] possibleDeviceFilePaths) : this(displayName, regExp, filter, subCatSelector, (IEnumerable<string>)possibleDeviceFilePaths)
+        {
+        }
+
         public override bool ElementInCategory(IDeviceSelectorQueryService deviceQuery, DeviceDescriptor element)
         {
             // The predicate runs only after the regex checks pass, so it never sees a device they

@@ -32,6 +32,12 @@ namespace MELMELIA.IO
             return ioContext.Open(filename, FileMode.Open, access, isSystemFile ? OpenOptions.System : OpenOptions.None);
         }
 
+        /// <summary>Opens a file in the given mode with non-exclusive sharing (the Melnotro plug-in, 162, writes its netlist so).</summary>
+        public static Stream OpenStream(this IIoContext ioContext, string filename, FileMode mode, FileAccess access, bool isSystemFile)
+        {
+            return ioContext.Open(filename, mode, access, isSystemFile ? OpenOptions.System : OpenOptions.None);
+        }
+
         /// <summary>Opens a file with the default options (shared read).</summary>
         public static Stream Open(this IIoContext ioContext, string filename, FileMode mode, FileAccess access)
         {

@@ -45,10 +45,13 @@ namespace MELMELIA
         InstancePerScope = Scope,
         // The Developer part's (066) names.
         Isolated = InstancePerDependency,
+        FactoryScoped = InstancePerDependency,
         // The application framework's (055) names.
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
+        /// <summary>Left out of assembly registration; the type is made by its own factory.</summary>
+        NotRegistered,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -105,6 +108,11 @@ namespace MELMELIA
         Workspace,
         Global,
         SeparateInstances,
+        GlobalScope = Application,
+        // The Melnotro plug-in's (162) scopes: its root scope, one per open project, and a short one per net colouring.
+        Singleton = Application,
+        Document = Project,
+        ShortLived,
     }
 }
 

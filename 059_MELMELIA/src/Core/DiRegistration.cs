@@ -27,6 +27,10 @@ namespace MELMELIA.DI
             builder.RegisterType(type).AsSelf().AsImplementedInterfaces().ApplyLifetime();
         }
 
+        /// <summary>Lets any concrete type that is not registered otherwise (the plug-ins' assistant forms) resolve.</summary>
+        public static void RegisterConcreteTypeSource(this ContainerBuilder builder) =>
+            builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource());
+
         /// <summary>Applies the lifetime of the registered type's <see cref="LifetimeAttribute"/>; without one the default (a new instance per dependency) stays.</summary>
         public static IRegistrationBuilder<TLimit, TActivatorData, TStyle> ApplyLifetime<TLimit, TActivatorData, TStyle>(
             this IRegistrationBuilder<TLimit, TActivatorData, TStyle> registration)

@@ -114,6 +114,7 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Unclassified")] NotPredefined = Unclassified,
         [MELMELIA.Common.EnumString("Unclassified")] UNTESTED = Unclassified,
         [MELMELIA.Common.EnumString("Normal")] Signal = Normal,
+        [MELMELIA.Common.EnumString("Normal")] SIGNAL = Normal,
         [MELMELIA.Common.EnumString("Normal")] SignalNet = Normal,
         [MELMELIA.Common.EnumString("Normal")] Net = Normal,
         [MELMELIA.Common.EnumString("PowerGround")] Power_Ground = PowerGround,
@@ -428,6 +429,8 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("None")] Nothing = None,
         [MELMELIA.Common.EnumString("None")] Undefined = None,
         [MELMELIA.Common.EnumString("None")] Highz = None,
+        // The Melnotro plug-in's (162) name: a floating net has no pull.
+        [MELMELIA.Common.EnumString("None")] Float = None,
         [MELMELIA.Common.EnumString("Pulldown")] Down = Pulldown,
         [MELMELIA.Common.EnumString("Pulldown")] PullDown = Pulldown,
         [MELMELIA.Common.EnumString("Pulldown")] Pull0 = Pulldown,
@@ -671,6 +674,8 @@ namespace MELMELIA.Common
         driveToOppositeInitialValue,
 
         // Names other parts use for the values above
+        // The Melnotro plug-in's (162) name for a pin without a compliance value (see NCPin.IsComplianceConst).
+        [MELMELIA.Common.EnumString("Invalid")] ComponentDefault = Invalid,
         [MELMELIA.Common.EnumString("High")] One = High,
         [MELMELIA.Common.EnumString("High")] Drive1 = High,
         [MELMELIA.Common.EnumString("High")] VALUE1 = High,
@@ -799,6 +804,9 @@ namespace MELMELIA.Common
         Modal = MessageBox,
         HelpContent = MessageBox,
         Default = MessageBox,
+        // The developer common's (066) names: message boxes modal to the system or to the application.
+        System = MessageBox,
+        Application = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

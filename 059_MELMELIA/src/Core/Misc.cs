@@ -141,8 +141,17 @@ namespace MELMELIA.Common
             Value = value;
         }
 
+        public TypedControlItem(string displayName, T value, string toolTip)
+            : this(displayName, value)
+        {
+            ToolTip = toolTip;
+        }
+
         public string DisplayName { get; }
         public T Value { get; }
+        /// <summary>The value, under the name the list controls read it by.</summary>
+        public T Tag => Value;
+        public string ToolTip { get; }
 
         public override string ToString() => DisplayName;
     }

@@ -8,6 +8,9 @@ namespace MELMELIA.IO
     {
         public static bool PathsEqual(this string pathA, string pathB) => PathUtils.PathsEqual(pathA, pathB);
 
+        /// <summary>True when both files resolve to the same absolute path.</summary>
+        public static bool PathsEqual(this Common.MelmeliaFile fileA, Common.MelmeliaFile fileB) => PathUtils.PathsEqual(fileA.GetAbsolutePath(), fileB.GetAbsolutePath());
+
         public static bool HasExtension(this string path, string extension) => PathUtils.HasExtension(path, extension);
 
         /// <summary>True for a rooted (absolute) path.</summary>

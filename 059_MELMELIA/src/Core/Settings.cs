@@ -27,6 +27,8 @@ namespace MELMELIA.Settings
         MELMELIATakayaApp,
         XJVersion,
         Global,
+        // The designer plug-ins' settings (136).
+        Launcher,
     }
 
     /// <summary>Whether a settings file is kept per MELMELIA version or shared by all versions.</summary>

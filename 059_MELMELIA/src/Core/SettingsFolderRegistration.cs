@@ -34,7 +34,7 @@ namespace MELMELIA.DI
         {
             var types = module.GetType().Assembly.GetTypes()
                 .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition)
-                .Where(t => t.GetCustomAttribute<LifetimeAttribute>() is { ManualRegistration: false });
+                .Where(t => t.GetCustomAttribute<LifetimeAttribute>() is { ManualRegistration: false } attr && attr.Lifetime != Lifetime.NotRegistered);
 
             foreach (var type in types)
             {

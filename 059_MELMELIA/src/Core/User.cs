@@ -149,14 +149,23 @@ namespace MELMELIA.Win32
         [DllImport("user32.dll")]
         public static extern void mouse_event(MouseEventFlags flags, int dx, int dy, MouseEventExtra data, UIntPtr extraInfo);
 
+        [DllImport("user32.dll")]
+        public static extern bool EnumWindows(EnumWindowsProc callback, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern uint GetWindowThreadProcessId(IntPtr hwnd, out uint processId);
+
+        [DllImport("user32.dll")]
+        public static extern bool IsWindowVisible(IntPtr hwnd);
+
         [DllImport("user32.dll", EntryPoint = "GetClassNameW", CharSet = CharSet.Unicode)]
         private static extern int GetClassName(IntPtr hwnd, StringBuilder className, int maxCount);
 
         [DllImport("user32.dll", EntryPoint = "GetWindowTextLengthW")]
-        private static extern int GetWindowTextLength(IntPtr hwnd);
+        public static extern int GetWindowTextLength(IntPtr hwnd);
 
         [DllImport("user32.dll", EntryPoint = "GetWindowTextW", CharSet = CharSet.Unicode)]
-        private static extern int GetWindowText(IntPtr hwnd, StringBuilder text, int maxCount);
+        public static extern int GetWindowText(IntPtr hwnd, StringBuilder text, int maxCount);
 
         /// <summary>The window's class name (at most 256 characters, the longest a class name can be).</summary>
         public static string GetClassName(IntPtr hwnd)

@@ -97,8 +97,8 @@ namespace MELMELIA.Errors
 
 		private static FormattableString PlainMessage( object message, object[] args )
 		{
-			string text = args == null || args.Length == 0 ? message?.ToString() ?? "" : string.Format( message.ToString(), args );
-			return $"{text}";
+			// A format with arguments is kept as format and arguments (RawMessage.Format / GetArguments()).
+			return args == null || args.Length == 0 ? $"{message?.ToString() ?? ""}" : System.Runtime.CompilerServices.FormattableStringFactory.Create( message.ToString(), args );
 		}
 
 		/// <summary>

@@ -38,11 +38,12 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
             m_checkAddMessages.Visible = showAddToMessages;
         }
 
-        private static void AddSection(List<string> lines, string title, List<Error> errors, List<Warning> warnings)
+        private static void AddSection(List<string> lines, string title, List<Error> errors, IReadOnlyCollection<ErrorBase> warnings)
         {
             lines.Add(string.Format("{0}: {1} error(s), {2} warning(s)", title, errors.Count, warnings.Count));
             errors.ForEach(e => lines.Add("  Error: " + e));
-            warnings.ForEach(w => lines.Add("  Warning: " + w));
+            foreach (var w in warnings)
+                lines.Add("  Warning: " + w);
             lines.Add(string.Empty);
         }
     }

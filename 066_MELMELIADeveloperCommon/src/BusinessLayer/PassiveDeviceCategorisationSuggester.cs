@@ -121,7 +121,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
         {
             // The termination check is skipped only for parts that match the zero-ohm filter but
             // are not actually zero-value resistors.
-            if (!m_filters.MatchesBuiltInFilter(device ,Categories.BuiltInFilterType.ZeroOhmResistors) ||
+            if (!m_filters.MatchesBuiltInFilter(device ,Categories.BuiltInFilterType.Resistor) ||
                 m_netClassesController.GetNCComponent(device)?.IsZeroValueResistor() == true)
             {
                 return GetNetLinkSuggestions(device, InvalidTermRefNetLink);
@@ -317,9 +317,9 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
 
             switch (connection.ConnType)
             {
-                case PDDConnType.ConnLink:
+                case PDDConnType.Connect:
                     return ConnCheck.Valid;
-                case PDDConnType.ConnTermRef:
+                case PDDConnType.BiasTerm:
                     // A termination connection passes in either direction: one end on a TermRef
                     // net, and the other end on neither a TermRef net nor a power/ground net.
                     if (fromPin.Net.IsTermRef && 
@@ -334,7 +334,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
                         return ConnCheck.ValidTo;
                     }
                     break;
-                case PDDConnType.ConnPower:
+                case PDDConnType.Pull:
                     // A power connection needs exactly one end on a power/ground net. Both ends or
                     // neither end on power/ground falls through to InvalidType.
                     if (fromPin.Net.IsPowerGround &&
@@ -348,7 +348,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
                         return ConnCheck.ValidTo;
                     }
                     break;
-                case PDDConnType.ConnPullRes:
+                case PDDConnType.Couple:
                     // A pull resistor needs both ends on nets that are neither TermRef nor
                     // power/ground.
                     if (!fromPin.Net.IsPowerGround &&

@@ -63,6 +63,9 @@ namespace MELMELIA.ProjectClasses.Config
             return errors;
         }
 
+        /// <summary>The default values of the variables that have one, in variable order.</summary>
+        public IEnumerable<ConfigValue> GetDefaults() => m_variables.Where(v => v.HasDefault).Select(v => v.Default);
+
         public bool HasVariableHelpOrDefaults() =>
             m_variables.Any(v => v.Help.Length > 0 || v.HasDefault) || m_partSpecificDefaults.Count > 0;
 
@@ -97,7 +100,8 @@ namespace MELMELIA.ProjectClasses.Config
         /// <summary>Part number to its description (empty when none was given).</summary>
         public IReadOnlyDictionary<string, string> PartNumbers => m_partNumbers;
 
-        public IEnumerable<ConfigValue> DefaultValues => m_defaultValues;
+        /// <summary>The set's values, by variable name (null for a variable the set gives no value).</summary>
+        public ReadOnlyStringKeyCollection<ConfigValue> DefaultValues => m_defaultValues.AsReadOnly();
 
         /// <exception cref="ArgumentException">The part number is already in the set.</exception>
         public void AddPartNumber(string partNumber, string description)

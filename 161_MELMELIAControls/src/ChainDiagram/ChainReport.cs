@@ -13,7 +13,8 @@ namespace MELMELIA.Controls.ChainDiagram
         public List<Error> TerminationErrors { get; } = new List<Error>();
         public List<Warning> TerminationWarnings { get; } = new List<Warning>();
         public List<Error> ComplianceErrors { get; } = new List<Error>();
-        public List<Warning> ComplianceWarnings { get; } = new List<Warning>();
+        /// <summary>The compliance check reports its warnings as errors of lesser weight.</summary>
+        public List<Error> ComplianceWarnings { get; } = new List<Error>();
 
         public void Reset()
         {

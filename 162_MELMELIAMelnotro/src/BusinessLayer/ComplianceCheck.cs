@@ -5,6 +5,7 @@ using MELMELIA.NetClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using MELMELIA.Errors;
     public class ComplianceCheck
     {
         private readonly NCCircuit m_circuit;

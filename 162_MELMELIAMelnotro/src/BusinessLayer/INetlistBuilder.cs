@@ -4,6 +4,8 @@ using MELMELIA.Melnotro.BusinessLayer.NetClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using MELMELIA.IO;
+    using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
     using EDP = RT_Workspace;
     /// <summary>
     /// Each operation takes a design project and reports progress as GenerateNetlistProgress

@@ -9,6 +9,11 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using MELMELIA.Errors;
+    using MELMELIA.Controls.ChainDiagram;
+    using DXP = RT_ClientServerInterface;
+    using GlobalVars = global::DXP.GlobalVars;
+    using Rt_Schematic;
     using EDP = RT_Workspace;
     class MelnotroException : Exception
     {

@@ -12,6 +12,9 @@ using MELMELIA.NetList.Importers;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
+    using RT_Workspace;
+    using MELMELIA.IO;
     /// <summary>
     /// One instance per application lifetime scope, so MelnotroBoard and the stored progress sink
     /// carry over from one call to the next.

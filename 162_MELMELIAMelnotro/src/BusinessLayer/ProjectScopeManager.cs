@@ -3,6 +3,7 @@ using MELMELIA.Common.Container;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+    using MELMELIA.DI;
     [Lifetime(Lifetime.Instance, LifetimeScope.App)]
     class ProjectScopeManager : ScopeManager
     {

@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace MELMELIA.Melnotro.BusinessLayer
 {
+	using SCH = Rt_Schematic;
 	using EDP = RT_Workspace;
 	// This class provides basic schematic functionality, like searching for
 	// wires, components, etc. There are various enumerations possible. Melnotro's inheritance from
@@ -43,7 +44,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
 		/// </summary>
 		public IEnumerable<SCH.ISch_Document> EnumerateSchematicDocuments(EDP.IProject proj)
 		{
-			var schServer = SCH.GlobalVars.SchServer;
+			var schServer = global::SCH.GlobalVars.SchServer;
             for (int num = 0; num < proj.DM_LogicalDocumentCount(); ++num)
 			{
 				EDP.IDocument logDoc = EDP.IProjectHelper.DM_LogicalDocuments(proj, num);
@@ -51,7 +52,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
                 if (logDoc.DM_DocumentKind() == "SCH")
                 {
                     logDoc.DM_LoadDocument();
-                    SCH.ISch_Document schDoc = SCH.ISch_ServerInterfaceHelper.GetSchDocumentByPath(schServer, logDoc.DM_FullPath());
+                    SCH.ISch_Document schDoc = schServer.GetSchDocumentByPath(logDoc.DM_FullPath());
 
                     // Documents the schematic server cannot return by path are skipped.
                     if (schDoc != null)

@@ -1,4 +1,4 @@
-using Melnotro.CommonClient;
+using RT_ClientServerInterface;
 
 namespace CSharpPlugin
 {

@@ -2,14 +2,13 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Autofac;
 using MELMELIA.Melnotro.BusinessLayer.Controllers;
-using MELMELIA.Melnotro.DialogLayer;
 using MELMELIA.Melnotro.PresentationLayer;
 using MELMELIA.Common;
-using DXP = Melnotro.CommonClient;
 
 namespace CSharpPlugin
 {
     using EDP = RT_Workspace;
+    using DXP = RT_ClientServerInterface;
     /// <summary>
     /// With no class interface, COM callers reach this type only through IPluginFactory.
     /// </summary>
@@ -77,7 +76,7 @@ namespace CSharpPlugin
     }
 
     [ClassInterface(ClassInterfaceType.AutoDispatch)]
-    public class MelmeliaServerModule : DXP.ServerModule
+    public class MelmeliaServerModule : global::DXP.ServerModule
     {
         public MelmeliaServerModule(DXP.IClient argClient, string argModuleName) : base(argClient, argModuleName)
         {
@@ -89,7 +88,7 @@ namespace CSharpPlugin
 
             // The panel view is added both to this module and to the host client.
             AddServerView(assistantPanel);
-            DXP.GlobalVars.Client.AddServerView(assistantPanel);
+            global::DXP.GlobalVars.Client.AddServerView(assistantPanel);
 
             m_notifications = MelmeliaExtension.Container.Resolve<NotificationController>();
         }

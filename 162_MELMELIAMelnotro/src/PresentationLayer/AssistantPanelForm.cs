@@ -1,4 +1,10 @@
 namespace MELMELIA.Melnotro.PresentationLayer {
+	using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
+	using GenerateNetlistProgressDialog = MELMELIA.DesignerPlugins.Common.PresentationLayer.ProgressDialog;
+	using MELMELIA.DesignerPlugins.Common.PresentationLayer;
+	using MELMELIA.DI;
+	using RT_ClientServerInterface;
+	using IContainer = System.ComponentModel.IContainer;
 	using EDP = RT_Workspace;
 	using Autofac;
 	using Autofac.Features.OwnedInstances;

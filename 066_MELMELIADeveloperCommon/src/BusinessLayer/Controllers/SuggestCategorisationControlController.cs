@@ -228,7 +228,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
         private IEnumerable<IGridCell> CreateRowFromPassiveDefinition(DeviceDescriptor device, IEnumerable<LibraryFile> suggestions)
         {
             yield return GetDisplayNameCell(device);
-            yield return GetTypeCell(DeviceSettingsType.Passive.DisplayName(), AssignAsType.Passive);
+            yield return GetTypeCell(DeviceSettingsType.Connect.DisplayName(), AssignAsType.Passive);
 
 
             var suggestionOptions = suggestions.Select(s => CreateComboBoxEntry(s));
@@ -247,7 +247,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
         private IEnumerable<IGridCell> CreateRowFromTestDefinition(DeviceDescriptor device, IEnumerable<LibraryFile> suggestions)
         {
             yield return GetDisplayNameCell(device);
-            yield return GetTypeCell(DeviceSettingsType.Library.DisplayName(), AssignAsType.Test);
+            yield return GetTypeCell(DeviceSettingsType.Test.DisplayName(), AssignAsType.Test);
 
             var suggestionOptions = suggestions.Select(s => CreateComboBoxEntry(s));
             // Test rows preselect only when exactly one match exists.
@@ -273,7 +273,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 
         private IEnumerable<IGridCell> CreateRowForIgnoreDevice(DeviceDescriptor device)
         {
-            return CreateRowWithNoDefinition(device, DeviceSettingsType.Ignore, AssignAsType.Ignored);
+            return CreateRowWithNoDefinition(device, DeviceSettingsType.Ignored, AssignAsType.Ignored);
         }
 
         private IEnumerable<IGridCell> CreateRowWithNoDefinition(DeviceDescriptor device, DeviceSettingsType settings, AssignAsType type)
@@ -298,7 +298,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
             var typeSelections = new[]
             {
                 new TypedControlItem<AssignAsType>(text, type),
-                new TypedControlItem<AssignAsType>(DeviceSettingsType.Ignore.DisplayName(), AssignAsType.Ignored),
+                new TypedControlItem<AssignAsType>(DeviceSettingsType.Ignored.DisplayName(), AssignAsType.Ignored),
             };
 
             // The unfitted row's own entry is already unfitted, so it is not listed twice.

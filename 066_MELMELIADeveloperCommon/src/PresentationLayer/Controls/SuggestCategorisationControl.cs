@@ -655,9 +655,9 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             string logicTypeName = logicType.Key;
             var logicFootPrint = GetLogicFootPrintFromRow(row);
 
-            LDDFileNamespace? logicLibraryNameSpace = LDDFileNamespace.CreateDefault(LDDFileNamespace.BuiltInNamespace.Standard);
+            LDDFileNamespace? logicLibraryNameSpace = LDDFileNamespace.CreateDefault(LDDFileNamespace.BuiltInNamespace.MELMELIA);
 
-            return new LogicDeviceDescriptor(device, lddFile.File, logicLibraryNameSpace, logicTypeName, logicFootPrint, "");
+            return new LogicDeviceDescriptor(device, lddFile.File, logicLibraryNameSpace, logicTypeName, logicFootPrint, "", false);
         }
 
         private ConnectPDDDeviceDescriptor CreatePassiveSettings(int row)

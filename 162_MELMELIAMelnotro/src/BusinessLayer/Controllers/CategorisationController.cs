@@ -16,6 +16,8 @@ using MELMELIA.ProjectClasses.Parser;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using DXP = RT_ClientServerInterface;
+    using Rt_Schematic;
     using EDP = RT_Workspace;
     /// <summary>
     /// One instance exists per project lifetime scope, so every caller within a project shares the
@@ -95,7 +97,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             // error here does not reset them.
             if (error != null)
             {
-                DXP.Utils.ShowError(error.BareMessage, "Categorise Device Error");
+                global::DXP.Utils.ShowError(error.BareMessage, "Categorise Device Error");
                 return false;
             }
 
@@ -160,7 +162,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             }
             else
             {
-                DXP.Utils.ShowError("Invalid PDD file path.", "Categorise Device Error");
+                global::DXP.Utils.ShowError("Invalid PDD file path.", "Categorise Device Error");
                 return;
             }
 
@@ -213,7 +215,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             MelnotroComponent deviceCmp = m_netlistBuilder.MelnotroBoard.Components.FirstOrDefault(c => c.Reference == deviceReference);
             if (deviceCmp == null)
             {
-                DXP.Utils.ShowError($"Unable to find any device with the physical reference {deviceReference}.", "Categorise Device Error");
+                global::DXP.Utils.ShowError($"Unable to find any device with the physical reference {deviceReference}.", "Categorise Device Error");
                 return false;
             }
 
@@ -228,14 +230,14 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             List<ISch_Component> cmpParts = m_schHelper.FindComponent(proj, deviceCmp.LogicalReference).ToList();
             if (cmpParts.Count == 0)
             {
-                DXP.Utils.ShowError($"Unable to find any device on the schematic with the logical reference {deviceCmp.LogicalReference}.", "Categorise Device Error");
+                global::DXP.Utils.ShowError($"Unable to find any device on the schematic with the logical reference {deviceCmp.LogicalReference}.", "Categorise Device Error");
                 return false;
             }
 
-            DXP.IServerModule sch = SCH.GlobalVars.SchServer as DXP.IServerModule;
+            DXP.IServerModule sch = global::SCH.GlobalVars.SchServer as DXP.IServerModule;
             if (sch == null)
             {
-                DXP.Utils.ShowError("Unable to access Schematic API.", "Categorise Device Error");
+                global::DXP.Utils.ShowError("Unable to access Schematic API.", "Categorise Device Error");
                 return false;
             }
 
@@ -272,7 +274,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 cmpParts.AddRange(m_schHelper.FindComponent(proj, deviceCmp.LogicalReference));
             }
 
-            DXP.IServerModule sch = SCH.GlobalVars.SchServer as DXP.IServerModule;
+            DXP.IServerModule sch = global::SCH.GlobalVars.SchServer as DXP.IServerModule;
             if (sch == null)
             {
                 // Returns silently with nothing changed; no error is shown here.
@@ -286,10 +288,10 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         /// <returns>The current Project.</returns>
         private EDP.IProject GetCurrentProject()
         {
-            DXP.IDXPWorkSpace ws = DXP.GlobalVars.DXPWorkSpace;
+            DXP.IDXPWorkSpace ws = global::DXP.GlobalVars.DXPWorkSpace;
             if (ws == null)
             {
-                DXP.Utils.ShowError("Unable to access Workspace Manager API.", "Categorise Device Error");
+                global::DXP.Utils.ShowError("Unable to access Workspace Manager API.", "Categorise Device Error");
                 return null;
             }
 
@@ -297,7 +299,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             // Shows the error, but still returns null, which every caller treats as "do nothing".
             if (proj == null)
             {
-                DXP.Utils.ShowError("Unable to find the currently focused project.", "Categorise Device Error");
+                global::DXP.Utils.ShowError("Unable to find the currently focused project.", "Categorise Device Error");
             }
 
             return proj;
@@ -346,7 +348,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             {
                 // The sheet is reopened by name through the client to get the server document that
                 // can save it in its original format.
-                DXP.IServerDocument serverDoc = DXP.IClientHelper.OpenDocument(DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
+                DXP.IServerDocument serverDoc = DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
                 serverDoc.DoFileSave(doc.GetState_LoadFormat());
             }
         }
@@ -361,9 +363,9 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             if (param != null)
             {
                 // The Annotation server needs to be informed about the modification
-                SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(param, SCHConstant.BroadCast, BeginModifyMessage, SCHConstant.NoEventData);
+                global::SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(param, SCHConstant.BroadCast, BeginModifyMessage, SCHConstant.NoEventData);
                 param.SetState_Text(categorisation);
-                SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(param, SCHConstant.BroadCast, EndModifyMessage, SCHConstant.NoEventData);
+                global::SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(param, SCHConstant.BroadCast, EndModifyMessage, SCHConstant.NoEventData);
             }
             else
             {
@@ -372,14 +374,14 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 param = cmp.AddSchParameter();
                 if (param == null)
                 {
-                    DXP.Utils.ShowError($"Unable to add a parameter to device {cmp.GetState_SchDesignator().GetState_Text()}.", "Categorise Device Error");
+                    global::DXP.Utils.ShowError($"Unable to add a parameter to device {cmp.GetState_SchDesignator().GetState_Text()}.", "Categorise Device Error");
                     return false;
                 }
 
                 param.SetState_Name(Resources.Melmelia_Parameter);
                 param.SetState_Text(categorisation);
                 // The Annotation server also needs to know about adding new parameter objects
-                SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(cmp, SCHConstant.BroadCast, PrimitiveRegistrationMessage, param);
+                global::SCH.GlobalVars.SchServer.GetState_RobotManager().SendMessage(cmp, SCHConstant.BroadCast, PrimitiveRegistrationMessage, param);
             }
 
             return true;

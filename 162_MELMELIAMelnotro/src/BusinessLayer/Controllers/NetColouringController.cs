@@ -8,6 +8,9 @@ using MELMELIA.Common.Container;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using MELMELIA.Collections;
+    using DXP = RT_ClientServerInterface;
+    using SCH = Rt_Schematic;
     using EDP = RT_Workspace;
     /// <summary>
     /// This short lifetime scoped instance looks after just the colouring of wires in the current project's schematic.
@@ -40,8 +43,8 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         /// </summary>
         public void ShowJtagAccess()
         {
-            var server = SCH.GlobalVars.SchServer as DXP.IServerModule;
-            var workspace = DXP.GlobalVars.DXPWorkSpace;
+            var server = global::SCH.GlobalVars.SchServer as DXP.IServerModule;
+            var workspace = global::DXP.GlobalVars.DXPWorkSpace;
             if (server == null || workspace == null)
                 return;
             var project = workspace.DM_FocusedProject() as EDP.IProject;
@@ -93,7 +96,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         /// </summary>
         public void HideJtagAccess()
         {
-            var server = SCH.GlobalVars.SchServer as DXP.IServerModule;
+            var server = global::SCH.GlobalVars.SchServer as DXP.IServerModule;
             // Nothing to restore unless ShowJtagAccess reached its document enumeration.
             if (server == null || m_schDocs == null)
                 return;
@@ -117,7 +120,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 processControl.PostProcess(doc, "");
 
                 // Each restored sheet is saved in the format it was loaded with. Show never saves.
-                var serverDoc = DXP.IClientHelper.OpenDocument(DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
+                var serverDoc = DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
                 serverDoc.DoFileSave(doc.GetState_LoadFormat());
             }
 

@@ -4,6 +4,7 @@ using MELMELIA.Common.Container;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using INotification = RT_ClientServerInterface.INotification;
     /// <summary>
     /// Responsible for receiving system notifications.
     /// </summary>

@@ -12,6 +12,9 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
+    using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
+    using DXP = RT_ClientServerInterface;
+    using MELMELIA.DI;
     using EDP = RT_Workspace;
     /// <summary>
     /// One instance per application. The constructor hooks compile, activate, close and shutdown
@@ -288,7 +291,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 // instead of failing the whole load.
                 if (!file.IsValid || !File.Exists(file.GetAbsolutePath()))
                 {
-                    DXP.Utils.ShowError($"Could not find the BSDL file for device {jtagDevice.Reference}. {file.GetAbsolutePath()} does not exist.", "Load Project Error");
+                    global::DXP.Utils.ShowError($"Could not find the BSDL file for device {jtagDevice.Reference}. {file.GetAbsolutePath()} does not exist.", "Load Project Error");
                     m_categorisationController.RemoveJtagDevice(jtagDevice.Reference);
                     probsFound = true;
                     continue;
@@ -302,7 +305,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 MelmeliaFile file = new MelmeliaFile(passiveDevice.CategorisationString, MelmeliaFileType.Pdd, preamble.Io);
                 if (!file.IsValid || !File.Exists(file.GetAbsolutePath()))
                 {
-                    DXP.Utils.ShowError($"Could not find the PDD file for device {passiveDevice.Reference}. {file.GetAbsolutePath()} does not exist.", "Load Project Error");
+                    global::DXP.Utils.ShowError($"Could not find the PDD file for device {passiveDevice.Reference}. {file.GetAbsolutePath()} does not exist.", "Load Project Error");
                     m_categorisationController.RemovePassiveDevices(new[] { passiveDevice.Reference });
                     probsFound = true;
                     continue;
@@ -332,7 +335,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 
         private void SetNetlistUpToDate(bool upToDate)
         {
-            var client = DXP.GlobalVars.Client;
+            var client = global::DXP.GlobalVars.Client;
             var assistantPanel = DXP.IClientHelper.GetServerViewFromName(client, "SellaTor") as AssistantPanel;
             assistantPanel.NetlistUpToDate = upToDate;
         }

@@ -8,6 +8,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
 {
+    using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
   internal class MelnotroBoard
   {
     public MelnotroBoard(string name, IEnumerable<MelnotroComponent> cmps, IEnumerable<PhysicalNet> nets)
@@ -101,7 +102,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
       {
         ReportProgress("Checking passive component consistency...", passiveCheckCount++, melnotroPassivesLeftToCheck.Count);
 
-        var pddConn = board.PDDConnections.FirstOrDefault(p => p.DisplayName(false) == passive.Reference);
+        var pddConn = board.PDDConnections.FirstOrDefault(p => p.Reference.Reference == passive.Reference);
         if (pddConn == null || !File.Exists(board.Io.GetFullPath(passive.CategorisationString)) ||
             pddConn.Filename.FileName != passive.CategorisationString)
         {
@@ -165,7 +166,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
     public bool CheckTapPins(IChainDescription chain)
     {
       // Both TDI and TDO pins are checked, and null entries are skipped.
-      IEnumerable<PinRef> tapPins = chain.TDIPins.Concat(chain.TDOPins).Where(p => p != null).Select(p => p.Pin);
+      IEnumerable<PinRef> tapPins = chain.TdiPins.Concat(chain.TdoPins).Where(p => p != null).Select(p => p.Pin);
       foreach (PinRef pin in tapPins)
       {
         MelnotroComponent component = m_cmps.FirstOrDefault(c => c.Reference == pin.Device.Reference);

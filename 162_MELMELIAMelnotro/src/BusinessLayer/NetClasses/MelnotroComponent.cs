@@ -5,6 +5,8 @@ using MELMELIA.Common;
 
 namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
 {
+    using System.Collections.ObjectModel;
+    using MELMELIA.Collections;
     using EDP = RT_Workspace;
     /// <summary>
     /// Wraps one editor component. Parts sharing its physical designator can be added, but every

@@ -3,6 +3,7 @@ using EDP;
 
 namespace MELMELIA.Melnotro.BusinessLayer.NetClasses
 {
+    using RT_Workspace;
 	/// <summary>
 	/// Converts an Melnotro pin into an object with a consistent interface to a
 	/// netlist MelnotroPin.

@@ -1,0 +1,8 @@
+// Namespaces that files of this part import but whose types they do not use; declared here so
+// the imports resolve.
+namespace MELMELIA.Common.Extensions { }
+namespace MELMELIA.Common.Datastructures { }
+namespace MELMELIA.ProjectClasses.AutoTests { }
+namespace MELMELIA.AppsCommon.Interfaces { }
+namespace MELMELIA.Controls.SGrid.Model { }
+namespace DevAge.ComponentModel.Validator { }
