@@ -16,18 +16,6 @@ namespace RT_PCB
     }
 }
 
-namespace RT_ClientServerInterface
-{
-    public static class IClientHelper
-    {
-        /// <summary>Opens (or finds) the document of that kind; null without a client or document.</summary>
-        public static IServerDocument OpenDocument(IClient client, string kind, string fileName)
-        {
-            return client == null || string.IsNullOrEmpty(fileName) ? null : client.OpenDocument(kind, fileName);
-        }
-    }
-}
-
 namespace Rt_Schematic
 {
     public static class ISch_ServerInterfaceHelper
