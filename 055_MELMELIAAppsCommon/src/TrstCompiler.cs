@@ -3,6 +3,7 @@ using System.Linq;
 using Autofac;
 using MELMELIA.AppsCommon.BusinessLayer;
 using MELMELIA.Hwif;
+using MELMELIA.PinMap;
 using MELMELIA.Runtime.Output;
 using MELMELIA.XJEase;
 using MELMELIA.XJEase.Debugger;

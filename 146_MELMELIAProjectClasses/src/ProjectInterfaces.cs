@@ -101,6 +101,7 @@ namespace MELMELIA.ProjectClasses
         IList<NCComponent> ChainOrder { get; }
         bool IsChainComplete { get; }
         IList<NCComponent> GetChainOrder(int index);
+        IEnumerable<NCComponent> ProfileChainOrder(Profile profile);
         CompleteTapGroup GetCompleteTapGroup(TapGroup tapGroup);
         ChainDescriptionPin GetTDIPin(int index);
         ChainDescriptionPin GetTDOPin(int index);

@@ -234,7 +234,7 @@ namespace MELMELIA.AppsCommon.CircuitView
     /// <summary>
     /// Adapter for the Layout Viewer     
     /// </summary>
-    [Lifetime(Lifetime.Singleton, LifetimeScope.ProjectRoot)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.ProjectRoot)]
     public class LayoutViewerAvailability : LayoutViewer.BusinessLayer.Settings.ILayoutViewerAvailability
     {
         public LayoutViewerAvailability(ProjectClasses.IProject project)

@@ -18,10 +18,12 @@ namespace MELMELIA.AppsCommon.Properties
         internal static CultureInfo Culture { get; set; }
 
         internal static string All_Boards_Text => ResourceManager.GetString("All_Boards_Text", Culture);
-        internal static string AnalyserOnMenu => ResourceManager.GetString("AnalyserOnMenu", Culture);
+        internal static Bitmap AnalyserOnMenu => new Bitmap(16, 16);
         internal static string ConstantPinScreen_CompleteChain => ResourceManager.GetString("ConstantPinScreen_CompleteChain", Culture);
         internal static string ConstantPinScreen_IncompleteChain => ResourceManager.GetString("ConstantPinScreen_IncompleteChain", Culture);
         internal static string Error_ProjectNotFound => ResourceManager.GetString("Error_ProjectNotFound", Culture);
+        internal static string Explorer_ConnectionsFrom => ResourceManager.GetString("Explorer_ConnectionsFrom", Culture);
+        internal static string Explorer_LogicBlocksConnectedTo => ResourceManager.GetString("Explorer_LogicBlocksConnectedTo", Culture);
         internal static string Filter_SugestedIgnoreCapacitors => ResourceManager.GetString("Filter_SugestedIgnoreCapacitors", Culture);
         internal static string Filter_SuggestedBiasTermResistorPacks => ResourceManager.GetString("Filter_SuggestedBiasTermResistorPacks", Culture);
         internal static string Filter_SuggestedBiasTermResistors => ResourceManager.GetString("Filter_SuggestedBiasTermResistors", Culture);

@@ -46,6 +46,20 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Unfitted")] UnFitted = Unfitted,
         [MELMELIA.Common.EnumString("External")] ExternalControl = External,
         [MELMELIA.Common.EnumString("JTAG")] CT_BS_DESCRIBED = JTAG,
+        [MELMELIA.Common.EnumString("Logic")] nctLogic = Logic,
+        // Keys of the explorer's per-type views (055 ExplorerComponentModule); the Free names are
+        // the same types, and a chain device is a JTAG test device
+        [MELMELIA.Common.EnumString("Logic")] LogicNet = Logic,
+        [MELMELIA.Common.EnumString("JTAG")] JtagNet = JTAG,
+        [MELMELIA.Common.EnumString("JTAG")] FreeJtagNet = JTAG,
+        [MELMELIA.Common.EnumString("MulticoreJtag")] MCDNet = MulticoreJtag,
+        [MELMELIA.Common.EnumString("MulticoreJtag")] FreeMCDNet = MulticoreJtag,
+        [MELMELIA.Common.EnumString("Connect")] PassiveNet = Connect,
+        [MELMELIA.Common.EnumString("Test")] TestNet = Test,
+        [MELMELIA.Common.EnumString("Test")] FreeTestNet = Test,
+        ChainNet = JTAG | Test,
+        FreeChainNet = ChainNet,
+        FreeMCDTestNet = MulticoreJtag | Test,
     }
 
     public enum NCLogicBlockIOType
@@ -121,6 +135,7 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Pullup")] PassivePullup = Pullup,
         [MELMELIA.Common.EnumString("Pulldown")] PassivePulldown = Pulldown,
         [MELMELIA.Common.EnumString("TerminationRef")] BiasTerminationVoltage = TerminationRef,
+        [MELMELIA.Common.EnumString("TerminationRef")] TerminationVcc = TerminationRef,
         [MELMELIA.Common.EnumString("Power")] PowerNet = Power,
         [MELMELIA.Common.EnumString("Unclassified")] Uncategorised = Unclassified,
     }
@@ -750,6 +765,7 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("ExcludedOrUncategorised")] OutputEnableSafeVals = ExcludedOrUncategorised,
         [MELMELIA.Common.EnumString("TRSTConst")] ClockOrReset = TRSTConst,
         [MELMELIA.Common.EnumString("SetDefaultXJEase")] DefaultOutput = SetDefaultXJEase,
+        [MELMELIA.Common.EnumString("ComplianceConst")] Board = ComplianceConst,
     }
 
     public enum RangeComparison
@@ -807,6 +823,8 @@ namespace MELMELIA.Common
         // The developer common's (066) names: message boxes modal to the system or to the application.
         System = MessageBox,
         Application = MessageBox,
+        // The apps common's (055) name for a dialog box
+        DIALOG_BOX = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

@@ -25,6 +25,11 @@ namespace MELMELIA.Common
             m_sub = null;
         }
 
+        public FileLocation(string fileName, FileLocation subLocation)
+            : this(fileName, 0, subLocation)
+        {
+        }
+
         public FileLocation(string fileName, uint lineNumber, FileLocation subLocation)
         {
             FileName = fileName;

@@ -87,6 +87,12 @@ namespace MELMELIA.NetClasses
 		/// <summary>The other pin of a differential pair.</summary>
 		LINK = Grouped,
 		GROUP_ALIAS = Grouped,
+		GroupedN = Grouped,
+		/// <summary>A pin with no JTAG (boundary-scan) function.</summary>
+		NoJtag = None,
+		TriState = TristateNoBsc,
+		/// <summary>A signal pin with boundary-scan cells.</summary>
+		Bscan = Signal,
 
 		// Scan control ports of the description grammar (not TAP ports; the two free high bits
 		// and the free 0x20000 bit combined)

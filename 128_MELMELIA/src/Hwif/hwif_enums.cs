@@ -74,6 +74,12 @@ namespace MELMELIA.Hwif
     [FeatureName("xjdeveloper")]
     [AuthIndex(1)]
     DeveloperLicense = XJEase,
+    // Name the circuit view's analyser plug-in (055) uses for the analyser licence; the same
+    // attributes as XJAnalyser
+    [MELMELIA.Common.EnumString("XJAnalyser")]
+    [FeatureName("xjanalyser")]
+    [AuthIndex(2)]
+    Licensed = XJAnalyser,
   }
 
   /// <summary>

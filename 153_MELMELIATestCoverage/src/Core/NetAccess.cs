@@ -87,6 +87,22 @@ namespace MELMELIA.TestCoverage.AccessLayer
                 .StringJoin("+") + ")";
         }
 
+        /// <summary>The read access alone, e.g. "direct+NJTE", or "No Access".</summary>
+        public string GetNetLongReadDescription() => LongDescription(ReadAccess);
+
+        /// <summary>The write access alone, e.g. "direct+NJTE", or "No Access".</summary>
+        public string GetNetLongWriteDescription() => LongDescription(WriteAccess);
+
+        private static string LongDescription(Access access)
+        {
+            if (access == Access.None || access == Access.Null)
+                return "No Access";
+            return Enum.GetValues(typeof(Access)).Cast<Access>()
+                .Where(a => a != Access.None && access.HasAccess(a))
+                .Select(a => EnumStringAttribute.ToString(a))
+                .StringJoin("+");
+        }
+
         public static NetAccess operator |(NetAccess a, NetAccess b) =>
             new NetAccess(a.ReadAccess | b.ReadAccess, a.WriteAccess | b.WriteAccess);
 
@@ -128,6 +144,9 @@ namespace MELMELIA.TestCoverage.AccessLayer
         }
 
         public void Clear() => m_store.Clear();
+
+        /// <summary>Access of a whole bus, each net looked up through <paramref name="collection"/>.</summary>
+        public NetAccess BusAccess(IEnumerable<NCNetBase> nets, NetAccessCollection collection) => m_helper.BusAccess(nets, collection);
     }
 
     /// <summary>

@@ -77,3 +77,6 @@ namespace MELMELIA.XJEase.Target.StaplSvf { }
 namespace MELMELIA.XJEase.Target.Syscalls { }
 namespace MELMELIA.XJEase.XjeRuntime { }
 namespace JtagLib { }
+// The CLR debugging wrappers' namespaces, imported but unused by Debugger/NullDebugEngine.cs.
+namespace Microsoft.Samples.Debugging.CorDebug { }
+namespace Microsoft.Samples.Debugging.CorDebug.NativeApi { }

@@ -17,6 +17,10 @@ namespace MELMELIA.Controls.TreeList
             RowData = new List<string>(rowData);
         }
 
+        public TreeListComboRow(params string[] rowData) : this((IEnumerable<string>)rowData)
+        {
+        }
+
         public IList<string> RowData { get; }
         public string Name { get; set; }
         public object Tag { get; set; }
@@ -25,6 +29,17 @@ namespace MELMELIA.Controls.TreeList
         public string DataValue { get; set; }
         public bool ExpandedHeaderFontBold { get; set; }
         public IList<string> ToolTips { get; } = new List<string>();
+
+        /// <summary>Sets the tooltip of one column; columns before it without one get none.</summary>
+        public void SetToolTip(int index, string text)
+        {
+            if (index < 0 || index >= RowData.Count)
+                throw new System.IndexOutOfRangeException();
+
+            while (ToolTips.Count <= index)
+                ToolTips.Add(null);
+            ToolTips[index] = text;
+        }
 
         public virtual void Accept(ITreeListComboVisitor visitor) => visitor.Visit(this);
     }
@@ -37,6 +52,13 @@ namespace MELMELIA.Controls.TreeList
             Name = name;
             ExpandedTableColumnNames = RowData;
         }
+
+        public TreeListComboTable(string name, params string[] rowData) : this(name, (IEnumerable<string>)rowData)
+        {
+        }
+
+        /// <summary>Comparers per column of the table's own list (TreeListComboGroup gives them to it).</summary>
+        public MELMELIA.Common.IndexedProperty<int, IComparer<string>> ColumnSorters { get; } = ColumnSortersFactory.Create();
 
         public IList<string> ExpandedTableColumnNames { get; set; }
         public bool ExpandOnAdd { get; set; }

@@ -71,6 +71,10 @@ namespace MELMELIA.Controls.TreeList
         {
         }
 
+        public ExpandAndSortDataCollection(params ExpandAndSortData[] data) : this((IEnumerable<ExpandAndSortData>)data)
+        {
+        }
+
         public ExpandAndSortDataCollection(IEnumerable<ExpandAndSortData> data)
         {
             foreach (var item in data)

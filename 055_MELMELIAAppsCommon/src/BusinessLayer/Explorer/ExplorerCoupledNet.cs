@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using MELMELIA.AppsCommon.QueryProject;
+using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Controls.TreeList;
 using MELMELIA.NetClasses;

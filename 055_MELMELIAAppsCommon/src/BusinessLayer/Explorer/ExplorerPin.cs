@@ -828,7 +828,7 @@ internal class ExplorerPin : IExplorerItem
         TreeListComboTable table = new TreeListComboTable(nameof(DeviceSummary), new[] { "Device (" + deviceName + ")" });
 
         var properties = m_componentFactory.CreateComponent(Descriptor.Device);
-        properties.GetComponentProperties(withHeading: true, pinChain).ForEach(r => table.AddTableRow(r));
+        properties.GetComponentProperties(isSummary: true, pinChain).ForEach(r => table.AddTableRow(r));
 
         return table;
     }

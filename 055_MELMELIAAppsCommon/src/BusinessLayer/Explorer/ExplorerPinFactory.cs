@@ -6,7 +6,7 @@ using MELMELIA.NetClasses;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 {
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     internal class ExplorerPinFactory : IExplorerPinFactory
     {
         private readonly INetClassesController m_netClasses;

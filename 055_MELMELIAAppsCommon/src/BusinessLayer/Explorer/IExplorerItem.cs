@@ -16,7 +16,11 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 		Net,
 		SuperNet,
 		Connection,
-        PDDConnection
+        PDDConnection,
+		PDDConnectionLoop,
+		PDDConnectionRelated,
+		HarnessConnection,
+		Connector
 	}
 
 	/// <summary>

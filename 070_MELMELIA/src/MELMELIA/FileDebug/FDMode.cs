@@ -13,5 +13,6 @@ namespace MELMELIA.FileDebug
         // Names other parts use for the value above
         Off = Normal,
         Disabled = Normal,
+        Sim = Simulation, // 158 RuntimeClient
     }
 }

@@ -67,7 +67,7 @@ namespace MELMELIA.XJEase.Debugger
         /// </summary>
         public DebuggerValue GetVariableValue(VariableSymbol sym, bool allowTruncate = true)
         {
-            Debug.Assert(sym.Type != ExpressionType.Void);
+            Debug.Assert(sym.Type != ExpressionType.Invalid);
             // Constants are answered from the symbol table without touching the debuggee, at their
             // declared width.
             if (sym.IsConstant)
@@ -404,7 +404,7 @@ namespace MELMELIA.XJEase.Debugger
 
             var scope = m_symbols.FindScopeForLocation(location);
             // Search up the scopes until we find one up to function level
-            return scope.EnumerateUp().FirstOrDefault(s => s.Level <= Scope.ScopeLevel.Function);
+            return scope.EnumerateUp().FirstOrDefault(s => s.Level <= Visibility.Function);
         }
 
         /// <summary>

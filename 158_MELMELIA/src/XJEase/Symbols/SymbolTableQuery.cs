@@ -176,7 +176,7 @@ namespace MELMELIA.XJEase.Symbols
 				   // scopes when the location is inside a function. A variable from an include is
 				   // visible only if that file was included before the location. Other scopes give
 				   // all their variables.
-				   if (scope.Level == Visibility.Internal || (innermostScope.Type == ScopeType.Function && scope.Level == Visibility.Global)) 
+				   if (scope.Level == Visibility.Internal || (innermostScope.Level == Visibility.Function && scope.Level == Visibility.Global)) 
 				   {
 					   return scope.Variables.Where(f => f.Location.HasSubLocation ? accessibleIncludes.Contains(f.Location.SubLocation.FileName) : true);
 				   }

@@ -11,7 +11,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer.Components
     /// One shared instance serves every explorer, so it keeps no per-device state; each call builds
     /// a fresh component.
     /// </summary>
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Global)]
+    [Lifetime(Lifetime.SingleInstance)]
     internal class ExplorerComponentFactory : IExplorerComponentFactory
     {
         private readonly INetClassesController m_netClasses;

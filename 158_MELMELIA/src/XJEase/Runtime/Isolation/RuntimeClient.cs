@@ -669,7 +669,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation
             // left alone.
             Remote.PerformSafeAction(() =>
                 m_server.WriteGlobal(new GlobalFieldKey(symbolName, board, device),
-                                     value, width, setDefault: false));
+                                     value, width, isBuiltin: false));
         }
 
         public void SetGlobal(string symbolName, StringValue value,
@@ -677,7 +677,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation
         {
             Remote.PerformSafeAction(() =>
                 m_server.WriteGlobal(new GlobalFieldKey(symbolName, board, device),
-                                     value, setDefault: false));
+                                     value, isBuiltin: false));
         }
 
         public IntValue ReadIntGlobal(string symbolName, string board = null,

@@ -1625,7 +1625,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void TriggerImmediateBreakpoint()
         {
-            Debugger.Break();
+            System.Diagnostics.Debugger.Break();
         }
 
         private RTNet FindBusOverrideNet(BusAccessOverrideInfo busOverride)

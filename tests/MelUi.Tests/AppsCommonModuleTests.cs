@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using MELMELIA;
+using MELMELIA.AppsCommon;
+using MELMELIA.Controls;
+using MELMELIA.DI;
+using MELMELIA.Common;
+using MELMELIA.IO;
+using MELMELIA.ProjectClasses;
+using MELMELIA.Settings;
+using Xunit;
+
+namespace MelUi.Tests
+{
+    public class AppsCommonModuleTests
+    {
+        /// <summary>
+        /// The designer plug-ins' container (as 164's LordaliaApp builds it) with no project open: the
+        /// device filters fall back to the no-project controller, which still has the default filters.
+        /// </summary>
+        [Fact]
+        public void DesignerContainerGivesNoProjectDeviceFiltersWithoutAProject()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new CommonModule());
+            builder.RegisterModule(new ProjectModule());
+            builder.RegisterModule(new ControlsModule(FolderId.Launcher));
+            builder.RegisterModule(new AppsCommonModule());
+
+            using (var container = builder.Build())
+            using (var scope = container.BeginLifetimeScope(LifetimeScope.SwIntegration))
+            {
+                var filters = scope.Resolve<IDeviceFiltersController>();
+
+                Assert.IsType<NoProjectDeviceFiltersController>(filters);
+                Assert.Contains(filters.GetDeviceCategories(), c => c.DisplayName == "Suggested Pull Resistors");
+            }
+        }
+
+        /// <summary>
+        /// The project file watcher reports a file changed outside the application, but not one the
+        /// application wrote while the watcher was suspended.
+        /// </summary>
+        [Fact]
+        public void FileWatcherReportsOutsideChangesOnly()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "misc055_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string own = Path.Combine(dir, "own.xje");
+            string outside = Path.Combine(dir, "outside.xje");
+            File.WriteAllText(own, "a");
+            File.WriteAllText(outside, "a");
+            try
+            {
+                using (var watcher = new FileWatcher { FileChangePeriod = TimeSpan.FromMilliseconds(100) })
+                using (var reported = new ManualResetEventSlim())
+                {
+                    watcher.AddFile(new MelmeliaFile(own, MelmeliaFileType.Board, BaseIoContext.Default));
+                    watcher.AddFile(new MelmeliaFile(outside, MelmeliaFileType.Board, BaseIoContext.Default));
+                    string[] changed = null;
+                    watcher.FilesChanged += (s, e) => { changed = e.Files.Select(f => f.Path).ToArray(); reported.Set(); };
+                    watcher.Start();
+
+                    using (watcher.Suspend())
+                        File.WriteAllText(own, "b");
+                    File.WriteAllText(outside, "b");
+
+                    Assert.True(reported.Wait(TimeSpan.FromSeconds(10)));
+                    Assert.Equal(new[] { outside }, changed);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
