@@ -24,6 +24,10 @@ namespace Lordalia.DE
     [ComVisible(false)]
     public interface _ZDG_DEAppEvents_Event
     {
+        event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+        event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+        event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+        event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
     }
 
     /// <summary>The editor's main window: the active editor and the sheet editors of a circuit.</summary>

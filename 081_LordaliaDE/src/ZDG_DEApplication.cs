@@ -127,6 +127,11 @@ namespace Lordalia.DE
     public virtual extern void MacroFileToCircuit([In, MarshalAs(UnmanagedType.BStr)] string CircuitName,
                                                   [In, MarshalAs(UnmanagedType.Struct)] ref object pObjects,
                                                   [In, MarshalAs(UnmanagedType.BStr)] string MacroFile);
+    // _ZDG_DEAppEvents_Event: the events add-ins subscribe to.
+    public virtual extern event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+    public virtual extern event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+    public virtual extern event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+    public virtual extern event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
   }
 
   [Guid("60C507BE-8905-4E3E-906E-91BCD134589A")]

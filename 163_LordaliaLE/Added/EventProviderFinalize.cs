@@ -52,3 +52,15 @@ namespace Lordalia.LE
         }
     }
 }
+
+namespace Lordalia.LE
+{
+    internal sealed partial class _ZDG_DEAppEvents_EventProvider
+    {
+        // The events of _ZDG_DEAppEvents_Event, on the add_/remove_ accessors above.
+        event _ZDG_DEAppEvents_MDIChildActivateEventHandler _ZDG_DEAppEvents_Event.MDIChildActivate { add => add_MDIChildActivate(value); remove => remove_MDIChildActivate(value); }
+        event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler _ZDG_DEAppEvents_Event.MDIChildDeactivate { add => add_MDIChildDeactivate(value); remove => remove_MDIChildDeactivate(value); }
+        event _ZDG_DEAppEvents_DesignOpenEventHandler _ZDG_DEAppEvents_Event.DesignOpen { add => add_DesignOpen(value); remove => remove_DesignOpen(value); }
+        event _ZDG_DEAppEvents_DesignCloseEventHandler _ZDG_DEAppEvents_Event.DesignClose { add => add_DesignClose(value); remove => remove_DesignClose(value); }
+    }
+}

@@ -117,6 +117,10 @@ namespace Lordalia.LE
 		/// </summary>
 		[DispId(0x60030023), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		public virtual extern void MainFrame([In(), MarshalAs(UnmanagedType.BStr)] string bLicName, [In()] bool pMainFrame);
+		public virtual extern event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+		public virtual extern event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+		public virtual extern event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+		public virtual extern event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
 	}
 	/// <summary>
 	/// Same members and DispIds as ZDG_SymbolEditorClass, but under a different CLSID. Keep both
@@ -178,5 +182,9 @@ namespace Lordalia.LE
 		public virtual extern void set_Enterprise([In(), MarshalAs(UnmanagedType.BStr)] string pbEnterprise);
 		[DispId(0x60030023), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		public virtual extern void MainFrame([In(), MarshalAs(UnmanagedType.BStr)] string bLicName, [In()] bool pMainFrame);
+		public virtual extern event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+		public virtual extern event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+		public virtual extern event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+		public virtual extern event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
 	}
 }

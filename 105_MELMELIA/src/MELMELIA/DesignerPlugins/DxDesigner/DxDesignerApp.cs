@@ -79,7 +79,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
             container.RegisterConcreteTypeSource();
             container.RegisterModule(new DI.CommonModule());
             container.RegisterModule(new ProjectModule());
-            container.RegisterModule(new Controls.ControlsModule());
+            container.RegisterModule(new Controls.ControlsModule(MELMELIA.Settings.FolderId.Launcher));
 
             container.RegisterModule(new AppsCommon.AppsCommonModule());
             container.RegisterModule(new DeveloperCommon.DeveloperCommonModule());

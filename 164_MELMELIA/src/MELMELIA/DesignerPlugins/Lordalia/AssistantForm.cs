@@ -9,7 +9,7 @@ using Version = System.Version;
 
 namespace MELMELIA.DesignerPlugins.Lordalia
 {
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Default)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.SwIntegration)]
     public class AssistantForm : Form, IMainForm
     {
         public AssistantForm(AssistantPanelControl control)
@@ -47,7 +47,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia
 
         #region Windows Form Designer generated code
 
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
 
         protected override void Dispose(bool disposing)
         {

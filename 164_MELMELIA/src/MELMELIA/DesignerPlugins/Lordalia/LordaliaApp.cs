@@ -58,7 +58,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia
             builder.RegisterSource(new Autofac.Features.ResolveAnything.AnyConcreteTypeNotAlreadyRegisteredSource());
             builder.RegisterModule(new CommonModule());
             builder.RegisterModule(new ProjectModule());
-            builder.RegisterModule(new ControlsModule());
+            builder.RegisterModule(new ControlsModule(MELMELIA.Settings.FolderId.Launcher));
             builder.RegisterModule(new AppsCommonModule());
             builder.RegisterModule(new DeveloperCommonModule());
             builder.RegisterModule(new DesignerPluginsCommonModule());

@@ -112,6 +112,6 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture.PresentationLayer {
 		/// <summary>
 		/// Components added to the designer
 		/// </summary>
-		private IContainer m_components;
+		private System.ComponentModel.IContainer m_components;
 	}
 }

@@ -11,14 +11,14 @@ using MELMELIA.Errors;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
+	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
 	class DxDesignerCategorisationController : CategorisationControllerBase
 	{
 		public DxDesignerCategorisationController(
 			IProjectState projState,
 			IXJEaseLibraryController library,
 			IDesignerMessages messages,
-			IProjectSaver saver,
+			IProjectSaveManager saver,
 			INetlistBuilder importer)
 			: base(
 				  projState,
@@ -59,9 +59,9 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 			// Errors are grouped by their format text and their arguments are joined. For example,
 			// two missing references R1 and R2 give "Unable to find devices with the physical
 			// reference: R1, R2."
-			foreach (var errorGroup in errors.GroupBy(e => e.MessageFormat))
+			foreach (var errorGroup in errors.GroupBy(e => e.RawMessage.Format))
 			{
-				var message = string.Format(errorGroup.Key, errorGroup.SelectMany(e => e.MessageArgs).StringJoin(", "));
+				var message = string.Format(errorGroup.Key, errorGroup.SelectMany(e => e.RawMessage.GetArguments()).StringJoin(", "));
 				m_messages.DisplayErrorInPluginMessageBox(message, "Categorise Device Error");
 			}
 		}

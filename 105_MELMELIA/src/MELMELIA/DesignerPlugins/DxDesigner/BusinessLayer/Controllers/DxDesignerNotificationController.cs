@@ -4,8 +4,8 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
-	class DxDesignerNotificationController : INotificationController
+	[Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+	partial class DxDesignerNotificationController : INotificationController
 	{
 		private readonly ViewDraw.IVdAppEvents_Event m_vdAppEvents;
 

@@ -6,7 +6,7 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+	[Lifetime(Lifetime.Scope, LifetimeScope.Application)]
 	class DxDesignerProjectController : ProjectControllerBase
 	{
 		private readonly INotificationController m_notifications;
@@ -15,7 +15,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 		public DxDesignerProjectController(
 			ProjectScopeManager projectScopeManager,
 			IProjectOpener projectOpener,
-			IProjectSaver projectSaver,
+			IProjectSaveManager projectSaver,
 			IDesignerMessages messages,
 			INotificationController notifications,
 			INetlistBuilder netlistBuilder,
@@ -39,7 +39,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 		/// <summary>
 		/// Netlist settings are always turned off for this designer.
 		/// </summary>
-		public override bool EnableNetlistSettings => false;
+		public override bool RequireNetlistSettings => false;
 
 		public override string DesignerProjectFullPath
 		{

@@ -14,17 +14,17 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.NetClasses
         {
             foreach (IDesignerComponent cmp in cmps)
             {
-			    if (!ComponentDictionary.ContainsKey(cmp.Reference))
+			    if (!m_componentDictionary.ContainsKey(cmp.Reference))
 			    {
-				    ComponentDictionary.Add(cmp.Reference, cmp);
+				    m_componentDictionary.Add(cmp.Reference, cmp);
 			    }		
             }
 
             foreach (IDesignerNet n in nets)
             {
-			    if (!NetDictionary.ContainsKey(n.Name))
+			    if (!m_netDictionary.ContainsKey(n.Name))
 			    {
-				    NetDictionary.Add(n.Name, n);
+				    m_netDictionary.Add(n.Name, n);
 			    }			
             }
 		}

@@ -111,7 +111,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
             }
             else
             {
-                var top = m_zdgApp.Design[circuitPath] as IZDG_SchCircuit;
+                var top = m_zdgApp.Design.get_Circuit(circuitPath, 1) as IZDG_SchCircuit;
                 var number = sheetId.GetSheetNumberFromId();
                 var sheet = top[number];
                 commandText = $"( open lockrange:\"sht\" circuitpath:\"{circuitPath}\" sheetname:\"{circuitPath}/{sheet.Name}\" )";

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Lordalia.DE;
+using Lordalia.LE;
+using Lordalia.StdAddin2;
+using MELMELIA.DesignerPlugins.Lordalia;
+using Xunit;
+
+namespace MelPrograms2.Tests
+{
+    /// <summary>The Lordalia add-in's entry (164) with a plain stand-in of the design editor's application object.</summary>
+    public class LordaliaAddinTests
+    {
+        private class Editor : ZDG_DEApplication
+        {
+            public readonly List<string> Commands = new List<string>();
+            public readonly List<string> Buttons = new List<string>();
+            public object Command;
+
+            public IZDG_DEMainWindow Window => null;
+            public IZDG_DEDesign Design => null;
+            public void InterpretCmd(string Command) { }
+            public bool AddCommand(int dwCookie, string bName, string bdescript, object cmdInterface) { Commands.Add(bName); Command = cmdInterface; return true; }
+            public bool AddCommandBarButton(int dwCookie, string cmdname, string cmdcaption, string cmdttip, int bitmapoffset) { Buttons.Add(cmdname); return true; }
+#pragma warning disable CS0067
+            public event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+            public event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+            public event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+            public event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
+#pragma warning restore CS0067
+        }
+
+        [Fact]
+        public void OnConnection_RegistersTheAssistantCommandAndItsButton()
+        {
+            var editor = new Editor();
+
+            Assert.True(new ZDG_Addin().OnConnection(editor, true, 5));
+
+            const string name = "MelmeliaDftAssistant(11273-MELMELIA.DesignerPlugins.Lordalia.ZDG_Addin-MELMELIA.DesignerPlugins.Lordalia.LoadDftAssistantCommand)";
+            Assert.Equal(name, Assert.Single(editor.Commands));
+            Assert.Equal(name, Assert.Single(editor.Buttons));
+            // Any state but "selected" answers "unknown" and opens nothing.
+            Assert.Equal(2, ((IZDG_AddinCommand)editor.Command).DoCommand(0));
+        }
+    }
+}
