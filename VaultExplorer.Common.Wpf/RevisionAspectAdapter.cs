@@ -32,7 +32,7 @@ namespace VaultExplorer.Common.RevisionAspects
 
 namespace VaultExplorer.Common.Wpf
 {
-    public class RevisionAspectAdapter : BaseRevisionAspectWpfFormAdapter
+    public class RevisionAspectAdapter : BaseRevisionAspectWpfFormAdapter, VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.IVEN_Broadcaster
     {
         /// <param name="newUiExperience">The aspect is shown in the explorer's newer (summary frame) layout.</param>
         public RevisionAspectAdapter(System.Windows.UIElement view, IRevisionAspect aspect, bool newUiExperience)
@@ -42,5 +42,17 @@ namespace VaultExplorer.Common.Wpf
         }
 
         public bool NewUiExperience { get; }
+
+        /// <summary>Hands the aspect's notification to the explorer, through the frame the aspect is shown in.</summary>
+        public void BroadcastNotification(object argNotification)
+        {
+            (Aspect.RevisionDetailsFrame as VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.INotificationTransmiter)?.TransmitToManager(argNotification);
+        }
+
+        /// <summary>The explorer's notification, for the aspect.</summary>
+        public void ReceiveNotification(object argNotification)
+        {
+            (Aspect as ViewModels.RevisionAspectViewModelBase)?.ReceiveNotification(argNotification);
+        }
     }
 }

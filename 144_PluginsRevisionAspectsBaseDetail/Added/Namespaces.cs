@@ -19,3 +19,52 @@ namespace VaultExplorer.Common.RevisionAspects.Helpers
     {
     }
 }
+
+namespace VaultExplorer.Common.Attributes
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace VaultExplorer.Common.RevisionAspects.Utils
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace VaultExplorer.Common.SDK
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Plugins.RevisionAspects.Presenters
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace VaultExplorer.Common.Entities.Interfaces
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Commands
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
+
+namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Views
+{
+    internal static class NamespaceDoc
+    {
+    }
+}

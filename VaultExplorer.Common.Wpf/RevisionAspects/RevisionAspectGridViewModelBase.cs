@@ -35,6 +35,9 @@ namespace VaultExplorer.Common.Wpf.ViewModels
     {
         protected abstract string ColumnsSettingsKeyForItems { get; }
 
+        /// <summary>Where the grid's column choice is kept: per vault, under the grid's key.</summary>
+        protected string ColumnsSettingsID => string.IsNullOrEmpty(VaultID) ? null : VaultID + "." + ColumnsSettingsKeyForItems;
+
         protected abstract IList<string> ColumnsDefaultNames { get; }
 
         protected abstract IEDMS_GridDataProvider CreateAndInitExportDataProvider();
@@ -44,7 +47,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         }
 
         /// <summary>The content type of a row that counts in the summary; false for rows that do not count.</summary>
-        protected virtual bool TryGetContentType<TItem>(TItem item, out string contentType)
+        protected virtual bool TryGetContentType<TItem>(TItem item, out string contentType) where TItem : VaultExplorer.Common.Interfaces.IContentTypeGUIDProvider
         {
             contentType = string.Empty;
             return false;
@@ -83,7 +86,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         }
 
         /// <summary>"2 Component, 1 Project": the counted rows (those passing the filter) by content type.</summary>
-        protected string ComputeSummaryString<TItem>(IEnumerable<TItem> items, Func<TItem, bool> filter)
+        protected string ComputeSummaryString<TItem>(IEnumerable<TItem> items, Func<TItem, bool> filter) where TItem : VaultExplorer.Common.Interfaces.IContentTypeGUIDProvider
         {
             var counts = new List<KeyValuePair<string, int>>();
             foreach (var item in items.Where(i => filter == null || filter(i)))
@@ -157,7 +160,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         /// the history of a single item, and the export of the grid's rows.
         /// </summary>
         protected void ShowPopupExCore(Point screenPosition, Rt_EDesignData.IEDesignData_VaultAspectItemsPopup popup, IEDMS_GridDataProvider dataProvider, IEDMS_Vault vault,
-            IULB_Folder folder, InterfaceListDxp items, InterfaceListDxp revisions, bool allowBatchEdit, string caption)
+            IULB_Folder folder, InterfaceListDxp items, InterfaceListDxp revisions, bool allowBatchEdit = false, string caption = null)
         {
             var menu = popup as VaultAspectItemsPopup ?? new VaultAspectItemsPopup();
             var item = items?.GetCount() == 1 ? items.AsEnumerable<IULB_Item>().First() : null;

@@ -19,6 +19,11 @@ namespace VaultExplorer.Common.Wpf.Services
             MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
+        public void ShowMessage(string message)
+        {
+            MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
         public bool ConfirmNoYes(string message)
         {
             return MessageBox.Show(message, Application.Current?.MainWindow?.Title ?? string.Empty, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes;

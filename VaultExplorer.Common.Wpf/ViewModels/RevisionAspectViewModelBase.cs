@@ -22,6 +22,24 @@ namespace VaultExplorer.Common.Wpf.ViewModels
 
         public string AspectName { get; set; }
 
+        public string VaultID => Vault?.GetVaultGUID();
+        public string ItemID => Item?.GetGUID();
+        public string RevisionID => Revision?.GetGUID();
+
+        /// <summary>Sends the aspect's notifications to the explorer.</summary>
+        public VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.IVEN_Broadcaster Broadcaster { get; set; }
+
+        public VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces.INotificationTransmiter NotificationTransmiter { get; set; }
+
+        /// <summary>The vault requests the aspect waits for.</summary>
+        protected VaultExplorer.Common.Classes.AsyncResultList AsyncResultList { get; } = new VaultExplorer.Common.Classes.AsyncResultList();
+
+        /// <summary>"[thread 7 12:01:02.345]": the prefix of the diagnostic lines.</summary>
+        protected static string FormatThreadAndTime()
+        {
+            return "[thread " + System.Threading.Thread.CurrentThread.ManagedThreadId + " " + DateTime.Now.ToString("HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture) + "]";
+        }
+
         public IRevisionDetailsFrame RevisionDetailsFrame { get; set; }
 
         public virtual void SetState(IEDMS_Vault argVault, IULB_Item argItem, IULB_ItemRevision argRevision)
@@ -40,6 +58,11 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             var callback = new AsyncCallbackDXP();
             callback.OnRecieveResult += handler;
             return callback;
+        }
+
+        /// <summary>A notification of the explorer (vault actions, ...) the aspect may react to.</summary>
+        public virtual void ReceiveNotification(object argNotification)
+        {
         }
 
         public abstract string GetSummaryString();

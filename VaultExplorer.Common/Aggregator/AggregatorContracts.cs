@@ -8,7 +8,8 @@ namespace VaultExplorer.Common.Enums
     public enum VirtualFolders
     {
         SearchResults,
-        PartRequests
+        PartRequests,
+        Parts
     }
 
     /// <summary>How a folder pane shows its items; a short view hides the revision details.</summary>

@@ -33,7 +33,7 @@ namespace VaultExplorer.Common.Classes
 
         protected IList<string> Columns { get; private set; } = new List<string>();
 
-        protected void Initialize(EventHandler<DataSourceEventArgs> eventHandlerProcessData)
+        public void Initialize(EventHandler<DataSourceEventArgs> eventHandlerProcessData)
         {
             processData = eventHandlerProcessData;
         }

@@ -80,6 +80,7 @@ namespace VaultExplorer.Common.Interfaces.Services
     public interface IUserInteractionService
     {
         void ShowErrorMessage(string message);
+        void ShowMessage(string message);
         /// <summary>Asks the question with No as the default answer; true for Yes.</summary>
         bool ConfirmNoYes(string message);
         void ShowWarningMessage(string message, string details);

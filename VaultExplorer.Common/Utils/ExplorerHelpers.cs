@@ -131,6 +131,36 @@ namespace VaultExplorer.Common.Utils
             Logger.Debug("Error: " + message);
             System.Windows.Forms.MessageBox.Show(message, "Explorer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
         }
+
+        /// <summary>Shows the error with its details (the vault's message) below it.</summary>
+        public static void ShowError(string message, string details)
+        {
+            ShowError(string.IsNullOrEmpty(details) ? message : message + "\r\n" + details);
+        }
+
+        public static bool ShowConfirmYesNo(string message, string caption)
+        {
+            return System.Windows.Forms.MessageBox.Show(message, caption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes;
+        }
+
+        /// <summary>
+        /// Waits for the vault's edit and tells whether it succeeded; a failure is shown to the user as
+        /// the error text with the vault's message.
+        /// </summary>
+        public static bool HandleFirstEditResult(Rt_EDMS.IEDM_AsyncBasicResult result, string errorText)
+        {
+            if (result != null && !result.IsDone())
+            {
+                result.WaitUntilDone(-1);
+            }
+            var output = result?.GetOutput();
+            if (output != null && output.GetSuccess())
+            {
+                return true;
+            }
+            ShowError(errorText, output?.GetMessage());
+            return false;
+        }
     }
 
 }

@@ -198,6 +198,7 @@ namespace Melnotro.HostStandIn
         public string GetSessionID() { return ServerConnection.SessionId ?? string.Empty; }
         public Rt_EDMS.IEDMS_SettingsService GetSettingsService() { return null; }
         public Rt_EDMS.IEDMS_TaskService GetTaskService() { return null; }
+        public Rt_EDMS.IEDMS_EventDeliveryService GetEDS() { return null; }
         public Rt_EDMS.IEDMS_SearchTemplatesService GetSearchTemplatesService() { return null; }
         public Rt_EDMS.IEDM_ShareManager GetShareManager() { return null; }
         public Rt_EDMS.IEDMS_DXPServerUserInfo GetUserInfo() { return ServerConnection.User; }

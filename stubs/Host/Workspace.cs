@@ -308,6 +308,10 @@ namespace Melnotro.HostStandIn
         {
         }
 
+        public void ClearMessagesOfClass(string argMessageClass)
+        {
+        }
+
         public IDXPMessageItemDetails CreateMesssageItemDetails()
         {
             return new ItemDetails();
@@ -335,6 +339,12 @@ namespace Melnotro.HostStandIn
             freeDocuments = new WorkspaceProject(client, string.Empty);
             projects.Add(freeDocuments);
             messages = new MessagesManager(client);
+        }
+
+        /// <summary>The stand-in has no document editor to place into: it reports the placement asked for.</summary>
+        public void DM_UseItemRevision(string argVaultGUID, string argItemGUID, string argItemRevisionGUID, string argParameters)
+        {
+            client.Report("place", "item revision " + argItemRevisionGUID + " of item " + argItemGUID + " (vault " + argVaultGUID + ") " + argParameters);
         }
 
         public WorkspaceProject AddProject(string path)

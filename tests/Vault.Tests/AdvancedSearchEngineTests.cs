@@ -63,6 +63,8 @@ namespace Vault.Tests
         {
             public List<string> Asked { get; } = new List<string>();
 
+            public void ShowMessage(string message) => Asked.Add(message);
+
             public bool ConfirmNoYes(string message)
             {
                 Asked.Add(message);

@@ -341,6 +341,9 @@ namespace RT_ClientServerInterface
     {
         void PostProcess(RT_ClientServerInterface.IServerDocument argDocument, System.Text.StringBuilder argParameters);
         void PreProcess(RT_ClientServerInterface.IServerDocument argDocument, System.Text.StringBuilder argParameters);
+        /// <summary>Brackets edits of a server's own document (e.g. a schematic sheet) given with its parameters as text.</summary>
+        void PostProcess(object argDocument, [MarshalAs(UnmanagedType.BStr)] string argParameters);
+        void PreProcess(object argDocument, [MarshalAs(UnmanagedType.BStr)] string argParameters);
     }
 
     [ComVisible(true)]
@@ -514,6 +517,8 @@ namespace RT_ClientServerInterface
     [Guid("3A674CCC-268A-48D5-A896-B7C140324242")]
     public interface IDXPWorkSpace
     {
+        /// <summary>Places the vault's item revision in the active document (as the user would from the explorer).</summary>
+        void DM_UseItemRevision([MarshalAs(UnmanagedType.BStr)] string argVaultGUID, [MarshalAs(UnmanagedType.BStr)] string argItemGUID, [MarshalAs(UnmanagedType.BStr)] string argItemRevisionGUID, [MarshalAs(UnmanagedType.BStr)] string argParameters);
         [return: MarshalAs(UnmanagedType.BStr)]
         string DM_CreateNewDocument([MarshalAs(UnmanagedType.BStr)] string argDocumentKind);
         RT_ClientServerInterface.IDXPDocument DM_FocusedDocument();
@@ -774,6 +779,7 @@ namespace RT_ClientServerInterface
         void AddMessage3([MarshalAs(UnmanagedType.BStr)] string argMessage_Type, [MarshalAs(UnmanagedType.BStr)] string argText, [MarshalAs(UnmanagedType.BStr)] string argMessageSource, [MarshalAs(UnmanagedType.BStr)] string argMessage_DocumentName, [MarshalAs(UnmanagedType.BStr)] string argMessageCallbackProcess, [MarshalAs(UnmanagedType.BStr)] string argMessage_CallbackParameters, object argMessageType_BitmapIndex, [MarshalAs(UnmanagedType.I1)] bool argValue7);
         void BeginUpdate();
         void ClearMessages();
+        void ClearMessagesOfClass([MarshalAs(UnmanagedType.BStr)] string argMessageClass);
         RT_ClientServerInterface.IDXPMessageItemDetails CreateMesssageItemDetails();
         void EndUpdate();
     }

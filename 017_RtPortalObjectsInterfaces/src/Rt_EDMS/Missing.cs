@@ -220,6 +220,12 @@ namespace Rt_EDMS
     [Guid("46310D01-75C6-4B9F-BD68-1EDA06267E1E")]
     public interface IULB_ItemRevision : IEDM_ShareableRecord, IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetAncestorRevisionGUID();
+        void ClearRevisionIdLevels();
+        void ClearRevisionIdSeparators();
+        void AddRevisionIdLevel([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void AddRevisionIdSeparator([MarshalAs(UnmanagedType.BStr)] string argValue);
         double GetCreatedDate();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetIsVisible();
@@ -296,6 +302,8 @@ namespace Rt_EDMS
         string GetParentItemGUID();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetParentVaultGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetChildItemGUID();
     }
 
     [ComVisible(true)]
@@ -486,6 +494,14 @@ namespace Rt_EDMS
     public interface IULB_LifeCycleStateChange : IEDM_Record, IEDM_Object
     {
         [return: MarshalAs(UnmanagedType.BStr)]
+        string GetStateAfterGUID();
+        double GetCreatedDate();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetCreatedByName();
+        void SetItemRevisionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetStateTransitionGUID([MarshalAs(UnmanagedType.BStr)] string argValue);
+        void SetNote([MarshalAs(UnmanagedType.BStr)] string argValue);
+        [return: MarshalAs(UnmanagedType.BStr)]
         string GetItemRevisionGUID();
         double GetLastModifiedDate();
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -497,6 +513,14 @@ namespace Rt_EDMS
     [Guid("76B7763A-9B9F-41C7-979C-B13665532182")]
     public interface IULB_LifeCycleStateTransition : IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHRID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetMenuText();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetStateFromGUID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetStateToGUID();
     }
 
     [ComVisible(true)]
@@ -518,6 +542,14 @@ namespace Rt_EDMS
     [Guid("1E757DCF-FAE5-4B53-BF56-70F24F12DB83")]
     public interface IULB_RevisionNameLevel : IEDM_Record, IEDM_Object
     {
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetHRID();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSeparator();
+        int GetMinimumWidth();
+        int GetLevel();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetSequence();
     }
 
     [ComVisible(true)]
@@ -760,6 +792,8 @@ namespace Rt_EDMS
         ttUnknow,
         ttLyfeCycleChangeRequest,
         ttPartRequest,
+        // Names the life cycle aspect uses: the tasks (requests) of a vault revision.
+        TASK_TYPE_REVISIONVAULT = ttLyfeCycleChangeRequest,
     }
 
     public enum TTaskUserActionType
@@ -776,6 +810,10 @@ namespace Rt_EDMS
         uattStart,
         uattApprove,
         uattDeny,
+        TASK_USER_ACTION_TYPE_CHANGE_LIFECYCLE_STATE = uatDirectChangeTransition,
+        TASK_USER_ACTION_TYPE_CREATE_TASK = uatCreateTask,
+        TASK_USER_ACTION_TYPE_PROCESS_TASK = uatApproveRejectTask,
+        TASK_USER_ACTION_TYPE_CANCEL_TASK = uatCancelTask,
     }
 
     public enum TULB_LifeCycleManagement
@@ -820,6 +858,8 @@ namespace Rt_EDMS
         cwcgo_SkipUnknownLogin,
         GetOption_IncludeAttachments,
         GetOption_IncludeChildren,
+        eDGO_Nothing,
+        eDGO_RetrieveShareGroupPermissions,
     }
 
     public enum TEDMS_VaultFlag
@@ -840,6 +880,10 @@ namespace Rt_EDMS
         EDMVF_RESERVED1,
         IDM_VLT_FORCE_REQUEST,
         CONSTRUCTOR_CAN_THROW_EXCEPTIONS,
+        EDMS_VAULT_FLAG_PROMPT,
+        EDMS_VAULT_FLAG_INCLUDE_FILES,
+        EDMS_VAULT_FLAG_INCLUDE_REFERENCES,
+        eDVF_DisableCallbackWhenHandlePumped,
     }
 
     public enum TEDMS_InUseUserAction
@@ -908,11 +952,24 @@ namespace Rt_EDMS
         int SchCommentThreadColorSetCount();
     }
 
+    /// <summary>The server's event channels: clients register a channel and post events (JSON texts) to it.</summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEDMS_EventDeliveryService
+    {
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool RegisterEventChannel([MarshalAs(UnmanagedType.BStr)] string argChannelName, [MarshalAs(UnmanagedType.BStr)] out string argErrorMsg);
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool PostEvents([MarshalAs(UnmanagedType.BStr)] string argChannelName, RT_CommonInterfaces.IStrings argEvents, int argFlags, [MarshalAs(UnmanagedType.BStr)] out string argErrorMsg);
+    }
+
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("DD83E9E5-B42B-4349-87F5-39540B0D1F2E")]
     public interface IEDMS_DXPServerManager
     {
+        /// <summary>The server's event delivery service; null when the server has none.</summary>
+        Rt_EDMS.IEDMS_EventDeliveryService GetEDS();
         Rt_EDMS.IEDMS_CommentsService GetCommentsService();
         Rt_EDMS.IEDMS_TaskService GetTaskService();
         IEDMS_ConfigManager GetConfigManager();

@@ -24,6 +24,16 @@ namespace Rt_EDesignData
     [Guid("6807433F-3DD0-4E58-A2A5-DDD6FBE09278")]
     public interface IEDesignDataInterface
     {
+        /// <summary>Creates the planned (initial state) revision after the user confirms it; null when none was created.</summary>
+        Rt_EDMS.IULB_ItemRevision CreatePlannedRevision(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_LifeCycleState argInitialState, Rt_EDMS.IULB_ItemRevision argItemRevision,
+            [MarshalAs(UnmanagedType.BStr)] string argCaption, [MarshalAs(UnmanagedType.BStr)] string argItemId, [MarshalAs(UnmanagedType.BStr)] string argSourceRevisionId, [MarshalAs(UnmanagedType.BStr)] string argSourceRevisionGUID);
+        void ShowRevisionProperties(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argItemRevision);
+        /// <summary>Lets the user edit the revision; true when it was saved.</summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool UpdateRevision(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_ItemRevision argItemRevision);
+        /// <summary>Makes a new item from the revision; true with the new item's and its folder's GUIDs.</summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool MakeNewItem(Rt_EDMS.IEDMS_Vault argVault, Rt_EDMS.IULB_Item argItem, Rt_EDMS.IULB_ItemRevision argItemRevision, [MarshalAs(UnmanagedType.BStr)] out string argNewItemGUID, [MarshalAs(UnmanagedType.BStr)] out string argNewItemFolderGUID);
         Rt_EDMS.IEDMS_DictionaryWideString CreateDictionaryWideString();
         [return: MarshalAs(UnmanagedType.I1)]
         bool CreateNewItemExt(Rt_EDMS.IEDMS_Vault argVault, [MarshalAs(UnmanagedType.BStr)] ref string argParam, out Rt_EDMS.IULB_Item argItem, out Rt_EDMS.IULB_ItemRevision argItemRevision);

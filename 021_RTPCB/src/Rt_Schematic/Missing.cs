@@ -29,6 +29,9 @@ namespace Rt_Schematic
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetState_DocumentName();
         int GetState_InternalTolerance();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetState_LoadFormat();
+        void GraphicallyInvalidate();
         Rt_Schematic.TSheetReferenceZoneStyle GetState_ReferenceZoneStyle();
         [return: MarshalAs(UnmanagedType.I1)]
         bool GetState_ReferenceZonesOn();
@@ -76,6 +79,8 @@ namespace Rt_Schematic
         rt_basic.TLocation GetState_Vertex(int argIndex);
         int GetState_VerticesCount();
         void SetState_Vertex(int argIndex, rt_basic.TLocation argLocation);
+        void SetState_Color(uint argColor);
+        void SetState_LineWidth(Rt_Schematic.TSize argValue);
     }
 
     [ComVisible(true)]

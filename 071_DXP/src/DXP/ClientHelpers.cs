@@ -21,7 +21,23 @@ namespace DXP
 
         public static RT_ClientServerInterface.IClientAPI_Interface GetClientAPI(RT_ClientServerInterface.IClient client) => client?.GetClientAPI();
 
-        /// <summary>Opens (or finds) the document of that kind; null without a client or document.</summary>
+        /// <summary>The view of that name among the views of the servers the client runs; null if none.</summary>
+        public static IServerView GetServerViewFromName(RT_ClientServerInterface.IClient client, string name)
+        {
+            for (int i = 0; client != null && i < client.GetCount(); i++)
+            {
+                var module = client.GetServerModule(i);
+                for (int j = 0; module != null && j < module.GetViewCount(); j++)
+                {
+                    var view = module.GetViews(j);
+                    if (view != null && view.GetViewName() == name)
+                        return view;
+                }
+            }
+            return null;
+        }
+
+                /// <summary>Opens (or finds) the document of that kind; null without a client or document.</summary>
         public static IServerDocument OpenDocument(RT_ClientServerInterface.IClient client, string kind, string fileName)
         {
             return client == null || string.IsNullOrEmpty(fileName) ? null : client.OpenDocument(kind, fileName);

@@ -74,7 +74,10 @@ namespace DXP
         F_lb_LatestRevision,
         // The item's attachments and children along with it (part requests).
         GetOption_IncludeAttachments,
-        GetOption_IncludeChildren
+        GetOption_IncludeChildren,
+        // The item alone, and with the permissions of its share groups (life cycle aspect).
+        eDGO_Nothing,
+        eDGO_RetrieveShareGroupPermissions
     }
 
 
@@ -88,7 +91,13 @@ namespace DXP
         // Names the callers use for these members.
         IDM_VLT_FORCE_REQUEST,
         CONSTRUCTOR_CAN_THROW_EXCEPTIONS,
-        VaultFlag_WaitForever = edmsWait
+        VaultFlag_WaitForever = edmsWait,
+        // The life cycle aspect's requests: ask the user (prompts, notes), take the files and references along,
+        // and no callback while the host pumps the handle.
+        EDMS_VAULT_FLAG_PROMPT = 7,
+        EDMS_VAULT_FLAG_INCLUDE_FILES,
+        EDMS_VAULT_FLAG_INCLUDE_REFERENCES,
+        eDVF_DisableCallbackWhenHandlePumped
     }
 
     public enum TEDMS_VaultMode
@@ -352,13 +361,20 @@ namespace DXP
         // Names the explorer plug-ins use (same as in Rt_EDMS.TTaskUserActionType).
         uattStart,
         uattApprove,
-        uattDeny
+        uattDeny,
+        TASK_USER_ACTION_TYPE_CHANGE_LIFECYCLE_STATE = uatDirectChangeTransition,
+        TASK_USER_ACTION_TYPE_CREATE_TASK = uatCreateTask,
+        TASK_USER_ACTION_TYPE_PROCESS_TASK = uatApproveRejectTask,
+        TASK_USER_ACTION_TYPE_CANCEL_TASK = uatCancelTask
     }
 
     public enum TULB_LifeCycleManagement
     {		
         eLifeCycleManagement_Simple,
-        eLifeCycleManagement_Structured
+        eLifeCycleManagement_Structured,
+        // Names the explorer's files use for these members.
+        ULB_LIFE_CYCLE_MODE_SIMPLE = eLifeCycleManagement_Simple,
+        ULB_LIFE_CYCLE_MODE_STRUCTURED = eLifeCycleManagement_Structured
     }
 
 

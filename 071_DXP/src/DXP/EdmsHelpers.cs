@@ -43,6 +43,46 @@ namespace DXP
 
         public static Rt_EDMS.IEDM_AsyncContext CreateAsyncContext(Rt_EDMS.IEDMS_Vault vault) => vault?.CreateAsyncContext();
 
+        public static Rt_EDMS.IULB_LifeCycleDefinitionsResult GetLifeCycleDefinitionsByGUID(this Rt_EDMS.IEDMS_Vault vault, string guids, TEDMS_VaultFlagSet flags,
+            Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context = null)
+        {
+            return vault.GetLifeCycleDefinitionsByGUID(guids, IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+
+        public static Rt_EDMS.IULB_RevisionNamingSchemesResult GetRevisionNamingSchemesByGUID(this Rt_EDMS.IEDMS_Vault vault, string guids, TEDMS_VaultFlagSet flags,
+            Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context = null)
+        {
+            return vault.GetRevisionNamingSchemesByGUID(guids, IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+
+        /// <summary>Deletes the '|'-separated revisions (waits for the vault).</summary>
+        public static Rt_EDMS.IEDM_AsyncBasicResult DeleteItemRevisions(this Rt_EDMS.IEDMS_Vault vault, string itemRevisionGuids, TEDMS_VaultFlagSet flags)
+        {
+            return vault.DeleteItemRevisions(itemRevisionGuids, IEDMS_SetHelper.ToHost(flags), null, null);
+        }
+
+        /// <summary>Adds the life cycle state changes of the list (waits for the vault).</summary>
+        public static Rt_EDMS.IULB_LifeCycleStateChangesResult AddLifeCycleStateChanges(this Rt_EDMS.IEDMS_Vault vault, rt_basic.IInterfaceList stateChanges, TEDMS_VaultFlagSet flags)
+        {
+            return vault.AddLifeCycleStateChanges(stateChanges, IEDMS_SetHelper.ToHost(flags), null, null);
+        }
+
+        public static Rt_EDMS.IULB_Item ItemByGUID(Rt_EDMS.IEDMS_Vault vault, string guid) => vault?.ItemByGUID(guid);
+
+        /// <summary>The BOM tree under the '|'-separated revisions, maxLevels deep.</summary>
+        public static Rt_EDMS.IULB_ItemRevisionNodesResult GetBOMHierarchy(Rt_EDMS.IEDMS_Vault vault, string itemRevisionGuids, int maxLevels,
+            TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context)
+        {
+            return vault.GetBOMHierarchy(itemRevisionGuids, maxLevels, IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+
+        /// <summary>The links whose parent (or child) items are among the '|'-separated GUIDs given.</summary>
+        public static Rt_EDMS.IULB_ItemLinksResult GetItemLinks(Rt_EDMS.IEDMS_Vault vault, string parentItemGuids, string childItemGuids,
+            TEDMS_VaultFlagSet flags, Rt_EDMS.IEDM_AsyncCallback callback, Rt_EDMS.IEDM_AsyncContext context)
+        {
+            return vault.GetItemLinks(parentItemGuids, childItemGuids, IEDMS_SetHelper.ToHost(flags), callback, context);
+        }
+
         /// <summary>The revision of that GUID as the vault holds it; null when there is none.</summary>
         public static Rt_EDMS.IULB_ItemRevision ItemRevisionByGUID(Rt_EDMS.IEDMS_Vault vault, string guid) => vault?.ItemRevisionByGUID(guid);
 
@@ -92,6 +132,72 @@ namespace DXP
         {
             return cache?.GetCachedFilesForItemRevision(vault, itemRevisionGuid, IEDMS_SetHelper.ToHost(flags), callback, context);
         }
+
+        /// <summary>
+        /// The first file (by name) with that extension among the revision's cached files of that type;
+        /// no success when the cache has no such file.
+        /// </summary>
+        public static Rt_EDMS.IEDM_FileResult FindFirstFilePath(Rt_EDMS.IEDMS_VaultFileCache cache, Rt_EDMS.IEDMS_Vault vault, Rt_EDMS.IULB_ItemRevision revision,
+            Rt_EDMS.TULB_ReleasedFileType fileType, string extension)
+        {
+            var cached = cache?.GetItemRevisionCachedFilesPath(vault, revision, fileType);
+            if (cached == null || !cached.GetSuccess())
+            {
+                return new FileResult(null, "The revision has no cached files of type " + fileType);
+            }
+            var path = cached.GetFilePath();
+            if (System.IO.File.Exists(path))
+            {
+                return string.Equals(System.IO.Path.GetExtension(path), extension, StringComparison.OrdinalIgnoreCase)
+                    ? new FileResult(path, string.Empty)
+                    : new FileResult(null, "No " + extension + " file");
+            }
+            var first = System.IO.Directory.Exists(path)
+                ? System.IO.Directory.GetFiles(path, "*" + extension).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).FirstOrDefault()
+                : null;
+            return new FileResult(first, first == null ? "No " + extension + " file in " + path : string.Empty);
+        }
+
+        private sealed class FileResult : Rt_EDMS.IEDM_FileResult
+        {
+            private string filePath;
+            private string message;
+
+            public FileResult(string filePath, string message)
+            {
+                this.filePath = filePath;
+                this.message = message;
+            }
+
+            public string GetFilePath() => filePath ?? string.Empty;
+            public string GetMessage() => message;
+            public bool GetSuccess() => filePath != null;
+            public Rt_EDMS.IEDM_Object Replicate() => new FileResult(filePath, message);
+
+            public void CopyTo(Rt_EDMS.IEDM_Object argObject)
+            {
+                if (argObject is FileResult target)
+                {
+                    target.filePath = filePath;
+                    target.message = message;
+                }
+            }
+        }
+    }
+
+    public static class IEDM_ObjectHelper
+    {
+        public static Rt_EDMS.IEDM_Object Replicate(Rt_EDMS.IEDM_Object obj) => obj?.Replicate();
+    }
+
+    public static class IEDMS_TaskUserActionListHelper
+    {
+        public static Rt_EDMS.IEDMS_TaskUserAction GetAction(Rt_EDMS.IEDMS_TaskUserActionList list, int index) => list?.Get(index) as Rt_EDMS.IEDMS_TaskUserAction;
+    }
+
+    public static class IEDM_AsyncResultHelper
+    {
+        public static Rt_EDMS.IEDM_AsyncContext GetContext(Rt_EDMS.IEDM_AsyncResult result) => result?.GetContext();
     }
 
     public static class IEDMS_SetHelper

@@ -9,7 +9,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Common
     /// A row of the where-used tree: an item (showing one of its revisions) or, under it
     /// (ParentGUID set), one of its revisions; IsUsed tells whether it links to the shown revision.
     /// </summary>
-    public class ItemWrapper : NotifyPropertyChangedBase
+    public class ItemWrapper : NotifyPropertyChangedBase, VaultExplorer.Common.Interfaces.IContentTypeGUIDProvider
     {
         // A row is used until its links tell otherwise (the parents linking the item itself stay used).
         private bool isUsed = true;

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using Melnotro.Controls.Wpf;
 using Melnotro.Controls.Wpf.ColumnSettings;
 
-using DXP = Melnotro.AD50.SDK;
 
 using VaultExplorer.Common.Attributes;
 using VaultExplorer.Common.Classes;
@@ -22,7 +21,7 @@ using VaultExplorer.Common.Managers;
 using VaultExplorer.Common.RevisionAspects;
 using VaultExplorer.Common.RevisionAspects.Utils;
 using VaultExplorer.Common.Utils;
-using VaultExplorer.Common.Utils.Helpers.WrapperExtensions;
+using VaultExplorer.Common.Utils.WrapperExtensions;
 using VaultExplorer.Common.Wpf.Classes;
 using VaultExplorer.Common.Wpf.ViewModels;
 
@@ -30,14 +29,15 @@ using ComponentModelImport = System.ComponentModel.Composition.ImportAttribute;
 
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
 {
-    using BomItem = SystemBom.Parser.IBomItem;
+    using BomItem = Melnotro.SystemBOM.BomItem;
+    using DXP = Rt_EDMS;
     using Translations = Properties.Resources;
     using IServicesLocator = Interfaces.IExportChildrenDataService;
 
     /// <summary>
     ///     View model for the children aspect
     /// </summary>
-    public sealed class ChildrenViewModel : RevisionAspectGridViewModelBase
+    public sealed partial class ChildrenViewModel : RevisionAspectGridViewModelBase
     {
         #region -- Private Fields/Props
 
@@ -68,7 +68,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
         /// <summary>
         ///     An empty vault flag set, for convenience
         /// </summary>
-        private readonly DXP.TEDMS_VaultFlagSet noVaultFlags;
+        private readonly global::DXP.TEDMS_VaultFlagSet noVaultFlags;
 
         /// <summary>
         ///     A dispatcher from the UI-thread. Can be used for B.G.-thread lazy updating.
@@ -240,7 +240,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                                                  && lc.RevisionID == this.RevisionID) == false &&
                         this.IsCurrentIDsValid()) {
                         this.loadContexts.Add(currentContext = new ChildrenLoadingContext
-                                                               (DXP.IEDMS_VaultHelper.CreateAsyncContext(this.Vault)
+                                                               (global::DXP.IEDMS_VaultHelper.CreateAsyncContext(this.Vault)
                                                                 , this.VaultID
                                                                 , this.ItemID
                                                                 , this.RevisionID
@@ -414,7 +414,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
             // ordering of ColumnVisibilityViewModel.
             foreach (var c in Columns.Values.OrderBy(cv => cv))
             {
-                DXP.IEDMS_DictionaryWideStringHelper.NewPair(dicta, c.Header, c.Visible.ToString(), out int pairIndex);
+                global::DXP.IEDMS_DictionaryWideStringHelper.NewPair(dicta, c.Header, c.Visible.ToString(), out int pairIndex);
             }
 
             var gridViewDataProvider =
@@ -477,7 +477,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                 // which resolve the task sources awaited below; depth 1 limits the BOM tree to
                 // direct children.
                 loadContext.AsyncResults.Add(
-                    DXP.IEDMS_VaultHelper.GetBOMHierarchy(
+                    global::DXP.IEDMS_VaultHelper.GetBOMHierarchy(
                         base.Vault, loadContext.RevisionID, 1
                         , noVaultFlags, CreateCallback(
                             this.OnRecieveBOMHierarchy
@@ -486,11 +486,11 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                 );
 
                 loadContext.AsyncResults.Add(
-                    DXP.IEDMS_VaultHelper.GetDataFilesForItemRevision(
+                    global::DXP.IEDMS_VaultHelper.GetDataFilesForItemRevision(
                         base.Vault,
                         loadContext.RevisionID,
                         new DXP.TULB_ReleasedFileTypeSet(
-                            DXP.TULB_ReleasedFileType.F_lb_RFT_BOM),
+                            DXP.TULB_ReleasedFileType.eReleasedFileType_BOM),
                         noVaultFlags, CreateCallback(
                             this.OnRecieveRawBOMAsync
                             ), loadContext.AsyncContext
@@ -498,7 +498,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                 );
 
                 loadContext.AsyncResults.Add(
-                    DXP.IEDMS_VaultHelper.GetItemLinks(base.Vault, loadContext.ItemID, string.Empty, new DXP.TEDMS_VaultFlagSet(), CreateCallback(
+                    global::DXP.IEDMS_VaultHelper.GetItemLinks(base.Vault, loadContext.ItemID, string.Empty, new global::DXP.TEDMS_VaultFlagSet(), CreateCallback(
                         this.OnReceiveItemLinks)
                         , loadContext.AsyncContext));
 
@@ -593,7 +593,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
 
             loadContext.AsyncResults.Remove(dataFolderResult);
 
-            string releasedBOM = Helpers.ULB_ReleasedFileTypeToString(DXP.TULB_ReleasedFileType.F_lb_RFT_BOM);
+            string releasedBOM = Helpers.ULB_ReleasedFileTypeToString(DXP.TULB_ReleasedFileType.eReleasedFileType_BOM);
             // Only data folders whose HRID names the released BOM file type count; without one the
             // plain hierarchy is used.
             List<DXP.IULB_DataFolder> releasedBOMFolders = dataFolderResult.AsEnumerable().Where(df => string.Equals(df.GetHRID(), releasedBOM, StringComparison.OrdinalIgnoreCase)).ToList();
@@ -603,14 +603,14 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                 var fc = EDP.Utils.GetEDMS_VaultFileCache();
 
                 try {
-                    DXP.IEDM_FileResult fileResult = DXP.IEDMS_VaultFileCacheHelper.FindFirstFilePath(fc, Vault, Revision, DXP.TULB_ReleasedFileType.F_lb_RFT_BOM, ".xml");
+                    DXP.IEDM_FileResult fileResult = global::DXP.IEDMS_VaultFileCacheHelper.FindFirstFilePath(fc, Vault, Revision, DXP.TULB_ReleasedFileType.eReleasedFileType_BOM, ".xml");
                     
                     // The cache may report a path for a file that is not on disk, so both success
                     // and existence are checked before parsing.
                     if (fileResult.GetSuccess() && fileSystemService.FileExists(fileResult.GetFilePath())) {
                         loadContext.ThrowIfCancellationRequested();
 
-                        List<BomItem> bomList = SystemBom.Parser.Helper.LoadBomFile(fileResult.GetFilePath());
+                        List<BomItem> bomList = Melnotro.SystemBOM.SystemBom.Load(fileResult.GetFilePath()).Items;
 
                         // An empty or unreadable BOM file falls through to the hierarchy-only
                         // result below instead of producing no rows.
@@ -659,7 +659,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                     string childItemGUIDs = string.Join("|", itemLinks.Select(itemLink => itemLink.GetChildItemGUID()));
 
                     loadContext.AsyncResults.Add(
-                        DXP.IEDMS_VaultHelper.GetItemsByGUID(base.Vault, childItemGUIDs, new DXP.TEDMS_GetOptionSet(DXP.TEDMS_GetOption.F_lb_LatestRevision), new DXP.TEDMS_VaultFlagSet(), CreateCallback(
+                        global::DXP.IEDMS_VaultHelper.GetItemsByGUID(base.Vault, childItemGUIDs, new global::DXP.TEDMS_GetOptionSet(global::DXP.TEDMS_GetOption.F_lb_LatestRevision), new global::DXP.TEDMS_VaultFlagSet(), CreateCallback(
                             this.OnReceiveItems
                         ), loadContext.AsyncContext));
                 }
@@ -766,7 +766,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
             {
                 // Callbacks are matched to their load by the async context created in SetState,
                 // not by revision ID.
-                DXP.IEDM_AsyncContext asyncContext = DXP.IEDM_AsyncResultHelper.GetContext(asyncResult);
+                DXP.IEDM_AsyncContext asyncContext = global::DXP.IEDM_AsyncResultHelper.GetContext(asyncResult);
 
                 lock (this.loadContexts)
                 {
@@ -834,7 +834,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
 
         private void ShowExportDataPopup(Point screenPosition)
         {
-            DXP.IEDesignData_VaultAspectItemsPopup popup = this.CreateNewPopup();
+            Rt_EDesignData.IEDesignData_VaultAspectItemsPopup popup = this.CreateNewPopup();
             // Without a popup, transmitter or broadcaster the popup cannot be shown, so nothing is
             // done.
             if (popup == null || this.NotificationTransmiter == null || this.Broadcaster == null)
@@ -873,7 +873,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
                 DXP.IEDMS_Vault itemVault = this.GetItemVault(node);
                 if (itemVault != null)
                 {
-                    DXP.IULB_Item item = DXP.IEDMS_VaultHelper.ItemByGUID(itemVault, node.ItemGUID);
+                    DXP.IULB_Item item = global::DXP.IEDMS_VaultHelper.ItemByGUID(itemVault, node.ItemGUID);
 
                     if (item != null)
                         selectedItems.Add(item);

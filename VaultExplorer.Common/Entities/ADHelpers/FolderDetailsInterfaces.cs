@@ -19,7 +19,18 @@ namespace VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces
         vanItemRevisionStateChanged,
         vanItemRevisionDeleted,
         vanItemRevisionRestored,
-        VA_FolderSelected
+        VA_FolderSelected,
+        // Names the life cycle aspect uses: what its views did (VIEW_*) and what it reloads on (eVAN_*).
+        VAULT_ACTION_NOTIFICATION_VIEW_INSERT_ITEM = vanItemCreated,
+        VAULT_ACTION_NOTIFICATION_VIEW_INSERT_ITEM_REVISION = vanItemRevisionCreated,
+        VAULT_ACTION_NOTIFICATION_VIEW_EDIT_ITEM_REVISION = vanItemRevisionUpdated,
+        VAULT_ACTION_NOTIFICATION_VIEW_UPDATE_ITEM_REVISION = vanItemRevisionStateChanged,
+        VAULT_ACTION_NOTIFICATION_VIEW_REMOVE_ITEM = vanItemDeleted,
+        VAULT_ACTION_NOTIFICATION_VIEW_REMOVE_ITEM_REVISION = vanItemRevisionDeleted,
+        VAULT_ACTION_NOTIFICATION_VIEW_UPDATE_TASKS,
+        eVAN_UpgradeRevision = vanItemRevisionCreated,
+        eVAN_DeleteRevision = vanItemRevisionDeleted,
+        eVAN_UpdateStatusChangeComment = vanItemRevisionStateChanged
     }
 
     /// <summary>A vault action the explorer broadcasts: its kind and "Name=Value|..." parameters.</summary>
@@ -85,17 +96,31 @@ namespace VaultExplorer.Common.Entities.SDK.Notifications
     using VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces;
 
     /// <summary>A vault action raised by the explorer's own (managed) views.</summary>
-    public class RevisionVaultAction
+    public class RevisionVaultAction : IVEN_Revision_VaultAction, VaultExplorer.Aspect.Interfaces.IVaultExplorerNotification
     {
+        public RevisionVaultAction()
+        {
+        }
+
         public RevisionVaultAction(TVaultActionNotification action, string parameters)
         {
-            Action = action;
+            Action = (int)action;
             Parameters = parameters;
         }
 
-        public TVaultActionNotification Action { get; }
+        /// <summary>The action (a TVaultActionNotification value).</summary>
+        public int Action { get; set; }
 
-        public string Parameters { get; }
+        public string Parameters { get; set; }
+
+        /// <summary>The vault the action happened in.</summary>
+        public IEDMS_Vault Vault { get; set; }
+
+        public object Context { get; set; }
+
+        public TVaultActionNotification GetAction() => (TVaultActionNotification)Action;
+
+        public string GetParameters() => Parameters;
     }
 }
 

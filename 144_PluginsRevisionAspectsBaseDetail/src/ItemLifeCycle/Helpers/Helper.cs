@@ -10,7 +10,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Helpers
 	/// <summary>
 	/// Helper class to support common methods.
 	/// </summary>
-	public static class Helper
+	public static partial class Helper
 	{
 		#region FIELDS
 		/// <summary>

@@ -1,6 +1,6 @@
 namespace VaultExplorer.Plugins
 {
-    using DXP = Melnotro.SDK.Interfaces.DXP;
+    using DXP = RT_ClientServerInterface;
 
     internal interface IAspectEntry
     {

@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Classes;
+using Sch.Tests;
+using Xunit;
+
+namespace Vault.Tests
+{
+    public class ItemLifeCycleTests
+    {
+        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
+            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
+
+        private static IInterfaceList List(params object[] items)
+            => Stub<IInterfaceList>(("GetCount", a => items.Length), ("Get", a => items[(int)a[0]]));
+
+        private static IULB_ItemRevision Revision(string guid, string group, string id, string state)
+            => Stub<IULB_ItemRevision>(("GetGUID", a => guid), ("GetRevisionIdLevelCount", a => 3), ("GetRevisionIdLevel", a => new[] { id, group, "1" }[(int)a[0]]), ("GetLifeCycleStateGUID", a => state));
+
+        [Fact]
+        public void ReleasedItemGroupsTheRevisionsAndNamesTheNextOnes()
+        {
+            // The default scheme: three numbered levels without separators. 1.1.1 and 1.1.2 released, 1.2.1 planned.
+            var scheme = new RevisionScheme();
+            var planned = Stub<IULB_LifeCycleState>(("GetGUID", a => "S-PLN"), ("GetIsInitialState", a => true));
+            var released = Stub<IULB_LifeCycleState>(("GetGUID", a => "S-REL"));
+            var stage = Stub<Rt_EDMS.IULB_LifeCycleStage>(("GetStateCount", a => 2), ("GetState", a => (int)a[0] == 0 ? planned : released));
+            var definition = new LifecycleDefinition();
+            Assert.True(definition.SetStateFromObject(Stub<Rt_EDMS.IULB_LifeCycleDefinition>(("GetStageCount", a => 1), ("GetStage", a => stage)), false));
+            var item = new ReleasedItem();
+
+            Assert.True(item.SetStateItem(Stub<IEDMS_Vault>(), scheme, definition, Stub<IULB_Item>(("GetHRID", a => "CAP-100")),
+                List(Revision("R-121", "2", "1", "S-PLN"), Revision("R-112", "1", "2", "S-REL"), Revision("R-111", "1", "1", "S-REL")), List()));
+
+            Assert.Equal(3, item.RevisionCount);
+            var groups = item.RevisionGroups.Single().RevisionGroups;
+            Assert.Equal(new[] { "1:1,2", "2:1" }, groups.Select(g => g.Id + ":" + string.Join(",", g.Revisions.Select(r => r.IdBase))));
+            Assert.True(groups[1].HasUnreleasedRevision);
+            var r112 = item.FindRevisionByGuid("R-112");
+            Assert.Equal("113", r112.GetNextRevision(VaultExplorer.Common.Enums.TRevisionLevel.RevisionLevelBase));
+            Assert.Equal("131", r112.GetNextRevision(VaultExplorer.Common.Enums.TRevisionLevel.RevisionLevelOne));
+        }
+    }
+}
