@@ -3,6 +3,7 @@ using Autofac;
 using MELMELIA.Melnotro.BusinessLayer;
 using MELMELIA.Common;
 using MELMELIA.Common.Container;
+using MELMELIA.DI;
 
 namespace MELMELIA.Melnotro
 {
@@ -41,7 +42,7 @@ namespace MELMELIA.Melnotro
 
             builder.RegisterModule<CommonModule>();
             builder.RegisterModule(new MELMELIA.ProjectClasses.ProjectModule());
-            builder.RegisterModule(new MELMELIA.Controls.ControlsModule());
+            builder.RegisterModule(new MELMELIA.Controls.ControlsModule(MELMELIA.Settings.FolderId.Launcher));
             builder.RegisterModule(new MELMELIA.AppsCommon.AppsCommonModule());
             builder.RegisterModule(new MELMELIA.DeveloperCommon.DeveloperCommonModule());
             // Modules register in this order, and a later registration of a service replaces an

@@ -8,6 +8,8 @@ using MELMELIA.Controls;
 using MELMELIA.Controls.Controllers;
 using MELMELIA.Common.Container;
 using MELMELIA.Common.Reflection;
+using MELMELIA.DI;
+using MELMELIA.DesignerPlugins.Common.PresentationLayer;
 using MELMELIA.Melnotro.BusinessLayer.Controllers;
 using MELMELIA.Melnotro.PresentationLayer;
 
@@ -44,7 +46,7 @@ namespace MELMELIA.Melnotro
             // it outside a scope tagged Project fails.
             builder.Register<IProjectState>(c => c.Resolve<ProjectController>().ProjectState).InstancePerMatchingLifetimeScope(LifetimeScope.Project);
 
-            builder.RegisterType<AddJtagDeviceDialog>().AsSelf().WithParameter(TypedResolvedParameter.Get<INetlistElementController, DevicesNetlistElementController>());
+            builder.RegisterType<AddJtagDeviceDialog>().AsSelf();
             builder.Register<IFileDialogFactory>(c => new FileDialogFactory()).InstancePerMatchingLifetimeScope(LifetimeScope.Application);
 
             builder.RegisterType<NonPersistentProjectSettings>().AsSelf().ApplyLifetime();

@@ -41,6 +41,31 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
             AddRow("No access", colours.NoAccess, settings.NoAccessChecked, (c, p) => { m_settings.NoAccessChecked = c; m_netColouring.ShowNoAccess(p, c, true); });
         }
 
+        /// <summary>
+        /// A plain legend of the access colours, for hosts whose net colouring shows every kind of
+        /// access at once (the Melnotro extension).
+        /// </summary>
+        public JtagAccessLegend(INetAccessColours colours)
+        {
+            Text = "JTAG Access";
+            FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            ClientSize = new Size(200, 180);
+
+            AddLegendRow("Read/Write", colours.ReadWrite);
+            AddLegendRow("Read only", colours.ReadOnly);
+            AddLegendRow("Write only", colours.WriteOnly);
+            AddLegendRow("TAP", colours.Tap);
+            AddLegendRow("Power/Ground", colours.PowerGround);
+            AddLegendRow("No access", colours.NoAccess);
+        }
+
+        private void AddLegendRow(string name, Color colour)
+        {
+            Controls.Add(new Panel { Left = 12, Top = m_top + 2, Width = 16, Height = 16, BackColor = colour, BorderStyle = BorderStyle.FixedSingle });
+            Controls.Add(new Label { Left = 34, Top = m_top + 2, AutoSize = true, Text = name });
+            m_top += 28;
+        }
+
         private void AddRow(string name, Color colour, bool isChecked, Action<bool, IProgress<Progress>> apply)
         {
             Controls.Add(new Panel { Left = 12, Top = m_top + 2, Width = 16, Height = 16, BackColor = colour, BorderStyle = BorderStyle.FixedSingle });

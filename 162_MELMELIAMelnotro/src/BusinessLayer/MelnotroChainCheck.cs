@@ -69,10 +69,13 @@ namespace MELMELIA.Melnotro.BusinessLayer
                 JtagDeviceCountCheck(project);
 
                 // Run the termination check
-                var terminationCheck = new TerminationCheck(project.Chain);
+                var terminationCheck = new TerminationCheck(project.Chain, false) { ChainNames = jtagChainNames };
                 // TerminationCheck takes the warnings list first, while ComplianceCheck below
                 // takes the errors list first.
-                terminationCheck.Check(jtagChainNames, ChainReport.TerminationWarnings, ChainReport.TerminationErrors);
+                var tracker = new Tracker(terminationCheck);
+                terminationCheck.Check();
+                ChainReport.TerminationWarnings.AddRange(tracker.Warnings);
+                ChainReport.TerminationErrors.AddRange(tracker.Errors);
 
                 // Run the compliance check
                 var compliance = new ComplianceCheck(project.NCCircuit);
@@ -146,7 +149,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
             {
                 if (!project.Chain.ChainOrder.Contains(device.NCComponent))
                 {
-                    ChainReport.ChainCheckWarnings.Add(new Warning(XJEWarning.JtagDeviceNotInChain, device.NCComponent.DisplayName));
+                    ChainReport.ChainCheckWarnings.Add(new Warning(WarningId.JtagDeviceNotInChain, device.NCComponent.DisplayName));
                 }
             }
         }
@@ -216,7 +219,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
             string projectFilename = sharedProject.DM_ProjectFileName();
             // Only the first IDescriptor in the message arguments is used. A pin descriptor
             // resolves through its device's reference.
-            var descriptor = error.MessageArgs.OfType<IDescriptor>().FirstOrDefault();
+            var descriptor = error.RawMessage.GetArguments().OfType<IDescriptor>().FirstOrDefault();
             if (descriptor == null)
             {
                 return Path.GetFileName(projectFilename);
@@ -238,7 +241,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
                 var netRef = ((NetDescriptor)descriptor).NetName;
 
                 // Find the net in the board that has the name
-                var net = project.FirstBoard.NCBoard.Nets.FirstOrDefault<NetClasses.NCNet>(n => n.Name == netRef);
+                var net = project.FirstBoard.NCBoard.Nets.FirstOrDefault<global::MELMELIA.NetClasses.NCNet>(n => n.Name == netRef);
                 if (net != null)
                 {
                     // For a net, the sheet of the first directly connected pin's component is

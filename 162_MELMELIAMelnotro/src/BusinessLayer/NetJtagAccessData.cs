@@ -67,11 +67,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
 
             // A single connected pin of any of these five boundary-scan types marks the whole net
             // as Tap.
-            if ((net.AllConnectedPins.Any(p => p.Type == PinType.BtapActive)) ||
-                (net.AllConnectedPins.Any(p => p.Type == PinType.BtapMixed)) ||
-                (net.AllConnectedPins.Any(p => p.Type == PinType.BtapResWithClamps)) ||
-                (net.AllConnectedPins.Any(p => p.Type == PinType.BtapResWithoutClamps)) ||
-                (net.AllConnectedPins.Any(p => p.Type == PinType.BtapUnknownActivity)))
+            if (net.AllConnectedPins.Any(p => p.Type.IsTap()))
                 return NetAccessColours.Tap;
 
             if (net.IsReadableDirectlyFromJTAG)

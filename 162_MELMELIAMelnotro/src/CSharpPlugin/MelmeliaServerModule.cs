@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Security;
 using Autofac;
+using MELMELIA.Melnotro;
 using MELMELIA.Melnotro.BusinessLayer.Controllers;
 using MELMELIA.Melnotro.PresentationLayer;
 using MELMELIA.Common;

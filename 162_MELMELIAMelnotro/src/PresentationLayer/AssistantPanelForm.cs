@@ -6,6 +6,8 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 	using RT_ClientServerInterface;
 	using IContainer = System.ComponentModel.IContainer;
 	using EDP = RT_Workspace;
+	using Utils = global::DXP.Utils;
+	using GlobalVars = global::DXP.GlobalVars;
 	using Autofac;
 	using Autofac.Features.OwnedInstances;
 	using BusinessLayer;
@@ -55,7 +57,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 		private readonly IFileDialogFactory m_fileDialogFactory;
 		private Func<Owned<AddJtagDeviceDialog>> m_addJtagDeviceDialogFactory;
 		private Func<Owned<UncategorisedDevicesDialog>> m_uncategorisedDevicesDialogFactory;
-		private Func<Owned<SuggestCategorisationDialog>> m_suggestCategorisationDialogFactory;
+		private SuggestCategorisationDialog.Factory m_suggestCategorisationDialogFactory;
 		private Func<Owned<CategorisedDevicesDialog>> m_categorisedDevicesDialogFactory;
 		private CategorisationController m_categorisationController;
 		private NetColouringController m_netColouringController;
@@ -175,7 +177,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 			// constructor. Handlers that call them rely on the scope having supplied them first.
 			projectScope.Add<Func<Owned<AddJtagDeviceDialog>>>(x => m_addJtagDeviceDialogFactory = x);
 			projectScope.Add<Func<Owned<UncategorisedDevicesDialog>>>(x => m_uncategorisedDevicesDialogFactory = x);
-			projectScope.Add<Func<Owned<SuggestCategorisationDialog>>>(x => m_suggestCategorisationDialogFactory = x);
+			projectScope.Add<SuggestCategorisationDialog.Factory>(x => m_suggestCategorisationDialogFactory = x);
 			projectScope.Add<Func<Owned<CategorisedDevicesDialog>>>(x => m_categorisedDevicesDialogFactory = x);
 			projectScope.Add<CategorisationController>(x => m_categorisationController = x);
 			projectScope.Add<NetColouringController>(x => m_netColouringController = x);
@@ -366,17 +368,17 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 			MelmeliaProject melmeliaProject = m_projectController.ProjectState.DeveloperProject;
 			IChainDescription tap = m_projectController.ProjectState.Preamble.Chain;
 
-			for (var i = 0; i < tap.TDIPins.Count; i++) {
+			for (var i = 0; i < tap.TdiPins.Count; i++) {
 				var extraInfoChain = melmeliaProject.JTAGChainNames.FirstOrDefault(c => c.Index == i);
 
 			    // A chain is listed only if it has a name entry with the same index and both its
 			    // TDI and TDO pins. List rows can then number fewer than the chain slots, and the
 			    // next ReapplyTdiTdoPins renumbers them: chains at 0 and 2 become 0 and 1.
-			    if (extraInfoChain == null || tap.TDIPins[i] == null || tap.TDOPins[i] == null) {
+			    if (extraInfoChain == null || tap.TdiPins[i] == null || tap.TdoPins[i] == null) {
 			        continue;
 			    }
 
-                AddTdiTdoListItem(extraInfoChain.Name, tap.TDIPins[i].Pin.ToDescriptor(), tap.TDOPins[i].Pin.ToDescriptor());
+                AddTdiTdoListItem(extraInfoChain.Name, tap.TdiPins[i].Pin.ToDescriptor(), tap.TdoPins[i].Pin.ToDescriptor());
 			}
 
 			ResizeListViewColumns();
@@ -471,12 +473,11 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 		private void m_buttonSuggest_Click(object sender, EventArgs e) {
 			// Only uncategorised devices are offered, in comparer order.
 			IOrderedEnumerable<DeviceDescriptor> deviceList = m_queryDeviceController.GetDevicesInCircuit()
-				.Where(dev => m_queryDeviceController.IsElementTypeUncategorised(dev, true))
+				.Where(dev => m_queryDeviceController.IsDeviceUncategorised(dev, true))
 				.OrderBy(d => d, DeviceDescriptorComparer.Instance);
 
-			using (var dialog = m_suggestCategorisationDialogFactory()) {
-				dialog.Value.Populate(deviceList, SuggestedDeviceType.Resistor, BomDisplaySetting.UncategorisedOnly,
-					true);
+			using (var dialog = m_suggestCategorisationDialogFactory(new SuggestCategorisationConfig(deviceList.ToList(),
+					SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true))) {
 				DialogResult result = dialog.Value.ShowDialog(this);
 
 				if (result != DialogResult.OK) {
@@ -519,7 +520,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 				// save and dispose.
 				m_showingJtagAccess = true;
 				m_netColouringController.ShowJtagAccess();
-				m_legendDialog = new JtagAccessLegend();
+				m_legendDialog = new JtagAccessLegend(new MelnotroNetAccessColours());
 				m_legendDialog.Location = m_legendLocation;
 				m_legendDialog.Show(this);
 				m_buttonJtagAccess.Text = "Hide JTAG Access";
@@ -599,7 +600,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 			}
 
 			using (var dialog = new ChainCheckResultsDialog()) {
-				dialog.Populate(m_chainChecks.ChainReport);
+				dialog.Populate(m_chainChecks.ChainReport, true);
 				dialog.ShowDialog(this);
 
 				// Errors are pushed to Melnotro only when the user confirmed and ticked the option.
@@ -628,7 +629,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 		}
 
 		private void m_buttonExport_Click(object sender, EventArgs e) {
-			using (var dialog = new ExportLicenceDialog()) {
+			using (var dialog = new ExportLicenceDialog(new ExportLicenceOptions())) {
 				// Repeats until the licence check passes. Each OK retries the check, and Cancel
 				// abandons the export.
 				while (!CheckLicence()) {
@@ -654,7 +655,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 
 		private bool CheckLicence() {
 			try {
-				return Licensing.CheckAuth(AuthModule.ISO_WRITER);
+				return Licensing.CheckAuth(AuthModule.DeveloperLicense);
 			}
 			catch (HardwareException) {
 				return false;

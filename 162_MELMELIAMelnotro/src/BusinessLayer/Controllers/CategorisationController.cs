@@ -18,12 +18,13 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 {
     using DXP = RT_ClientServerInterface;
     using Rt_Schematic;
+    using MELMELIA.Errors;
     using EDP = RT_Workspace;
     /// <summary>
     /// One instance exists per project lifetime scope, so every caller within a project shares the
     /// same board and library references.
     /// </summary>
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     internal class CategorisationController
     {
         /// <summary>
@@ -172,8 +173,8 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
 
             // Parsed from the project copy, so all three branches above must leave the file under
             // relativePddPath.
-            PddParser pddParser = new PddParser(currentProject.Io, relativePddPath);
-            PDDFile pdd = pddParser.Parse();
+            PddParser pddParser = new PddParser();
+            PDDFile pdd = pddParser.Parse(new MelmeliaFile(relativePddPath, MelmeliaFileType.Pdd, currentProject.Io));
             currentProject.PDDFiles.Add(pdd);
             MelmeliaFile pddFile = new MelmeliaFile(relativePddPath, MelmeliaFileType.Pdd, currentProject.Io);
             foreach (string reference in references)
@@ -295,7 +296,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 return null;
             }
 
-            EDP.IProject proj = DXP.IDXPWorkSpaceHelper.DM_FocusedProject(ws) as EDP.IProject;
+            EDP.IProject proj = ws.DM_FocusedProject() as EDP.IProject;
             // Shows the error, but still returns null, which every caller treats as "do nothing".
             if (proj == null)
             {
@@ -348,7 +349,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             {
                 // The sheet is reopened by name through the client to get the server document that
                 // can save it in its original format.
-                DXP.IServerDocument serverDoc = DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
+                DXP.IServerDocument serverDoc = global::DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
                 serverDoc.DoFileSave(doc.GetState_LoadFormat());
             }
         }

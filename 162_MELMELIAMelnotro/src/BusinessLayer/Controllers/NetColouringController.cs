@@ -77,7 +77,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                             SchWireState state;
                             if (m_schWires.TryGetValue(id, out state))
                             {
-                                state.ISch_Wire.SetState_Color(ToBgr(net.Key));
+                                state.ISch_Wire.SetState_Color((uint)ToBgr(net.Key));
                                 state.ISch_Wire.SetState_LineWidth(SCH.TSize.eMedium);
                             }
                         }
@@ -120,7 +120,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
                 processControl.PostProcess(doc, "");
 
                 // Each restored sheet is saved in the format it was loaded with. Show never saves.
-                var serverDoc = DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
+                var serverDoc = global::DXP.IClientHelper.OpenDocument(global::DXP.GlobalVars.Client, "SCH", doc.GetState_DocumentName());
                 serverDoc.DoFileSave(doc.GetState_LoadFormat());
             }
 
@@ -149,7 +149,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         {
             public readonly SCH.ISch_Wire ISch_Wire;
             public readonly string Handle;
-            public readonly int OrigColor;
+            public readonly uint OrigColor;
             public readonly SCH.TSize OrigLineWidth;
 
             public SchWireState(SCH.ISch_Wire wire)

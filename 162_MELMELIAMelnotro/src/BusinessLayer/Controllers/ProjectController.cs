@@ -15,6 +15,8 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
     using GenerateNetlistProgress = MELMELIA.DesignerPlugins.Common.BusinessLayer.Progress;
     using DXP = RT_ClientServerInterface;
     using MELMELIA.DI;
+    using MELMELIA.Errors;
+    using MELMELIA.IO;
     using EDP = RT_Workspace;
     /// <summary>
     /// One instance per application. The constructor hooks compile, activate, close and shutdown
@@ -69,14 +71,14 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             // For example, a project file Main.PrjPcb in folder Boards gives
             // Boards\MELMELIA\Main.xjd.
             string path = Path.Combine(directory, filename + ".xjd");
-            ProjectState = m_projectOpener.CreateProject(path, AppId.MelnotroAssistant, false, null, null);
+            ProjectState = m_projectOpener.CreateProject(path, AppId.MelnotroAssistant, false);
             // The scope is opened before AddBoard, which uses the categorisation controller
             // supplied by this scope.
             m_projectScopeManager.Open();
             // Build inside AddBoard reads m_melnotroProject, so it is set first.
             m_melnotroProject = melnotroProject;
             AddBoard(true, progress);
-            ProjectState.Preamble.Chain.PinMapping = new BuiltInPinMapping(false, PinMappingType.NoMapping, false);
+            ProjectState.Preamble.Chain.PinMapping = PinmapFactory.Create(PinMappingType.MELMELIA, false, PowerFromUsb.Neither);
             m_projectSaver.Save(ProjectState, ProjectState.ProjectPath);
         }
 
@@ -85,7 +87,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         {
             progress.Report(new GenerateNetlistProgress("Opening MELMELIA project..."));
             List<Error> errors;
-            ProjectState = m_projectOpener.OpenProject(path, null, null, out errors);
+            (ProjectState, errors) = m_projectOpener.OpenProject(new BaseIoContext(Path.GetDirectoryName(path)), path);
             m_melnotroProject = melnotroProject;
             // The null test comes first, so Preamble is read only on a project that opened.
             // Exactly one board is required, because the consistency check only compares against
@@ -188,7 +190,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         /// Progress may be null here. Compile events are suppressed during the compile so
         /// DocumentCompiled does not re-enter.
         /// </summary>
-        public void UpdateMelnotroProject(IProgress<GenerateNetlistProgress> progress)
+        public void UpdateMelnotroProject(IProgress<GenerateNetlistProgress> progress = null)
         {
             if ((m_melnotroProject != null) && m_melnotroProject.DM_NeedsCompile())
             {
@@ -232,7 +234,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             IChainDescription chain = ProjectState.Preamble.Chain;
             // Each index is tested separately because a TDI or TDO slot can be undefined
             // independently of the other.
-            for (int i = 0; i < chain.TDIPins.Count; ++i)
+            for (int i = 0; i < chain.TdiPins.Count; ++i)
             {
                 if (chain.TDIPinDefined(i))
                 {
@@ -258,7 +260,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             var board = m_netlistBuilder.MelnotroBoard;
             progress.Report(new GenerateNetlistProgress("Populating MELMELIA project...", 0.0M));
             // Add the netlist info
-            NetList netlist = new NetList(preamble.Io, netFileName);
+            Netlist netlist = new Netlist(preamble.Io.CreateFile(netFileName, MelmeliaFileType.Netlist));
             Board tbBoard = new Board(board.Name, preamble.Io, netlist);
 
             // The board is added under the preamble updater before its nets are populated.
@@ -271,11 +273,11 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             progress.Report(new GenerateNetlistProgress("Populating MELMELIA project...", 0.25M));
             foreach (var net in board.PowerNets)
             {
-                tbBoard.AddPowerNet(new PowerNet(PowerNet.PowerNetType.Voltage, net.Name));
+                tbBoard.AddPowerNet(new PowerNet(PowerNetType.Power, net.Name));
             }
             foreach (var net in board.GroundNets)
             {
-                tbBoard.AddPowerNet(new PowerNet(PowerNet.PowerNetType.Ground, net.Name));
+                tbBoard.AddPowerNet(new PowerNet(PowerNetType.Ground, net.Name));
             }
 
             // Now populate the categorisation information
@@ -336,7 +338,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
         private void SetNetlistUpToDate(bool upToDate)
         {
             var client = global::DXP.GlobalVars.Client;
-            var assistantPanel = DXP.IClientHelper.GetServerViewFromName(client, "SellaTor") as AssistantPanel;
+            var assistantPanel = global::DXP.IClientHelper.GetServerViewFromName(client, "SellaTor") as AssistantPanel;
             assistantPanel.NetlistUpToDate = upToDate;
         }
 
