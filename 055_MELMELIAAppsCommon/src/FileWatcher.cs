@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Threading;
 using MELMELIA.IO;
 using Timer = System.Threading.Timer;
@@ -268,10 +267,9 @@ namespace MELMELIA.AppsCommon
         {
             try
             {
-                using (var md5 = MD5.Create())
                 using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                 {
-                    return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "");
+                    return Checksum.Md5.Calculate(stream);
                 }
             }
             catch (IOException)

@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using Autofac;
 using MELMELIA.DI;
-using MELMELIA.Reflection;
 
 namespace MELMELIA.DeveloperCommon
 {
@@ -16,12 +12,7 @@ namespace MELMELIA.DeveloperCommon
         {
             base.Load(builder);
 
-            var types = new List<Type>(GetType().Assembly.GetTypes())
-                .Where(t => !t.IsAbstract && t.HasAttribute<LifetimeAttribute>());
-            foreach (var t in types)
-            {
-                builder.RegisterAndConfigureType(t);
-            }
+            builder.RegisterAssembly(this);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace MELMELIA.Melnotro
 
             builder.RegisterType<ProjectScopeManager>().AsSelf().ApplyLifetime();
             builder.RegisterType<ProjectController>().AsSelf().ApplyLifetime();
-            builder.RegisterType<CategorisationController>().AsSelf().ApplyLifetime();
+            builder.RegisterType<CategorisationController>().AsSelf().As<MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers.ICategorisationController>().ApplyLifetime();
             builder.RegisterType<NotificationController>().AsSelf().ApplyLifetime();
 
             // IProjectState comes from the ProjectController of the same Project scope. Resolving

@@ -59,14 +59,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         public T SelectedItem
         {
             get => selectedItem;
-            set
-            {
-                if (!Equals(selectedItem, value))
-                {
-                    selectedItem = value;
-                    OnPropertyChanged("SelectedItem");
-                }
-            }
+            set => Set(ref selectedItem, value);
         }
 
         public string ShowFinishedCaption { get; }
@@ -74,27 +67,13 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         public bool ShowAllPages
         {
             get => showAllPages;
-            set
-            {
-                if (showAllPages != value)
-                {
-                    showAllPages = value;
-                    OnPropertyChanged("ShowAllPages");
-                }
-            }
+            set => Set(ref showAllPages, value);
         }
 
         public bool ShowFinished
         {
             get => showFinished;
-            set
-            {
-                if (showFinished != value)
-                {
-                    showFinished = value;
-                    OnPropertyChanged("ShowFinished");
-                }
-            }
+            set => Set(ref showFinished, value);
         }
 
         /// <summary>The tasks listed (those matching the current filter on the current page).</summary>

@@ -43,13 +43,13 @@ namespace VaultExplorer.Common.Utils
 {
     public static class PaintHelper
     {
-        /// <summary>A host colour (0x00BBGGRR) as an HTML colour "#RRGGBB".</summary>
         /// <summary>The HTML colour of the host's colour text (the colour number as text); black for none.</summary>
         public static string GetRevisionStateTrueHtmlColor(string dxpColorText)
         {
             return GetRevisionStateTrueHtmlColor(int.TryParse(dxpColorText, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out var color) ? color : 0);
         }
 
+        /// <summary>A host colour (0x00BBGGRR) as an HTML colour "#RRGGBB".</summary>
         public static string GetRevisionStateTrueHtmlColor(int color)
         {
             return string.Format("#{0:X2}{1:X2}{2:X2}", color & 0xFF, (color >> 8) & 0xFF, (color >> 16) & 0xFF);

@@ -88,15 +88,13 @@ namespace VaultExplorer.Common.Utils
 {
     public static class VaultTagExtensions
     {
-        public const string ComponentTypeTagFamilyGuid = "4D9E8D0B-5C9B-43FD-8668-DD6BDD97C109";
-
         /// <summary>
         /// The vault's component types (tags of the component type family), GUID to name. Not
         /// recursive: only the family's top-level types.
         /// </summary>
         public static Dictionary<string, string> GetTags(this IEDMS_Vault vault, bool recursive)
         {
-            var result = vault.GetTagsForTagFamily(ComponentTypeTagFamilyGuid, new Rt_EDMS.TEDMS_VaultFlags(), null, null);
+            var result = vault.GetTagsForTagFamily(EDMS_ConstantGUIDs.Consts.cTagFamilyGUID_ComponentType, new Rt_EDMS.TEDMS_VaultFlags(), null, null);
             result.WaitUntilDone(-1);
             var tags = new Dictionary<string, string>();
             var list = result.GetTags();

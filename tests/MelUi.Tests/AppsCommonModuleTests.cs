@@ -41,6 +41,23 @@ namespace MelUi.Tests
         }
 
         /// <summary>
+        /// Assembly registration leaves out only the types marked NotRegistered: a type made per
+        /// dependency is still registered.
+        /// </summary>
+        [Fact]
+        public void AssemblyRegistrationLeavesOutOnlyNotRegisteredTypes()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterAssembly(new AppsCommonModule());
+
+            using (var container = builder.Build())
+            {
+                Assert.True(container.IsRegistered<MELMELIA.AppsCommon.QueryProject.DisplayNameService>());
+                Assert.False(container.IsRegistered(typeof(AppsCommonModule).Assembly.GetType("MELMELIA.AppsCommon.BusinessLayer.Explorer.ExplorerNet", true)));
+            }
+        }
+
+        /// <summary>
         /// The project file watcher reports a file changed outside the application, but not one the
         /// application wrote while the watcher was suspended.
         /// </summary>

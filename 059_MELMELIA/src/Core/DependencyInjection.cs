@@ -11,6 +11,8 @@ namespace MELMELIA
         Scope,
         /// <summary>A new instance for every dependency.</summary>
         InstancePerDependency,
+        /// <summary>Left out of assembly registration; the type is made by its own factory.</summary>
+        NotRegistered,
 
         // Names other parts use for the values above
         Singleton = SingleInstance,
@@ -50,8 +52,6 @@ namespace MELMELIA
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
-        /// <summary>Left out of assembly registration; the type is made by its own factory.</summary>
-        NotRegistered,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -109,10 +109,11 @@ namespace MELMELIA
         Global,
         SeparateInstances,
         GlobalScope = Application,
-        // The Melnotro plug-in's (162) scopes: its root scope, one per open project, and a short one per net colouring.
+        // The Melnotro plug-in's (162) scopes: its root scope and one per open project; its assistant form resolves
+        // the ShortLived net-colouring types in the project scope.
         Singleton = Application,
         Document = Project,
-        ShortLived,
+        ShortLived = Project,
     }
 }
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using VaultExplorer.Common.Classes;
-using VaultExplorer.Common.Classes;
 
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
 {

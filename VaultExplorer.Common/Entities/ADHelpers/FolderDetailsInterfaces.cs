@@ -20,6 +20,7 @@ namespace VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces
         vanItemRevisionDeleted,
         vanItemRevisionRestored,
         VA_FolderSelected,
+        VAULT_ACTION_NOTIFICATION_VIEW_UPDATE_TASKS,
         // Names the life cycle aspect uses: what its views did (VIEW_*) and what it reloads on (eVAN_*).
         VAULT_ACTION_NOTIFICATION_VIEW_INSERT_ITEM = vanItemCreated,
         VAULT_ACTION_NOTIFICATION_VIEW_INSERT_ITEM_REVISION = vanItemRevisionCreated,
@@ -27,7 +28,6 @@ namespace VaultExplorer.Common.Entities.ADHelpers.FolderDetails.Interfaces
         VAULT_ACTION_NOTIFICATION_VIEW_UPDATE_ITEM_REVISION = vanItemRevisionStateChanged,
         VAULT_ACTION_NOTIFICATION_VIEW_REMOVE_ITEM = vanItemDeleted,
         VAULT_ACTION_NOTIFICATION_VIEW_REMOVE_ITEM_REVISION = vanItemRevisionDeleted,
-        VAULT_ACTION_NOTIFICATION_VIEW_UPDATE_TASKS,
         eVAN_UpgradeRevision = vanItemRevisionCreated,
         eVAN_DeleteRevision = vanItemRevisionDeleted,
         eVAN_UpdateStatusChangeComment = vanItemRevisionStateChanged

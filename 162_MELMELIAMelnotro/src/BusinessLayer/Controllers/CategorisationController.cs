@@ -25,7 +25,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
     /// same board and library references.
     /// </summary>
     [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
-    internal class CategorisationController
+    internal class CategorisationController : MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers.ICategorisationController
     {
         /// <summary>
         /// Message codes sent to the schematic robot manager around parameter edits in
