@@ -9,7 +9,26 @@ namespace Sch.Tests
     /// </summary>
     public sealed class MeasuringMaker : I2DGeometryMaker
     {
-        public GeometryMaker Inner { get; } = new GeometryMaker();
+        public GeometryMaker Inner { get; } = NewGeometryMaker();
+
+        /// <summary>
+        /// GeometryMaker opens the X display (through System.Drawing) when made; under Xvfb that open fails now and
+        /// then, and works when asked again.
+        /// </summary>
+        private static GeometryMaker NewGeometryMaker()
+        {
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    return new GeometryMaker();
+                }
+                catch (System.NotSupportedException) when (attempt < 5)
+                {
+                    System.Threading.Thread.Sleep(200);
+                }
+            }
+        }
 
         public IDrawTransform WorldTransform { get => Inner.WorldTransform; set => Inner.WorldTransform = value; }
 
