@@ -55,7 +55,7 @@ namespace Melnotro.BOM.Repository
 
         public static IEnumerable<IULB_Item> AsEnumerable(this IULB_ItemsResult itemsResult)
         {
-            return itemsResult.GetItems().GetEnumerableHardInterface<IULB_Item>();
+            return itemsResult.Items();
         }
 
         public static IEnumerable<IULB_ItemRevision> AsEnumerable(this IULB_ItemRevisionsResult revisionsResult)

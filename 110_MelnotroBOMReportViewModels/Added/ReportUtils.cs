@@ -206,25 +206,6 @@ namespace Melnotro.BOM.Report.Utils
         public object this[string name] => ((IIndexableProperty<string, object>)Component.Parameters.Value)[name];
     }
 
-    public static class BomSourceConverter
-    {
-        /// <summary>The column source of a parameter source: the design's own parameters are those of the line's catalog item.</summary>
-        public static BomColumnSource ConvertToColumnSource(BomParameterSource source)
-        {
-            switch (source)
-            {
-                case BomParameterSource.PCB: return BomColumnSource.Pcb;
-                case BomParameterSource.DB: return BomColumnSource.Database;
-                case BomParameterSource.Vault: return BomColumnSource.Vault;
-                case BomParameterSource.Manual: return BomColumnSource.Manual;
-                case BomParameterSource.Document: return BomColumnSource.Document;
-                case BomParameterSource.Cloud: return BomColumnSource.Cloud;
-                case BomParameterSource.BOM: return BomColumnSource.CatalogSupplierResult;
-                default: return BomColumnSource.CatalogItem;
-            }
-        }
-    }
-
     public static class ReportExtensions
     {
         /// <summary>The path relative to the folder (as far as it can be).</summary>

@@ -206,24 +206,41 @@ namespace Melnotro.Infrastructure.Extensions
         public static void SynchronizeWith<TKey, TTarget, TSource>(this IDictionary<TKey, TTarget> target, IEnumerable<KeyValuePair<TKey, TSource>> source,
             Func<TSource, TTarget, bool> match = null, Func<TSource, TTarget> create = null, Action<TTarget> remove = null, Action<TSource, TTarget> update = null)
         {
-            var sourceList = source.ToList();
+            SynchronizeDictionary(target, source.ToList(),
+                (key, src, dst) => match == null ? update != null || Equals(dst, src) : match(src, dst),
+                (key, src) => create != null ? create(src) : (TTarget)(object)src,
+                remove == null ? (Action<TKey, TTarget>)null : (key, dst) => remove(dst),
+                update == null ? (Action<TKey, TSource, TTarget>)null : (key, src, dst) => update(src, dst));
+        }
+
+        /// <summary>
+        /// Makes the target dictionary hold the keys of the source: entries that match are
+        /// updated, the others are created; keys missing in the source are removed.
+        /// </summary>
+        public static void SynchronizeWith<TKey, TTarget, TSource>(this IDictionary<TKey, TTarget> target, IEnumerable<KeyValuePair<TKey, TSource>> source,
+            Func<TKey, TSource, TTarget, bool> match, Func<TKey, TSource, TTarget> create, Action<TKey, TTarget> remove, Action<TKey, TSource, TTarget> update)
+        {
+            SynchronizeDictionary(target, (source ?? Enumerable.Empty<KeyValuePair<TKey, TSource>>()).ToList(), match, create, remove, update);
+        }
+
+        private static void SynchronizeDictionary<TKey, TTarget, TSource>(IDictionary<TKey, TTarget> target, List<KeyValuePair<TKey, TSource>> sourceList,
+            Func<TKey, TSource, TTarget, bool> match, Func<TKey, TSource, TTarget> create, Action<TKey, TTarget> remove, Action<TKey, TSource, TTarget> update)
+        {
             var keys = new HashSet<TKey>(sourceList.Select(p => p.Key));
             foreach (var key in target.Keys.Where(k => !keys.Contains(k)).ToList())
             {
                 var old = target[key];
                 target.Remove(key);
-                remove?.Invoke(old);
+                remove?.Invoke(key, old);
             }
             foreach (var pair in sourceList)
             {
-                if (target.TryGetValue(pair.Key, out var existing) && (match == null ? update != null || Equals(existing, pair.Value) : match(pair.Value, existing)))
+                if (!target.TryGetValue(pair.Key, out var existing) || !match(pair.Key, pair.Value, existing))
                 {
-                    update?.Invoke(pair.Value, existing);
-                    continue;
+                    existing = create(pair.Key, pair.Value);
+                    target[pair.Key] = existing;
                 }
-                var created = create != null ? create(pair.Value) : (TTarget)(object)pair.Value;
-                target[pair.Key] = created;
-                update?.Invoke(pair.Value, created);
+                update?.Invoke(pair.Key, pair.Value, existing);
             }
         }
 

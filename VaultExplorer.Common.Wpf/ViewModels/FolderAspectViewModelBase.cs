@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -242,14 +241,7 @@ namespace VaultExplorer.Common.Wpf.ViewModels
             {
                 return;
             }
-            var dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Text (*.txt)|*.txt|All files (*.*)|*.*" };
-            if (dialog.ShowDialog() != true)
-            {
-                return;
-            }
-            var lines = new List<string> { string.Join("\t", provider.VisibleColumns()) };
-            provider.LoadData((sender, row) => lines.Add(string.Join("\t", row.Values)));
-            File.WriteAllLines(dialog.FileName, lines);
+            RevisionAspectGridViewModelBase.ExportRows(provider);
         }
 
         private static void ShowPopup(Point screenPosition, string header, Action action)

@@ -2,16 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Lsm.Tests;
 using Melnotro.HostStandIn;
-using Melnotro.Infrastructure.Components;
-using Melnotro.Infrastructure.Composition;
-using Melnotro.Infrastructure.Composition.Unity;
-using Melnotro.Infrastructure.Interactivity;
-using Melnotro.Infrastructure.Messaging;
-using Melnotro.Infrastructure.Messaging.GalaSoft;
 using Melnotro.LayerStackManager;
 using Melnotro.LayerStackManager.Component;
-using Melnotro.LayerStackManager.Component.Configuration;
 using Melnotro.LayerStackManager.Components;
 using Melnotro.LayerStackManager.LayerSchema;
 using Melnotro.LayerStackManager.Module.PcbIntegration;
@@ -32,11 +26,9 @@ namespace LsmUi.Tests
             "Layer;Core;Core 1;40\nLayer;Signal;Bottom Layer;1.4\nLayer;SolderMask;Bottom Solder;0.4\n";
 
         private readonly string boardFile = Path.Combine(Path.GetTempPath(), "LsmUi.Tests." + Guid.NewGuid().ToString("N") + ".PcbDoc");
-        private readonly UnityContainerAdapter container = new UnityContainerAdapter();
-        private readonly ComponentLoader loader;
+        private readonly LsmHost host;
         private readonly ILayerStackManagerComponent lsm;
         private readonly PcbBoard board;
-        protected PcbBoard TheBoard => board; protected ILayerStackManagerComponent Lsm => lsm;
 
         public LayerStackEditorTests()
         {
@@ -48,26 +40,13 @@ namespace LsmUi.Tests
             board = PcbBoard.Read(boardFile);
 
             // The stack-up component and its technologies, loaded the way the editor's module loads them.
-            var provider = new ComponentProvider();
-            provider.AddFromAssembly(typeof(LayerStackManagerComponent).Assembly);
-            provider.AddFromAssembly(typeof(Melnotro.LayerStackManager.StandardStackup.Component.StandardStackupTechnologyComponent).Assembly);
-            provider.AddFromAssembly(typeof(Melnotro.LayerStackManager.PEStackup.Component.PEStackupTechnologyComponent).Assembly);
-            loader = new ComponentLoader(provider, container);
-            container.Configure(config =>
-            {
-                config.RegisterInstance<IComponentLoader>(loader);
-                config.RegisterType<IMessenger, GalaSoftMessenger>(LifetimePolicy.Singleton);
-                config.RegisterType<IInteractiveProcessFactory, InteractiveProcessFactory>(LifetimePolicy.Singleton);
-            });
-            DataSerializerConfig.SetupSerializers(container);
-            loader.RestoreDefaultComponentSet();
-            lsm = loader.GetComponent<ILayerStackManagerComponent>(new Guid(ComponentReferences.LsmComponentId));
+            host = new LsmHost();
+            lsm = host.Lsm;
         }
 
         public void Dispose()
         {
-            loader.Dispose();
-            container.Dispose();
+            host.Dispose();
             File.Delete(boardFile);
         }
 

@@ -105,7 +105,7 @@ namespace MelPrograms.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var socket = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             socket.Start();

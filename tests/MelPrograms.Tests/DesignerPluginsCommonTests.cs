@@ -62,7 +62,7 @@ namespace MelPrograms.Tests
 
         private class Registration : RegistrationBase
         {
-            private readonly int m_port = FreePort();
+            private readonly int m_port = CrashReporterTests.FreePort();
 
             public string Key { get; } = @"Software\MELMELIA\Tests\" + Guid.NewGuid().ToString("N");
             public override string CompanyName => "Test";
@@ -90,15 +90,6 @@ namespace MelPrograms.Tests
                     Assert.Equal(error == null, success);
                     return error;
                 }
-            }
-
-            private static int FreePort()
-            {
-                var socket = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-                socket.Start();
-                int port = ((IPEndPoint)socket.LocalEndpoint).Port;
-                socket.Stop();
-                return port;
             }
         }
 

@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Plugins.FolderAspects.FolderBrowseItems.Wpf.Views;
-using Sch.Tests;
 using Xunit;
+using static Vault.Tests.Stubs;
 
 namespace Vault.Tests
 {
     public class FolderBrowseTests
     {
-        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
-            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
-
-        private static IInterfaceList List(params object[] items)
-            => Stub<IInterfaceList>(("GetCount", a => items.Length), ("Get", a => items[(int)a[0]]));
-
         private static IULB_ItemRevision Revision(string guid, string hrid, string item, double created)
             => Stub<IULB_ItemRevision>(("GetGUID", a => guid), ("GetHRID", a => hrid), ("GetItemGUID", a => item), ("GetCreatedDate", a => created),
                 ("GetIsVisible", a => true), ("GetComment", a => "Part " + item), ("GetLifeCycleStateGUID", a => "S-REL"));

@@ -1,19 +1,13 @@
 using System;
 using System.Linq;
 using Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Classes;
-using Sch.Tests;
 using Xunit;
+using static Vault.Tests.Stubs;
 
 namespace Vault.Tests
 {
     public class ItemLifeCycleTests
     {
-        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
-            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
-
-        private static IInterfaceList List(params object[] items)
-            => Stub<IInterfaceList>(("GetCount", a => items.Length), ("Get", a => items[(int)a[0]]));
-
         private static IULB_ItemRevision Revision(string guid, string group, string id, string state)
             => Stub<IULB_ItemRevision>(("GetGUID", a => guid), ("GetRevisionIdLevelCount", a => 3), ("GetRevisionIdLevel", a => new[] { id, group, "1" }[(int)a[0]]), ("GetLifeCycleStateGUID", a => state));
 

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Sch.Tests;
 using VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews;
 using Xunit;
+using static Vault.Tests.Stubs;
 
 namespace Vault.Tests
 {
     public class RevisionPreviewTests
     {
-        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
-            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
-
         [Fact]
         public void PreviewShowsTheRevisionsCachedFileByItsExtension()
         {

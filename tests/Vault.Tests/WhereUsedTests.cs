@@ -7,19 +7,13 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed;
-using Sch.Tests;
 using Xunit;
+using static Vault.Tests.Stubs;
 
 namespace Vault.Tests
 {
     public class WhereUsedTests
     {
-        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
-            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
-
-        private static IInterfaceList List(params object[] items)
-            => Stub<IInterfaceList>(("GetCount", a => items.Length), ("Get", a => items[(int)a[0]]));
-
         private static Rt_EDMS.IEDM_RecordResultList Success() => Stub<Rt_EDMS.IEDM_RecordResultList>(("GetSuccess", a => true));
 
         private static IULB_ItemRevision Revision(string guid, string hrid, string item, double created)

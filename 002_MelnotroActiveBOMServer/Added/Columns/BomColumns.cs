@@ -169,17 +169,7 @@ namespace Melnotro.ActiveBOM.Server.Columns
         {
             if (!Bom.ParameterByName.TryGetValue(ParameterName, out var definition))
                 return BomColumnSource.Unknown;
-            switch (definition.Source)
-            {
-                case BomParameterSource.SCH: return BomColumnSource.Schematic;
-                case BomParameterSource.PCB: return BomColumnSource.PCB;
-                case BomParameterSource.DB: return BomColumnSource.Database;
-                case BomParameterSource.Vault: return BomColumnSource.Server;
-                case BomParameterSource.Manual: return BomColumnSource.Custom;
-                case BomParameterSource.Document: return BomColumnSource.Document;
-                case BomParameterSource.Cloud: return BomColumnSource.Cloud;
-                default: return BomColumnSource.BOM;
-            }
+            return definition.Source.ConvertToColumnSource();
         }
     }
 

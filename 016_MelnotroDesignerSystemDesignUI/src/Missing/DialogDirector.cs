@@ -48,9 +48,6 @@ namespace Melnotro.Designer.SystemDesign.UI
     [Export(typeof(IDialogDirector))]
     public class DialogDirector : IDialogDirector
     {
-        [ImportMany(typeof(IViewModel), AllowRecomposition = true)]
-        private Lazy<IViewModel, System.Collections.Generic.IDictionary<string, object>>[] viewModels = new Lazy<IViewModel, System.Collections.Generic.IDictionary<string, object>>[0];
-
         [Import(AllowDefault = true)]
         private System.ComponentModel.Composition.Hosting.ExportProvider exportProvider;
 

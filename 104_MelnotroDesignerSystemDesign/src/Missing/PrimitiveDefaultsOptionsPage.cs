@@ -2,35 +2,10 @@
 using System.Collections.Generic;
 using Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults;
 using RT_ClientServerInterface;
+using PrimitiveDefaultsItem = DXP.PrimitiveDefaultsItem;
 
 namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.PrimitiveDefaults
 {
-    /// <summary>One primitive kind on the options page: caption, group and the adapter that edits its defaults.</summary>
-    public class PrimitiveDefaultsItem : IPrimitiveDefaultsItem
-    {
-        private readonly string caption;
-        private readonly string groupName;
-        private readonly object primitive;
-
-        public PrimitiveDefaultsItem(string caption, string groupName, object primitive)
-        {
-            this.caption = caption;
-            this.groupName = groupName;
-            this.primitive = primitive;
-        }
-
-        public string GetCaption() => caption;
-
-        public string GetGroupName() => groupName;
-
-        /// <summary>No icon is shipped for the entries.</summary>
-        public string GetImageSource() => string.Empty;
-
-        public object GetPrimitive() => primitive;
-
-        public int GetUnitSystem() => 0;
-    }
-
     public partial class DefaultPrimitivesOptionsPageParams
     {
         /// <summary>Takes the defaults and builds one entry per primitive kind that edits them.</summary>

@@ -9,7 +9,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Extensions
         public static readonly Vector UndefinedVector = new Vector(double.NaN, double.NaN);
 
         public static Point GetMiddlePoint(this Point point1, Point point2)
-            => new Point((point1.X + point2.X) / 2, (point1.Y + point2.Y) / 2);
+            => Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers.PointHelper.MiddlePoint(point1, point2);
 
         /// <summary>The unit vector halfway between two directions, or <see cref="UndefinedVector"/> when they are opposite.</summary>
         public static Vector GetMiddleNormal(this Vector vector1, Vector vector2)
