@@ -733,6 +733,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Hosting
                     new AssemblyCatalog(typeof(DialogDirector).Assembly.Location), // Melnotro.Designer.SystemDesign.UI.dll
                     new AssemblyCatalog(typeof(ObservableObject).Assembly.Location), // Melnotro.Designer.SystemDesign.Common.dll
                     new AssemblyCatalog(typeof(IComponentCompositionService).Assembly.Location), // Melnotro.Infrastructure.Composition.dll
+                    new AssemblyCatalog(typeof(IValidationService).Assembly.Location), // Melnotro.Infrastructure.dll: validation and property access
                 }
                 }, true);
             // add some extra exports
