@@ -88,6 +88,7 @@ namespace LibraryMigrator.Server
                 .Register<IMigrationProgressDialogRunner, MigrationProgressDialogRunner>()
                 .Register<IMigrationReportDialog, MigrationReportDialog>()
                 .Register<ISimpleMigrationView, SimpleMigrationView>()
+                .Register<ISimpleMigrationDialog, SimpleMigrationDialog>()
                 .Register<IAdvancedMigrationView, AdvancedMigrationView>()
                 .Register<IMigrationStage_AnalyzeViewModel, AnalyzeSourceLibrariesViewModel>(Lifetime.Singleton)
                 .Register<IMigrationStage_BrowseViewModel, BrowseSourceLibrariesViewModel>(Lifetime.Singleton)

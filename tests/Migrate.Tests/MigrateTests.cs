@@ -4,6 +4,10 @@ using ComponentSync.Core.Configuration;
 using LibraryMigrator.Engine;
 using LibraryMigrator.Engine.Interfaces;
 using LibraryMigrator.Infrastructure.InversionOfControl;
+using LibraryMigrator.Server;
+using LibraryMigrator.Server.Services.Interfaces;
+using LibraryMigrator.Server.ViewModels;
+using LibraryMigrator.Server.ViewModels.Interfaces.Views;
 using Melnotro.HostStandIn;
 using Xunit;
 
@@ -91,6 +95,52 @@ namespace Migrate.Tests
 
             Assert.False(visible);
             Assert.False(enabled);
+        }
+    
+        // The simple migration dialog as the module shows it (UIFactory, from the dialog's container), below its WPF
+        // view: the container's own registrations name the WPF views, which do not load here, so the test's container
+        // holds the engine and the dialog's services, with a view in place of the WPF one. The report dialog (WPF) and
+        // the messages panel (the host's) are not reached by a cancel. Migrate stays off while the library is
+        // analysed, and Cancel closes the view with the close reason Cancel.
+        [Fact]
+        public void SimpleMigrationDialog_CancelWhileAnalysing_ClosesTheViewAsCancel()
+        {
+            DXP.GlobalVars.Client = new HostClient(new IniFile(null), new StringWriter());
+            var view = new CancellingView();
+            var container = new DependencyContainer();
+            Bootstrapper.Initialize(container);
+            container.Register<ISimpleMigrationDialog, LibraryMigrator.Server.Dialogs.SimpleMigrationDialog>()
+                .Register<ITaskDialog, LibraryMigrator.Server.Dialogs.TaskDialog>()
+                .Register<IModuleCommandSender, LibraryMigrator.Server.Services.ModuleCommandSender>()
+                .RegisterInstanceFactoryMethodFor<IMigrationReportDialog>(null)
+                .RegisterInstanceFactoryMethodFor<IMessagePanelAdapter>(null)
+                .RegisterInstanceFactoryMethodFor<ISimpleMigrationView>(view);
+
+            var closeReason = new UIFactory().ShowSimpleMigrationDialog(Path.Combine(TempFolder(), "Resistors.SchLib"), null, container);
+
+            Assert.False(view.MigrateWasEnabled);
+            Assert.True(view.Closed);
+            Assert.Equal(CloseReason.Cancel, closeReason);
+        }
+
+        /// <summary>The dialog's view: when shown, the user presses Cancel.</summary>
+        private class CancellingView : ISimpleMigrationView
+        {
+            public event System.EventHandler<System.EventArgs> ViewLoaded;
+            public object DataContext { get; set; }
+            public bool? DialogResult { get; set; }
+            public bool Closed { get; private set; }
+            public bool MigrateWasEnabled { get; private set; }
+
+            public bool? ShowDialog()
+            {
+                var viewModel = (SimpleMigrationViewModel)DataContext;
+                MigrateWasEnabled = viewModel.MigrateCommand.CanExecute(this);
+                viewModel.CancelCommand.Execute(this);
+                return DialogResult;
+            }
+
+            public void Close() => Closed = true;
         }
     }
 }

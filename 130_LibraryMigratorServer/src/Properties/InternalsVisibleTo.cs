@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests build the dialog's container as the server module does.
+[assembly: InternalsVisibleTo("Migrate.Tests")]
