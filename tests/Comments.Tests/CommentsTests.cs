@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
+using Autofac;
+using Melnotro.Comments.Contracts;
 using Melnotro.Comments.Contracts.Events;
 using Melnotro.Comments.Contracts.Model;
 using Melnotro.Sdk.DxpAppServer.Common;
@@ -184,6 +188,80 @@ namespace Comments.Tests
             Assert.Null(await project.GetCommentThreads());
             Assert.False(project.IsLoaded);
             Assert.Null(host.Server.State["CommentThreads"]);
+        }
+    
+        // A comment placed on a document and one clicked there, as the host asks the module's comment service
+        // (GetCommentService resolves it from the module's container), with the project current as the module sets it
+        // when a document of it is activated: the placed comment comes to the create-thread dialog as a new thread of
+        // the project on the document's area, the clicked one's thread to its dialog, an unknown thread to none. The
+        // dialogs are WPF: a recording UI service stands in for the comments UI's (012).
+        [Fact]
+        public async Task HostCommentService_PlacedAndClickedComments_ReachTheirDialogs()
+        {
+            var plugin = host.Start();
+            var posted = await Post(plugin, Placed("DOC-1", "Check C5"));
+            var ui = new RecordingUi();
+            var builder = new ContainerBuilder();
+            builder.RegisterInstance<ICommentUIService>(ui);
+#pragma warning disable CS0618
+            builder.Update(plugin.Container);
+#pragma warning restore CS0618
+            plugin.Comments.CurrentProject = plugin.Document.Project;
+            var service = plugin.Container.Resolve<ICommentService>();
+
+            service.ShowCreateThreadDialog(PlacedComment.Create("DOC-2", 10, 20, 30, 5), 400, 300);
+            service.ShowCommentDialog(posted.Guid, 410, 310);
+            service.ShowCommentDialog("unknown", 0, 0);
+
+            Assert.Equal(2, ui.Shown.Count);
+            var created = (CommentThreadGraphical)ui.Shown[0].Thread;
+            Assert.Equal(("create", 400, 300), (ui.Shown[0].Dialog, ui.Shown[0].X, ui.Shown[0].Y));
+            Assert.Equal((CommentsHost.ProjectGuid, "DOC-2", true), (created.EntityId, created.DocumentUniqueId, created.IsNew));
+            Assert.Equal((10, 20, 30, 5), (created.AreaLeft, created.AreaTop, created.AreaRight, created.AreaBottom));
+            Assert.Equal(("thread", 410, 310), (ui.Shown[1].Dialog, ui.Shown[1].X, ui.Shown[1].Y));
+            Assert.Same(posted, ui.Shown[1].Thread);
+        }
+
+        private sealed class RecordingUi : ICommentUIService
+        {
+            public List<(string Dialog, CommentThread Thread, int X, int Y)> Shown { get; } = new List<(string, CommentThread, int, int)>();
+            public DXP.ServerPanelForm CreateCommentPanel() => null;
+            public void ShowCommentDialog(CommentThread commentThread, int x, int y) => Shown.Add(("thread", commentThread, x, y));
+            public void ShowCreateThreadDialog(CommentThread commentThread, int x, int y) => Shown.Add(("create", commentThread, x, y));
+            public void ShowNotificationSettingsDialog() { }
+            public void MoveActiveDialog(int x, int y) { }
+            public void CloseActiveDialog() { }
+        }
+
+        /// <summary>The host's comment placed on a document: its document and area (text box alike); other members answer nothing.</summary>
+        private sealed class PlacedComment : RealProxy
+        {
+            private readonly Dictionary<string, object> values;
+
+            private PlacedComment(Dictionary<string, object> values) : base(typeof(ICommentThreadGraphical))
+            {
+                this.values = values;
+            }
+
+            public static ICommentThreadGraphical Create(string document, int left, int top, int right, int bottom)
+            {
+                var values = new Dictionary<string, object> { ["GetDocumentUniqueId"] = document };
+                foreach (var box in new[] { "Area", "Text" })
+                {
+                    values["Get" + box + "Left"] = left;
+                    values["Get" + box + "Top"] = top;
+                    values["Get" + box + "Right"] = right;
+                    values["Get" + box + "Bottom"] = bottom;
+                }
+                return (ICommentThreadGraphical)new PlacedComment(values).GetTransparentProxy();
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                values.TryGetValue(call.MethodName, out var value);
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
         }
     }
 }

@@ -31,10 +31,24 @@ namespace Rt_Comments.Interfaces
         ICommentService GetCommentService();
     }
 
+    /// <summary>
+    /// What a commented document asks of the comments server: the dialogs of its comments, placed
+    /// at screen points of the document's view.
+    /// </summary>
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICommentService
     {
+        /// <summary>A comment placed on the document: the dialog that posts it.</summary>
+        void ShowCreateThreadDialog(ICommentThreadGraphical argThread, int argX, int argY);
+
+        /// <summary>A comment clicked on the document: its thread's dialog.</summary>
+        void ShowCommentDialog([In] [MarshalAs(UnmanagedType.BStr)] string argThreadId, int argX, int argY);
+
+        /// <summary>The view moved: the open dialog follows its comment.</summary>
+        void MoveActiveDialog(int argX, int argY);
+
+        void CloseActiveDialog();
     }
 
     /// <summary>Comment actions on a drawing item; the values are the command codes of Consts.</summary>
