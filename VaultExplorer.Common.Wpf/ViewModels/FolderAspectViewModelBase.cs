@@ -79,6 +79,10 @@ namespace VaultExplorer.Common.Wpf.ViewModels
         {
         }
 
+        public virtual void ProcessDeleteRevision(IVEN_Revision_VaultAction notification)
+        {
+        }
+
         public virtual void Refresh()
         {
         }

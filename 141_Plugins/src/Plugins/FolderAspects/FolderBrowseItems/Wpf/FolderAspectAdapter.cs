@@ -18,10 +18,10 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf {
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDispatch)]   
     public class FolderAspectAdapter : WpfExternalForm, IExternalFolderAspectView, IFolderAspectView, IVEN_Broadcaster, IRefreshable {
 
-        private readonly FolderBrowseItemsViewModel viewModel;
+        private readonly FolderAspectViewModelBase viewModel;
         private IFolderDetailsFrame folderDetailsFrame;
 
-        public FolderAspectAdapter(System.Windows.Controls.UserControl argFrm, FolderBrowseItemsViewModel viewModel, bool wpfOnly = false) : base(argFrm) {
+        public FolderAspectAdapter(System.Windows.Controls.UserControl argFrm, FolderAspectViewModelBase viewModel, bool wpfOnly = false) : base(argFrm) {
             this.viewModel = viewModel;
             // Registering the adapter as broadcaster lets the view model send notifications back
             // to the host through BroadcastNotification.

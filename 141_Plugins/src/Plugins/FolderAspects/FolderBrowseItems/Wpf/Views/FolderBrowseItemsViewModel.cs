@@ -1067,7 +1067,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 		
 		#endregion
 
-		public void ProcessDeleteRevision(IVEN_Revision_VaultAction notification)
+		public override void ProcessDeleteRevision(IVEN_Revision_VaultAction notification)
 		{
 			var revisionParameters = notification?.GetParameters();
 			if (string.IsNullOrWhiteSpace(revisionParameters))
