@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;
@@ -21,6 +22,15 @@ namespace Melnotro.Controls.Wpf
         public bool IsHighlightCustomSearchAdorners { get; set; }
 
         public bool CanHighlightSearchResults => !IsHighlightCustomSearchAdorners;
+
+        /// <summary>Raised after any of the grid's properties changes, with the property's name.</summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(e.Property.Name));
+        }
 
         /// <summary>Sets the view's search string; true when a row shows a cell containing the text.</summary>
         public virtual bool Search(string searchText)

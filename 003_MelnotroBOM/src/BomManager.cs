@@ -525,7 +525,7 @@ namespace Melnotro.BOM
                 }
 
                 // 2. if not a flat BOM, group
-                if (Options.AutoGroup)
+                if (!Options.FlatBOM)
                 {
                     yield return GroupTransform.Parameters(Options.GroupParameters.CheckParameterNames);
                 }

@@ -30,6 +30,8 @@ namespace Melnotro.Edp.SupplyChain
                     return TAllowedNetworkArea._TAN_UNABLE;
                 case NetworkArea.SearchNetworkComponent:
                     return TAllowedNetworkArea._TAN_SEARCH_PARAMETRIC_PART;
+                case NetworkArea.Portal:
+                    return TAllowedNetworkArea.eAllowedNetworkAreaMelnotroPortal;
                 default:
                     // Any NetworkArea added later must get a mapping here or this throws.
                     throw new ArgumentOutOfRangeException(nameof(networkArea));

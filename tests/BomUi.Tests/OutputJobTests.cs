@@ -21,6 +21,8 @@ namespace BomUi.Tests
             File.WriteAllText(project, "[Document1]\nDocumentPath=Sheet1.SchDoc\n");
             File.WriteAllText(Path.Combine(folder, "Sheet1.SchDoc"),
                 "[R1]\nLibRef=RES\nFootprint=0402\nComment=10k\nDescription=Resistor\n" +
+                "[R2]\nLibRef=RES\nFootprint=0402\nComment=10k\nDescription=Resistor\n" +
+                "[R3]\nLibRef=RES\nFootprint=0402\nComment=1k\nDescription=Resistor\n" +
                 "[C1]\nLibRef=CAP\nFootprint=0603\nComment=100n\nDescription=Capacitor\n");
         }
 
@@ -37,15 +39,17 @@ namespace BomUi.Tests
         }
 
         [Fact]
-        public void Bom_output_writes_the_project_bom_in_the_format_its_settings_name()
+        public void Bom_output_writes_the_project_bom_in_the_format_its_settings_name_one_line_per_group()
         {
-            var output = Run("Name=Parts|Folder=" + Path.Combine(folder, "Out") + "|General=\"BatchMode=0\"");
+            var output = Run("Name=Parts|Folder=" + Path.Combine(folder, "Out") + "|General=\"BatchMode=0\"|GroupOrder=\"Comment=True|Footprint=True\"");
 
             var file = Path.Combine(folder, "Out", "Parts-Board.csv");
             Assert.Contains("[output] " + file, output);
             var lines = File.ReadAllLines(file);
             Assert.Equal("Comment,Description,Designator,Footprint,LibRef,Quantity", lines[0].TrimStart('\uFEFF'));
             Assert.Contains("\"100n\",\"Capacitor\",\"C1\",\"0603\",\"CAP\",\"1\"", lines);
+            Assert.Contains("\"10k\",\"Resistor\",\"R1, R2\",\"0402\",\"RES\",\"2\"", lines);
+            Assert.Contains("\"1k\",\"Resistor\",\"R3\",\"0402\",\"RES\",\"1\"", lines);
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace EdpSearch.Tests
             // The part sources read the part data service's address once, from here.
             Environment.SetEnvironmentVariable("MELNOTRO_ALNEVIO_SERVER", Server.BaseUrl + "alnevio");
 
-            Client = new HostClient(new IniFile(null), Output);
+            Client = new HostClient(Options, Output);
             DXP.GlobalVars.Client = Client;
             var vaults = new VaultsManager();
             Config.Init(vaults);
@@ -42,6 +42,9 @@ namespace EdpSearch.Tests
         public WorkspaceHost Server { get; }
 
         public HostClient Client { get; }
+
+        /// <summary>The host options (the user's preferences, such as the network areas allowed).</summary>
+        public IniFile Options { get; } = new IniFile(null);
 
         public StringWriter Output { get; } = new StringWriter();
 

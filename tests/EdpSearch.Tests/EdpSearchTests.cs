@@ -1,11 +1,14 @@
 using System.Linq;
 using Melnotro.Edp.PartSearch.Interfaces;
+using Melnotro.Edp.SupplyChain.Afs;
 using Melnotro.Edp.SupplyChain.Contracts;
+using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction;
 using Melnotro.Edp.SupplyChain.Contracts.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Alternatives;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Batch;
+using Melnotro.Edp.PartSearch.Views.PartSearch.Converters;
 using Melnotro.Edp.SupplyChain.MelreRen;
 using Xunit;
 
@@ -35,6 +38,18 @@ namespace EdpSearch.Tests
         }
 
         [Fact]
+        public void Units_ComeFromThePartDataServiceTheProgramIsSetTo()
+        {
+            fixture.Client.RegisterServer("Melnotro.Edp.PartSearch.Plugin", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Melnotro.Edp.PartSearch.Plugin.dll"));
+            Assert.NotNull(EDP.Utils.GetPartSearchManager());
+
+            // The part search views convert values through these units (025 over 024's units source, 022).
+            Assert.True(SourceUnitsRepository.TryGetBaseUnit("2", out var unit));
+            Assert.Equal("Ohm", unit.Name);
+            Assert.Equal(1000, SourceUnitsRepository.GetAll()["2"].Conversion.Value);
+        }
+
+        [Fact]
         public void SupplyChain_GivesTheOffersOfThePreferredSuppliersWithPricesAndStock()
         {
             var part = new ManufacturerPart { Id = "1001", ProviderInfo = AlnevioPartProvider.ProviderInfo };
@@ -48,6 +63,26 @@ namespace EdpSearch.Tests
             Assert.Equal(new[] { 0.10m, 0.02m }, digiKey.PriceBreaks.Select(b => b.Price));
             Assert.Equal(5000, digiKey.AvailableQuantity);
             Assert.Equal(0, offers.Single(o => o.SupplierName == "Mouser").AvailableQuantity);
+        }
+
+        [Fact]
+        public void PortalConnection_GivesTheVaultsThePortalSessionOnlyWhereThePreferencesAllowThePortal()
+        {
+            var supplyChain = (IPortalConnectionObserver)SupplyChainEntry.Instance;
+            try
+            {
+                fixture.Options.Set("NetworkActivity", "eAllowedNetworkAreaMelnotroPortal", "False");
+                supplyChain.OnPortalConnectionUpdated(true);
+                Assert.Null(Config.Vaults.LiveSessionId);
+
+                fixture.Options.Set("NetworkActivity", "eAllowedNetworkAreaMelnotroPortal", "True");
+                supplyChain.OnPortalConnectionUpdated(true);
+                Assert.Equal(fixture.Client.GetDXPMelnotroPortal().PortalSessionHandle(), Config.Vaults.LiveSessionId);
+            }
+            finally
+            {
+                supplyChain.OnPortalConnectionUpdated(false);
+            }
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Melnotro.Infrastructure.Composition.Unity;
 using Melnotro.Infrastructure.Messaging;
 using Melnotro.Infrastructure.Validation;
 using Melnotro.Infrastructure.Messaging.GalaSoft;
+using Melnotro.LayerStackManager.LayerSchema;
 using Xunit;
 
 namespace Lsm.Tests
@@ -32,6 +33,19 @@ namespace Lsm.Tests
             var library = new ExtensibleLibraryDataSource(container);
             library.SetSources(new[] { new SourceDefinition("Library", new Uri(path), false) });
             return library;
+        }
+
+        [Fact]
+        public void BuiltInLibraryBesideTheAssemblyHoldsBoardMaterialsOfTheStackupMaterialTypes()
+        {
+            // The file the material library component (122) reads as its built-in source.
+            var library = OpenLibrary(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data\\MelnotroLibrary.xml"));
+
+            var core = library.GetEntitiesOfType(DefaultMaterialsSchemaTypes.CoreLayerMaterialTypeId).First();
+            Assert.Equal(0.2, ((IDimValue)core.Properties["Thickness"]).ConvertTo(LengthUnit.Millimeter).Value, 6);
+            Assert.Equal(4.4, ((IDimValue)core.Properties["DielectricConstant"]).Value, 6);
+            Assert.NotEmpty(library.GetEntitiesOfType(DefaultMaterialsSchemaTypes.PrepregLayerMaterialTypeId));
+            Assert.NotEmpty(library.GetEntitiesOfType(DefaultMaterialsSchemaTypes.FoilLayerMaterialTypeId));
         }
 
         [Fact]

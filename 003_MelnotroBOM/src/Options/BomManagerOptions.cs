@@ -185,6 +185,9 @@ namespace Melnotro.BOM.Options
 			set { SetField(ref autoGroup, value, nameof(AutoGroup)); }
 		}
 
+		/// <summary>A flat BOM lists every component on its own line: the manager then does not group.</summary>
+		public bool FlatBOM { get; set; }
+
 		public IBomGroupOrderOption GroupOrder => groupOrder;
 
 		public IBomVisibleOrderOption VisibleOrder => visibleOrder;

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using SupportService = DXP.SupportService;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Rt_EDesignData;
 using Rt_EDMS;

@@ -19,6 +19,7 @@ namespace Melnotro.BOM.Options
         bool AutoSort { get; set; }
         IBomSortOrderOption SortOrder { get; }
         bool AutoGroup { get; set; }
+        bool FlatBOM { get; set; }
         IBomGroupOrderOption GroupOrder { get; }
         IBomVisibleOrderOption VisibleOrder { get; }
         bool UseCurrentVariant { get; set; }
