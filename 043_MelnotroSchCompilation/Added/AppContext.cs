@@ -1,6 +1,8 @@
+using System.IO;
 using Autofac;
 using Melnotro.Sch.Base.Utils;
 using Melnotro.Sch.Core.InterfaceProviders;
+using Melnotro.Sch.Core.ProjectUtils.DataFile;
 using Melnotro.Sch.Core.Verification;
 using Melnotro.Sch.DataModel;
 using Melnotro.Sch.Interfaces.Compilation;
@@ -11,7 +13,7 @@ namespace Melnotro.Sch.Compilation.Compiler
     /// <summary>
     /// The compiler's service container: the data model's services, the compilator itself as
     /// exception consumer and change notifier, the dynamic compiler, the compilation controller,
-    /// the model types and the project validator.
+    /// the model types, the component libraries, the sheet reader and the project validator.
     /// </summary>
     internal static class AppContext
     {
@@ -20,10 +22,15 @@ namespace Melnotro.Sch.Compilation.Compiler
             var builder = IoCProvider.GetBuilder();
             ModelContext.Init(builder);
             builder.RegisterInstance(compilator).As<ISchCompilatorExt>().As<IUDMModelChangeNotifier>().As<IUnhandledExceptionConsumer>();
-            builder.RegisterType<DynamicCompilerChangesWatcher>().As<ISchDynamicCompilatorExt>().SingleInstance();
+            builder.RegisterType<DynamicCompilerChangesWatcher>().As<ISchDynamicCompilatorExt>().SingleInstance().OnActivated(e => e.Instance.Init());
             builder.RegisterType<CompilerGlobalController>().As<ICompilationController>().SingleInstance();
             builder.RegisterType<ModelTypesProvider>().As<IModelTypesProvider>().SingleInstance();
-            builder.Register(c => new ProjectValidator(new ViolationManagerConsumer())).As<IProjectValidator>().SingleInstance();
+            builder.RegisterType<ComponentServiceProvider>().As<IComponentServiceProvider>().SingleInstance();
+            builder.RegisterType<SchematicReaderAsync>().As<ISchematicReader>().SingleInstance();
+            // The checks run on the check engine of Melnotro.Sch.Validation.dll where it is installed.
+            builder.RegisterType<ProjectValidatorProvider>().As<IProjectValidatorProvider>().SingleInstance();
+            builder.Register(c => File.Exists(ProjectValidatorProvider.CheckEnginePath) ? new ProjectValidator(new ViolationManagerConsumer()) : (IProjectValidator)new EmptyProjectValidator())
+                .As<IProjectValidator>().SingleInstance();
             IoCProvider.SetContainer(builder.Build());
         }
     }

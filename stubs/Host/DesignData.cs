@@ -34,6 +34,7 @@ namespace Melnotro.HostStandIn
             { typeof(DesignParameter), new[] { typeof(IParameter) } },
             { typeof(WorkspacePreferences), new[] { typeof(IWorkspacePreferences) } },
             { typeof(PcbServer), new[] { typeof(RT_PCB.IPCB_ServerInterface), typeof(PCBInterfaces.IPCBServerModule) } },
+            { typeof(SchServer), new[] { typeof(Rt_Schematic.ISch_ServerInterface) } },
             { typeof(PcbBoard), new[] { typeof(PCBInterfaces.IPCB_Board2), typeof(PCBInterfaces.IPCB_Board4) } },
             { typeof(PcbRule), new[] { typeof(RT_PCB.IPCB_Rule), typeof(PCBInterfaces.IPCB_Primitive3) } },
             { typeof(PcbViolation), new[] { typeof(RT_PCB.IPCB_Violation) } },
@@ -154,6 +155,12 @@ namespace Melnotro.HostStandIn
         }
 
         public bool DM_IsInferredObject()
+        {
+            return false;
+        }
+
+        /// <summary>A document of the workspace, not one of a compiler's design model.</summary>
+        public bool DM_IsDDMObject()
         {
             return false;
         }

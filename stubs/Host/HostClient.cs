@@ -20,7 +20,7 @@ namespace Melnotro.HostStandIn
         private static readonly Dictionary<string, string> DefaultDocumentKinds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { ".PcbDoc", "PCB" }, { ".SchDoc", "SCH" }, { ".PcbLib", "PCBLIB" }, { ".SchLib", "SCHLIB" },
-            { ".MbaDoc", "MultiBoardAssembly" }, { ".PrjPcb", "PCBPROJECT" }, { ".IntLib", "INTLIB" },
+            { ".MbaDoc", "MultiBoardAssembly" }, { ".PrjPcb", "PCBPROJECT" }, { ".IntLib", "INTLIB" }, { ".BomDoc", "BOM" },
         };
 
         private readonly IniFile options;
@@ -93,7 +93,7 @@ namespace Melnotro.HostStandIn
             }
 
             string file;
-            if (!serverFiles.TryGetValue(argName, out file) && !string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
+            if (!serverFiles.TryGetValue(argName, out file) && !IsHostServer(argName))
             {
                 Report("error", "Server '" + argName + "' is not installed.");
                 return false;
@@ -106,6 +106,16 @@ namespace Melnotro.HostStandIn
                 if (module == null && string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
                 {
                     module = new PcbServer(this, file == null ? new List<Type>() : PcbServer.DocumentViewEntries(Assembly.LoadFrom(file))).AsHostObject();
+                }
+                // So are the schematic editor, on the schematic engine it is registered with, and the
+                // workspace manager.
+                if (module == null && string.Equals(argName, SchServer.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    module = new SchServer(this, file ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SchServer.EngineFile)).AsHostObject();
+                }
+                if (module == null && string.Equals(argName, WorkspaceManagerServer.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    module = new WorkspaceManagerServer(this);
                 }
                 if (module == null)
                 {
@@ -124,6 +134,12 @@ namespace Melnotro.HostStandIn
                 Report("error", "Server '" + argName + "' failed to start: " + cause.GetType().Name + ": " + cause.Message + (missing != null ? " (" + missing + ")" : string.Empty));
                 return false;
             }
+        }
+
+        /// <summary>The servers the host has of its own.</summary>
+        private static bool IsHostServer(string name)
+        {
+            return new[] { PcbServer.Name, SchServer.Name, WorkspaceManagerServer.Name }.Contains(name, StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -363,7 +379,8 @@ namespace Melnotro.HostStandIn
 
         /// <summary>
         /// The server of a kind is named in section [DocumentServers] (Kind=Server); by default it
-        /// is a server of that name, else the first server started.
+        /// is a server of that name (the host's own editors for PCB and SCH), else the first server
+        /// started.
         /// </summary>
         public IServerDocument OpenDocumentShowOrHide(string argKind, string argFileName, bool argShow)
         {
@@ -374,7 +391,7 @@ namespace Melnotro.HostStandIn
                 string server;
                 if (!options.TryGet("DocumentServers", kind, out server))
                 {
-                    server = serverFiles.ContainsKey(kind) ? kind : modules.FirstOrDefault()?.GetModuleName();
+                    server = serverFiles.ContainsKey(kind) || IsHostServer(kind) ? kind : modules.FirstOrDefault()?.GetModuleName();
                 }
                 if (server == null || !StartServer(server))
                 {

@@ -141,5 +141,25 @@ namespace Vcs.Tests
             Assert.Equal("one\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[1].Revision, file)));
             Assert.Equal("one\ntwo\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[0].Revision, file)));
         }
+
+        [Fact]
+        public void CompareWithHead_OpensTheHeadRevisionOfTheFocusedSheetInTheSchematicEditor()
+        {
+            var session = new VcsSession();
+            var sheet = session.PathOf("Top.SchDoc");
+            File.WriteAllText(sheet, "Component;R1;RES;2;2\n");
+            session.Host.OpenDocument("SCH", sheet);
+            var started = session.Output.ToString().Length;
+
+            session.Run("VersionControl", "Action=CompareWithHead|ObjectKind=Document");
+
+            var editor = session.Host.GetServerModuleByName("SCH");
+            var opened = Enumerable.Range(0, editor.GetDocumentCount()).Select(i => editor.GetDocuments(i).GetFileName()).ToList();
+            var head = Assert.Single(opened, f => f != sheet);
+            Assert.Equal("sheet 1\n", File.ReadAllText(head));
+            var output = session.Output.ToString().Substring(started);
+            Assert.Contains("[difference] only in Top.SchDoc: Component;R1;RES;2;2", output);
+            Assert.DoesNotContain("[error]", output);
+        }
     }
 }

@@ -1694,7 +1694,7 @@ namespace Rt_Schematic
         eLibraryDataObject = 169,
         eLibraryId = eSchLib,
         eLineBreak = 170,
-        eNet = eNetLabel,
+        eNet = eWire,
         eNetHarnessConnector = 171,
         eNetSheetEntry = 172,
         eNetWireViewable = 173,

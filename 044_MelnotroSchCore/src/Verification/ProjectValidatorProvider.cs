@@ -14,17 +14,18 @@ namespace Melnotro.Sch.Core.Verification
 	{
 		private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
+		/// <summary>
+		/// The validation library is expected in the same folder as the assembly holding
+		/// ProjectValidator.
+		/// </summary>
+		public static string CheckEnginePath => Path.Combine(Path.GetDirectoryName(typeof(ProjectValidator).Assembly.Location), "Melnotro.Sch.Validation.dll");
+
 		/// <inheritdoc />
 		public ICheckEngine GetCheckEngine()
 		{
-			// The validation library is expected in the same folder as the assembly holding
-			// ProjectValidator.
-			var schematicCoreFolderPath = Path.GetDirectoryName(typeof(ProjectValidator).Assembly.Location);
-			var projectValidationFilePath = Path.Combine(schematicCoreFolderPath, "Melnotro.Sch.Validation.dll");
-
 			try
 			{
-				Assembly assembly = Assembly.LoadFrom(projectValidationFilePath);
+				Assembly assembly = Assembly.LoadFrom(CheckEnginePath);
 				var type = assembly.GetType("Melnotro.Sch.Validation.CheckEngine.Checker");
 				if (type != null)
 				{

@@ -94,12 +94,14 @@ namespace Melnotro.Sch.Base.Settings
         private bool initialized;
 
         /// <summary>
-        /// Apart from the delay flag, only the revisions path is set here. Every other value keeps
-        /// its type default until the first successful load.
+        /// Apart from the delay flag, only the revisions and releases paths are set here (projects
+        /// are typed by the releases path before any load). Every other value keeps its type
+        /// default until the first successful load.
         /// </summary>
         public AdGlobalSettings()
         {
             revisionsTemporaryFolderPath = Path.Combine(Path.GetTempPath(), "Revisions");
+            releaseTemporaryFolderPath = Path.Combine(Path.GetTempPath(), "Releases");
         }
 
         /// <summary>
