@@ -235,6 +235,11 @@ namespace Melnotro.HostStandIn
         public void SendMessage(StringBuilder argProcess, StringBuilder argParameters, int argLength, IServerDocumentView argView)
         {
             string server, command;
+            if (string.Equals(argProcess.ToString(), "Client:SetupPreferences", StringComparison.OrdinalIgnoreCase))
+            {
+                SetupPreferences(argParameters?.ToString() ?? string.Empty);
+                return;
+            }
             if (!Split(argProcess.ToString(), out server, out command) || !StartServer(server))
             {
                 return;
@@ -247,6 +252,43 @@ namespace Melnotro.HostStandIn
             {
                 var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
                 Report("error", argProcess + " failed: " + cause.GetType().Name + ": " + cause.Message);
+            }
+        }
+
+        /// <summary>
+        /// The host's preferences at a server's page (Server=..|PageName=..): the server makes the
+        /// page; the stand-in shows its form as a plain window.
+        /// </summary>
+        private void SetupPreferences(string parameters)
+        {
+            string server = string.Empty, page = string.Empty;
+            DXP.Utils.GetParamterValue(parameters, "Server", ref server);
+            DXP.Utils.GetParamterValue(parameters, "PageName", ref page);
+            if (!StartServer(server))
+            {
+                return;
+            }
+            try
+            {
+                var options = GetServerModuleByName(server).CreateOptionsView(page) as IOptionsPage;
+                if (options == null)
+                {
+                    Report("error", "Server '" + server + "' has no options page '" + page + "'.");
+                    return;
+                }
+                Report("preferences", server + " page " + page + ": " + options.GetType().FullName + (options.GetModified() ? " (modified)" : string.Empty));
+                var form = (options as DXP.OptionsPage)?.Form ?? options as Form;
+                if (form != null)
+                {
+                    form.FormBorderStyle = FormBorderStyle.Sizable;
+                    form.Show();
+                    Report("view", page + " shown");
+                }
+            }
+            catch (Exception e)
+            {
+                var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                Report("error", "Server '" + server + "' could not make its options page '" + page + "': " + cause.GetType().Name + ": " + cause.Message);
             }
         }
 
@@ -537,7 +579,7 @@ namespace Melnotro.HostStandIn
             {
                 if (!modulesHandlingOwnNotifications.Contains(module))
                 {
-                    module.ReceiveNotification(argNotification);
+                    Deliver(module, () => module.ReceiveNotification(argNotification));
                 }
             }
             NotifyHandlers(argNotification);
@@ -548,7 +590,7 @@ namespace Melnotro.HostStandIn
             Report("notification", Describe(argNotification));
             if (!modulesHandlingOwnNotifications.Contains(argSchServerModule))
             {
-                argSchServerModule.ReceiveNotification(argNotification);
+                Deliver(argSchServerModule, () => argSchServerModule.ReceiveNotification(argNotification));
             }
             NotifyHandlers(argNotification);
         }
@@ -557,7 +599,24 @@ namespace Melnotro.HostStandIn
         {
             foreach (var handler in handlers.ToList())
             {
-                handler.HandleNotification(argNotification);
+                Deliver(handler, () => handler.HandleNotification(argNotification));
+            }
+        }
+
+        /// <summary>
+        /// A plug-in's failure does not come back across the host's interfaces: it is reported, and
+        /// the other plug-ins still get the notification.
+        /// </summary>
+        private void Deliver(object receiver, Action deliver)
+        {
+            try
+            {
+                deliver();
+            }
+            catch (Exception e)
+            {
+                var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                Report("error", ((receiver as IServerModule)?.GetModuleName() ?? receiver.GetType().FullName) + " failed on a notification: " + cause.GetType().Name + ": " + cause.Message);
             }
         }
 

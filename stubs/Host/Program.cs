@@ -107,8 +107,11 @@ namespace Melnotro.HostStandIn
                 client.OpenDocument(string.Empty, Path.GetFullPath(path));
             }
 
+            // A process given as Server:Process (e.g. the host's own Client:SetupPreferences) is
+            // sent as it is.
+            var process = positional[2].Contains(":") ? positional[2] : positional[1] + ":" + positional[2];
             var parameters = new StringBuilder(positional.Count > 3 ? positional[3] : string.Empty);
-            client.SendMessage(new StringBuilder(positional[1] + ":" + positional[2]), parameters, parameters.Length, client.GetCurrentView());
+            client.SendMessage(new StringBuilder(process), parameters, parameters.Length, client.GetCurrentView());
             output.WriteLine("[result] " + parameters);
             client.RunPostedMessages();
 

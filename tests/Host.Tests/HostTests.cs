@@ -26,6 +26,26 @@ namespace Host.Tests
         }
 
         [Fact]
+        public void Host_OpensABoardInItsPcbEditorAndKnowsBomDocuments()
+        {
+            var board = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".PcbDoc");
+            File.WriteAllText(board, string.Empty);
+            try
+            {
+                // The first server started (the plug-in's) is not asked to open the board.
+                var output = Run(typeof(GreeterFactory).Assembly.Location, "Greeter", "Greet", "Name=Ada", "--open", board, "--exit");
+
+                Assert.Contains("[server] PCB started", output);
+                Assert.DoesNotContain("[error]", output);
+                Assert.Equal("BOM", new Melnotro.HostStandIn.HostClient(new Melnotro.HostStandIn.IniFile(null), new StringWriter()).GetDocumentKindFromDocumentPath("Board.BomDoc"));
+            }
+            finally
+            {
+                File.Delete(board);
+            }
+        }
+
+        [Fact]
         public void ServerDocument_AnnouncesARenameButNotToOrFromATemporaryName()
         {
             var output = new StringWriter();

@@ -90,11 +90,12 @@ namespace DXP
     }
 
     /// <summary>
-    /// An options page as the host sees it: its form does the work.
+    /// An options page as the host sees it (the view the host's preferences show): its form does
+    /// the work.
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    public class OptionsPage : IOptionsPage
+    public class OptionsPage : IOptionsPage, IDocumentOptionsView
     {
         public OptionsPage(OptionsForm argForm)
         {

@@ -106,9 +106,15 @@ namespace DXP
             return null;
         }
 
+        /// <summary>
+        /// The page the creator registered under the name makes, as the host's preferences open it;
+        /// null for a name with no creator.
+        /// </summary>
         public virtual IDocumentOptionsView CreateOptionsView(string argName)
         {
-            return null;
+            EnsureInitialized();
+            DelegateCreateOptionsPage creator;
+            return optionsPageCreators.TryGetValue(argName, out creator) ? creator() as IDocumentOptionsView : null;
         }
 
         public virtual IServerDocument GetShadowDocument(string argFileName)
