@@ -57,7 +57,7 @@ namespace Melnotro.Sch.DataModel
                     DXP.GlobalVars.Client.GetServerModuleByName("SCH"))
                 .SingleInstance();
 
-            // Both casts rely on the "SCH" module registered above as IServerModule;
+            // These casts rely on the "SCH" module registered above as IServerModule;
             // ResolveOptional yields null when it is absent, and the cast yields null when the
             // module lacks the interface.
             builder.Register(c => c.ResolveOptional<IServerModule>() as IRobotManager)
@@ -65,6 +65,13 @@ namespace Melnotro.Sch.DataModel
 
             builder.Register(c =>
                     c.ResolveOptional<IServerModule>() as ISch_ServerInterface)
+                .SingleInstance();
+
+            // The schematic server's wiring and assistant managers, like its robot manager.
+            builder.Register(c => c.ResolveOptional<IServerModule>() as IWirerManager)
+                .SingleInstance();
+
+            builder.Register(c => c.ResolveOptional<IServerModule>() as IAssistantManager)
                 .SingleInstance();
 
 

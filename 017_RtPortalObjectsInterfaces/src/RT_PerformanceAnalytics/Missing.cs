@@ -17,7 +17,9 @@ namespace RT_PerformanceAnalytics
         eTPlacementSource_DX = 8,
     }
 
+    /// <summary>How a part was placed; 0 is a placement by command, 1 one by drag and drop.</summary>
     public enum TPlacementMode
     {
+        DragDrop = 1,
     }
 }

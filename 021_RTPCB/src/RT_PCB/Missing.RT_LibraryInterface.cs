@@ -35,5 +35,7 @@ namespace RT_LibraryInterface
         bool PlaceSimModelIntoSchematic(object argServerGuid, object argServerName, object argModelRevision, object argIsOfflineMode, [MarshalAs(UnmanagedType.BStr)] string argInfo);
         [return: MarshalAs(UnmanagedType.I1)]
         bool BrowseSymbol(RT_Library.TLibIdentifierKind argLibIdentifierKind, [MarshalAs(UnmanagedType.BStr)] ref string argLibraryIdentifier, [MarshalAs(UnmanagedType.BStr)] ref string argDesignItemID, [MarshalAs(UnmanagedType.BStr)] out string argLibraryPath, [MarshalAs(UnmanagedType.BStr)] out string argLibraryName);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetOfflineComponentPlacementParameters([MarshalAs(UnmanagedType.BStr)] string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] string argVaultHrid, Rt_EDMS.IULB_ItemRevision argRevision, RT_CommonInterfaces.IInterfaces argChildRevisions, RT_CommonInterfaces.IInterfaces argChildItemRevisionLinks, Rt_EDMS.IULB_Folder argConfigVisibilityFolder, int argSymbolPartIndex, [MarshalAs(UnmanagedType.BStr)] string argFootprintGuid);
     }
 }

@@ -781,6 +781,14 @@ namespace RT_SchDataModel
         bool VFS_FileExists([MarshalAs(UnmanagedType.BStr)] string argLibraryPath);
         [return: MarshalAs(UnmanagedType.I1)]
         bool gv_DocumentLineList_GetLinesByLocation(rt_basic.TLocation argIndex, rt_basic.IInterfaceList argLines, [MarshalAs(UnmanagedType.I1)] bool argValue2);
+        // Drops onto a sheet: a device sheet symbol made from its placement parameters, the
+        // revision path of a managed sheet, the use of an item revision, other dragged objects.
+        object CreateDeviceSheet(SCHInterfaces.ISchDocument argDocument, [MarshalAs(UnmanagedType.BStr)] string argParameters);
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetDocumentRevisionFromGUIDs([MarshalAs(UnmanagedType.BStr)] string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] string argRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argProjectPath, [MarshalAs(UnmanagedType.BStr)] string argEmpty);
+        void SendStatisticUseItemRevision([MarshalAs(UnmanagedType.BStr)] string argVaultGuid, [MarshalAs(UnmanagedType.BStr)] string argRevisionGuid, [MarshalAs(UnmanagedType.BStr)] string argEmpty);
+        void HandleDropOtherObjects(SCHInterfaces.ISchDocument argDocument, RT_DragDrop.IDragDropObject argDragDropObject);
+        void HandleMoveOtherObjects(SCHInterfaces.ISchDocument argDocument, RT_DragDrop.IDragDropObject argDragDropObject);
     }
 
     [ComVisible(true)]

@@ -111,7 +111,7 @@ namespace SCHInterfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IObjectGraphicalEditor
     {
-        void PlaceObject(Rt_Schematic.TObjectId argEComponent, System.Text.StringBuilder argBad, Rt_Schematic.TPlacementMode argPLACEMENT_INSERT, SCHInterfaces.ISchDocument argSchDocument, SCHInterfaces.ISCH_GraphicalViewInterface argValue, ref SCHInterfaces.IGraphicalObject argNewObj, SCHInterfaces.IGraphicalObject argSch_component, int argValue7);
+        void PlaceObject(Rt_Schematic.TObjectId argEComponent, System.Text.StringBuilder argBad, Rt_Schematic.TPlacementMode argPLACEMENT_INSERT, SCHInterfaces.ISchDocument argSchDocument, SCHInterfaces.ISCH_GraphicalViewInterface argValue, ref SCHInterfaces.IGraphicalObject argNewObj, SCHInterfaces.IGraphicalObject argSch_component, double argValue7);
     }
 
     [ComVisible(true)]

@@ -17,6 +17,7 @@ using RT_LibraryInterface;
 using RT_PerformanceAnalytics;
 using Rt_Schematic;
 using SCHInterfaces;
+using TPlacementMode = Rt_Schematic.TPlacementMode;
 
 namespace Melnotro.Sch.Core.Interactive
 {

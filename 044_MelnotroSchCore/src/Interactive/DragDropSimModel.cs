@@ -24,6 +24,7 @@ using RT_LibraryInterface;
 using RT_PerformanceAnalytics;
 using Rt_Schematic;
 using rt_basic;
+using TPlacementMode = Rt_Schematic.TPlacementMode;
 
 namespace Melnotro.Sch.Core.Interactive
 {

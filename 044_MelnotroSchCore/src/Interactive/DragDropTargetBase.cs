@@ -17,6 +17,8 @@ namespace Melnotro.Sch.Core.Interactive
     using Rt_Schematic;
     using rt_basic;
     using TShiftState = rt_basic.TShiftState;
+    using TPlacementMode = RT_PerformanceAnalytics.TPlacementMode;
+    using GlobalVars = DXP.GlobalVars;
     using SCH;
     using SCHInterfaces;
     using static SysOps;
@@ -32,7 +34,9 @@ namespace Melnotro.Sch.Core.Interactive
         {
             Unspecified,
             IntegratedComponent,
-            DeviceSheet
+            DeviceSheet,
+            NonIntegratedComponent,
+            None
         }
 
         private ISchComponent globalSchComponent;
@@ -240,7 +244,7 @@ namespace Melnotro.Sch.Core.Interactive
             // is separate from the SchView property.
             using (new ComWrapperExt<ISCH_GraphicalViewInterface>(schView, document))
             {
-                IServerDocumentView serverDoc = schView;
+                IServerDocumentView serverDoc = schView as IServerDocumentView;
 
                 if (schView != null)
                 {
@@ -441,7 +445,7 @@ namespace Melnotro.Sch.Core.Interactive
                 {
                     using (var process = new ComWrapperExt<IProcessControl>(server?.GetProcessControl(), server))
                     {
-                        process.Value?.PreProcess(view.Value, new System.Text.StringBuilder());
+                        process.Value?.PreProcess(view.Value.GetOwnerDocument(), new System.Text.StringBuilder());
                     }
                 }
             }
@@ -458,7 +462,7 @@ namespace Melnotro.Sch.Core.Interactive
                 {
                     using (var process = new ComWrapperExt<IProcessControl>(server?.GetProcessControl(), server))
                     {
-                        process.Value?.PostProcess(view.Value, new System.Text.StringBuilder());
+                        process.Value?.PostProcess(view.Value.GetOwnerDocument(), new System.Text.StringBuilder());
                     }
                 }
             }

@@ -18,6 +18,7 @@ using Rt_Schematic;
 using SCHInterfaces;
 
 using TPlacementMode = Rt_Schematic.TPlacementMode;
+using Consts = Rt_Schematic.Consts;
 
 namespace Melnotro.Sch.Core.Interactive
 {

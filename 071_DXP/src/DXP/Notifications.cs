@@ -92,6 +92,33 @@ namespace DXP
     }
 
     /// <summary>
+    /// A drag-drop event about the object dragged (codes in NotificationCode.DragDropNotificationCode).
+    /// </summary>
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class DragDropNotification : BaseNotification, RT_DragDrop.IDragDropNotification
+    {
+        public enum TypeOfNotification
+        {
+            /// <summary>The drag has ended: dropped, or left the target.</summary>
+            DragDropStateChanged = NotificationCode.DragDropNotificationCode.DragDropFinished,
+        }
+
+        private readonly RT_DragDrop.IDragDropObject dragDropObject;
+
+        public DragDropNotification(TypeOfNotification argType, RT_DragDrop.IDragDropObject argDragDropObject)
+            : base(NotificationType.DragDropNotification, (int)argType, argDragDropObject)
+        {
+            dragDropObject = argDragDropObject;
+        }
+
+        public RT_DragDrop.IDragDropObject GetDragDropObject()
+        {
+            return dragDropObject;
+        }
+    }
+
+    /// <summary>
     /// A view event (codes in NotificationCode.ViewNotificationCode).
     /// </summary>
     [ComVisible(true)]
