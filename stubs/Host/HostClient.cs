@@ -20,7 +20,7 @@ namespace Melnotro.HostStandIn
         private static readonly Dictionary<string, string> DefaultDocumentKinds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { ".PcbDoc", "PCB" }, { ".SchDoc", "SCH" }, { ".PcbLib", "PCBLIB" }, { ".SchLib", "SCHLIB" },
-            { ".MbaDoc", "MultiBoardAssembly" }, { ".PrjPcb", "PCBPROJECT" }, { ".IntLib", "INTLIB" },
+            { ".MbaDoc", "MultiBoardAssembly" }, { ".PrjPcb", "PCBPROJECT" }, { ".IntLib", "INTLIB" }, { ".BomDoc", "BOM" },
         };
 
         private readonly IniFile options;
@@ -93,7 +93,7 @@ namespace Melnotro.HostStandIn
             }
 
             string file;
-            if (!serverFiles.TryGetValue(argName, out file) && !string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
+            if (!serverFiles.TryGetValue(argName, out file) && !IsHostServer(argName))
             {
                 Report("error", "Server '" + argName + "' is not installed.");
                 return false;
@@ -106,6 +106,16 @@ namespace Melnotro.HostStandIn
                 if (module == null && string.Equals(argName, PcbServer.Name, StringComparison.OrdinalIgnoreCase))
                 {
                     module = new PcbServer(this, file == null ? new List<Type>() : PcbServer.DocumentViewEntries(Assembly.LoadFrom(file))).AsHostObject();
+                }
+                // So are the schematic editor, on the schematic engine it is registered with, and the
+                // workspace manager.
+                if (module == null && string.Equals(argName, SchServer.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    module = new SchServer(this, file ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SchServer.EngineFile)).AsHostObject();
+                }
+                if (module == null && string.Equals(argName, WorkspaceManagerServer.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    module = new WorkspaceManagerServer(this);
                 }
                 if (module == null)
                 {
@@ -124,6 +134,12 @@ namespace Melnotro.HostStandIn
                 Report("error", "Server '" + argName + "' failed to start: " + cause.GetType().Name + ": " + cause.Message + (missing != null ? " (" + missing + ")" : string.Empty));
                 return false;
             }
+        }
+
+        /// <summary>The servers the host has of its own.</summary>
+        private static bool IsHostServer(string name)
+        {
+            return new[] { PcbServer.Name, SchServer.Name, WorkspaceManagerServer.Name }.Contains(name, StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -219,6 +235,11 @@ namespace Melnotro.HostStandIn
         public void SendMessage(StringBuilder argProcess, StringBuilder argParameters, int argLength, IServerDocumentView argView)
         {
             string server, command;
+            if (string.Equals(argProcess.ToString(), "Client:SetupPreferences", StringComparison.OrdinalIgnoreCase))
+            {
+                SetupPreferences(argParameters?.ToString() ?? string.Empty);
+                return;
+            }
             if (!Split(argProcess.ToString(), out server, out command) || !StartServer(server))
             {
                 return;
@@ -231,6 +252,43 @@ namespace Melnotro.HostStandIn
             {
                 var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
                 Report("error", argProcess + " failed: " + cause.GetType().Name + ": " + cause.Message);
+            }
+        }
+
+        /// <summary>
+        /// The host's preferences at a server's page (Server=..|PageName=..): the server makes the
+        /// page; the stand-in shows its form as a plain window.
+        /// </summary>
+        private void SetupPreferences(string parameters)
+        {
+            string server = string.Empty, page = string.Empty;
+            DXP.Utils.GetParamterValue(parameters, "Server", ref server);
+            DXP.Utils.GetParamterValue(parameters, "PageName", ref page);
+            if (!StartServer(server))
+            {
+                return;
+            }
+            try
+            {
+                var options = GetServerModuleByName(server).CreateOptionsView(page) as IOptionsPage;
+                if (options == null)
+                {
+                    Report("error", "Server '" + server + "' has no options page '" + page + "'.");
+                    return;
+                }
+                Report("preferences", server + " page " + page + ": " + options.GetType().FullName + (options.GetModified() ? " (modified)" : string.Empty));
+                var form = (options as DXP.OptionsPage)?.Form ?? options as Form;
+                if (form != null)
+                {
+                    form.FormBorderStyle = FormBorderStyle.Sizable;
+                    form.Show();
+                    Report("view", page + " shown");
+                }
+            }
+            catch (Exception e)
+            {
+                var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                Report("error", "Server '" + server + "' could not make its options page '" + page + "': " + cause.GetType().Name + ": " + cause.Message);
             }
         }
 
@@ -363,7 +421,8 @@ namespace Melnotro.HostStandIn
 
         /// <summary>
         /// The server of a kind is named in section [DocumentServers] (Kind=Server); by default it
-        /// is a server of that name, else the first server started.
+        /// is a server of that name (the host's own editors for PCB and SCH), else the first server
+        /// started.
         /// </summary>
         public IServerDocument OpenDocumentShowOrHide(string argKind, string argFileName, bool argShow)
         {
@@ -374,7 +433,7 @@ namespace Melnotro.HostStandIn
                 string server;
                 if (!options.TryGet("DocumentServers", kind, out server))
                 {
-                    server = serverFiles.ContainsKey(kind) ? kind : modules.FirstOrDefault()?.GetModuleName();
+                    server = serverFiles.ContainsKey(kind) || IsHostServer(kind) ? kind : modules.FirstOrDefault()?.GetModuleName();
                 }
                 if (server == null || !StartServer(server))
                 {
@@ -520,7 +579,7 @@ namespace Melnotro.HostStandIn
             {
                 if (!modulesHandlingOwnNotifications.Contains(module))
                 {
-                    module.ReceiveNotification(argNotification);
+                    Deliver(module, () => module.ReceiveNotification(argNotification));
                 }
             }
             NotifyHandlers(argNotification);
@@ -531,7 +590,7 @@ namespace Melnotro.HostStandIn
             Report("notification", Describe(argNotification));
             if (!modulesHandlingOwnNotifications.Contains(argSchServerModule))
             {
-                argSchServerModule.ReceiveNotification(argNotification);
+                Deliver(argSchServerModule, () => argSchServerModule.ReceiveNotification(argNotification));
             }
             NotifyHandlers(argNotification);
         }
@@ -540,7 +599,24 @@ namespace Melnotro.HostStandIn
         {
             foreach (var handler in handlers.ToList())
             {
-                handler.HandleNotification(argNotification);
+                Deliver(handler, () => handler.HandleNotification(argNotification));
+            }
+        }
+
+        /// <summary>
+        /// A plug-in's failure does not come back across the host's interfaces: it is reported, and
+        /// the other plug-ins still get the notification.
+        /// </summary>
+        private void Deliver(object receiver, Action deliver)
+        {
+            try
+            {
+                deliver();
+            }
+            catch (Exception e)
+            {
+                var cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+                Report("error", ((receiver as IServerModule)?.GetModuleName() ?? receiver.GetType().FullName) + " failed on a notification: " + cause.GetType().Name + ": " + cause.Message);
             }
         }
 
