@@ -77,6 +77,10 @@ namespace MELMELIA.AppsCommon
             // otherwise to the plain type.
             builder.RegisterTypeWithNoProjectFallback<DeviceInfoCollection, ChainDescribedDeviceInfoCollection, DeviceInfoCollection>();
 
+            // The message box types' registration attributes: a new picture for each box that shows one, one factory
+            builder.RegisterType<PresentationLayer.MsgBox.Image>();
+            builder.RegisterType<PresentationLayer.MsgBox.ImageMessageBoxFactory>().SingleInstance();
+
             LoadExplorer(builder);
 
             builder.RegisterModule(new CircuitViewModule());

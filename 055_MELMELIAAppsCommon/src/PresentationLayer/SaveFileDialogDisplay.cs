@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using System.Windows.Native;
 using MELMELIA.AppsCommon.BusinessLayer.Event;
 using MELMELIA.AppsCommon.BusinessLayer.Validation;
 using MELMELIA.AppsCommon.DataLayer.Settings;

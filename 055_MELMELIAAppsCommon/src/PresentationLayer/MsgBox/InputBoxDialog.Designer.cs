@@ -31,7 +31,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.MsgBox
 		private void InitializeComponent()
 		{
 			m_panelInput = new System.Windows.Forms.Panel();
-			m_txtInput = new Controls.XJTextBox();
+			m_txtInput = new MELMELIA.Controls.XJTextBox();
 			m_buttonCancel = new System.Windows.Forms.Button();
 			m_buttonOk = new System.Windows.Forms.Button();
 			m_panelImage = new System.Windows.Forms.Panel();

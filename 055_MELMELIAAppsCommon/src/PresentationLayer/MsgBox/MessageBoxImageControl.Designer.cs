@@ -35,7 +35,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.MsgBox
 			m_panelLabel = new System.Windows.Forms.Panel();
 			m_panelImage = new System.Windows.Forms.Panel();
 			m_pictureBox = new System.Windows.Forms.PictureBox();
-			m_labelMessage = new Controls.XJLabel();
+			m_labelMessage = new MELMELIA.Controls.XJLabel();
 			m_panelLabel.SuspendLayout();
 			m_panelImage.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)m_pictureBox).BeginInit();
@@ -103,7 +103,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.MsgBox
 
 		#endregion
 
-		private Controls.XJLabel m_labelMessage;
+		private MELMELIA.Controls.XJLabel m_labelMessage;
 		private System.Windows.Forms.Panel m_panelLabel;
 		private System.Windows.Forms.Panel m_panelImage;
 		private PictureBox m_pictureBox;
