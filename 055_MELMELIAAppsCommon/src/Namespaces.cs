@@ -20,6 +20,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Utils { }
 namespace MELMELIA.AppsCommon.ToolWindows { }
 namespace MELMELIA.AppsCommon.Update { }
 namespace MELMELIA.AppsCommon.Utils { }
+namespace MELMELIA.AppsCommon.XJEase.IO { }
 namespace MELMELIA.Autofac { }
 namespace MELMELIA.Autofac.Shared { }
 namespace MELMELIA.Common.Collections { }
@@ -49,3 +50,4 @@ namespace MELMELIA.WaveformView { }
 namespace MELMELIA.XmlApi { }
 namespace MELMELIA.LayoutViewer.BusinessLayer.Settings { }
 namespace ProximityStudioClasses { }
+namespace System.Windows.Native { }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using System.Windows.Native;
 using MELMELIA.AppsCommon.BusinessLayer.Event;
 using MELMELIA.AppsCommon.BusinessLayer.Validation;
 using MELMELIA.AppsCommon.DataLayer.Settings;

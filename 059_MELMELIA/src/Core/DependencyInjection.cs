@@ -114,6 +114,10 @@ namespace MELMELIA
         Singleton = Application,
         Document = Project,
         ShortLived = Project,
+        // The application framework's (055) application scopes: the runtime controls and the boundary-scan
+        // applications.
+        RuntimeControlsApp = Application,
+        BoundaryscanApp = Application,
     }
 }
 

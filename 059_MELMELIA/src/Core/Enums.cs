@@ -105,6 +105,8 @@ namespace MELMELIA.NetClasses
         Constant,
         Bus,
         Logic,
+        /// <summary>A net that splits a JTAG chain: a chain route ends at it.</summary>
+        ChainSplitter,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("Ground")] GROUND = Ground,
@@ -738,6 +740,10 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("Low")] Logic_ZERO = Low,
         [MELMELIA.Common.EnumString("High")] one = High,
         [MELMELIA.Common.EnumString("Low")] zero = Low,
+        // The application framework's (055) constant pin states: either level, low, high.
+        [MELMELIA.Common.EnumString("DontCare")] ZERO_1 = DontCare,
+        [MELMELIA.Common.EnumString("Low")] ZERO = Low,
+        [MELMELIA.Common.EnumString("High")] ONE = High,
     }
 
     /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>
@@ -825,6 +831,9 @@ namespace MELMELIA.Common
         Application = MessageBox,
         // The apps common's (055) name for a dialog box
         DIALOG_BOX = MessageBox,
+        // The apps common's (055) names for a box modal to the application and one modal to its window
+        ModalGlobal = MessageBox,
+        ModalLocal = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

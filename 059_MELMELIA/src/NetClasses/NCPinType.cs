@@ -78,6 +78,9 @@ namespace MELMELIA.NetClasses
 		SCAN_TDI = Tdi,
 		SCAN_TDO = Tdo,
 		SCAN_TRST = Trst,
+		PinTDI = Tdi,
+		PinTDO = Tdo,
+		Tap_TDI = Tdi,
 		jtagTck = Tck,
 		TDO_dot7 = TDOC,
 		/// <summary>1149.7 TSDS port (Dot7 with no TAP bit, so IsDot7 is false for it).</summary>

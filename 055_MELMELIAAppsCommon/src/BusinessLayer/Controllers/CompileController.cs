@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Autofac.Extras.Attributes;
 using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Common;
 using MELMELIA.IO;
@@ -13,7 +12,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
     /// One instance per Autofac lifetime scope, so every consumer in a scope shares the same
     /// CodeFilesRecompiled subscribers.
     /// </summary>
-    [Autofac.Extras.Attributes.Lifetime(ComponentLifetime.LifetimeScope)]
+    [Lifetime(Lifetime.InstancePerLifetimeScope)]
     public class CompileController : ICompileController
     {
         public event System.EventHandler<CodeFilesRecompiledEventArgs> CodeFilesRecompiled;

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Autofac.Extras.Attributes;
 using DevAge.Drawing;
 using SourceGrid;
+using AutoSizeMode = SourceGrid.AutoSizeMode;
 using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Collections;
 using MELMELIA.Common;
@@ -15,7 +15,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 {
-    [Autofac.Extras.Attributes.Lifetime(ComponentLifetime.LifetimeScope)]
+    [Lifetime(Lifetime.InstancePerLifetimeScope)]
     public class ConstantPinController : IConstantPinController
     {
         public event EventHandler<ConstantPinsChangedEventArgs> ConstantPinsChanged;

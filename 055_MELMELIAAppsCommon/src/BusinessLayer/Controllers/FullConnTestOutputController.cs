@@ -12,12 +12,12 @@ using MELMELIA.ConnectionTest;
 using MELMELIA.Controls.NetlistElement;
 using MELMELIA.Errors;
 using MELMELIA.IO;
+using NetlistElementDropDownItem = MELMELIA.Controls.NetlistElement.NetlistElementDropDownItem;
 
-using LifetimeAttribute = Autofac.LifetimeAttribute;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 {
-	[Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.RuntimeControlsApp)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.RuntimeControlsApp)]
 	public class FullConnTestOutputController : IFullConnTestOutputController
 	{
 		private readonly ICircuitViewManager m_circuitView;

@@ -1,10 +1,9 @@
 using System;
 using MELMELIA.Common;
-using LifetimeAttribute = Autofac.LifetimeAttribute;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 {
-	[Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.BoundaryscanApp)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.BoundaryscanApp)]
 	public class GotoAnalyserController : IGotoAnalyserController
 	{
 		public event Action<PinDescriptor> GotoPinRequested;

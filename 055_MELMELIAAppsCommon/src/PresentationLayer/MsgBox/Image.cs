@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using Autofac.Features.OwnedInstances;
 using MELMELIA.XJEase.Runtime;
+using MELMELIA.AppsCommon.XJEase.IO;
 using MELMELIA.IO;
 
 namespace MELMELIA.AppsCommon.PresentationLayer.MsgBox
