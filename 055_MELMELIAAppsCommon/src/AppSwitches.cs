@@ -2,6 +2,7 @@ using System.IO;
 using MELMELIA.FileDebug;
 using MELMELIA.IO;
 using MELMELIA.Switches;
+using SwitchHiddenAttribute = MELMELIA.Switches.SwitchHiddenAttribute;
 
 namespace MELMELIA.AppsCommon
 {

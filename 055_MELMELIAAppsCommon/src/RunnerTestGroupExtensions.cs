@@ -9,12 +9,8 @@ namespace MELMELIA.AppsCommon
 	{
 		public static RunnerTestGroup AppendFunction(this RunnerTestGroup group, RunnerTestFunction function, bool checkNames = false)
 		{
-			RunnerTestGroup result = group.Modify(description: null,
-			                                      name: null,
-			                                      path: null,
-			                                      group.Functions.Append(function),
-			                                      enabled: null,
-			                                      includeInCoverage: null,
+			RunnerTestGroup result = group.Modify(name: null,
+			                                      functions: group.Functions.Append(function),
 			                                      variantProfiles: null);
 
 			if (!checkNames)

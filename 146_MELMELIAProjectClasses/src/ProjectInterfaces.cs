@@ -88,6 +88,8 @@ namespace MELMELIA.ProjectClasses
         MelmeliaFile PinmapFilename { get; set; }
         Frequency Frequency { get; set; }
         AutoSkewConfig AutoSkew { get; set; }
+        /// <summary>The hardware configuration (frequency, pin map, skews) the chain's XJLink is opened with.</summary>
+        Hwif.HardwareConfig HardwareConfig { get; }
         bool IdcodeCheck { get; set; }
         bool IncludeTerminationCheck { get; set; }
         ChainCheck ChainCheck { get; }

@@ -52,6 +52,8 @@ namespace MELMELIA
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
+        InstancePerMatchingScope = Scope,
+        IndependentSingleton = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -118,6 +120,8 @@ namespace MELMELIA
         // applications.
         RuntimeControlsApp = Application,
         BoundaryscanApp = Application,
+        // A running test list, under the board initialisation's name.
+        Testing = TestRun,
     }
 }
 

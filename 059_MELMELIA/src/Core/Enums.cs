@@ -898,6 +898,8 @@ namespace MELMELIA.Common
         VariationProperties,
         VariationsList,
         WorkspaceSettings,
+        /// <summary>The debug connection test screen.</summary>
+        Debug,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("PinMapping")] PinMap = PinMapping,
@@ -907,6 +909,7 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("PinMapping")] PinMapping2 = PinMapping,
         [MELMELIA.Common.EnumString("ConstantPins")] Constant_Pins = ConstantPins,
         [MELMELIA.Common.EnumString("ExternalHardware")] External_HW = ExternalHardware,
+        [MELMELIA.Common.EnumString("Debug")] DebugCoverage = Debug,
     }
 
 }

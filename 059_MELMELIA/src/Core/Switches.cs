@@ -29,7 +29,7 @@ namespace MELMELIA.Switches
     {
         public IList<string> ExtraArguments { get; } = new List<string>();
 
-        public void Parse(string[] args)
+        public virtual void Parse(string[] args)
         {
             var switches = GetType().GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .Select(p => (property: p, def: p.GetCustomAttribute<SwitchDefAttribute>(true)))

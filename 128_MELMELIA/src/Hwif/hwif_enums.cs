@@ -212,7 +212,9 @@ namespace MELMELIA.Hwif
     Off = 0,
     FlashSlow = 1,
     FlashFast = 2,
-    On = 3
+    On = 3,
+    // The applications' name for the slow flash that shows a result.
+    Blinking = FlashSlow
   }
 
   public enum MessageType

@@ -30,5 +30,13 @@ namespace MELMELIA.XJEase
         ManuallyTriggered,
 
         UserInputTriggered,
+
+        // How a test function run by the applications' testing controller ended: as it returned, stopped
+        // by the user, failed to start, or ended with its session or its test list.
+        Normal = Returned,
+        Stopped,
+        Failed,
+        SessionTerminated,
+        TestListTerminated,
     }
 }

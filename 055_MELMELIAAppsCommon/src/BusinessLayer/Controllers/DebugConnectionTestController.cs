@@ -6,6 +6,7 @@ using MELMELIA.AppsCommon.BusinessLayer.Running;
 using MELMELIA.AppsCommon.Output.Logging;
 using MELMELIA.Common;
 using MELMELIA.ConnectionTest;
+using MELMELIA.ConnectionTest.NetTest;
 using MELMELIA.Controls;
 using MELMELIA.Controls.Dialogs;
 using MELMELIA.Errors;
@@ -98,7 +99,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
                     m_initialising = true;
                     // The handle is teleported to the setup code; it must be materialised back
                     // before this controller uses the device again.
-                    m_boardInitController.RunBoardInitFunctions(m_handle.Device, m_handle.Teleport(false));
+                    m_boardInitController.RunBoardInitFunctions(m_handle.Device, m_handle.Teleport(0, false));
                 }
                 catch (Exception e) when (IsSetupException(e))
                 {
@@ -320,7 +321,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 
         private bool LicenceCheck()
         {
-            if (!m_licenceCheck.Checkout(MELMELIA.Hwif.AuthModule.Runner, false))
+            if (!m_licenceCheck.Checkout(MELMELIA.Hwif.AuthModule.XJRunner, false))
             {
                 if (ErrorToDisplay != null)
                 {

@@ -9,6 +9,7 @@ using MELMELIA.Common;
 using MELMELIA.ConnectionTest;
 using MELMELIA.ConnectionTest.NetTest;
 using MELMELIA.Controls.Threading;
+using IWaitingDialog = MELMELIA.Controls.Dialogs.IWaitingDialog;
 using MELMELIA.Errors;
 using MELMELIA.FileDebug;
 using MELMELIA.Hwif;
@@ -159,7 +160,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.DebugConnectionTest
                     m_initialising = true;
                     // Board init runs with a teleported handle; the handle comes back through
                     // ReturnHandle in BoardInitCompleted or the catch below.
-                    m_boardInitController.RunBoardInitFunctions(m_handle.Device, m_handle.Teleport(false));
+                    m_boardInitController.RunBoardInitFunctions(m_handle.Device, m_handle.Teleport(0, false));
                 }
                 catch (Exception e) when (IsSetupException(e))
                 {

@@ -111,7 +111,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
 			m_handlers.Remove(handler);
 		}
 
-		public void RunBoardInitFunctions(XJLink link, ITeleportData hwifData)
+		public void RunBoardInitFunctions(IXJLink link, ITeleportData hwifData)
 		{
 			// With no board initialisation group for the current variant, callers still get
 			// Completed so their flow carries on.

@@ -50,7 +50,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
 		/// <summary>
 		/// Start running all init functions
 		/// </summary>
-		void RunBoardInitFunctions(XJLink link, ITeleportData hwifData);
+		void RunBoardInitFunctions(IXJLink link, ITeleportData hwifData);
 
 		/// <summary>
 		/// Gets the handle that XJEase created during board init

@@ -13,7 +13,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
     /// captured function and per-condition display and forced results, kept across test list and
     /// variant changes.
     /// </summary>
-    [Lifetime(Lifetime.MultipleInstance, LifetimeScope.Runtime)]
+    [Lifetime(Lifetime.MultipleInstance, MinimumLifetimeScope = LifetimeScope.Runtime)]
     public class RunTestList : IEnumerable<RunGroup>
     {
         List<RunGroup> m_testList;

@@ -38,7 +38,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
             {
                 if (registration.Services.OfType<TypedService>().Any(s => s.ServiceType == typeof(ITestingController)))
                 {
-                    EventHandler<ActivatedEventArgs<object>> registrationActivated = null;
+                    EventHandler<global::Autofac.Core.ActivatedEventArgs<object>> registrationActivated = null;
                     registrationActivated = (sender, e) =>
                     {
                         // The flag and the unsubscribe together make sure only one logger is

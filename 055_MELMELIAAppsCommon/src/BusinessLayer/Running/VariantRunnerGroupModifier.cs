@@ -64,7 +64,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
             if (group.ProfileName == newProfile)
                 return group;
 
-            var newGroup = group.Modify(profileName: newProfile);
+            var newGroup = group.Modify(profile: newProfile);
             // The copied group must be resolved against the project before use, since its profile
             // changed.
             newGroup.Resolve(m_project);
