@@ -50,4 +50,7 @@ namespace MELMELIA.WaveformView { }
 namespace MELMELIA.XmlApi { }
 namespace MELMELIA.LayoutViewer.BusinessLayer.Settings { }
 namespace ProximityStudioClasses { }
+namespace DigitalLink { }
+namespace Common { }
+namespace Ioc { }
 namespace System.Windows.Native { }

@@ -10,5 +10,7 @@ namespace MELMELIA.Controls
         Start,
         Hidden,
         Dark,
+        // The heading of a section within a dialog, drawn as the small style.
+        SubHeader = Small,
     }
 }

@@ -24,6 +24,12 @@ namespace MELMELIA.Controls
         BsdlLibrary,
         RunTests,
         Files,
-        Localisation
+        Localisation,
+
+        // The pages' own names for the values above: the log viewer's and localisation's pages, and the
+        // layout viewer's visual page.
+        LogViewer = LogFileViewer,
+        LocalisationOptions = Localisation,
+        Visual = LayoutViewer,
     };
 }

@@ -17,5 +17,11 @@ namespace MELMELIA.Controls
         // The developer application's views of a device's logic and test definitions.
         Logic          = 0b_1_0000,
         Test           = 0b_10_0000,
+        // Clipboard entries of an earlier generation of the view items (the constant pins screen asks for them); the
+        // view items built put no entries in for these.
+        CopyHyperlink      = 0b_100_0000,
+        CopyPinName        = 0b_1000_0000,
+        CopyNetName        = 0b_1_0000_0000,
+        ClipboardSeparator = 0b_10_0000_0000,
     }
 }

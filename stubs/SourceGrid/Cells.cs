@@ -151,6 +151,8 @@ namespace SourceGrid.Cells.Editors
         public bool EnableEdit { get; set; } = true;
         public bool AllowNull { get; set; }
         public CellContext EditCellContext { get; internal set; }
+        /// <summary>Whether the editor is open on a cell (this stand-in opens no editor of its own).</summary>
+        public bool IsEditing { get; internal set; }
         public Position EditPosition => EditCellContext.Position;
         public Grid Grid => EditCellContext.Grid;
     }

@@ -70,6 +70,16 @@ namespace SourceGrid
 
         public string DisplayText => (Cell as Cell)?.DisplayText ?? "";
 
+        /// <summary>Closes the cell's open editor (keeping or, with cancel, dropping the edit); false when none is open.</summary>
+        public bool EndEdit(bool cancel)
+        {
+            var editor = Cell?.Editor;
+            if (editor == null || !editor.IsEditing)
+                return false;
+            editor.IsEditing = false;
+            return true;
+        }
+
         /// <summary>The cells the cell covers, from its position over its spans.</summary>
         public Range CellRange
         {

@@ -443,9 +443,9 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             }
             else if (m_nets != null)
             {
-                // Nets are passed with updateAfter false for select and add, but deselect uses the
+                // Nets are passed with displayComponents false for select and add, but deselect uses the
                 // default.
-                layoutViewer.AddToSelection(m_nets.Select(m_queryNet.ToNetRef), updateAfter: false);
+                layoutViewer.AddToSelection(m_nets.Select(m_queryNet.ToNetRef), displayComponents: false);
             }
         }
 
@@ -463,7 +463,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             }
             else if (m_nets != null)
             {
-                layoutViewer.Select(m_nets.Select(m_queryNet.ToNetRef), updateAfter: false);
+                layoutViewer.Select(m_nets.Select(m_queryNet.ToNetRef), displayComponents: false);
             }
         }
 

@@ -9,6 +9,7 @@ using MELMELIA.AppsCommon.BusinessLayer.Localisation;
 using MELMELIA.Controls.OptionsDialog;
 using Common;
 using Ioc;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace MELMELIA.AppsCommon.PresentationLayer
 {

@@ -54,6 +54,10 @@ namespace MELMELIA
         PerScope = Scope,
         InstancePerMatchingScope = Scope,
         IndependentSingleton = Scope,
+        PerSortingContainer = Scope,
+        // The options pages' lifetimes: one per session (process) and per execution environment.
+        Session = SingleInstance,
+        ExecutionEnvironment = SingleInstance,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -122,6 +126,8 @@ namespace MELMELIA
         BoundaryscanApp = Application,
         // A running test list, under the board initialisation's name.
         Testing = TestRun,
+        // The whole process, as the options pages name the application's scope.
+        Process = Application,
     }
 }
 

@@ -744,6 +744,8 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("DontCare")] ZERO_1 = DontCare,
         [MELMELIA.Common.EnumString("Low")] ZERO = Low,
         [MELMELIA.Common.EnumString("High")] ONE = High,
+        // Constant pins being edited together that have differing states.
+        [MELMELIA.Common.EnumString("NoneOrBoth")] MultipleValues = NoneOrBoth,
     }
 
     /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>

@@ -249,6 +249,12 @@ namespace MELMELIA.Errors
 		[DisplayPriority( 50 )]
 		Info,
 
+		/// <summary>
+		/// The errors window's name for Info
+		/// </summary>
+		[DisplayPriority( 50 )]
+		Informational = Info,
+
 		[DisplayPriority( 50 )]
 		Warning,
 

@@ -80,6 +80,12 @@ namespace MELMELIA.Hwif
     [FeatureName("xjanalyser")]
     [AuthIndex(2)]
     Licensed = XJAnalyser,
+    // Name the view items' analyser entry (055) uses for the analyser licence; the same attributes
+    // as XJAnalyser
+    [MELMELIA.Common.EnumString("XJAnalyser")]
+    [FeatureName("xjanalyser")]
+    [AuthIndex(2)]
+    ProjectFlowCtrl = XJAnalyser,
   }
 
   /// <summary>

@@ -40,6 +40,12 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 		/// </summary>
 		void OnWarningsUnhidden(IEnumerable<Warning> warnings);
 
+		/// <summary>
+		/// Hides, of the warnings a pane shows, those the project keeps hidden; with no project (null), forgets
+		/// the warnings hidden so far.
+		/// </summary>
+		void SetupHiddenWarnings(IProjectState state, IEnumerable<Warning> displayedWarnings);
+
 		IEnumerable<WarningId> BlockedList { get; }
 
 		/// <summary>

@@ -130,6 +130,21 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
             WarningsUnhidden?.Invoke(this, new WarningsHiddenEventArgs(warnings));
         }
 
+        public void SetupHiddenWarnings(IProjectState state, IEnumerable<Warning> displayedWarnings)
+        {
+            if (state == null)
+            {
+                m_hiddenWarnings.Clear();
+                return;
+            }
+
+            var hidden = displayedWarnings.Where(w => m_xjd.Warnings.HiddenWarnings.Contains(w.GetUniqueIdentifier())).ToList();
+            if (hidden.Count != 0)
+            {
+                HideWarnings(hidden, false);
+            }
+        }
+
         protected void AddToBlockedList(WarningId code)
         {
             m_blockList.Add(code);

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Autofac.Features.OwnedInstances;
 using SourceGrid;
 using SourceGrid.Cells;
+using ColumnHeader = System.Windows.Forms.ColumnHeader;
 using MELMELIA.AppsCommon.BusinessLayer.Controllers;
 using MELMELIA.AppsCommon.Properties;
 using MELMELIA.AppsCommon.PresentationLayer.Dialogs;

@@ -17,7 +17,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
     /// Windows listing errors or informational items.
     /// </summary>
     [NonDesignable]
-    public abstract class ErrorListWindow<T> : ListWindowBase<T> where T : ErrorBase
+    public abstract class ErrorListWindow<T> : MELMELIA.Controls.ExtendedListBox.ListWindowBase<T> where T : ErrorBase
     {
         /// <summary>
         /// The scope manager may be null (designer and private constructors pass null), so every
@@ -69,22 +69,40 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
             ListBox.LinkClicked += ListBox_LinkClicked;
         }
 
+        /// <summary>
+        /// For windows that set both link options at once: whether links are shown and whether the
+        /// view and go-to-screen items are.
+        /// </summary>
+        protected ErrorListWindow(string title,
+            IScopeManager projectScopeManager,
+            ListBoxControlProvider<T> provider,
+            bool linksEnabled,
+            bool viewItemsEnabled)
+            : this(title, projectScopeManager, provider)
+        {
+            LinksEnabled = linksEnabled;
+            ViewItemsEnabled = viewItemsEnabled;
+        }
+
+        /// <summary>The list, under the name the panes written for the earlier list window use.</summary>
+        protected ExtendedListBox<T> m_list => ListBox;
+
         protected virtual ScopeCollection BuildScopeCollection()
         {
             var collection = new ScopeCollection();
 
             collection.Add<INavigationController>(
-                install: x =>
+                onCreate: x =>
                 {
                     m_navigationController = x;
                 });
 
             collection.Add<IViewToolStripItems>(
-                install: x =>
+                onCreate: x =>
                 {
                     SetViewItems(x);
                 },
-                uninstall: x =>
+                onDestroy: x =>
                 {
                     SetViewItems(null);
                 });

@@ -70,8 +70,8 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
             var collection = base.BuildScopeCollection();
 
             collection.Add<IProjectState>(
-                install: x => AttachProjectState(x),
-                uninstall: x => DetachProjectState());
+                onCreate: x => AttachProjectState(x),
+                onDestroy: x => DetachProjectState());
             return collection;
         }
 

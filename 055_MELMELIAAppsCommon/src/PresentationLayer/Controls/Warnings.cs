@@ -17,6 +17,7 @@ using MELMELIA.Common;
 using MELMELIA.Common.Container;
 using MELMELIA.Common.Help;
 using MELMELIA.Controls;
+using MELMELIA.Help;
 
 namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
 {
@@ -150,9 +151,8 @@ namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
             DisplayChanges = !e.SuppressNotifications;
         }
 
-        void m_controller_WarningAdded(object sender, ValueEventArgs<Warning> e)
+        void m_controller_WarningAdded(object sender, Warning w)
         {
-            var w = e.Value;
             // AddItem runs on every add, but the tracking list keeps each warning only once, so a
             // repeated add never duplicates it there.
             AddItem(w);
@@ -162,9 +162,9 @@ namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
             }
         }
 
-        void m_controller_WarningRemoved(object sender, ValueEventArgs<Warning> e)
+        void m_controller_WarningRemoved(object sender, Warning warning)
         {
-            RemoveWarning(e.Value);
+            RemoveWarning(warning);
         }
 
         void m_controller_WarningsHidden(object sender, WarningsHiddenEventArgs e)
@@ -188,7 +188,7 @@ namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
         {
             // Help covers only the first selected entry, and nothing happens when the selection is
             // empty or no handler was supplied.
-            ExtendedListBoxItem item = m_list.SelectedItems.FirstOrDefault();
+            m_list.TryGetControl(m_list.SelectedItems.FirstOrDefault(), out ExtendedListBoxItem item);
             if (item != null && m_helpHandler != null)
             {
                 m_helpHandler(item, e);
@@ -254,8 +254,7 @@ namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
             // TooManyWarnings entries are filtered out so the summary entry can never be hidden.
             // The query is deferred, so it is evaluated again each time it is enumerated, by the
             // controller and by WarningsHidden listeners, against the selection as it is then.
-            var warnings = m_list.SelectedItems.Select(i => (Warning)(i as ErrorListBoxItem).Error)
-                                               .Where(w => w.Code !=  XJEWarning.TooManyWarnings);
+            var warnings = m_list.SelectedItems.Where(w => w.Id != WarningId.TooManyWarnings);
 
             m_controller.HideWarnings(warnings);
             // The controller is told first, so its WarningsHidden handler has already taken the
@@ -312,7 +311,7 @@ namespace  MELMELIA.AppsCommon.PresentationLayer.Controls
                         // whatever is injected must be of that type when it is not null.
                         if (m_controller != null)
                         {
-                            (m_controller as WarningsController).Dispose();
+                            (m_controller as IDisposable)?.Dispose();
                         }
                     }
                     m_disposed = true;

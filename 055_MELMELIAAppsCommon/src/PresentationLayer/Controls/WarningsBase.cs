@@ -42,7 +42,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
         /// </summary>
         protected override Warning TooManyItems
         {
-            get { return new Warning(XJEWarning.TooManyWarnings); }
+            get { return new Warning(WarningId.TooManyWarnings); }
         }
     }
     #endregion

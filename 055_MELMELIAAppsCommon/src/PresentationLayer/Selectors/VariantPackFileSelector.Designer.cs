@@ -29,7 +29,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Selectors
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.m_variantsList = new Controls.Lists.MELMELIACheckedListView();
+            this.m_variantsList = new global::MELMELIA.Controls.Lists.MELMELIACheckedListView();
             this.m_selectAllCheckBox = new System.Windows.Forms.CheckBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.panel1.SuspendLayout();
@@ -97,7 +97,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Selectors
         }
 
         #endregion
-        private Controls.Lists.MELMELIACheckedListView m_variantsList;
+        private global::MELMELIA.Controls.Lists.MELMELIACheckedListView m_variantsList;
         private System.Windows.Forms.CheckBox m_selectAllCheckBox;
         private System.Windows.Forms.Panel panel1;
     }

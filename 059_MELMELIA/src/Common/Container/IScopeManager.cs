@@ -17,5 +17,7 @@ namespace MELMELIA.Common.Container
 		void AddOpenListener<T>(Action<T> listener);
 
 		void AddCollection(ScopeCollection collection);
+
+		void RemoveCollection(ScopeCollection collection);
 	}
 }
