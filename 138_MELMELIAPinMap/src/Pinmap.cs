@@ -106,6 +106,8 @@ namespace MELMELIA.PinMap
 
 		// Names other parts use for the values above (with the same attributes, as attribute
 		// lookups go through the member name).
+		// The pin mapping screen's name for the oscillator output, whose initial frequency it sets.
+		[SupportsXJLink2, PreambleOutput("SIG_GEN"), OutputFormat("Oscillator Output")] SigGenFreq = SIG_GEN,
 		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] Pio = PIO,
 		[SupportsXJLink1, SupportsXJLink2, OutputFormat("PIO")] PioPin = PIO,
 		// The TDO of each scan route (stand-alone scan data 1 to 4).
@@ -160,7 +162,10 @@ namespace MELMELIA.PinMap
 		Neither = 0,
 		Pin1 = 1,
 		Pin11 = 2,
-		Default = byte.MaxValue
+		Default = byte.MaxValue,
+
+		// The pin mapping screen's name for a mapping that powers no pin from USB
+		Off = Neither,
 	}
 
 	/// <summary>

@@ -165,5 +165,9 @@ namespace MELMELIA.Win32
         WM_SYSCOMMAND = 0x0112,
         EmSetCueBanner = 0x1501,
         CB_SETCUEBANNER = 0x1703,
+        WM_TIMER = 0x0113,
+        WM_RBUTTONDOWN = 0x0204,
+        LBUTTONDOWN = WM_LBUTTONDOWN,
+        RBUTTONDOWN = WM_RBUTTONDOWN,
     }
 }

@@ -26,7 +26,10 @@ namespace MELMELIA.Controls.Lists
         {
             Default,
             Resize,
-            Sort
+            Sort,
+            /// <summary>Over the space below the last row (this list view does not report it).</summary>
+            VerticalSpace,
+            ResizableColumn = Resize,
         }
 
         public enum ShiftDirection

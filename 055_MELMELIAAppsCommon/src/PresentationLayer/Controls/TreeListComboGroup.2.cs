@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Controls;
 using MELMELIA.Controls.TreeList;
@@ -764,7 +765,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
             var treeList = sender as TreeListCombo;
             if (sender != null)
             {
-                foreach (var item in treeList.Items)
+                foreach (TreeListItem item in treeList.Items)
                 {
                     if (item.Selected)
                     {
@@ -940,7 +941,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
             m_allowExternalSelection = false;
             // A press in this cursor state changes no selection. The focused item is remembered
             // and focus changes are disabled.
-            if (treeList.CursorState == MELMELIAListView.ListViewCursorState.VerticalSpace)
+            if (treeList.CursorState == global::MELMELIA.Controls.Lists.MELMELIAListView.ListViewCursorState.VerticalSpace)
             {
                 if (FocusedTreeList != null)
                 {

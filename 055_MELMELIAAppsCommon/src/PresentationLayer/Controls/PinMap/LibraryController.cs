@@ -11,7 +11,7 @@ using static MELMELIA.Common.Guard;
 
 namespace MELMELIA.AppsCommon.PresentationLayer.Controls.PinMap
 {
-    [Lifetime.Scope]
+    [Lifetime(Lifetime.Scope)]
     public class LibraryController : ILibraryController, IDisposable
     {
         private readonly IBsdlLibraryFactory m_bsdlLibraryFactory;
