@@ -53,4 +53,5 @@ namespace ProximityStudioClasses { }
 namespace DigitalLink { }
 namespace Common { }
 namespace Ioc { }
+namespace CommonCS.Collections { }
 namespace System.Windows.Native { }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.ProjectClasses;
-using MELMELIA.Project.Interface;
 using System.IO;
 using MELMELIA.Autofac;
 using MELMELIA.NetClasses;
@@ -13,7 +12,7 @@ namespace MELMELIA.AppsCommon.QueryProject
     /// One instance per session, so m_project is the project read when the session's first instance
     /// is built.
     /// </summary>
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Session)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     public class I2CDeviceQueryService : II2CDeviceQueryService
     {
         private readonly Project m_project;
@@ -91,10 +90,10 @@ namespace MELMELIA.AppsCommon.QueryProject
             {
                 // Calculate all connections and add the supernets that are also in the devices to the list of all potential nets
                 // Note: If a custom configuration is in use, it is possible that some pins will be null... Hence the Where.
-                sclNetsConnectedToDevices.AddRange(i2CDevice.SclBus.Where(pin => pin != null).Select(pin => pin.Net.SuperNet));
+                sclNetsConnectedToDevices.AddRange(i2CDevice.SclBus.AllPins.Where(pin => pin != null).Select(pin => pin.Net.SuperNet));
                 // Device-defined buses add nets whose names need not contain "SCL" or "SDA", so a
                 // bus configured in a device file is found even with other net names.
-                sdaNetsConnectedToDevices.AddRange(i2CDevice.SdaBus.Where(pin => pin != null).Select(pin => pin.Net.SuperNet));
+                sdaNetsConnectedToDevices.AddRange(i2CDevice.SdaBus.AllPins.Where(pin => pin != null).Select(pin => pin.Net.SuperNet));
             }
 
             // Convert lists to HashSets to increase search performance (for large projects, searching a List can become a major bottleneck).

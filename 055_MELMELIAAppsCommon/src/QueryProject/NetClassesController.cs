@@ -1,12 +1,11 @@
 using MELMELIA.Common;
-using MELMELIA.Project.Interface;
 using MELMELIA.Autofac;
 using NC = MELMELIA.NetClasses;
 
 namespace MELMELIA.AppsCommon.QueryProject
 {
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Session)]
-    public class NetClassesController : MELMELIA.Project.Interface.INetClassesController
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    public class NetClassesController : INetClassesController
     {
 
         private readonly MELMELIA.ProjectClasses.Project m_project;

@@ -4,12 +4,11 @@ using System.Linq;
 using MELMELIA.Autofac;
 using MELMELIA.IO;
 using MELMELIA.Library;
-using MELMELIA.Project.Interface;
 using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.AppsCommon.QueryProject
 {
-    [Lifetime(Lifetime.Singleton, LifetimeScope.Session)]
+    [Lifetime(Lifetime.Singleton)]
     public class NullLibraryQueryService : ILibraryQueryService
     {
         /// <summary>

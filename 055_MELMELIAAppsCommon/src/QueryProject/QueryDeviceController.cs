@@ -22,7 +22,7 @@ using static MELMELIA.ProjectClasses.ExternalHardware.ExternalHardwareExtensions
 
 namespace MELMELIA.AppsCommon.QueryProject
 {
-    [Lifetime(ContainerLifetimeMethod.Single, Scope = ContainerLifetimeScopeType.Suite)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     public class QueryDeviceController : IQueryDeviceController
     {
         #region Fields
@@ -185,7 +185,7 @@ namespace MELMELIA.AppsCommon.QueryProject
             // device, using the first board whose name matches; the first non-null source wins.
             INote note =
                 AllBoards.FirstOrDefault(b => b.Name == descriptor?.BoardName)?.Devices[descriptor.Reference] ??
-                AllBoards.FirstOrDefault(b => b.Name == descriptor?.BoardName)?.FindPDDConnection(descriptor.Reference) ??
+                (INote)AllBoards.FirstOrDefault(b => b.Name == descriptor?.BoardName)?.FindPDDConnection(descriptor.Reference) ??
                 AllBoards.FirstOrDefault(b => b.Name == descriptor?.BoardName)?.ManualDevices.
                   FirstOrDefault(d => d.Reference == descriptor.Reference);
 

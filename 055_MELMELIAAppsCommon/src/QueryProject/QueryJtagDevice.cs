@@ -7,7 +7,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.AppsCommon.QueryProject
 {
-	[Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
+	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
 	internal class QueryJtagDevice : IQueryJtagDevice
 	{
 		public QueryJtagDevice(IProjectState projectState, INetClassesController netClasses)
@@ -123,7 +123,7 @@ namespace MELMELIA.AppsCommon.QueryProject
 			// descriptor.
 			return jdev.Visit(jtag: j => new[] { j.Bsdl.Filename },
 			                  multicore: m => m.Cores.Select(c => c.Filename),
-			                  otherwise: _ => Enumerable.Empty<MelmeliaFile>());
+			                  @default: _ => Enumerable.Empty<MelmeliaFile>());
 		}
 
 

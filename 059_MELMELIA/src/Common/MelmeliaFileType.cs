@@ -49,6 +49,7 @@ namespace MELMELIA.Common
         MelmeliaProject = Project,
         None = Unknown,
         Pdd = PDD,
+        IncludePDD = PDD,
         FileTypePdd = PDD,
         Ldd = LDD,
         Logic = LDD,

@@ -23,6 +23,10 @@ namespace MELMELIA.NetClasses
         Board = 0x4000,
         /// <summary>A test point (probe access only); it gets no connection-test cover of its own.</summary>
         Testpoint = 0x8000,
+        /// <summary>A shunt (jumper) fitted in the circuit.</summary>
+        ShuntInCircuit = 0x10000,
+        /// <summary>A shunt (jumper) position left open.</summary>
+        ShuntNotInCircuit = 0x20000,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("JTAG")] JTAGCOMPONENT = JTAG,
@@ -33,6 +37,7 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Invalid")] Unknown = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] Unset = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] NCCOMPTYPE_UNCATEGORISED = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Unspecified = Invalid,
         [MELMELIA.Common.EnumString("ConnectPdd")] ConnectPDD = ConnectPdd,
         [MELMELIA.Common.EnumString("ConnectPdd")] PDDFile = ConnectPdd,
         [MELMELIA.Common.EnumString("Exclude")] NCCOMPTYPE_EXCLUDE = Exclude,
@@ -140,6 +145,9 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("TerminationRef")] TerminationVcc = TerminationRef,
         [MELMELIA.Common.EnumString("Power")] PowerNet = Power,
         [MELMELIA.Common.EnumString("Unclassified")] Uncategorised = Unclassified,
+        // The net query's names for the supply rails a pull resistor pulls up to
+        [MELMELIA.Common.EnumString("Power")] Power5V = Power,
+        [MELMELIA.Common.EnumString("Power")] Power3V3 = Power,
     }
 
     /// <summary>Kinds of test coverage of a pin, as flags; All has every bit, so ANDing with it keeps a cover as it is.</summary>
@@ -689,6 +697,8 @@ namespace MELMELIA.Common
         Logic_UNK,
         /// <summary>No fixed level: driven to the opposite of its initial value (BSDL compliance patterns).</summary>
         driveToOppositeInitialValue,
+        /// <summary>Not driven because the net belongs to an excluded device.</summary>
+        Excluded,
 
         // Names other parts use for the values above
         // The Melnotro plug-in's (162) name for a pin without a compliance value (see NCPin.IsComplianceConst).
@@ -774,6 +784,8 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("TRSTConst")] ClockOrReset = TRSTConst,
         [MELMELIA.Common.EnumString("SetDefaultXJEase")] DefaultOutput = SetDefaultXJEase,
         [MELMELIA.Common.EnumString("ComplianceConst")] Board = ComplianceConst,
+        // The net query's name for the priority of an excluded device's constant
+        [MELMELIA.Common.EnumString("ExcludedOrUncategorised")] Explicit = ExcludedOrUncategorised,
     }
 
     public enum RangeComparison
@@ -782,6 +794,10 @@ namespace MELMELIA.Common
         MissingValue,
         BelowThreshold,
         AboveThreshold,
+
+        // The device queries' names for the values above
+        TooHigh = AboveThreshold,
+        TooLow = BelowThreshold,
     }
 
     public enum ResultState

@@ -81,6 +81,10 @@ namespace MELMELIA.NetClasses
 		PinTDI = Tdi,
 		PinTDO = Tdo,
 		Tap_TDI = Tdi,
+		/// <summary>The TDO of a multicore core (see McdBoardBuilder), which the pin query does not count as a JTAG pin.</summary>
+		TapOut = TapMask | Out,
+		/// <summary>An AC pin that only drives.</summary>
+		DriveOnly = Out,
 		jtagTck = Tck,
 		TDO_dot7 = TDOC,
 		/// <summary>1149.7 TSDS port (Dot7 with no TAP bit, so IsDot7 is false for it).</summary>

@@ -19,6 +19,8 @@ namespace MELMELIA.TestCoverage.AccessLayer
     public enum Access
     {
         None = 0x0,
+        /// <summary>The net query's name for None (no access known).</summary>
+        Unknown = None,
         [EnumString("direct")]
         JTAG = 0x1,
         [EnumString("logic")]
