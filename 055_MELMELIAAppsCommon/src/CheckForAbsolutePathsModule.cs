@@ -19,16 +19,16 @@ namespace MELMELIA.AppsCommon
         /// Wraps every component that provides IProjectSaveManager, so each resolved saver checks
         /// for absolute paths before saving.
         /// </summary>
-        protected override void AttachToComponentRegistration(Autofac.Core.IComponentRegistry componentRegistry, Autofac.Core.IComponentRegistration registration)
+        protected override void AttachToComponentRegistration(global::Autofac.Core.IComponentRegistry componentRegistry, global::Autofac.Core.IComponentRegistration registration)
         {
-            if (registration.Services.OfType<Autofac.Core.TypedService>().Any(
+            if (registration.Services.OfType<global::Autofac.Core.TypedService>().Any(
                     s => s.ServiceType == typeof(IProjectSaveManager)))
             {
                 registration.Activating += IProjectSaver_Activating;
             }
         }
 
-        void IProjectSaver_Activating(object sender, Autofac.Core.ActivatingEventArgs<object> e)
+        void IProjectSaver_Activating(object sender, global::Autofac.Core.ActivatingEventArgs<object> e)
         {
             // The original instance is passed as the typed parameter; the decorator is registered
             // AsSelf only, so its own activation does not trigger this handler again.

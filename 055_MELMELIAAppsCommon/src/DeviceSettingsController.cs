@@ -117,7 +117,7 @@ namespace MELMELIA.AppsCommon
             var descriptor = device.ToDescriptor();
             var deviceNote = m_queryDevice.DeviceNote(descriptor);
 
-            var settings = device.Visit(
+            var settings = device.Visit<DeviceSettingsDescriptor>(
                 _ => new IgnoredDeviceDescriptor(descriptor, deviceNote),
                 d => CreateJtagDescriptor(d, descriptor, deviceNote),
                 d => CreateLogicDescriptor(d, descriptor, deviceNote),

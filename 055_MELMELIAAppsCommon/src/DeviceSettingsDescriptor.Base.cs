@@ -7,13 +7,16 @@ namespace MELMELIA.AppsCommon
     /// Base of every device categorisation: the device, the kind of categorisation and the note
     /// attached to the device.
     /// </summary>
-    public abstract class DeviceSettingsDescriptor : IEquatable<DeviceSettingsDescriptor>
+    public abstract class DeviceSettingsDescriptor : IEquatable<DeviceSettingsDescriptor>, IHasKey
     {
         public DeviceDescriptor Device { get; }
 
         public DeviceSettingsType Type { get; }
 
         public string DeviceNote { get; }
+
+        /// <summary>Categorisations are kept by the key of their device.</summary>
+        public string Key => Device.Key;
 
         protected DeviceSettingsDescriptor(DeviceDescriptor device, DeviceSettingsType type, string deviceNote)
         {
@@ -31,7 +34,7 @@ namespace MELMELIA.AppsCommon
         public abstract string[] LogText { get; }
 
         /// <summary>True for the categorisation of a connect (passive) device.</summary>
-        public bool IsConnectDevice { get; protected set; }
+        public bool IsConnectDevice { get; protected internal set; }
 
         public abstract void Accept(IDeviceSettingsDescriptorVisitor v);
 

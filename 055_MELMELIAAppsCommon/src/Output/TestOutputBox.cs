@@ -17,6 +17,7 @@ using MELMELIA.WinForms;
 using MELMELIA.Win32;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
+using FontFamily = System.Drawing.FontFamily;
 
 namespace MELMELIA.AppsCommon.Output
 {
@@ -236,7 +237,7 @@ namespace MELMELIA.AppsCommon.Output
         #endregion
 
         public TestOutputBox()
-            : base(new TestOutputBoxRequestHandler(), "resources://blank", allowExternalLinks: false, fileExtensionsAreMimeTypes: true)
+            : base(new TestOutputBoxRequestHandler(), "resources://blank")
         {
             // The default monospace font is replaced in PostAutowire when the options supply a
             // test output font.

@@ -128,6 +128,10 @@ namespace MELMELIA
         Testing = TestRun,
         // The whole process, as the options pages name the application's scope.
         Process = Application,
+        // The project's scope, as the archive file providers name it.
+        Assembly = Project,
+        // The application's session, as the recent-files list names it.
+        TestSession = Application,
     }
 }
 

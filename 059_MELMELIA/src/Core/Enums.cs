@@ -852,6 +852,8 @@ namespace MELMELIA.Common
         // The apps common's (055) names for a box modal to the application and one modal to its window
         ModalGlobal = MessageBox,
         ModalLocal = MessageBox,
+        // The test output's name for a message box that holds up the process that asked for it
+        CallingProcessBlocked = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

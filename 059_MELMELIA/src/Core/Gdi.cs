@@ -23,6 +23,15 @@ namespace MELMELIA.Win32
         [DllImport("gdi32.dll")]
         public static extern bool DeleteDC(IntPtr dc);
 
+        [DllImport("gdi32.dll", SetLastError = true)]
+        public static extern bool BitBlt(IntPtr destination, int x, int y, int width, int height, IntPtr source, int sourceX, int sourceY, int rasterOperation);
+
+        /// <summary>How BitBlt combines the source with the destination.</summary>
+        public enum TernaryRasterOperations
+        {
+            SrcCopy = 0x00CC0020,
+        }
+
         [DllImport("gdi32.dll", CharSet = CharSet.Auto)]
         public static extern int EnumFontFamiliesEx(IntPtr dc, IntPtr logFont, EnumFontExProc callback, IntPtr lParam, uint flags);
     }

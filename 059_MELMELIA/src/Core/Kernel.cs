@@ -21,6 +21,9 @@ namespace MELMELIA.Win32
         [DllImport("kernel32.dll")]
         public static extern IntPtr GetCurrentProcess();
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool Beep(uint frequency, uint duration);
+
         [DllImport("kernel32.dll")]
         public static extern uint GetCurrentProcessId();
 

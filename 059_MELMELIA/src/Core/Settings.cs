@@ -29,6 +29,8 @@ namespace MELMELIA.Settings
         Global,
         // The designer plug-ins' settings (136).
         Launcher,
+        // The test applications' own settings (055's recent files), in the test folder.
+        TestSession = Test,
     }
 
     /// <summary>Whether a settings file is kept per MELMELIA version or shared by all versions.</summary>

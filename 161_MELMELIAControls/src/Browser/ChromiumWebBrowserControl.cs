@@ -44,6 +44,26 @@ namespace MELMELIA.Controls.Browser
             InitialiseBrowser(address);
         }
 
+        /// <summary>The page's zoom level (0 is 100%); a new browser starts at the level last set.</summary>
+        public double ZoomLevel { get; set; }
+
+        /// <summary>The page's HTML as the browser has it; empty once the control is disposed.</summary>
+        public Task<string> GetHtmlSourceAsync()
+        {
+            return RunSafeBrowserFuncAsync(string.Empty, () => m_browser.GetSourceAsync(), requireInitialised: false);
+        }
+
+        public void SelectAll()
+        {
+            RunSafeBrowserAction(() => m_browser.SelectAll());
+        }
+
+        /// <summary>Opens the system's print dialog for the page.</summary>
+        public void ShowPrintDialog()
+        {
+            RunSafeBrowserAction(() => m_browser.Print());
+        }
+
         /// <summary>Set by derived controls once their page is ready for scripts.</summary>
         public bool IsInitialised { get; protected set; }
 

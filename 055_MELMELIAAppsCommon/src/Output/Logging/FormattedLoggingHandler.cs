@@ -10,6 +10,7 @@ using MELMELIA.AppsCommon.BusinessLayer;
 using MELMELIA.Hwif;
 using MELMELIA.Runtime.Output;
 using MELMELIA.Common;
+using MELMELIA.ConnectionTest;
 using MELMELIA.ProjectClasses;
 
 #nullable enable
