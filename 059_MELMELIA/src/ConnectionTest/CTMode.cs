@@ -55,5 +55,10 @@ namespace MELMELIA.ConnectionTest
 		, ConnTestAllHighLowSequences = NetTest
 		, NetsDebug = NetTest
 		, Learn = LearnConnections
+		// The full connection test output's names (its data sets: DC, AC and the two logic phases)
+		, kCTDCMode = DC
+		, kCTACMode = AC
+		, kCTLogicMode_Phase0 = LogicIndependent
+		, kCTLogicMode_Phase1 = LogicLinked
 	}
 }

@@ -9,6 +9,7 @@ using MELMELIA.AppsCommon.CircuitView;
 using MELMELIA.AppsCommon.PresentationLayer.Dialogs;
 using MELMELIA.Common;
 using MELMELIA.ConnectionTest;
+using NetlistElementDisplay = MELMELIA.Controls.Controllers.NetlistElementDisplay;
 using MELMELIA.Controls.NetlistElement;
 using MELMELIA.Errors;
 using MELMELIA.IO;
@@ -721,7 +722,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 			public FullConnTestOutputSearchComboBoxController(FullConnTestOutputController cont)
 			{
 				m_cont = cont;
-				base.Display = NetlistElementDisplay.ShowReadOnly;
+				base.Display = NetlistElementDisplay.Nets;
 			}
 
 			protected override NetlistElementDropDownItem MatchItem(IDescriptor item,
