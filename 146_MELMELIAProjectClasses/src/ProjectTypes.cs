@@ -139,6 +139,9 @@ namespace MELMELIA.ProjectClasses
         Power,
         Ground,
         TerminationRef,
+        // The developer parts' (066) names for the termination reference
+        TerminationReference = TerminationRef,
+        TermRef = TerminationRef,
     }
 
     /// <summary>The revision checklist tasks a completed action records.</summary>

@@ -8,5 +8,6 @@ namespace MELMELIA.AppsCommon.BusinessLayer
         None = 0,
         Forward = 1,
         Backward = 2,
+        BackAndForwards = Forward | Backward,
     }
 }

@@ -6,9 +6,10 @@ namespace MELMELIA.AppsCommon.Properties
 {
     /// <summary>
     /// The part's resources. Its images and icons are not in the code base: they are blank placeholders
-    /// of the usual sizes. Texts and the log-file key come from the (empty) resource table.
+    /// of the usual sizes. Texts and the log-file key come from the (empty) resource table. The net
+    /// category patterns are public: the developer parts (066) fall back on them.
     /// </summary>
-    internal static class Resources
+    public static class Resources
     {
         private static ResourceManager s_resourceManager;
 
@@ -44,9 +45,9 @@ namespace MELMELIA.AppsCommon.Properties
         internal static string Message_Testing_Failed => ResourceManager.GetString("Message_Testing_Failed", Culture);
         internal static string Message_Testing_Passed => ResourceManager.GetString("Message_Testing_Passed", Culture);
         internal static string Message_Testing_Stopped => ResourceManager.GetString("Message_Testing_Stopped", Culture);
-        internal static string Regex_Selector_GroundNet => ResourceManager.GetString("Regex_Selector_GroundNet", Culture);
-        internal static string Regex_Selector_PowerNet => ResourceManager.GetString("Regex_Selector_PowerNet", Culture);
-        internal static string Regex_Selector_TermRefNet => ResourceManager.GetString("Regex_Selector_TermRefNet", Culture);
+        public static string Regex_Selector_GroundNet => ResourceManager.GetString("Regex_Selector_GroundNet", Culture);
+        public static string Regex_Selector_PowerNet => ResourceManager.GetString("Regex_Selector_PowerNet", Culture);
+        public static string Regex_Selector_TermRefNet => ResourceManager.GetString("Regex_Selector_TermRefNet", Culture);
         internal static string SimplePattern_Selector_Devices => ResourceManager.GetString("SimplePattern_Selector_Devices", Culture);
         internal static string SimplePattern_Selector_Connectors => ResourceManager.GetString("SimplePattern_Selector_Connectors", Culture);
         internal static string Status_ConstantPins_Added_Plural => ResourceManager.GetString("Status_ConstantPins_Added_Plural", Culture);

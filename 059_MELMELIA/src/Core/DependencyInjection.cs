@@ -48,6 +48,7 @@ namespace MELMELIA
         // The Developer part's (066) names.
         Isolated = InstancePerDependency,
         FactoryScoped = InstancePerDependency,
+        ProjectScope = Scope,
         // The application framework's (055) names.
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,

@@ -6,7 +6,6 @@ using MELMELIA.Collections;
 using MELMELIA.Controls.Lists.Model;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;
 using MELMELIA.IO;
-using MELMELIA.ProjClsConv.Loader;
 using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers {

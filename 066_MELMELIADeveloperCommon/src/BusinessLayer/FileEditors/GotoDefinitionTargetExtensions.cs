@@ -48,7 +48,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.FileEditors
                         symbol.Location.FileName,
                         symbol.Name);
 
-                case VariableSymbol v when v.Type == ExpressionType.BusVariable:
+                case VariableSymbol v when v.Type == ExpressionType.Bus:
                     return new GotoDefinitionTarget.Bus(
                         symbol.Location.FileName,
                         symbol.Name);

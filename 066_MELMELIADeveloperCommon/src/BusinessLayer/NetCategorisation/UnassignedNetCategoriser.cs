@@ -303,7 +303,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.NetCategorisation
             int PotentialBiasTermResistorConnections(DeviceDescriptor device, NetDescriptor potentialRefNet)
             {
                 if (!IsDeviceMatchForFilter(device, BuiltInFilterType.Resistor)
-                    && !IsDeviceMatchForFilter(device, BuiltInFilterType.ResistorArray))
+                    && !IsDeviceMatchForFilter(device, BuiltInFilterType.ResistorPacks))
                 {
                     return 0;
                 }
@@ -409,7 +409,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.NetCategorisation
         private int PotentialPullResistorConnections(DeviceDescriptor device, NetDescriptor net)
         {
             if (!IsDeviceMatchForFilter(device, BuiltInFilterType.Resistor)
-                && !IsDeviceMatchForFilter(device, BuiltInFilterType.ResistorArray))
+                && !IsDeviceMatchForFilter(device, BuiltInFilterType.ResistorPacks))
             {
                 return 0;
             }

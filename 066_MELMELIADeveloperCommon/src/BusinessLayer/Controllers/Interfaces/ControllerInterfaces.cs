@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MELMELIA.AppsCommon;
 using MELMELIA.Controls.GridModel;
 using MELMELIA.Errors;
 using MELMELIA.NetClasses;
@@ -34,5 +35,12 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces
         IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df, IEnumerable<DeviceDescriptor> devices);
         IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df);
         ConfigValueCollection GetDefaultConfigFromBom(ConfigurationCollection configCollection, DeviceDescriptor device);
+    }
+
+    /// <summary>The project's PDD files with the devices that use them, to pick a base PDD device from.</summary>
+    public interface ISelectBasePddDeviceDialogController : MELMELIA.Controls.Lists.Model.IListViewModel
+    {
+        /// <summary>Adds a PDD file to the list (once) and gives it.</summary>
+        MelmeliaFile AddFile(string filename);
     }
 }
