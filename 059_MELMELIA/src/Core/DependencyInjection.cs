@@ -48,10 +48,17 @@ namespace MELMELIA
         // The Developer part's (066) names.
         Isolated = InstancePerDependency,
         FactoryScoped = InstancePerDependency,
+        ProjectScope = Scope,
         // The application framework's (055) names.
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
+        InstancePerMatchingScope = Scope,
+        IndependentSingleton = Scope,
+        PerSortingContainer = Scope,
+        // The options pages' lifetimes: one per session (process) and per execution environment.
+        Session = SingleInstance,
+        ExecutionEnvironment = SingleInstance,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -114,6 +121,18 @@ namespace MELMELIA
         Singleton = Application,
         Document = Project,
         ShortLived = Project,
+        // The application framework's (055) application scopes: the runtime controls and the boundary-scan
+        // applications.
+        RuntimeControlsApp = Application,
+        BoundaryscanApp = Application,
+        // A running test list, under the board initialisation's name.
+        Testing = TestRun,
+        // The whole process, as the options pages name the application's scope.
+        Process = Application,
+        // The project's scope, as the archive file providers name it.
+        Assembly = Project,
+        // The application's session, as the recent-files list names it.
+        TestSession = Application,
     }
 }
 

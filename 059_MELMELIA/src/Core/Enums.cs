@@ -23,6 +23,10 @@ namespace MELMELIA.NetClasses
         Board = 0x4000,
         /// <summary>A test point (probe access only); it gets no connection-test cover of its own.</summary>
         Testpoint = 0x8000,
+        /// <summary>A shunt (jumper) fitted in the circuit.</summary>
+        ShuntInCircuit = 0x10000,
+        /// <summary>A shunt (jumper) position left open.</summary>
+        ShuntNotInCircuit = 0x20000,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("JTAG")] JTAGCOMPONENT = JTAG,
@@ -33,6 +37,7 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("Invalid")] Unknown = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] Unset = Invalid,
         [MELMELIA.Common.EnumString("Invalid")] NCCOMPTYPE_UNCATEGORISED = Invalid,
+        [MELMELIA.Common.EnumString("Invalid")] Unspecified = Invalid,
         [MELMELIA.Common.EnumString("ConnectPdd")] ConnectPDD = ConnectPdd,
         [MELMELIA.Common.EnumString("ConnectPdd")] PDDFile = ConnectPdd,
         [MELMELIA.Common.EnumString("Exclude")] NCCOMPTYPE_EXCLUDE = Exclude,
@@ -105,6 +110,8 @@ namespace MELMELIA.NetClasses
         Constant,
         Bus,
         Logic,
+        /// <summary>A net that splits a JTAG chain: a chain route ends at it.</summary>
+        ChainSplitter,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("Ground")] GROUND = Ground,
@@ -138,6 +145,9 @@ namespace MELMELIA.NetClasses
         [MELMELIA.Common.EnumString("TerminationRef")] TerminationVcc = TerminationRef,
         [MELMELIA.Common.EnumString("Power")] PowerNet = Power,
         [MELMELIA.Common.EnumString("Unclassified")] Uncategorised = Unclassified,
+        // The net query's names for the supply rails a pull resistor pulls up to
+        [MELMELIA.Common.EnumString("Power")] Power5V = Power,
+        [MELMELIA.Common.EnumString("Power")] Power3V3 = Power,
     }
 
     /// <summary>Kinds of test coverage of a pin, as flags; All has every bit, so ANDing with it keeps a cover as it is.</summary>
@@ -687,6 +697,8 @@ namespace MELMELIA.Common
         Logic_UNK,
         /// <summary>No fixed level: driven to the opposite of its initial value (BSDL compliance patterns).</summary>
         driveToOppositeInitialValue,
+        /// <summary>Not driven because the net belongs to an excluded device.</summary>
+        Excluded,
 
         // Names other parts use for the values above
         // The Melnotro plug-in's (162) name for a pin without a compliance value (see NCPin.IsComplianceConst).
@@ -738,6 +750,12 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("Low")] Logic_ZERO = Low,
         [MELMELIA.Common.EnumString("High")] one = High,
         [MELMELIA.Common.EnumString("Low")] zero = Low,
+        // The application framework's (055) constant pin states: either level, low, high.
+        [MELMELIA.Common.EnumString("DontCare")] ZERO_1 = DontCare,
+        [MELMELIA.Common.EnumString("Low")] ZERO = Low,
+        [MELMELIA.Common.EnumString("High")] ONE = High,
+        // Constant pins being edited together that have differing states.
+        [MELMELIA.Common.EnumString("NoneOrBoth")] MultipleValues = NoneOrBoth,
     }
 
     /// <summary>How strongly a constant is set on a net, lowest first: a higher priority replaces a lower one.</summary>
@@ -766,6 +784,8 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("TRSTConst")] ClockOrReset = TRSTConst,
         [MELMELIA.Common.EnumString("SetDefaultXJEase")] DefaultOutput = SetDefaultXJEase,
         [MELMELIA.Common.EnumString("ComplianceConst")] Board = ComplianceConst,
+        // The net query's name for the priority of an excluded device's constant
+        [MELMELIA.Common.EnumString("ExcludedOrUncategorised")] Explicit = ExcludedOrUncategorised,
     }
 
     public enum RangeComparison
@@ -774,6 +794,10 @@ namespace MELMELIA.Common
         MissingValue,
         BelowThreshold,
         AboveThreshold,
+
+        // The device queries' names for the values above
+        TooHigh = AboveThreshold,
+        TooLow = BelowThreshold,
     }
 
     public enum ResultState
@@ -825,6 +849,11 @@ namespace MELMELIA.Common
         Application = MessageBox,
         // The apps common's (055) name for a dialog box
         DIALOG_BOX = MessageBox,
+        // The apps common's (055) names for a box modal to the application and one modal to its window
+        ModalGlobal = MessageBox,
+        ModalLocal = MessageBox,
+        // The test output's name for a message box that holds up the process that asked for it
+        CallingProcessBlocked = MessageBox,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>
@@ -889,6 +918,8 @@ namespace MELMELIA.Common
         VariationProperties,
         VariationsList,
         WorkspaceSettings,
+        /// <summary>The debug connection test screen.</summary>
+        Debug,
 
         // Names other parts use for the values above
         [MELMELIA.Common.EnumString("PinMapping")] PinMap = PinMapping,
@@ -898,6 +929,7 @@ namespace MELMELIA.Common
         [MELMELIA.Common.EnumString("PinMapping")] PinMapping2 = PinMapping,
         [MELMELIA.Common.EnumString("ConstantPins")] Constant_Pins = ConstantPins,
         [MELMELIA.Common.EnumString("ExternalHardware")] External_HW = ExternalHardware,
+        [MELMELIA.Common.EnumString("Debug")] DebugCoverage = Debug,
     }
 
 }

@@ -80,6 +80,12 @@ namespace MELMELIA.Hwif
     [FeatureName("xjanalyser")]
     [AuthIndex(2)]
     Licensed = XJAnalyser,
+    // Name the view items' analyser entry (055) uses for the analyser licence; the same attributes
+    // as XJAnalyser
+    [MELMELIA.Common.EnumString("XJAnalyser")]
+    [FeatureName("xjanalyser")]
+    [AuthIndex(2)]
+    ProjectFlowCtrl = XJAnalyser,
   }
 
   /// <summary>
@@ -212,7 +218,9 @@ namespace MELMELIA.Hwif
     Off = 0,
     FlashSlow = 1,
     FlashFast = 2,
-    On = 3
+    On = 3,
+    // The applications' name for the slow flash that shows a result.
+    Blinking = FlashSlow
   }
 
   public enum MessageType

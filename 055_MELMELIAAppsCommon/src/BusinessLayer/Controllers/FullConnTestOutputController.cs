@@ -9,15 +9,16 @@ using MELMELIA.AppsCommon.CircuitView;
 using MELMELIA.AppsCommon.PresentationLayer.Dialogs;
 using MELMELIA.Common;
 using MELMELIA.ConnectionTest;
+using NetlistElementDisplay = MELMELIA.Controls.Controllers.NetlistElementDisplay;
 using MELMELIA.Controls.NetlistElement;
 using MELMELIA.Errors;
 using MELMELIA.IO;
+using NetlistElementDropDownItem = MELMELIA.Controls.NetlistElement.NetlistElementDropDownItem;
 
-using LifetimeAttribute = Autofac.LifetimeAttribute;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 {
-	[Lifetime(Autofac.Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.RuntimeControlsApp)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.RuntimeControlsApp)]
 	public class FullConnTestOutputController : IFullConnTestOutputController
 	{
 		private readonly ICircuitViewManager m_circuitView;
@@ -721,7 +722,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 			public FullConnTestOutputSearchComboBoxController(FullConnTestOutputController cont)
 			{
 				m_cont = cont;
-				base.Display = NetlistElementDisplay.ShowReadOnly;
+				base.Display = NetlistElementDisplay.Nets;
 			}
 
 			protected override NetlistElementDropDownItem MatchItem(IDescriptor item,
