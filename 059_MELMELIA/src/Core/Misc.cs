@@ -125,6 +125,12 @@ namespace MELMELIA.Common
             m_set = set;
         }
 
+        /// <summary>A setter that gives back the value it set, as an assignment does.</summary>
+        public IndexedProperty(Func<TKey, TValue> get, Func<TKey, TValue, TValue> set)
+            : this(get, new Action<TKey, TValue>((key, value) => set(key, value)))
+        {
+        }
+
         public TValue this[TKey key]
         {
             get => m_get(key);

@@ -286,10 +286,15 @@ namespace MELMELIA.Hwif
     XJLink1 = 0,
     XJLink2Usb = 1,
     XJLink2Pxi = 2,
+    XJLink2_2pt0 = 3,
+    Xj3Jx2 = 4,
+    JtagUltraTwo = 5,
 
     // Names other parts use for the values above
     XJLINK1 = XJLink1,
     V1 = XJLink1,
     XJLink = XJLink1,
+    XJLink2 = XJLink2Usb,
+    XJLink2_Pxi = XJLink2Pxi,
   }
 }

@@ -15,9 +15,10 @@ public static class IApplicationConfigSettingsExtensions
 		return settings.GetUrl(name, website, queryValues);
 	}
 
-	public static Uri? GetUrl(this IApplicationConfigSettings settings, string name, string? defaultValue = null, HttpQueryValues? queryValues = null)
+	public static Uri? GetUrl(this IApplicationConfigSettings settings, string name, string? defaultUrl = null, HttpQueryValues? queryParameters = null)
 	{
-		string? url = settings.Get(name, defaultValue);
+		HttpQueryValues? queryValues = queryParameters;
+		string? url = settings.Get(name, defaultUrl);
 		if (url == null)
 		{
 			return null;

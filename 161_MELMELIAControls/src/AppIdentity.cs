@@ -1,12 +1,15 @@
 using System.Collections.Generic;
 
-using MELMELIA.Common;
 using MELMELIA.Hwif;
 
-namespace MELMELIA.AppsCommon.BusinessLayer {
+namespace MELMELIA.Common {
 	public class AppIdentity {
 		public readonly AppId Id;
 		public readonly IEnumerable<AuthModule> UsableLicences;
+		/// <summary>
+		/// The folder of the application's HTML pages (start screen), or null when it has none.
+		/// </summary>
+		public string HtmlDir { get; set; }
 		public string Name {
 			get { return OutputFormatAttribute.ToString(Id); }
 		}
