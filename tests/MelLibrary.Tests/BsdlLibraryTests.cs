@@ -52,5 +52,32 @@ namespace MelLibrary.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void ANewBsdlLibraryKnowsTheMakerOfAnIdCode()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "melbsdllib-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string libraryPath = Path.Combine(dir, "Library.bsdllib");
+                using (var creator = new BsdlLibraryCreator(libraryPath))
+                {
+                    creator.CreateNew();
+                }
+
+                using (IBsdlLibrary library = BsdlLibraryFactory.Create(libraryPath, new BsdlLibraryConnection()))
+                {
+                    // The maker's JEDEC id sits in bits 1 to 11 of the ID code: 0x093 is Xilinx, 0x477 (bank 5) ARM.
+                    Assert.Equal("Xilinx", library.GetManufacturer(0x03631093));
+                    Assert.Equal("ARM", library.GetManufacturer(0x4BA00477));
+                    Assert.Null(library.GetManufacturer(0x00000FFF));
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
