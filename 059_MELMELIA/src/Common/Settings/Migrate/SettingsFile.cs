@@ -1,4 +1,5 @@
 using System.IO;
+using MELMELIA.IO;
 
 namespace MELMELIA.Common.Settings.Migrate
 {
