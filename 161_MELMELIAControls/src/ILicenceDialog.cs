@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using MELMELIA.Hwif;
 
 namespace MELMELIA.Controls
 {
@@ -14,5 +15,10 @@ namespace MELMELIA.Controls
 		DialogResult ShowDialog();
 
 		DialogResult ShowDialog(IWin32Window owner);
+
+		/// <summary>
+		/// The failure that caused licence validation to fail.
+		/// </summary>
+		LicenceResult FailureType { get; set; }
 	}
 }

@@ -12,7 +12,7 @@ namespace MELMELIA.Controls
 		/// <summary>
 		/// The overload with a collection limits the dialog to the given usable licences.
 		/// </summary>
-		ILicenceDialog Create();
-		ILicenceDialog Create(IEnumerable<AuthModule> usableLicences);
+		ILicenceDialog Create(LicenceResult failureType);
+		ILicenceDialog Create(IEnumerable<AuthModule> usableLicences, LicenceResult failureType);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using MELMELIA.Controls.XJLinks;
 
 namespace MELMELIA.Controls
 {

@@ -52,6 +52,8 @@ namespace MELMELIA
         ApplicationSingleton = SingleInstance,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
+        // The controls' (161) names.
+        Dependent = InstancePerDependency,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -114,6 +116,8 @@ namespace MELMELIA
         Singleton = Application,
         Document = Project,
         ShortLived = Project,
+        // The controls' (161) scope of a file's dialogs.
+        File,
     }
 }
 

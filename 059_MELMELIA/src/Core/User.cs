@@ -158,6 +158,9 @@ namespace MELMELIA.Win32
         [DllImport("user32.dll")]
         public static extern bool IsWindowVisible(IntPtr hwnd);
 
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(IntPtr hwnd);
+
         [DllImport("user32.dll", EntryPoint = "GetClassNameW", CharSet = CharSet.Unicode)]
         private static extern int GetClassName(IntPtr hwnd, StringBuilder className, int maxCount);
 

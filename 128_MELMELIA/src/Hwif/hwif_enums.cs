@@ -25,6 +25,8 @@ namespace MELMELIA.Hwif
   public enum AuthModule
   {
     None = 0,
+    /// <summary>No module chosen yet.</summary>
+    Unknown = None,
     [AuthIndex(0)]
     [MELMELIA.Common.EnumString("XJLink Hardware")]
     Hardware = 1,

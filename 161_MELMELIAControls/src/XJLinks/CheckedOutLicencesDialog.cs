@@ -10,7 +10,7 @@ namespace MELMELIA.Controls.XJLinks
         /// Autofac supplies the autowirer; callers pass only the module.
         /// </summary>
         public delegate CheckedOutLicencesDialog Factory( AuthModule module );
-        public CheckedOutLicencesDialog( AuthModule module, DI.IAutowirer autowirer )
+        public CheckedOutLicencesDialog( AuthModule module, IAutowirer autowirer )
         {
             InitializeComponent();
             // The designer creates the grid, so its dependencies are wired here.

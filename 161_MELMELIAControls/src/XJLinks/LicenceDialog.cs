@@ -77,6 +77,17 @@ namespace MELMELIA.Controls.XJLinks
         }
 
         /// <summary>
+        /// Starts the XJLink manager and brings its window to the front.
+        /// </summary>
+        protected static void OpenXJLinkManager()
+        {
+            using (var controller = new LicensingController())
+            {
+                controller.OpenXJLinkManager();
+            }
+        }
+
+        /// <summary>
         /// Automatically invokes a "retry" in the re-try dialog
         /// </summary>
         protected void AutoRetry()

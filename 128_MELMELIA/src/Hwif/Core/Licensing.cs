@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MELMELIA.Reflection;
 
 namespace MELMELIA.Hwif
 {
@@ -75,10 +76,16 @@ namespace MELMELIA.Hwif
         public static bool CheckDateAgainstMaintenanceExpiry(DateTime releaseDate, AuthModule module) =>
             XJLink.All.Any(x => (x.AuthBits & module) == module && x.MaintenanceExpiry >= releaseDate);
 
-        public static AuthModule GetCheckedOutLicences(AuthModule modules)
+        /// <summary>
+        /// The licences of the given modules that are checked out. With no licence server these are
+        /// the ones this program checked out, held by its user on this machine.
+        /// </summary>
+        public static IEnumerable<CheckedOutLicence> GetCheckedOutLicences(AuthModule modules)
         {
             lock (s_checkedOut)
-                return s_checkedOut.Where(m => (modules & m) != 0).Aggregate(AuthModule.None, (a, m) => a | m);
+                return s_checkedOut.Where(m => (modules & m) != 0)
+                    .Select(m => new CheckedOutLicence(m.GetAttribute<FeatureNameAttribute>()?.Name ?? m.ToString(), Environment.UserName, Environment.MachineName, false))
+                    .ToList();
         }
 
         public static void ReleaseLicence(AuthModule module)
