@@ -53,7 +53,7 @@ namespace MELMELIA
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
         // The controls' (161) names.
-        Dependent = InstancePerDependency,
+        Dependent = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
