@@ -63,5 +63,11 @@ namespace MELMELIA.Common
         ExternalConfig = ExternalHardwareFile,
         Xjrunner_Image = ImageFile,
         MessageBoxImage = ImageFile,
+        // The find-in-files names (161): circuit code, BSDL, test device (PDD), part data (LDD) and XJEase library files.
+        JTAGFile = Circuit,
+        BSDLFile = BSDL,
+        TestDevice = PDD,
+        PartData = LDD,
+        ElementLibrary = Library,
     }
 }

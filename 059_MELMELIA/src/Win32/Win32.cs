@@ -637,7 +637,12 @@ namespace MELMELIA.Win32
 		SWP_NOACTIVATE = NoActivate,
 		SWP_NOMOVE = NoMove,
 		SWP_NOZORDER = NoZorder,
-		NoZeposition = NoZorder
+		NoZeposition = NoZorder,
+		// The find and replace dialog's (161) names.
+		NOMOVE = NoMove,
+		NOSIZE = NoSize,
+		NOZORDER = NoZorder,
+		NOACTIVATE = NoActivate
 	}
 
 	#endregion

@@ -13,6 +13,85 @@ namespace MELMELIA.Controls.FileEditors
         string Key { get; }
 
         string DisplayName { get; }
+
+        void OnApplicationSettingsChanged();
+    }
+
+    /// <summary>A document whose text the user can change and save.</summary>
+    public interface IEditableDocument
+    {
+        bool Modified { get; }
+
+        bool Save(out string error);
+    }
+
+    /// <summary>The clipboard commands of a text editor.</summary>
+    public interface IEditor
+    {
+        void Cut();
+
+        void Copy();
+
+        void Paste();
+
+        void Delete();
+    }
+
+    /// <summary>The undo history of a text editor.</summary>
+    public interface IUndo
+    {
+        bool CanUndo { get; }
+
+        bool CanRedo { get; }
+
+        void Undo();
+
+        void Redo();
+    }
+
+    /// <summary>
+    /// Keeps a file editor's open documents and runs its open, save and close prompts, and the
+    /// menu merging the editor window hands it.
+    /// </summary>
+    public interface IFileEditorController
+    {
+        MELMELIA.Collections.CaselessStringKeyCollection<DocumentBase> OpenDocuments { get; }
+
+        Action UpdateToolBarsAndMenus { get; set; }
+
+        Action MergeToolStrips { get; set; }
+
+        Action RevertMerges { get; set; }
+
+        Action<IDocument> DocumentPropertiesChanged { get; set; }
+
+        void CloseAllFilesWithoutSaving(bool canCancel);
+
+        void CloseFiles(ICollection<DocumentBase> docs, bool canCancel, bool closeViews, bool newDocumentInProgress);
+
+        bool SaveAllFiles(bool allowCancel, out bool fileSaved);
+
+        void CloseAllModifiedFiles();
+
+        DocumentBase ShowDocument(DockPanel panel, DocumentBase doc, bool showOnScreen);
+
+        void LoadDocking(DockPanelSettings dps, DockPanel dockPanel, ExplorerBase explorer);
+    }
+
+    /// <summary>Asks the user whether to save the modified files.</summary>
+    public interface IModifiedFilesController
+    {
+        /// <returns>Yes to save, No to discard, anything else (allowed only with allowCancel) to cancel.</returns>
+        DialogResult PromptUserToSaveChanges(string description, bool allowCancel, IEnumerable<string> filesWhichHaveBeenModified);
+    }
+
+    internal static class DockContentExtensions
+    {
+        /// <summary>Takes the window off its dock panel, so that it can be docked again from scratch.</summary>
+        public static void UnDock(this DockContent content)
+        {
+            content.DockPanel = null;
+        }
     }
 
     /// <summary>The window holding the documents of a file editor.</summary>

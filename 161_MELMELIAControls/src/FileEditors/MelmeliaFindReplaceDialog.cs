@@ -1,4 +1,3 @@
-using Extensions;
 using ScintillaNet;
 using ScintillaNet.Find;
 using System;
@@ -8,20 +7,13 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using MELMELIA.CommonCS;
-using MELMELIA.Controls.DockingWindows;
 using MELMELIA.Controls.FileEditor.Editors;
 using MELMELIA.Controls.Forms;
 using MELMELIA.Controls.Lists;
-using MELMELIA.Controls.ListViewEx;
-using MELMELIA.Controls.ListViewSizeSettings;
 using MELMELIA.Controls.Settings;
 using MELMELIA.Controls.TreeList;
 using MELMELIA.Help;
-using MELMELIA.Job;
 using MELMELIA.Win32;
-using MELMELIA.WindowsPositions;
-using MELMELIA.Controls.ErrorWindow;
 
 #nullable enable
 
@@ -1557,7 +1549,7 @@ namespace MELMELIA.Controls.FileEditors
 			// 
 			m_treelistCurrentDocumentResults.AutoGrowAllColumns = false;
 			m_treelistCurrentDocumentResults.Cursor = Cursors.Default;
-			m_treelistCurrentDocumentResults.CursorState = MELMELIAListView.ListViewCursorState.Default;
+			m_treelistCurrentDocumentResults.CursorState = Lists.MELMELIAListView.ListViewCursorState.Default;
 			m_treelistCurrentDocumentResults.Dock = DockStyle.Fill;
 			m_treelistCurrentDocumentResults.FirstClickedItem = null;
 			m_treelistCurrentDocumentResults.FullRowSelect = true;
@@ -1589,7 +1581,7 @@ namespace MELMELIA.Controls.FileEditors
 			// 
 			m_treeListFindInProjectFilesResults.AutoGrowAllColumns = false;
 			m_treeListFindInProjectFilesResults.Cursor = Cursors.Default;
-			m_treeListFindInProjectFilesResults.CursorState = MELMELIAListView.ListViewCursorState.Default;
+			m_treeListFindInProjectFilesResults.CursorState = Lists.MELMELIAListView.ListViewCursorState.Default;
 			m_treeListFindInProjectFilesResults.Dock = DockStyle.Fill;
 			m_treeListFindInProjectFilesResults.FirstClickedItem = null;
 			m_treeListFindInProjectFilesResults.FullRowSelect = true;
@@ -1621,7 +1613,7 @@ namespace MELMELIA.Controls.FileEditors
 			// 
 			m_treeListFindReferencesResults.AutoGrowAllColumns = false;
 			m_treeListFindReferencesResults.Cursor = Cursors.Default;
-			m_treeListFindReferencesResults.CursorState = MELMELIAListView.ListViewCursorState.Default;
+			m_treeListFindReferencesResults.CursorState = Lists.MELMELIAListView.ListViewCursorState.Default;
 			m_treeListFindReferencesResults.Dock = DockStyle.Fill;
 			m_treeListFindReferencesResults.FirstClickedItem = null;
 			m_treeListFindReferencesResults.FullRowSelect = true;

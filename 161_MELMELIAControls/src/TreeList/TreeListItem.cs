@@ -43,7 +43,7 @@ namespace MELMELIA.Controls.TreeList
             : this(new string[] { collapsedName })
         { }
 
-        public TreeListItem(string[] collapsedNames)
+        public TreeListItem(params string[] collapsedNames)
             : base(collapsedNames)
         {
             // The key comes from a static counter and is never reused within the process; the
