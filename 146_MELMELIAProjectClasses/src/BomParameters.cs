@@ -85,6 +85,29 @@ namespace MELMELIA.ProjectClasses
         }
 
         /// <summary>
+        /// The parameters as the developer project file stores them (the reverse of
+        /// <see cref="Developer.BomInfo(BomParameters)"/>), with each source's file in the board's IO context.
+        /// </summary>
+        public BomParameters(Developer.BomInfo info, IIoContext boardIo)
+        {
+            BomType = info.DataType == "Delimiters" ? BomFileType.Delimited
+                : Enum.TryParse(info.DataType, out BomFileType type) ? type : default;
+            StartLine = info.StartLine;
+            ExcelSheetCount = info.NumSheets;
+            ExcelSheetNumber = info.SheetNumber;
+            ColumnDelimiters = info.ColumnDelimiters;
+            MergeConsecutiveDelimiters = info.ConsecDelimiters;
+            DeviceRefDelimiters = info.DevRefDelimiters;
+            FixedColumnWidths = info.Splitters;
+            AutoNetlistBomImport = info.AutoNetlistBomImport;
+
+            foreach (var source in info.AllBomFieldParameters)
+            {
+                SetParameters(new BomSource(source.Key, boardIo), source.Value);
+            }
+        }
+
+        /// <summary>
         /// Field lists and fixed widths are rebuilt for the clone, but the delimiter arrays are
         /// assigned by reference and end up shared with the original.
         /// </summary>

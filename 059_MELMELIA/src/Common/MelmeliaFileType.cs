@@ -69,5 +69,7 @@ namespace MELMELIA.Common
         TestDevice = PDD,
         PartData = LDD,
         ElementLibrary = Library,
+        // The developer project reader's (158) name for a board's BOM file.
+        BomIn = Bom,
     }
 }

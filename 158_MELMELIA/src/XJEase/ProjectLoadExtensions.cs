@@ -316,16 +316,16 @@ namespace MELMELIA.XJEase
         [NotNull]
         internal static SchematicPage.Rotation Int32ToRotation(int value)
         {
-            // Stored values 0 to 3 stand for quarter turns. For example, 2 becomes Rotation180.
+            // Stored values 0 to 3 stand for quarter turns. For example, 2 becomes _180.
             switch (value)
             {
-                case 0: return SchematicPage.Rotation.Rotation0;
-                case 1: return SchematicPage.Rotation.Rotation90;
-                case 2: return SchematicPage.Rotation.Rotation180;
-                case 3: return SchematicPage.Rotation.Rotation270;
+                case 0: return SchematicPage.Rotation.None;
+                case 1: return SchematicPage.Rotation._90;
+                case 2: return SchematicPage.Rotation._180;
+                case 3: return SchematicPage.Rotation._270;
             }
             // Return a default.
-            return SchematicPage.Rotation.Rotation0;
+            return SchematicPage.Rotation.None;
         }
     }
 }
