@@ -134,7 +134,8 @@ namespace MELMELIA.BsdlLibrary.Controllers
 
         void AddCustomCellDefinition(string cellType, MelmeliaFile packFile);
 
-        void RemoveCustomCellDefinition(string cellType, string packageFilePath);
+        /// <summary>Without a package path, the cell type's first definition goes, whatever its package.</summary>
+        void RemoveCustomCellDefinition(string cellType, string packageFilePath = null);
 
         void RemoveCustomCellSelection(long deviceId, string cellType);
 

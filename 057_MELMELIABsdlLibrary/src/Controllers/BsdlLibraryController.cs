@@ -507,7 +507,7 @@ namespace MELMELIA.BsdlLibrary.Controllers
         /// </summary>
         /// <param name="cellType"></param>
         /// <param name="packageFilePath">Sometimes we need to override what we remove based on path</param>
-        public void RemoveCustomCellDefinition(string cellType, string packageFilePath)
+        public void RemoveCustomCellDefinition(string cellType, string packageFilePath = null)
         {
             try
             {

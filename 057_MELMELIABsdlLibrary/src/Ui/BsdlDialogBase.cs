@@ -13,6 +13,8 @@ using MELMELIA.Help;
 using MELMELIA.IO;
 using MELMELIA.BsdlLibrary.Controllers;
 using MELMELIA.BsdlLibrary.Library;
+using MELMELIAListView = MELMELIA.Controls.Lists.MELMELIAListView;
+using ModelListView = MELMELIA.Controls.Lists.ModelListView;
 
 namespace MELMELIA.BsdlLibrary.Ui
 {
