@@ -103,7 +103,7 @@ namespace MELMELIA.ProjectClasses
         {
             get => m_bomFile;
             // Moves the project's file entry from the old BOM file to the new one.
-            set
+            private set
             {
                 if (m_bomFile != null)
                 {

@@ -187,11 +187,4 @@ namespace MELMELIA.ProjectClasses
         /// </summary>
         public static ProjectCompatVersion Variants { get; } = new ProjectCompatVersion(33, new Version(3, 12, 100, 0), "Variants", "The project uses variants");
     }
-
-    /// <summary>The project versions from which features are stored.</summary>
-    public static class Compatibility
-    {
-        /// <summary>Test lists (groups with their functions' properties) are stored from this version on.</summary>
-        public static ProjectCompatVersion TestListSupportVersion => ProjectCompatVersion.NewTestList;
-    }
 }

@@ -69,8 +69,6 @@ namespace MELMELIA.Common
         TestDevice = PDD,
         PartData = LDD,
         ElementLibrary = Library,
-        // The developer project reader's (158) name for a board's BOM file.
-        BomIn = Bom,
         // The BSDL library dialogs' (057) names for the BSDL files they read and add.
         BsdlFile = BSDL,
         LOCAL_FILE = BSDL,

@@ -155,10 +155,6 @@ namespace MELMELIA.ProjectClasses.Developer
         [DefaultValue(-1)]
         public int PartNumberIndex { get; set; } = -1;
 
-        /// <summary>The BOM file source among the stored sources, or null when there is none.</summary>
-        [XmlIgnore]
-        public SerializableBomSource CurrentBomFileSource => AllBomFieldParameters.Keys.FirstOrDefault(s => s.Type == BomSourceType.BomFile);
-
         public BomInfo()
         {
         }
