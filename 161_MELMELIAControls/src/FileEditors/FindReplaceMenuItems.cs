@@ -3,8 +3,8 @@ using System.Windows.Forms;
 namespace MELMELIA.Controls.FileEditors
 {
     /// <summary>
-    /// The "Find and Replace" entry of an editor's Edit menu: find, find next, replace, find in
-    /// project and go to line on the editor last set.
+    /// The "Find and Replace" entry of an editor's Edit menu: find, find next, replace and find in
+    /// project on the editor last set.
     /// </summary>
     public class FindReplaceMenuItems : ToolStripMenuItem
     {
@@ -17,7 +17,6 @@ namespace MELMELIA.Controls.FileEditors
             DropDownItems.Add(new ToolStripMenuItem("Find &Next", null, (s, e) => m_editor?.FindNext(), Keys.F3));
             DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (s, e) => m_editor?.ShowReplace(), Keys.Control | Keys.H));
             DropDownItems.Add(new ToolStripMenuItem("Find in &Project...", null, (s, e) => m_editor?.ShowFindInProject(), Keys.Control | Keys.Shift | Keys.F));
-            DropDownItems.Add(new ToolStripMenuItem("&Go To Line...", null, (s, e) => m_editor?.ShowGotoLine(), Keys.Control | Keys.G));
         }
 
         /// <summary>The editor the commands act on; none act while it is null.</summary>
