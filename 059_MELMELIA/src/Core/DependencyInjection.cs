@@ -59,6 +59,8 @@ namespace MELMELIA
         // The options pages' lifetimes: one per session (process) and per execution environment.
         Session = SingleInstance,
         ExecutionEnvironment = SingleInstance,
+        // The controls' (161) names.
+        Dependent = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
@@ -133,6 +135,8 @@ namespace MELMELIA
         Assembly = Project,
         // The application's session, as the recent-files list names it.
         TestSession = Application,
+        // The controls' (161) scope of a file's dialogs.
+        File,
     }
 }
 
