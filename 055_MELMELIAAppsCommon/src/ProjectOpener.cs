@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using MELMELIA.AppsCommon.BusinessLayer;
 using MELMELIA.AppsCommon.BusinessLayer.Projects.Exceptions;
-using MELMELIA.AppsCommon.Environment;
 using MELMELIA.AppsCommon.Settings;
 using MELMELIA.Autofac;
 using MELMELIA.Autofac.Shared;
@@ -21,7 +20,7 @@ using MELMELIA.XJEase.Preamble;
 
 namespace MELMELIA.AppsCommon
 {
-	[Lifetime(LifetimeType.InstancePerDependency, LifetimeScope.Application)]
+	[Lifetime(Lifetime.InstancePerDependency, MinimumLifetimeScope = LifetimeScope.Application)]
 	public class ProjectOpener : IProjectOpener
 	{
 		private readonly IAppsCommonSettings m_settings;
@@ -35,17 +34,17 @@ namespace MELMELIA.AppsCommon
 			m_appId = appId;
 		}
 
-		public (IProjectState Project, List<Error> Errors) OpenProjectFromPackFile(PackFileIoContext ioContext, IPackFileData packFileData, OpenVariantParameters variant = null)
+		public (IProjectState result, List<Error> errors) OpenProjectFromPackFile(PackFileIoContext ioContext, IPackFileData packFileData, OpenVariantParameters variant = null)
 		{
 			return OpenProjectCore(ioContext, filename: null, packFileData, variant);
 		}
 
-		public (IProjectState Project, List<Error> Errors) OpenProject(RootIoContext ioContext, string filename)
+		public (IProjectState result, List<Error> errors) OpenProject(RootIoContext ioContext, string filename)
 		{
 			return OpenProjectCore(ioContext, filename, packFileData: null);
 		}
 
-		public (IProjectState Project, List<Error> Errors) OpenProjectVariant(RootIoContext ioContext, string filename, OpenVariantParameters parameters)
+		public (IProjectState result, List<Error> errors) OpenProjectVariant(RootIoContext ioContext, string filename, OpenVariantParameters parameters)
 		{
 			return OpenProjectCore(ioContext, filename, packFileData: null, parameters);
 		}
@@ -129,7 +128,7 @@ namespace MELMELIA.AppsCommon
 			                           {
 										   string projectDir = Path.GetDirectoryName(path);
 
-										   var newProj = new Project(new BaseIoContext(projectDir), melmeliaProject.PreamblePath, create: true)
+										   var newProj = new Project(new BaseIoContext(projectDir), melmeliaProject.PreamblePath)
 													     {
 														     DoChecks = true, Name = projectName
 													     };
@@ -156,7 +155,7 @@ namespace MELMELIA.AppsCommon
 		/// Wraps an existing preamble in a new project description. The project file is placed
 		/// beside it with the same base name, so "dir/board.xje" gives "dir/board.xjd".
 		/// </summary>
-		public (IProjectState Project, List<Error> Errors) ImportOldProject(string preamblePath)
+		public (IProjectState result, List<Error> errors) ImportOldProject(string preamblePath)
 		{
 			string pramFilename = Path.GetFileName(preamblePath);
 			string fileNameNoExt = Path.GetFileNameWithoutExtension(pramFilename);

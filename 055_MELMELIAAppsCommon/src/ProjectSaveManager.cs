@@ -8,7 +8,7 @@ using MELMELIA.Errors;
 
 namespace MELMELIA.AppsCommon
 {
-	[Lifetime(LifetimeType.LifetimeScope)]
+	[Lifetime(Lifetime.LifetimeScope)]
 	internal class ProjectSaveManager : IProjectSaveManager
 	{
 		private readonly IProjectSaverFactory m_saverFactory;
@@ -20,7 +20,7 @@ namespace MELMELIA.AppsCommon
 
 		public void Save(IProjectState projectState, string projectPath)
 		{
-			ProjectSaver saver = m_saverFactory.CreateSaver(projectState, projectPath);
+			var saver = m_saverFactory.CreateSaver(projectState, projectPath);
 			saver.SaveProject();
 		}
 

@@ -9,6 +9,7 @@ using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.IO;
 using MELMELIA.ProjectClasses;
+using MELMELIA.ProjectClasses.Developer;
 using MELMELIA.ProjectClasses.Runner;
 
 namespace MELMELIA.AppsCommon
@@ -160,7 +161,7 @@ namespace MELMELIA.AppsCommon
             private readonly IProjectState m_projectState;
             private readonly bool m_updateFiles;
             private readonly bool m_copyXJEaseFiles;
-            private readonly BaseIoContext m_originalIoContext;
+            private readonly RootIoContext m_originalIoContext;
             private readonly BaseIoContext m_copyToIoContext;
 
             public ProjectFilesCopier(IProjectState projectState, string newPath, bool updateFile, bool copyXJEaseFiles = true)
@@ -232,7 +233,7 @@ namespace MELMELIA.AppsCommon
                 {
                     try
                     {
-                        if (file.Type == MelmeliaFileType.File_ProjectDevice)
+                        if (file.Type == MelmeliaFileType.Device)
                         {
                             CopyDeviceFile(file);
                         }
@@ -240,7 +241,7 @@ namespace MELMELIA.AppsCommon
                         {
                             // When .xje files are not wanted, project preamble and driven-asset
                             // files keep their references without being copied.
-                            var preventCopy = !m_copyXJEaseFiles && (file.Type == MelmeliaFileType.File_ProjectXJEase || file.Type == MelmeliaFileType.File_DrivenAsset);
+                            var preventCopy = !m_copyXJEaseFiles && (file.Type == MelmeliaFileType.Include || file.Type == MelmeliaFileType.Module);
                             CopyProjectFile(file, preventCopy);
                         }
                     }
@@ -412,12 +413,12 @@ namespace MELMELIA.AppsCommon
 
             private void CopyBomFileAndUpdateSourcePath(ExtraBoardInfo brd)
             {
-                BomSource currentBomSource = brd.BomInfo.CurrentBomFileSource;
-                if (currentBomSource == BomSource.NullSource)
+                BomSource currentBomSource = GetBomInfo(brd).CurrentBomFileSource;
+                if (currentBomSource == BomSource.Null)
                 {
                     return;
                 }
-                MelmeliaFile bomFile = m_originalIoContext.CreateFile(currentBomSource.FilePath, MelmeliaFileType.File_Bom);
+                MelmeliaFile bomFile = m_originalIoContext.CreateFile(currentBomSource.File.ProjectFileName, MelmeliaFileType.Bom);
                 CopyProjectFile(bomFile);
                 UpdateBomSourceToNewFilePath(brd, currentBomSource, bomFile);
             }
@@ -430,19 +431,26 @@ namespace MELMELIA.AppsCommon
                     newFilePath = m_copyToIoContext.Relativise(newPath.FileName);
                 }
 
-                var newBomSource = new BomSource(newFilePath, oldBomSource.Type) { ExtractFromDesc = oldBomSource.ExtractFromDesc };
+                var newBomSource = new BomSource(m_copyToIoContext.CreateFile(newFilePath, oldBomSource.File.Type), oldBomSource.Type, oldBomSource.ExtractFromDescription);
                 // A BOM source is keyed by path, so its field parameters move to the new key
                 // before the old source is removed. Equal sources are left alone.
                 if (!oldBomSource.Equals(newBomSource))
                 {
-                    brd.BomInfo.AllBomFieldParameters[newBomSource] = brd.BomInfo.AllBomFieldParameters[oldBomSource];
-                    brd.BomInfo.RemoveSource(oldBomSource);
+                    GetBomInfo(brd).UpdateSource(oldBomSource, newBomSource);
                 }
+            }
+
+            /// <summary>
+            /// The BOM sources of a board of the project file are kept on the preamble's board of the same name.
+            /// </summary>
+            private BomParameters GetBomInfo(ExtraBoardInfo brd)
+            {
+                return m_projectState.Preamble.Boards.TryGetValue(brd.Name, out Board board) ? board.BomInfo : new BomParameters();
             }
 
             private void UpdateBomNetlistPath(ExtraBoardInfo brd)
             {
-                if (brd.BomInfo.CurrentNetlistSource == BomSource.NullSource)
+                if (GetBomInfo(brd).CurrentNetlistSource == BomSource.Null)
                 {
                     return;
                 }
@@ -451,18 +459,18 @@ namespace MELMELIA.AppsCommon
                 // their source.
                 if (m_projectState.Preamble.Boards.TryGetValue(brd.Name, out boardInfo))
                 {
-                    UpdateBomSourceToNewFilePath(brd, brd.BomInfo.CurrentNetlistSource, boardInfo.NetList.Filename);
+                    UpdateBomSourceToNewFilePath(brd, boardInfo.BomInfo.CurrentNetlistSource, boardInfo.NetList.Filename);
                 }
             }
 
             private void CopySchematicFilesAndUpdatePaths(ExtraBoardInfo brd)
             {
                 var updatedSchematicFiles = new SerializableList<string>();
-                var sourcesThatAreBomFiles = brd.BomInfo.AllBomFieldParameters.Keys.Where(bs => bs.Type == BomSourceType.File).ToList();
+                var sourcesThatAreBomFiles = GetBomInfo(brd).Sources.Where(bs => bs.Type == BomSourceType.Schematic).ToList();
 
                 foreach (var schematicFilePath in brd.SchematicFiles)
                 {
-                    var svgFile = m_originalIoContext.CreateFile(schematicFilePath, MelmeliaFileType.File_Schematic);
+                    var svgFile = m_originalIoContext.CreateFile(schematicFilePath, MelmeliaFileType.Schematic);
 
                     // Schematics whose name cannot be resolved are dropped from the updated list.
                     if (!string.IsNullOrEmpty(svgFile.ProjectFileName))
@@ -470,7 +478,7 @@ namespace MELMELIA.AppsCommon
                         //If this schematic was also a BOM file, find the BOM source of type File which corresponds to the schematic to allow you to 
                         //update the BOM source path properly after copying has taken place
 
-                        var correspondingBomFileSource = sourcesThatAreBomFiles.Find(s => PathUtils.PathsEqual(s.FilePath, schematicFilePath));
+                        var correspondingBomFileSource = sourcesThatAreBomFiles.Find(s => PathUtils.PathsEqual(s.File.ProjectFileName, schematicFilePath));
 
                         CopyProjectFile(svgFile);
 
@@ -493,7 +501,7 @@ namespace MELMELIA.AppsCommon
                 {
                     try
                     {
-                        var bsdlFile = m_originalIoContext.CreateFile(d.BsdlFile, MelmeliaFileType.File_Bsdl);
+                        var bsdlFile = m_originalIoContext.CreateFile(d.BsdlFile, MelmeliaFileType.Bsdl);
 
                         if (!string.IsNullOrEmpty(bsdlFile.ProjectFileName))
                         {
@@ -505,7 +513,7 @@ namespace MELMELIA.AppsCommon
 
                         foreach (var package in d.Packages)
                         {
-                            var packageFile = m_originalIoContext.CreateFile(package, MelmeliaFileType.File_JtagPackage);
+                            var packageFile = m_originalIoContext.CreateFile(package, MelmeliaFileType.Package);
 
                             if (!string.IsNullOrEmpty(packageFile.ProjectFileName))
                             {

@@ -90,7 +90,7 @@ namespace MELMELIA.AppsCommon
 			ProjectSettings = GetProjectSettings(projectPath);
 			ProjectPath = projectPath;
 			PreamblePath = GetPreamblePath(xjd, projectPath);
-			Tracker = preamble?.ProjectTracker ?? new Tracker();
+			Tracker = (ITracker)preamble?.ProjectTracker ?? new Tracker();
 
 			m_disposables = new DisposeCollection();
 
@@ -165,7 +165,7 @@ namespace MELMELIA.AppsCommon
 				return xjd.PreamblePath;
 			}
 
-			return Path.Combine(Path.GetDirectoryName(projectPath), xjd.PreamblePath).Canonicalise();
+			return PathUtils.Canonicalise(Path.Combine(Path.GetDirectoryName(projectPath), xjd.PreamblePath));
 		}
 	}
 }

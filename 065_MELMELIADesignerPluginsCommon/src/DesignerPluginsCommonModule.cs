@@ -22,6 +22,12 @@ namespace MELMELIA.DesignerPlugins.Common
             {
                 builder.RegisterAndConfigureType(t);
             }
+
+            // The assistant's view menus open the schematic viewer.
+            builder.RegisterModule(new MELMELIA.SchematicViewer.SchematicViewerModule());
+
+            // The plug-ins' projects belong to no MELMELIA application (see ProjectControllerBase.CreateProject).
+            builder.Register(c => MELMELIA.Common.AppId.NotSet);
         }
     }
 }

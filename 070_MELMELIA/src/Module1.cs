@@ -163,9 +163,10 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint GetModuleBaseNameA(void* p0, HINSTANCE__* p1, sbyte* p2, uint p3);
 
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	internal static extern int IsSystemInitialised();
+	internal static int IsSystemInitialised()
+	{
+		return Module1.SystemInitialised ? 1 : 0;
+	}
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("ucrtbase.dll", EntryPoint = "_kbhit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]

@@ -27,7 +27,7 @@ namespace MELMELIA.ProjectClasses.ExternalHardware
     /// External hardware attached to a board under test. It covers the hardware's settings, its
     /// voltage domains and the project files it brings in.
     /// </summary>
-    public abstract class ExternalBoard : IBoard
+    public abstract class ExternalBoard : IBoard, IProjectFile
     {
         protected readonly List<MelmeliaFile> m_files = new List<MelmeliaFile>();
         protected CheckCollection m_allChecks = new CheckCollection();
@@ -518,6 +518,8 @@ namespace MELMELIA.ProjectClasses.ExternalHardware
             m_errorsAndWarnings.Attach(observer);
             return m_observers.Add(observer);
         }
+
+        public void Accept(ProjectFileVisitor visitor) => visitor.Visit(this);
 
         [Serializable]
         protected class ExternalBoardCreationException : Exception

@@ -79,7 +79,7 @@ namespace MELMELIA.ProjectClasses
     }
 
     /// <summary>The JTAG chain description of a project: pins, pin map, subchains, profiles and its checks.</summary>
-    public interface IChainDescription : IErrorAndWarningObservable
+    public interface IChainDescription : IErrorAndWarningObservable, IProjectFile
     {
         string Name { get; set; }
         Project Project { get; }

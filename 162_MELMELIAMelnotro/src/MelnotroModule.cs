@@ -46,6 +46,9 @@ namespace MELMELIA.Melnotro
             // it outside a scope tagged Project fails.
             builder.Register<IProjectState>(c => c.Resolve<ProjectController>().ProjectState).InstancePerMatchingLifetimeScope(LifetimeScope.Project);
 
+            // The application the opened projects' code runs for.
+            builder.Register(c => MELMELIA.Common.AppId.MelnotroAssistant);
+
             builder.RegisterType<AddJtagDeviceDialog>().AsSelf();
             builder.Register<IFileDialogFactory>(c => new FileDialogFactory()).InstancePerMatchingLifetimeScope(LifetimeScope.Application);
 

@@ -30,7 +30,9 @@ namespace Melnotro.HostStandIn
             { typeof(DiscoveryService), new[] { typeof(Rt_EDMS.IEDMS_DiscoveryServiceManager) } },
             { typeof(EnterpriseVault), new[] { typeof(Rt_EDMS.IEDMS_Vault) } },
             { typeof(FlattenedDocument), new[] { typeof(IDocument) } },
-            { typeof(DesignComponent), new[] { typeof(IComponent), typeof(IPartProperties) } },
+            { typeof(DesignComponent), new[] { typeof(IComponent), typeof(IPartProperties), typeof(IPart) } },
+            { typeof(DesignNet), new[] { typeof(INet) } },
+            { typeof(DesignPin), new[] { typeof(INetItem), typeof(IPin) } },
             { typeof(DesignParameter), new[] { typeof(IParameter) } },
             { typeof(WorkspacePreferences), new[] { typeof(IWorkspacePreferences) } },
             { typeof(PcbServer), new[] { typeof(RT_PCB.IPCB_ServerInterface), typeof(PCBInterfaces.IPCBServerModule) } },
@@ -106,7 +108,7 @@ namespace Melnotro.HostStandIn
     /// A schematic sheet of the stand-in is a plain text file: one "[Designator]" section per
     /// component with its properties LibRef, Library, Footprint, UniqueId, Kind (Standard,
     /// Mechanical, Graphical, NetTie_BOM, ...) and Pins; every other line is a parameter of the
-    /// component (Comment, Description, Value, ...).
+    /// component (Comment, Description, Value, ...), except "Pin.&lt;number&gt;" lines, its pins (see DesignNets.cs).
     /// </summary>
     public partial class WorkspaceDocument
     {
@@ -335,6 +337,10 @@ namespace Melnotro.HostStandIn
                 if (Properties.Contains(value.Key, StringComparer.OrdinalIgnoreCase))
                 {
                     properties[value.Key] = value.Value;
+                }
+                else if (value.Key.StartsWith("Pin.", StringComparison.OrdinalIgnoreCase))
+                {
+                    pins.Add(new DesignPin(this, value.Key.Substring(4), value.Value));
                 }
                 else
                 {

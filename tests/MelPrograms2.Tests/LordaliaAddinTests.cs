@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using Autofac;
 using Lordalia.DE;
 using Lordalia.LE;
 using Lordalia.StdAddin2;
@@ -41,6 +43,25 @@ namespace MelPrograms2.Tests
             Assert.Equal(name, Assert.Single(editor.Buttons));
             // Any state but "selected" answers "unknown" and opens nothing.
             Assert.Equal(2, ((IZDG_AddinCommand)editor.Command).DoCommand(0));
+        }
+
+        /// <summary>
+        /// The view menus of the assistant's device lists open the schematic viewer, which the plug-in's container gives
+        /// (without a project open, the viewer that shows nothing).
+        /// </summary>
+        [Fact]
+        public void The_plugin_container_gives_the_schematic_viewer_the_view_menus_open()
+        {
+            try
+            {
+                var viewer = LordaliaApp.Container.Resolve<Func<MELMELIA.SchematicViewer.BusinessLayer.ISchematicDisplayController>>()();
+
+                Assert.IsType<MELMELIA.SchematicViewer.BusinessLayer.NullSchematicDisplayController>(viewer);
+            }
+            finally
+            {
+                LordaliaApp.DisposeContainer();
+            }
         }
     }
 }

@@ -75,8 +75,8 @@ namespace MelProject.Tests
             var settings = new MelmeliaProject(Path.Combine(m_dir, "test.xjd")) { PreamblePath = "test.xjp", ProjectNotes = "R1 ignored, R2 unfitted" };
             settings.Write(settings.ProjectPath);
             var reloaded = MelmeliaProject.Read(settings.ProjectPath);
-            // Read canonicalises the circuit file path (against the current folder, the project folder here).
-            Assert.Equal(Path.Combine(m_dir, "test.xjp"), reloaded.PreamblePath);
+            // Read canonicalises the circuit file path, which stays relative to the project's folder.
+            Assert.Equal("test.xjp", reloaded.PreamblePath);
             Assert.Equal("R1 ignored, R2 unfitted", reloaded.ProjectNotes);
         }
     }

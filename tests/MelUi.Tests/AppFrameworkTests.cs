@@ -65,10 +65,7 @@ namespace MelUi.Tests
             }
         }
 
-        // App.Run starts with App.Initialise, which calls Melmelia.SystemInit (070): its Module1.IsSystemInitialised and
-        // Module1.SystemInit are functions of the native half of common.dll, declared without a body, so Mono stops there
-        // ("Method has zero rva"). The test runs as soon as 070 has them.
-        [Fact(Skip = "Melmelia.SystemInit needs the native half of common.dll (070), which is not in the code base")]
+        [Fact(Skip = "The framework's settings (AppsCommonSettings) wire AppsCommon's pin-map library controller (055), left out of the build")]
         public void AppRunsTheMainFormAndSavesSettingsOnCleanExit()
         {
             var app = new FrameworkApp { Shot = Path.Combine(Path.GetTempPath(), "melui-mainform.png") };
@@ -88,6 +85,37 @@ namespace MelUi.Tests
             Assert.True(app.SettingsWired);
             Assert.True(app.MainForm.IsDisposed);
             Assert.True(new FileInfo(app.Shot).Length > 0);
+        }
+
+        /// <summary>
+        /// The system start-up every MELMELIA program and designer plug-in makes (055 App.Initialise, 070 SystemInit):
+        /// it starts the error log with the command line, and the tidy-up runs the tidy handlers and stops the log, so
+        /// that the next start starts it again.
+        /// </summary>
+        [Fact]
+        public void SystemStartLogsTheCommandLineAndItsTidyUpRunsTheTidyHandlers()
+        {
+            int tidied = 0;
+            EventHandler onTidy = (s, e) => tidied++;
+            MELMELIA.Common.Initialisation.OnTidy += onTidy;
+            try
+            {
+                for (int start = 0; start < 2; start++)
+                {
+                    App.Initialise();
+                    Assert.True(MELMELIA.Common.Melmelia.SystemInitialised);
+                    Assert.True(MELMELIA.Common.StandardLogFile.ErrorEnabled);
+                    Assert.Contains("Command line: ", File.ReadAllText(MELMELIA.Common.StandardLogFile.Error.FileName));
+
+                    App.Uninitialise();
+                    Assert.Equal(start + 1, tidied);
+                    Assert.False(MELMELIA.Common.StandardLogFile.ErrorEnabled);
+                }
+            }
+            finally
+            {
+                MELMELIA.Common.Initialisation.OnTidy -= onTidy;
+            }
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CefSharp.WinForms;
@@ -21,10 +22,13 @@ namespace MelViewers.Tests
     {
         /// <summary>
         /// The help viewer's start: the window opens on the archive's start page, shows its table of
-        /// contents and title (screenshot saved), and the window's controller finds a page by a word in it.
+        /// contents and title (screenshot saved), and a word typed into its search box finds the page: the window
+        /// sees each key first (as every MELMELIA window does, asking the system which window has the focus), and
+        /// Return lists the page. One help window a test run: under Mono the awaits of a second window thread in the
+        /// process do not resume.
         /// </summary>
         [Fact]
-        public void Help_viewer_opens_an_archive_at_its_start_shows_its_contents_and_searches_it()
+        public void Help_viewer_opens_an_archive_at_its_start_shows_its_contents_and_finds_a_typed_search()
         {
             MakeArchive("guide.belritix", "User guide", "",
                 ("start/intro.htm", "Introduction", "Connect the controller.", "controller"),
@@ -32,6 +36,7 @@ namespace MelViewers.Tests
             Exception failure = null;
             string title = null, address = null;
             string[] contents = null;
+            object[] found = null;
             var shot = Path.Combine(Path.GetTempPath(), "melviewers-help.png");
 
             var thread = new Thread(() =>
@@ -51,6 +56,16 @@ namespace MelViewers.Tests
                             g.CopyFromScreen(window.Location, Point.Empty, bitmap.Size);
                         bitmap.Save(shot, ImageFormat.Png);
                     }
+                    var search = (ToolStripControlHost)window.GetType().GetField("m_textBoxSearch", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+                    var pane = window.GetType().GetField("m_search", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+                    var results = (ListView)pane.GetType().GetField("m_results", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pane);
+                    var box = Find<TextBoxBase>(search.Control);
+                    box.Focus();
+                    foreach (char c in "controller\r")
+                        Key(box, c == '\r' ? Keys.Return : (Keys)char.ToUpperInvariant(c), c);
+                    for (int i = 0; i < 100 && results.Items.Count == 0; i++)
+                        Pump(100);
+                    found = results.Items.Cast<ListViewItem>().Select(i => i.Tag).ToArray();
                     window.Close();
                     Pump(300);
                 }
@@ -68,11 +83,24 @@ namespace MelViewers.Tests
             Assert.Equal(new[] { "Getting started", "Reference" }, contents);
             Assert.Equal(BelriTixUri.Make("guide.belritix", "").ToString(), address);
             Assert.True(new FileInfo(shot).Length > 0);
+            Assert.Equal(new object[] { BelriTixUri.Make("guide.belritix", "start/intro.htm") }, found);
+        }
 
-            var (factory, config) = OpenHelp("guide.belritix");
-            var controller = new HelpBrowserController(config, factory, new SearchQuery(config, factory, new CleanupManager()));
-            var results = controller.SearchAsync("controller").Result;
-            Assert.Equal(new[] { BelriTixUri.Make("guide.belritix", "start/intro.htm") }, results.Rows.Select(r => r.Tag));
+        /// <summary>
+        /// A key press as the message loop hands it on: the windows see it first (PreProcessMessage, which runs their
+        /// ProcessCmdKey), then the focused control gets the key and its character.
+        /// </summary>
+        private static void Key(Control focused, Keys key, char character)
+        {
+            const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102;
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (var message in new[] { Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero), Message.Create(focused.Handle, WM_CHAR, (IntPtr)character, IntPtr.Zero) })
+            {
+                var m = message;
+                if (!focused.PreProcessMessage(ref m))
+                    wndProc.Invoke(focused, new object[] { m });
+                System.Windows.Forms.Application.DoEvents();
+            }
         }
 
         internal static T Find<T>(Control parent) where T : Control

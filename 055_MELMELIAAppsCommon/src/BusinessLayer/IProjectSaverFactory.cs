@@ -12,6 +12,6 @@ namespace MELMELIA.AppsCommon.BusinessLayer
 
         SaveAsRunner CreateSaveAsRunner(IProjectState projectState, CopyProjectConfig config);
 
-        ProjectSaver CreateSaver(IProjectState projectState, string projectPath);
+        SaveAs.ProjectSaver CreateSaver(IProjectState projectState, string projectPath);
     }
 }

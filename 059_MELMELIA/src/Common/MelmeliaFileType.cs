@@ -8,6 +8,8 @@ namespace MELMELIA.Common
         Unknown,
         // The application framework's (055) name for Unknown.
         Undefined = Unknown,
+        // The save-as files' (055) name for a file of any kind the user adds.
+        Custom = Unknown,
         Circuit,
         BSDL,
         Device,

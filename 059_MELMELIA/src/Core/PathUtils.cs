@@ -54,7 +54,21 @@ namespace MELMELIA.IO
             // MelmeliaFile canonicalises invalid names too (an empty file's ""): they are kept as they are.
             if (!IsPathValid(path))
                 return path;
-            string full = Path.GetFullPath(path.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar));
+            string normal = path.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            // A relative path (a project file's name) stays relative: only its "." and ".." parts are resolved.
+            if (!Path.IsPathRooted(normal))
+            {
+                var parts = new List<string>();
+                foreach (string part in normal.Split(Path.DirectorySeparatorChar).Where(p => p.Length > 0 && p != "."))
+                {
+                    if (part == ".." && parts.Count > 0 && parts[parts.Count - 1] != "..")
+                        parts.RemoveAt(parts.Count - 1);
+                    else
+                        parts.Add(part);
+                }
+                return string.Join(Path.DirectorySeparatorChar.ToString(), parts);
+            }
+            string full = Path.GetFullPath(normal);
             string root = Path.GetPathRoot(full);
             return full.Length > root.Length ? full.TrimEnd(Path.DirectorySeparatorChar) : full;
         }

@@ -15,10 +15,12 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer
         {
             lock (s_lock)
             {
-                if (s_count++ == 0)
+                // Counted only once it has worked, so a start that failed is tried again next time.
+                if (s_count == 0)
                 {
                     App.Initialise();
                 }
+                s_count++;
             }
         }
 

@@ -57,11 +57,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer
 
             // A net touching any TAP signal pin counts as TAP, even if it could also be read or
             // written.
-            if (net.AllConnectedPins.Any(p => p.Type == OutputType.KTAG ||
-                                              p.Type == OutputType.KTMS ||
-                                              p.Type == OutputType.KTDI ||
-                                              p.Type == OutputType.KTDO ||
-                                              p.Type == OutputType.KTCK))
+            if (net.AllConnectedPins.Any(p => p.Type.IsTap()))
                 return m_colours.Tap;
 
             if (net.IsReadableDirectlyFromJTAG)

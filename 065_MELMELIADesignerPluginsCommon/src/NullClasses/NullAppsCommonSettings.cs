@@ -2,7 +2,7 @@ using System;
 using MELMELIA.AppsCommon.Settings;
 using MELMELIA.Controls.MsgBox;
 using MELMELIA.DeveloperCommon;
-using MELMELIA.LayoutViewer.BusinessLayer.Settings;
+using MELMELIA.Controls.PCBInvestigator;
 
 namespace MELMELIA.DesignerPlugins.Common.NullClasses
 {
@@ -19,6 +19,7 @@ namespace MELMELIA.DesignerPlugins.Common.NullClasses
         public ApplicationOptionSettings Options => new ApplicationOptionSettings();
         public XJEaseSettings XJEaseSettings => new XJEaseSettings();
         public LayoutViewerSettings LayoutViewerSettings { get => throw new NotImplementedException(); set => throw new NotImplementedException(); }
+        public CommonEditorSettings CommonEditorSettings { get; set; } = new CommonEditorSettings();
         public MessageBoxManager MessageBoxes => throw new NotImplementedException();
 
         public void Save()

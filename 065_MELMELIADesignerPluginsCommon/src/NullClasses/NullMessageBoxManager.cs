@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using MELMELIA.Common;
 using MELMELIA.Controls.MsgBox;
 using MELMELIA.DeveloperCommon;
 
@@ -25,12 +26,12 @@ namespace MELMELIA.DesignerPlugins.Common.NullClasses
             throw new NotImplementedException();
         }
 
-        public IMessageBoxCheckStateProvider GetSimpleStateProvider([SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] object id)
+        public IMessageBoxCheckStateProvider GetSimpleStateProvider([SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] object id, PopupWindowType windowType)
         {
             throw new NotImplementedException();
         }
 
-        public IMessageBoxCheckStateProvider GetStickyStateProvider([SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] object id)
+        public IMessageBoxCheckStateProvider GetStickyStateProvider([SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "<Pending>")] object id, PopupWindowType windowType)
         {
             throw new NotImplementedException();
         }

@@ -1,14 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Threading;
 using f;
 
 /// <summary>
 /// Members of the module class that the decompiled part calls but that were not carried over.
-/// The externs are functions of the native half of common.dll (file records, start-up and
-/// tidy-up); they are declared like the module's other native functions and have no managed body.
+/// The externs are functions of the native half of common.dll (file records, the C runtime's
+/// start-up); they are declared like the module's other native functions and have no managed body.
 /// </summary>
 internal partial class Module1
 {
@@ -53,14 +55,44 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void CloseFile(XJ_FILE_INFO* p0);
 
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	internal static extern void SystemInit();
+	/// <summary>
+	/// Starts the system: every call is counted in dd for SystemTidy to count down; the first one
+	/// starts the error and debug logs, the environment and the user text, and puts their tidy-up
+	/// on the tidy list, where the tidy handlers run before the logs stop.
+	/// </summary>
+	internal unsafe static void SystemInit()
+	{
+		Interlocked.Increment(ref Module1.dd);
+		if (Module1.SystemInitialised)
+		{
+			return;
+		}
+		Module1.ErrorLogInitialise();
+		Module1.TidyList.Add(Module1.ErrorLogTerminate);
+		Module1.DebugLogInitialise();
+		Module1.TidyList.Add(Module1.DebugLogTerminate);
+		Module1.EnvVarsInitialise();
+		Module1.ft = 1;
+		Module1.TidyList.Add(() => Module1.FireTidyHandlers(null));
+		Module1.SystemInitialised = true;
+	}
 
-	/// <summary>Runs the native tidy-up list (SystemExit / SystemTidy).</summary>
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-	internal static extern void ix();
+	/// <summary>Runs the tidy-up list (SystemExit / SystemTidy), last added first; the system is then no longer initialised.</summary>
+	internal static void ix()
+	{
+		Action[] handlers;
+		lock (Module1.TidyList)
+		{
+			handlers = Module1.TidyList.ToArray();
+			Module1.TidyList.Clear();
+			Module1.SystemInitialised = false;
+			Module1.ft = 0;
+		}
+		for (int i = handlers.Length - 1; i >= 0; i--)
+		{
+			handlers[i]();
+		}
+	}
 
 	/// <summary>Native initialisation of the default domain.</summary>
 	[SuppressUnmanagedCodeSecurity]
@@ -119,6 +151,12 @@ internal partial class Module1
 			ValueHandle = null;
 		}
 	}
+
+	/// <summary>SystemInit has run and the tidy list has not yet.</summary>
+	internal static bool SystemInitialised;
+
+	/// <summary>What ix runs at tidy-up, in the order SystemInit added it.</summary>
+	internal static readonly List<Action> TidyList = new List<Action>();
 
 	/// <summary>The error log was started by ErrorLogInitialise.</summary>
 	internal static bool ck;

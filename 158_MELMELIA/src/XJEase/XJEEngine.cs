@@ -22,7 +22,7 @@ namespace MELMELIA.XJEase
     /// this holds what the project state reads of it, the result of a compile (symbols, assembly, external
     /// APIs) and makes runtimes from that result.
     /// </summary>
-    public sealed class XJEEngine : IDisposable
+    public sealed partial class XJEEngine : IDisposable
     {
         private bool m_disposed;
 

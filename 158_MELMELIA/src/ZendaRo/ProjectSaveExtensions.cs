@@ -15,6 +15,8 @@ using MELMELIA.ProjectClasses.Developer;
 using MELMELIA.ProjectClasses.SchematicViewer;
 
 using MELMELIA.Errors;
+using ExtraConnectionInfo = MELMELIA.ProjectClasses.ExtraConnectionInfo;
+using ExtraConstantPinInfo = MELMELIA.ProjectClasses.Developer.ExtraConstantPinInfo;
 
 namespace MELMELIA.XJEase
 {
@@ -161,7 +163,10 @@ namespace MELMELIA.XJEase
         private static void ReconcileBoardConnections(ExtraBoardInfo info, Board board)
         {
             info.Connections.Clear();
-            ReconcileConnections(info.Connections, board.IntraBoardConnections);
+            // The project file's board keeps its connection notes in its own record type.
+            var connections = new List<ExtraConnectionInfo>();
+            ReconcileConnections(connections, board.IntraBoardConnections);
+            info.Connections.AddRange(connections.Select(c => new MELMELIA.ProjectClasses.Developer.ExtraConnectionInfo(c.Reference) { Note = c.Note }));
         }
 
         private static void WriteBackInterBoardConnections(this MelmeliaProject xjd, Project project)

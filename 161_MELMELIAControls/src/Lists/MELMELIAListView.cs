@@ -214,6 +214,9 @@ namespace MELMELIA.Controls.Lists
             DoubleBuffered = true;
             UpdateDefaultFlaggedFont();
             Items = new MelmeliaListViewItemCollection(this);
+            // Mono's item collections keep their own store, so the list itself (its layout) is pointed at this one.
+            var store = typeof(ListView).GetField("items", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (store != null && store.FieldType.IsInstanceOfType(Items)) store.SetValue(this, Items);
             // Owner drawing lets the headers be drawn here, while items and sub-items still draw
             // by default.
             OwnerDraw = true;

@@ -7,7 +7,7 @@ namespace MELMELIA.Melnotro.BusinessLayer
     /// Returns fixed values: both library paths are empty and the shared folder is null. Every
     /// setter except CurrentLibraryBuild discards the value assigned.
     /// </summary>
-    [Lifetime(Lifetime.PerService, LifetimeScope.Application)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
     internal class ApplicationSettings : IApplicationSettings
     {
         public string CompanyPartNumbersPath { get { return ""; } set { } }

@@ -42,6 +42,8 @@ namespace MELMELIA.Melnotro.NullClasses
             }
         }
 
+        public CommonEditorSettings CommonEditorSettings { get; set; } = new CommonEditorSettings();
+
         public MessageBoxManager MessageBoxes
         {
             get

@@ -1,4 +1,5 @@
 using System;
+using MELMELIA.Common;
 using MELMELIA.Common.Container;
 using MELMELIA.Controls.MsgBox;
 
@@ -21,12 +22,12 @@ namespace MELMELIA.Melnotro.NullClasses
             throw new NotImplementedException();
         }
 
-        public IMessageBoxCheckStateProvider GetSimpleStateProvider(object id)
+        public IMessageBoxCheckStateProvider GetSimpleStateProvider(object id, PopupWindowType windowType)
         {
             throw new NotImplementedException();
         }
 
-        public IMessageBoxCheckStateProvider GetStickyStateProvider(object id)
+        public IMessageBoxCheckStateProvider GetStickyStateProvider(object id, PopupWindowType windowType)
         {
             throw new NotImplementedException();
         }

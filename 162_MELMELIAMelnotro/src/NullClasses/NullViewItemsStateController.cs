@@ -12,6 +12,14 @@ namespace MELMELIA.Melnotro.NullClasses
     [Lifetime(Lifetime.PerDependency)]
     class NullViewItemsStateController : IViewItemsStateController
     {
+        public bool IsActivated { get; set; }
+
+        public bool IsAnalyserAvailable => false;
+
+        public void UnsubscribeItems()
+        {
+        }
+
         public void ClearAll()
         {
         }

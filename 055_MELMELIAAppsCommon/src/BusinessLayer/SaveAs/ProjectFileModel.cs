@@ -15,8 +15,8 @@ internal record ProjectFileModel(IIoRoot IoRoot, IEnumerable<IProjectFile> Files
     private IEnumerable<IProjectFile> EnumerateFiles()
     {
         // Root goes first only when Files lacks it, matched by default equality.
-        if (!Files.Contains(IoRoot))
-            yield return IoRoot;
+        if (IoRoot is IProjectFile root && !Files.Contains(root))
+            yield return root;
         foreach (var file in Files)
             yield return file;
 

@@ -116,7 +116,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 
             void UpdateAbsolutePath()
             {
-                m_file.Update(m_destination, m_copyToIo);
+                m_file.Update(m_destination, m_copyToIo.BaseContext);
             }
 
             void UpdateRelativePath()
@@ -124,7 +124,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
                 // Preserve the relative path, but have it relative to the new location.
                 string relativePath = m_copyToIo.Relativise(m_destination);
 
-                m_file.Update(relativePath, m_copyToIo);
+                m_file.Update(relativePath, m_copyToIo.BaseContext);
             }
         }
     }

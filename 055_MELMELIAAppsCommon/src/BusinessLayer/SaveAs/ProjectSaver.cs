@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using MELMELIA.AppsCommon.Errors;
 using MELMELIA.AppsCommon.Settings;
 using MELMELIA.Common;
 using MELMELIA.Errors;

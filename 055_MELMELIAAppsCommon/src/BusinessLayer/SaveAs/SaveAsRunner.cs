@@ -11,7 +11,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 
         public SaveAsRunner(IProjectState projectState, IProjectFileEnumerator projectFileEnumerator, CopyFileVisitor copyFileVisitor,
             UpdatePathsVisitorFactory updateVisitorFactory, SaveProjectDestination destination)
-            : base(projectFileEnumerator, copyFileVisitor, updateVisitorFactory, updateProjectPaths: true)
+            : base(projectFileEnumerator, copyFileVisitor, updateVisitorFactory, updateFiles: true)
         {
             m_projectState = projectState;
             m_destination = destination;

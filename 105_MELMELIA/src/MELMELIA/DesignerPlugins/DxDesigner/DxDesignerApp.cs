@@ -35,7 +35,10 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
                 if (m_mainFormScope == null)
                 {
                     IContainer container = CreateContainer();
-                    m_mainFormScope = container.BeginLifetimeScope(LifetimeScope.MainForm);
+                    // The scopes the plug-in's components are registered in, outermost first: the design session, the
+                    // plug-in, the main form's services and the application (the assistant's project scope opens inside it).
+                    m_mainFormScope = container.BeginLifetimeScope(LifetimeScope.SessionLifetime).BeginLifetimeScope(LifetimeScope.Plugin)
+                        .BeginLifetimeScope(LifetimeScope.MainForm).BeginLifetimeScope(LifetimeScope.Application);
                 }
                 return m_mainFormScope;
             }

@@ -41,7 +41,8 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
                 // container captures it when it is built.
                 AppInitialisationTracker.Initialise();
                 DxDesignerApp.SetViewDrawComInterface(viewDrawApp);
-                m_assistantForm = DxDesignerApp.Container.Resolve<AssistantForm>();
+                // The assistant window and its panel work in the scope of the project they open.
+                m_assistantForm = DxDesignerApp.Container.BeginLifetimeScope(LifetimeScope.Project).Resolve<AssistantForm>();
                 m_assistantForm.Disposed += AssistantForm_Disposed;
 
                 m_assistantForm.Show();

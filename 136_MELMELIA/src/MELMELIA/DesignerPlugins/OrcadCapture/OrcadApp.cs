@@ -20,10 +20,12 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture {
 		private static ILifetimeScope m_mainFormScope;
 
 		/// <summary>
-		/// The container
+		/// The container: the scopes the plug-in's components are registered in, outermost first (the design
+		/// session, the plug-in, the assistant's project and its main form).
 		/// </summary>
 		public static ILifetimeScope Container =>
-			m_mainFormScope ?? (m_mainFormScope = CreateContainer ().BeginLifetimeScope (LifetimeScope.MainForm));
+			m_mainFormScope ?? (m_mainFormScope = CreateContainer ().BeginLifetimeScope (LifetimeScope.SessionLifetime)
+				.BeginLifetimeScope (LifetimeScope.Plugin).BeginLifetimeScope (LifetimeScope.Project).BeginLifetimeScope (LifetimeScope.MainForm));
 
 		/// <summary>
 		/// Disposing the scope releases every main-form instance; the next read of Container builds

@@ -9,7 +9,7 @@ using Version = System.Version;
 
 namespace MELMELIA.DesignerPlugins.Lordalia
 {
-    [Lifetime(Lifetime.Scope, LifetimeScope.SwIntegration)]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     public class AssistantForm : Form, IMainForm
     {
         public AssistantForm(AssistantPanelControl control)

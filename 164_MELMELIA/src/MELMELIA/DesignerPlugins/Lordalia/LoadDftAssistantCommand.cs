@@ -115,7 +115,8 @@ namespace MELMELIA.DesignerPlugins.Lordalia
                 // first resolved, since the container hands out the interface.
                 AppInitialisationTracker.Initialise();
                 LordaliaApp.SetDesignEditorComInterface(App);
-                m_assistantForm = LordaliaApp.Container.Resolve<AssistantForm>();
+                // The assistant window and its panel work in the scope of the project they open.
+                m_assistantForm = LordaliaApp.Container.BeginLifetimeScope(LifetimeScope.Project).Resolve<AssistantForm>();
                 m_assistantForm.Disposed += AssistantForm_Disposed;
                 m_assistantForm.Show();
             }

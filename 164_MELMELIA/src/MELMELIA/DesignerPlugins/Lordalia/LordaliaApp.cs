@@ -30,7 +30,11 @@ namespace MELMELIA.DesignerPlugins.Lordalia
             {
                 // The scope tag matches the lifetime attribute on the business classes, so their
                 // global instances live in this scope.
-                return m_mainFormScope ?? (m_mainFormScope = CreateContainer().BeginLifetimeScope(LifetimeScope.SwIntegration));
+                // The scopes the plug-in's components are registered in, outermost first: the design session, the
+                // plug-in, the application and the editor integration (the assistant's project scope opens inside it).
+                return m_mainFormScope ?? (m_mainFormScope = CreateContainer().BeginLifetimeScope(LifetimeScope.SessionLifetime)
+                    .BeginLifetimeScope(LifetimeScope.Plugin).BeginLifetimeScope(LifetimeScope.Application)
+                    .BeginLifetimeScope(LifetimeScope.SwIntegration));
             }
         }
 

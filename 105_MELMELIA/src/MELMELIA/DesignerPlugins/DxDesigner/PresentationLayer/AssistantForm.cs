@@ -10,7 +10,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.PresentationLayer
     /// <summary>
     /// One form per main-form scope; disposing it triggers DxDesignerMain to dispose that scope.
     /// </summary>
-    [Lifetime(Lifetime.LifetimeScope, LifetimeScope.MainForm)]
+    [Lifetime(Lifetime.LifetimeScope, LifetimeScope.Project)]
     public class AssistantForm : Form, IMainForm
     {
         private readonly AssistantPanelControl m_control;

@@ -13,7 +13,7 @@ using MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.NetClasses;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
+	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
 	class DxDesignerNetColouringController : INetColouringController
 	{
 		private readonly NetJtagAccessData m_netData;
@@ -231,7 +231,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 		{
 			using (var prog = new ProgressDialog())
 			{
-				var progress = new System.Progress<Progress>(prog.UpdateProgress);
+				IProgress<Progress> progress = new System.Progress<Progress>(prog.UpdateProgress);
 				var task = Task.Run(() =>
 				{
 					try

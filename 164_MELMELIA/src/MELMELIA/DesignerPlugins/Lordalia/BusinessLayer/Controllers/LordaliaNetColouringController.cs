@@ -14,7 +14,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.Controllers
     /// One instance per project; it listens to sheet events from construction until Dispose, which
     /// must run to detach the handlers.
     /// </summary>
-    [PerProject]
+    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
     class LordaliaNetColouringController : INetColouringController, IDisposable
     {
         private readonly NetJtagAccessData m_netData;

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Linq;
+using MELMELIA.Common;
+using MELMELIA.NetClasses;
+using MELMELIA.ProjectClasses;
+using MELMELIA.XJEase.Preamble;
+
+namespace MELMELIA.XJEase
+{
+    public sealed partial class XJEEngine
+    {
+        /// <summary>
+        /// Makes the project of the project file's circuit (preamble) file on the given circuit. A project
+        /// without XJEase source (an empty file, or no file when <paramref name="create"/> is set) opens as
+        /// a new project; source needs the XJEase parser, whose generated tables and lexer are not in the
+        /// code base, so a project with source gets that parse error at its circuit file.
+        /// </summary>
+        public Project CompileProject(NCCircuit circuit, bool create)
+        {
+            if (m_disposed)
+                throw new ObjectDisposedException(nameof(XJEEngine));
+
+            string fileName = Project.PreamblePath;
+            string path = Io.GetFullPath(fileName);
+            if (!File.Exists(path))
+            {
+                if (!create)
+                    throw new FileNotFoundException($"The circuit file {path} does not exist.", path);
+            }
+            else if (File.ReadAllText(path).Trim().Length > 0)
+            {
+                throw new ParseException(new FileLocation(fileName, 1),
+                    "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
+            }
+
+            Preamble = new Project(Io, circuit, fileName) { Name = Path.GetFileNameWithoutExtension(fileName) };
+            return Preamble;
+        }
+
+        /// <summary>
+        /// As <see cref="CompileProject"/>, then picks the named variant among those the project defines.
+        /// </summary>
+        public Project CompileProjectVariant(NCCircuit circuit, OpenVariantParameters variant)
+        {
+            Project project = CompileProject(circuit, create: false);
+            if (!project.Variants.Any(v => string.Equals(v.Name, variant.VariantName, StringComparison.OrdinalIgnoreCase)))
+                throw new ParseException(new FileLocation(Project.PreamblePath, 1), $"Variant '{variant.VariantName}' is not defined.");
+            return project;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the design tools' application objects that the DFT Assistant plug-ins are handed: the Lordalia design
+// editor's (it takes the commands an add-in registers) and DxDesigner's (its version and events); no design is open.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Lordalia.DE;
+using Lordalia.LE;
+using Lordalia.StdAddin2;
+
+namespace Melmelia.DesignerHostStandIn
+{
+    /// <summary>The Lordalia design editor: keeps the commands and command-bar buttons add-ins register, and runs them.</summary>
+    public class LordaliaEditor : ZDG_DEApplication
+    {
+        public readonly Dictionary<string, IZDG_AddinCommand> Commands = new Dictionary<string, IZDG_AddinCommand>();
+        public readonly List<string> Buttons = new List<string>();
+
+        public IZDG_DEMainWindow Window => null;
+        public IZDG_DEDesign Design => null;
+
+        public void InterpretCmd(string Command) { }
+
+        public bool AddCommand(int dwCookie, string bName, string bdescript, object cmdInterface)
+        {
+            Commands[bName] = (IZDG_AddinCommand)cmdInterface;
+            return true;
+        }
+
+        public bool AddCommandBarButton(int dwCookie, string cmdname, string cmdcaption, string cmdttip, int bitmapoffset)
+        {
+            Buttons.Add(cmdname);
+            return true;
+        }
+
+#pragma warning disable CS0067 // the editor stand-in opens and activates no designs
+        public event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+        public event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+        public event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+        public event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
+#pragma warning restore CS0067
+    }
+
+    /// <summary>
+    /// DxDesigner's application object: its version, and its events (none are raised: no project is open). Its
+    /// interfaces (ViewDraw) are the plug-in's own embedded interop types, so the object answers them as a proxy.
+    /// </summary>
+    public class DxDesignerApp : RealProxy, IRemotingTypeInfo
+    {
+        private readonly string version;
+        private readonly Type[] interfaces;
+
+        public DxDesignerApp(Assembly plugin, string version) : base(plugin.GetType("ViewDraw.IVdApp", true))
+        {
+            this.version = version;
+            interfaces = new[] { plugin.GetType("ViewDraw.IVdApp", true), plugin.GetType("ViewDraw.IVdAppEvents_Event", true) };
+        }
+
+        public string TypeName { get; set; }
+
+        public bool CanCastTo(Type fromType, object o)
+        {
+            return interfaces.Any(fromType.IsAssignableFrom);
+        }
+
+        public override IMessage Invoke(IMessage message)
+        {
+            var call = (IMethodCallMessage)message;
+            switch (call.MethodName)
+            {
+                case "get_Version":
+                    return new ReturnMessage(version, null, 0, call.LogicalCallContext, call);
+                case "get_ActiveView":
+                case "GetProjectData":
+                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+                default:
+                    // SetRedraw and the events' add and remove do nothing.
+                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}

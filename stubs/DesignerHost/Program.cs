@@ -1,0 +1,85 @@
+// Stand-in for the design tools that host the DFT Assistant plug-ins: starts one plug-in the way its tool does.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Lordalia.StdAddin2;
+
+namespace Melmelia.DesignerHostStandIn
+{
+    public static class Program
+    {
+        private const string Usage = "DesignerHost lordalia|dxdesigner|orcad [--exit]";
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            return Run(args, Console.Out);
+        }
+
+        /// <summary>
+        /// Exit code 0 when the plug-in opened its window, 1 when its entry failed, 64 on a wrong command line.
+        /// </summary>
+        public static int Run(string[] args, TextWriter output)
+        {
+            if (args.Length < 1 || args.Length > 2 || args.Length == 2 && args[1] != "--exit")
+            {
+                output.WriteLine(Usage);
+                return 64;
+            }
+
+            try
+            {
+                switch (args[0])
+                {
+                    case "lordalia":
+                        // The editor connects the add-in at start-up; the user then runs its command from the menu.
+                        var editor = new LordaliaEditor();
+                        new MELMELIA.DesignerPlugins.Lordalia.ZDG_Addin().OnConnection(editor, true, 1);
+                        foreach (var command in editor.Commands)
+                        {
+                            output.WriteLine("[command] " + command.Key);
+                            command.Value.DoCommand(1);
+                        }
+                        break;
+                    case "dxdesigner":
+                        // DxDesigner creates the COM object MelmeliaDxDesignerMain and hands it its application.
+                        var dxDesigner = typeof(MELMELIA.DesignerPlugins.DxDesigner.DxDesignerMain);
+                        dxDesigner.GetMethod("LoadMelmeliaDftAssistant").Invoke(Activator.CreateInstance(dxDesigner),
+                            new[] { new DxDesignerApp(dxDesigner.Assembly, "1.18").GetTransparentProxy() });
+                        break;
+                    case "orcad":
+                        // Capture's Tcl hands over its interpreter, then loads the assistant; there is no Tcl interpreter here.
+                        var main = typeof(MELMELIA.DesignerPlugins.OrcadCapture.Tcl.TclInterpreter).Assembly
+                            .GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
+                        main.GetMethod("setTclInterpreter").Invoke(null, new object[] { IntPtr.Zero });
+                        main.GetMethod("LoadMelmeliaDftAssistant").Invoke(null, null);
+                        break;
+                    default:
+                        output.WriteLine(Usage);
+                        return 64;
+                }
+            }
+            catch (Exception e)
+            {
+                var cause = e.GetBaseException();
+                output.WriteLine("[error] " + cause.GetType().Name + ": " + cause.Message);
+                return 1;
+            }
+
+            var windows = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+            foreach (var window in windows)
+            {
+                output.WriteLine("[window] " + window.Text);
+            }
+            // With --exit the program ends at once (a window the tool closes gives its application object back
+            // to COM, which has none here).
+            if (args.Length == 1 && windows.Any())
+            {
+                Application.Run(windows[0]);
+            }
+            return windows.Any() ? 0 : 1;
+        }
+    }
+}
