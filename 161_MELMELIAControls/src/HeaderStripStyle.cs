@@ -10,6 +10,8 @@ namespace MELMELIA.Controls
         Start,
         Hidden,
         Dark,
+        // The owner sets the strip's font and colours itself.
+        Custom,
         // The heading of a section within a dialog, drawn as the small style.
         SubHeader = Small,
     }

@@ -33,6 +33,11 @@ namespace MELMELIA.Controls
             }
         }
 
+        /// <summary>
+        /// Title of the row's tool tip.
+        /// </summary>
+        public string ToolTipTitle { get; set; }
+
         public bool IsFlagged
         {
             get { return m_isFlagged; }

@@ -25,6 +25,7 @@ namespace MelUi.Tests
             public IEnumerable<DeviceDescriptor> DevicesInCircuit => new DeviceDescriptor[0];
             public IEnumerable<DeviceDescriptor> DevicesOnExternalHardware => new DeviceDescriptor[0];
             public IEnumerable<Category<DeviceDescriptor>> DefaultCategories => new Category<DeviceDescriptor>[0];
+            public IEnumerable<string> AllBoardNames => new string[0];
             public IEnumerable<string> ExternalBoardNames => new string[0];
             public string GetDeviceBomFieldData(DeviceDescriptor device, BomField field) => m_values[device.Reference];
             public bool IsDeviceUnfitted(DeviceDescriptor device) => false;

@@ -7,7 +7,8 @@ namespace MELMELIA.AppsCommon.Properties
     /// <summary>
     /// The part's resources. Its images and icons are not in the code base: they are blank placeholders
     /// of the usual sizes. Texts and the log-file key come from the (empty) resource table. The net
-    /// category patterns are public: the developer parts (066) fall back on them.
+    /// category patterns and suggested-filter names are public: the developer parts (066) fall back on
+    /// the patterns, and their uncategorised devices selector finds its reason columns by the names.
     /// </summary>
     public static class Resources
     {
@@ -35,13 +36,13 @@ namespace MELMELIA.AppsCommon.Properties
         internal static string Filter_SuggestedFuses => ResourceManager.GetString("Filter_SuggestedFuses", Culture);
         internal static string Filter_SuggestedInductors => ResourceManager.GetString("Filter_SuggestedInductors", Culture);
         internal static string Filter_SuggestedOtherCapacitors => ResourceManager.GetString("Filter_SuggestedOtherCapacitors", Culture);
-        internal static string Filter_SuggestedOtherResistorPacks => ResourceManager.GetString("Filter_SuggestedOtherResistorPacks", Culture);
-        internal static string Filter_SuggestedOtherResistors => ResourceManager.GetString("Filter_SuggestedOtherResistors", Culture);
+        public static string Filter_SuggestedOtherResistorPacks => ResourceManager.GetString("Filter_SuggestedOtherResistorPacks", Culture);
+        public static string Filter_SuggestedOtherResistors => ResourceManager.GetString("Filter_SuggestedOtherResistors", Culture);
         internal static string Filter_SuggestedPullResistorPacks => ResourceManager.GetString("Filter_SuggestedPullResistorPacks", Culture);
         internal static string Filter_SuggestedPullResistors => ResourceManager.GetString("Filter_SuggestedPullResistors", Culture);
         internal static string Filter_SuggestedSeriesResistorPacks => ResourceManager.GetString("Filter_SuggestedSeriesResistorPacks", Culture);
         internal static string Filter_SuggestedSeriesResistors => ResourceManager.GetString("Filter_SuggestedSeriesResistors", Culture);
-        internal static string Filter_SuggestedUnfittedDevices => ResourceManager.GetString("Filter_SuggestedUnfittedDevices", Culture);
+        public static string Filter_SuggestedUnfittedDevices => ResourceManager.GetString("Filter_SuggestedUnfittedDevices", Culture);
         internal static string Message_Testing_Failed => ResourceManager.GetString("Message_Testing_Failed", Culture);
         internal static string Message_Testing_Passed => ResourceManager.GetString("Message_Testing_Passed", Culture);
         internal static string Message_Testing_Stopped => ResourceManager.GetString("Message_Testing_Stopped", Culture);

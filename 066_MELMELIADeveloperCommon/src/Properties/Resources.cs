@@ -16,6 +16,8 @@ namespace MELMELIA.DeveloperCommon.Properties
         internal static Bitmap edit => new Bitmap(16, 16);
         internal static Bitmap additional_code_file => new Bitmap(16, 16);
 
+        // The name of the categorise devices screen's group in the project settings file.
+        internal static string CategoriseDevicesScreenSettings => "CategoriseDevicesScreenSettings";
         internal static string SuggestCategorisationDialog_WarnConfigNotSet =>
             "The configuration of some of the test devices to be assigned is not complete.\n\nDo you want to assign them anyway?";
         internal static string SuggestCategorisationDialog_WarnConfigNotSetTitle => "Configuration Not Complete";

@@ -18,6 +18,7 @@ namespace MELMELIA.Controls.Properties
 
         internal static CultureInfo Culture { get; set; }
 
+        internal static string All_Boards_Text => ResourceManager.GetString("All_Boards_Text", Culture);
         internal static string EULA => ResourceManager.GetString("EULA", Culture);
         internal static string TooManyUncategorisedDevices => ResourceManager.GetString("TooManyUncategorisedDevices", Culture);
 

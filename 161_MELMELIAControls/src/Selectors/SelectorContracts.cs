@@ -16,6 +16,7 @@ namespace MELMELIA.Controls.Selectors
         IEnumerable<DeviceDescriptor> DevicesInCircuit { get; }
         IEnumerable<DeviceDescriptor> DevicesOnExternalHardware { get; }
         IEnumerable<Category<DeviceDescriptor>> DefaultCategories { get; }
+        IEnumerable<string> AllBoardNames { get; }
         IEnumerable<string> ExternalBoardNames { get; }
         string GetDeviceBomFieldData(DeviceDescriptor device, BomField field);
         bool IsDeviceUnfitted(DeviceDescriptor device);

@@ -78,7 +78,7 @@ namespace MELMELIA.Controls.Settings
         /// Applies the settings contained in this listview settings to the given listview
         /// </summary>
         /// <param name="listView"></param>
-        public void ApplyTo(MELMELIAListView listView)
+        public void ApplyTo(Lists.MELMELIAListView listView)
         {
             // Widths are applied before hiding. Hiding records the stored width of each hidden
             // column and then sets that column's width to zero.
@@ -93,7 +93,7 @@ namespace MELMELIA.Controls.Settings
         /// </summary>
         /// <param name="listView"></param>
         /// <returns></returns>
-        public static ListViewSettings Read(MELMELIAListView listView)
+        public static ListViewSettings Read(Lists.MELMELIAListView listView)
         {
             // The array has one slot per column index. A slot left at zero means no width is
             // stored, and ApplyColumnWidths skips it.
@@ -204,7 +204,7 @@ namespace MELMELIA.Controls.Settings
         /// have predefined information regarding their width.
         /// </summary>
         /// <param name="listView"></param>
-        private void ApplyColumnWidths(MELMELIAListView listView)
+        private void ApplyColumnWidths(Lists.MELMELIAListView listView)
         {
             foreach (ColumnHeader column in listView.Columns)
             {
@@ -227,7 +227,7 @@ namespace MELMELIA.Controls.Settings
         /// on the last width of a column before it was hidden to display it correctly if it is later revealed.
         /// </summary>
         /// <param name="listView"></param>
-        private void ApplyHiddenColumns(MELMELIAListView listView)
+        private void ApplyHiddenColumns(Lists.MELMELIAListView listView)
         {
             if (HiddenColumns == null)
             {
@@ -266,7 +266,7 @@ namespace MELMELIA.Controls.Settings
         /// Applies the current column sorting order to the given listview
         /// </summary>
         /// <param name="listView"></param>
-        private void ApplyColumnSorting(MELMELIAListView listView)
+        private void ApplyColumnSorting(Lists.MELMELIAListView listView)
         {
             if (SortOrder == null)
             {

@@ -344,7 +344,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Selectors
 			// 
 			m_treeSelector.AllowDrop = true;
 			m_treeSelector.ColumnSortingEnabled = false;
-			m_treeSelector.CursorState = MELMELIAListView.ListViewCursorState.Default;
+			m_treeSelector.CursorState = MELMELIA.Controls.Lists.MELMELIAListView.ListViewCursorState.Default;
 			m_treeSelector.Dock = DockStyle.Fill;
 			m_treeSelector.FirstClickedItem = null;
 			m_treeSelector.FullRowSelect = true;

@@ -27,7 +27,7 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
         private readonly List<(string displayName, bool visible)> m_deviceColumnVisibility = new List<(string, bool)>();
 
         [Autowire]
-        private readonly AppsCommon.Settings.IProjectSettings m_projSettings;
+        private readonly AppsCommon.IProjectSettings m_projSettings;
 
         [Autowire]
         private readonly AppsCommon.QueryProject.IQueryDeviceController m_queryDeviceController;

@@ -2,17 +2,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using MELMELIA.AppsCommon.AppSettings;
-using MELMELIA.AppsCommon.Categories;
-using MELMELIA.AppsCommon.FileSystem;
-using MELMELIA.AppsCommon.PresentationLayer;
-using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Common;
-using MELMELIA.Common.Container;
-using MELMELIA.Controls;
-using MELMELIA.Controls.Local;
+using MELMELIA.DI;
 
-namespace MELMELIA.AppsCommon.PresentationLayer
+namespace MELMELIA.Controls.Selectors
 {
     /// <summary>
     /// Abstract for callers; the designer creates ConcreteNetSelector instead.
@@ -22,11 +15,8 @@ namespace MELMELIA.AppsCommon.PresentationLayer
     [ConcreteClass(typeof(ConcreteNetSelector))]
     public abstract class NetSelector : Selector<NetDescriptor>
     {
-        /// <summary>
-        /// Query for net information sensitive to access control
-        /// </summary>
         [Autowire]
-        protected IQueryNetController QueryNet { get; private set; }
+        private readonly INetSelectorQueryService m_query;
 
         #region public constructors
 
@@ -44,17 +34,24 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 
         #endregion
 
-        protected override void SetExplorerMenuItem(ViewToolStripItems view, MELMELIA.Common.NetDescriptor item)
+        /// <summary>
+        /// Shows the query's category of this name (e.g. CategoryName.AllNets) with the nets of one board.
+        /// </summary>
+        public void CreateCategoriesAndPopulate(string categoryName, string boardName)
         {
-            // The item argument is ignored; the menu uses every selected net, and non-net nodes
-            // such as categories are skipped.
+            CreateCategoriesAndPopulate(m_query.DefaultCategories.Where(c => c.DisplayName == categoryName), new[] { boardName });
+        }
+
+        protected override void SetExplorerMenuItem(IViewToolStripItems view)
+        {
+            // The menu uses every selected net, and non-net nodes such as categories are skipped.
             view.SetNets(m_treeSelector.SelectedNodes.Select(t => t.Tag).OfType<NetDescriptor>());
         }
 
         protected override IEnumerable<NetDescriptor> GetElements()
         {
-            // QueryNet is filled by autowiring and must be set before the tree is populated.
-            return QueryNet.GetNetsInCircuit();
+            // The query is filled by autowiring and must be set before the tree is populated.
+            return m_query.NetsInCircuit;
         }
 
         protected override string GetElementName(NetDescriptor element, Category<NetDescriptor> category, bool includeBoardName)
@@ -70,26 +67,6 @@ namespace MELMELIA.AppsCommon.PresentationLayer
         protected override string GetFilterText(NetDescriptor element, bool includeBoardName)
         {
             return element.ToString(includeBoardName);
-        }
-    }
-
-    public class AllNetSelector : NetSelector
-    {
-        public AllNetSelector()
-        {
-            AccessibleDevicesVisible = false;
-        }
-
-        /// <summary>
-        /// The base handler runs first, then the whole current selection is dragged, not only the
-        /// node under the cursor.
-        /// </summary>
-        protected override void OnItemDragSelector(ItemDragEventArgs e)
-        {
-            base.OnItemDragSelector(e);
-
-            // Set allowed effects
-            DoDragDrop(m_treeSelector.SelectedNodes, DragDropEffects.Move);
         }
     }
 }

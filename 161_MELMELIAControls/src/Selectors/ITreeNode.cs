@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace MELMELIA.AppsCommon.PresentationLayer
+namespace MELMELIA.Controls.Selectors
 {
     /// <summary>
     /// Represents a node in a Tree structure.
@@ -10,6 +10,8 @@ namespace MELMELIA.AppsCommon.PresentationLayer
         string Name { get; set; }
 
         bool Selected { get; set; }
+
+        bool IsExpanded { get; }
 
         /// <summary>
         /// Returns the node's own list of children.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace MELMELIA.AppsCommon.PresentationLayer
+namespace MELMELIA.Controls.Selectors
 {
 	/// <summary>
 	/// Control to filter available net and comp names combo box by substring
@@ -18,7 +18,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 		private TableLayoutPanel tableLayoutPanel1;
 		private ComboBox m_comboBoxBoards;
 
-		public event FilterHandler FilterChanged;
+		public event EventHandler FilterChanged;
 
 		/// <summary>
 		/// Constructor
@@ -257,7 +257,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 				IsFilteringByText = !string.IsNullOrEmpty(m_textBoxFilter.Text);
 				if (FilterChanged != null)
 				{
-					FilterChanged.Invoke();
+					FilterChanged.Invoke(this, EventArgs.Empty);
 				}
 			}
 		}
@@ -275,7 +275,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 				}
 				if (FilterChanged != null)
 				{
-					FilterChanged.Invoke();
+					FilterChanged.Invoke(this, EventArgs.Empty);
 				}
 			}
 		}

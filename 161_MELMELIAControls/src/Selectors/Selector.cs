@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using MELMELIA.AppsCommon.Categories;
 using MELMELIA.Common;
-using MELMELIA.Common.Collections;
 using MELMELIA.Common.Container;
 using MELMELIA.Controls;
 using MELMELIA.Controls.TreeList;
 
-namespace MELMELIA.AppsCommon.PresentationLayer
+namespace MELMELIA.Controls.Selectors
 {
     /// <summary>
     /// Generic tree selector: shows elements of type T grouped under one root node per category,
@@ -72,7 +70,6 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             m_treeSelector.DragDrop += Selector_DragDrop;
             m_treeSelector.DragEnter += Selector_DragEnter;
             m_treeSelector.DoubleClick += Selector_DoubleClick;
-            m_treeSelector.BeforeCollapse += m_treeViewSelector_BeforeCollapse;
             m_treeSelector.SelectionChanged += Selector_SelectionChanged;
         }
 
@@ -111,7 +108,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
                 m_treeSelector.AddNewNode(newNode);
             }
             // Reenable sorting under treeview
-            m_treeSelector.TreeViewNodeSorter = new Common.TreeViewSorter();
+            m_treeSelector.TreeViewNodeSorter = new TreeViewSorter();
         }
 
         #region Abstract methods
@@ -141,33 +138,6 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             base.OnFilterChanged();
             // Refresh repaints the tree so the changed filter is visible straight away.
             m_treeSelector.Refresh();
-        }
-
-        #endregion
-
-        #region Control event handlers
-
-        /// <summary>
-        /// Prevent collapsing categories using root collapse control - only pressing
-        /// on the node itself will collapse
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void m_treeViewSelector_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
-        {
-            // The whole map is scanned; the flag is cleared for whichever category owns e.Node,
-            // and non-category nodes match nothing.
-            foreach (var kvp in m_categoryList)
-            {
-                // Find out which category was selected then set correct flag so it knows
-                // it's supposed to be collapsing
-                if (kvp.Value.TreeNode == e.Node)
-                {
-                    // The collapse is not cancelled here; only the category's IsExpanded flag is
-                    // updated.
-                    kvp.Value.IsExpanded = false;
-                }
-            }
         }
 
         #endregion
