@@ -32,7 +32,6 @@ namespace MELMELIA.Common.ProjectState { }
 namespace MELMELIA.Controls.ClassMapAttributes.LibrariesInfrastructure { }
 namespace MELMELIA.Controls.Controls { }
 namespace MELMELIA.Controls.Local { }
-namespace MELMELIA.Controls.OptionsDialog { }
 namespace MELMELIA.Controls.ProjectBrowser { }
 namespace MELMELIA.Controls.Screens { }
 namespace MELMELIA.Controls.Selectors.UI { }

@@ -90,7 +90,7 @@ namespace MELMELIA.Odb
                 // Possible values for LayerType.Signal
                 case "SIGNAL_FLEX": return LayerSubType.SignalFlex;
                 
-                // Possible values for LayerType.PowerGround
+                // Possible values for LayerType.Power_Ground
                 case "PG_FLEX": return LayerSubType.PowerGroundFlex;
                 
                 // Possible values for LayerType.Mixed

@@ -14,7 +14,7 @@ namespace MELMELIA.Odb
         Signal,
 
         [EnumString("POWER_GROUND")]
-        PowerGround,
+        Power_Ground,
 
         [EnumString("DIELECTRIC")]
         Dielectric,
@@ -47,7 +47,10 @@ namespace MELMELIA.Odb
         Mask,
 
         [EnumString("CONDUCTIVE_PASTE")]
-        ConductivePaste
+        ConductivePaste,
+
+        // The layout viewer (129) lists power-ground layers under this type.
+        Power,
     }
 
     internal static class LayerTypeExtensions
@@ -64,7 +67,7 @@ namespace MELMELIA.Odb
                     return LayerType.Signal;
 
                 case "POWER_GROUND":
-                    return LayerType.PowerGround;
+                    return LayerType.Power_Ground;
 
                 case "DIELECTRIC":
                     return LayerType.Dielectric;

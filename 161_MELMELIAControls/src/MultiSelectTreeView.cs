@@ -17,6 +17,17 @@ namespace MELMELIA.Controls
             m_paintChildNodes = true;
         }
 
+        /// <summary>
+        /// True (the default) selects a node with its whole subtree; false selects the clicked node alone.
+        /// </summary>
+        public bool ParentNodeSelectsAll
+        {
+            get => m_paintChildNodes;
+            set => m_paintChildNodes = value;
+        }
+
+        private List<TreeNode> SelectionOf(TreeNode node) => ParentNodeSelectsAll ? GetAllSubNodes(node) : new List<TreeNode> { node };
+
         public override IEnumerable<TreeNode> GetSelection(TreeNode justSelected, TreeNode shiftClickStart, List<TreeNode> previouslySelected, NodeSelectionMode selectionMode)
         {
             if ((selectionMode == NodeSelectionMode.Click) ||
@@ -26,7 +37,7 @@ namespace MELMELIA.Controls
             {
                 // A plain click, or a click with no earlier selection or no anchor, selects only
                 // the clicked subtree.
-                return GetAllSubNodes(justSelected);
+                return SelectionOf(justSelected);
             }
 
             if (selectionMode == NodeSelectionMode.ShiftClick)
@@ -44,14 +55,14 @@ namespace MELMELIA.Controls
                         // An anchor with no parent means both nodes are roots, so indices are
                         // taken from the tree's own Nodes.
                         var addFromNode = shiftClickStart.Parent == null ? Nodes[i] : justSelected.Parent.Nodes[i];
-                        nodesToSelect.AddRange(GetAllSubNodes(addFromNode));
+                        nodesToSelect.AddRange(SelectionOf(addFromNode));
                     }
                     return nodesToSelect;
                 }
 
                 // Something like multi-selecting two different levels shouldn't be allowed, so just clear selection and make only the
                 // selected node in selected.
-                return GetAllSubNodes(justSelected);
+                return SelectionOf(justSelected);
             }
 
             if (selectionMode == NodeSelectionMode.CtrlClick)
@@ -61,7 +72,7 @@ namespace MELMELIA.Controls
                 {
                     if (previouslySelected.Count > 1)
                     {
-                        foreach (var nodeToRemove in GetAllSubNodes(justSelected))
+                        foreach (var nodeToRemove in SelectionOf(justSelected))
                         {
                             previouslySelected.Remove(nodeToRemove);
                         }
@@ -77,16 +88,16 @@ namespace MELMELIA.Controls
                 // it starts a new selection.
                 if (shiftClickStart.Level == justSelected.Level)
                 {
-                    previouslySelected.AddRange(GetAllSubNodes(justSelected));
+                    previouslySelected.AddRange(SelectionOf(justSelected));
                     return previouslySelected;
                 }
                 else
                 {
                     // Do not multi-select between different levels.
-                    return GetAllSubNodes(justSelected);
+                    return SelectionOf(justSelected);
                 }
             }
-            return GetAllSubNodes(justSelected);
+            return SelectionOf(justSelected);
         }
 
         public void Clear()

@@ -23,5 +23,9 @@ namespace MELMELIA.Controls
         CopyPinName        = 0b_1000_0000,
         CopyNetName        = 0b_1_0000_0000,
         ClipboardSeparator = 0b_10_0000_0000,
+        // The layout viewer's display-theme entry and its selectors' accessible-devices state, which it leaves out
+        // or asks for; the view items built put no entries in for these either.
+        DisplayThemeMenuItem   = 0b_100_0000_0000,
+        AccessibleDevicesState = 0b_1000_0000_0000,
     }
 }

@@ -178,7 +178,7 @@ namespace MelViewers.Tests
             Assert.True(new FileInfo(shot).Length > 0);
         }
 
-        private sealed class Banner : MELMELIA.Controls.IBannerDisplaySettings
+        internal sealed class Banner : MELMELIA.Controls.IBannerDisplaySettings
         {
             public MELMELIA.Controls.BannerProperties Properties => default;
             public bool IsParentProject => false;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MELMELIA.AppsCommon.Settings;
-using MELMELIA.Controls.OptionsDialog;
+using static MELMELIA.Controls.OptionsDialog;
 
 namespace MELMELIA.AppsCommon.PresentationLayer
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autofac;
 using MELMELIA.AppsCommon.BusinessLayer.Localisation;
-using MELMELIA.Controls.OptionsDialog;
+using static MELMELIA.Controls.OptionsDialog;
 using Common;
 using Ioc;
 using IContainer = System.ComponentModel.IContainer;

@@ -85,22 +85,25 @@ namespace MELMELIA
         HelpViewer,
         AppWindow,
         SchematicViewer,
-        // The layout viewer's (129) scopes.
-        RootContainer,
+        // The layout viewer's (129) scopes: its root is the application's scope; a board window's is the collection
+        // controller's Form scope (under the project's), with the Board scope inside it, where the board controller
+        // and the board's layers live.
+        RootContainer = Application,
         RootScope = RootContainer,
-        MatchingScope,
+        MatchingScope = Form,
         InstancePerMatchingLifetimeScope = MatchingScope,
-        All,
-        Board,
+        Child = MatchingScope,
+        InstancePerLifetimeScope = MatchingScope,
         ProjectInstance = Project,
-        LayoutViewer = Project,
+        LayoutViewer = Form,
         FormWindow = Form,
-        LayoutFormController = Form,
+        LayoutFormController = Board,
+        DependencyScoped = Form,
         Layout = Form,
         Engine = Form,
         ReportingProgress = Form,
-        Child = MatchingScope,
-        InstancePerLifetimeScope = MatchingScope,
+        Board = SchematicViewer + 1,
+        All = Board,
         // The Lordalia plug-in's (164) session scope.
         SwIntegration,
         // The Developer application's (066) container scope.

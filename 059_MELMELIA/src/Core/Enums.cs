@@ -854,6 +854,9 @@ namespace MELMELIA.Common
         ModalLocal = MessageBox,
         // The test output's name for a message box that holds up the process that asked for it
         CallingProcessBlocked = MessageBox,
+        // The layout viewer's (129) names for a warning box and a form of its own
+        Warning = MessageBox,
+        Form = Dialog,
     }
 
     /// <summary>Events marked on the waveform of the JTAG scans, as flags.</summary>

@@ -88,6 +88,14 @@ namespace MELMELIA.Hwif
     [FeatureName("xjanalyser")]
     [AuthIndex(2)]
     ProjectFlowCtrl = XJAnalyser,
+    // The layout viewer's (129) modules: either of the first two opens a board; it releases the last two
+    [AuthIndex(10)]
+    MelmeliaDesignStudio = 1024,
+    [AuthIndex(11)]
+    MelmeliaHwif = 2048,
+    [AuthIndex(12)]
+    Scriptui_ODBOutput = 4096,
+    LayoutViewer = NewLayout,
   }
 
   /// <summary>

@@ -121,7 +121,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
                 }
             }
 
-            if (odbLayer.Type == LayerType.Signal || odbLayer.Type == LayerType.PowerGround || odbLayer.Type == LayerType.Mixed)
+            if (odbLayer.Type == LayerType.Signal || odbLayer.Type == LayerType.Power_Ground || odbLayer.Type == LayerType.Mixed)
             {
                 await CachePadsAsync(odbLayer, layer).ConfigureAwait(false);
             }

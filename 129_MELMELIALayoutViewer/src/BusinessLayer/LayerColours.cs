@@ -133,7 +133,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             int index = 0;
             // The first and last signal or power-ground layers in order are taken as the top and
             // bottom copper, and they get fixed slots 1 and 2.
-            var copperLayers = m_layers.Where(l => l.Type == LayerType.Signal || l.Type == LayerType.PowerGround);
+            var copperLayers = m_layers.Where(l => l.Type == LayerType.Signal || l.Type == LayerType.Power_Ground);
             var topLayer = copperLayers.FirstOrDefault();
             var bottomLayer = copperLayers.LastOrDefault();
 

@@ -190,7 +190,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         }
 
         private IEnumerable<Layer> GetSignalLayers() => m_odbReader.OdbLayers
-            .Where(ly => ly.Type == LayerType.Signal || ly.Type == LayerType.PowerGround || ly.Type == LayerType.Mixed);
+            .Where(ly => ly.Type == LayerType.Signal || ly.Type == LayerType.Power_Ground || ly.Type == LayerType.Mixed);
 
         private async Task<(IEnumerable<Shape>, IEnumerable<Line>, bool)> GetNetFeaturesForLayerAsync(Layer layer, IEnumerable<MELMELIA.Odb.Eda.Net> nets, IEnumerable<Layer> layers)
         {

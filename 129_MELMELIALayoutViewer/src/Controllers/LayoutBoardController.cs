@@ -37,6 +37,8 @@ namespace MELMELIA.LayoutViewer.Controllers
     using Color = System.Drawing.Color;
     using Point = System.Drawing.Point;
     using Component = MELMELIA.LayoutViewer.Shapes.Component;
+    using Units = MELMELIA.LayoutViewer.BusinessLayer.Units;
+    using Layer = MELMELIA.Odb.Layer;
 
     [Lifetime(Lifetime.InstancePerLifetimeScope, LifetimeScope.LayoutFormController)]
     internal class LayoutBoardController : IDisposable

@@ -5,9 +5,9 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     /// <summary>Implemented by EmptyLayer, Layer.</summary>
     internal interface ILayer
     {
-        SharpDX.Color Colour { get; }
-        bool Enabled { get; }
-        float Opacity { get; }
+        SharpDX.Color Colour { get; set; }
+        bool Enabled { get; set; }
+        float Opacity { get; set; }
         string Name { get; }
         int Order { get; set; }
         void Dispose();

@@ -28,7 +28,7 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
     internal interface IRenderer
     {
         RectangleF HomeBounds { get; set; }
-        Shapes.Shape Profile { get; }
+        Shapes.Shape Profile { get; set; }
         Vector2 Offset { get; }
         bool IsBottomView { get; set; }
         Rotation Rotation { get; }

@@ -30,6 +30,10 @@ namespace MELMELIA.LayoutViewer.BusinessLayer.Settings
             get => (int)System.Math.Round(MutedOpacity * 100);
             set => MutedOpacity = value / 100f;
         }
+
+        /// <summary>Whether selecting a net also shows the nets linked to it.</summary>
+        [XmlElement]
+        public bool ShowLinkedNets { get; set; }
     }
 
     /// <summary>The layer state and display units saved for one board of a project.</summary>

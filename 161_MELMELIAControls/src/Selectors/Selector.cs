@@ -51,6 +51,15 @@ namespace MELMELIA.Controls.Selectors
             }
         }
 
+        /// <summary>
+        /// Whether selecting a category node also selects the elements under it.
+        /// </summary>
+        public bool ParentNodeSelectsAll
+        {
+            get => m_treeSelector.ParentNodeSelectsAll;
+            set => m_treeSelector.ParentNodeSelectsAll = value;
+        }
+
         #endregion
         #region protected constructors
 
