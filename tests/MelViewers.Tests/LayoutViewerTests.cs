@@ -1,6 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Autofac;
+using MELMELIA.Common;
+using MELMELIA.Controls;
+using MELMELIA.Controls.Selectors;
+using MELMELIA.DI;
 using MELMELIA.Controls.TreeList;
 using MELMELIA.IO;
 using MELMELIA.LayoutViewer.BusinessLayer;
@@ -66,6 +72,34 @@ namespace MelViewers.Tests
 
                 var component = step.Layers["comp_+_top"].GetComponentsAsync().Result.Single();
                 Assert.Equal("R1", component.Reference);
+            }
+        }
+
+        /// <summary>
+        /// The viewer's net selector lists the board's nets under the category it asks for, and an added filter
+        /// moves the nets it refuses out of the tree and brings them back when it is lifted.
+        /// </summary>
+        [Fact]
+        public void TheNetSelectorListsTheBoardsNetsUnderItsCategoryAndFiltersThem()
+        {
+            var nets = new LayoutNetSelectorQueryService();
+            nets.Initialise(new[] { new NetDescriptor("pcb", "GND"), new NetDescriptor("pcb", "VCC"), new NetDescriptor("pcb", "GND_A") }, "pcb");
+            var builder = new ContainerBuilder();
+            builder.RegisterInstance(nets).As<INetSelectorQueryService>();
+            builder.RegisterType<NullDeviceSelectorQueryService>().As<IDeviceSelectorQueryService>();
+            builder.RegisterType<NullViewToolStripItems>().As<IViewToolStripItems>();
+            using (var container = builder.Build())
+            using (var selector = new AllNetSelector())
+            {
+                new Autowirer(container).Wire(selector);
+                selector.CreateCategoriesAndPopulate(CategoryName.AllNets, "pcb");
+                string[] Listed() => selector.Test_TreeView.Nodes.Cast<TreeNode>().SelectMany(c => c.Nodes.Cast<TreeNode>().Select(n => c.Text + "/" + n.Text)).OrderBy(t => t).ToArray();
+
+                Assert.Equal(new[] { "All Nets/GND", "All Nets/GND_A", "All Nets/VCC" }, Listed());
+                selector.AdditionalFilter = n => n.NetName.StartsWith("GND");
+                Assert.Equal(new[] { "All Nets/GND", "All Nets/GND_A" }, Listed());
+                selector.AdditionalFilter = null;
+                Assert.Equal(new[] { "All Nets/GND", "All Nets/GND_A", "All Nets/VCC" }, Listed());
             }
         }
 

@@ -149,7 +149,8 @@ namespace MELMELIA.Controls.Selectors
                var visibleElements = new Dictionary<TElement, List<CategoryNode>> ();
                var invisibleElements = new Dictionary<TElement, List<CategoryNode>> ();
 
-               var currentBoard = Filter.SelectedBoard;
+               // The filter holds no board while at most one board is loaded: every element is then on it.
+               var currentBoard = Filter.SelectedBoard ?? "All Boards";
 
                // Split with a count of 2 gives "a.b.c" as "a" and "b.c", so m_filterParts always
                // has exactly two entries.
