@@ -32,7 +32,9 @@ namespace MelUi.Tests
                 var builder = new ContainerBuilder();
                 builder.RegisterModule(new CommonModule());
                 builder.RegisterModule(new ControlsModule(FolderId.AppsCommon));
-                builder.RegisterType<AppsCommonSettings>().AsSelf().AsImplementedInterfaces().ApplyLifetime().ApplySettingsFolderId(FolderId.AppsCommon);
+                builder.RegisterModule(new MELMELIA.BsdlLibrary.BsdlLibraryModule());
+                builder.RegisterModule(new AppsCommonModule());
+                builder.RegisterInstance(new LayoutFormLauncherTests.Help()).As<MELMELIA.Controls.Help.IApplicationHelp>();
                 builder.RegisterType<StubMainForm>();
                 return builder;
             }
@@ -65,7 +67,7 @@ namespace MelUi.Tests
             }
         }
 
-        [Fact(Skip = "The framework's settings (AppsCommonSettings) wire AppsCommon's pin-map library controller (055), left out of the build")]
+        [Fact]
         public void AppRunsTheMainFormAndSavesSettingsOnCleanExit()
         {
             var app = new FrameworkApp { Shot = Path.Combine(Path.GetTempPath(), "melui-mainform.png") };

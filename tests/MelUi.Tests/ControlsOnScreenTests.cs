@@ -86,7 +86,7 @@ namespace MelUi.Tests
             Assert.Equal(new[] { "R1", "U1", "U2", "U10" }, sorted);
         }
 
-        private static void Pump(int milliseconds)
+        internal static void Pump(int milliseconds)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < end)

@@ -234,7 +234,7 @@ namespace MELMELIA.AppsCommon.CircuitView
     /// <summary>
     /// Adapter for the Layout Viewer     
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.ProjectRoot)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.ProjectRoot)]
     public class LayoutViewerAvailability : LayoutViewer.BusinessLayer.Settings.ILayoutViewerAvailability
     {
         public LayoutViewerAvailability(ProjectClasses.IProject project)

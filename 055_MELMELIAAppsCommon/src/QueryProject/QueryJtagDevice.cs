@@ -7,7 +7,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.AppsCommon.QueryProject
 {
-	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+	[Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
 	internal class QueryJtagDevice : IQueryJtagDevice
 	{
 		public QueryJtagDevice(IProjectState projectState, INetClassesController netClasses)

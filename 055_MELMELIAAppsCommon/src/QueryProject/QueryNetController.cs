@@ -12,7 +12,7 @@ namespace MELMELIA.AppsCommon.QueryProject
     /// Registered as one instance per project, so it holds no per-query state; every answer is
     /// recomputed from the controllers on each call.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
     public class QueryNetController : IQueryNetController
     {
         private readonly INetClassesController m_netClassesController;

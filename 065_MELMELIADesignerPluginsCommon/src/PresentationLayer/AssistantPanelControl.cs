@@ -24,7 +24,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
     using MELMELIA.NetClasses;
     using MELMELIA.ProjectClasses;
 
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
     public class AssistantPanelControl : UserControl
     {
         private const int DefaultDpi = 96;

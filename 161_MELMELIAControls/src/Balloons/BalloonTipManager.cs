@@ -11,7 +11,7 @@ namespace MELMELIA.Controls.Balloons
     /// Single application-wide instance, so show counts and session flags are shared by all
     /// callers.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
     [SettingsFolderId(FolderId.Global)]
     public class BalloonTipManager : IBalloonTipManager, IDisposable
     {

@@ -335,7 +335,7 @@ namespace MELMELIA.Controls.NetlistElement {
 
         private void ShowHint() {
             if(IsHandleCreated) {
-                if (m_underlyingTextBoxField.GetValue(this) is NativeWindow textbox) {
+                if (m_underlyingTextBoxField?.GetValue(this) is NativeWindow textbox) {
                     // EM_SETCUEBANNER with wParam 1 keeps the hint showing while the edit has
                     // focus; it needs a handle, so OnHandleCreated applies it again.
                     _ = User.SendMessage(textbox.Handle, WindowsMessage.EmSetCueBanner, ShowHintOnFocus ? 1 : 0, m_hint);

@@ -13,7 +13,7 @@ namespace MELMELIA.Controls.Threading
     /// against an arbitrary synchronization context (suitable when working
     /// without a form, e.g. in XJGlobalServer).
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
     public class UiInvoker : IUiInvoker
     {
         /// <summary>

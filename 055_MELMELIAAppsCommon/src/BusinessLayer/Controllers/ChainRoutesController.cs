@@ -13,7 +13,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
     /// <summary>
     /// One instance per project scope, so routes and final pins are cached for the whole project.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
     public class ChainRoutesController : IChainRoutesController
     {
 

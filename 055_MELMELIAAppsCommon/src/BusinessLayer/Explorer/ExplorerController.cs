@@ -9,7 +9,7 @@ using MELMELIA.NetClasses;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 {
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
     public class ExplorerController : IExplorerController, IChainLinkTypeController
     {
         private readonly INetClassesController m_netClasses;

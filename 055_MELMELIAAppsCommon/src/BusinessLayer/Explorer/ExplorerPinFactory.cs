@@ -6,7 +6,7 @@ using MELMELIA.NetClasses;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 {
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
     internal class ExplorerPinFactory : IExplorerPinFactory
     {
         private readonly INetClassesController m_netClasses;

@@ -17,7 +17,7 @@ using MELMELIA.ProjectClasses.Logic;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 {
-    [Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
     public class DefinitionFromLibraryController : Interfaces.IDefinitionFromLibraryController, IDisposable
     {
         private readonly Interfaces.IXJEaseLibraryController m_libraryController;

@@ -24,7 +24,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
     /// One instance exists per project lifetime scope, so every caller within a project shares the
     /// same board and library references.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Singleton, LifetimeScope.Project)]
     internal class CategorisationController : MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers.ICategorisationController
     {
         /// <summary>

@@ -11,7 +11,7 @@ using MELMELIA.Errors;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
 	class DxDesignerCategorisationController : CategorisationControllerBase
 	{
 		public DxDesignerCategorisationController(

@@ -13,7 +13,7 @@ using MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.NetClasses;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
 	class DxDesignerNetColouringController : INetColouringController
 	{
 		private readonly NetJtagAccessData m_netData;

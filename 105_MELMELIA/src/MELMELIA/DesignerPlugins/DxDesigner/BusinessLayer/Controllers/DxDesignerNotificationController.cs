@@ -4,7 +4,7 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
 	partial class DxDesignerNotificationController : INotificationController
 	{
 		private readonly ViewDraw.IVdAppEvents_Event m_vdAppEvents;

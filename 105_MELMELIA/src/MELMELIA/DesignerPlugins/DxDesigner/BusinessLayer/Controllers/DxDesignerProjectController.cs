@@ -6,7 +6,7 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 
 namespace MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers
 {
-	[Lifetime(Lifetime.Scope, LifetimeScope.Application)]
+	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
 	class DxDesignerProjectController : ProjectControllerBase
 	{
 		private readonly INotificationController m_notifications;

@@ -14,16 +14,16 @@ using MELMELIA.Settings;
 using MELMELIA.Controls.Settings;
 using Xunit;
 
-namespace MelViewers.Tests
+namespace MelUi.Tests
 {
+    [Collection("On screen")]
     public class LayoutFormLauncherTests
     {
         /// <summary>
         /// The layout viewer's module makes one launcher per form scope, and the launcher opens the
         /// board's window, named after the board, with its stand-alone menu items hidden.
         /// </summary>
-        [Fact(Skip = "Registering the layout viewer's assembly throws while a scope tag with a lifetime other than Scope is refused (059's LifetimeAttribute); " +
-                     "when the tagged single instances are one per tagged scope it passes, but under Mono the window then upsets the windows that later tests of this process open")]
+        [Fact]
         public void TheLauncherOpensTheBoardWindowOfItsFormScope()
         {
             var builder = new ContainerBuilder();
@@ -36,7 +36,7 @@ namespace MelViewers.Tests
             builder.RegisterType<NullFormLayoutSettings>().As<IFormLayoutSettings>();
             builder.RegisterInstance(new Help()).As<IApplicationHelp>();
             builder.RegisterInstance(new Keys()).As<IGlobalCommandKeyProcessor>();
-            builder.RegisterInstance(new SchematicViewerWindowTests.Banner()).As<IBannerDisplaySettings>();
+            builder.RegisterInstance(new Banner()).As<IBannerDisplaySettings>();
             builder.RegisterType<LayoutNetSelectorQueryService>().As<INetSelectorQueryService>().InstancePerMatchingLifetimeScope(LifetimeScope.Form);
             builder.RegisterType<LayoutDeviceSelectorQueryService>().As<IDeviceSelectorQueryService>().InstancePerMatchingLifetimeScope(LifetimeScope.Form);
 
@@ -54,13 +54,13 @@ namespace MelViewers.Tests
                     {
                         var launcher = formScope.Resolve<LayoutFormLauncher>();
                         launcher.CreateForm("pcb");
-                        HelpViewerTests.Pump(500);
+                        ControlsOnScreenTests.Pump(500);
                         var form = launcher.LayoutForm;
                         name = form.Name;
                         visible = form.Visible;
                         standAloneItems = form.ShowStandAloneMenuItems;
                         form.Close();
-                        HelpViewerTests.Pump(300);
+                        ControlsOnScreenTests.Pump(300);
                     }
                 }
                 catch (Exception e)
@@ -78,7 +78,7 @@ namespace MelViewers.Tests
             Assert.False(standAloneItems);
         }
 
-        private sealed class Help : ApplicationHelp
+        internal sealed class Help : ApplicationHelp
         {
             public Help() : base(MELMELIA.Common.AppId.None)
             {
@@ -87,6 +87,16 @@ namespace MelViewers.Tests
             public override string IndexName => "";
             public override void GotoTableOfContents() { }
             public override void OpenSupportForm() { }
+        }
+
+        private sealed class Banner : IBannerDisplaySettings
+        {
+            public BannerProperties Properties => default;
+            public bool IsParentProject => false;
+            public bool IsVariantProject => false;
+            public string VariantName => "";
+            public event EventHandler SettingsUpdated;
+            public void NotifySettingsHaveChanged() => SettingsUpdated?.Invoke(this, EventArgs.Empty);
         }
 
         private sealed class Keys : IGlobalCommandKeyProcessor
