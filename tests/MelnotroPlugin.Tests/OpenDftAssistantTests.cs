@@ -1,17 +1,20 @@
 using System;
-using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MelnotroPlugin.Tests
 {
     /// <summary>
     /// The DFT Assistant extension (162) started by the host stand-in as the README runs it, with the .NET Framework
-    /// release value in a registry of its own (MONO_REGISTRY_PATH).
+    /// release value in a registry of its own (MONO_REGISTRY_PATH), and used as a user does: Generate, a chain's TDI
+    /// and TDO pins, Check Chain with its results added to the host's messages.
     /// </summary>
     public class OpenDftAssistantTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "melnotro-assistant-" + Guid.NewGuid().ToString("N"));
+        private bool m_busy;
 
         public OpenDftAssistantTests()
         {
@@ -23,47 +26,107 @@ namespace MelnotroPlugin.Tests
             Directory.Delete(m_dir, true);
         }
 
-        private (int exitCode, string output) RunHost(string registry, params string[] arguments)
+        private static Control Find(Form form, string name)
         {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            string host = Path.Combine(bin, "Host.exe");
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            var start = new ProcessStartInfo(mono ? "mono" : host, (mono ? "\"" + host + "\" " : "") + string.Join(" ", arguments))
+            return form.Controls.Find(name, true).Single();
+        }
+
+        private static string Rows(Form panel, string listView)
+        {
+            return string.Join("; ", ((ListView)Find(panel, listView)).Items.Cast<ListViewItem>()
+                .Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+        }
+
+        /// <summary>The click runs from the panel's message queue, so a dialog it opens is answered by the next tick.</summary>
+        private void Press(Form panel, string button)
+        {
+            m_busy = true;
+            panel.BeginInvoke(new Action(() =>
             {
-                WorkingDirectory = bin,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = registry;
-            using (Process process = Process.Start(start))
-            {
-                // A start that stops at a message box would wait for ever: it is ended and fails the test.
-                var error = process.StandardError.ReadToEndAsync();
-                var output = process.StandardOutput.ReadToEndAsync();
-                if (!process.WaitForExit(60000))
-                {
-                    process.Kill();
-                    Assert.True(false, "The host did not finish: " + output.Result + error.Result);
-                }
-                return (process.ExitCode, output.Result + error.Result);
-            }
+                ((Button)Find(panel, button)).PerformClick();
+                m_busy = false;
+            }));
         }
 
         [Fact]
-        public void OpenDftAssistant_opens_the_assistant_panel_on_the_project_the_host_holds()
+        public void OpenDftAssistant_lists_the_designs_devices_and_reports_its_broken_chain_in_the_hosts_messages()
         {
             string registry = Path.Combine(m_dir, "registry");
             string key = Path.Combine(registry, "LocalMachine", "software", "microsoft", "net framework setup", "ndp", "v4", "full");
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n<value name=\"Release\" type=\"int\">528040</value>\n</values>\n");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
             File.WriteAllText(Path.Combine(m_dir, "Board.PrjPcb"), "[Document1]\nDocumentPath=Sheet1.SchDoc\n");
-            File.WriteAllText(Path.Combine(m_dir, "Sheet1.SchDoc"), "[U1]\nComment=CPLD\nPin.1=TDI,Input\nPin.2=TDO,Output\n[J1]\nPin.1=TDI\nPin.2=TDO\n");
+            // One JTAG chain from the header J1 to U1 (categorised by its BSDL file) and back, broken: the header's TDI
+            // net does not reach U1's TDI pin.
+            File.WriteAllText(Path.Combine(m_dir, "Sheet1.SchDoc"),
+                "[J1]\nComment=JTAG header\nPin.1=TDI\nPin.2=TDO\nPin.3=TMS\nPin.4=TCK\nPin.5=GND\n" +
+                "[U1]\nComment=CPLD\nMELMELIA=cpld.bsd\nPin.1=U1_TDI,Input\nPin.2=TDO,Output\nPin.3=TMS,Input\nPin.4=TCK,Input\nPin.5=GND,Power\n");
+            Directory.CreateDirectory(Path.Combine(m_dir, "MELMELIA"));
+            File.WriteAllText(Path.Combine(m_dir, "MELMELIA", "cpld.bsd"), "entity CPLD is end CPLD;\n");
 
-            var (exitCode, output) = RunHost(registry, "MELMELIA.Melnotro.dll", "SellaTor", "OpenDftAssistant", "--project", "\"" + Path.Combine(m_dir, "Board.PrjPcb") + "\"", "--exit");
+            var output = new StringWriter();
+            string devices = null, netlist = null, chains = null;
+            var step = 0;
+            var started = DateTime.Now;
+            var user = new Timer { Interval = 200 };
+            user.Tick += (s, e) =>
+            {
+                var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                Form panel = forms.Single(f => f.GetType().Name == "AssistantPanelForm");
+                Form dialog = forms.FirstOrDefault(f => f.Modal);
+                if (DateTime.Now - started > TimeSpan.FromMinutes(1))
+                {
+                    // A window the steps do not expect (e.g. a crash report) ends the run.
+                    user.Stop();
+                    forms.ForEach(f => f.Close());
+                }
+                else if (dialog?.Text == "Chain Setup")
+                {
+                    // TDI and TDO of the chain: the header's pins 1 and 2.
+                    var combos = dialog.Controls.OfType<ComboBox>().ToList();
+                    combos[0].SelectedItem = combos[2].SelectedItem = combos[0].Items.Cast<object>().First(d => d.ToString() == "J1");
+                    combos[1].SelectedIndex = 0;
+                    combos[3].SelectedIndex = 1;
+                    dialog.AcceptButton.PerformClick();
+                }
+                else if (dialog?.Text == "Chain Check Results")
+                {
+                    dialog.Controls.OfType<CheckBox>().Single().Checked = true;
+                    dialog.AcceptButton.PerformClick();
+                }
+                else if (!m_busy && dialog == null)
+                {
+                    switch (step++)
+                    {
+                        case 0:
+                            Press(panel, "m_btnGenerate");
+                            break;
+                        case 1:
+                            devices = Rows(panel, "m_listViewJtagDevices");
+                            netlist = Find(panel, "m_labelUpToDate").Text;
+                            Press(panel, "m_buttonAddTdiTdo");
+                            break;
+                        case 2:
+                            chains = Rows(panel, "m_listViewTdiTdo");
+                            Press(panel, "m_buttonCheckChain");
+                            break;
+                        default:
+                            user.Stop();
+                            panel.Hide();
+                            break;
+                    }
+                }
+            };
+            user.Start();
 
-            Assert.Contains("[server] SellaTor started as SellaTor", output);
-            Assert.Contains("[view] SellaTor shown", output);
+            int exitCode = Melnotro.HostStandIn.Program.Run(new[] { "MELMELIA.Melnotro.dll", "SellaTor", "OpenDftAssistant", "--project", Path.Combine(m_dir, "Board.PrjPcb") }, output);
+
+            Assert.Contains("[view] SellaTor shown", output.ToString());
+            Assert.Equal("Netlist is up to date", netlist);
+            Assert.Equal("U1 cpld.bsd", devices);
+            Assert.Equal("Chain J1.1 J1.2", chains);
+            Assert.Contains("[message] [MELMELIA Fatal Error]: Chain 1 is broken: net TDI reaches neither the TDI pin of a JTAG device nor the TDO pin J1.2. (SellaTor, Board.PrjPcb)", output.ToString());
             Assert.Equal(0, exitCode);
         }
     }

@@ -15,7 +15,13 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
         private readonly CheckBox m_checkAddMessages = new CheckBox { Left = 12, Top = 322, AutoSize = true, Text = "Add errors and warnings to the messages panel" };
         private readonly Button m_buttonOk = new Button { Left = 397, Top = 318, Width = 75, Text = "OK", DialogResult = DialogResult.OK };
 
-        public bool AddMessagesChecked => m_checkAddMessages.Visible && m_checkAddMessages.Checked;
+        private bool m_showAddToMessages;
+
+        /// <summary>
+        /// Read after the dialog has closed, when its controls no longer report themselves visible,
+        /// so whether the option was offered is kept from Populate.
+        /// </summary>
+        public bool AddMessagesChecked => m_showAddToMessages && m_checkAddMessages.Checked;
 
         public ChainCheckResultsDialog()
         {
@@ -35,7 +41,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
             AddSection(lines, "Termination check", report.TerminationErrors, report.TerminationWarnings);
             AddSection(lines, "Compliance check", report.ComplianceErrors, report.ComplianceWarnings);
             m_textResults.Lines = lines.ToArray();
-            m_checkAddMessages.Visible = showAddToMessages;
+            m_checkAddMessages.Visible = m_showAddToMessages = showAddToMessages;
         }
 
         private static void AddSection(List<string> lines, string title, List<Error> errors, IReadOnlyCollection<ErrorBase> warnings)

@@ -54,13 +54,14 @@ namespace MELMELIA.Melnotro.BusinessLayer
             // Force check to be redone
             chainDescription.ChainCheck.ClearCheck();
 
-            // The static CircuitError events are hooked only while Check runs, so only errors and
+            // The tracker observes the chain check from before Check runs, so the errors and
             // warnings raised during it go into ChainCheckErrors and ChainCheckWarnings.
-            RegisterChainCheckEvents();
+            var chainTracker = new Tracker(chainCheck);
             
             bool success = chainCheck.Check();
 
-            UnregisterChainCheckEvents();
+            ChainReport.ChainCheckErrors.AddRange(chainTracker.Errors);
+            ChainReport.ChainCheckWarnings.AddRange(chainTracker.Warnings);
 
             // When the chain check fails, the device count, termination and compliance checks are
             // skipped, and the report holds only chain-check results.
@@ -170,28 +171,6 @@ namespace MELMELIA.Melnotro.BusinessLayer
                     msgsMgr.ClearMessagesOfClass("[MELMELIA Warning]");
                 }
             }
-        }
-
-        private void RegisterChainCheckEvents()
-        {
-            CircuitError.OnErrorAdded += CircuitError_OnErrorAdded;
-            CircuitError.OnWarningAdded += CircuitError_OnWarningAdded;
-        }
-
-        private void UnregisterChainCheckEvents()
-        {
-            CircuitError.OnErrorAdded -= CircuitError_OnErrorAdded;
-            CircuitError.OnWarningAdded -= CircuitError_OnWarningAdded;
-        }
-
-        private void CircuitError_OnErrorAdded(Error error)
-        {
-            ChainReport.ChainCheckErrors.Add(error);
-        }
-
-        private void CircuitError_OnWarningAdded(Warning warning)
-        {
-            ChainReport.ChainCheckWarnings.Add(warning);
         }
 
         /// <summary>
