@@ -20,6 +20,16 @@ namespace MELMELIA.Hwif
 
         public bool CanAccess => !IsDisposed && !IsUnplugged;
 
+        /// <summary>Claims the controller for this handle again, as a handle handed over by another owner.</summary>
+        public virtual void Take()
+        {
+        }
+
+        /// <summary>Lets the controller go before the handle is disposed, so another handle may open it.</summary>
+        public virtual void Release()
+        {
+        }
+
         /// <summary>Whether a missing RTCK edge raises an error (adaptive clocking).</summary>
         public bool RaiseErrorOnRtckTimeout { get; set; } = true;
 

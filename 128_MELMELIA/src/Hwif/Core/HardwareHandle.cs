@@ -36,7 +36,7 @@ namespace MELMELIA.Hwif
         }
 
         public IXJLink XJLink { get; }
-        public HardwareConfig Config { get; }
+        public HardwareConfig Config { get; set; }
         public uint SerialNumber => XJLink.SerialNumber;
         public XJLinkType Type => XJLink.Type;
 

@@ -142,6 +142,10 @@ namespace MELMELIA.Hwif.XJLink1
         /// <summary>The JTAG pins were driven directly, so the TAP state is no longer known.</summary>
         internal void MarkJtagPinsAsDisabled() => TapState = JtagState.Null;
 
+        public override void Take() => m_controller.InUse = true;
+
+        public override void Release() => m_controller.InUse = false;
+
         protected override void Dispose(bool disposing)
         {
             m_controller.InUse = false;
