@@ -77,7 +77,7 @@ namespace MELMELIA.AppsCommon
             // line.
             var absFiles = projectState.Preamble.Files.Distinct()
                       .Where(f => IO.PathUtils.IsAbsolute(f.ProjectFile.FileName))
-                      .Where(f => f.ProjectFile.Type != IO.MelmeliaFileType.PackFile)
+                      .Where(f => f.ProjectFile.Type != MELMELIA.Common.MelmeliaFileType.PackFile)
                       .Select(f => $"{f.ProjectFile.FileName} ({f.ProjectFile.Type})");
 
             // The query is lazy and runs twice, once for Any and once for the join; no message is

@@ -40,18 +40,18 @@ namespace MELMELIA.AppsCommon.CircuitView
             // Each entry's set callback switches a property to a variant plugin, and its reset
             // callback restores the root plugin.
             m_scopeCollection = new ScopeCollection();
-            m_scopeCollection.Add(
-                set: x => Analyser = x,
-                reset: _ => Analyser = m_rootAnalyser);
-            m_scopeCollection.Add(
-                set: x => Explorer = x,
-                reset: _ => Explorer = m_rootExplorer);
-            m_scopeCollection.Add(
-                set: x => Layout = x,
-                reset: _ => Layout = m_rootLayout);
-            m_scopeCollection.Add(
-                set: x => Schematic = x,
-                reset: _ => Schematic = m_rootSchematic);
+            m_scopeCollection.Add<IAnalyserPlugin>(
+                onCreate: x => Analyser = x,
+                onDestroy: _ => Analyser = m_rootAnalyser);
+            m_scopeCollection.Add<IExplorerPlugin>(
+                onCreate: x => Explorer = x,
+                onDestroy: _ => Explorer = m_rootExplorer);
+            m_scopeCollection.Add<ILayoutPlugin>(
+                onCreate: x => Layout = x,
+                onDestroy: _ => Layout = m_rootLayout);
+            m_scopeCollection.Add<ISchematicPlugin>(
+                onCreate: x => Schematic = x,
+                onDestroy: _ => Schematic = m_rootSchematic);
             // Properties start on the root plugins, because variant following is off until
             // ViewInCurrentVariant is set.
             ResetToRootProjectPlugins();

@@ -60,6 +60,8 @@ namespace MELMELIA.Common
         pkg = Package,
         BsdlCustomCellPackage = Package,
         BoardTestPackage = Package,
+        // The absolute-paths check's (055) name for the pack (.xjp) file.
+        PackFile = Package,
         XjeBoard = Board,
         ProjectFile = Project,
         ApiBinary = ExternalDll,

@@ -51,6 +51,7 @@ namespace MELMELIA
         ProjectScope = Scope,
         // The application framework's (055) names.
         ApplicationSingleton = SingleInstance,
+        ProjectInstance = Scope,
         MultipleInstance = InstancePerDependency,
         PerScope = Scope,
         InstancePerMatchingScope = Scope,
@@ -117,6 +118,8 @@ namespace MELMELIA
         Workspace,
         Global,
         SeparateInstances,
+        // The scope a component is resolved in.
+        Local = None,
         GlobalScope = Application,
         // The Melnotro plug-in's (162) scopes: its root scope and one per open project; its assistant form resolves
         // the ShortLived net-colouring types in the project scope.

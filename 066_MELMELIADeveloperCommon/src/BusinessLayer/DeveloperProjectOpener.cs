@@ -11,7 +11,9 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer
 {
-	[Lifetime(dependencyScope: LifetimeScope.New)]
+	// Registered by the developer application that uses it: the designer plug-ins, which load this assembly's
+	// module, keep AppsCommon's opener and register no XJEase library controller for this one.
+	[Lifetime(Lifetime.InstancePerDependency, ManualRegistration = true)]
 	public class DeveloperProjectOpener : ProjectOpener, IDeveloperProjectOpener
 	{
 		public DeveloperProjectOpener(IAppsCommonSettings settings, IProjectSaveManager saveManager, AppId appId, IXJEaseLibraryController library)

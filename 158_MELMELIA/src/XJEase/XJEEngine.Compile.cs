@@ -39,6 +39,36 @@ namespace MELMELIA.XJEase
         }
 
         /// <summary>
+        /// Compiles the open project's circuit file again, and its device files when asked; as in
+        /// <see cref="CompileProject"/>, source gets the parse error of the missing parser.
+        /// </summary>
+        public void RecompileProject(bool recompileDeviceFiles)
+        {
+            if (m_disposed)
+                throw new ObjectDisposedException(nameof(XJEEngine));
+            ThrowIfSource(Preamble);
+            if (recompileDeviceFiles)
+                foreach (DeviceFile deviceFile in Preamble.DeviceFiles)
+                    CompileDeviceFile(deviceFile);
+        }
+
+        /// <summary>Compiles one device file; source gets the parse error of the missing parser.</summary>
+        public void CompileDeviceFile(DeviceFile deviceFile)
+        {
+            if (m_disposed)
+                throw new ObjectDisposedException(nameof(XJEEngine));
+            ThrowIfSource(deviceFile);
+        }
+
+        private static void ThrowIfSource(PreambleBase file)
+        {
+            string path = file.Io.Root.GetFullPath(file.FileName.ProjectFileName);
+            if (File.Exists(path) && File.ReadAllText(path).Trim().Length > 0)
+                throw new ParseException(new FileLocation(file.FileName.ProjectFileName, 1),
+                    "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
+        }
+
+        /// <summary>
         /// As <see cref="CompileProject"/>, then picks the named variant among those the project defines.
         /// </summary>
         public Project CompileProjectVariant(NCCircuit circuit, OpenVariantParameters variant)

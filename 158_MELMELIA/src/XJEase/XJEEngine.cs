@@ -7,6 +7,7 @@ using MELMELIA.Hwif;
 using MELMELIA.IO;
 using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
+using MELMELIA.ProjectClasses.Variants;
 using MELMELIA.Runtime.Output;
 using MELMELIA.XJEase.Compilation;
 using MELMELIA.XJEase.Compilation.ExternalApi;
@@ -45,6 +46,9 @@ namespace MELMELIA.XJEase
         public MelmeliaProject Project { get; }
 
         public RootIoContext Io { get; }
+
+        /// <summary>The variations of the opened variant that could not be applied to the project.</summary>
+        public InvalidVariationErrorCollection OpenVariantErrors { get; } = new InvalidVariationErrorCollection();
 
         private readonly TestDeviceCollection m_testDevices = new TestDeviceCollection();
         private readonly MultiValueDictionary<NCComponent, DeviceCompileState> m_variantDevices = new MultiValueDictionary<NCComponent, DeviceCompileState>();

@@ -12,6 +12,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
     {
         None = 0,
         CircuitFiles = 1,
+        OnlyMainPreamble = CircuitFiles,
         AllDeviceFiles = 2,
         SingleDeviceFile = 4,
         All = CircuitFiles | AllDeviceFiles,

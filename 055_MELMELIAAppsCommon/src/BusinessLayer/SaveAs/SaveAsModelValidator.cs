@@ -46,8 +46,8 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
             {
                 // The path error depends on both fields, so it is shown on the directory and the
                 // file name.
-                dialog.SetError(nameof(SaveAsViewModel.Directory), errorMsg);
-                dialog.SetError(nameof(SaveAsViewModel.Filename), errorMsg);
+                dialog.SetError(nameof(SaveAsViewModel.Directory), errorMsg, null);
+                dialog.SetError(nameof(SaveAsViewModel.Filename), errorMsg, null);
                 return false;
             }
 

@@ -5,7 +5,7 @@ using MELMELIA.IO;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 {
-	[Autofac.Lifetime(Autofac.Lifetime.InstancePerDependency)]
+	[Lifetime(Lifetime.InstancePerDependency)]
 	class SharedFilesCompiler : ISharedFilesCompiler
 	{
 		private readonly ISharedFilesVisitorFactory m_sharedFilesVisitorFactory;

@@ -3,7 +3,7 @@ using MELMELIA.ProjectClasses;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Local)]
+	[Lifetime(Lifetime.InstancePerLifetimeScope, LifetimeScope.Local)]
 	internal class RunnerVariantTestFunctionSkipper : VariantTestFunctionSkipper
 	{
 		private readonly IVariantAwareProjectStateService m_projectStateService;

@@ -9,7 +9,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 	/// Every getter falls back to the root project state when no variant is open, so callers need
 	/// not know whether a variant is active.
 	/// </summary>
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Application)]
 	class VariantAwareProjectStateService : IVariantAwareProjectStateService
 	{
 		private readonly IProjectState m_rootProjectState;

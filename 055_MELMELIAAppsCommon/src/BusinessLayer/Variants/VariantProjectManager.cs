@@ -13,7 +13,7 @@ using MELMELIA.XJEase;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Application)]
 	public class VariantProjectManager : IDisposable, IVariantProjectManager
 	{
 		private readonly IProjectChangedController m_projectChanged;

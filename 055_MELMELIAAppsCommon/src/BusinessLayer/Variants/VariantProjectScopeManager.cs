@@ -8,7 +8,7 @@ using MELMELIA.XJEase;
 
 namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 {
-	[Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Application)]
 	public class VariantProjectScopeManager : SecondProjectScopeManager
 	{
 		private readonly IProjectState m_rootProjectState;
