@@ -17,6 +17,8 @@ namespace MELMELIA.AppsCommon
             FromDisk,
             FromLibraryNotModified,
             FromLibraryModified,
+            // The earlier model's name for a library file used as it is.
+            Library = FromLibraryNotModified,
         }
 
         public Guid LibraryId { get; }

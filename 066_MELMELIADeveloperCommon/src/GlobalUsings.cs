@@ -15,3 +15,6 @@ global using System.Linq;
 global using RegexPatternHelper = MELMELIA.Common.RegexPatternHelper;
 // The passive suggester names the built-in filter types through their namespace's last part.
 global using Categories = MELMELIA.AppsCommon.Categories;
+// The configure-connect-device controller imports a classification namespace of the project classes that holds
+// no type it uses.
+namespace MELMELIA.ProjectClasses.Classification { }

@@ -259,6 +259,14 @@ namespace ScintillaNet
         private readonly Dictionary<int, Style> styles = new Dictionary<int, Style>();
 
         public Style this[int index] => styles.TryGetValue(index, out var s) ? s : styles[index] = new Style();
+
+        public Style this[StylesCommon index] => this[(int)index];
+    }
+
+    /// <summary>The styles every lexer has, numbered after the lexers' own.</summary>
+    public enum StylesCommon
+    {
+        Default = 32,
     }
 
     public struct KeyBinding : IEquatable<KeyBinding>

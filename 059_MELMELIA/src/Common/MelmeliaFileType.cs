@@ -40,6 +40,8 @@ namespace MELMELIA.Common
         XJEasePreamble = Circuit,
         XJEaseInclude = Include,
         XJE = Board,
+        // The library file preview's (066) name for an XJE file.
+        Xje = Board,
         ICT = Device,
         Code = Module,
         XJEaseTest = PDD,

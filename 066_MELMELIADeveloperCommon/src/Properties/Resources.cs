@@ -15,6 +15,7 @@ namespace MELMELIA.DeveloperCommon.Properties
         internal static Bitmap CodeEditorBreakpointSubframeArrow => new Bitmap(16, 16);
         internal static Bitmap edit => new Bitmap(16, 16);
         internal static Bitmap additional_code_file => new Bitmap(16, 16);
+        internal static Bitmap goto_code => new Bitmap(16, 16);
 
         internal static string SuggestCategorisationDialog_WarnConfigNotSet =>
             "The configuration of some of the test devices to be assigned is not complete.\n\nDo you want to assign them anyway?";

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MELMELIA.AppsCommon;
 using MELMELIA.Controls.GridModel;
 using MELMELIA.Errors;
+using MELMELIA.Library;
 using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
 using MELMELIA.ProjectClasses.Config;
@@ -35,6 +36,22 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces
         IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df, IEnumerable<DeviceDescriptor> devices);
         IEnumerable<IEnumerable<IGridCell>> GetGridCells(DeviceFile df);
         ConfigValueCollection GetDefaultConfigFromBom(ConfigurationCollection configCollection, DeviceDescriptor device);
+    }
+
+    /// <summary>
+    /// The files offered for configuring and connecting devices (library suggestions, then the project's PDD
+    /// files), with what the devices already share: note, warnings, file.
+    /// </summary>
+    public interface IConfigureConnectDeviceController
+    {
+        IEnumerable<IEnumerable<IGridCell>> GetSuggestedFiles(IEnumerable<DeviceDescriptor> devicesToConfigure);
+        string GetDeviceNote(IEnumerable<DeviceDescriptor> devicesToConfigure);
+        bool GetShowWarnings(IEnumerable<ConnectPDDDeviceDescriptor> devicesToConfigure);
+        MelmeliaFile GetCommonMelmeliaFile(IEnumerable<ConnectPDDDeviceDescriptor> devicesToConfigure);
+        LibraryFile GetCommonLibraryFile(IEnumerable<ConnectPDDDeviceDescriptor> devicesToConfigure);
+        IEnumerable<IGridCell> GetExistingFileRow(MelmeliaFile file, string description);
+        IEnumerable<IGridCell> GetLibraryFileRow(LibraryFile libraryFile);
+        string GetPDDDescription(string path);
     }
 
     /// <summary>The project's PDD files with the devices that use them, to pick a base PDD device from.</summary>
