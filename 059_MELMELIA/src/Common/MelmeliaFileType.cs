@@ -40,6 +40,8 @@ namespace MELMELIA.Common
         XJEasePreamble = Circuit,
         XJEaseInclude = Include,
         XJE = Board,
+        // The library file preview's (066) name for an XJE file.
+        Xje = Board,
         ICT = Device,
         Code = Module,
         XJEaseTest = PDD,
@@ -60,6 +62,8 @@ namespace MELMELIA.Common
         pkg = Package,
         BsdlCustomCellPackage = Package,
         BoardTestPackage = Package,
+        // The absolute-paths check's (055) name for the pack (.xjp) file.
+        PackFile = Package,
         XjeBoard = Board,
         ProjectFile = Project,
         ApiBinary = ExternalDll,

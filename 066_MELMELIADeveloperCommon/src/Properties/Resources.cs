@@ -15,6 +15,7 @@ namespace MELMELIA.DeveloperCommon.Properties
         internal static Bitmap CodeEditorBreakpointSubframeArrow => new Bitmap(16, 16);
         internal static Bitmap edit => new Bitmap(16, 16);
         internal static Bitmap additional_code_file => new Bitmap(16, 16);
+        internal static Bitmap goto_code => new Bitmap(16, 16);
 
         // The name of the categorise devices screen's group in the project settings file.
         internal static string CategoriseDevicesScreenSettings => "CategoriseDevicesScreenSettings";
