@@ -57,15 +57,15 @@ namespace MelPrograms2.Tests
 
         /// <summary>
         /// Capture's Tcl entry starts the assistant (finding Capture's window through user32 and initialising) up to its
-        /// window, whose panel needs Capture's notifications, sent by the Tcl side that is not in the code base.
+        /// project controller, which reads the design through the Tcl design extractor that is not in the code base.
         /// </summary>
         [Fact]
-        public void OrcadCapture_load_gets_as_far_as_the_assistant_window_panel()
+        public void OrcadCapture_load_gets_as_far_as_the_design_importer()
         {
             var (exitCode, output) = RunDesignerHost("orcad");
 
             Assert.Contains("[error] DependencyResolutionException", output);
-            Assert.Contains("INotificationController notificationController", output);
+            Assert.Contains("IOrcadCaptureImporter importer", output);
             Assert.Equal(1, exitCode);
         }
     }
