@@ -34,7 +34,7 @@ namespace MELMELIA.XJEase
         // How a test function run by the applications' testing controller ended: as it returned, stopped
         // by the user, failed to start, or ended with its session or its test list.
         Normal = Returned,
-        Stopped,
+        Stopped = UserInputTriggered + 1,
         Failed,
         SessionTerminated,
         TestListTerminated,
