@@ -6,7 +6,7 @@ using System.Xml.Linq;
 
 namespace MELMELIA.AppsCommon
 {
-    [Lifetime(Lifetime.Scope, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scoped, LifetimeScope.Project)]
     public class ProjectSettings : NonPersistentProjectSettings
     {
         readonly string m_filename;

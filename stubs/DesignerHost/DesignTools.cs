@@ -73,11 +73,9 @@ namespace Melmelia.DesignerHostStandIn
             {
                 case "get_Version":
                     return new ReturnMessage(version, null, 0, call.LogicalCallContext, call);
-                case "get_ActiveView":
-                case "GetProjectData":
-                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
                 default:
-                    // SetRedraw and the events' add and remove do nothing.
+                    // No design is open, so ActiveView and GetProjectData give null; SetRedraw and the events' add
+                    // and remove do nothing.
                     return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
             }
         }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
 using Autofac;
 using Melnotro.Comments.Contracts;
@@ -12,6 +10,7 @@ using Melnotro.Sdk.DxpAppServer.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Rt_Comments.Interfaces;
+using Sch.Tests;
 using Xunit;
 
 namespace Comments.Tests
@@ -209,7 +208,7 @@ namespace Comments.Tests
             plugin.Comments.CurrentProject = plugin.Document.Project;
             var service = plugin.Container.Resolve<ICommentService>();
 
-            service.ShowCreateThreadDialog(PlacedComment.Create("DOC-2", 10, 20, 30, 5), 400, 300);
+            service.ShowCreateThreadDialog(PlacedComment("DOC-2", 10, 20, 30, 5), 400, 300);
             service.ShowCommentDialog(posted.Guid, 410, 310);
             service.ShowCommentDialog("unknown", 0, 0);
 
@@ -233,35 +232,18 @@ namespace Comments.Tests
             public void CloseActiveDialog() { }
         }
 
-        /// <summary>The host's comment placed on a document: its document and area (text box alike); other members answer nothing.</summary>
-        private sealed class PlacedComment : RealProxy
+        /// <summary>The host's comment placed on a document: its document and area (text box alike).</summary>
+        private static ICommentThreadGraphical PlacedComment(string document, int left, int top, int right, int bottom)
         {
-            private readonly Dictionary<string, object> values;
-
-            private PlacedComment(Dictionary<string, object> values) : base(typeof(ICommentThreadGraphical))
+            var answers = new Dictionary<string, Func<object[], object>> { ["GetDocumentUniqueId"] = _ => document };
+            foreach (var box in new[] { "Area", "Text" })
             {
-                this.values = values;
+                answers["Get" + box + "Left"] = _ => left;
+                answers["Get" + box + "Top"] = _ => top;
+                answers["Get" + box + "Right"] = _ => right;
+                answers["Get" + box + "Bottom"] = _ => bottom;
             }
-
-            public static ICommentThreadGraphical Create(string document, int left, int top, int right, int bottom)
-            {
-                var values = new Dictionary<string, object> { ["GetDocumentUniqueId"] = document };
-                foreach (var box in new[] { "Area", "Text" })
-                {
-                    values["Get" + box + "Left"] = left;
-                    values["Get" + box + "Top"] = top;
-                    values["Get" + box + "Right"] = right;
-                    values["Get" + box + "Bottom"] = bottom;
-                }
-                return (ICommentThreadGraphical)new PlacedComment(values).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                values.TryGetValue(call.MethodName, out var value);
-                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
-            }
+            return Defaults<ICommentThreadGraphical>.Create(answers);
         }
     }
 }

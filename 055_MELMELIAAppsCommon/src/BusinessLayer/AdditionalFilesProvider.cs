@@ -6,7 +6,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer
     /// <summary>
     /// Handle getting and updating the additional files
     /// </summary>
-    [Lifetime(Lifetime.Scoped, LifetimeScope.Project)]
+    [Lifetime(Lifetime.Scoped, LifetimeScope.Assembly)]
     public class AdditionalFilesProvider
     {
         /// <summary>

@@ -11,12 +11,12 @@ namespace MELMELIA.AppsCommon.BusinessLayer
     internal class ProjectSaverFactory : IProjectSaverFactory
     {
         private readonly IAppsCommonSettings m_settings;
-        private readonly RootDirectoryCalculator.Factory m_rootDirectoryCalculatorFactory;
+        private readonly RootDirectoryCalculatorVisitor.Factory m_rootDirectoryVisitorFactory;
 
-        public ProjectSaverFactory(IAppsCommonSettings settings, RootDirectoryCalculator.Factory rootDirectoryCalculatorFactory)
+        public ProjectSaverFactory(IAppsCommonSettings settings, RootDirectoryCalculatorVisitor.Factory rootDirectoryVisitorFactory)
         {
             m_settings = settings;
-            m_rootDirectoryCalculatorFactory = rootDirectoryCalculatorFactory;
+            m_rootDirectoryVisitorFactory = rootDirectoryVisitorFactory;
         }
 
         public SaveAs.ProjectSaver CreateSaver(IProjectState projectState, string projectPath)
@@ -42,7 +42,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer
         /// </summary>
         private CopyFileVisitor CreateCopyFileVisitor(IProjectState projectState, IProjectFileEnumerator files, CopyProjectConfig config)
         {
-            var rootDirectory = new RootDirectoryCalculatorVisitor(projectState, config.DontCopyFiles, m_rootDirectoryCalculatorFactory);
+            var rootDirectory = m_rootDirectoryVisitorFactory(projectState, config.DontCopyFiles);
             rootDirectory.VisitAll(files);
             var destination = new CopyDestinationHelper(new CopyDestinationConfig(config, rootDirectory.ProjectRootDirectory));
             return new CopyFileVisitor(projectState, new ProjectFileCopier(destination, config.CopyXJEase));

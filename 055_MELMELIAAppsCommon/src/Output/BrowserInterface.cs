@@ -1,4 +1,5 @@
 using System;
+using MELMELIA.WinForms;
 
 namespace MELMELIA.AppsCommon.Output
 {
@@ -40,12 +41,8 @@ namespace MELMELIA.AppsCommon.Output
 
         private void OnOutputBoxThread(Action action)
         {
-            if (m_outputBox.IsDisposed)
-                return;
-            if (m_outputBox.InvokeRequired)
-                m_outputBox.BeginInvoke(action);
-            else
-                action();
+            if (!m_outputBox.IsDisposed)
+                m_outputBox.BeginInvokeIfRequired(action);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace MELMELIA.AppsCommon.QueryProject
     /// <summary>
     /// A fresh instance per resolution, which captures the project preamble current at that moment.
     /// </summary>
-    [Lifetime(Lifetime.PerDependency)]
+    [Lifetime(Lifetime.PerDependency, LifetimeScope.SeparateInstances)]
     public class DisplayNameService : IDisplayNameService
     {
         private readonly Project m_project;

@@ -13,7 +13,7 @@ namespace MELMELIA.AppsCommon.Settings
     /// Holds the pin-map screen's tab, selected pin and sort state. The constructor resets it, so a
     /// new instance always starts from the reset values.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Screen)]
+    [Lifetime(Lifetime.Scoped, LifetimeScope.Screen)]
     public class PinMapScreenSettings
     {
         public PinMapScreenSettings()
@@ -50,7 +50,7 @@ namespace MELMELIA.AppsCommon.Settings
     /// Per-project settings read from an XML file when constructed. Sections this class does not
     /// hold are kept and written back unchanged.
     /// </summary>
-    [Lifetime(Lifetime.Scope, LifetimeScope.Screen)]
+    [Lifetime(Lifetime.Scoped, LifetimeScope.Screen)]
     public class ProjectSettings : NonPersistentProjectSettings
     {
         private readonly string m_filename;

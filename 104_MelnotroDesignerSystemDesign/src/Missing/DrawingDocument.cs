@@ -230,7 +230,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page
 
         private void Item_PropertyChanged(object sender, PropertyChangedEventArgs e) => Document?.OnItemPropertyChanged(sender, e);
 
-        private static IEnumerable<DrawingDocumentItem> AllItems(IEnumerable<DrawingDocumentItem> roots)
+        /// <summary>The items and, under each items host, its children.</summary>
+        internal static IEnumerable<DrawingDocumentItem> AllItems(IEnumerable<DrawingDocumentItem> roots)
         {
             foreach (var item in roots)
             {

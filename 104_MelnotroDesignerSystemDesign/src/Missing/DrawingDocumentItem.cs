@@ -183,18 +183,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         {
             if (Page == null)
                 return GetBehaviours<T>();
-            return AllItems(Page.Items).SelectMany(i => i.GetBehaviours<T>()).ToList();
-        }
-
-        private static IEnumerable<DrawingDocumentItem> AllItems(IEnumerable<DrawingDocumentItem> items)
-        {
-            foreach (var item in items)
-            {
-                yield return item;
-                if (item is ItemsHostDrawingDocumentItem host)
-                    foreach (var child in AllItems(host.Children))
-                        yield return child;
-            }
+            return DrawingDocumentPage.AllItems(Page.Items).SelectMany(i => i.GetBehaviours<T>()).ToList();
         }
 
         protected void RegisterBehaviour(IBehaviour behaviour)

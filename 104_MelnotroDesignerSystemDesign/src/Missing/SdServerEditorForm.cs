@@ -218,7 +218,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.UI.ServerEditorForm
                 return new DrawingDocumentItem[0];
             var pageRenderer = GetPageRenderer(page);
             var targetId = target.DrawingItem.Id;
-            return AllItems(page.Items)
+            return DrawingDocumentPage.AllItems(page.Items)
                 .Where(item => item != target.DrawingItem)
                 .Where(item =>
                 {
@@ -240,17 +240,6 @@ namespace Melnotro.Designer.SystemDesign.Implementation.UI.ServerEditorForm
                     page?.Remove(item);
             }
             return removed;
-        }
-
-        private static IEnumerable<DrawingDocumentItem> AllItems(IEnumerable<DrawingDocumentItem> items)
-        {
-            foreach (var item in items)
-            {
-                yield return item;
-                if (item is ItemsHostDrawingDocumentItem host)
-                    foreach (var child in AllItems(host.Children))
-                        yield return child;
-            }
         }
     }
 }

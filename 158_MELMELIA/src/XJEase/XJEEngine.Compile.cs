@@ -23,16 +23,9 @@ namespace MELMELIA.XJEase
 
             string fileName = Project.PreamblePath;
             string path = Io.GetFullPath(fileName);
-            if (!File.Exists(path))
-            {
-                if (!create)
-                    throw new FileNotFoundException($"The circuit file {path} does not exist.", path);
-            }
-            else if (File.ReadAllText(path).Trim().Length > 0)
-            {
-                throw new ParseException(new FileLocation(fileName, 1),
-                    "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
-            }
+            if (!create && !File.Exists(path))
+                throw new FileNotFoundException($"The circuit file {path} does not exist.", path);
+            ThrowIfSource(fileName, path);
 
             Preamble = new Project(Io, circuit, fileName) { Name = Path.GetFileNameWithoutExtension(fileName) };
             return Preamble;
@@ -61,10 +54,12 @@ namespace MELMELIA.XJEase
         }
 
         private static void ThrowIfSource(PreambleBase file)
+            => ThrowIfSource(file.FileName.ProjectFileName, file.Io.Root.GetFullPath(file.FileName.ProjectFileName));
+
+        private static void ThrowIfSource(string fileName, string path)
         {
-            string path = file.Io.Root.GetFullPath(file.FileName.ProjectFileName);
             if (File.Exists(path) && File.ReadAllText(path).Trim().Length > 0)
-                throw new ParseException(new FileLocation(file.FileName.ProjectFileName, 1),
+                throw new ParseException(new FileLocation(fileName, 1),
                     "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
         }
 

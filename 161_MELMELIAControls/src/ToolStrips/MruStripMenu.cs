@@ -5,11 +5,10 @@ using MELMELIA.Common;
 namespace MELMELIA.Controls.ToolStrips
 {
     /// <summary>
-    /// Shows the entries of a recent-files list as menu items, by default in the drop-down of the
-    /// recent-files menu item; the item is disabled while the list is empty. Clicking an entry
-    /// raises FileClicked with its file name.
+    /// Shows the entries of a recent-files list as menu items, where a derived menu places them.
+    /// Clicking an entry raises FileClicked with its file name.
     /// </summary>
-    public class MruStripMenu
+    public abstract class MruStripMenu
     {
         protected ToolStripMenuItem recentFileMenuItem;
         protected int numEntries;
@@ -22,13 +21,13 @@ namespace MELMELIA.Controls.ToolStrips
 
         public int MaxShortenPathLength => maxShortenPathLength;
 
-        public virtual bool IsInline => false;
+        public abstract bool IsInline { get; }
 
-        protected virtual ToolStripItemCollection MenuItems => recentFileMenuItem.DropDownItems;
+        protected abstract ToolStripItemCollection MenuItems { get; }
 
-        protected virtual int StartIndex => 0;
+        protected abstract int StartIndex { get; }
 
-        protected virtual int EndIndex => numEntries;
+        protected abstract int EndIndex { get; }
 
         /// <summary>
         /// Shows the list's entries now and again whenever the list changes.
@@ -41,41 +40,13 @@ namespace MELMELIA.Controls.ToolStrips
             MruList_Changed(list, EventArgs.Empty);
         }
 
-        protected virtual void MruList_Changed(object sender, EventArgs e)
-        {
-            var list = (MruList)sender;
-            MenuItems.Clear();
-            numEntries = 0;
-            while (numEntries < Math.Min(maxEntries, list.NumEntries))
-            {
-                string filename = list[numEntries];
-                MenuItems.Add(new MruMenuItem(filename, FixupEntryname(numEntries, list.ShortenEntryName(filename, MaxShortenPathLength)), OnClick));
-                ++numEntries;
-            }
-            if (numEntries == 0)
-            {
-                Disable();
-            }
-            else
-            {
-                Enable();
-            }
-        }
+        protected abstract void MruList_Changed(object sender, EventArgs e);
 
-        public virtual void EnableMenuItems(bool enable)
-        {
-            recentFileMenuItem.Enabled = enable && numEntries > 0;
-        }
+        public abstract void EnableMenuItems(bool enable);
 
-        protected virtual void Enable()
-        {
-            recentFileMenuItem.Enabled = true;
-        }
+        protected abstract void Enable();
 
-        protected virtual void Disable()
-        {
-            recentFileMenuItem.Enabled = false;
-        }
+        protected abstract void Disable();
 
         /// <summary>
         /// The first nine entries get their number as access key, e.g. "&amp;1 C:\Boards\a.xjd".

@@ -11,24 +11,13 @@ namespace MELMELIA.Controls.TreeList
     /// </summary>
     public class OwnerDrawnTreeListCombo : TreeListComboSortable
     {
-        public OwnerDrawnTreeListCombo()
-        {
-            OwnerDraw = true;
-        }
-
-        /// <summary>When set, the columns share out the width the list gains when it grows.</summary>
+        /// <summary>Whether the columns share out the width the list gains; its lists keep their own widths (false).</summary>
         public bool AutoGrowAllColumns { get; set; } = true;
 
         protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
         {
             e.DrawDefault = true;
             base.OnDrawColumnHeader(e);
-        }
-
-        protected override void OnDrawItem(DrawListViewItemEventArgs e)
-        {
-            // The cells are drawn one by one in OnDrawSubItem.
-            base.OnDrawItem(e);
         }
 
         /// <summary>Draws the cell's background, its icon (first column) and its text.</summary>
@@ -64,27 +53,6 @@ namespace MELMELIA.Controls.TreeList
             Rectangle label = item.GetBounds(ItemBoundsPortion.Label);
             int right = Math.Min(e.Bounds.Left + firstColumnWidth, e.Bounds.Right);
             return new Rectangle(label.Left, e.Bounds.Top, Math.Max(0, right - label.Left), e.Bounds.Height);
-        }
-
-        protected override void OnResize(EventArgs e)
-        {
-            base.OnResize(e);
-            if (AutoGrowAllColumns && Columns.Count > 0)
-            {
-                int used = 0;
-                foreach (ColumnHeader column in Columns)
-                {
-                    used += column.Width;
-                }
-                int extra = (ClientSize.Width - used) / Columns.Count;
-                if (extra > 0)
-                {
-                    foreach (ColumnHeader column in Columns)
-                    {
-                        column.Width += extra;
-                    }
-                }
-            }
         }
     }
 }

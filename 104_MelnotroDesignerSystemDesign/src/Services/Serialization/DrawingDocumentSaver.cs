@@ -6,6 +6,7 @@ using System.Linq;
 using AutoMapper;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Styles;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1;
 using Melnotro.Designer.SystemDesign.Infrastructure.Mapping;
@@ -59,7 +60,7 @@ namespace Melnotro.Designer.SystemDesign.Services.Serialization
             for (int i = 0; i < document.Pages.Count; i++)
             {
                 var pageData = mapper.Map<PageData>(document.Pages[i], opts => opts.Items[StyleNormalizationResultKey] = styles);
-                pageData.Items = AllItems(document.Pages[i].Items)
+                pageData.Items = DrawingDocumentPage.AllItems(document.Pages[i].Items).Distinct()
                     .Select(item => mapper.Map<DrawingDocumentItemData>(item, opts => opts.Items[StyleNormalizationResultKey] = styles))
                     .ToArray();
                 SaveData(archive, "page_" + (i + 1) + ".json", pageData);
@@ -67,13 +68,6 @@ namespace Melnotro.Designer.SystemDesign.Services.Serialization
 
             SaveData(archive, "defaults.json", mapper.Map<DocumentDefaultData>(document.DocumentDefaults));
             SaveData(archive, "parameters.json", mapper.Map<DrawingDocumentParameterData[]>(document.Parameters));
-        }
-
-        /// <summary>The items and, under each items host, its children, each once.</summary>
-        internal static IEnumerable<DrawingDocumentItem> AllItems(IEnumerable<DrawingDocumentItem> items)
-        {
-            return items.SelectMany(item => new[] { item }.Concat(item is ItemsHostDrawingDocumentItem host ? AllItems(host.Children) : Enumerable.Empty<DrawingDocumentItem>()))
-                .Distinct();
         }
 
         private TData[] StylesData<TData, TStyle>(Dictionary<TStyle, int> ids) where TData : BaseObjectData

@@ -4,6 +4,7 @@ using System.Linq;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Styles;
 using Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SystemDesign.UI.Graphics.Font;
@@ -24,7 +25,7 @@ namespace Melnotro.Designer.SystemDesign.Services.Serialization
             var result = new StyleNormalizationResult();
             var idsByValue = new Dictionary<string, int>();
             IEnumerable<object> owners = new object[] { document.DocumentOptions }
-                .Concat(document.Pages.SelectMany(page => DrawingDocumentSaver.AllItems(page.Items)));
+                .Concat(document.Pages.SelectMany(page => DrawingDocumentPage.AllItems(page.Items).Distinct()));
             foreach (object owner in owners)
             {
                 foreach (var property in owner.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
