@@ -27,9 +27,10 @@ namespace Melnotro.Infrastructure.Data
         protected IMessenger Messenger { get; }
 
         /// <summary>
-        /// The flag the data sources pass; the change states are kept across commits until the
-        /// data source resets them (<see cref="ResetChanges"/>, or its own reset after writing its
-        /// changes), as the data sources read them when they write their changes.
+        /// Set: each commit sets <see cref="HasChanges"/> from the change states, after the data
+        /// source's own reset in the commit (after writing its changes); not set: HasChanges stays
+        /// set from a commit that changed data until <see cref="ResetChanges"/>. The change states
+        /// are kept across commits either way, as the data sources read them when they write.
         /// </summary>
         protected bool DoResetChangesOnCommit { get; }
 
@@ -152,16 +153,20 @@ namespace Melnotro.Infrastructure.Data
 
                 if (scope.IsOuter)
                 {
+                    var before = ValidationResult.Annotations.ToList();
                     try
                     {
                         OnBeforeOuterCommit(scope);
-                        var before = ValidationResult.Annotations.ToList();
                         ValidateDataContext(scope);
                         if (!before.SequenceEqual(ValidationResult.Annotations))
                             SendUnspecifiedValidationResultChangedMessage();
                     }
                     catch
                     {
+                        // The findings of the changes the rollback undoes go with them.
+                        ValidationResult.ClearAll();
+                        foreach (var annotation in before)
+                            ValidationResult.Annotations.Add(annotation);
                         Rollback(scope);
                         throw;
                     }
@@ -171,9 +176,12 @@ namespace Melnotro.Infrastructure.Data
                     var changes = scope.Tracker.CaptureChanges();
                     if (!changes.IsEmpty)
                         UndoRedo.UndoContext.Record(new DataChangeUndoUnit(this, changes));
-                    if (scope.Tracker.HasAffectedObjects())
-                        HasChanges = true;
+                    var scopeHasChanges = scope.Tracker.HasAffectedObjects();
                     OnAfterCommit(scope);
+                    if (DoResetChangesOnCommit)
+                        HasChanges = DataStateTracker.HasAffectedObjects();
+                    else if (scopeHasChanges)
+                        HasChanges = true;
                     OnAfterComplete(scope);
                     foreach (var message in messages)
                         Messenger?.Send(message);

@@ -19,7 +19,10 @@ namespace Lsm.Tests
     {
         private static readonly Guid MaterialTypeId = new Guid("{0B1F7C3A-5D2E-4A61-9C8B-3E4F5A6B7C8D}");
 
-        internal static ExtensibleLibraryDataSource OpenLibrary(string path)
+        internal static ExtensibleLibraryDataSource OpenLibrary(string path) =>
+            OpenLibrary(new SourceDefinition("Library", new Uri(path), false));
+
+        private static ExtensibleLibraryDataSource OpenLibrary(params ISourceDefinition[] sources)
         {
             var container = new UnityContainerAdapter();
             container.Configure(config =>
@@ -31,7 +34,7 @@ namespace Lsm.Tests
                     new CtorParameterOverride("isReadOnly", true));
             });
             var library = new ExtensibleLibraryDataSource(container);
-            library.SetSources(new[] { new SourceDefinition("Library", new Uri(path), false) });
+            library.SetSources(sources);
             return library;
         }
 
@@ -74,6 +77,49 @@ namespace Lsm.Tests
             {
                 File.Delete(path);
                 File.Delete(Path.ChangeExtension(path, ".bak"));
+            }
+        }
+
+        [Fact]
+        public void LibraryHasChangesOnlyUntilSaved_AndARefusedEditLeavesTheNextOneToBeSaved()
+        {
+            var userDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var userLibrary = Path.Combine(userDirectory, "Library.xml");
+            Directory.CreateDirectory(userDirectory);
+            try
+            {
+                // The material library component's sources: the built-in library and the user's library.
+                var sources = new[]
+                {
+                    new SourceDefinition("Melnotro", new Uri("file://" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data\\MelnotroLibrary.xml")), false),
+                    new SourceDefinition("User", new Uri("file://" + userLibrary), false)
+                };
+                var library = OpenLibrary(sources);
+                Assert.False(library.HasChanges);
+
+                var core = new EntityDefinition { Id = Guid.NewGuid(), TypeId = DefaultMaterialsSchemaTypes.CoreLayerMaterialTypeId };
+                core.Properties["Name"] = "FR-4 0.3 mm";
+                core.Properties["Thickness"] = new LengthValue(0.3, LengthUnit.Millimeter);
+                library.AddEntity(core, "User");
+                Assert.True(library.HasChanges);
+
+                library.CommitChangesToSources();
+                Assert.False(library.HasChanges);
+                Assert.True(File.Exists(userLibrary));
+
+                var refused = new EntityDefinition { Id = Guid.NewGuid(), TypeId = DefaultMaterialsSchemaTypes.CoreLayerMaterialTypeId };
+                refused.Properties["Thickness"] = new MassValue(1, MassUnit.Gram);
+                Assert.Throws<ValidationException>(() => library.AddEntity(refused, "User"));
+                var thickness = library.GetTypeMetadata(DefaultMaterialsSchemaTypes.CoreLayerMaterialTypeId).DefaultProperties["Thickness"].Id;
+                library.SetEntityProperty(core.Id, thickness, new LengthValue(0.25, LengthUnit.Millimeter));
+                library.CommitChangesToSources();
+
+                library.SetSources(sources);
+                Assert.Equal(0.25, ((IDimValue)library.GetEntity(core.Id).Properties["Thickness"]).ConvertTo(LengthUnit.Millimeter).Value, 6);
+            }
+            finally
+            {
+                Directory.Delete(userDirectory, true);
             }
         }
 
