@@ -23,8 +23,11 @@ namespace MELMELIA.DesignerPlugins.Common
                 builder.RegisterAndConfigureType(t);
             }
 
-            // The assistant's view menus open the schematic viewer.
+            // The view menus' state controller takes the schematic and layout viewers; the plug-ins hold no board,
+            // so theirs is the layout viewer that is never available.
             builder.RegisterModule(new MELMELIA.SchematicViewer.SchematicViewerModule());
+            builder.RegisterType<MELMELIA.LayoutViewer.Controllers.NullLayoutViewerCollectionController>()
+                .As<MELMELIA.LayoutViewer.Controllers.ILayoutViewerCollectionController>().ApplyLifetime();
 
             // The plug-ins' projects belong to no MELMELIA application (see ProjectControllerBase.CreateProject).
             builder.Register(c => MELMELIA.Common.AppId.NotSet);

@@ -1,5 +1,6 @@
 // Stand-in for the design tools' application objects that the DFT Assistant plug-ins are handed: the Lordalia design
-// editor's (it takes the commands an add-in registers) and DxDesigner's (its version and events); no design is open.
+// editor's (it takes the commands an add-in registers) and DxDesigner's (its version, events and project data); no design
+// is open.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,11 +74,27 @@ namespace Melmelia.DesignerHostStandIn
             {
                 case "get_Version":
                     return new ReturnMessage(version, null, 0, call.LogicalCallContext, call);
+                case "GetProjectData":
+                    return new ReturnMessage(new NoProjectData(call.MethodBase.DeclaringType.Assembly).GetTransparentProxy(),
+                        null, 0, call.LogicalCallContext, call);
                 default:
-                    // No design is open, so ActiveView and GetProjectData give null; SetRedraw and the events' add
-                    // and remove do nothing.
+                    // No design is open, so ActiveView gives null; SetRedraw and the events' add and remove do nothing.
                     return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
             }
+        }
+    }
+
+    /// <summary>DxDesigner's project data with no schematic project open: its project file path is empty.</summary>
+    public class NoProjectData : RealProxy
+    {
+        public NoProjectData(Assembly plugin) : base(plugin.GetType("ViewDraw.IProjectData", true))
+        {
+        }
+
+        public override IMessage Invoke(IMessage message)
+        {
+            var call = (IMethodCallMessage)message;
+            return new ReturnMessage(call.MethodName == "GetProjectFilePath" ? "" : null, null, 0, call.LogicalCallContext, call);
         }
     }
 }

@@ -141,8 +141,9 @@ namespace MELMELIA
         Assembly = Project,
         // The application's session, as the recent-files list names it.
         TestSession = Application,
-        // The controls' (161) scope of a file's dialogs.
-        File,
+        // The controls' (161) scope of the licence dialog factory: the application's, as its older copy
+        // (src/LicenceDialogFactory.cs) has it.
+        File = Application,
     }
 }
 
