@@ -233,7 +233,7 @@ namespace MELMELIA.AppsCommon
                 {
                     try
                     {
-                        if (file.Type == MelmeliaFileType.Device)
+                        if (file.Type == MelmeliaFileType.File_ProjectDevice)
                         {
                             CopyDeviceFile(file);
                         }
@@ -241,7 +241,7 @@ namespace MELMELIA.AppsCommon
                         {
                             // When .xje files are not wanted, project preamble and driven-asset
                             // files keep their references without being copied.
-                            var preventCopy = !m_copyXJEaseFiles && (file.Type == MelmeliaFileType.Include || file.Type == MelmeliaFileType.Module);
+                            var preventCopy = !m_copyXJEaseFiles && (file.Type == MelmeliaFileType.File_ProjectXJEase || file.Type == MelmeliaFileType.File_DrivenAsset);
                             CopyProjectFile(file, preventCopy);
                         }
                     }
@@ -418,7 +418,7 @@ namespace MELMELIA.AppsCommon
                 {
                     return;
                 }
-                MelmeliaFile bomFile = m_originalIoContext.CreateFile(currentBomSource.File.ProjectFileName, MelmeliaFileType.Bom);
+                MelmeliaFile bomFile = m_originalIoContext.CreateFile(currentBomSource.File.ProjectFileName, MelmeliaFileType.File_Bom);
                 CopyProjectFile(bomFile);
                 UpdateBomSourceToNewFilePath(brd, currentBomSource, bomFile);
             }
@@ -436,16 +436,23 @@ namespace MELMELIA.AppsCommon
                 // before the old source is removed. Equal sources are left alone.
                 if (!oldBomSource.Equals(newBomSource))
                 {
-                    GetBomInfo(brd).UpdateSource(oldBomSource, newBomSource);
+                    BomParameters bomInfo = GetBomInfo(brd);
+                    bomInfo.UpdateSource(oldBomSource, newBomSource);
+                    // A board the preamble does not hold keeps the moved source in its own stored info.
+                    if (!m_projectState.Preamble.Boards.TryGetValue(brd.Name, out _))
+                    {
+                        brd.BomInfo.AllBomFieldParameters = new BomInfo(bomInfo).AllBomFieldParameters;
+                    }
                 }
             }
 
             /// <summary>
-            /// The BOM sources of a board of the project file are kept on the preamble's board of the same name.
+            /// The BOM sources of a board of the project file: the preamble's board of the same name holds them while
+            /// the project is open; a board the preamble does not hold has them in its own stored info.
             /// </summary>
             private BomParameters GetBomInfo(ExtraBoardInfo brd)
             {
-                return m_projectState.Preamble.Boards.TryGetValue(brd.Name, out Board board) ? board.BomInfo : new BomParameters();
+                return m_projectState.Preamble.Boards.TryGetValue(brd.Name, out Board board) ? board.BomInfo : new BomParameters(brd.BomInfo, m_originalIoContext);
             }
 
             private void UpdateBomNetlistPath(ExtraBoardInfo brd)
@@ -470,7 +477,7 @@ namespace MELMELIA.AppsCommon
 
                 foreach (var schematicFilePath in brd.SchematicFiles)
                 {
-                    var svgFile = m_originalIoContext.CreateFile(schematicFilePath, MelmeliaFileType.Schematic);
+                    var svgFile = m_originalIoContext.CreateFile(schematicFilePath, MelmeliaFileType.File_Schematic);
 
                     // Schematics whose name cannot be resolved are dropped from the updated list.
                     if (!string.IsNullOrEmpty(svgFile.ProjectFileName))
@@ -501,7 +508,7 @@ namespace MELMELIA.AppsCommon
                 {
                     try
                     {
-                        var bsdlFile = m_originalIoContext.CreateFile(d.BsdlFile, MelmeliaFileType.Bsdl);
+                        var bsdlFile = m_originalIoContext.CreateFile(d.BsdlFile, MelmeliaFileType.File_Bsdl);
 
                         if (!string.IsNullOrEmpty(bsdlFile.ProjectFileName))
                         {
@@ -513,7 +520,7 @@ namespace MELMELIA.AppsCommon
 
                         foreach (var package in d.Packages)
                         {
-                            var packageFile = m_originalIoContext.CreateFile(package, MelmeliaFileType.Package);
+                            var packageFile = m_originalIoContext.CreateFile(package, MelmeliaFileType.File_JtagPackage);
 
                             if (!string.IsNullOrEmpty(packageFile.ProjectFileName))
                             {

@@ -29,15 +29,17 @@ namespace MELMELIA {
 		/// </summary>
 		/// <param name="lifetime">The lifetime of an instance created by the DI container.</param>
 		/// <param name="scopeTag">An optional scope tag for this component.</param>
-		/// <exception cref="ArgumentException">If scopeTag is provided for a component that is not registered</exception>
+		/// <exception cref="ArgumentException">If scopeTag is provided and Lifetime is Lifetime.NotRegistered</exception>
 		public LifetimeAttribute (Lifetime lifetime, object scopeTag) {
 			// A single instance with a scope tag is one instance per scope of that tag; a new instance per
-			// dependency shares nothing, so a tag leaves it as it is.
+			// dependency shares nothing, so its tag is dropped.
 			if (scopeTag != null && lifetime == Lifetime.SingleInstance) {
 				lifetime = Lifetime.Scope;
 			} else if (lifetime == Lifetime.InstancePerDependency) {
 				scopeTag = null;
 			}
+			// A scope tag only makes sense for scoped components, so any other lifetime with a tag
+			// is rejected before any property is set.
 			if (scopeTag != null && lifetime != Lifetime.Scope) {
 				throw new ArgumentException ($"Specifying a {nameof (LifetimeScope)} tag is only valid if {nameof (Lifetime)} is '{nameof (Lifetime.Scope)}'");
 			}

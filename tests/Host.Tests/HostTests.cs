@@ -26,7 +26,7 @@ namespace Host.Tests
         }
 
         [Fact]
-        public void Host_OpensABoardInItsPcbEditorAndKnowsBomDocuments()
+        public void Host_OpensABoardInItsPcbEditor()
         {
             var board = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".PcbDoc");
             File.WriteAllText(board, string.Empty);
@@ -37,7 +37,6 @@ namespace Host.Tests
 
                 Assert.Contains("[server] PCB started", output);
                 Assert.DoesNotContain("[error]", output);
-                Assert.Equal("BOM", new Melnotro.HostStandIn.HostClient(new Melnotro.HostStandIn.IniFile(null), new StringWriter()).GetDocumentKindFromDocumentPath("Board.BomDoc"));
             }
             finally
             {

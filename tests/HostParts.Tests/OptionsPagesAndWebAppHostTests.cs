@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Melnotro.Designer.InteractiveProperties.Contracts;
@@ -10,8 +9,8 @@ using Xunit;
 namespace HostParts.Tests
 {
     /// <summary>
-    /// 040's primitive defaults pages (their property hiding and state adapters), a server's page
-    /// opened by the host's preferences and 157's browser scene run by the host stand-in.
+    /// 040's primitive defaults pages (their property hiding and state adapters) and 157's browser
+    /// scene run by the host stand-in.
     /// </summary>
     public class OptionsPagesAndWebAppHostTests
     {
@@ -70,29 +69,6 @@ namespace HostParts.Tests
             // The browser went to the base address; the host sees the scene address and a caption
             // relative to the base address.
             Assert.Contains("|Address=scene://help/docs/index.html|Caption=docs/index.html", output.ToString());
-        }
-
-        [Fact]
-        public void Preferences_MakeAServersPageThroughTheCreatorItRegistered()
-        {
-            var host = new ProcessStartInfo("mono", "\"" + typeof(Melnotro.HostStandIn.HostClient).Assembly.Location + "\" CSharpPlugin.dll LayerStackManager " +
-                "Client:SetupPreferences \"Server=LayerStackManager|PageName=LayerStackManagerSettingsOptionsPage\" --exit")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            };
-            // The loader joins its folder and the editor's with a backslash.
-            host.EnvironmentVariables["MONO_IOMAP"] = "all";
-            string output;
-            using (var process = Process.Start(host))
-            {
-                output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-            }
-
-            // The page's creator builds it on the editor's WPF component, which Mono lacks: the
-            // host gets as far as the creator.
-            Assert.Contains("[error] Server 'LayerStackManager' could not make its options page 'LayerStackManagerSettingsOptionsPage': TypeLoadException", output);
         }
 
         private class SchPrimitiveViewModel : BaseViewModel

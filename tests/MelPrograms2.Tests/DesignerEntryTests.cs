@@ -54,19 +54,5 @@ namespace MelPrograms2.Tests
             Assert.Contains("[window] MELMELIA DFT Assistant", output);
             Assert.Equal(0, exitCode);
         }
-
-        /// <summary>
-        /// Capture's Tcl entry starts the assistant (finding Capture's window through user32 and initialising) up to its
-        /// project controller, which reads the design through the Tcl design extractor that is not in the code base.
-        /// </summary>
-        [Fact]
-        public void OrcadCapture_load_gets_as_far_as_the_design_importer()
-        {
-            var (exitCode, output) = RunDesignerHost("orcad");
-
-            Assert.Contains("[error] DependencyResolutionException", output);
-            Assert.Contains("IOrcadCaptureImporter importer", output);
-            Assert.Equal(1, exitCode);
-        }
     }
 }

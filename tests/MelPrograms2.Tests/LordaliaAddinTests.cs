@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Autofac;
 using Lordalia.DE;
 using Lordalia.LE;
@@ -62,6 +64,28 @@ namespace MelPrograms2.Tests
             {
                 LordaliaApp.DisposeContainer();
             }
+        }
+
+        /// <summary>The assistant opens in a project scope of its own, which ends when its window closes.</summary>
+        [Fact]
+        public void Closing_the_assistant_ends_the_project_scope_it_opened_in()
+        {
+            var editor = new Editor();
+            new ZDG_Addin().OnConnection(editor, true, 5);
+            ILifetimeScope project = null;
+            bool ended = false;
+            LordaliaApp.Container.ChildLifetimeScopeBeginning += (sender, e) =>
+            {
+                project = e.LifetimeScope;
+                project.CurrentScopeEnding += (s, a) => ended = true;
+            };
+
+            Assert.Equal(0, ((IZDG_AddinCommand)editor.Command).DoCommand(1));
+            Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
+            assistant.Close();
+
+            Assert.Equal(MELMELIA.LifetimeScope.Project, project.Tag);
+            Assert.True(ended);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace RT_ClientServerInterface
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("AFC2251E-CC50-4C65-B58F-4C87F5F19584")]
-    public interface IServerDocument
+    public interface IServerDocument : IServerDocumentOrView
     {
         void AddView(RT_ClientServerInterface.IServerDocumentView argView);
         void NotifyModified();
@@ -203,13 +203,22 @@ namespace RT_ClientServerInterface
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("CBB0773D-D227-45E6-8479-0C6BB13DC8D3")]
-    public interface IServerDocumentView : IServerView
+    public interface IServerDocumentView : IServerView, IServerDocumentOrView
     {
         RT_ClientServerInterface.IServerDocument GetOwnerDocument();
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetViewName();
         void ReceiveNotification(RT_ClientServerInterface.INotification argNotification);
         System.IntPtr GetHandle();
+    }
+
+    /// <summary>
+    /// A document or a view of one: what a server's process control brackets an edit of.
+    /// </summary>
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IServerDocumentOrView
+    {
     }
 
     /// <summary>
@@ -339,8 +348,9 @@ namespace RT_ClientServerInterface
     [Guid("BAF46BDA-19A1-4848-BFAC-2BEC078C8911")]
     public interface IProcessControl
     {
-        void PostProcess(RT_ClientServerInterface.IServerDocument argDocument, System.Text.StringBuilder argParameters);
-        void PreProcess(RT_ClientServerInterface.IServerDocument argDocument, System.Text.StringBuilder argParameters);
+        /// <summary>Brackets edits of a document, or of the document a view shows.</summary>
+        void PostProcess(RT_ClientServerInterface.IServerDocumentOrView argDocument, System.Text.StringBuilder argParameters);
+        void PreProcess(RT_ClientServerInterface.IServerDocumentOrView argDocument, System.Text.StringBuilder argParameters);
         /// <summary>Brackets edits of a server's own document (e.g. a schematic sheet) given with its parameters as text.</summary>
         void PostProcess(object argDocument, [MarshalAs(UnmanagedType.BStr)] string argParameters);
         void PreProcess(object argDocument, [MarshalAs(UnmanagedType.BStr)] string argParameters);

@@ -4,9 +4,13 @@ using System.Runtime.InteropServices;
 // Host types of SCHInterfaces that the parts refer to; members are those the code calls.
 namespace SCHInterfaces
 {
+    /// <summary>
+    /// The schematic editor's graphical view of a sheet: a host view of that document (owner document, handle,
+    /// notifications).
+    /// </summary>
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface ISCH_GraphicalViewInterface
+    public interface ISCH_GraphicalViewInterface : RT_ClientServerInterface.IServerDocumentView
     {
         void AutopanByArrowKeys(Rt_Schematic.TCursorMove argDirection, [MarshalAs(UnmanagedType.I1)] bool argArgShiftKeyPressed);
         void BeginClickAndHoldDrag();
@@ -23,8 +27,6 @@ namespace SCHInterfaces
         void EndClickAndHoldDrag();
         void EndClickAndHoldZoom();
         void EndScreenUpdate();
-        nint GetHandle();
-        RT_ClientServerInterface.IServerDocument GetOwnerDocument();
         Rt_Schematic.ISch_HitTest GetPopupMenuHitTest();
         Basic.TCoordRect GetState_ClientRect();
         rt_basic.TLocation GetState_Cursor();
@@ -53,7 +55,6 @@ namespace SCHInterfaces
         void PaintNow(rt_basic.TMsg argArgMsg);
         void ProcessMouseWheelDown();
         void ProcessMouseWheelUp();
-        void ReceiveNotification(RT_ClientServerInterface.INotification argNotification);
         void Redraw();
         void SetState_CursorX(int argX);
         void SetState_CursorY(int argY);

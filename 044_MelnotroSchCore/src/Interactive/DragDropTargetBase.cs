@@ -244,7 +244,7 @@ namespace Melnotro.Sch.Core.Interactive
             // is separate from the SchView property.
             using (new ComWrapperExt<ISCH_GraphicalViewInterface>(schView, document))
             {
-                IServerDocumentView serverDoc = schView as IServerDocumentView;
+                IServerDocumentView serverDoc = schView;
 
                 if (schView != null)
                 {
@@ -445,7 +445,7 @@ namespace Melnotro.Sch.Core.Interactive
                 {
                     using (var process = new ComWrapperExt<IProcessControl>(server?.GetProcessControl(), server))
                     {
-                        process.Value?.PreProcess(view.Value.GetOwnerDocument(), new System.Text.StringBuilder());
+                        process.Value?.PreProcess(view.Value, new System.Text.StringBuilder());
                     }
                 }
             }
@@ -462,7 +462,7 @@ namespace Melnotro.Sch.Core.Interactive
                 {
                     using (var process = new ComWrapperExt<IProcessControl>(server?.GetProcessControl(), server))
                     {
-                        process.Value?.PostProcess(view.Value.GetOwnerDocument(), new System.Text.StringBuilder());
+                        process.Value?.PostProcess(view.Value, new System.Text.StringBuilder());
                     }
                 }
             }

@@ -79,5 +79,15 @@ namespace MELMELIA.Common
         // The BSDL library dialogs' (057) names for the BSDL files they read and add.
         BsdlFile = BSDL,
         LOCAL_FILE = BSDL,
+        // The project saver's (055) names: the project's preamble (of the type the preamble, 146's Project, gives
+        // its own file), the XJEase modules the project includes, its test device, BOM, schematic, BSDL and JTAG
+        // package files.
+        File_ProjectXJEase = ProjectFile,
+        File_DrivenAsset = Module,
+        File_ProjectDevice = Device,
+        File_Bom = Bom,
+        File_Schematic = Schematic,
+        File_Bsdl = BSDL,
+        File_JtagPackage = Package,
     }
 }

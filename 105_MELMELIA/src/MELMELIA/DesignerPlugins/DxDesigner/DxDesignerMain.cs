@@ -19,6 +19,7 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
     {
         #region Private data
         private static AssistantForm m_assistantForm;
+        private static ILifetimeScope m_projectScope;
         #endregion
 
         #region Public interface
@@ -42,7 +43,8 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
                 AppInitialisationTracker.Initialise();
                 DxDesignerApp.SetViewDrawComInterface(viewDrawApp);
                 // The assistant window and its panel work in the scope of the project they open.
-                m_assistantForm = DxDesignerApp.Container.BeginLifetimeScope(LifetimeScope.Project).Resolve<AssistantForm>();
+                m_projectScope = DxDesignerApp.Container.BeginLifetimeScope(LifetimeScope.Project);
+                m_assistantForm = m_projectScope.Resolve<AssistantForm>();
                 m_assistantForm.Disposed += AssistantForm_Disposed;
 
                 m_assistantForm.Show();
@@ -84,6 +86,9 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
         private void AssistantForm_Disposed(object sender, EventArgs e)
         {
             m_assistantForm = null;
+            // The project scope ends with its window, before the container it was opened in.
+            m_projectScope?.Dispose();
+            m_projectScope = null;
             DxDesignerApp.DisposeContainer();
             AppInitialisationTracker.Uninitialise();
             // Helps to prevent some crashes when reopening the assistant plugin

@@ -26,6 +26,7 @@ namespace MELMELIA.DesignerPlugins.Lordalia
         /// win32 message queue which the COM object was created on.
         /// </summary>
         static private AssistantForm m_assistantForm = null;
+        static private ILifetimeScope m_projectScope = null;
 
         #endregion
 
@@ -116,7 +117,8 @@ namespace MELMELIA.DesignerPlugins.Lordalia
                 AppInitialisationTracker.Initialise();
                 LordaliaApp.SetDesignEditorComInterface(App);
                 // The assistant window and its panel work in the scope of the project they open.
-                m_assistantForm = LordaliaApp.Container.BeginLifetimeScope(LifetimeScope.Project).Resolve<AssistantForm>();
+                m_projectScope = LordaliaApp.Container.BeginLifetimeScope(LifetimeScope.Project);
+                m_assistantForm = m_projectScope.Resolve<AssistantForm>();
                 m_assistantForm.Disposed += AssistantForm_Disposed;
                 m_assistantForm.Show();
             }
@@ -137,6 +139,9 @@ namespace MELMELIA.DesignerPlugins.Lordalia
         private void AssistantForm_Disposed(object sender, EventArgs e)
         {
             m_assistantForm = null;         
+            // The project scope ends with its window, before the container it was opened in.
+            m_projectScope?.Dispose();
+            m_projectScope = null;
             LordaliaApp.DisposeContainer();
             AppInitialisationTracker.Uninitialise();
         }
