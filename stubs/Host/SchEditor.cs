@@ -105,6 +105,10 @@ namespace Melnotro.HostStandIn
                     client.OpenDocumentShowOrHide(Name, document.DM_FullPath(), false);
                 }
             }
+            // As the host does, the compiler gets the host's project and is told of its settings,
+            // which it then reads from the project (the hierarchy mode among them).
+            compilator.SetOriginalProject(path, HostObject.Wrap<IProject>(project));
+            DynamicCompilator.ProjectSettingsChanged(path);
 
             // The host API declares the compiled project without members.
             dynamic compiled = compilator.GetDDMProject(path);

@@ -6,8 +6,11 @@ using Melnotro.Sch.Compilation.Compiler;
 using Melnotro.Sch.Compilation.Compiler.Settings;
 using Melnotro.Sch.Core;
 using Melnotro.Sch.Core.Design;
+using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.Model;
+using Melnotro.Sch.Core.Utils;
 using Melnotro.Sch.Data.Project.Annotation;
+using Melnotro.Sch.Interfaces.Design;
 using Melnotro.Sch.Interfaces.Verification;
 using Melnotro.Sch.SignalCreator.ProjectUtils;
 using RT_ClientServerInterface;
@@ -60,6 +63,48 @@ namespace Sch.Tests
             Assert.Equal(TErrorKind.eError_FloatingNetLabel, violation.DM_ErrorKind());
             Assert.Equal(1, violation.DM_RelatedObjectCount());
             Assert.NotNull(violation.DM_RelatedObjects(0));
+        }
+
+        // The compiler takes the host project's mode (ApplicationUtils) and builds the structure and signals in it, as the
+        // background compiler does: two sheets, each a pin on a wire with label NET1 and a port (IN1, IN2). The host's
+        // global mode joins the labels across the sheets; its flat mode joins only ports, so the two nets stay apart.
+        [Theory]
+        [InlineData(TFlattenMode.eFlatten_Global, 1)]
+        [InlineData(TFlattenMode.eFlatten_Flat, 2)]
+        public void Host_mode_decides_whether_the_labels_of_two_sheets_join(TFlattenMode hostMode, int net1Count)
+        {
+            var hostProject = Defaults<IProject>.Create(new Dictionary<string, Func<object[], object>>
+            {
+                ["DM_HierarchyMode"] = _ => hostMode,
+            });
+            var owner = Defaults<IProjectContainer>.Create(new Dictionary<string, Func<object[], object>>
+            {
+                ["get_Annotations"] = _ => new Annotations(new AnnotationDataContainer()),
+                ["get_OriginalProject"] = _ => hostProject,
+            });
+            var idGenerator = new IdGenerator();
+            var project = new ProjectData(idGenerator, owner, @"C:\P\P.PrjPcb");
+            foreach (var (sheet, port) in new[] { ("Sheet1", "IN1"), ("Sheet2", "IN2") })
+            {
+                var fixture = new SchematicFixture();
+                fixture.Port.SetName(port);
+                fixture.Port.SetStyle(Rt_Schematic.TPortArrowStyle.eLeft);
+                fixture.Part.SetCurrentPartID(1);
+                fixture.Pin1.SetOwnerPartId(1);
+                fixture.Pin2.SetOwnerPartId(1);
+                fixture.Sheet.SetUniqueId(idGenerator.GenerateUniqueId());
+                project.AddSchematicIfNotExists(SchematicBuilder.Build(@"C:\P\" + sheet + ".SchDoc", fixture.Sheet, idGenerator,
+                    SchematicDataState.Loaded).GetSchematicData());
+            }
+
+            project.CollectProjectOptions();
+            var structure = new ProjectStructureBuilder(project.Schematics).Build(project.GetOptions().HierarchyMode);
+            var compiledData = ProjectCompiler.CreateCompiledData(project, structure, HierarchyBuilder.Build(project, structure),
+                new List<ProjectVariant>(), new Annotations(new AnnotationDataContainer()), CompilationSettings.CreateDefault());
+
+            var net1 = compiledData.GetSignals().Where(signal => signal.FullNameInfo.FullName == "NET1").ToList();
+            Assert.Equal(net1Count, net1.Count);
+            Assert.Equal(2, net1.Sum(signal => signal.GetPins().Count));
         }
     }
 }

@@ -12,8 +12,9 @@ namespace SysDesign.Tests
     public class CompositionTests
     {
         // Job "start the module": SystemDesignServerModule composes its catalog (this assembly, the UI, Common,
-        // Composition and Infrastructure assemblies) and fills its imports; every required import of it and of the catalog's parts
-        // needs exactly one export, or composition rejects the part.
+        // Composition and Infrastructure assemblies) and fills its imports; every required import of it, of the catalog's parts
+        // and of a document page (which the document control composes from the catalog) needs exactly one export, or
+        // composition rejects the part.
         [Fact]
         public void ModuleCatalog_MeetsEveryRequiredImportOnce()
         {
@@ -28,7 +29,7 @@ namespace SysDesign.Tests
                 .Concat(new[] { "System.ComponentModel.Composition.Hosting.ExportProvider", "System.ComponentModel.Composition.Hosting.CompositionContainer" })
                 .ToLookup(contract => contract);
 
-            var unmet = types.Where(type => type.Name == "SystemDesignServerModule" || type.CustomAttributes.Any(a => a.AttributeType.Name == "ExportAttribute"))
+            var unmet = types.Where(type => type.Name == "SystemDesignServerModule" || type.Name == "DocumentPageControl" || type.CustomAttributes.Any(a => a.AttributeType.Name == "ExportAttribute"))
                 .SelectMany(type => Imports(type).Select(contract => type.Name + " imports " + contract + " (" + exports[contract].Count() + " exports)"))
                 .Where(import => !import.EndsWith("(1 exports)"))
                 .ToList();
@@ -38,7 +39,7 @@ namespace SysDesign.Tests
 
         private static IEnumerable<string> Imports(TypeDefinition type)
         {
-            for (; type != null; type = type.BaseType?.Resolve())
+            for (; type != null; type = BaseOf(type))
             {
                 foreach (var field in type.Fields.Where(f => IsRequiredImport(f.CustomAttributes)))
                     yield return field.FieldType.FullName;
@@ -47,6 +48,19 @@ namespace SysDesign.Tests
                 foreach (var constructor in type.Methods.Where(m => m.IsConstructor && m.CustomAttributes.Any(a => a.AttributeType.Name == "ImportingConstructorAttribute")))
                     foreach (var parameter in constructor.Parameters)
                         yield return parameter.ParameterType.FullName;
+            }
+        }
+
+        // A base outside the catalog (a WPF control's) that is not installed here holds none of its imports.
+        private static TypeDefinition BaseOf(TypeDefinition type)
+        {
+            try
+            {
+                return type.BaseType?.Resolve();
+            }
+            catch (AssemblyResolutionException)
+            {
+                return null;
             }
         }
 

@@ -48,16 +48,19 @@ namespace RT_Workspace
         eFlatten_Hierarchical_GlobalPorts,
         eFlatten_Global,
         eFlatten_Hierarchical_Strict,
-        // Names the callers use for these members.
-        FM_CHANNELS_HORIZ = 5,
+        // Names the callers use for these members. The schematic engine's: None is the automatic
+        // mode (the engine detects Hierarchical, Logical or Physical from the sheets); ports only
+        // global is the flat mode, ports and net labels global the global mode, power ports local
+        // the strict hierarchical mode; its two hierarchical scopes are the hierarchical modes.
+        None = eFlatten_Smart,
+        FlattenGlobalScopeOnly = eFlatten_Flat,
+        FlattenFullNamedScope = eFlatten_Global,
+        FlattenLocalScopeOnly = eFlatten_Hierarchical_Strict,
+        Hierarchical = eFlatten_Hierarchical_GlobalPorts,
+        Logical = FlattenGlobalScopeOnly,
+        Physical = FlattenFullNamedScope,
+        FM_CHANNELS_HORIZ = eFlatten_Hierarchical_GlobalPorts,
         FM_HIERARCHICAL = eFlatten_Hierarchical_Strict,
-        FlattenFullNamedScope = 6,
-        FlattenGlobalScopeOnly = 7,
-        FlattenLocalScopeOnly = 8,
-        Hierarchical = eFlatten_Hierarchical_Strict,
-        Logical = 9,
-        None = 10,
-        Physical = 11,
         TFlattenMode_Flatten = 12,
         eByChannel = 13,
         eByGroup = 14,

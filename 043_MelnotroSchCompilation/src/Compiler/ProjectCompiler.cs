@@ -88,8 +88,8 @@ namespace Melnotro.Sch.Compilation.Compiler
 
             new BusLinksProcessor(signalsCreator, compiledData).Process(state);
             new HarnessLinksProcessor(signalsCreator, compiledData).Process(state);
-            new PartsProcessor(signalsCreator, compiledData).Process(state);
             new NetLinksProcessor(signalsCreator, compiledData).Process(state);
+            new PartsProcessor(signalsCreator, compiledData).Process(state);
             new TraceObjectsProcessor(signalsCreator, compiledData).Process(state);
             new HiddenPinsProcessor(signalsCreator, compiledData).Process(state);
             new HarnessEntriesProcessor(signalsCreator, compiledData).Process(state);

@@ -110,9 +110,8 @@ namespace Melnotro.Sch.SignalCreator.Signals
         }
 
         /// <summary>
-        /// A pin on an unmasked connection is traced as its whole link, out to the other sheets the
-        /// link reaches (as the link processors trace it); any other pin is traced from the pin
-        /// itself.
+        /// A connection to an unmasked bus is traced as a whole bus link; any other pin, connected
+        /// or not, is traced from the pin itself.
         /// </summary>
         public override SignalInfo CreateSignal(Pin pin, HierarchyPath hierarchyPath)
         {
@@ -121,7 +120,7 @@ namespace Melnotro.Sch.SignalCreator.Signals
                 SchematicData schematic = pin.GetSchematic(this.schematics);
                 ConnectionLink connectionLink = schematic.GetConnectionLink(pin.GetConnectionId());
 
-                if (!connectionLink.IsMasked(schematic))
+                if (connectionLink.Is(ConnectionType.Bus) && !connectionLink.IsMasked(schematic))
                     return CreateSignal(connectionLink, hierarchyPath);
             }
 

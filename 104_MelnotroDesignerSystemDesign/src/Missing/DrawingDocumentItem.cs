@@ -81,6 +81,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
         /// <summary>True for the items a sheet template put on the page (removed when another template is applied).</summary>
         public bool OriginatedFromTemplate { get; set; }
 
+        /// <summary>The page edges the item keeps its distance to when the page size or margins change (none: it stays).</summary>
+        public System.Windows.Forms.AnchorStyles Anchor { get; set; }
+
         public DrawingDocumentPage Page
         {
             get { return page; }
