@@ -99,6 +99,8 @@ namespace Melnotro.HostStandIn
             {
                 return 2;
             }
+            // The host's schematic editor runs from the start (after the plug-in's server, which stays the first one).
+            client.StartServer(SchServer.Name);
 
             // Documents named by --open are opened (kind from the file extension) before the
             // command runs; the last one is the focused document whose view the command gets.

@@ -20,7 +20,7 @@ namespace Melnotro.HostStandIn
     /// Melnotro.Sch.Core.dll beside the host). Command Compile compiles the focused project through
     /// the engine's compilator and prints its nets and violations.
     /// </summary>
-    public class SchServer : DXP.ServerModule
+    public partial class SchServer : DXP.ServerModule
     {
         public const string Name = "SCH";
         public const string EngineFile = "Melnotro.Sch.Core.dll";
@@ -137,7 +137,7 @@ namespace Melnotro.HostStandIn
     /// <summary>
     /// A schematic sheet: its data objects and the engine objects the object factory wraps them in.
     /// </summary>
-    public class SchDocument : DXP.ServerDocument, SCHInterfaces.ISCH_DocumentInterface
+    public partial class SchDocument : DXP.ServerDocument, SCHInterfaces.ISCH_DocumentInterface
     {
         private readonly SchServer server;
 

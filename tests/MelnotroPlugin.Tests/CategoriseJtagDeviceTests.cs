@@ -1,0 +1,99 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MelnotroPlugin.Tests
+{
+    /// <summary>
+    /// The DFT Assistant's JTAG device list and JTAG access view (162) on the README's dft project with the FPGA U2: the
+    /// panel categorises a device by its MELMELIA parameter, which it writes through the host's schematic server.
+    /// </summary>
+    public partial class OpenDftAssistantTests
+    {
+        private const string DftSheet =
+            "[J1]\nPin.1=TDI\nPin.2=TDO\nPin.3=TMS\nPin.4=TCK\nPin.5=GND\n" +
+            "[U1]\nMELMELIA=cpld.bsd\nPin.1=U1_TDI,Input\nPin.2=TDO,Output\nPin.3=TMS,Input\nPin.4=TCK,Input\nPin.5=GND,Power\n" +
+            "[U2]\nComment=FPGA\nPin.1=TDI,Input\nPin.2=U1_TDI,Output\nPin.3=TMS,Input\nPin.4=TCK,Input\nPin.5=GND,Power\n";
+
+        private string Sheet => File.ReadAllText(Path.Combine(m_dir, "Sheet1.SchDoc"));
+
+        [Fact]
+        public void AddJtagDevice_writes_the_BSDL_file_into_the_parts_MELMELIA_parameter_and_Generate_lists_it()
+        {
+            WriteProject(DftSheet);
+            string bsdl = Path.Combine(m_dir, "fpga.bsd");
+            File.WriteAllText(bsdl, "entity FPGA is end FPGA;\n");
+
+            var output = new StringWriter();
+            string devices = null;
+            int exitCode = RunAssistant(output,
+                dialog =>
+                {
+                    if (dialog.Text == "Add JTAG Device")
+                    {
+                        dialog.Controls.OfType<ComboBox>().Single().Text = "U2";
+                        dialog.Controls.OfType<TextBox>().Single().Text = bsdl;
+                        dialog.AcceptButton.PerformClick();
+                    }
+                },
+                panel => Press(panel, "m_btnGenerate"),
+                panel => Press(panel, "m_buttonAddJtag"),
+                panel => Press(panel, "m_btnGenerate"),
+                panel => devices = Rows(panel, "m_listViewJtagDevices"));
+
+            Assert.Contains("[sch] Sheet1.SchDoc: U2 MELMELIA=fpga.bsd", output.ToString());
+            Assert.EndsWith("[U2]\nComment=FPGA\nPin.1=TDI,Input\nPin.2=U1_TDI,Output\nPin.3=TMS,Input\nPin.4=TCK,Input\nPin.5=GND,Power\nMELMELIA=fpga.bsd\n", Sheet.Replace("\r\n", "\n"));
+            Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "fpga.bsd")));
+            Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", devices);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void RemoveJtagDevice_sets_the_parts_MELMELIA_parameter_to_None_and_takes_it_off_the_list()
+        {
+            WriteProject(DftSheet);
+
+            var output = new StringWriter();
+            string devices = null;
+            int exitCode = RunAssistant(output, dialog => { },
+                panel => Press(panel, "m_btnGenerate"),
+                panel =>
+                {
+                    ((ListView)Find(panel, "m_listViewJtagDevices")).Items[0].Selected = true;
+                    Press(panel, "m_buttonRemoveJtag");
+                },
+                panel => devices = Rows(panel, "m_listViewJtagDevices"));
+
+            Assert.Contains("[sch] Sheet1.SchDoc: U1 MELMELIA=None", output.ToString());
+            Assert.Contains("[U1]\nMELMELIA=None\nPin.1=U1_TDI,Input\n", Sheet.Replace("\r\n", "\n"));
+            Assert.Equal(string.Empty, devices);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void ShowJtagAccess_shows_the_legend_and_the_host_says_its_sheet_has_no_wires_to_colour()
+        {
+            WriteProject(DftSheet);
+
+            var output = new StringWriter();
+            string button = null;
+            bool legend = false;
+            int exitCode = RunAssistant(output, dialog => { },
+                panel => Press(panel, "m_btnGenerate"),
+                panel => Press(panel, "m_buttonJtagAccess"),
+                panel =>
+                {
+                    button = Find(panel, "m_buttonJtagAccess").Text;
+                    legend = Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Text == "JTAG Access");
+                });
+
+            // Shown, then hidden again when the host shuts down; the sheet stays as it was.
+            Assert.Equal("Hide JTAG Access", button);
+            Assert.True(legend);
+            Assert.Equal(2, output.ToString().Split('\n').Count(l => l.StartsWith("[sch] Sheet1.SchDoc: nothing changed (its 3 components are joined by their pins; the sheet has no wires to colour)")));
+            Assert.Equal(DftSheet, Sheet);
+            Assert.Equal(0, exitCode);
+        }
+    }
+}
