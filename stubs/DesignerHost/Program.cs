@@ -10,7 +10,7 @@ namespace Melmelia.DesignerHostStandIn
 {
     public static class Program
     {
-        private const string Usage = "DesignerHost lordalia|dxdesigner|orcad [--exit]";
+        private const string Usage = "DesignerHost lordalia|dxdesigner|orcad <design file> [--exit]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -23,7 +23,8 @@ namespace Melmelia.DesignerHostStandIn
         /// </summary>
         public static int Run(string[] args, TextWriter output)
         {
-            if (args.Length < 1 || args.Length > 2 || args.Length == 2 && args[1] != "--exit")
+            bool exit = args.Length > 1 && args[args.Length - 1] == "--exit";
+            if ((exit ? args.Length - 1 : args.Length) != (args.Length > 0 && args[0] == "orcad" ? 2 : 1))
             {
                 output.WriteLine(Usage);
                 return 64;
@@ -50,10 +51,11 @@ namespace Melmelia.DesignerHostStandIn
                             new[] { new DxDesignerApp(dxDesigner.Assembly, "1.18").GetTransparentProxy() });
                         break;
                     case "orcad":
-                        // Capture's Tcl hands over its interpreter, then loads the assistant; there is no Tcl interpreter here.
+                        // Capture's Tcl hands over its interpreter, then loads the assistant, which Capture's main window owns.
+                        OrcadCapture.ShowMainWindow(args[1]);
                         var main = typeof(MELMELIA.DesignerPlugins.OrcadCapture.Tcl.TclInterpreter).Assembly
                             .GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
-                        main.GetMethod("setTclInterpreter").Invoke(null, new object[] { IntPtr.Zero });
+                        main.GetMethod("setTclInterpreter").Invoke(null, new object[] { OrcadCapture.CreateInterpreter(args[1]) });
                         main.GetMethod("LoadMelmeliaDftAssistant").Invoke(null, null);
                         break;
                     default:
@@ -75,7 +77,7 @@ namespace Melmelia.DesignerHostStandIn
             }
             // With --exit the program ends at once (a window the tool closes gives its application object back
             // to COM, which has none here).
-            if (args.Length == 1 && windows.Any())
+            if (!exit && windows.Any())
             {
                 Application.Run(windows[0]);
             }

@@ -56,17 +56,16 @@ namespace MelPrograms2.Tests
         }
 
         /// <summary>
-        /// Capture's Tcl entry starts the assistant (finding Capture's window through user32 and initialising) up to its
-        /// project controller, which reads the design through the Tcl design extractor that is not in the code base.
+        /// Capture's Tcl entry hands the plug-in its interpreter and starts the assistant, owned by Capture's main window
+        /// (found through user32).
         /// </summary>
         [Fact]
-        public void OrcadCapture_load_gets_as_far_as_the_design_importer()
+        public void OrcadCapture_load_opens_the_assistant_window()
         {
-            var (exitCode, output) = RunDesignerHost("orcad");
+            var (exitCode, output) = RunDesignerHost("orcad Board.dsn");
 
-            Assert.Contains("[error] DependencyResolutionException", output);
-            Assert.Contains("IOrcadCaptureImporter importer", output);
-            Assert.Equal(1, exitCode);
+            Assert.Contains("[window] MELMELIA DFT Assistant", output);
+            Assert.Equal(0, exitCode);
         }
     }
 }

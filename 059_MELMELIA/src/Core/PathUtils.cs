@@ -126,8 +126,13 @@ namespace MELMELIA.IO
             return MakeRelativeToDirectory(baseDir, path);
         }
 
+        /// <summary>
+        /// Null for no path (the designer plug-ins' netlist settings without a netlist of the user's).
+        /// </summary>
         public static string MakeRelativeToDirectory(string directory, string path)
         {
+            if (path == null)
+                return null;
             var from = Split(Path.GetFullPath(directory));
             var to = Split(Path.GetFullPath(path));
             int common = 0;

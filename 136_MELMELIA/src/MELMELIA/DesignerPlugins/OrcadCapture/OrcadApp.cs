@@ -21,11 +21,12 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture {
 
 		/// <summary>
 		/// The container: the scopes the plug-in's components are registered in, outermost first (the design
-		/// session, the plug-in, the assistant's project and its main form).
+		/// session, the plug-in, the application, the assistant's project and its main form).
 		/// </summary>
 		public static ILifetimeScope Container =>
 			m_mainFormScope ?? (m_mainFormScope = CreateContainer ().BeginLifetimeScope (LifetimeScope.SessionLifetime)
-				.BeginLifetimeScope (LifetimeScope.Plugin).BeginLifetimeScope (LifetimeScope.Project).BeginLifetimeScope (LifetimeScope.MainForm));
+				.BeginLifetimeScope (LifetimeScope.Plugin).BeginLifetimeScope (LifetimeScope.Application)
+				.BeginLifetimeScope (LifetimeScope.Project).BeginLifetimeScope (LifetimeScope.MainForm));
 
 		/// <summary>
 		/// Disposing the scope releases every main-form instance; the next read of Container builds
