@@ -54,5 +54,18 @@ namespace MelPrograms2.Tests
             Assert.Contains("[window] MELMELIA DFT Assistant", output);
             Assert.Equal(0, exitCode);
         }
+
+        /// <summary>
+        /// Capture's Tcl entry hands the plug-in its interpreter and starts the assistant, owned by Capture's main window
+        /// (found through user32).
+        /// </summary>
+        [Fact]
+        public void OrcadCapture_load_opens_the_assistant_window()
+        {
+            var (exitCode, output) = RunDesignerHost("orcad Board.dsn");
+
+            Assert.Contains("[window] MELMELIA DFT Assistant", output);
+            Assert.Equal(0, exitCode);
+        }
     }
 }
