@@ -28,6 +28,10 @@ namespace MELMELIA.DesignerPlugins.Common
 
             // The plug-ins' projects belong to no MELMELIA application (see ProjectControllerBase.CreateProject).
             builder.Register(c => MELMELIA.Common.AppId.NotSet);
+
+            // A project scope's project is the one its project controller opened.
+            builder.Register<MELMELIA.AppsCommon.IProjectState>(c => c.Resolve<BusinessLayer.Controllers.IProjectController>().ProjectState)
+                .InstancePerMatchingLifetimeScope(LifetimeScope.Project);
         }
     }
 }

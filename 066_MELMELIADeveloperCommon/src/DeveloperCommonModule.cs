@@ -13,6 +13,8 @@ namespace MELMELIA.DeveloperCommon
             base.Load(builder);
 
             builder.RegisterAssembly(this);
+            // The XJEase library database (159), which the library controller opens.
+            builder.RegisterType<MELMELIA.Library.XJEaseLibraryFactory>().As<MELMELIA.Library.IXJEaseLibraryFactory>().SingleInstance();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace MelPrograms2.Tests
     public class LordaliaImporterTests
     {
         /// <summary>Answers calls on a large editor interface by member name (get_X for properties).</summary>
-        private class StandIn : RealProxy
+        internal class StandIn : RealProxy
         {
             private readonly Dictionary<string, Func<object[], object>> m_members;
 
@@ -37,7 +37,7 @@ namespace MelPrograms2.Tests
             }
         }
 
-        private class Objects : List<object>, IZDG_SchEnumObjects
+        internal class Objects : List<object>, IZDG_SchEnumObjects
         {
             public Objects(params object[] items) : base(items) { }
             object IZDG_SchEnumObjects.this[int index] => this[index];

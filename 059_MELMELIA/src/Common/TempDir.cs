@@ -94,6 +94,14 @@ namespace MELMELIA.Common
         public DirectoryInfo Info { get; private set; }
 
         /// <summary>
+        /// An IO context whose base is the temporary directory, so relative file names resolve within it.
+        /// </summary>
+        public BaseIoContext IoContext()
+        {
+            return new BaseIoContext(Path);
+        }
+
+        /// <summary>
         /// Get the fully qualified path of a file within the directory
         /// </summary>
         /// <param name="filename">The file name (may be an absolute path within the current directory)</param>

@@ -76,9 +76,10 @@ namespace MELMELIA
         Plugin,
         Form,
         Explicit,
-        // The designer plug-ins' scopes (065): one per open design session, one per netlist board.
+        // The designer plug-ins' scopes (065): one per open design session, one per netlist board (the designer
+        // project's only board, so its scope is the project's).
         SessionLifetime,
-        NcBoardLifetime,
+        NcBoardLifetime = Project,
         NextAfterSessionLifetime = SessionLifetime,
         // The help viewer's (160) scopes: the application, one help session, its window.
         Main,

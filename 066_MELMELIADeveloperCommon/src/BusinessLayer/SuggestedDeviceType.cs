@@ -1,20 +1,25 @@
+using MELMELIA.Common;
+
 namespace MELMELIA.DeveloperCommon.BusinessLayer
 {
-    /// <summary>Which kinds of device categorisation to suggest; None (the default) means no restriction was chosen.</summary>
+    /// <summary>
+    /// Which kinds of device categorisation to suggest; None (the default) means no restriction was chosen. The output
+    /// format of a restriction is what the suggestion dialog's title names it by.
+    /// </summary>
     public enum SuggestedDeviceType
     {
         None,
-        All,
-        OnlyPassive,
-        OnlyPassiveForPowerNetLinks,
-        OnlyPassiveForGroundNetLinks,
-        OnlyPassiveForTermRefNetLinks,
-        OnlyLogic,
-        OnlyTest,
-        OnlyUnfitted,
-        OnlyIgnored,
+        [OutputFormat("All")] All,
+        [OutputFormat("Passive")] OnlyPassive,
+        [OutputFormat("Power Net Links")] OnlyPassiveForPowerNetLinks,
+        [OutputFormat("Ground Net Links")] OnlyPassiveForGroundNetLinks,
+        [OutputFormat("Termination Net Links")] OnlyPassiveForTermRefNetLinks,
+        [OutputFormat("Logic")] OnlyLogic,
+        [OutputFormat("Test")] OnlyTest,
+        [OutputFormat("Unfitted")] OnlyUnfitted,
+        [OutputFormat("Ignored")] OnlyIgnored,
 
         // Name the designer plug-ins (065) use for OnlyPassive
-        Passive = OnlyPassive,
+        [OutputFormat("Passive")] Passive = OnlyPassive,
     }
 }

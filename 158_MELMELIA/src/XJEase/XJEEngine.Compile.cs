@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using MELMELIA.Common;
+using MELMELIA.Errors;
 using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
 using MELMELIA.XJEase.Preamble;
@@ -53,15 +55,38 @@ namespace MELMELIA.XJEase
             ThrowIfSource(deviceFile);
         }
 
+        /// <summary>
+        /// Reads a device file's preamble from the given contents, or from the file where none are given. The device
+        /// file grammar is not in the code base either, so a file with source gets that parse error as a hard error of
+        /// the device file, as the device file parser records its errors.
+        /// </summary>
+        public static void ParseDeviceFilePreamble(DeviceFile deviceFile, byte[] contents)
+        {
+            try
+            {
+                if (contents == null)
+                    ThrowIfSource(deviceFile);
+                else if (Encoding.UTF8.GetString(contents).Trim().Length > 0)
+                    throw MissingGrammar(deviceFile.FileName.ProjectFileName);
+            }
+            catch (ParseException e)
+            {
+                deviceFile.AddHardError(new Error(e.Location, $"{e.Message}"));
+            }
+        }
+
         private static void ThrowIfSource(PreambleBase file)
             => ThrowIfSource(file.FileName.ProjectFileName, file.Io.Root.GetFullPath(file.FileName.ProjectFileName));
 
         private static void ThrowIfSource(string fileName, string path)
         {
             if (File.Exists(path) && File.ReadAllText(path).Trim().Length > 0)
-                throw new ParseException(new FileLocation(fileName, 1),
-                    "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
+                throw MissingGrammar(fileName);
         }
+
+        private static ParseException MissingGrammar(string fileName)
+            => new ParseException(new FileLocation(fileName, 1),
+                "The XJEase grammar tables are not in this build, so XJEase source cannot be parsed.");
 
         /// <summary>
         /// As <see cref="CompileProject"/>, then picks the named variant among those the project defines.

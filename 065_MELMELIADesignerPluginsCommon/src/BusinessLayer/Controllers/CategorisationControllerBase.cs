@@ -109,7 +109,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers
             if (couldBeLibraryFile)
             {
                 LibraryFile libraryFile = m_library.Current.GetFile(filePath);
-                if (libraryFile != null)
+                if (libraryFile != null && !(libraryFile is NullLibraryFile))
                 {
                     string destinationPath = proj.Io.GetFullPath(filePath);
                     // The copy overwrites any file already at the destination.

@@ -17,7 +17,7 @@ using MELMELIA.ProjectClasses.Logic;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 {
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
     public class DefinitionFromLibraryController : Interfaces.IDefinitionFromLibraryController, IDisposable
     {
         private readonly Interfaces.IXJEaseLibraryController m_libraryController;

@@ -10,7 +10,7 @@ using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Controls.GridModel;
-using MELMELIA.Controls.Trees.Model;
+using MELMELIA.Controls.TreeModel;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;
 using MELMELIA.Errors;
 using MELMELIA.IO;
@@ -165,10 +165,10 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
         public IEnumerable<IEnumerable<IGridCell>> GetFileDetails(LibraryFile fileDetails, string currentSearchText) 
             => fileDetails.Type switch
                {
-                   FileType.Test => GetTestFileDetails(fileDetails, currentSearchText),
-                   FileType.PDD => GetPDDFileDetails(fileDetails, currentSearchText),
+                   FileType.Device => GetTestFileDetails(fileDetails, currentSearchText),
+                   FileType.Pdd => GetPDDFileDetails(fileDetails, currentSearchText),
                    FileType.AdditionalCode => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
-                   FileType.Include => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
+                   FileType.Module => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
                    _ => Enumerable.Empty<IEnumerable<IGridCell>>()
                };
 
@@ -202,16 +202,9 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                     code = file.GetText();
                     break;
                 
-                case FileType.Test:
+                case FileType.Device:
                 {
-                    // The device file is parsed from memory, but it needs a file object bound to a
-                    // temporary directory; that directory is removed when the case block ends.
-                    using var tempDir = new TempDir(null, "");
-                    var ioContext = tempDir.IoContext();
-                    var deviceFile = ioContext.CreateFile(file.FileName, file.Type.Convert());
-
-                    var parser = new StandaloneParser();
-                    var devFile = parser.ParseDeviceFileFromMemory(deviceFile, file.Contents, false);
+                    var devFile = m_libraryFileParser.ParseDeviceFile(file, false);
                     code = devFile.Code;
                     // The code start line number is one-based, so subtracting one gives the offset
                     // of the code within the file's lines for preview.
@@ -219,7 +212,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                     break;
                 }
                 
-                case FileType.Include:
+                case FileType.Module:
                     code = ParseModule(file);
                     break;
             }
@@ -259,14 +252,14 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 
             switch (file.Type)
             {
-                case FileType.Test:
+                case FileType.Device:
                     res.ImageKey = TestFileImageKey;
                     break;
-                case FileType.PDD:
+                case FileType.Pdd:
                     res.ImageKey = PassiveFileImageKey;
                     break;
                 case FileType.AdditionalCode:
-                case FileType.Include:
+                case FileType.Module:
                     res.ImageKey = AdditionalCodeFileImageKey;
                     break;
             }
@@ -279,7 +272,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
             var res = new List<IEnumerable<IGridCell>>();
             // Additional code and include files have no device name, so that row is only shown for
             // test and PDD files.
-            if (fileDetails.Type != FileType.AdditionalCode && fileDetails.Type != FileType.Include && fileDetails.Name != string.Empty)
+            if (fileDetails.Type != FileType.AdditionalCode && fileDetails.Type != FileType.Module && fileDetails.Name != string.Empty)
                 res.Add(GetTextBoxRow(lastColumnSpan, "Device Name", fileDetails.Name));
 
             if (fileDetails.Description != string.Empty)

@@ -136,7 +136,7 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             string relativePddPath = null;
             // Library files take precedence over any file of the same path on disk.
             LibraryFile libraryFile = m_library.Current.GetFile(pddFilePath);
-            if (libraryFile != null)
+            if (libraryFile != null && !(libraryFile is NullLibraryFile))
             {
                 string projectPddPath = currentProject.Io.GetFullPath(pddFilePath);
                 // Overwrites any existing project copy with the library version.

@@ -41,7 +41,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces
     /// <summary>Library browser as the dialogs use it.</summary>
     public interface ILibraryBrowserDialogController
     {
-        IEnumerable<IEnumerable<IGridCell>> GetFileDetails(LibraryFile fileDetails, string currentSearchText = null);
+        IEnumerable<IEnumerable<IGridCell>> GetFileDetails(LibraryFile fileDetails, string currentSearchText = "");
     }
 
     /// <summary>Test functions of library device files, added to the project's automatic test list.</summary>

@@ -31,10 +31,10 @@ namespace MELMELIA.DesignerPlugins.Lordalia
                 // The scope tag matches the lifetime attribute on the business classes, so their
                 // global instances live in this scope.
                 // The scopes the plug-in's components are registered in, outermost first: the design session, the
-                // plug-in, the application and the editor integration (the assistant's project scope opens inside it).
+                // plug-in, the editor integration and the application (the assistant's project scopes open inside it).
                 return m_mainFormScope ?? (m_mainFormScope = CreateContainer().BeginLifetimeScope(LifetimeScope.SessionLifetime)
-                    .BeginLifetimeScope(LifetimeScope.Plugin).BeginLifetimeScope(LifetimeScope.Application)
-                    .BeginLifetimeScope(LifetimeScope.SwIntegration));
+                    .BeginLifetimeScope(LifetimeScope.Plugin).BeginLifetimeScope(LifetimeScope.SwIntegration)
+                    .BeginLifetimeScope(LifetimeScope.Application));
             }
         }
 

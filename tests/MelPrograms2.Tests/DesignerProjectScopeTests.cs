@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autofac;
+using Autofac.Features.OwnedInstances;
+using Lordalia.DE;
+using Lordalia.LE;
+using Lordalia.StdAddin2;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
+using MELMELIA.DesignerPlugins.Common.PresentationLayer;
+using MELMELIA.DesignerPlugins.DxDesigner;
+using MELMELIA.DesignerPlugins.Lordalia;
+using MELMELIA.DeveloperCommon.BusinessLayer;
+using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;
+using MELMELIA.DeveloperCommon.PresentationLayer.Dialogs;
+using MELMELIA.DI;
+using MELMELIA.Library;
+using Xunit;
+
+// The plug-ins' containers are static, and a test may rebuild one: the tests of this assembly run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MelPrograms2.Tests
+{
+    /// <summary>
+    /// The Lordalia plug-in (164) once a design is open in the editor: its project controller opens the MELMELIA
+    /// project beside the design, and the project scope it opens builds the assistant's categorisation controller and
+    /// dialogs, from the plug-in's own container. The design is a plain stand-in: one sheet, no parts.
+    /// </summary>
+    public class DesignerProjectScopeTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "lordalia-design-" + Guid.NewGuid().ToString("N"));
+
+        private class Editor : ZDG_DEApplication, IZDG_DEMainWindow
+        {
+            public IZDG_DEDesign Design { get; set; }
+            public IZDG_DEMainWindow Window => this;
+            public IZDG_Editor ActiveEditor => null;
+            public IZDG_DEShtEditors this[string bCirName] => LordaliaImporterTests.StandIn.Create<IZDG_DEShtEditors>(
+                new Dictionary<string, Func<object[], object>> { ["get_Count"] = _ => 0, ["GetEnumerator"] = _ => new object[0].GetEnumerator() });
+            public void InterpretCmd(string Command) { }
+            public bool AddCommand(int dwCookie, string bName, string bdescript, object cmdInterface) => true;
+            public bool AddCommandBarButton(int dwCookie, string cmdname, string cmdcaption, string cmdttip, int bitmapoffset) => true;
+#pragma warning disable CS0067
+            public event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
+            public event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
+            public event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
+            public event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
+#pragma warning restore CS0067
+        }
+
+        public DesignerProjectScopeTests()
+        {
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            LordaliaApp.DisposeContainer();
+            Directory.Delete(m_dir, true);
+        }
+
+        [Fact]
+        public void Once_a_design_is_open_its_project_scope_builds_the_categorisation_controller_and_dialogs()
+        {
+            var circuitType = typeof(LordaliaApp).Assembly.GetType("Lordalia.DB.IZDG_SchCircuit");
+            var circuit = LordaliaImporterTests.StandIn.Create(circuitType, new Dictionary<string, Func<object[], object>>
+            {
+                ["get_SheetNodes"] = _ => new LordaliaImporterTests.Objects(),
+            });
+            var editor = new Editor
+            {
+                Design = LordaliaImporterTests.StandIn.Create<IZDG_DEDesign>(new Dictionary<string, Func<object[], object>>
+                {
+                    ["get_DesignFilePath"] = _ => Path.Combine(m_dir, "board1.prj"),
+                    ["get_Name"] = _ => "board1",
+                    ["get_ActiveTopCircuitPath"] = _ => Path.Combine(m_dir, "top"),
+                    ["get_TopCirName"] = _ => "top",
+                    ["get_Circuit"] = _ => circuit,
+                }),
+            };
+            LordaliaApp.SetDesignEditorComInterface(editor);
+            string pdd = Path.Combine(m_dir, "res.pdd");
+            File.WriteAllText(pdd, "CONNECTION LIST\nCONNECT 1 TO 2;\nEND;\n");
+
+            // The assistant's scope, as the editor's command opens it.
+            using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
+            {
+                ICategorisationController categorisation = null;
+                Func<Owned<AddJtagDeviceDialog>> addJtag = null;
+                Func<Owned<UncategorisedDevicesDialog>> uncategorised = null;
+                Func<Owned<CategorisedDevicesDialog>> categorised = null;
+                SuggestCategorisationDialog.Factory suggest = null;
+                assistant.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection
+                {
+                    { (ICategorisationController x) => categorisation = x, null },
+                    { (Func<Owned<AddJtagDeviceDialog>> x) => addJtag = x, null },
+                    { (Func<Owned<UncategorisedDevicesDialog>> x) => uncategorised = x, null },
+                    { (Func<Owned<CategorisedDevicesDialog>> x) => categorised = x, null },
+                    { (SuggestCategorisationDialog.Factory x) => suggest = x, null },
+                });
+
+                assistant.Resolve<IProjectController>().OpenMelmeliaProject(null);
+
+                Assert.Equal("LordaliaCategorisationController", categorisation.GetType().Name);
+                using (addJtag()) { }
+                using (uncategorised()) { }
+                using (categorised()) { }
+                // The suggestion dialog's control takes its autowired members from the project scope as it is built.
+                using (suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive,
+                    MELMELIA.NetClasses.BomField.Value, true, false))) { }
+
+                // A PDD file on disk, with no XJEase library installed, is copied into the MELMELIA project.
+                categorisation.AddPassiveDevices(new[] { "R1" }, pdd);
+
+                Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "res.pdd")));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The DxDesigner plug-in (105): its container's project scope builds the suggest-categorisation dialog, whose
+    /// control autowires its members from that scope. DxDesigner's automation, through which the plug-in reads the
+    /// design, is not here: the project controller is handed the project it opens, and the application object answers
+    /// nothing.
+    /// </summary>
+    public class DxDesignerProjectScopeTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "dxdesigner-design-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>DxDesigner's application object and its events: every call answers nothing.</summary>
+        private class ViewDrawApp : System.Runtime.Remoting.Proxies.RealProxy, System.Runtime.Remoting.IRemotingTypeInfo
+        {
+            public ViewDrawApp(Type type) : base(type) { }
+            public string TypeName { get; set; }
+            public bool CanCastTo(Type fromType, object o) => true;
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        public DxDesignerProjectScopeTests()
+        {
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            // The stand-in is no COM object for the container's release of DxDesigner's.
+            typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new object[] { null });
+            DxDesignerApp.DisposeContainer();
+            Directory.Delete(m_dir, true);
+        }
+
+        [Fact]
+        public void The_project_scope_builds_the_suggest_categorisation_dialog_with_its_autowired_members()
+        {
+            var setApp = typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface");
+            setApp.Invoke(null, new[] { new ViewDrawApp(setApp.GetParameters()[0].ParameterType).GetTransparentProxy() });
+
+            using (ILifetimeScope assistant = DxDesignerApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
+            {
+                var projectController = assistant.Resolve<IProjectController>();
+                var project = assistant.Resolve<MELMELIA.AppsCommon.IProjectOpener>().CreateProject(Path.Combine(m_dir, "board1.xjd"), MELMELIA.Common.AppId.NotSet, false);
+                typeof(ProjectControllerBase).GetProperty(nameof(IProjectController.ProjectState)).SetValue(projectController, project);
+                SuggestCategorisationDialog.Factory suggest = null;
+                var projectScopes = assistant.Resolve<ProjectScopeManager>();
+                projectScopes.AddCollection(new ScopeCollection { { (SuggestCategorisationDialog.Factory x) => suggest = x, null } });
+
+                projectScopes.Open();
+
+                using (Owned<SuggestCategorisationDialog> dialog = suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(),
+                    SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false)))
+                {
+                    Assert.IsType<SuggestCategorisationDialog>(dialog.Value);
+                }
+                projectScopes.Close();
+            }
+        }
+
+        /// <summary>
+        /// A library database made by the library's own factory in its installation folder is the plug-in's XJEase
+        /// library: its files are found by name.
+        /// </summary>
+        [Fact]
+        public void An_installed_library_database_is_the_plugins_XJEase_library()
+        {
+            var factory = new XJEaseLibraryFactory();
+            string folder = Path.GetFullPath(factory.DefaultInstallationPath);
+            string library = Path.Combine(folder, "melmelia.xjeaselib");
+            Directory.CreateDirectory(folder);
+            factory.CreateNewLibrary(library, null, "Passive devices");
+            try
+            {
+                using (var editor = factory.Edit(library))
+                using (var transaction = editor.BeginTransaction())
+                {
+                    editor.AddFile(new MandatoryLibraryFile("resistor.pdd", "Resistor", "Series resistor", new Version(1, 0), FileType.Pdd, new byte[] { 1 }, "c1"));
+                    editor.BuildNumber = 3;
+                    transaction.Commit();
+                }
+
+                var controller = DxDesignerApp.Container.Resolve<IXJEaseLibraryController>();
+
+                Assert.Equal("Resistor", controller.Current.GetFile("resistor.pdd").Name);
+                var metadata = Assert.Single(controller.LibraryMetadata);
+                Assert.True(metadata.IsValid);
+                Assert.Equal(("melmelia", 3, Path.Combine(factory.DefaultInstallationPath, "melmelia.xjeaselib")), (metadata.ShortName, metadata.BuildNumber, metadata.Path));
+            }
+            finally
+            {
+                File.Delete(library);
+            }
+        }
+
+        /// <summary>Answers the message boxes shown while it is installed, and counts them.</summary>
+        private class MessageBoxes : MELMELIA.Common.IDialogResultProvider
+        {
+            public int Shown;
+            public MELMELIA.Common.PopupWindowType Suppress => MELMELIA.Common.PopupWindowType.MessageBox;
+            public bool GetDialogResult(ref System.Windows.Forms.DialogResult result) { Shown++; return true; }
+            public bool GetDialogResult(ref string result) => false;
+            public bool GetFileDialogResult(MELMELIA.Test.Ui.IFileDialog dialog, ref System.Windows.Forms.DialogResult result) => false;
+            public bool GetColourDialogResult(System.Windows.Forms.ColorDialog dialog, ref System.Windows.Forms.DialogResult dialogResult) => false;
+        }
+
+        /// <summary>
+        /// A library device file's test functions are read from its XJEase source, whose grammar is not in the code
+        /// base: the device file carries that parse error, and the user is shown it once for the file.
+        /// </summary>
+        [Fact]
+        public void A_device_files_test_functions_stop_at_the_missing_grammar_with_a_message()
+        {
+            var file = new MandatoryLibraryFile("eeprom.xje", "EEPROM", "Serial EEPROM", new Version(1, 0), FileType.Device,
+                System.Text.Encoding.ASCII.GetBytes("TEST_EEPROM() ! check the part\nEND;\n"), "c1");
+            var controller = DxDesignerApp.Container.Resolve<IAutoTestListController>();
+            var messageBoxes = new MessageBoxes();
+            MELMELIA.Common.DialogBoxHelper.EnableOverride(messageBoxes);
+            try
+            {
+                var deviceFile = controller.GetDeviceFileTestFunctions(file);
+                controller.GetDeviceFileTestFunctions(file);
+
+                Assert.True(deviceFile.ParseFailed);
+                Assert.Contains("XJEase grammar tables are not in this build", Assert.Single(deviceFile.PreambleErrors).Message);
+                Assert.Empty(deviceFile.TestFunctions);
+                Assert.Equal(1, messageBoxes.Shown);
+            }
+            finally
+            {
+                MELMELIA.Common.DialogBoxHelper.DisableOverride(messageBoxes);
+            }
+        }
+    }
+}
