@@ -16,7 +16,7 @@ namespace MELMELIA.AppsCommon
   /// <summary>
   /// Class responsible for the platform-specific device filters - business logic.
   /// </summary>
-  [Lifetime(Lifetime.Singleton, LifetimeScope.Project),
+  [Lifetime(Lifetime.Singleton, LifetimeScope.GlobalScope),
    SettingsFolderId(FolderId.AppsCommon)]
   public class DeviceFiltersController : FiltersController<DeviceCategory>,
     IDeviceFiltersController

@@ -14,6 +14,13 @@ namespace MELMELIA.Library
         [EnumString("Additional Code")]
         AdditionalCode = 1,
         Pdd = 2,
-        Module = 3
+        Module = 3,
+
+        // Names other files use for the values above: a test device file, a passive device definition (PDD) file and
+        // an include file that is an XJEase module.
+        Test = Device,
+        PDD = Pdd,
+        PCD = Pdd,
+        Include = Module,
     }
 }

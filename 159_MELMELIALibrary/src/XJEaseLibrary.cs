@@ -154,11 +154,12 @@ namespace MELMELIA.Library
 
         internal IEnumerable<LibraryFile> GetFilesInCategory(long categoryId) => m_db.GetFilesInCategory(categoryId).Select(r => (LibraryFile)new LibraryFileImpl(this, r)).ToList();
 
+        /// <summary>The types given, else every type once (the enum names some values twice).</summary>
         private static ICollection<FileType> Types(FileType[] typesToFind)
         {
             return typesToFind != null && typesToFind.Length > 0
                 ? typesToFind
-                : (FileType[])Enum.GetValues(typeof(FileType));
+                : ((FileType[])Enum.GetValues(typeof(FileType))).Distinct().ToArray();
         }
 
         public void Dispose()

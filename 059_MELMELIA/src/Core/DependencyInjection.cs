@@ -124,7 +124,9 @@ namespace MELMELIA
         SeparateInstances,
         // The scope a component is resolved in.
         Local = None,
-        GlobalScope = Application,
+        // The application framework's (055) device filters' scope: the open project's, whose devices they match (where
+        // no project is open, the no-project filters stand in).
+        GlobalScope = Project,
         // The Melnotro plug-in's (162) scopes: its root scope and one per open project; its assistant form resolves
         // the ShortLived net-colouring types in the project scope.
         Singleton = Application,

@@ -5,8 +5,8 @@ using MELMELIA.XJEase;
 namespace MELMELIA.DeveloperCommon.BusinessLayer
 {
     /// <summary>
-    /// Reads a library device file from its contents in the library, through the XJEase engine; the errors of the read
-    /// are the device file's own (ParseFailed and its preamble errors).
+    /// Reads a library device file from its contents in the library, as the standalone parser reads a file outside a
+    /// project; the errors of the read are the device file's own (ParseFailed and its preamble errors).
     /// </summary>
     [Lifetime(Lifetime.SingleInstance)]
     internal class LibraryFileParser : ILibraryFileParser
@@ -17,9 +17,8 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
         /// </summary>
         public DeviceFile ParseDeviceFile(LibraryFile file, bool includeCode)
         {
-            var deviceFile = new DeviceFile(BaseIoContext.Default, BaseIoContext.Default.CreateFile(file.FileName, file.Type.Convert()));
-            XJEEngine.ParseDeviceFilePreamble(deviceFile, file.Contents);
-            return deviceFile;
+            return new StandaloneParser().ParseDeviceFileFromMemory(BaseIoContext.Default.CreateFile(file.FileName, file.Type.Convert()),
+                file.Contents, includeCode);
         }
     }
 }

@@ -17,7 +17,7 @@ using MELMELIA.ProjectClasses.Logic;
 
 namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 {
-    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Project)]
+    [Lifetime(Lifetime.SingleInstance, LifetimeScope.Application)]
     public class DefinitionFromLibraryController : Interfaces.IDefinitionFromLibraryController, IDisposable
     {
         private readonly Interfaces.IXJEaseLibraryController m_libraryController;
@@ -60,7 +60,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 
             // Cache all resistor pack files
             m_deviceFiltersController.SetResistorPackFiles(
-                m_libraryController.Current.SearchFiles("Resistor Pack", FileType.Pdd).Select(f => f.FileName));
+                m_libraryController.Current.SearchFiles("Resistor Pack", FileType.PCD).Select(f => f.FileName));
 
             libraryController.LibraryChanged += LibraryControllerLibraryChanged;
 
@@ -112,7 +112,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                             // and search; the later write simply replaces the earlier one.
                             if (!m_passiveDeviceCache.TryGetValue(fileName, out var files))
                             {
-                                files = m_libraryController.Current.SearchFiles(fileName, LibraryFileProperty.FileName, FileType.Pdd).ToList();
+                                files = m_libraryController.Current.SearchFiles(fileName, LibraryFileProperty.FileName, FileType.PCD).ToList();
                                 m_passiveDeviceCache[fileName] = files;
                             }
                             suggestions.AddRange(files);

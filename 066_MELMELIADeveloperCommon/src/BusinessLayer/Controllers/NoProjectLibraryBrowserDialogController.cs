@@ -10,6 +10,7 @@ using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Controls.GridModel;
+using MELMELIA.Controls.Trees.Model;
 using MELMELIA.Controls.TreeModel;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;
 using MELMELIA.Errors;
@@ -165,10 +166,10 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
         public IEnumerable<IEnumerable<IGridCell>> GetFileDetails(LibraryFile fileDetails, string currentSearchText) 
             => fileDetails.Type switch
                {
-                   FileType.Device => GetTestFileDetails(fileDetails, currentSearchText),
-                   FileType.Pdd => GetPDDFileDetails(fileDetails, currentSearchText),
+                   FileType.Test => GetTestFileDetails(fileDetails, currentSearchText),
+                   FileType.PDD => GetPDDFileDetails(fileDetails, currentSearchText),
                    FileType.AdditionalCode => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
-                   FileType.Module => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
+                   FileType.Include => GetAdditionalCodeFileDetails(fileDetails, currentSearchText),
                    _ => Enumerable.Empty<IEnumerable<IGridCell>>()
                };
 
@@ -202,9 +203,16 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                     code = file.GetText();
                     break;
                 
-                case FileType.Device:
+                case FileType.Test:
                 {
-                    var devFile = m_libraryFileParser.ParseDeviceFile(file, false);
+                    // The device file is parsed from memory, but it needs a file object bound to a
+                    // temporary directory; that directory is removed when the case block ends.
+                    using var tempDir = new TempDir(null, "");
+                    var ioContext = tempDir.IoContext();
+                    var deviceFile = ioContext.CreateFile(file.FileName, file.Type.Convert());
+
+                    var parser = new StandaloneParser();
+                    var devFile = parser.ParseDeviceFileFromMemory(deviceFile, file.Contents, false);
                     code = devFile.Code;
                     // The code start line number is one-based, so subtracting one gives the offset
                     // of the code within the file's lines for preview.
@@ -212,7 +220,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                     break;
                 }
                 
-                case FileType.Module:
+                case FileType.Include:
                     code = ParseModule(file);
                     break;
             }
@@ -252,14 +260,14 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 
             switch (file.Type)
             {
-                case FileType.Device:
+                case FileType.Test:
                     res.ImageKey = TestFileImageKey;
                     break;
-                case FileType.Pdd:
+                case FileType.PDD:
                     res.ImageKey = PassiveFileImageKey;
                     break;
                 case FileType.AdditionalCode:
-                case FileType.Module:
+                case FileType.Include:
                     res.ImageKey = AdditionalCodeFileImageKey;
                     break;
             }
@@ -272,7 +280,7 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
             var res = new List<IEnumerable<IGridCell>>();
             // Additional code and include files have no device name, so that row is only shown for
             // test and PDD files.
-            if (fileDetails.Type != FileType.AdditionalCode && fileDetails.Type != FileType.Module && fileDetails.Name != string.Empty)
+            if (fileDetails.Type != FileType.AdditionalCode && fileDetails.Type != FileType.Include && fileDetails.Name != string.Empty)
                 res.Add(GetTextBoxRow(lastColumnSpan, "Device Name", fileDetails.Name));
 
             if (fileDetails.Description != string.Empty)
