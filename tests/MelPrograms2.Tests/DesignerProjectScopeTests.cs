@@ -93,8 +93,10 @@ namespace MelPrograms2.Tests
                 Func<Owned<UncategorisedDevicesDialog>> uncategorised = null;
                 Func<Owned<CategorisedDevicesDialog>> categorised = null;
                 SuggestCategorisationDialog.Factory suggest = null;
+                ILifetimeScope projectScope = null;
                 assistant.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection
                 {
+                    { (ILifetimeScope x) => projectScope = x, null },
                     { (ICategorisationController x) => categorisation = x, null },
                     { (Func<Owned<AddJtagDeviceDialog>> x) => addJtag = x, null },
                     { (Func<Owned<UncategorisedDevicesDialog>> x) => uncategorised = x, null },
@@ -116,7 +118,27 @@ namespace MelPrograms2.Tests
                 categorisation.AddPassiveDevices(new[] { "R1" }, pdd);
 
                 Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "res.pdd")));
+                AssertViewMenuIsBuilt(projectScope);
             }
+        }
+
+        /// <summary>
+        /// The project scope builds the view menu as the suggestion dialog's control installs it in a designer plug-in
+        /// (no view entries, so no schematic-viewer entry), with its state controller, which opens on the plug-in's
+        /// viewers (no layout viewer: it holds no board), and the circuit view's analyser, which takes the licence check.
+        /// </summary>
+        internal static void AssertViewMenuIsBuilt(ILifetimeScope projectScope)
+        {
+            var appsCommon = typeof(MELMELIA.AppsCommon.BusinessLayer.ILicenceCheck).Assembly;
+            using (var menu = new System.Windows.Forms.ContextMenuStrip())
+            using (var viewItems = projectScope.Resolve<Func<MELMELIA.Controls.IViewToolStripItems>>()())
+            {
+                viewItems.Install(menu, MELMELIA.Controls.ViewItemsOptions.None);
+                Assert.Empty(menu.Items);
+            }
+            Assert.Equal("ViewItemsStateController", projectScope.Resolve<MELMELIA.AppsCommon.PresentationLayer.IViewItemsStateController>().GetType().Name);
+            Assert.False(projectScope.Resolve<Func<MELMELIA.LayoutViewer.Controllers.ILayoutViewerCollectionController>>()().LayoutViewerAvailable("board1"));
+            Assert.NotNull(projectScope.Resolve(appsCommon.GetType("MELMELIA.AppsCommon.CircuitView.AnalyserPlugin", true)));
         }
     }
 
@@ -168,8 +190,13 @@ namespace MelPrograms2.Tests
                 var project = assistant.Resolve<MELMELIA.AppsCommon.IProjectOpener>().CreateProject(Path.Combine(m_dir, "board1.xjd"), MELMELIA.Common.AppId.NotSet, false);
                 typeof(ProjectControllerBase).GetProperty(nameof(IProjectController.ProjectState)).SetValue(projectController, project);
                 SuggestCategorisationDialog.Factory suggest = null;
+                ILifetimeScope projectScope = null;
                 var projectScopes = assistant.Resolve<ProjectScopeManager>();
-                projectScopes.AddCollection(new ScopeCollection { { (SuggestCategorisationDialog.Factory x) => suggest = x, null } });
+                projectScopes.AddCollection(new ScopeCollection
+                {
+                    { (SuggestCategorisationDialog.Factory x) => suggest = x, null },
+                    { (ILifetimeScope x) => projectScope = x, null },
+                });
 
                 projectScopes.Open();
 
@@ -178,6 +205,7 @@ namespace MelPrograms2.Tests
                 {
                     Assert.IsType<SuggestCategorisationDialog>(dialog.Value);
                 }
+                DesignerProjectScopeTests.AssertViewMenuIsBuilt(projectScope);
                 projectScopes.Close();
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -68,6 +69,60 @@ namespace MelnotroPlugin.Tests
             Assert.Contains("[sch] Sheet1.SchDoc: U1 MELMELIA=None", output.ToString());
             Assert.Contains("[U1]\nMELMELIA=None\nPin.1=U1_TDI,Input\n", Sheet.Replace("\r\n", "\n"));
             Assert.Equal(string.Empty, devices);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void AssignPddFile_categorises_the_selected_passives_with_the_file_and_they_are_listed_as_categorised()
+        {
+            WriteProject(DftSheet + "[R1]\nComment=10k\nPin.1=TMS\nPin.2=VCC\n[R2]\nComment=10k\nPin.1=TCK\nPin.2=GND\n");
+            string pdd = Path.Combine(m_dir, "pullup.pdd");
+            File.WriteAllText(pdd, "CONNECTION LIST\nCONNECT 1 TO 2;\nEND;\n");
+            // The file dialog opens in the desktop folder.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", m_dir);
+
+            var output = new StringWriter();
+            string uncategorised = null, categorised = null;
+            bool assigning = false, assigned = false;
+            int exitCode = RunAssistant(output,
+                dialog =>
+                {
+                    Form files = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Select Passive Device File");
+                    if (files != null)
+                    {
+                        // Its file name box: the one combo box that takes typing.
+                        files.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pdd;
+                        files.AcceptButton.PerformClick();
+                    }
+                    else if (dialog.Text == "Uncategorised Devices" && !assigning)
+                    {
+                        var list = dialog.Controls.OfType<ListBox>().Single();
+                        list.SelectedItems.Add("R1");
+                        list.SelectedItems.Add("R2");
+                        assigning = true;
+                        var assign = dialog.Controls.OfType<Button>().Single(b => b.Text == "Assign PDD File...");
+                        dialog.BeginInvoke(new Action(() => { assign.PerformClick(); assigned = true; }));
+                    }
+                    else if (dialog.Text == "Uncategorised Devices" && assigned)
+                    {
+                        uncategorised = string.Join(" ", dialog.Controls.OfType<ListBox>().Single().Items.Cast<string>());
+                        dialog.CancelButton.PerformClick();
+                    }
+                    else if (dialog.Text == "Categorised Devices")
+                    {
+                        categorised = string.Join("; ", dialog.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                            .Select(i => i.Text + " " + i.SubItems[1].Text));
+                        dialog.CancelButton.PerformClick();
+                    }
+                },
+                panel => Press(panel, "m_btnGenerate"),
+                panel => Press(panel, "m_buttonUncategorisedDevices"),
+                panel => Press(panel, "m_buttonCategorised"));
+
+            Assert.Contains("[sch] Sheet1.SchDoc: R1 MELMELIA=pullup.pdd, R2 MELMELIA=pullup.pdd", output.ToString());
+            Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "pullup.pdd")));
+            Assert.DoesNotContain("R", uncategorised);
+            Assert.Equal("R1 pullup.pdd; R2 pullup.pdd", categorised);
             Assert.Equal(0, exitCode);
         }
 

@@ -310,8 +310,9 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture {
 		/// Used to release the main window from the orcad application
 		/// </summary>
 		private static void Assistant_Disposed (object sender, EventArgs e) {
-			// Releasing the borrowed handle detaches without destroying Capture's window.
-			m_owner.ReleaseHandle ();
+			// Releasing the borrowed handle detaches without destroying Capture's window. The main form's scope disposes
+			// the form again as it ends (below), which runs this a second time, with the handle already released.
+			m_owner?.ReleaseHandle ();
 			m_owner = null;
 			m_assistantForm = null;
 			
