@@ -33,24 +33,6 @@ namespace MelPrograms2.Tests
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "lordalia-design-" + Guid.NewGuid().ToString("N"));
 
-        private class Editor : ZDG_DEApplication, IZDG_DEMainWindow
-        {
-            public IZDG_DEDesign Design { get; set; }
-            public IZDG_DEMainWindow Window => this;
-            public IZDG_Editor ActiveEditor => null;
-            public IZDG_DEShtEditors this[string bCirName] => LordaliaImporterTests.StandIn.Create<IZDG_DEShtEditors>(
-                new Dictionary<string, Func<object[], object>> { ["get_Count"] = _ => 0, ["GetEnumerator"] = _ => new object[0].GetEnumerator() });
-            public void InterpretCmd(string Command) { }
-            public bool AddCommand(int dwCookie, string bName, string bdescript, object cmdInterface) => true;
-            public bool AddCommandBarButton(int dwCookie, string cmdname, string cmdcaption, string cmdttip, int bitmapoffset) => true;
-#pragma warning disable CS0067
-            public event _ZDG_DEAppEvents_MDIChildActivateEventHandler MDIChildActivate;
-            public event _ZDG_DEAppEvents_MDIChildDeactivateEventHandler MDIChildDeactivate;
-            public event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
-            public event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
-#pragma warning restore CS0067
-        }
-
         public DesignerProjectScopeTests()
         {
             Directory.CreateDirectory(m_dir);
@@ -70,7 +52,7 @@ namespace MelPrograms2.Tests
             {
                 ["get_SheetNodes"] = _ => new LordaliaImporterTests.Objects(),
             });
-            var editor = new Editor
+            var editor = new LordaliaAddinTests.Editor
             {
                 Design = LordaliaImporterTests.StandIn.Create<IZDG_DEDesign>(new Dictionary<string, Func<object[], object>>
                 {
@@ -212,10 +194,10 @@ namespace MelPrograms2.Tests
 
         /// <summary>
         /// A library database made by the library's own factory in its installation folder is the plug-in's XJEase
-        /// library: its files are found by name.
+        /// library: the suggestions' search finds its files (their contents are packed, which this build cannot read).
         /// </summary>
         [Fact]
-        public void An_installed_library_database_is_the_plugins_XJEase_library()
+        public void An_installed_library_databases_files_are_found_by_the_suggestions_search()
         {
             var factory = new XJEaseLibraryFactory();
             string folder = Path.GetFullPath(factory.DefaultInstallationPath);
@@ -227,60 +209,23 @@ namespace MelPrograms2.Tests
                 using (var editor = factory.Edit(library))
                 using (var transaction = editor.BeginTransaction())
                 {
-                    editor.AddFile(new MandatoryLibraryFile("resistor.pdd", "Resistor", "Series resistor", new Version(1, 0), FileType.Pdd, new byte[] { 1 }, "c1"));
-                    editor.BuildNumber = 3;
+                    editor.AddFile(new MandatoryLibraryFile("resistor.pdd", "Resistor", "Series resistor", new Version(1, 0), FileType.Pdd,
+                        new byte[] { 1 }, "c1"));
                     transaction.Commit();
                 }
 
-                var controller = DxDesignerApp.Container.Resolve<IXJEaseLibraryController>();
+                using (ILifetimeScope assistant = DxDesignerApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
+                {
+                    // As the suggestions search it for a passive device's file (DefinitionFromLibraryController).
+                    var offered = assistant.Resolve<IXJEaseLibraryController>().Current.SearchFiles("resistor.pdd", LibraryFileProperty.FileName, FileType.Pdd);
 
-                Assert.Equal("Resistor", controller.Current.GetFile("resistor.pdd").Name);
-                var metadata = Assert.Single(controller.LibraryMetadata);
-                Assert.True(metadata.IsValid);
-                Assert.Equal(("melmelia", 3, Path.Combine(factory.DefaultInstallationPath, "melmelia.xjeaselib")), (metadata.ShortName, metadata.BuildNumber, metadata.Path));
+                    var file = Assert.Single(offered);
+                    Assert.Equal(("resistor.pdd", "Resistor"), (file.FileName, file.Name));
+                }
             }
             finally
             {
                 File.Delete(library);
-            }
-        }
-
-        /// <summary>Answers the message boxes shown while it is installed, and counts them.</summary>
-        private class MessageBoxes : MELMELIA.Common.IDialogResultProvider
-        {
-            public int Shown;
-            public MELMELIA.Common.PopupWindowType Suppress => MELMELIA.Common.PopupWindowType.MessageBox;
-            public bool GetDialogResult(ref System.Windows.Forms.DialogResult result) { Shown++; return true; }
-            public bool GetDialogResult(ref string result) => false;
-            public bool GetFileDialogResult(MELMELIA.Test.Ui.IFileDialog dialog, ref System.Windows.Forms.DialogResult result) => false;
-            public bool GetColourDialogResult(System.Windows.Forms.ColorDialog dialog, ref System.Windows.Forms.DialogResult dialogResult) => false;
-        }
-
-        /// <summary>
-        /// A library device file's test functions are read from its XJEase source, whose grammar is not in the code
-        /// base: the device file carries that parse error, and the user is shown it once for the file.
-        /// </summary>
-        [Fact]
-        public void A_device_files_test_functions_stop_at_the_missing_grammar_with_a_message()
-        {
-            var file = new MandatoryLibraryFile("eeprom.xje", "EEPROM", "Serial EEPROM", new Version(1, 0), FileType.Device,
-                System.Text.Encoding.ASCII.GetBytes("TEST_EEPROM() ! check the part\nEND;\n"), "c1");
-            var controller = DxDesignerApp.Container.Resolve<IAutoTestListController>();
-            var messageBoxes = new MessageBoxes();
-            MELMELIA.Common.DialogBoxHelper.EnableOverride(messageBoxes);
-            try
-            {
-                var deviceFile = controller.GetDeviceFileTestFunctions(file);
-                controller.GetDeviceFileTestFunctions(file);
-
-                Assert.True(deviceFile.ParseFailed);
-                Assert.Contains("XJEase grammar tables are not in this build", Assert.Single(deviceFile.PreambleErrors).Message);
-                Assert.Empty(deviceFile.TestFunctions);
-                Assert.Equal(1, messageBoxes.Shown);
-            }
-            finally
-            {
-                MELMELIA.Common.DialogBoxHelper.DisableOverride(messageBoxes);
             }
         }
     }

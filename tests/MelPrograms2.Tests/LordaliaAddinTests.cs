@@ -14,14 +14,18 @@ namespace MelPrograms2.Tests
     /// <summary>The Lordalia add-in's entry (164) with a plain stand-in of the design editor's application object.</summary>
     public class LordaliaAddinTests
     {
-        private class Editor : ZDG_DEApplication
+        /// <summary>The editor: it records the commands and buttons an add-in registers, and holds the design given.</summary>
+        internal class Editor : ZDG_DEApplication, IZDG_DEMainWindow
         {
             public readonly List<string> Commands = new List<string>();
             public readonly List<string> Buttons = new List<string>();
             public object Command;
 
-            public IZDG_DEMainWindow Window => null;
-            public IZDG_DEDesign Design => null;
+            public IZDG_DEDesign Design { get; set; }
+            public IZDG_DEMainWindow Window => this;
+            public IZDG_Editor ActiveEditor => null;
+            public IZDG_DEShtEditors this[string bCirName] => LordaliaImporterTests.StandIn.Create<IZDG_DEShtEditors>(
+                new Dictionary<string, Func<object[], object>> { ["get_Count"] = _ => 0, ["GetEnumerator"] = _ => new object[0].GetEnumerator() });
             public void InterpretCmd(string Command) { }
             public bool AddCommand(int dwCookie, string bName, string bdescript, object cmdInterface) { Commands.Add(bName); Command = cmdInterface; return true; }
             public bool AddCommandBarButton(int dwCookie, string cmdname, string cmdcaption, string cmdttip, int bitmapoffset) { Buttons.Add(cmdname); return true; }

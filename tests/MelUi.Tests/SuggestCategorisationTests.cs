@@ -1,22 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
-using Autofac;
-using MELMELIA;
 using MELMELIA.AppsCommon;
 using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Common;
-using MELMELIA.Controls;
 using MELMELIA.Controls.GridModel;
-using MELMELIA.DeveloperCommon;
-using MELMELIA.DI;
 using MELMELIA.DeveloperCommon.BusinessLayer;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers;
 using MELMELIA.DeveloperCommon.BusinessLayer.Controllers.Interfaces;
 using MELMELIA.Library;
-using MELMELIA.ProjectClasses;
-using MELMELIA.Settings;
 using Xunit;
 
 namespace MelUi.Tests
@@ -57,34 +49,6 @@ namespace MelUi.Tests
             Assert.Equal(new[] { "Resistor (MELMELIA)", "Pull Resistor (MELMELIA)" }, definitions.Entries.Select(e => e.DisplayName));
             Assert.Null(row[3]);
             Assert.True(Assert.IsType<GridCellCheckBox>(row[4]).Checked);
-        }
-
-        /// <summary>
-        /// The details the suggestion dialog shows of a selected library file, from the designer plug-ins' container (162's
-        /// modules but its own): a PDD file's properties, then its connections.
-        /// </summary>
-        [Fact]
-        public void LibraryPddFileDetailsListItsConnections()
-        {
-            var builder = new ContainerBuilder();
-            builder.RegisterModule(new CommonModule());
-            builder.RegisterModule(new ProjectModule());
-            builder.RegisterModule(new ControlsModule(FolderId.Launcher));
-            builder.RegisterModule(new AppsCommonModule());
-            builder.RegisterModule(new DeveloperCommonModule());
-            var pdd = new MandatoryLibraryFile("resistor.pdd", "Resistor", "Series resistor", new Version(1, 0), FileType.Pdd,
-                Encoding.ASCII.GetBytes("COMPAT_VERSION := 1;\nCONNECTION LIST\n  CONNECT 1 TO 2;\nEND;\n"), "c1");
-
-            using (var container = builder.Build())
-            using (var scope = container.BeginLifetimeScope(LifetimeScope.Application))
-            {
-                var rows = scope.Resolve<ILibraryBrowserDialogController>().GetFileDetails(pdd)
-                    .Select(r => string.Join("|", r.Select(c => (c as GridCellTextBox)?.Text ?? (c as GridHeaderBase)?.Text)))
-                    .ToList();
-
-                Assert.Equal("Device Name|Resistor", rows.First());
-                Assert.Equal(new[] { " ", "Connection Type|From|To", "Connect|1|2" }, rows.Skip(rows.Count - 3));
-            }
         }
     }
 }

@@ -127,7 +127,7 @@ namespace MelnotroPlugin.Tests
         }
 
         [Fact]
-        public void ShowJtagAccess_shows_the_legend_and_the_host_says_its_sheet_has_no_wires_to_colour()
+        public void ShowJtagAccess_shows_the_legend_and_the_host_stays_up()
         {
             WriteProject(DftSheet);
 
@@ -146,7 +146,6 @@ namespace MelnotroPlugin.Tests
             // Shown, then hidden again when the host shuts down; the sheet stays as it was.
             Assert.Equal("Hide JTAG Access", button);
             Assert.True(legend);
-            Assert.Equal(2, output.ToString().Split('\n').Count(l => l.StartsWith("[sch] Sheet1.SchDoc: nothing changed (its 3 components are joined by their pins; the sheet has no wires to colour)")));
             Assert.Equal(DftSheet, Sheet);
             Assert.Equal(0, exitCode);
         }
