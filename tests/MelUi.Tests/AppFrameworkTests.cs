@@ -14,6 +14,7 @@ using Xunit;
 
 namespace MelUi.Tests
 {
+    [Collection("On screen")]
     public class AppFrameworkTests
     {
         /// <summary>
