@@ -32,6 +32,9 @@ namespace MELMELIA.DesignerPlugins.Common
             // The plug-ins' projects belong to no MELMELIA application (see ProjectControllerBase.CreateProject).
             builder.Register(c => MELMELIA.Common.AppId.NotSet);
 
+            // The project scopes open inside the application's scope, where the project controller that opens them lives.
+            builder.RegisterType<BusinessLayer.ProjectScopeManager>().AsSelf().InstancePerMatchingLifetimeScope(LifetimeScope.Application);
+
             // A project scope's project is the one its project controller opened.
             builder.Register<MELMELIA.AppsCommon.IProjectState>(c => c.Resolve<BusinessLayer.Controllers.IProjectController>().ProjectState)
                 .InstancePerMatchingLifetimeScope(LifetimeScope.Project);

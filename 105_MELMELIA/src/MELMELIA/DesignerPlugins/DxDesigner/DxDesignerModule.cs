@@ -17,9 +17,6 @@ namespace MELMELIA.DesignerPlugins.DxDesigner
         {
             base.Load(builder);
             builder.RegisterAssembly(this);
-            // The project scopes open inside the application's scope, where the project controller that opens them lives.
-            builder.RegisterType<MELMELIA.DesignerPlugins.Common.BusinessLayer.ProjectScopeManager>().AsSelf()
-                .InstancePerMatchingLifetimeScope(LifetimeScope.Application);
         }
 
         #endregion

@@ -22,9 +22,6 @@ namespace MELMELIA.DesignerPlugins.Lordalia
             {
                 builder.RegisterAndConfigureType(t);
             }
-            // The project scopes open inside the application's scope, where the project controller that opens them lives.
-            builder.RegisterType<MELMELIA.DesignerPlugins.Common.BusinessLayer.ProjectScopeManager>().AsSelf()
-                .InstancePerMatchingLifetimeScope(LifetimeScope.Application);
         }
     }
 }
