@@ -18,14 +18,53 @@ using Xunit;
 
 namespace MelViewers.Tests
 {
+    /// <summary>
+    /// The thread the windows of these tests run on, one after another, for the whole run: under Mono every await of a
+    /// window resumes on the thread that made the process's first control, so a second window thread's awaits never do.
+    /// </summary>
+    internal static class WindowThread
+    {
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
+
+        static WindowThread()
+        {
+            var thread = new Thread(() =>
+            {
+                foreach (var action in Work.GetConsumingEnumerable())
+                    action();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
+        /// <summary>Runs the action on the window thread, and returns when it has run.</summary>
+        public static void Run(Action action)
+        {
+            using (var done = new ManualResetEventSlim())
+            {
+                Work.Add(() =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                });
+                done.Wait();
+            }
+        }
+    }
+
     public partial class HelpViewerTests
     {
         /// <summary>
         /// The help viewer's start: the window opens on the archive's start page, shows its table of
         /// contents and title (screenshot saved), and a word typed into its search box finds the page: the window
         /// sees each key first (as every MELMELIA window does, asking the system which window has the focus), and
-        /// Return lists the page. One help window a test run: under Mono the awaits of a second window thread in the
-        /// process do not resume.
+        /// Return lists the page.
         /// </summary>
         [Fact]
         public void Help_viewer_opens_an_archive_at_its_start_shows_its_contents_and_finds_a_typed_search()
@@ -39,7 +78,7 @@ namespace MelViewers.Tests
             object[] found = null;
             var shot = Path.Combine(Path.GetTempPath(), "melviewers-help.png");
 
-            var thread = new Thread(() =>
+            WindowThread.Run(() =>
             {
                 try
                 {
@@ -74,9 +113,6 @@ namespace MelViewers.Tests
                     failure = e;
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
 
             Assert.Null(failure);
             Assert.Equal("User guide", title);
@@ -164,7 +200,7 @@ namespace MelViewers.Tests
             string[] tabs = null;
             string status = null;
             var shot = Path.Combine(Path.GetTempPath(), "melviewers-schematic.png");
-            var thread = new Thread(() =>
+            WindowThread.Run(() =>
             {
                 try
                 {
@@ -195,9 +231,6 @@ namespace MelViewers.Tests
                     failure = e;
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
             Directory.Delete(dir, true);
 
             Assert.Null(failure);
