@@ -10,7 +10,7 @@ namespace Melmelia.DesignerHostStandIn
 {
     public static class Program
     {
-        private const string Usage = "DesignerHost lordalia|dxdesigner|orcad <design file> [--exit]";
+        private const string Usage = "DesignerHost lordalia|dxdesigner [<design file>] [--exit], or DesignerHost orcad <design file> [--exit]";
 
         [STAThread]
         public static int Main(string[] args)
@@ -24,7 +24,8 @@ namespace Melmelia.DesignerHostStandIn
         public static int Run(string[] args, TextWriter output)
         {
             bool exit = args.Length > 1 && args[args.Length - 1] == "--exit";
-            if ((exit ? args.Length - 1 : args.Length) != (args.Length > 0 && args[0] == "orcad" ? 2 : 1))
+            int count = exit ? args.Length - 1 : args.Length;
+            if (count < 1 || count > 2 || (args[0] == "orcad" && count != 2))
             {
                 output.WriteLine(Usage);
                 return 64;
@@ -32,6 +33,8 @@ namespace Melmelia.DesignerHostStandIn
 
             try
             {
+                // A design file that is not there is a design the tool does not have open.
+                DesignFile design = count == 2 && File.Exists(args[1]) ? new DesignFile(args[1], output) : null;
                 switch (args[0])
                 {
                     case "lordalia":
