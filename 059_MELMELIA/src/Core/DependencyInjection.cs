@@ -62,6 +62,8 @@ namespace MELMELIA
         ExecutionEnvironment = SingleInstance,
         // The controls' (161) names.
         Dependent = Scope,
+        // The Melnotro extension's (162) names.
+        PerService = Scope,
     }
 
     /// <summary>Tags of the nested lifetime scopes of the applications.</summary>
