@@ -1,6 +1,6 @@
 // Stand-in for OrCAD Capture: its main window (which owns the assistant), and its Tcl: a real Tcl 8.6 interpreter
-// (Debian's libtcl8.6) holding the DFT Assistant's Tcl commands (melmeliaDftAssistant.tcl), which answer from the design
-// file given on the command line.
+// (Debian's libtcl8.6) holding the DFT Assistant's Tcl commands (melmeliaDftAssistant.tcl), which answer from, and
+// change, the design file given on the command line.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

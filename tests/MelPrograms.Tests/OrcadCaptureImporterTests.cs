@@ -9,6 +9,7 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.NetClasses;
 using MELMELIA.DesignerPlugins.OrcadCapture.BusinessLayer;
 using MELMELIA.DesignerPlugins.OrcadCapture.BusinessLayer.NetClasses;
 using MELMELIA.IO;
+using Melmelia.DesignerHostStandIn;
 using Xunit;
 
 // The assistant's windows run on the test's thread, as on Capture's: the tests of this assembly run one after another.
@@ -17,8 +18,9 @@ using Xunit;
 namespace MelPrograms.Tests
 {
     /// <summary>
-    /// The OrCAD Capture plug-in's design import: Capture's Tcl answers (a real Tcl 8.6 interpreter holding the test's
-    /// answers) read into the designer board and written as a netlist.
+    /// The OrCAD Capture plug-in on a Capture design: Capture's Tcl (the design tool stand-in's, a real Tcl 8.6
+    /// interpreter) answers from a design file, which the import reads into the designer board and the netlist, and
+    /// into which the assistant's categorisations are written.
     /// </summary>
     public class OrcadCaptureImporterTests
     {
@@ -29,67 +31,64 @@ namespace MelPrograms.Tests
         /// </summary>
         private static readonly Form Capture = new Form { Text = "OrCAD Capture" };
 
-        /// <summary>Capture's Tcl interpreter, which the plug-in is handed once: one for the process.</summary>
-        private static readonly Lazy<IntPtr> Interpreter = new Lazy<IntPtr>(() =>
-        {
-            Tcl_FindExecutable(null);
-            return Tcl_CreateInterp();
-        });
+        /// <summary>
+        /// Capture's Tcl interpreter, which the plug-in is handed once: one for the process, each test's design opened in it.
+        /// </summary>
+        private static IntPtr interpreter;
 
-        [DllImport("libtcl8.6.so")]
-        private static extern void Tcl_FindExecutable(string argv0);
-
-        [DllImport("libtcl8.6.so")]
-        private static extern IntPtr Tcl_CreateInterp();
+        private static readonly Type Main = typeof(IOrcadCaptureImporter).Assembly.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
 
         [DllImport("libtcl8.6.so")]
         private static extern int Tcl_Eval(IntPtr interp, string script);
 
         /// <summary>
-        /// A two-section U1 (CPLD, categorised by its MELMELIA property) and a header J1; GND is two net objects, and
-        /// U1's pin 3 is unconnected.
+        /// A two-section U1 (CPLD, categorised by its MELMELIA property) and a header J1; U1's pin 3 is unconnected.
         /// </summary>
-        private const string Design = @"
-namespace eval melmeliaDftAssistant {}
-proc melmeliaDftAssistant::getNets {} {
-    return [list \
-        [list {MELMELIA Net Name" + S + @"TDI} {MELMELIA Net Id" + S + @"11}] \
-        [list {MELMELIA Net Name" + S + @"GND} {MELMELIA Net Id" + S + @"12}] \
-        [list {MELMELIA Net Name" + S + @"GND} {MELMELIA Net Id" + S + @"13}]]
-}
-proc melmeliaDftAssistant::getComponents {} {
-    return [list \
-        [list {MELMELIA Placed Part" + S + @"J1} {MELMELIA Package Name" + S + @"HDR2} {MELMELIA Part Value" + S + @"} \
-              {MELMELIA Part Id" + S + @"1} {MELMELIA Properties" + S + @"{Description : Header, }} \
-              {MELMELIA DboPortOccurrence Id" + S + @"2} {MELMELIA Pin Number" + S + @"1} {MELMELIA Pin Net" + S + @"TDI} \
-              {MELMELIA DboPortOccurrence Id" + S + @"3} {MELMELIA Pin Number" + S + @"2} {MELMELIA Pin Net" + S + @"GND}] \
-        [list {MELMELIA Placed Part" + S + @"U1} {MELMELIA Package Name" + S + @"CPLD} {MELMELIA Part Value" + S + @"XC2C} \
-              {MELMELIA Part Id" + S + @"4} {MELMELIA Properties" + S + @"{MELMELIA : cpld.bsd, }} \
-              {MELMELIA DboPortOccurrence Id" + S + @"5} {MELMELIA Pin Number" + S + @"1} {MELMELIA Pin Net" + S + @"TDI}] \
-        [list {MELMELIA Placed Part" + S + @"U1} {MELMELIA Package Name" + S + @"CPLD} {MELMELIA Part Value" + S + @"XC2C} \
-              {MELMELIA Part Id" + S + @"6} {MELMELIA Properties" + S + @"} \
-              {MELMELIA DboPortOccurrence Id" + S + @"7} {MELMELIA Pin Number" + S + @"2} {MELMELIA Pin Net" + S + @"GND} \
-              {MELMELIA DboPortOccurrence Id" + S + @"8} {MELMELIA Pin Number" + S + @"3} {MELMELIA Pin Net" + S + @"}]]
-}";
+        private const string Design = "[J1]\nPackage=HDR2\nDescription=Header\nPin.1=TDI\nPin.2=GND\n" +
+            "[U1]\nPackage=CPLD\nValue=XC2C\nMELMELIA=cpld.bsd\nPin.1=TDI\n[U1]\nPackage=CPLD\nValue=XC2C\nPin.2=GND\nPin.3=\n";
+
+        /// <summary>A chain from J1's TDI through U1 and U2 to J1's TDO; U2 is categorised or not.</summary>
+        private static string Chain(string u2) => "[J1]\nPackage=HDR\nPin.1=TDI\nPin.2=TDO\n" +
+            "[U1]\nPackage=CPLD\nMELMELIA=cpld.bsd\nPin.1=TDI\nPin.2=U1_TDO\n[U2]\nPackage=FPGA\n" + u2 + "Pin.1=U1_TDO\nPin.2=TDO\n";
+
+        /// <summary>The chain's design, Capture.dsn, in a new folder whose MELMELIA project folder holds U1's BSDL file.</summary>
+        private static string ChainDesign(string u2)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "orcad-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "MELMELIA"));
+            File.WriteAllText(Path.Combine(dir, "MELMELIA", "cpld.bsd"), "entity CPLD is end CPLD;\n");
+            File.WriteAllText(Path.Combine(dir, "Capture.dsn"), Chain(u2));
+            return Path.Combine(dir, "Capture.dsn");
+        }
+
+        /// <summary>Capture opens the design file in its Tcl, and loads the assistant.</summary>
+        private static void OpenDesign(string design)
+        {
+            if (interpreter == IntPtr.Zero)
+            {
+                interpreter = OrcadCapture.CreateInterpreter(design);
+            }
+            Assert.Equal(0, Tcl_Eval(interpreter, "set melmeliaDftAssistant::design {" + design + "}"));
+            Capture.Show();
+            Main.GetMethod("setTclInterpreter").Invoke(null, new object[] { interpreter });
+            Main.GetMethod("LoadMelmeliaDftAssistant").Invoke(null, null);
+        }
 
         [Fact]
         public void Import_reads_Capture_parts_and_nets_through_Tcl_and_writes_the_netlist()
         {
             string dir = Path.Combine(Path.GetTempPath(), "orcad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            string design = Path.Combine(dir, "Board.dsn");
+            File.WriteAllText(design, Design);
             var plugin = typeof(IOrcadCaptureImporter).Assembly;
-            var main = plugin.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
-            Capture.Show();
             try
             {
-                IntPtr interp = Interpreter.Value;
-                Assert.Equal(0, Tcl_Eval(interp, Design));
-                main.GetMethod("setTclInterpreter").Invoke(null, new object[] { interp });
-                main.GetMethod("LoadMelmeliaDftAssistant").Invoke(null, null);
+                OpenDesign(design);
                 var container = (ILifetimeScope)plugin.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadApp", true).GetProperty("Container").GetValue(null);
                 var importer = container.Resolve<IOrcadCaptureImporter>();
 
-                Assert.True(importer.ImportProject(Path.Combine(dir, "Board.dsn"), null, true));
+                Assert.True(importer.ImportProject(design, null, true));
                 string netlist = importer.Build(new BaseIoContext(dir), null, false, true);
 
                 IDesignerBoard board = importer.DesignerBoard;
@@ -97,12 +96,11 @@ proc melmeliaDftAssistant::getComponents {} {
                 Assert.Equal(new[] { "J1", "U1" }, board.Components.Select(c => c.Reference).ToArray());
                 var u1 = (Component)board.GetComponentByReference("U1");
                 Assert.Equal(new[] { "1", "2", "3" }, u1.Pins.Select(p => p.Number).ToArray());
-                Assert.Equal(new[] { "4", "6" }, u1.Ids);
+                Assert.Equal(2, u1.Ids.Count);
                 Assert.Null(u1.GetPin("3").Net);
                 Assert.Equal(new[] { "U1" }, board.JtagComponents.Select(c => c.Reference).ToArray());
                 Assert.Equal("cpld.bsd", u1.CategorisationString);
                 var gnd = board.GetNetByName("GND");
-                Assert.Equal(new[] { "12", "13" }, gnd.LineIds.ToArray());
                 Assert.Equal(new[] { "J1.2", "U1.2" }, gnd.Pins.Select(p => p.ToString()).ToArray());
                 Assert.Equal(new[] { "GND" }, board.GroundNets.Select(n => n.Name).ToArray());
 
@@ -125,68 +123,12 @@ proc melmeliaDftAssistant::getComponents {} {
         [Fact]
         public void Generate_lists_the_designs_JTAG_devices_with_their_BSDL_files()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "orcad-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "MELMELIA"));
-            File.WriteAllText(Path.Combine(dir, "MELMELIA", "cpld.bsd"), "entity CPLD is end CPLD;\n");
+            string design = ChainDesign("MELMELIA=fpga.bsd\n");
+            string dir = Path.GetDirectoryName(design);
             File.WriteAllText(Path.Combine(dir, "MELMELIA", "fpga.bsd"), "entity FPGA is end FPGA;\n");
-            string design = Path.Combine(dir, "Capture.dsn");
-            File.WriteAllText(design, "");
-            var plugin = typeof(IOrcadCaptureImporter).Assembly;
-            var main = plugin.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
-            Capture.Show();
-            string devices = null;
             try
             {
-                IntPtr interp = Interpreter.Value;
-                Assert.Equal(0, Tcl_Eval(interp, Chain.Replace("DESIGN", design)));
-                main.GetMethod("setTclInterpreter").Invoke(null, new object[] { interp });
-                main.GetMethod("LoadMelmeliaDftAssistant").Invoke(null, null);
-                Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
-                bool pressed = false, generated = false, done = false;
-                var started = DateTime.Now;
-                var user = new Timer { Interval = 200 };
-                user.Tick += (sender, e) =>
-                {
-                    var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != assistant && f != Capture).ToList();
-                    if (DateTime.Now - started > TimeSpan.FromMinutes(1))
-                    {
-                        // A window the steps do not expect (e.g. a crash report) ends the run.
-                        user.Stop();
-                        dialogs.ForEach(f => f.Close());
-                        assistant.Close();
-                        done = true;
-                    }
-                    else if (dialogs.Any(f => f.Text == "Netlist Settings"))
-                    {
-                        dialogs.First(f => f.Text == "Netlist Settings").AcceptButton.PerformClick();
-                    }
-                    else if (!pressed)
-                    {
-                        // The click returns once Generate's progress dialog has closed.
-                        pressed = true;
-                        assistant.BeginInvoke(new Action(() =>
-                        {
-                            ((Button)assistant.Controls.Find("m_btnGenerate", true).Single()).PerformClick();
-                            generated = true;
-                        }));
-                    }
-                    else if (generated && dialogs.Count == 0)
-                    {
-                        user.Stop();
-                        devices = string.Join("; ", ((ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single()).Items.Cast<ListViewItem>()
-                            .Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
-                        assistant.Close();
-                        done = true;
-                    }
-                };
-                user.Start();
-                while (!done)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
-
-                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", devices);
+                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", RunAssistant(design, dialog => { }, "m_btnGenerate"));
             }
             finally
             {
@@ -194,29 +136,97 @@ proc melmeliaDftAssistant::getComponents {} {
             }
         }
 
-        /// <summary>Capture's answers for a design (DESIGN) whose chain runs from J1's TDI through U1 and U2 to J1's TDO.</summary>
-        private const string Chain = @"
-namespace eval melmeliaDftAssistant {}
-proc melmeliaDftAssistant::getActiveDesignName {} { return {DESIGN} }
-proc melmeliaDftAssistant::isModified {} { return 0 }
-proc melmeliaDftAssistant::resetWiresAndNets {} { return 0 }
-proc melmeliaDftAssistant::resetWiresAndNets2 {} { return 0 }
-proc melmeliaDftAssistant::getNets {} {
-    return [list [list {MELMELIA Net Name" + S + @"TDI} {MELMELIA Net Id" + S + @"1}] [list {MELMELIA Net Name" + S + @"U1_TDO} {MELMELIA Net Id" + S + @"2}] \
-        [list {MELMELIA Net Name" + S + @"TDO} {MELMELIA Net Id" + S + @"3}]]
-}
-proc melmeliaDftAssistant::getComponents {} {
-    return [list \
-        [list {MELMELIA Placed Part" + S + @"J1} {MELMELIA Package Name" + S + @"HDR} {MELMELIA Part Value" + S + @"} {MELMELIA Part Id" + S + @"4} \
-              {MELMELIA Properties" + S + @"} {MELMELIA DboPortOccurrence Id" + S + @"5} {MELMELIA Pin Number" + S + @"1} {MELMELIA Pin Net" + S + @"TDI} \
-              {MELMELIA DboPortOccurrence Id" + S + @"6} {MELMELIA Pin Number" + S + @"2} {MELMELIA Pin Net" + S + @"TDO}] \
-        [list {MELMELIA Placed Part" + S + @"U1} {MELMELIA Package Name" + S + @"CPLD} {MELMELIA Part Value" + S + @"} {MELMELIA Part Id" + S + @"7} \
-              {MELMELIA Properties" + S + @"{MELMELIA : cpld.bsd, }} {MELMELIA DboPortOccurrence Id" + S + @"8} {MELMELIA Pin Number" + S + @"1} \
-              {MELMELIA Pin Net" + S + @"TDI} {MELMELIA DboPortOccurrence Id" + S + @"9} {MELMELIA Pin Number" + S + @"2} {MELMELIA Pin Net" + S + @"U1_TDO}] \
-        [list {MELMELIA Placed Part" + S + @"U2} {MELMELIA Package Name" + S + @"FPGA} {MELMELIA Part Value" + S + @"} {MELMELIA Part Id" + S + @"10} \
-              {MELMELIA Properties" + S + @"{MELMELIA : fpga.bsd, }} {MELMELIA DboPortOccurrence Id" + S + @"11} {MELMELIA Pin Number" + S + @"1} \
-              {MELMELIA Pin Net" + S + @"U1_TDO} {MELMELIA DboPortOccurrence Id" + S + @"12} {MELMELIA Pin Number" + S + @"2} {MELMELIA Pin Net" + S + @"TDO}]]
-}";
+        /// <summary>
+        /// JTAG device Add in the assistant after Generate, as a user does it: the part's MELMELIA property is set in
+        /// Capture and the design saved.
+        /// </summary>
+        [Fact]
+        public void Add_JTAG_device_writes_its_BSDL_file_into_the_design()
+        {
+            string design = ChainDesign("");
+            string dir = Path.GetDirectoryName(design);
+            string bsdl = Path.Combine(dir, "fpga.bsd");
+            File.WriteAllText(bsdl, "entity FPGA is end FPGA;\n");
+            try
+            {
+                RunAssistant(design, dialog =>
+                {
+                    if (dialog.Text == "Add JTAG Device")
+                    {
+                        dialog.Controls.OfType<ComboBox>().Single().Text = "U2";
+                        dialog.Controls.OfType<TextBox>().Single().Text = bsdl;
+                        dialog.AcceptButton.PerformClick();
+                    }
+                }, "m_btnGenerate", "m_buttonAddJtag");
+
+                Assert.Equal(Chain("MELMELIA=fpga.bsd\n"), File.ReadAllText(design));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The assistant on the design, as a user works it: presses the buttons one after another (a click returns
+        /// once its dialogs have closed), answers the netlist settings with OK and other dialogs with the answer, then
+        /// closes it. Gives its JTAG device list as it then stands.
+        /// </summary>
+        private static string RunAssistant(string design, Action<Form> answer, params string[] buttons)
+        {
+            OpenDesign(design);
+            Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
+            int pressed = 0;
+            bool clicking = false, done = false;
+            string devices = null;
+            var started = DateTime.Now;
+            var user = new Timer { Interval = 200 };
+            user.Tick += (sender, e) =>
+            {
+                var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != assistant && f != Capture).ToList();
+                if (DateTime.Now - started > TimeSpan.FromMinutes(1))
+                {
+                    // A window the steps do not expect (e.g. a crash report) ends the run.
+                    user.Stop();
+                    dialogs.ForEach(f => f.Close());
+                    assistant.Close();
+                    done = true;
+                }
+                else if (dialogs.Any(f => f.Text == "Netlist Settings"))
+                {
+                    dialogs.First(f => f.Text == "Netlist Settings").AcceptButton.PerformClick();
+                }
+                else if (dialogs.Any())
+                {
+                    dialogs.ForEach(answer);
+                }
+                else if (!clicking && pressed < buttons.Length)
+                {
+                    clicking = true;
+                    var button = (Button)assistant.Controls.Find(buttons[pressed++], true).Single();
+                    assistant.BeginInvoke(new Action(() =>
+                    {
+                        button.PerformClick();
+                        clicking = false;
+                    }));
+                }
+                else if (!clicking)
+                {
+                    user.Stop();
+                    devices = string.Join("; ", ((ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single()).Items.Cast<ListViewItem>()
+                        .Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
+                    assistant.Close();
+                    done = true;
+                }
+            };
+            user.Start();
+            while (!done)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return devices;
+        }
 
         /// <summary>
         /// A pin on a net the design does not list, and two sections of one reference in different packages, stop the
