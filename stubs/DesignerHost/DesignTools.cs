@@ -1,6 +1,5 @@
 // Stand-in for the design tools' application objects that the DFT Assistant plug-ins are handed: the Lordalia design
-// editor's (it takes the commands an add-in registers) and DxDesigner's (its version, events and project data); no design
-// is open.
+// editor's (it takes the commands an add-in registers); no design is open. DxDesigner's is in DxDesignerDesign.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,58 +42,5 @@ namespace Melmelia.DesignerHostStandIn
         public event _ZDG_DEAppEvents_DesignOpenEventHandler DesignOpen;
         public event _ZDG_DEAppEvents_DesignCloseEventHandler DesignClose;
 #pragma warning restore CS0067
-    }
-
-    /// <summary>
-    /// DxDesigner's application object: its version, and its events (none are raised: no project is open). Its
-    /// interfaces (ViewDraw) are the plug-in's own embedded interop types, so the object answers them as a proxy.
-    /// </summary>
-    public class DxDesignerApp : RealProxy, IRemotingTypeInfo
-    {
-        private readonly string version;
-        private readonly Type[] interfaces;
-
-        public DxDesignerApp(Assembly plugin, string version) : base(plugin.GetType("ViewDraw.IVdApp", true))
-        {
-            this.version = version;
-            interfaces = new[] { plugin.GetType("ViewDraw.IVdApp", true), plugin.GetType("ViewDraw.IVdAppEvents_Event", true) };
-        }
-
-        public string TypeName { get; set; }
-
-        public bool CanCastTo(Type fromType, object o)
-        {
-            return interfaces.Any(fromType.IsAssignableFrom);
-        }
-
-        public override IMessage Invoke(IMessage message)
-        {
-            var call = (IMethodCallMessage)message;
-            switch (call.MethodName)
-            {
-                case "get_Version":
-                    return new ReturnMessage(version, null, 0, call.LogicalCallContext, call);
-                case "GetProjectData":
-                    return new ReturnMessage(new NoProjectData(call.MethodBase.DeclaringType.Assembly).GetTransparentProxy(),
-                        null, 0, call.LogicalCallContext, call);
-                default:
-                    // No design is open, so ActiveView gives null; SetRedraw and the events' add and remove do nothing.
-                    return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
-            }
-        }
-    }
-
-    /// <summary>DxDesigner's project data with no schematic project open: its project file path is empty.</summary>
-    public class NoProjectData : RealProxy
-    {
-        public NoProjectData(Assembly plugin) : base(plugin.GetType("ViewDraw.IProjectData", true))
-        {
-        }
-
-        public override IMessage Invoke(IMessage message)
-        {
-            var call = (IMethodCallMessage)message;
-            return new ReturnMessage(call.MethodName == "GetProjectFilePath" ? "" : null, null, 0, call.LogicalCallContext, call);
-        }
     }
 }

@@ -48,10 +48,14 @@ namespace Melmelia.DesignerHostStandIn
                         }
                         break;
                     case "dxdesigner":
-                        // DxDesigner creates the COM object MelmeliaDxDesignerMain and hands it its application.
+                        // DxDesigner creates the COM object MelmeliaDxDesignerMain and hands it its application, then opens
+                        // the project it was given, which it tells the add-in.
                         var dxDesigner = typeof(MELMELIA.DesignerPlugins.DxDesigner.DxDesignerMain);
+                        var viewDraw = new VdApp("1.18");
                         dxDesigner.GetMethod("LoadMelmeliaDftAssistant").Invoke(Activator.CreateInstance(dxDesigner),
-                            new[] { new DxDesignerApp(dxDesigner.Assembly, "1.18").GetTransparentProxy() });
+                            new[] { ViewDrawObject.Of(viewDraw) });
+                        if (design != null)
+                            viewDraw.OpenProject(design);
                         break;
                     case "orcad":
                         // Capture's Tcl hands over its interpreter, then loads the assistant, which Capture's main window owns.

@@ -1,13 +1,10 @@
-using System;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using Autofac;
 using MELMELIA.AppsCommon.BusinessLayer;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer;
 using MELMELIA.DesignerPlugins.DxDesigner;
 using MELMELIA.DesignerPlugins.DxDesigner.BusinessLayer.Controllers;
 using MELMELIA.Hwif;
+using Melmelia.DesignerHostStandIn;
 using Xunit;
 
 namespace MelPrograms2.Tests
@@ -15,28 +12,6 @@ namespace MelPrograms2.Tests
     /// <summary>The DxDesigner plug-in's (105) own container, as its tool's entry builds it.</summary>
     public class DesignerContainerTests
     {
-        /// <summary>
-        /// DxDesigner with no schematic project open: its project data's file path is empty. Its interfaces are the
-        /// plug-in's embedded interop types, so it answers them as a proxy.
-        /// </summary>
-        private class DxDesignerWithoutProject : RealProxy, IRemotingTypeInfo
-        {
-            public DxDesignerWithoutProject() : base(typeof(DxDesignerApp).Assembly.GetType("ViewDraw.IVdApp", true))
-            {
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o) => fromType.Namespace == "ViewDraw";
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                object result = call.MethodName == "GetProjectData" ? GetTransparentProxy() : call.MethodName == "GetProjectFilePath" ? "" : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
-        }
-
         private static void SetDxDesigner(object application) =>
             typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new[] { application });
 
@@ -62,7 +37,8 @@ namespace MelPrograms2.Tests
         [Fact]
         public void Generate_without_a_schematic_project_reports_that_none_is_found()
         {
-            SetDxDesigner(new DxDesignerWithoutProject().GetTransparentProxy());
+            // DxDesigner (stubs/DesignerHost) with no schematic project open: its project data's file path is empty.
+            SetDxDesigner(ViewDrawObject.Of(new VdApp("1.18")));
             try
             {
                 var controller = DxDesignerApp.Container.Resolve<DxDesignerProjectController>();

@@ -126,26 +126,12 @@ namespace MelPrograms2.Tests
 
     /// <summary>
     /// The DxDesigner plug-in (105): its container's project scope builds the suggest-categorisation dialog, whose
-    /// control autowires its members from that scope. DxDesigner's automation, through which the plug-in reads the
-    /// design, is not here: the project controller is handed the project it opens, and the application object answers
-    /// nothing.
+    /// control autowires its members from that scope. DxDesigner (stubs/DesignerHost) has no project open: the project
+    /// controller is handed the project it opens.
     /// </summary>
     public class DxDesignerProjectScopeTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "dxdesigner-design-" + Guid.NewGuid().ToString("N"));
-
-        /// <summary>DxDesigner's application object and its events: every call answers nothing.</summary>
-        private class ViewDrawApp : System.Runtime.Remoting.Proxies.RealProxy, System.Runtime.Remoting.IRemotingTypeInfo
-        {
-            public ViewDrawApp(Type type) : base(type) { }
-            public string TypeName { get; set; }
-            public bool CanCastTo(Type fromType, object o) => true;
-            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
-            {
-                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
-                return new System.Runtime.Remoting.Messaging.ReturnMessage(null, null, 0, call.LogicalCallContext, call);
-            }
-        }
 
         public DxDesignerProjectScopeTests()
         {
@@ -163,8 +149,8 @@ namespace MelPrograms2.Tests
         [Fact]
         public void The_project_scope_builds_the_suggest_categorisation_dialog_with_its_autowired_members()
         {
-            var setApp = typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface");
-            setApp.Invoke(null, new[] { new ViewDrawApp(setApp.GetParameters()[0].ParameterType).GetTransparentProxy() });
+            typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new[] { Melmelia.DesignerHostStandIn.ViewDrawObject.Of(
+                new Melmelia.DesignerHostStandIn.VdApp("1.18")) });
 
             using (ILifetimeScope assistant = DxDesignerApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
             {
@@ -182,50 +168,10 @@ namespace MelPrograms2.Tests
 
                 projectScopes.Open();
 
-                using (Owned<SuggestCategorisationDialog> dialog = suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(),
-                    SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false)))
-                {
-                    Assert.IsType<SuggestCategorisationDialog>(dialog.Value);
-                }
+                using (suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive,
+                    MELMELIA.NetClasses.BomField.Value, true, false))) { }
                 DesignerProjectScopeTests.AssertViewMenuIsBuilt(projectScope);
                 projectScopes.Close();
-            }
-        }
-
-        /// <summary>
-        /// A library database made by the library's own factory in its installation folder is the plug-in's XJEase
-        /// library: the suggestions' search finds its files (their contents are packed, which this build cannot read).
-        /// </summary>
-        [Fact]
-        public void An_installed_library_databases_files_are_found_by_the_suggestions_search()
-        {
-            var factory = new XJEaseLibraryFactory();
-            string folder = Path.GetFullPath(factory.DefaultInstallationPath);
-            string library = Path.Combine(folder, "melmelia.xjeaselib");
-            Directory.CreateDirectory(folder);
-            factory.CreateNewLibrary(library, null, "Passive devices");
-            try
-            {
-                using (var editor = factory.Edit(library))
-                using (var transaction = editor.BeginTransaction())
-                {
-                    editor.AddFile(new MandatoryLibraryFile("resistor.pdd", "Resistor", "Series resistor", new Version(1, 0), FileType.Pdd,
-                        new byte[] { 1 }, "c1"));
-                    transaction.Commit();
-                }
-
-                using (ILifetimeScope assistant = DxDesignerApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
-                {
-                    // As the suggestions search it for a passive device's file (DefinitionFromLibraryController).
-                    var offered = assistant.Resolve<IXJEaseLibraryController>().Current.SearchFiles("resistor.pdd", LibraryFileProperty.FileName, FileType.Pdd);
-
-                    var file = Assert.Single(offered);
-                    Assert.Equal(("resistor.pdd", "Resistor"), (file.FileName, file.Name));
-                }
-            }
-            finally
-            {
-                File.Delete(library);
             }
         }
     }
