@@ -38,7 +38,8 @@ namespace Melmelia.DesignerHostStandIn
                 switch (args[0])
                 {
                     case "lordalia":
-                        // The editor connects the add-in at start-up; the user then runs its command from the menu.
+                        // The editor connects the add-in at start-up; the user then runs its command from the menu, and
+                        // opens the design.
                         var editor = new LordaliaEditor();
                         new MELMELIA.DesignerPlugins.Lordalia.ZDG_Addin().OnConnection(editor, true, 1);
                         foreach (var command in editor.Commands)
@@ -46,6 +47,8 @@ namespace Melmelia.DesignerHostStandIn
                             output.WriteLine("[command] " + command.Key);
                             command.Value.DoCommand(1);
                         }
+                        if (design != null)
+                            editor.Open(design);
                         break;
                     case "dxdesigner":
                         // DxDesigner creates the COM object MelmeliaDxDesignerMain and hands it its application.
