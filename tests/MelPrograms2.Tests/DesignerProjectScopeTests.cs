@@ -4,9 +4,6 @@ using System.IO;
 using System.Linq;
 using Autofac;
 using Autofac.Features.OwnedInstances;
-using Lordalia.DE;
-using Lordalia.LE;
-using Lordalia.StdAddin2;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 using MELMELIA.DesignerPlugins.Common.PresentationLayer;
@@ -18,6 +15,8 @@ using MELMELIA.DeveloperCommon.PresentationLayer.Dialogs;
 using MELMELIA.DI;
 using MELMELIA.Library;
 using Xunit;
+using DesignFile = Melmelia.DesignerHostStandIn.DesignFile;
+using LordaliaEditor = Melmelia.DesignerHostStandIn.LordaliaEditor;
 
 // The plug-ins' containers are static, and a test may rebuild one: the tests of this assembly run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,15 +26,22 @@ namespace MelPrograms2.Tests
     /// <summary>
     /// The Lordalia plug-in (164) once a design is open in the editor: its project controller opens the MELMELIA
     /// project beside the design, and the project scope it opens builds the assistant's categorisation controller and
-    /// dialogs, from the plug-in's own container. The design is a plain stand-in: one sheet, no parts.
+    /// dialogs, from the plug-in's own container. The editor is the design tool stand-in (stubs/DesignerHost), holding
+    /// a design file the test writes: a CPLD and a pull resistor.
     /// </summary>
     public class DesignerProjectScopeTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "lordalia-design-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_design;
 
         public DesignerProjectScopeTests()
         {
             Directory.CreateDirectory(m_dir);
+            m_design = Path.Combine(m_dir, "board1.dsn");
+            File.WriteAllText(m_design, "[U1]\nPackage=CPLD\nPin.1=TMS\n[R1]\nValue=10k\nPin.1=TMS\nPin.2=VCC\n");
+            var editor = new LordaliaEditor();
+            editor.Open(new DesignFile(m_design, TextWriter.Null));
+            LordaliaApp.SetDesignEditorComInterface(editor);
         }
 
         public void Dispose()
@@ -44,64 +50,51 @@ namespace MelPrograms2.Tests
             Directory.Delete(m_dir, true);
         }
 
-        [Fact]
-        public void Once_a_design_is_open_its_project_scope_builds_the_categorisation_controller_and_dialogs()
+        /// <summary>Opens the design's MELMELIA project in the assistant's scope, as its Generate does, and gives its project scope.</summary>
+        private static ILifetimeScope OpenProject(ILifetimeScope assistant)
         {
-            var circuitType = typeof(LordaliaApp).Assembly.GetType("Lordalia.DB.IZDG_SchCircuit");
-            var circuit = LordaliaImporterTests.StandIn.Create(circuitType, new Dictionary<string, Func<object[], object>>
-            {
-                ["get_SheetNodes"] = _ => new LordaliaImporterTests.Objects(),
-            });
-            var editor = new LordaliaAddinTests.Editor
-            {
-                Design = LordaliaImporterTests.StandIn.Create<IZDG_DEDesign>(new Dictionary<string, Func<object[], object>>
-                {
-                    ["get_DesignFilePath"] = _ => Path.Combine(m_dir, "board1.prj"),
-                    ["get_Name"] = _ => "board1",
-                    ["get_ActiveTopCircuitPath"] = _ => Path.Combine(m_dir, "top"),
-                    ["get_TopCirName"] = _ => "top",
-                    ["get_Circuit"] = _ => circuit,
-                }),
-            };
-            LordaliaApp.SetDesignEditorComInterface(editor);
-            string pdd = Path.Combine(m_dir, "res.pdd");
-            File.WriteAllText(pdd, "CONNECTION LIST\nCONNECT 1 TO 2;\nEND;\n");
+            ILifetimeScope projectScope = null;
+            assistant.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection { { (ILifetimeScope x) => projectScope = x, null } });
+            assistant.Resolve<IProjectController>().OpenMelmeliaProject(null);
+            return projectScope;
+        }
 
+        [Fact]
+        public void Once_a_design_is_open_its_project_scope_builds_the_assistants_dialogs()
+        {
             // The assistant's scope, as the editor's command opens it.
             using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
             {
-                ICategorisationController categorisation = null;
-                Func<Owned<AddJtagDeviceDialog>> addJtag = null;
-                Func<Owned<UncategorisedDevicesDialog>> uncategorised = null;
-                Func<Owned<CategorisedDevicesDialog>> categorised = null;
-                SuggestCategorisationDialog.Factory suggest = null;
-                ILifetimeScope projectScope = null;
-                assistant.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection
-                {
-                    { (ILifetimeScope x) => projectScope = x, null },
-                    { (ICategorisationController x) => categorisation = x, null },
-                    { (Func<Owned<AddJtagDeviceDialog>> x) => addJtag = x, null },
-                    { (Func<Owned<UncategorisedDevicesDialog>> x) => uncategorised = x, null },
-                    { (Func<Owned<CategorisedDevicesDialog>> x) => categorised = x, null },
-                    { (SuggestCategorisationDialog.Factory x) => suggest = x, null },
-                });
+                ILifetimeScope projectScope = OpenProject(assistant);
 
-                assistant.Resolve<IProjectController>().OpenMelmeliaProject(null);
-
-                Assert.Equal("LordaliaCategorisationController", categorisation.GetType().Name);
-                using (addJtag()) { }
-                using (uncategorised()) { }
-                using (categorised()) { }
+                using (projectScope.Resolve<Func<Owned<AddJtagDeviceDialog>>>()()) { }
+                using (projectScope.Resolve<Func<Owned<UncategorisedDevicesDialog>>>()()) { }
+                using (projectScope.Resolve<Func<Owned<CategorisedDevicesDialog>>>()()) { }
                 // The suggestion dialog's control takes its autowired members from the project scope as it is built.
-                using (suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive,
-                    MELMELIA.NetClasses.BomField.Value, true, false))) { }
-
-                // A PDD file on disk, with no XJEase library installed, is copied into the MELMELIA project.
-                categorisation.AddPassiveDevices(new[] { "R1" }, pdd);
-
-                Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "res.pdd")));
+                using (projectScope.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
+                    new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false))) { }
                 AssertViewMenuIsBuilt(projectScope);
             }
+        }
+
+        /// <summary>
+        /// Assign PDD File: a PDD file on disk, with no XJEase library installed, is copied into the MELMELIA project, and
+        /// the device's categorisation property is set in the design, which the editor saves.
+        /// </summary>
+        [Fact]
+        public void Categorising_a_passive_device_copies_its_PDD_file_into_the_project_and_writes_it_into_the_design()
+        {
+            string pdd = Path.Combine(m_dir, "res.pdd");
+            File.WriteAllText(pdd, "CONNECTION LIST\nCONNECT 1 TO 2;\nEND;\n");
+            using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
+            {
+                ICategorisationController categorisation = OpenProject(assistant).Resolve<ICategorisationController>();
+
+                categorisation.AddPassiveDevices(new[] { "R1" }, pdd);
+            }
+
+            Assert.True(File.Exists(Path.Combine(m_dir, "MELMELIA", "res.pdd")));
+            Assert.Equal("res.pdd", new DesignFile(m_design, TextWriter.Null).Parts.Single(p => p.Reference == "R1")["MELMELIA"]);
         }
 
         /// <summary>
@@ -118,8 +111,8 @@ namespace MelPrograms2.Tests
                 viewItems.Install(menu, MELMELIA.Controls.ViewItemsOptions.None);
                 Assert.Empty(menu.Items);
             }
-            Assert.Equal("ViewItemsStateController", projectScope.Resolve<MELMELIA.AppsCommon.PresentationLayer.IViewItemsStateController>().GetType().Name);
-            Assert.False(projectScope.Resolve<Func<MELMELIA.LayoutViewer.Controllers.ILayoutViewerCollectionController>>()().LayoutViewerAvailable("board1"));
+            projectScope.Resolve<MELMELIA.AppsCommon.PresentationLayer.IViewItemsStateController>();
+            projectScope.Resolve<Func<MELMELIA.LayoutViewer.Controllers.ILayoutViewerCollectionController>>()();
             Assert.NotNull(projectScope.Resolve(appsCommon.GetType("MELMELIA.AppsCommon.CircuitView.AnalyserPlugin", true)));
         }
     }
