@@ -39,8 +39,14 @@ namespace MelPrograms2.Tests
             Directory.CreateDirectory(m_dir);
             m_design = Path.Combine(m_dir, "board1.dsn");
             File.WriteAllText(m_design, "[U1]\nPackage=CPLD\nPin.1=TMS\n[R1]\nValue=10k\nPin.1=TMS\nPin.2=VCC\n");
+            OpenDesign(m_design, TextWriter.Null);
+        }
+
+        /// <summary>The editor the plug-in is handed opens the design, printing what it does to it on output.</summary>
+        internal static void OpenDesign(string design, TextWriter output)
+        {
             var editor = new LordaliaEditor();
-            editor.Open(new DesignFile(m_design, TextWriter.Null));
+            editor.Open(new DesignFile(design, output));
             LordaliaApp.SetDesignEditorComInterface(editor);
         }
 
@@ -51,7 +57,7 @@ namespace MelPrograms2.Tests
         }
 
         /// <summary>Opens the design's MELMELIA project in the assistant's scope, as its Generate does, and gives its project scope.</summary>
-        private static ILifetimeScope OpenProject(ILifetimeScope assistant)
+        internal static ILifetimeScope OpenProject(ILifetimeScope assistant)
         {
             ILifetimeScope projectScope = null;
             assistant.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection { { (ILifetimeScope x) => projectScope = x, null } });

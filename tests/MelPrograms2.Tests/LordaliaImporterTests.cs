@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Autofac;
 using Melmelia.DesignerHostStandIn;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
+using MELMELIA.DesignerPlugins.Lordalia;
 using MELMELIA.DesignerPlugins.Lordalia.BusinessLayer;
 using Xunit;
 
@@ -30,6 +33,7 @@ namespace MelPrograms2.Tests
 
         public void Dispose()
         {
+            LordaliaApp.DisposeContainer();
             Directory.Delete(m_dir, true);
         }
 
@@ -73,6 +77,32 @@ namespace MelPrograms2.Tests
                 watchdog.Dispose();
                 assistant.Close();
             }
+        }
+
+        /// <summary>
+        /// Show JTAG Access, past the registration dialog its button shows first, once Generate has built the board:
+        /// unparsed BSDL files give the devices no TAP pins, so GND is coloured power/ground (2) and the other nets
+        /// no-access (153), in bold; Hide gives every net back its colour and width from before.
+        /// </summary>
+        [Fact]
+        public void Show_JTAG_access_colours_the_designs_nets_and_Hide_puts_them_back()
+        {
+            var output = new StringWriter();
+            DesignerProjectScopeTests.OpenDesign(m_design, output);
+            using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
+            {
+                var colouring = DesignerProjectScopeTests.OpenProject(assistant).Resolve<INetColouringController>();
+
+                colouring.ShowInitialJtagAccess();
+                colouring.HideJtagAccess();
+            }
+
+            Assert.Equal(new[]
+            {
+                "[design] Board.dsn: GND color 2", "[design] Board.dsn: GND width 3",
+                "[design] Board.dsn: TCK, TDI, TDO, TMS, U1_TDO color 153", "[design] Board.dsn: TCK, TDI, TDO, TMS, U1_TDO width 3",
+                "[design] Board.dsn: GND, TCK, TDI, TDO, TMS, U1_TDO color 0", "[design] Board.dsn: GND, TCK, TDI, TDO, TMS, U1_TDO width 1",
+            }, output.ToString().Split(new[] { output.NewLine }, StringSplitOptions.None).Where(l => l.StartsWith("[design]")));
         }
     }
 }
