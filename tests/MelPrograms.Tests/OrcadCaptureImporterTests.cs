@@ -5,9 +5,12 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Autofac;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer.NetClasses;
 using MELMELIA.DesignerPlugins.OrcadCapture.BusinessLayer;
 using MELMELIA.DesignerPlugins.OrcadCapture.BusinessLayer.NetClasses;
+using MELMELIA.DI;
 using MELMELIA.IO;
 using Melmelia.DesignerHostStandIn;
 using Xunit;
@@ -38,8 +41,15 @@ namespace MelPrograms.Tests
 
         private static readonly Type Main = typeof(IOrcadCaptureImporter).Assembly.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadCaptureMain", true);
 
+        /// <summary>The plug-in's container while the assistant is open.</summary>
+        private static ILifetimeScope Container => (ILifetimeScope)typeof(IOrcadCaptureImporter).Assembly
+            .GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadApp", true).GetProperty("Container").GetValue(null);
+
         [DllImport("libtcl8.6.so")]
         private static extern int Tcl_Eval(IntPtr interp, string script);
+
+        [DllImport("libtcl8.6.so")]
+        private static extern IntPtr Tcl_GetVar(IntPtr interp, string name, int flags);
 
         /// <summary>
         /// A two-section U1 (CPLD, categorised by its MELMELIA property) and a header J1; U1's pin 3 is unconnected.
@@ -81,12 +91,10 @@ namespace MelPrograms.Tests
             Directory.CreateDirectory(dir);
             string design = Path.Combine(dir, "Board.dsn");
             File.WriteAllText(design, Design);
-            var plugin = typeof(IOrcadCaptureImporter).Assembly;
             try
             {
                 OpenDesign(design);
-                var container = (ILifetimeScope)plugin.GetType("MELMELIA.DesignerPlugins.OrcadCapture.OrcadApp", true).GetProperty("Container").GetValue(null);
-                var importer = container.Resolve<IOrcadCaptureImporter>();
+                var importer = Container.Resolve<IOrcadCaptureImporter>();
 
                 Assert.True(importer.ImportProject(design, null, true));
                 string netlist = importer.Build(new BaseIoContext(dir), null, false, true);
@@ -128,7 +136,7 @@ namespace MelPrograms.Tests
             File.WriteAllText(Path.Combine(dir, "MELMELIA", "fpga.bsd"), "entity FPGA is end FPGA;\n");
             try
             {
-                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", RunAssistant(design, dialog => { }, "m_btnGenerate"));
+                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", RunAssistant(design, dialog => { }, null, "m_btnGenerate"));
             }
             finally
             {
@@ -157,7 +165,7 @@ namespace MelPrograms.Tests
                         dialog.Controls.OfType<TextBox>().Single().Text = bsdl;
                         dialog.AcceptButton.PerformClick();
                     }
-                }, "m_btnGenerate", "m_buttonAddJtag");
+                }, null, "m_btnGenerate", "m_buttonAddJtag");
 
                 Assert.Equal(Chain("MELMELIA=fpga.bsd\n"), File.ReadAllText(design));
             }
@@ -168,11 +176,44 @@ namespace MelPrograms.Tests
         }
 
         /// <summary>
+        /// Show JTAG Access after Generate, behind the registration dialog the button shows first: the plug-in's net
+        /// colouring controller, from the assistant's project scope, colours the design's nets by their access (ground
+        /// red; the minimal BSDL files give the others none, grey) in bold; Hide puts Capture's own colours back.
+        /// </summary>
+        [Fact]
+        public void Show_JTAG_access_colours_the_designs_nets_and_Hide_puts_them_back()
+        {
+            string design = ChainDesign("Pin.3=GND\n");
+            string shown = null, hidden = null;
+            // The nets Capture's Tcl holds coloured (a global variable): name, then colour and bold.
+            string Coloured() => Marshal.PtrToStringAnsi(Tcl_GetVar(interpreter, "melmeliaDftAssistant::colours", 1));
+            try
+            {
+                RunAssistant(design, dialog => { }, () =>
+                {
+                    INetColouringController colouring = null;
+                    Container.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection { { (INetColouringController x) => colouring = x, null } });
+                    colouring.ShowInitialJtagAccess();
+                    shown = Coloured();
+                    colouring.HideJtagAccess();
+                    hidden = Coloured();
+                }, "m_btnGenerate");
+
+                Assert.Equal("GND {{255 0 0} 1} TDI {{128 128 128} 1} TDO {{128 128 128} 1} U1_TDO {{128 128 128} 1}", shown);
+                Assert.Equal("", hidden);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(design), true);
+            }
+        }
+
+        /// <summary>
         /// The assistant on the design, as a user works it: presses the buttons one after another (a click returns
         /// once its dialogs have closed), answers the netlist settings with OK and other dialogs with the answer, then
-        /// closes it. Gives its JTAG device list as it then stands.
+        /// does what is left (if anything) and closes it. Gives its JTAG device list as it then stands.
         /// </summary>
-        private static string RunAssistant(string design, Action<Form> answer, params string[] buttons)
+        private static string RunAssistant(string design, Action<Form> answer, Action then, params string[] buttons)
         {
             OpenDesign(design);
             Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
@@ -213,6 +254,7 @@ namespace MelPrograms.Tests
                 else if (!clicking)
                 {
                     user.Stop();
+                    then?.Invoke();
                     devices = string.Join("; ", ((ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single()).Items.Cast<ListViewItem>()
                         .Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
                     assistant.Close();
