@@ -86,7 +86,9 @@ namespace Melmelia.DesignerHostStandIn
 
             public override DynamicMetaObject BindInvokeMember(InvokeMemberBinder binder, DynamicMetaObject[] args)
             {
-                return binder.FallbackInvokeMember(new DynamicMetaObject(Expression.Constant(Value), Restrictions, Value), args);
+                // The call binds to this application object only (the binder keeps its own restrictions, not ours).
+                DynamicMetaObject call = binder.FallbackInvokeMember(new DynamicMetaObject(Expression.Constant(Value), Restrictions, Value), args);
+                return new DynamicMetaObject(call.Expression, Restrictions.Merge(call.Restrictions));
             }
         }
     }

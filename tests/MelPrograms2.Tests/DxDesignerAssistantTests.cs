@@ -2,7 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Autofac;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer;
+using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 using MELMELIA.DesignerPlugins.DxDesigner;
+using MELMELIA.DI;
 using Melmelia.DesignerHostStandIn;
 using Xunit;
 
@@ -17,6 +21,7 @@ namespace MelPrograms2.Tests
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "dxdesigner-" + Guid.NewGuid().ToString("N"));
         private readonly string m_design;
+        private readonly StringWriter m_tool = new StringWriter();
 
         public DxDesignerAssistantTests()
         {
@@ -32,15 +37,14 @@ namespace MelPrograms2.Tests
         }
 
         /// <summary>
-        /// Starts DxDesigner on the design (U2's categorisation given) and presses the assistant's buttons one after
+        /// Starts DxDesigner on the design (U2's categorisation given) and takes the user's steps (see Press) one after
         /// another, answering the dialogs they open; returns the JTAG devices the assistant then lists.
         /// </summary>
-        private string Run(string u2, Action<Form> answer, params string[] buttons)
+        private string Run(string u2, Action<Form> answer, params Action<Form>[] steps)
         {
             File.WriteAllText(m_design, "[J1]\nPin.1=TDI\nPin.2=TDO\n[U1]\nPackage=CPLD\nMELMELIA=cpld.bsd\nPin.1=TDI\nPin.2=U1_TDO\n" +
                 "[U2]\nPackage=FPGA\n" + u2 + "Pin.1=U1_TDO\nPin.2=TDO\n");
-            var tool = new StringWriter();
-            Assert.True(Program.Run(new[] { "dxdesigner", m_design, "--exit" }, tool) == 0, tool.ToString());
+            Assert.True(Program.Run(new[] { "dxdesigner", m_design, "--exit" }, m_tool) == 0, m_tool.ToString());
             Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
             string devices = null;
             int next = 0;
@@ -60,14 +64,14 @@ namespace MelPrograms2.Tests
                 {
                     dialogs.ForEach(answer);
                 }
-                else if (!busy && next < buttons.Length)
+                else if (!busy && next < steps.Length)
                 {
-                    // The click returns once the dialogs it opens have closed.
+                    // The step returns once the dialogs it opens have closed.
                     busy = true;
-                    var button = (Button)assistant.Controls.Find(buttons[next++], true).Single();
+                    var step = steps[next++];
                     assistant.BeginInvoke(new Action(() =>
                     {
-                        button.PerformClick();
+                        step(assistant);
                         busy = false;
                     }));
                 }
@@ -91,10 +95,14 @@ namespace MelPrograms2.Tests
             return devices;
         }
 
+        /// <summary>The user's click on one of the assistant's buttons.</summary>
+        private static Action<Form> Press(string button) =>
+            assistant => ((Button)assistant.Controls.Find(button, true).Single()).PerformClick();
+
         [Fact]
         public void Generate_lists_the_designs_JTAG_devices_with_their_BSDL_files()
         {
-            string devices = Run("MELMELIA=fpga.bsd\n", dialog => { }, "m_btnGenerate");
+            string devices = Run("MELMELIA=fpga.bsd\n", dialog => { }, Press("m_btnGenerate"));
 
             Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", devices);
         }
@@ -111,9 +119,36 @@ namespace MelPrograms2.Tests
                     dialog.Controls.OfType<TextBox>().Single().Text = Path.Combine(m_dir, "MELMELIA", "fpga.bsd");
                     dialog.AcceptButton.PerformClick();
                 }
-            }, "m_btnGenerate", "m_buttonAddJtag");
+            }, Press("m_btnGenerate"), Press("m_buttonAddJtag"));
 
             Assert.Equal("fpga.bsd", new DesignFile(m_design, TextWriter.Null).Parts.Single(p => p.Reference == "U2")["MELMELIA"]);
+        }
+
+        /// <summary>
+        /// Show JTAG Access, taken up behind the registration dialog its button shows the user first: the plug-in's net
+        /// colouring controller, from the project scope Generate opened (as the assistant's panel takes it), colours the
+        /// chain's nets in the design, and Hide JTAG Access gives them back the sheet's colour and width.
+        /// </summary>
+        [Fact]
+        public void Showing_JTAG_access_colours_the_designs_nets_and_hiding_it_puts_them_back()
+        {
+            INetColouringController colouring = null;
+            string shown = null;
+            Run("MELMELIA=fpga.bsd\n", dialog => { }, Press("m_btnGenerate"), assistant =>
+            {
+                DxDesignerApp.Container.Resolve<ProjectScopeManager>()
+                    .AddCollection(new ScopeCollection { { (INetColouringController x) => colouring = x, null } });
+                colouring.ShowInitialJtagAccess();
+                shown = m_tool.ToString();
+            }, assistant => colouring.HideJtagAccess());
+
+            // No chain is set up, so the chain's nets show as without access (bold); Hide gives back the sheet's drawing.
+            string hidden = m_tool.ToString().Substring(shown.Length);
+            foreach (string net in new[] { "TDI", "U1_TDO", "TDO" })
+            {
+                Assert.Contains("[net] " + net + " colour=192,192,192 width=3", shown);
+                Assert.Contains("[net] " + net + " colour=0,0,128 width=1", hidden);
+            }
         }
     }
 }
