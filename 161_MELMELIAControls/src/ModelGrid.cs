@@ -135,9 +135,11 @@ namespace MELMELIA.Controls
                 editor.Control.DropDownStyle = cell.DropDownStyle;
                 editor.Control.AutoCompleteMode = cell.AutoCompleteMode;
                 editor.Control.AutoCompleteSource = cell.AutoCompleteSource;
+                object current = entries.Count > cell.SelectedIndex && cell.SelectedIndex >= 0 ? (object)cell.Current : null;
+                // The list shows the model's entry from the start: the screens read the chosen entry from the editor.
+                editor.Control.Value = current;
                 editor.Control.SelectedIndexChanged += cell.SelectedIndexChanged;
                 editor.Control.KeyPress += cell.KeyPress;
-                object current = entries.Count > cell.SelectedIndex && cell.SelectedIndex >= 0 ? (object)cell.Current : null;
                 Cell = Styled(new Cell(current) { Editor = editor }, cell);
                 cell.Cell = Cell;
             }

@@ -53,11 +53,13 @@ namespace SourceGrid.Cells
         public T FindController<T>() where T : class, Controllers.IController => Controllers.OfType<T>().FirstOrDefault();
     }
 
+    /// <summary>A cell showing a check box; its editor says whether a click may toggle it.</summary>
     public class CheckBox : Cell
     {
         public CheckBox(string caption, bool? checkValue) : base(checkValue)
         {
             Caption = caption;
+            Editor = new Editors.EditorBase(typeof(bool));
         }
 
         public string Caption { get; set; }
@@ -99,10 +101,22 @@ namespace SourceGrid.Cells.Virtual
     {
         private readonly List<Controllers.IController> controllers = new List<Controllers.IController>();
 
+        private object value;
+
         public Editors.EditorBase Editor { get; set; }
         public Views.IView View { get; set; } = Views.Cell.Default;
         public object Tag { get; set; }
-        public object Value { get; set; }
+
+        /// <summary>A new value is drawn: the grid the cell is in is repainted.</summary>
+        public object Value
+        {
+            get => value;
+            set
+            {
+                this.value = value;
+                (this as Cell)?.Grid?.Invalidate();
+            }
+        }
         public Controllers.ControllerContainer Controller => new Controllers.ControllerContainer(controllers);
 
         public void AddController(Controllers.IController controller) => controllers.Add(controller);
@@ -139,9 +153,10 @@ namespace SourceGrid.Cells.Views
 
 namespace SourceGrid.Cells.Editors
 {
-    public abstract class EditorBase
+    /// <summary>A cell's editor; this one shows no control (a check box cell's, which a click toggles).</summary>
+    public class EditorBase
     {
-        protected EditorBase(Type valueType)
+        public EditorBase(Type valueType)
         {
             ValueType = valueType;
         }
@@ -151,7 +166,7 @@ namespace SourceGrid.Cells.Editors
         public bool EnableEdit { get; set; } = true;
         public bool AllowNull { get; set; }
         public CellContext EditCellContext { get; internal set; }
-        /// <summary>Whether the editor is open on a cell (this stand-in opens no editor of its own).</summary>
+        /// <summary>Whether the editor's control is open on a cell.</summary>
         public bool IsEditing { get; internal set; }
         public Position EditPosition => EditCellContext.Position;
         public Grid Grid => EditCellContext.Grid;

@@ -1,9 +1,12 @@
-// Stand-in for SourceGrid: a plain WinForms control holding rows, columns, cells and selection.
+// Stand-in for SourceGrid: a plain WinForms control holding rows, columns, cells and selection, drawing its cells
+// and opening their editors.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevAge.Windows.Forms;
 using SourceGrid.Cells;
 
 namespace SourceGrid
@@ -76,7 +79,7 @@ namespace SourceGrid
             var editor = Cell?.Editor;
             if (editor == null || !editor.IsEditing)
                 return false;
-            editor.IsEditing = false;
+            Grid.EndEdit(cancel);
             return true;
         }
 
@@ -257,12 +260,16 @@ namespace SourceGrid
     public class Grid : UserControl
     {
         private readonly Dictionary<Position, ICell> cells = new Dictionary<Position, ICell>();
+        private Cells.Editors.EditorControlBase editing;
 
         public Grid()
         {
             Rows = new RowInfoCollection(this);
             Columns = new ColumnInfoCollection();
             Selection = new Selection(this);
+            Selection.SelectionChanged += (s, e) => Invalidate();
+            AutoScroll = true;
+            DoubleBuffered = true;
         }
 
         public RowInfoCollection Rows { get; }
@@ -311,6 +318,7 @@ namespace SourceGrid
             set
             {
                 var position = new Position(row, column);
+                Invalidate();
                 if (value == null)
                 {
                     cells.Remove(position);
@@ -328,23 +336,17 @@ namespace SourceGrid
 
         public CellContext GetContext(int row, int column) => new CellContext(this, new Position(row, column), this[row, column]);
 
-        /// <summary>The cell position under a client point, from the row heights and column widths.</summary>
-        public Position PositionAtPoint(System.Drawing.Point point)
+        /// <summary>
+        /// The cell position under a client point, from the row heights and column widths (a hidden row or column takes
+        /// no room) and the scrolling.
+        /// </summary>
+        public Position PositionAtPoint(Point point)
         {
-            int Find(IEnumerable<int> sizes, int offset)
-            {
-                var index = 0;
-                foreach (var size in sizes)
-                {
-                    if (offset < size)
-                        return index;
-                    offset -= size;
-                    index++;
-                }
-                return -1;
-            }
-            var row = point.Y < 0 ? -1 : Find(Rows.Items.Where(r => r.Visible).Select(r => r.Height), point.Y);
-            var column = point.X < 0 ? -1 : Find(Columns.Items.Where(c => c.Visible).Select(c => c.Width), point.X);
+            point.Offset(-AutoScrollPosition.X, -AutoScrollPosition.Y);
+            var edges = Edges();
+            int Find(int[] sums, int offset) => Enumerable.Range(0, sums.Length - 1).Where(i => offset >= sums[i] && offset < sums[i + 1]).DefaultIfEmpty(-1).First();
+            var row = Find(edges.Rows, point.Y);
+            var column = Find(edges.Columns, point.X);
             return row < 0 || column < 0 ? Position.Empty : new Position(row, column);
         }
 
@@ -352,25 +354,133 @@ namespace SourceGrid
 
         private bool sortAscending;
 
-        /// <summary>A press goes to the controllers of the cell under the pointer.</summary>
+        private bool IsHeader(Position position, Cell cell) =>
+            cell is Cells.ColumnHeader || cell is RowHeader || position.Row < FixedRows || position.Column < FixedColumns;
+
+        /// <summary>The rows' top edges and the columns' left edges, each ending with the whole height or width (a hidden one adds nothing).</summary>
+        private (int[] Rows, int[] Columns) Edges()
+        {
+            int[] Sums(IEnumerable<int> sizes)
+            {
+                var edges = new List<int> { 0 };
+                foreach (var size in sizes)
+                    edges.Add(edges[edges.Count - 1] + size);
+                return edges.ToArray();
+            }
+            return (Sums(Rows.Items.Select(r => r.Visible ? r.Height : 0)), Sums(Columns.Items.Select(c => c.Visible ? c.Width : 0)));
+        }
+
+        /// <summary>Where a cell is drawn, over its spans, before scrolling.</summary>
+        private static Rectangle CellBounds(Position position, Cell cell, (int[] Rows, int[] Columns) edges)
+        {
+            int Edge(int[] sums, int index) => sums[Math.Min(index, sums.Length - 1)];
+            return Rectangle.FromLTRB(Edge(edges.Columns, position.Column), Edge(edges.Rows, position.Row),
+                Edge(edges.Columns, position.Column + cell.ColumnSpan), Edge(edges.Rows, position.Row + cell.RowSpan));
+        }
+
+        /// <summary>
+        /// Draws each cell where its row and column are: its display text in its view's colours and alignment, a check box
+        /// cell's box (greyed where it cannot be edited), a drop-down button on an editable list; headers raised, selected
+        /// cells highlighted.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var edges = Edges();
+            var size = new Size(edges.Columns.Last(), edges.Rows.Last());
+            if (AutoScrollMinSize != size)
+                AutoScrollMinSize = size;
+            e.Graphics.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
+            foreach (var entry in cells.ToList())
+                if (entry.Value is Cell cell)
+                    PaintCell(e.Graphics, entry.Key, cell, CellBounds(entry.Key, cell, edges));
+        }
+
+        private void PaintCell(Graphics graphics, Position position, Cell cell, Rectangle bounds)
+        {
+            if (bounds.Width <= 0 || bounds.Height <= 0)
+                return;
+            var view = cell.View as Cells.Views.Cell ?? new Cells.Views.Cell();
+            bool header = IsHeader(position, cell);
+            bool selected = !header && Selection.IsSelectedCell(position);
+            using (var back = new SolidBrush(header ? SystemColors.Control : selected ? SystemColors.Highlight : view.BackColor))
+                graphics.FillRectangle(back, bounds);
+            if (header)
+                ControlPaint.DrawBorder3D(graphics, bounds, Border3DStyle.RaisedInner);
+            else
+                graphics.DrawLines(SystemPens.ControlLight, new[] { new Point(bounds.Left, bounds.Bottom - 1),
+                    new Point(bounds.Right - 1, bounds.Bottom - 1), new Point(bounds.Right - 1, bounds.Top) });
+
+            var textBounds = Rectangle.Inflate(bounds, -3, 0);
+            string text = cell.DisplayText;
+            if (cell is Cells.CheckBox checkBox)
+            {
+                text = checkBox.Caption;
+                var box = new Rectangle(string.IsNullOrEmpty(text) ? bounds.Left + (bounds.Width - 13) / 2 : textBounds.Left,
+                    bounds.Top + (bounds.Height - 13) / 2, 13, 13);
+                var state = (checkBox.Editor?.EnableEdit == false ? ButtonState.Inactive : ButtonState.Normal) |
+                    (checkBox.Checked == false ? ButtonState.Normal : ButtonState.Checked);
+                if (checkBox.Checked == null)
+                    ControlPaint.DrawMixedCheckBox(graphics, box, state);
+                else
+                    ControlPaint.DrawCheckBox(graphics, box, state);
+                textBounds = Rectangle.FromLTRB(box.Right + 4, textBounds.Top, textBounds.Right, textBounds.Bottom);
+            }
+            else if (cell.Editor is Cells.Editors.ComboBox && cell.Editor.EnableEdit)
+            {
+                ControlPaint.DrawComboButton(graphics, new Rectangle(bounds.Right - 17, bounds.Top + 1, 16, bounds.Height - 3), ButtonState.Flat);
+                textBounds.Width -= 17;
+            }
+            int alignment = (int)view.TextAlignment;
+            var flags = new[] { TextFormatFlags.Top, TextFormatFlags.VerticalCenter, TextFormatFlags.Bottom }[alignment / 3] |
+                new[] { TextFormatFlags.Left, TextFormatFlags.HorizontalCenter, TextFormatFlags.Right }[alignment % 3] |
+                (view.WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
+            TextRenderer.DrawText(graphics, text, view.Font ?? Font, textBounds, selected ? SystemColors.HighlightText : view.ForeColor, flags);
+        }
+
+        /// <summary>
+        /// A press closes the open editor; a left press on a cell selects it (with Control, besides the cells selected),
+        /// then it goes to the cell's controllers.
+        /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
+            EndEdit(false);
+            Focus();
             var position = PositionAtPoint(e.Location);
-            if (GetCell(position) is Cell cell)
-                foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                    controller.OnMouseDown(GetContext(position.Row, position.Column), e);
+            if (!(GetCell(position) is Cell cell))
+                return;
+            if (e.Button == MouseButtons.Left && !IsHeader(position, cell))
+            {
+                if ((ModifierKeys & Keys.Control) == 0)
+                    Selection.ResetSelection(true);
+                Selection.SelectCell(position, true);
+            }
+            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
+                controller.OnMouseDown(GetContext(position.Row, position.Column), e);
         }
 
-        /// <summary>A click goes to the cell's controllers; on a column header it sorts the rows below.</summary>
+        /// <summary>
+        /// A click goes to the cell's controllers; then a left click on an editable check box cell toggles it (where its
+        /// controllers left its value as it was), on a cell edited by a single click opens its editor, and on a column
+        /// header sorts the rows below.
+        /// </summary>
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
             var position = PositionAtPoint(e.Location);
             if (!(GetCell(position) is Cell cell))
                 return;
+            object before = cell.Value;
             foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
                 controller.OnClick(GetContext(position.Row, position.Column), e);
+            if (e.Button == MouseButtons.Left && cell is Cells.CheckBox checkBox && checkBox.Editor.EnableEdit && Equals(before, cell.Value))
+            {
+                checkBox.Checked = checkBox.Checked != true;
+                OnValueChanged(position, cell);
+            }
+            else if (e.Button == MouseButtons.Left && (cell.Editor?.EditableMode & EditableMode.SingleClick) != 0)
+                StartEdit(position, cell);
             if (cell is Cells.ColumnHeader header && EnableSort && RowsCount > FixedRows + 1)
             {
                 sortAscending = !sortAscending;
@@ -384,9 +494,101 @@ namespace SourceGrid
         {
             base.OnMouseDoubleClick(e);
             var position = PositionAtPoint(e.Location);
-            if (GetCell(position) is Cell cell)
-                foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                    controller.OnDoubleClick(GetContext(position.Row, position.Column), e);
+            if (!(GetCell(position) is Cell cell))
+                return;
+            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
+                controller.OnDoubleClick(GetContext(position.Row, position.Column), e);
+            if ((cell.Editor?.EditableMode & EditableMode.DoubleClick) != 0)
+                StartEdit(position, cell);
+        }
+
+        /// <summary>F2 opens the editor of the active cell where it is edited by F2.</summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            var position = Selection.ActivePosition;
+            if (e.KeyCode == Keys.F2 && GetCell(position) is Cell cell && (cell.Editor?.EditableMode & EditableMode.F2Key) != 0)
+                StartEdit(position, cell);
+        }
+
+        /// <summary>Tells the cell's controllers that its value changed.</summary>
+        private void OnValueChanged(Position position, Cell cell)
+        {
+            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
+                controller.OnValueChanged(GetContext(position.Row, position.Column), EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Opens an editable cell's editor control over the cell, holding the cell's value, and gives it the focus; a
+        /// combo box shows its list. Return or leaving the control closes it, keeping the value; Escape drops it; a
+        /// choice in the list closes it once the list's own events are done.
+        /// </summary>
+        private void StartEdit(Position position, Cell cell)
+        {
+            if (!(cell.Editor is Cells.Editors.EditorControlBase editor) || !editor.EnableEdit || editor.IsEditing)
+                return;
+            var control = editor.Control;
+            if (control is IValueControl valueControl)
+                valueControl.Value = cell.Value;
+            editor.EditCellContext = new CellContext(this, position, cell);
+            editor.IsEditing = true;
+            editing = editor;
+            var bounds = CellBounds(position, cell, Edges());
+            bounds.Offset(AutoScrollPosition);
+            control.Bounds = bounds;
+            control.Leave += EditorLeave;
+            control.KeyDown += EditorKeyDown;
+            if (control is ComboBox combo)
+                combo.SelectionChangeCommitted += EditorChosen;
+            Controls.Add(control);
+            control.Focus();
+            // The list opens once the click that started the edit is done (its end releases the pointer).
+            if (control is DevAgeComboBox list)
+                BeginInvoke(new Action(() =>
+                {
+                    if (editing == editor)
+                        list.OpenList();
+                }));
+        }
+
+        private void EditorLeave(object sender, EventArgs e) => EndEdit(false);
+
+        private void EditorChosen(object sender, EventArgs e) => BeginInvoke(new Action(() => EndEdit(false)));
+
+        private void EditorKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Escape)
+            {
+                EndEdit(e.KeyCode == Keys.Escape);
+                Focus();
+            }
+        }
+
+        /// <summary>
+        /// Closes the open editor; unless cancelled, its control's value goes into its cell, and where that changes the
+        /// cell's value, the cell's controllers are told.
+        /// </summary>
+        internal void EndEdit(bool cancel)
+        {
+            var editor = editing;
+            if (editor == null)
+                return;
+            editing = null;
+            editor.IsEditing = false;
+            var control = editor.Control;
+            control.Leave -= EditorLeave;
+            control.KeyDown -= EditorKeyDown;
+            if (control is ComboBox combo)
+                combo.SelectionChangeCommitted -= EditorChosen;
+            Controls.Remove(control);
+            var cell = editor.EditCellContext.Cell as Cell;
+            var position = PositionOf(cell);
+            if (!cancel && control is IValueControl valueControl && cell != null && ReferenceEquals(GetCell(position), cell) &&
+                !Equals(cell.Value, valueControl.Value))
+            {
+                cell.Value = valueControl.Value;
+                OnValueChanged(position, cell);
+            }
         }
 
         /// <summary>Sorts the rows between startRow and endRow by a column, then reports it.</summary>
@@ -432,6 +634,7 @@ namespace SourceGrid
             Rows.Items.RemoveRange(index, count);
             Renumber();
             Selection.Shift(index + count, -count);
+            Invalidate();
         }
 
         private void Renumber()
@@ -440,14 +643,16 @@ namespace SourceGrid
                 Rows.Items[i].Index = i;
         }
 
-        /// <summary>Widths follow the longest text of each auto-sized column (7 pixels a character).</summary>
+        /// <summary>Widths follow the longest text of each auto-sized column (7 pixels a character, and a list's button).</summary>
         public void AutoSizeCells()
         {
             foreach (var column in Columns.Items.Where(c => (c.AutoSizeMode & SourceGrid.AutoSizeMode.EnableAutoSize) != 0))
             {
-                var texts = cells.Where(e => e.Key.Column == column.Index).Select(e => (e.Value as Cell)?.DisplayText ?? "");
-                column.Width = Math.Max(20, texts.Select(t => t.Length * 7 + 8).DefaultIfEmpty(20).Max());
+                var widths = cells.Where(e => e.Key.Column == column.Index).Select(e => e.Value as Cell)
+                    .Select(c => (c?.DisplayText.Length ?? 0) * 7 + 8 + (c?.Editor is Cells.Editors.ComboBox ? 17 : 0));
+                column.Width = Math.Max(20, widths.DefaultIfEmpty(20).Max());
             }
+            Invalidate();
         }
 
         /// <summary>Moves the focus cell from one position to another.</summary>

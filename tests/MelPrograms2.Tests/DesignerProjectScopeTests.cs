@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Autofac;
 using Autofac.Features.OwnedInstances;
 using Lordalia.DE;
@@ -160,8 +162,8 @@ namespace MelPrograms2.Tests
             Directory.Delete(m_dir, true);
         }
 
-        [Fact]
-        public void The_project_scope_builds_the_suggest_categorisation_dialog_with_its_autowired_members()
+        /// <summary>Opens the plug-in's project scope on a new MELMELIA project beside the design, and runs the action in it.</summary>
+        private void InProjectScope(Action<ILifetimeScope> action)
         {
             var setApp = typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface");
             setApp.Invoke(null, new[] { new ViewDrawApp(setApp.GetParameters()[0].ParameterType).GetTransparentProxy() });
@@ -171,25 +173,93 @@ namespace MelPrograms2.Tests
                 var projectController = assistant.Resolve<IProjectController>();
                 var project = assistant.Resolve<MELMELIA.AppsCommon.IProjectOpener>().CreateProject(Path.Combine(m_dir, "board1.xjd"), MELMELIA.Common.AppId.NotSet, false);
                 typeof(ProjectControllerBase).GetProperty(nameof(IProjectController.ProjectState)).SetValue(projectController, project);
-                SuggestCategorisationDialog.Factory suggest = null;
                 ILifetimeScope projectScope = null;
                 var projectScopes = assistant.Resolve<ProjectScopeManager>();
                 projectScopes.AddCollection(new ScopeCollection
                 {
-                    { (SuggestCategorisationDialog.Factory x) => suggest = x, null },
                     { (ILifetimeScope x) => projectScope = x, null },
                 });
 
                 projectScopes.Open();
+                action(projectScope);
+                projectScopes.Close();
+            }
+        }
 
-                using (Owned<SuggestCategorisationDialog> dialog = suggest(new SuggestCategorisationConfig(new List<MELMELIA.Common.DeviceDescriptor>(),
-                    SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false)))
+        [Fact]
+        public void The_project_scope_builds_the_suggest_categorisation_dialog_with_its_autowired_members()
+        {
+            InProjectScope(projectScope =>
+            {
+                using (Owned<SuggestCategorisationDialog> dialog = projectScope.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
+                    new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false)))
                 {
                     Assert.IsType<SuggestCategorisationDialog>(dialog.Value);
                 }
                 DesignerProjectScopeTests.AssertViewMenuIsBuilt(projectScope);
-                projectScopes.Close();
-            }
+            });
+        }
+
+        /// <summary>Suggests MELMELIA's built-in pull-resistor and resistor PDDs for every device.</summary>
+        private class ResistorSuggester : IPassiveDeviceCategorisationSuggester
+        {
+            public IEnumerable<LibraryFile> GetPassiveSuggestions(MELMELIA.Common.DeviceDescriptor device, bool appendSeriesResistor = false) =>
+                new[] { "pull-resistor.pdd", "resistor.pdd" }.Select(MandatoryFilesLibrary.GetInstance().GetFile);
+
+            public IEnumerable<LibraryFile> GetLinkSuggestions(MELMELIA.Common.DeviceDescriptor device, SuggestedDeviceType suggestion) =>
+                Enumerable.Empty<LibraryFile>();
+        }
+
+        /// <summary>
+        /// The suggestion dialog the project scope builds, shown for two resistors to which PDDs are suggested (the
+        /// built-in ones: an installed library's are packed here): it lists both, ticked to be assigned; a click on R1's
+        /// Assign box, as the window system sends it, unticks R1 in the control's model of the rows, and R2 stays ticked.
+        /// </summary>
+        [Fact]
+        public void A_click_on_a_devices_Assign_box_in_the_suggestion_dialog_reaches_the_controls_model()
+        {
+            string[] listed = null;
+            bool?[] ticked = null;
+            InProjectScope(projectScope =>
+            {
+                var devices = new List<MELMELIA.Common.DeviceDescriptor> { new MELMELIA.Common.DeviceDescriptor("board1", "R1"), new MELMELIA.Common.DeviceDescriptor("board1", "R2") };
+                using (ILifetimeScope offering = projectScope.BeginLifetimeScope(b => b.RegisterInstance<IPassiveDeviceCategorisationSuggester>(new ResistorSuggester())))
+                using (Owned<SuggestCategorisationDialog> dialog = offering.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
+                    devices, SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false)))
+                {
+                    var form = dialog.Value;
+                    var grid = form.Controls.Find("m_grid", true).OfType<MELMELIA.Controls.ModelGrid>().Single();
+                    var started = DateTime.Now;
+                    var user = new Timer { Interval = 100 };
+                    user.Tick += (s, e) =>
+                    {
+                        // OK is enabled once the suggestions are made.
+                        if (!form.Controls.Find("m_buttonOK", true).Single().Enabled && DateTime.Now - started < TimeSpan.FromMinutes(1))
+                            return;
+                        user.Stop();
+                        listed = Enumerable.Range(1, grid.RowsCount - 1).Select(r => ((SourceGrid.Cells.Cell)grid[r, 0]).DisplayText).ToArray();
+                        // The middle of R1's Assign cell (column 4, after the hidden configuration column).
+                        Click(grid, new Point(grid.Columns.Take(4).Where(c => c.Visible).Sum(c => c.Width) + grid.Columns[4].Width / 2,
+                            grid.Rows[0].Height + grid.Rows[1].Height / 2));
+                        ticked = grid.Model.Rows.Skip(1).Select(r => ((MELMELIA.Controls.GridModel.GridCellCheckBox)r.Cells[4]).Checked).ToArray();
+                        form.Close();
+                    };
+                    user.Start();
+                    form.ShowDialog();
+                }
+            });
+
+            Assert.Equal(new[] { "R1", "R2" }, listed);
+            Assert.Equal(new bool?[] { false, true }, ticked);
+        }
+
+        /// <summary>A left button press and release at a point of the control, through its window procedure.</summary>
+        private static void Click(Control control, Point point)
+        {
+            var windowProcedure = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var at = (IntPtr)(point.Y << 16 | point.X);
+            windowProcedure.Invoke(control, new object[] { Message.Create(control.Handle, 0x0201, (IntPtr)1, at) }); // WM_LBUTTONDOWN
+            windowProcedure.Invoke(control, new object[] { Message.Create(control.Handle, 0x0202, IntPtr.Zero, at) }); // WM_LBUTTONUP
         }
 
         /// <summary>

@@ -7,14 +7,16 @@ using Xunit;
 
 namespace MelnotroPlugin.Tests
 {
-    /// <summary>
-    /// With two resistors the design leaves uncategorised, Suggest categorisations, as a user presses it, makes its
-    /// suggestions in its dialog, and the panel stays.
-    /// </summary>
     public partial class OpenDftAssistantTests
     {
+        /// <summary>
+        /// The dialog lists the devices that need categorising and that the library suggests a definition for: here none.
+        /// R1 and R2 would need it as pull resistors on TAP nets, which the JTAG devices' BSDL files make (not parsed
+        /// here), and the library is the empty one. Its grid shows the column headers (the configuration column is hidden
+        /// for passive suggestions) and no device row.
+        /// </summary>
         [Fact]
-        public void SuggestCategorisations_opens_its_dialog_and_the_panel_stays()
+        public void SuggestCategorisations_lists_no_device_of_this_design_under_its_column_headers_and_the_panel_stays()
         {
             WriteProject(
                 "[J1]\nPin.1=TDI\nPin.2=TDO\nPin.3=TMS\nPin.4=TCK\nPin.5=GND\n" +
@@ -22,7 +24,8 @@ namespace MelnotroPlugin.Tests
                 "[R1]\nComment=10k\nPin.1=TMS\nPin.2=VCC\n[R2]\nComment=10k\nPin.1=TCK\nPin.2=GND\n");
 
             var output = new StringWriter();
-            string dialogTitle = null;
+            string dialogTitle = null, columns = null;
+            int devices = -1;
             bool panelAfterDialog = false;
             int exitCode = RunAssistant(output,
                 dialog =>
@@ -31,6 +34,9 @@ namespace MelnotroPlugin.Tests
                     if (dialog.GetType().Name == "SuggestCategorisationDialog" && Find(dialog, "m_buttonOK").Enabled)
                     {
                         dialogTitle = dialog.Text;
+                        var grid = (SourceGrid.Grid)Find(dialog, "m_grid");
+                        columns = string.Join(", ", grid.Columns.Where(c => c.Visible).Select(c => ((SourceGrid.Cells.Cell)grid[0, c.Index]).DisplayText));
+                        devices = grid.RowsCount - 1;
                         dialog.Close();
                     }
                 },
@@ -39,6 +45,8 @@ namespace MelnotroPlugin.Tests
                 panel => panelAfterDialog = dialogTitle != null && panel.Visible);
 
             Assert.Equal("Suggested Categorisation (Passive)", dialogTitle);
+            Assert.Equal("Reference, Assign As, Definition, Assign", columns);
+            Assert.Equal(0, devices);
             Assert.True(panelAfterDialog, output.ToString());
             Assert.Equal(0, exitCode);
         }

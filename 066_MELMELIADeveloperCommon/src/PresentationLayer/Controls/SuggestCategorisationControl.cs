@@ -427,7 +427,8 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             }
 
             // Unknown and Unfitted rows have no definition or config cells to wire.
-            if (rowType == default || rowType == AssignAsType.Unfitted)
+            // Nor have Ignored rows (the controller builds them as it builds Unfitted ones).
+            if (rowType == default || rowType == AssignAsType.Unfitted || rowType == AssignAsType.Ignored)
             {
                 return;
             }
