@@ -426,8 +426,8 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
                     OnAssignAsTypeValueChanged);
             }
 
-            // Unknown and Unfitted rows have no definition or config cells to wire.
-            if (rowType == default || rowType == AssignAsType.Unfitted)
+            // Unknown, Unfitted and Ignored rows have no definition or config cells to wire.
+            if (rowType == default || rowType == AssignAsType.Unfitted || rowType == AssignAsType.Ignored)
             {
                 return;
             }
