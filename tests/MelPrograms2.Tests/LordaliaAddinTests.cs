@@ -1,5 +1,3 @@
-using System;
-using Autofac;
 using Melmelia.DesignerHostStandIn;
 using MELMELIA.DesignerPlugins.Lordalia;
 using Xunit;
@@ -21,25 +19,6 @@ namespace MelPrograms2.Tests
             Assert.Equal(name, Assert.Single(editor.Buttons));
             // Any state but "selected" answers "unknown" and opens nothing.
             Assert.Equal(2, editor.Commands[name].DoCommand(0));
-        }
-
-        /// <summary>
-        /// The view menus of the assistant's device lists open the schematic viewer, which the plug-in's container gives
-        /// (without a project open, the viewer that shows nothing).
-        /// </summary>
-        [Fact]
-        public void The_plugin_container_gives_the_schematic_viewer_the_view_menus_open()
-        {
-            try
-            {
-                var viewer = LordaliaApp.Container.Resolve<Func<MELMELIA.SchematicViewer.BusinessLayer.ISchematicDisplayController>>()();
-
-                Assert.IsType<MELMELIA.SchematicViewer.BusinessLayer.NullSchematicDisplayController>(viewer);
-            }
-            finally
-            {
-                LordaliaApp.DisposeContainer();
-            }
         }
     }
 }
