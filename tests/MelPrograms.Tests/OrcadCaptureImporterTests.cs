@@ -57,17 +57,13 @@ namespace MelPrograms.Tests
         private const string Design = "[J1]\nPackage=HDR2\nDescription=Header\nPin.1=TDI\nPin.2=GND\n" +
             "[U1]\nPackage=CPLD\nValue=XC2C\nMELMELIA=cpld.bsd\nPin.1=TDI\n[U1]\nPackage=CPLD\nValue=XC2C\nPin.2=GND\nPin.3=\n";
 
-        /// <summary>A chain from J1's TDI through U1 and U2 to J1's TDO; U2 is categorised or not.</summary>
-        private static string Chain(string u2) => "[J1]\nPackage=HDR\nPin.1=TDI\nPin.2=TDO\n" +
-            "[U1]\nPackage=CPLD\nMELMELIA=cpld.bsd\nPin.1=TDI\nPin.2=U1_TDO\n[U2]\nPackage=FPGA\n" + u2 + "Pin.1=U1_TDO\nPin.2=TDO\n";
-
         /// <summary>The chain's design, Capture.dsn, in a new folder whose MELMELIA project folder holds U1's BSDL file.</summary>
         private static string ChainDesign(string u2)
         {
             string dir = Path.Combine(Path.GetTempPath(), "orcad-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "MELMELIA"));
             File.WriteAllText(Path.Combine(dir, "MELMELIA", "cpld.bsd"), "entity CPLD is end CPLD;\n");
-            File.WriteAllText(Path.Combine(dir, "Capture.dsn"), Chain(u2));
+            File.WriteAllText(Path.Combine(dir, "Capture.dsn"), DftAssistantUser.Chain(u2));
             return Path.Combine(dir, "Capture.dsn");
         }
 
@@ -136,7 +132,7 @@ namespace MelPrograms.Tests
             File.WriteAllText(Path.Combine(dir, "MELMELIA", "fpga.bsd"), "entity FPGA is end FPGA;\n");
             try
             {
-                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", RunAssistant(design, dialog => { }, null, "m_btnGenerate"));
+                Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", RunAssistant(design, dialog => { }, DftAssistantUser.Press("m_btnGenerate")));
             }
             finally
             {
@@ -165,9 +161,9 @@ namespace MelPrograms.Tests
                         dialog.Controls.OfType<TextBox>().Single().Text = bsdl;
                         dialog.AcceptButton.PerformClick();
                     }
-                }, null, "m_btnGenerate", "m_buttonAddJtag");
+                }, DftAssistantUser.Press("m_btnGenerate"), DftAssistantUser.Press("m_buttonAddJtag"));
 
-                Assert.Equal(Chain("MELMELIA=fpga.bsd\n"), File.ReadAllText(design));
+                Assert.Equal(DftAssistantUser.Chain("MELMELIA=fpga.bsd\n"), File.ReadAllText(design));
             }
             finally
             {
@@ -189,7 +185,7 @@ namespace MelPrograms.Tests
             string Coloured() => Marshal.PtrToStringAnsi(Tcl_GetVar(interpreter, "melmeliaDftAssistant::colours", 1));
             try
             {
-                RunAssistant(design, dialog => { }, () =>
+                RunAssistant(design, dialog => { }, DftAssistantUser.Press("m_btnGenerate"), assistant =>
                 {
                     INetColouringController colouring = null;
                     Container.Resolve<ProjectScopeManager>().AddCollection(new ScopeCollection { { (INetColouringController x) => colouring = x, null } });
@@ -197,7 +193,7 @@ namespace MelPrograms.Tests
                     shown = Coloured();
                     colouring.HideJtagAccess();
                     hidden = Coloured();
-                }, "m_btnGenerate");
+                });
 
                 Assert.Equal("GND {{255 0 0} 1} TDI {{128 128 128} 1} TDO {{128 128 128} 1} U1_TDO {{128 128 128} 1}", shown);
                 Assert.Equal("", hidden);
@@ -209,64 +205,20 @@ namespace MelPrograms.Tests
         }
 
         /// <summary>
-        /// The assistant on the design, as a user works it: presses the buttons one after another (a click returns
-        /// once its dialogs have closed), answers the netlist settings with OK and other dialogs with the answer, then
-        /// does what is left (if anything) and closes it. Gives its JTAG device list as it then stands.
+        /// The assistant on the design, as a user works it (see DftAssistantUser), the netlist settings answered with OK;
+        /// closed after the steps. Gives its JTAG device list as it then stands.
         /// </summary>
-        private static string RunAssistant(string design, Action<Form> answer, Action then, params string[] buttons)
+        private static string RunAssistant(string design, Action<Form> answer, params Action<Form>[] steps)
         {
             OpenDesign(design);
-            Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
-            int pressed = 0;
-            bool clicking = false, done = false;
-            string devices = null;
-            var started = DateTime.Now;
-            var user = new Timer { Interval = 200 };
-            user.Tick += (sender, e) =>
+            string devices = DftAssistantUser.Run(dialog =>
             {
-                var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != assistant && f != Capture).ToList();
-                if (DateTime.Now - started > TimeSpan.FromMinutes(1))
-                {
-                    // A window the steps do not expect (e.g. a crash report) ends the run.
-                    user.Stop();
-                    dialogs.ForEach(f => f.Close());
-                    assistant.Close();
-                    done = true;
-                }
-                else if (dialogs.Any(f => f.Text == "Netlist Settings"))
-                {
-                    dialogs.First(f => f.Text == "Netlist Settings").AcceptButton.PerformClick();
-                }
-                else if (dialogs.Any())
-                {
-                    dialogs.ForEach(answer);
-                }
-                else if (!clicking && pressed < buttons.Length)
-                {
-                    clicking = true;
-                    var button = (Button)assistant.Controls.Find(buttons[pressed++], true).Single();
-                    assistant.BeginInvoke(new Action(() =>
-                    {
-                        button.PerformClick();
-                        clicking = false;
-                    }));
-                }
-                else if (!clicking)
-                {
-                    user.Stop();
-                    then?.Invoke();
-                    devices = string.Join("; ", ((ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single()).Items.Cast<ListViewItem>()
-                        .Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
-                    assistant.Close();
-                    done = true;
-                }
-            };
-            user.Start();
-            while (!done)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
+                if (dialog.Text == "Netlist Settings")
+                    dialog.AcceptButton.PerformClick();
+                else
+                    answer(dialog);
+            }, steps);
+            Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant").Close();
             return devices;
         }
 

@@ -8,6 +8,7 @@ using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 using MELMELIA.DesignerPlugins.DxDesigner;
 using MELMELIA.DI;
 using Melmelia.DesignerHostStandIn;
+using MelPrograms.Tests;
 using Xunit;
 
 namespace MelPrograms2.Tests
@@ -37,72 +38,24 @@ namespace MelPrograms2.Tests
         }
 
         /// <summary>
-        /// Starts DxDesigner on the design (U2's categorisation given) and takes the user's steps (see Press) one after
-        /// another, answering the dialogs they open; returns the JTAG devices the assistant then lists.
+        /// Starts DxDesigner on the design (U2's categorisation given) and takes the user's steps on the assistant (see
+        /// DftAssistantUser); returns the JTAG devices the assistant then lists.
         /// </summary>
         private string Run(string u2, Action<Form> answer, params Action<Form>[] steps)
         {
-            File.WriteAllText(m_design, "[J1]\nPin.1=TDI\nPin.2=TDO\n[U1]\nPackage=CPLD\nMELMELIA=cpld.bsd\nPin.1=TDI\nPin.2=U1_TDO\n" +
-                "[U2]\nPackage=FPGA\n" + u2 + "Pin.1=U1_TDO\nPin.2=TDO\n");
+            File.WriteAllText(m_design, DftAssistantUser.Chain(u2));
             Assert.True(Program.Run(new[] { "dxdesigner", m_design, "--exit" }, m_tool) == 0, m_tool.ToString());
-            Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
-            string devices = null;
-            int next = 0;
-            bool busy = false, done = false;
-            var started = DateTime.Now;
-            var user = new Timer { Interval = 200 };
-            user.Tick += (sender, e) =>
-            {
-                var dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != assistant).ToList();
-                if (DateTime.Now - started > TimeSpan.FromMinutes(1))
-                {
-                    // A window the steps do not expect (e.g. a crash report) ends the run.
-                    dialogs.ForEach(f => f.Close());
-                    done = true;
-                }
-                else if (dialogs.Any())
-                {
-                    dialogs.ForEach(answer);
-                }
-                else if (!busy && next < steps.Length)
-                {
-                    // The step returns once the dialogs it opens have closed.
-                    busy = true;
-                    var step = steps[next++];
-                    assistant.BeginInvoke(new Action(() =>
-                    {
-                        step(assistant);
-                        busy = false;
-                    }));
-                }
-                else if (!busy)
-                {
-                    var list = (ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single();
-                    devices = string.Join("; ", list.Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
-                    done = true;
-                }
-            };
-            user.Start();
-            while (!done)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            user.Stop();
+            string devices = DftAssistantUser.Run(answer, steps);
             // The stand-in is no COM object for the plug-in's release of its tool's as the window closes.
             typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new object[] { null });
-            assistant.Close();
+            Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant").Close();
             return devices;
         }
-
-        /// <summary>The user's click on one of the assistant's buttons.</summary>
-        private static Action<Form> Press(string button) =>
-            assistant => ((Button)assistant.Controls.Find(button, true).Single()).PerformClick();
 
         [Fact]
         public void Generate_lists_the_designs_JTAG_devices_with_their_BSDL_files()
         {
-            string devices = Run("MELMELIA=fpga.bsd\n", dialog => { }, Press("m_btnGenerate"));
+            string devices = Run("MELMELIA=fpga.bsd\n", dialog => { }, DftAssistantUser.Press("m_btnGenerate"));
 
             Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", devices);
         }
@@ -119,7 +72,7 @@ namespace MelPrograms2.Tests
                     dialog.Controls.OfType<TextBox>().Single().Text = Path.Combine(m_dir, "MELMELIA", "fpga.bsd");
                     dialog.AcceptButton.PerformClick();
                 }
-            }, Press("m_btnGenerate"), Press("m_buttonAddJtag"));
+            }, DftAssistantUser.Press("m_btnGenerate"), DftAssistantUser.Press("m_buttonAddJtag"));
 
             Assert.Equal("fpga.bsd", new DesignFile(m_design, TextWriter.Null).Parts.Single(p => p.Reference == "U2")["MELMELIA"]);
         }
@@ -134,7 +87,7 @@ namespace MelPrograms2.Tests
         {
             INetColouringController colouring = null;
             string shown = null;
-            Run("MELMELIA=fpga.bsd\n", dialog => { }, Press("m_btnGenerate"), assistant =>
+            Run("MELMELIA=fpga.bsd\n", dialog => { }, DftAssistantUser.Press("m_btnGenerate"), assistant =>
             {
                 DxDesignerApp.Container.Resolve<ProjectScopeManager>()
                     .AddCollection(new ScopeCollection { { (INetColouringController x) => colouring = x, null } });

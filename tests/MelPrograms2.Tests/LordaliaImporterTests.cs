@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autofac;
 using Melmelia.DesignerHostStandIn;
+using MelPrograms.Tests;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers;
 using MELMELIA.DesignerPlugins.Lordalia;
 using MELMELIA.DesignerPlugins.Lordalia.BusinessLayer;
@@ -59,24 +60,10 @@ namespace MelPrograms2.Tests
         {
             var output = new StringWriter();
             Assert.True(Program.Run(new[] { "lordalia", m_design, "--exit" }, output) == 0, output.ToString());
-            Form assistant = Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant");
-            // A window the steps do not expect (e.g. an error) is closed after a minute, which ends the click.
-            var watchdog = new Timer { Interval = 60000 };
-            watchdog.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f != assistant).ToList().ForEach(f => f.Close());
-            try
-            {
-                watchdog.Start();
-                // The click returns once Generate's progress dialog has closed.
-                ((Button)assistant.Controls.Find("m_btnGenerate", true).Single()).PerformClick();
+            string devices = DftAssistantUser.Run(dialog => { }, DftAssistantUser.Press("m_btnGenerate"));
+            Application.OpenForms.Cast<Form>().Single(f => f.Text == "MELMELIA DFT Assistant").Close();
 
-                var devices = ((ListView)assistant.Controls.Find("m_listViewJtagDevices", true).Single()).Items.Cast<ListViewItem>();
-                Assert.Equal(new[] { "U1 cpld.bsd", "U2 fpga.bsd" }, devices.Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text));
-            }
-            finally
-            {
-                watchdog.Dispose();
-                assistant.Close();
-            }
+            Assert.Equal("U1 cpld.bsd; U2 fpga.bsd", devices);
         }
 
         /// <summary>
