@@ -456,8 +456,7 @@ namespace SourceGrid
                     Selection.ResetSelection(true);
                 Selection.SelectCell(position, true);
             }
-            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                controller.OnMouseDown(GetContext(position.Row, position.Column), e);
+            Notify(position, cell, (controller, context) => controller.OnMouseDown(context, e));
         }
 
         /// <summary>
@@ -472,8 +471,7 @@ namespace SourceGrid
             if (!(GetCell(position) is Cell cell))
                 return;
             object before = cell.Value;
-            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                controller.OnClick(GetContext(position.Row, position.Column), e);
+            Notify(position, cell, (controller, context) => controller.OnClick(context, e));
             if (e.Button == MouseButtons.Left && cell is Cells.CheckBox checkBox && checkBox.Editor.EnableEdit && Equals(before, cell.Value))
             {
                 checkBox.Checked = checkBox.Checked != true;
@@ -496,8 +494,7 @@ namespace SourceGrid
             var position = PositionAtPoint(e.Location);
             if (!(GetCell(position) is Cell cell))
                 return;
-            foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                controller.OnDoubleClick(GetContext(position.Row, position.Column), e);
+            Notify(position, cell, (controller, context) => controller.OnDoubleClick(context, e));
             if ((cell.Editor?.EditableMode & EditableMode.DoubleClick) != 0)
                 StartEdit(position, cell);
         }
@@ -512,10 +509,14 @@ namespace SourceGrid
         }
 
         /// <summary>Tells the cell's controllers that its value changed.</summary>
-        private void OnValueChanged(Position position, Cell cell)
+        private void OnValueChanged(Position position, Cell cell) =>
+            Notify(position, cell, (controller, context) => controller.OnValueChanged(context, EventArgs.Empty));
+
+        /// <summary>Passes an event on to each of the cell's controllers (as they stand when it comes), in their context.</summary>
+        private void Notify(Position position, Cell cell, Action<Cells.Controllers.ControllerBase, CellContext> handle)
         {
             foreach (var controller in cell.Controllers.OfType<Cells.Controllers.ControllerBase>().ToList())
-                controller.OnValueChanged(GetContext(position.Row, position.Column), EventArgs.Empty);
+                handle(controller, GetContext(position.Row, position.Column));
         }
 
         /// <summary>
