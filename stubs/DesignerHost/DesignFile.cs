@@ -77,9 +77,12 @@ namespace Melmelia.DesignerHostStandIn
                     part.Properties[index] = new KeyValuePair<string, string>(name, value);
             }
             Save();
-            Output.WriteLine("[design] " + System.IO.Path.GetFileName(Path) + ": " + reference + " " + name + "=" + value);
+            Print(reference + " " + name + "=" + value);
             return true;
         }
+
+        /// <summary>Prints a change made to the design.</summary>
+        public void Print(string change) => Output.WriteLine("[design] " + System.IO.Path.GetFileName(Path) + ": " + change);
 
         private void Save()
         {

@@ -135,8 +135,7 @@ namespace Melmelia.DesignerHostStandIn
                         else
                             net.Segment.LineWidth = int.Parse(value.Groups[2].Value);
                     }
-                    m_file.Output.WriteLine("[design] " + Path.GetFileName(m_file.Path) + ": " +
-                        string.Join(", ", m_selection.Select(n => n.NetLabel)) + " " + value.Groups[1].Value + " " + value.Groups[2].Value);
+                    m_file.Print(string.Join(", ", m_selection.Select(n => n.NetLabel)) + " " + value.Groups[1].Value + " " + value.Groups[2].Value);
                     break;
                 case "setproperty":
                     // ( setproperty <id>,<id>:"((<name> <value>)(<name> <value>))" )
