@@ -174,7 +174,7 @@ namespace Melmelia.DesignerHostStandIn
             public string Name => SheetId;
             public IZDG_SchEnumObjects BlockNodes { get; } = new LordaliaObjects();
             public int ComponentCount => Components.Count;
-            public LordaliaObjects Components { get; } = new LordaliaObjects();
+            public LordaliaObjects Components { get; } = new LordaliaObjects { FirstIndex = 1 };
             public LordaliaObjects Nets { get; } = new LordaliaObjects();
             IZDG_SchEnumObjects IZDG_SchSchemaSheet.Components => Components;
             IZDG_SchEnumObjects IZDG_SchSchemaSheet.Nets => Nets;
@@ -215,10 +215,11 @@ namespace Melmelia.DesignerHostStandIn
         }
     }
 
-    /// <summary>A collection of schematic objects, indexed from 0.</summary>
+    /// <summary>A collection of schematic objects, indexed from 0, or from 1 where the editor counts so (a sheet's components).</summary>
     public class LordaliaObjects : List<object>, IZDG_SchEnumObjects
     {
-        object IZDG_SchEnumObjects.this[int index] => this[index];
+        public int FirstIndex { get; set; }
+        object IZDG_SchEnumObjects.this[int index] => this[index - FirstIndex];
     }
 
     /// <summary>Answers calls on a large editor interface by member name (get_X for properties).</summary>
