@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer;
 using MELMELIA.DesignerPlugins.Common.BusinessLayer.NetClasses;
+using MELMELIA.DesignerPlugins.Common.PresentationLayer;
 using MELMELIA.IO;
 using Xunit;
 
@@ -58,6 +60,45 @@ namespace MelPrograms.Tests
             {
                 Registry.CurrentUser.DeleteSubKeyTree(registration.Key, false);
             }
+        }
+
+        /// <summary>
+        /// The registration dialog, OK with the details filled in and no server to take them: the submission's error is
+        /// left on the status line, after its progress, and the dialog stays open.
+        /// </summary>
+        [Fact]
+        public void Registration_dialog_shows_the_submissions_error_last_and_stays_open()
+        {
+            string status = null;
+            var result = DialogResult.OK;
+            using (var dialog = new RegistrationDialog())
+            {
+                dialog.Populate(new Registration(), "Check Chain");
+                TextBox[] boxes = dialog.Controls.OfType<TextBox>().ToArray();
+                boxes[1].Text = "Ann";
+                boxes[2].Text = "Lee";
+                boxes[4].Text = "ann@example.com";
+                dialog.Controls.OfType<CheckBox>().Single().Checked = true;
+                var user = new Timer { Interval = 100 };
+                user.Tick += (s, e) =>
+                {
+                    if (status == null)
+                    {
+                        status = "";
+                        ((Button)dialog.AcceptButton).PerformClick();
+                        return;
+                    }
+                    user.Stop();
+                    status = dialog.Controls.OfType<Label>().Last().Text;
+                    result = dialog.DialogResult;
+                    dialog.Close();
+                };
+                user.Start();
+                dialog.ShowDialog();
+            }
+
+            Assert.Equal("Unable to communicate with the MELMELIA server.", status);
+            Assert.Equal(DialogResult.None, result);
         }
 
         private class Registration : RegistrationBase

@@ -3,6 +3,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
     using System;
     using System.Linq;
     using System.Windows.Forms;
+    using MELMELIA.Common;
     using MELMELIA.DesignerPlugins.Common.BusinessLayer;
 
     /// <summary>
@@ -72,7 +73,7 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
 
             var details = new RegistrationDetails(m_title.Text, m_givenName.Text, m_familyName.Text, m_job.Text, m_companyEmail.Text,
                 m_companyWebsite.Text, m_telephone.Text, m_country.Text, m_privacyPolicy.Checked);
-            m_registration.SubmitDetails(new Progress<Progress>(p => m_labelStatus.Text = p.Description), details, out bool success, out string errorMessage);
+            m_registration.SubmitDetails(new SynchronousProgress<Progress>(p => m_labelStatus.Text = p.Description), details, out bool success, out string errorMessage);
 
             if (success)
             {
