@@ -25,6 +25,8 @@ namespace MELMELIA.Controls
             RowsCount = 0;
             ColumnsCount = model.Columns.Count;
             RowsCount = model.Rows.Count;
+            // The header rows stay in place when the rows are sorted.
+            FixedRows = model.Rows.TakeWhile(row => row.Cells.Any(cell => cell is GridCellColumnHeader)).Count();
 
             for (int c = 0; c < model.Columns.Count; c++)
             {

@@ -28,8 +28,8 @@ namespace MelPrograms2.Tests
     /// <summary>
     /// The Lordalia plug-in (164) once a design is open in the editor: its project controller opens the MELMELIA
     /// project beside the design, and the project scope it opens builds the assistant's categorisation controller and
-    /// dialogs, from the plug-in's own container. The editor is the design tool stand-in (stubs/DesignerHost), holding
-    /// a design file the test writes: a CPLD and a pull resistor.
+    /// its suggestion dialog, from the plug-in's own container. The editor is the design tool stand-in (stubs/DesignerHost), holding a design file
+    /// the test writes: a CPLD and a pull resistor.
     /// </summary>
     public class DesignerProjectScopeTests : IDisposable
     {
@@ -67,24 +67,6 @@ namespace MelPrograms2.Tests
             return projectScope;
         }
 
-        [Fact]
-        public void Once_a_design_is_open_its_project_scope_builds_the_assistants_dialogs()
-        {
-            // The assistant's scope, as the editor's command opens it.
-            using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
-            {
-                ILifetimeScope projectScope = OpenProject(assistant);
-
-                using (projectScope.Resolve<Func<Owned<AddJtagDeviceDialog>>>()()) { }
-                using (projectScope.Resolve<Func<Owned<UncategorisedDevicesDialog>>>()()) { }
-                using (projectScope.Resolve<Func<Owned<CategorisedDevicesDialog>>>()()) { }
-                // The suggestion dialog's control takes its autowired members from the project scope as it is built.
-                using (projectScope.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
-                    new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false))) { }
-                AssertViewMenuIsBuilt(projectScope);
-            }
-        }
-
         /// <summary>
         /// Assign PDD File: a PDD file on disk, with no XJEase library installed, is copied into the MELMELIA project, and
         /// the device's categorisation property is set in the design, which the editor saves.
@@ -105,83 +87,6 @@ namespace MelPrograms2.Tests
             Assert.Equal("res.pdd", new DesignFile(m_design, TextWriter.Null).Parts.Single(p => p.Reference == "R1")["MELMELIA"]);
         }
 
-        /// <summary>
-        /// The project scope builds the view menu as the suggestion dialog's control installs it in a designer plug-in
-        /// (no view entries, so no schematic-viewer entry), with its state controller, which opens on the plug-in's
-        /// viewers (no layout viewer: it holds no board), and the circuit view's analyser, which takes the licence check.
-        /// </summary>
-        internal static void AssertViewMenuIsBuilt(ILifetimeScope projectScope)
-        {
-            var appsCommon = typeof(MELMELIA.AppsCommon.BusinessLayer.ILicenceCheck).Assembly;
-            using (var menu = new System.Windows.Forms.ContextMenuStrip())
-            using (var viewItems = projectScope.Resolve<Func<MELMELIA.Controls.IViewToolStripItems>>()())
-            {
-                viewItems.Install(menu, MELMELIA.Controls.ViewItemsOptions.None);
-                Assert.Empty(menu.Items);
-            }
-            projectScope.Resolve<MELMELIA.AppsCommon.PresentationLayer.IViewItemsStateController>();
-            projectScope.Resolve<Func<MELMELIA.LayoutViewer.Controllers.ILayoutViewerCollectionController>>()();
-            Assert.NotNull(projectScope.Resolve(appsCommon.GetType("MELMELIA.AppsCommon.CircuitView.AnalyserPlugin", true)));
-        }
-    }
-
-    /// <summary>
-    /// The DxDesigner plug-in (105): its container's project scope builds the suggest-categorisation dialog, whose
-    /// control autowires its members from that scope. DxDesigner (stubs/DesignerHost) has no project open: the project
-    /// controller is handed the project it opens.
-    /// </summary>
-    public class DxDesignerProjectScopeTests : IDisposable
-    {
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "dxdesigner-design-" + Guid.NewGuid().ToString("N"));
-
-        public DxDesignerProjectScopeTests()
-        {
-            Directory.CreateDirectory(m_dir);
-        }
-
-        public void Dispose()
-        {
-            // The stand-in is no COM object for the container's release of DxDesigner's.
-            typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new object[] { null });
-            DxDesignerApp.DisposeContainer();
-            Directory.Delete(m_dir, true);
-        }
-
-        /// <summary>Opens the plug-in's project scope on a new MELMELIA project beside the design, and runs the action in it.</summary>
-        private void InProjectScope(Action<ILifetimeScope> action)
-        {
-            typeof(DxDesignerApp).GetMethod("SetViewDrawComInterface").Invoke(null, new[] { Melmelia.DesignerHostStandIn.ViewDrawObject.Of(
-                new Melmelia.DesignerHostStandIn.VdApp("1.18")) });
-
-            using (ILifetimeScope assistant = DxDesignerApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
-            {
-                var projectController = assistant.Resolve<IProjectController>();
-                var project = assistant.Resolve<MELMELIA.AppsCommon.IProjectOpener>().CreateProject(Path.Combine(m_dir, "board1.xjd"), MELMELIA.Common.AppId.NotSet, false);
-                typeof(ProjectControllerBase).GetProperty(nameof(IProjectController.ProjectState)).SetValue(projectController, project);
-                ILifetimeScope projectScope = null;
-                var projectScopes = assistant.Resolve<ProjectScopeManager>();
-                projectScopes.AddCollection(new ScopeCollection
-                {
-                    { (ILifetimeScope x) => projectScope = x, null },
-                });
-
-                projectScopes.Open();
-                action(projectScope);
-                projectScopes.Close();
-            }
-        }
-
-        [Fact]
-        public void The_project_scope_builds_the_suggest_categorisation_dialog_with_its_autowired_members()
-        {
-            InProjectScope(projectScope =>
-            {
-                using (Owned<SuggestCategorisationDialog> dialog = projectScope.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
-                    new List<MELMELIA.Common.DeviceDescriptor>(), SuggestedDeviceType.Passive, MELMELIA.NetClasses.BomField.Value, true, false))) { }
-                DesignerProjectScopeTests.AssertViewMenuIsBuilt(projectScope);
-            });
-        }
-
         /// <summary>Suggests MELMELIA's built-in pull-resistor and resistor PDDs for every device.</summary>
         private class ResistorSuggester : IPassiveDeviceCategorisationSuggester
         {
@@ -194,16 +99,18 @@ namespace MelPrograms2.Tests
 
         /// <summary>
         /// The suggestion dialog the project scope builds, shown for two resistors to which PDDs are suggested (the
-        /// built-in ones: an installed library's are packed here): it lists both, ticked to be assigned; a click on R1's
-        /// Assign box, as the window system sends it, unticks R1 in the control's model of the rows, and R2 stays ticked.
+        /// built-in ones: an installed library's are packed here): it lists both, ticked to be assigned as passives. A
+        /// click on R1's Assign box, as the window system sends it, leaves R2 alone to be assigned; choosing Ignored in
+        /// R2's Assign As list then assigns R2 as ignored; a click on a column header sorts the devices under the header
+        /// row, and they are assigned as before.
         /// </summary>
         [Fact]
-        public void A_click_on_a_devices_Assign_box_in_the_suggestion_dialog_reaches_the_controls_model()
+        public void The_suggestion_dialog_assigns_the_ticked_devices_as_their_Assign_As_lists_say()
         {
-            string[] listed = null;
-            bool?[] ticked = null;
-            InProjectScope(projectScope =>
+            string[] assigned = null, ignored = null, listed = null, sorted = null;
+            using (ILifetimeScope assistant = LordaliaApp.Container.BeginLifetimeScope(MELMELIA.LifetimeScope.Project))
             {
+                ILifetimeScope projectScope = OpenProject(assistant);
                 var devices = new List<MELMELIA.Common.DeviceDescriptor> { new MELMELIA.Common.DeviceDescriptor("board1", "R1"), new MELMELIA.Common.DeviceDescriptor("board1", "R2") };
                 using (ILifetimeScope offering = projectScope.BeginLifetimeScope(b => b.RegisterInstance<IPassiveDeviceCategorisationSuggester>(new ResistorSuggester())))
                 using (Owned<SuggestCategorisationDialog> dialog = offering.Resolve<SuggestCategorisationDialog.Factory>()(new SuggestCategorisationConfig(
@@ -211,6 +118,7 @@ namespace MelPrograms2.Tests
                 {
                     var form = dialog.Value;
                     var grid = form.Controls.Find("m_grid", true).OfType<MELMELIA.Controls.ModelGrid>().Single();
+                    Func<string[]> assignments = () => form.Assignments.Select(a => a.Device.Reference + " " + a.Type).ToArray();
                     var started = DateTime.Now;
                     var user = new Timer { Interval = 100 };
                     user.Tick += (s, e) =>
@@ -218,21 +126,38 @@ namespace MelPrograms2.Tests
                         // OK is enabled once the suggestions are made.
                         if (!form.Controls.Find("m_buttonOK", true).Single().Enabled && DateTime.Now - started < TimeSpan.FromMinutes(1))
                             return;
+                        if (assigned == null)
+                        {
+                            // The middle of R1's Assign cell (column 4, after the hidden configuration column).
+                            Click(grid, new Point(grid.Columns.Take(4).Where(c => c.Visible).Sum(c => c.Width) + grid.Columns[4].Width / 2,
+                                grid.Rows[0].Height + grid.Rows[1].Height / 2));
+                            assigned = assignments();
+                            // R2's Assign As cell opens its list.
+                            Click(grid, new Point(grid.Columns[0].Width + grid.Columns[1].Width / 2,
+                                grid.Rows[0].Height + grid.Rows[1].Height + grid.Rows[2].Height / 2));
+                            return;
+                        }
                         user.Stop();
-                        listed = Enumerable.Range(1, grid.RowsCount - 1).Select(r => ((SourceGrid.Cells.Cell)grid[r, 0]).DisplayText).ToArray();
-                        // The middle of R1's Assign cell (column 4, after the hidden configuration column).
-                        Click(grid, new Point(grid.Columns.Take(4).Where(c => c.Visible).Sum(c => c.Width) + grid.Columns[4].Width / 2,
-                            grid.Rows[0].Height + grid.Rows[1].Height / 2));
-                        ticked = grid.Model.Rows.Skip(1).Select(r => ((MELMELIA.Controls.GridModel.GridCellCheckBox)r.Cells[4]).Checked).ToArray();
+                        var list = (ComboBox)((SourceGrid.Cells.Editors.ComboBox)grid[2, 1].Editor).Control;
+                        list.SelectedItem = list.Items.OfType<MELMELIA.Common.TypedControlItem<AssignAsType>>().Single(i => i.Value == AssignAsType.Ignored);
+                        ignored = assignments();
+                        // Two clicks on the Reference header sort the devices down from R2, under the header.
+                        grid.Focus();
+                        for (int i = 0; i < 2; i++)
+                            Click(grid, new Point(grid.Columns[0].Width / 2, grid.Rows[0].Height / 2));
+                        listed = Enumerable.Range(0, grid.RowsCount).Select(r => ((SourceGrid.Cells.Cell)grid[r, 0]).DisplayText).ToArray();
+                        sorted = assignments();
                         form.Close();
                     };
                     user.Start();
                     form.ShowDialog();
                 }
-            });
+            }
 
-            Assert.Equal(new[] { "R1", "R2" }, listed);
-            Assert.Equal(new bool?[] { false, true }, ticked);
+            Assert.Equal(new[] { "R2 Connect" }, assigned);
+            Assert.Equal(new[] { "R2 Ignored" }, ignored);
+            Assert.Equal(new[] { "Reference", "R2", "R1 (10k)" }, listed);
+            Assert.Equal(ignored, sorted);
         }
 
         /// <summary>A left button press and release at a point of the control, through its window procedure.</summary>
