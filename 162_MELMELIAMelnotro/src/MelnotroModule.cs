@@ -51,6 +51,9 @@ namespace MELMELIA.Melnotro
 
             builder.RegisterType<AddJtagDeviceDialog>().AsSelf();
             builder.Register<IFileDialogFactory>(c => new FileDialogFactory()).InstancePerMatchingLifetimeScope(LifetimeScope.Application);
+            // The designer plug-ins' library settings: the default library path, which never changes, and no user libraries.
+            builder.RegisterType<MELMELIA.DesignerPlugins.Common.BusinessLayer.LibrarySettings>().As<MELMELIA.DeveloperCommon.BusinessLayer.ILibrarySettings>()
+                .InstancePerMatchingLifetimeScope(LifetimeScope.Application);
 
             builder.RegisterType<NonPersistentProjectSettings>().AsSelf().ApplyLifetime();
             // IProjectSettings resolves through the NonPersistentProjectSettings registration and

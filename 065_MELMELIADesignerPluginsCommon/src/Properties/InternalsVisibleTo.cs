@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("MelPrograms.Tests")]
+[assembly: InternalsVisibleTo("MELMELIA.Melnotro")]
