@@ -69,6 +69,7 @@ namespace MelPrograms.Tests
         [Fact]
         public void Registration_dialog_shows_the_submissions_error_last_and_stays_open()
         {
+            bool pressed = false;
             string status = null;
             var result = DialogResult.OK;
             using (var dialog = new RegistrationDialog())
@@ -82,9 +83,9 @@ namespace MelPrograms.Tests
                 var user = new Timer { Interval = 100 };
                 user.Tick += (s, e) =>
                 {
-                    if (status == null)
+                    if (!pressed)
                     {
-                        status = "";
+                        pressed = true;
                         ((Button)dialog.AcceptButton).PerformClick();
                         return;
                     }
