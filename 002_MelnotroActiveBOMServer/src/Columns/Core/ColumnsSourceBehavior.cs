@@ -75,7 +75,7 @@ namespace Melnotro.ActiveBOM.Server.Columns.Core
 		/// </summary>
 		public IEnumerable<IColumn> Columns
 		{
-			get { return (IReadOnlyList<IColumn>)GetValue(ColumnsProperty); }
+			get { return (IEnumerable<IColumn>)GetValue(ColumnsProperty); }
 			set { SetValue(ColumnsProperty, value); }
 		}
 
@@ -322,7 +322,7 @@ namespace Melnotro.ActiveBOM.Server.Columns.Core
 			List<ColumnSortInfo> list = new List<ColumnSortInfo>();
 			foreach (GridSortInfo si in Grid.SortInfo)
 			{
-				var col = Grid.Columns.First(c => c.FieldName == si.FieldName);
+				var col = Grid.Columns.Concat(Grid.Bands.SelectMany(b => b.Columns)).FirstOrDefault(c => c.FieldName == si.FieldName);
 				IColumn origin;
 				if (TryGetOriginOf(col, out origin))
 				{
@@ -382,7 +382,7 @@ namespace Melnotro.ActiveBOM.Server.Columns.Core
 
 			// A reference that is already a read-only list is reused, so other sequences are
 			// enumerated once.
-			IReadOnlyList<IColumn> columns = newValue as IReadOnlyList<IColumn> ?? newValue.ToList();
+			IReadOnlyList<IColumn> columns = newValue as IReadOnlyList<IColumn> ?? (newValue ?? Enumerable.Empty<IColumn>()).ToList();
 			IReadOnlyList<IColumn> lastColumns = columnsPropertyLastAssignedValue;
 			// Columns that match the previous list by type, group header, header, content type,
 			// mask and width keep their grid columns. In that case only the widths are pushed to
