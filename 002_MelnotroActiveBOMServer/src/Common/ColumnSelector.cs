@@ -145,7 +145,7 @@ namespace Melnotro.ActiveBOM.Server.Common
                         }
                     }
 
-                    if (previous != null)
+                    if (previous != null && orderedColumns.Contains(previous))
                     {
                         int newColumnIndex = orderedColumns.IndexOf(previous);
                         // Removing first can shift the anchor's index down by one. In that case
