@@ -84,15 +84,16 @@ namespace Melnotro.ActiveBOM.Server.Common
         {
             // The first pass yields direct children; the second recurses. The nested call gets no
             // set, so duplicates are filtered only at this level.
+            var toExpand = new List<DependencyObject>();
             foreach (var child in o.VisualChildren(false))
             {
                 if (tested != null && tested.Contains(child)) continue;
                 yield return child;
                 tested?.Add(child);
+                toExpand.Add(child);
             }
-            foreach (var child in o.VisualChildren(false))
+            foreach (var child in toExpand)
             {
-                if (tested != null && tested.Contains(child)) continue;
                 foreach (var grandChild in child.VisualChildrenFlatten())
                 {
                     if (tested != null && tested.Contains(grandChild)) continue;
