@@ -34,8 +34,12 @@ namespace Melnotro.ActiveBOM.Server.Common
             }
             finally
             {
-                // Runs only when the edit was confirmed. On cancel or an exception the parent's
-                // rank stays 0 and is not put back.
+                // On cancel or an exception the parent's rank is put back. The block below runs
+                // only when the edit was confirmed.
+                if (!result && lastRank != null)
+                {
+                    parentSolution.Rank = lastRank.Value;
+                }
                 if (result)
                 {
                     bomItem.NotifySupplySolutionsChanged();
