@@ -57,8 +57,8 @@ namespace Melnotro.ActiveBOM.Server.Dialogs
             message = null;
             // Keeping the column's current parameter name is allowed even though uniqueness would
             // otherwise reject it. This check runs before the empty-name check, so it applies to
-            // any name equal to that parameter.
-            if (name == (existingColumn as BomParameterBasedColumn)?.ParameterName)
+            // any non-null name equal to that parameter.
+            if (name != null && name == (existingColumn as BomParameterBasedColumn)?.ParameterName)
             {
                 return true; //self assignment is ok;
             }
