@@ -230,7 +230,7 @@ namespace Melnotro.ActiveBOM.Server.Dialogs
         /// </summary>
         string IDataErrorInfo.Error 
             => this.FirstErrorOf(nameof(ManufacturerName), nameof(ManufacturerPartNo))
-            ?? PriceBreaks.Select(pb => ((IDataErrorInfo)pb).Error).FirstOrDefault();
+            ?? PriceBreaks.Select(pb => ((IDataErrorInfo)pb).Error).FirstOrDefault(e => !string.IsNullOrEmpty(e));
 
         #endregion
     }
