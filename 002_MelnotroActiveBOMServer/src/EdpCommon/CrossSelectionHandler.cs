@@ -42,7 +42,7 @@ namespace Melnotro.ActiveBOM.Server.EdpCommon
         public void OnTargetVisibilityCouldChanged()
         {
             // Reapplies a selection that was held back while the target was hidden.
-            if (delayedSelectionDesignators?.Any() == true)
+            if (delayedSelectionDesignators != null)
                 OnNeedSelect(delayedSelectionDesignators);
         }
 
