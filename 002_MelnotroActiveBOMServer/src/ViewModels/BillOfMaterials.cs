@@ -606,7 +606,8 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
         {
             // A fresh token source is made per run, so CancelRefresh only reaches the run that is
             // current at that moment.
-            runningSupplierDataUpdateCancellation = new CancellationTokenSource();
+            CancellationTokenSource cancellation = new CancellationTokenSource();
+            runningSupplierDataUpdateCancellation = cancellation;
             IsLoadingSuppliersData = true;
             try
             {
@@ -635,7 +636,7 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
                     // Cancellation can arrive after the task has already completed without
                     // throwing, so it is checked again here before the schema is rebuilt from
                     // partial data.
-                    if (runningSupplierDataUpdateCancellation.IsCancellationRequested)
+                    if (cancellation.IsCancellationRequested)
                     {
                         return false;
                     }
@@ -650,15 +651,22 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
             {
                 // Clearing the task first makes IsUpdatingSuppliers report false before the
                 // notifications below fire.
-                runningSupplierDataUpdate = null;
+                bool isCurrentRun = runningSupplierDataUpdateCancellation == cancellation;
+                if (isCurrentRun)
+                {
+                    runningSupplierDataUpdate = null;
+                }
                 Changing.OnOccurred();
                 // The source is disposed but the field keeps pointing at it;
                 // CancelUpdatingSuppliers reaches it only while IsUpdatingSuppliers is true, which
                 // is never the case after the task has been cleared.
-                runningSupplierDataUpdateCancellation?.Dispose();
+                cancellation.Dispose();
                 OnPropertyChanged("IsUpdatingSuppliers");
                 this.OuterDataArrived?.Invoke(this, EventArgs.Empty);
-                IsLoadingSuppliersData = false;
+                if (isCurrentRun)
+                {
+                    IsLoadingSuppliersData = false;
+                }
             }
             return true;
         }
