@@ -95,10 +95,17 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
             get { return choosen; }
             set
             {
-                // Every property derived from the choice is raised so the bindings refresh. The
-                // price break list is not rebuilt here, so it keeps the breaks of the choice that
-                // was set when the constructor ran.
+                // Every property derived from the choice is raised so the bindings refresh, and
+                // the price break list is rebuilt for the new choice.
                 Set(ref choosen, value, nameof(Choosen));
+                UpdatePriceBreaks(true);
+                OnPropertyChanged(nameof(Status));
+                OnPropertyChanged(nameof(StockStatus));
+                OnPropertyChanged(nameof(StockComment));
+                OnPropertyChanged(nameof(UnitPriceStatus));
+                OnPropertyChanged(nameof(LastUpdated));
+                OnPropertyChanged(nameof(SupplierPartUrl));
+                OnPropertyChanged(nameof(IsEditingAvailable));
                 OnPropertyChanged(nameof(OrderPrice));
                 OnPropertyChanged(nameof(UnitPriceText));
                 OnPropertyChanged(nameof(Stock));
