@@ -382,7 +382,7 @@ namespace Melnotro.BOM
         private static readonly ISet<string> CatalogChangingOptions = new HashSet<string>(StringComparer.OrdinalIgnoreCase) 
         { 
             "IncludeNotFitted", "IncludeDocumentParameters", "IncludeVaultParameters", "IncludeDbParameters", "IncludeDbParametersInVariations",
-            "UseCurrentVariant", "VariantName", "GroupParameters" 
+            "UseCurrentVariant", "VariantName", "GroupParameters", "IncludePcbParameters", "IncludeCloudParameters" 
         };
         
         // the repository this BomManager is for
