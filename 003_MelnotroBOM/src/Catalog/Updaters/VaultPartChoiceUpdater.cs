@@ -90,7 +90,7 @@ namespace Melnotro.BOM.Catalog.Updaters
                     // duplicates in the catalog are all filled.
                     IEnumerable<IBomVaultSupplyInfo> updatedItems = UpdateItems
                         .Where(item => item.VaultGuid == vaultGuid &&
-                                      item.ItemGuid == itemResult.Key);
+                                      string.Equals(item.ItemGuid, itemResult.Key, StringComparison.OrdinalIgnoreCase));
                     foreach (var item in updatedItems)
                     {
                         var result = itemResult.Value;
@@ -119,7 +119,7 @@ namespace Melnotro.BOM.Catalog.Updaters
             {
                 // Only items of this batch are reported; other batches keep their own outcome.
                 var affectedUpdateItems = UpdateItems.Where(
-                    item => item.VaultGuid == vaultGuid && itemGuidsList.Contains(item.ItemGuid));
+                    item => item.VaultGuid == vaultGuid && itemGuidsList.Contains(item.ItemGuid, StringComparer.OrdinalIgnoreCase));
 
                 OnUpdateError(ex, affectedUpdateItems);
 
