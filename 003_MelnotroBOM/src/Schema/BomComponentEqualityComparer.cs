@@ -83,7 +83,7 @@ namespace Melnotro.BOM.Schema
 
             // XOR over parameter hashes ignores their order, and the comparer with no catalog item
             // and no parameters hashes everything to zero.
-            int hashcode = this.compareCatalogItem ? obj.CatalogItem.UniqueIdFull.GetHashCode() : 0;
+            int hashcode = this.compareCatalogItem ? (obj.CatalogItem?.UniqueIdFull.GetHashCode() ?? 0) : 0;
 
             foreach (string parameterName in this.compareParameters)
             {
