@@ -117,14 +117,14 @@ namespace Melnotro.BOM.Schema
                 return 0;
             }
 
-            // For other types the hash uses the typed value even when the two parameters' types
-            // differ, whereas Equals compares text in that case.
+            // For other types the hash also uses the text, because Equals compares text when the
+            // two parameters' types differ.
             if (typeof(TParamType) == typeof(string))
             {
                 return BomParameterStrValueComparer.OrdinalIgnoreCase.GetHashCode(obj);
             }
 
-            return defaultValueEqualityComparer.GetHashCode(obj.GetValue(default(TParamType)));
+            return BomParameterStrValueComparer.OrdinalIgnoreCase.GetHashCode(obj);
         }
 
         private int CompareValues<T>(T x, T y, IComparer<T> comparer)
