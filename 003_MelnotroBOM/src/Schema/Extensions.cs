@@ -125,6 +125,8 @@ namespace Melnotro.BOM.Schema
             BomParameterSource? source = null,
             IComparer<IBomParameter> comparer = null)
         {
+            bool inheritedSource = false;
+
             if (definitions.TryGetValue(name, out IBomParameterDefinition oldDefinition))
             {
                 if (oldDefinition.Type == type && (source == null || oldDefinition.Source == source))
@@ -137,6 +139,7 @@ namespace Melnotro.BOM.Schema
                 if (source == null)
                 {
                     source = oldDefinition.Source;
+                    inheritedSource = true;
                 }
             }
 
@@ -145,7 +148,7 @@ namespace Melnotro.BOM.Schema
 
             // The new definition is built first because the priority check compares two
             // definitions.
-            if (oldDefinition != null && BomParameterDefinitionComparer.Source.Compare(oldDefinition, newDefinition) <= 0)
+            if (!inheritedSource && oldDefinition != null && BomParameterDefinitionComparer.Source.Compare(oldDefinition, newDefinition) <= 0)
             {
                 return;
             }
