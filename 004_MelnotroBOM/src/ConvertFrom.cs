@@ -323,6 +323,10 @@ namespace Melnotro.BOM
 
             private static string StringToInvariantForType<T>(string value)
             {
+                if (value == null)
+                {
+                    return value;
+                }
                 if (typeof(T) == typeof(double))
                 {
                     // Commas become dots, so "1,5" parses as 1.5; a comma used as a group
@@ -436,9 +440,12 @@ namespace Melnotro.BOM
                     throw new Exception(string.Format("Type {0} is not enumeration type.", enumType));
                 }
 
-                // A value with no defined member yields a null name, and GetField would then fail
-                // for DataContract enums.
+                // A value with no defined member has no name and is returned as its text.
                 var result = Enum.GetName(enumType, value);
+                if (result == null)
+                {
+                    return value.ToString();
+                }
 
                 var dataContractAttribute = ((DataContractAttribute[])enumType.GetCustomAttributes(typeof(DataContractAttribute), true)).FirstOrDefault();
                 if (dataContractAttribute != null)
