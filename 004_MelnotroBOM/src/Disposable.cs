@@ -68,7 +68,7 @@ namespace Melnotro.BOM
 				return Enumerable.Empty<FieldInfo>();
 			}
 
-			return type.GetFields(flags).Concat(GetAllFields(type.BaseType, flags));
+			return type.GetFields(flags | BindingFlags.DeclaredOnly).Concat(GetAllFields(type.BaseType, flags));
 		}
 
 		public void Dispose()
