@@ -178,9 +178,16 @@ namespace Melnotro.BOM.ExpressionEvaluator
 
     public override AbstractExpression Deserialize(string expression)
     {
-      // Uses the instance field as the start index, so a reused serializer keeps the old position
-      // and parser state from its last call.
-      return GetExpressionFromString(expression, ref position);
+      // Starts every call from the beginning of the string with a clean parser state.
+      state = ParserState.ExpressionExpected;
+      stopParse = false;
+      quoted = false;
+      exprExists = false;
+      expr1 = expr2 = expr3 = null;
+      oper1 = oper2 = unaryOper = funcName = null;
+      functionParams.Clear();
+      var start = 0;
+      return GetExpressionFromString(expression, ref start);
     }
 
 
