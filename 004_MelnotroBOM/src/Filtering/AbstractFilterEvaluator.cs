@@ -299,24 +299,29 @@ namespace Melnotro.BOM.Filtering
             public override Expression CompileExpression(Expression[] paramExpr, ParameterExpression context)
             {
                 MethodInfo replaceMethod =
-                    typeof(string).GetMethod("Replace", new[] { typeof(char), typeof(char) });
+                    typeof(string).GetMethod("Replace", new[] { typeof(string), typeof(string) });
 
-                // Every '%' in the second argument is replaced with '*', and the result is used as
-                // a regular expression pattern. For example, "AB%" becomes "AB*". The first
+                // Every '%' in the second argument is replaced with ".*", and the result is used as
+                // a regular expression pattern. For example, "AB%" becomes "AB.*". The first
                 // argument is the input text and the rewritten second argument is the pattern, so
                 // the argument order matters.
                 MethodCallExpression replaceCallExpression = Expression.Call(
                     paramExpr[1].EnsureType<string>(),
                     replaceMethod,
-                    Expression.Constant('%'),
-                    Expression.Constant('*'));
+                    Expression.Constant("%"),
+                    Expression.Constant(".*"));
 
-                // Regex.IsMatch matches anywhere in the input unless the pattern itself anchors
-                // it.
+                // The pattern is anchored at both ends, so it must match the whole input.
+                MethodCallExpression anchoredPatternExpression = Expression.Call(
+                    typeof(string).GetMethod("Concat", new[] { typeof(string), typeof(string), typeof(string) }),
+                    Expression.Constant("^(?:"),
+                    replaceCallExpression,
+                    Expression.Constant(")$"));
+
                 return Expression.Call(
                     typeof(Regex).GetMethod("IsMatch", new[] { typeof(string), typeof(string) }),
                     paramExpr[0].EnsureType<string>(),
-                    replaceCallExpression);
+                    anchoredPatternExpression);
             }
         }
 
