@@ -125,7 +125,7 @@ namespace Melnotro.BOM.Filtering
                 {
                     var criteria = GetCriteria(operatorExpression.RightOperand);
                     // Not is folded into the inner criteria's IsNot flag instead of adding a node.
-                    criteria.IsNot = true;
+                    criteria.IsNot = !criteria.IsNot;
                     return criteria;
                 }
                 throw new BomException($"Unknown unary operator found: {@operator}.");
