@@ -39,10 +39,10 @@ namespace Melnotro.BOM.Common.UI.Dialogs.Core
 
         protected virtual bool Validate(out string failReason)
         {
-            // Only view models implementing IDataErrorInfo can fail here. A null Error passes,
-            // while an empty Error fails with no message shown.
+            // Only view models implementing IDataErrorInfo can fail here. A null or empty Error
+            // passes.
             failReason = (this as IDataErrorInfo)?.Error;
-            if (failReason != null)
+            if (!String.IsNullOrEmpty(failReason))
                 return false;
 
             return true;
