@@ -43,9 +43,9 @@ namespace Melnotro.BOM.Common.UI.ViewModels
                 var success = TryMakeValid(filter, out validFilter, out failReason);
                 if (!success)
                     failedCollector.Add(failReason);
-                // Written back whether or not the check succeeded, so the legacy path rewrite is
-                // kept in either case.
-                options.FilterStrings[viewMode] = validFilter;
+                // Written back with the legacy path rewrite when the check succeeded; an unsupported
+                // filter is cleared.
+                options.FilterStrings[viewMode] = success ? validFilter : string.Empty;
             }
 
             failReasons = failedCollector.ToArray();
