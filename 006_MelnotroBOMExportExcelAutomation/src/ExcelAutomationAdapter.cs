@@ -224,7 +224,7 @@ namespace Melnotro.BOM.Export.Excel.Automation
             int minUsedColumn, maxUsedColumn;
             if (!suggestedUsedColumnRange.HasValue) {
                 //create union of used rows starting from sourceTop to sourceBottom
-                var rowLinks = Enumerable.Range(sourceTop, sourceBottom - sourceTop).Select(row => UsedColsIn(row)).ToList();
+                var rowLinks = Enumerable.Range(sourceTop, sourceBottom - sourceTop + 1).Select(row => UsedColsIn(row)).ToList();
                 minUsedColumn = rowLinks.Min(range => range.Min);
                 maxUsedColumn = rowLinks.Min(range => range.Max);
             } else {
@@ -234,9 +234,9 @@ namespace Melnotro.BOM.Export.Excel.Automation
             //resize target range and copy source to target
             try {
                 // The target spans the same number of rows as the source; its right edge is
-                // computed from maxUsedColumn plus the column span, so for columns 2..4 it ends at
-                // zero-based column 6.
-                Range source = (Range) ActiveSheet.Range[ActiveSheet.Cells[sourceTop + 1, minUsedColumn + 1], ActiveSheet.Cells[sourceBottom + 1, maxUsedColumn + 1]], target = (Range) ActiveSheet.Range[ActiveSheet.Cells[targetTop + 1, minUsedColumn + 1], ActiveSheet.Cells[targetTop + 1 + sourceBottom - sourceTop, maxUsedColumn + 1 + maxUsedColumn - minUsedColumn]];
+                // computed from minUsedColumn plus the column span, so for columns 2..4 it ends at
+                // zero-based column 4.
+                Range source = (Range) ActiveSheet.Range[ActiveSheet.Cells[sourceTop + 1, minUsedColumn + 1], ActiveSheet.Cells[sourceBottom + 1, maxUsedColumn + 1]], target = (Range) ActiveSheet.Range[ActiveSheet.Cells[targetTop + 1, minUsedColumn + 1], ActiveSheet.Cells[targetTop + 1 + sourceBottom - sourceTop, minUsedColumn + 1 + maxUsedColumn - minUsedColumn]];
                 source.Copy(target);
                 // copy row height
                 if (!Equals(source.UseStandardHeight, true)) {
@@ -489,7 +489,7 @@ namespace Melnotro.BOM.Export.Excel.Automation
                         workbook.Worksheets) {
                 // Only the first row is shaded; the loop stops after one iteration.
                 foreach (var row in sheet.Rows) {
-                    ((Range) row).Interior.Color = Color.LightGray;
+                    ((Range) row).Interior.Color = ColorTranslator.ToOle(Color.LightGray);
                     break;
                 }
                 try {
@@ -1036,8 +1036,8 @@ namespace Melnotro.BOM.Export.Excel.Automation
 
         private void RenameAndOpenWorkbook(string oldFileName, string newFileName)
         {
-            // CloseWorkbook also quits the Excel application before the file is moved.
-            CloseWorkbook();
+            // The workbook is closed, keeping the Excel application running, before the file is moved.
+            workbook.Close(false, Type.Missing, Type.Missing);
 
             try {
                 if (File.Exists(newFileName)) {
