@@ -532,7 +532,7 @@ namespace Melnotro.Alnevio
             }
             catch (WebException authException)
             {
-                if (NeedFallback(authException))
+                if (NeedFallback(authException) && !credentials.Equals(defaultCredentials))
                 {
                     lock (syncCred)
                     {
@@ -752,7 +752,10 @@ namespace Melnotro.Alnevio
                     provider.Updated -= ProviderOnUpdated;
                 }
 
-                cache?.Dispose();
+                if (cache != MemoryCache.Default)
+                {
+                    cache?.Dispose();
+                }
             }
 
         }
