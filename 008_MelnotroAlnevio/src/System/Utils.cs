@@ -55,7 +55,7 @@ namespace Melnotro.Alnevio.System
         {
             // Decodes with the charset the server declared and otherwise with UTF-8. An unknown
             // charset name makes GetEncoding throw.
-            Encoding encoding = response.CharacterSet != null
+            Encoding encoding = !string.IsNullOrEmpty(response.CharacterSet)
                 ? Encoding.GetEncoding(response.CharacterSet)
                 : Encoding.UTF8;
 
