@@ -56,7 +56,13 @@ namespace Melnotro.Comments.DataProvider.Notifications
                     {
                         // A comment add on the thread is already refreshing it, so a second thread
                         // refresh is skipped.
-                        if (!this.skipUpdateThreadIDs.Contains(notification.Data.ThreadId))
+                        bool skip;
+                        lock (this.skipUpdateThreadIDs)
+                        {
+                            skip = this.skipUpdateThreadIDs.Contains(notification.Data.ThreadId);
+                        }
+
+                        if (!skip)
                         {
                             // Work runs on the thread pool; the returned task is not observed, so
                             // this method returns before the refresh completes.
@@ -83,7 +89,10 @@ namespace Melnotro.Comments.DataProvider.Notifications
                     {
                         // Marked before the background work starts, so a thread-changed message
                         // arriving right after this one is already suppressed.
-                        this.skipUpdateThreadIDs.Add(notification.Data.ThreadId);
+                        lock (this.skipUpdateThreadIDs)
+                        {
+                            this.skipUpdateThreadIDs.Add(notification.Data.ThreadId);
+                        }
 
                         Task.Run(() =>
                         {
@@ -97,7 +106,10 @@ namespace Melnotro.Comments.DataProvider.Notifications
                             {
                                 // The finally block clears the mark even if the add throws, so
                                 // later thread changes for this thread are not suppressed forever.
-                                this.skipUpdateThreadIDs.Remove(threadId);
+                                lock (this.skipUpdateThreadIDs)
+                                {
+                                    this.skipUpdateThreadIDs.Remove(threadId);
+                                }
                             }
                         });
                     }
@@ -139,7 +151,7 @@ namespace Melnotro.Comments.DataProvider.Notifications
             var jsonFlagEndIndex = message.IndexOf(Environment.NewLine, StringComparison.OrdinalIgnoreCase);
             if (jsonFlagEndIndex > -1)
             {
-                jsonFlag = message.Substring(0, jsonFlagEndIndex - 1);
+                jsonFlag = message.Substring(0, Math.Max(0, jsonFlagEndIndex - 1));
             }
 
             // The checks require an index greater than 0, so a match at position 0 is not counted;
