@@ -35,14 +35,15 @@ namespace Melnotro.Comments.DataProvider.Repositories
         }
 
         /// <summary>
-        /// Non-empty mentions go to the mentions call; the plain update call is always sent
-        /// afterwards.
+        /// Non-empty mentions go to the mentions call; null or empty mentions fall back to the
+        /// plain update call.
         /// </summary>
         public async Task UpdateCommentAsync(string sessionId, string entityGuid, string threadGuid, string commentGuid, string commentText, DTOMentionOperation[] mentions)
         {
             if (mentions != null && mentions.Any())
             {
                 await this.client.UpdateCommentWithMentions(sessionId, entityGuid, threadGuid, commentGuid, commentText, mentions);
+                return;
             }
 
             await this.client.UpdateComment(sessionId, entityGuid, threadGuid, commentGuid, commentText);
