@@ -395,12 +395,12 @@ namespace Melnotro.Comments.DataProvider.Serialization
                     // area is left at zero.
                     if (top != Int32.MinValue && right != Int32.MinValue)
                     {
-                        // The area collapses to a single point at (right, top). For vertices
-                        // (10,5) and (30,20) this gives left = right = 30 and top = bottom = 20.
-                        thread.AreaLeft = right;
+                        // The area is the bounding rectangle of the vertices. For vertices
+                        // (10,5) and (30,20) this gives left = 10, right = 30, top = 20 and bottom = 5.
+                        thread.AreaLeft = left;
                         thread.AreaTop = top;
                         thread.AreaRight = right;
-                        thread.AreaBottom = top;
+                        thread.AreaBottom = bottom;
                     }
                 }
             }
