@@ -496,8 +496,7 @@ namespace Melnotro.Comments.DataProvider.Serialization
             var data = new Dictionary<string, string>();
             GetBaseThreadData(thread, data);
             GetGraphicalThreadData((CommentThreadGraphical)thread, data);
-            // JoinParametersIntoString needs at least one entry; the base and graphical data
-            // always supply twelve.
+            // The base and graphical data always supply twelve entries.
             result.Data = ParameterUtils.JoinParametersIntoString(data);
 
             return result;

@@ -48,9 +48,11 @@ namespace Melnotro.Comments.DataProvider.Serialization
                 buf.Append(kvp.Key + "=" + paramValue + "|");
             }
 
-            // This removes the trailing '|'. An empty dictionary would make the length -1 and
-            // throw ArgumentOutOfRangeException.
-            buf.Length--;
+            // This removes the trailing '|'. An empty dictionary gives an empty string.
+            if (buf.Length > 0)
+            {
+                buf.Length--;
+            }
 
             return buf.ToString();
         }
