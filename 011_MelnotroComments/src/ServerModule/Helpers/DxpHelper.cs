@@ -58,8 +58,8 @@ namespace Melnotro.Comments.ServerModule.Helpers
         {
             this.edpHelper = edpHelper;
 
-            this.afsManagerLazy = new Lazy<Rt_EDMS.IEDMS_AFSManager>(GetAFSManager);
-            this.dxpManagerLazy = new Lazy<Rt_EDMS.IEDMS_DXPServerManager>(GetDXPServerManager);
+            this.afsManagerLazy = new Lazy<Rt_EDMS.IEDMS_AFSManager>(GetAFSManager, System.Threading.LazyThreadSafetyMode.PublicationOnly);
+            this.dxpManagerLazy = new Lazy<Rt_EDMS.IEDMS_DXPServerManager>(GetDXPServerManager, System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         /// <inheritdoc/>
