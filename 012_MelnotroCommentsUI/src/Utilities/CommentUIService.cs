@@ -177,7 +177,8 @@ namespace Melnotro.Comments.UI.Utilities
 
             // When there is no current project, the check yields false and the dialog still opens.
             // It is skipped only when the current project differs from the thread's entity.
-            if (!commentServiceInternal.CurrentProject?.ManagedProjectGUID.Equals(commentThread.EntityId) ?? false)
+            if (commentServiceInternal.CurrentProject != null &&
+                !object.Equals(commentServiceInternal.CurrentProject.ManagedProjectGUID, commentThread.EntityId))
             {
                 return;
             }
@@ -191,6 +192,11 @@ namespace Melnotro.Comments.UI.Utilities
             dialog.Left = x;
             dialog.Top = y;
             ((ThreadDetailsDialogViewModel)dialog.ViewModel).LoadThread(commentThread);
+            dialog.Closed += (s, e) =>
+            {
+                if (activeWindow == dialog)
+                    activeWindow = null;
+            };
             activeWindow = dialog;
             dialog.Show();
         }
