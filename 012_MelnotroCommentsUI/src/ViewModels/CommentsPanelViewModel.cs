@@ -141,6 +141,12 @@ namespace Melnotro.Comments.UI.ViewModels
             // and the busy indicator stopped without contacting a provider.
             if (string.IsNullOrEmpty(e.NewProject?.ManagedProjectGUID))
             {
+                if (projectCommentProvider is not null)
+                {
+                    projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
+                    projectCommentProvider.SelectedThreadChanged -= ProjectCommentProvider_SelectedThreadChanged;
+                    projectCommentProvider.FilterChanged -= ProjectCommentProvider_FilterChanged;
+                }
 				Threads.Clear();
                 projectInfo = null;
                 IsBusy = false;
@@ -337,30 +343,39 @@ namespace Melnotro.Comments.UI.ViewModels
                 return;
 			}
 
-            var threads = await commentProvider.GetCommentThreads(false);
-            FilterViewModel.UpdateUsers(commentProvider);
+            try
+            {
+                var threads = await commentProvider.GetCommentThreads(false);
+                FilterViewModel.UpdateUsers(commentProvider);
 
-            // The provider may have been swapped while awaiting; if its project no longer matches
-            // the current one, results are dropped because a newer LoadComments call owns the
-            // reload and its IsBusy reset.
-            if (!commentProvider.ProjectInfo.Equals(projectInfo))
-			{
-                //if the projects were changed, Load must be called again.
+                // The provider may have been swapped while awaiting; if its project no longer matches
+                // the current one, results are dropped because a newer LoadComments call owns the
+                // reload and its IsBusy reset.
+                if (!commentProvider.ProjectInfo.Equals(projectInfo))
+                {
+                    //if the projects were changed, Load must be called again.
+                    return;
+                }
+
+                // An empty or null result clears the list without touching ShowCommentsOnDocument or
+                // FilterText.
+                if (threads is not null && threads.Any())
+                {
+                    ShowCommentsOnDocument = commentProvider.ShowCommentsOnDocument;
+                    RaisePropertyChanged(nameof(FilterText));
+                    UpdateCommentThreads(threads);
+                }
+                else
+                {
+                    Threads.Clear();
+                }
+            }
+            catch (Exception)
+            {
+                IsBusy = false;
+                UpdateUIState();
                 return;
-			}
-
-			// An empty or null result clears the list without touching ShowCommentsOnDocument or
-			// FilterText.
-			if (threads is not null && threads.Any())
-			{
-                ShowCommentsOnDocument = commentProvider.ShowCommentsOnDocument;
-                RaisePropertyChanged(nameof(FilterText));
-                UpdateCommentThreads(threads);
-			}
-			else
-			{
-				Threads.Clear();                
-			}            
+            }
             UpdateUIState();
             IsBusy = false;
 		}
