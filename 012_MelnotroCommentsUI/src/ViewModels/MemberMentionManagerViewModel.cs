@@ -214,8 +214,8 @@ namespace Melnotro.Comments.UI.ViewModels
                         var caretIndex = targetTextBox.CaretIndex;
                         // Only the text between the "@" and the caret counts as the query. For
                         // example, "@jonas" with the caret after "jo" searches "jo". If the caret
-                        // is at or before the "@", everything after it is used.
-                        if (caretIndex > start)
+                        // is before the "@", everything after it is used.
+                        if (caretIndex >= start)
                         {
                             var length = caretIndex - start;
                             SearchText = rawText.Substring(start, length);
