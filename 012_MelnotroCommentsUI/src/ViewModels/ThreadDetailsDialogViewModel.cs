@@ -193,7 +193,6 @@ namespace Melnotro.Comments.UI.ViewModels
             // still runs for an edit that changes only the assignment.
             if (!string.Equals(editedComment.CommentText, editedComment.EditedCommentText))
             {
-                editedComment.SetEditedDataToModel();
                 var mentions = editedComment.GetMentionsChanges();
                 // Unlike a new reply, only mentions added by this edit trigger the invite check.
                 // Removed mentions are passed along without a prompt.
@@ -205,6 +204,7 @@ namespace Melnotro.Comments.UI.ViewModels
                         return;
                 }
 
+                editedComment.SetEditedDataToModel();
                 await projectCommentProvider.UpdateCommentAsync(editedComment.GetData(), mentions);
             }
 
@@ -479,8 +479,9 @@ namespace Melnotro.Comments.UI.ViewModels
         /// </summary>
         private void Reset()
         {
-            // Throws if no provider was ever resolved, for example when LoadThread returned early.
-            projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
+            // Skipped if no provider was ever resolved, for example when LoadThread returned early.
+            if (projectCommentProvider != null)
+                projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
             MemberMentionManager.Reset();
             // Set explicitly after Reset so the mention text is empty when the dialog is reused.
             MemberMentionManager.RawText = string.Empty;
