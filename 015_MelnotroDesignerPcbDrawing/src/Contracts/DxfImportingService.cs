@@ -142,7 +142,7 @@ namespace Melnotro.Designer.PcbDrawing.Contracts
         {
             try
             {
-                using (new FileStream(fileName, FileMode.Open)) { }
+                using (new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) { }
                 return false;
             }
             catch
