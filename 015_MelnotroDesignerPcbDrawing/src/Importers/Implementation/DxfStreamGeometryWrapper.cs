@@ -150,6 +150,7 @@ namespace Melnotro.Designer.PcbDrawing.Importers.Implementation
             var angle1 = Math.Atan2(st.Y - cn.Y, st.X - cn.X);
             var angle2 = Math.Atan2(en.Y - cn.Y, en.X - cn.X);
             arcs.Add(new ArcInfo(cn, angle1, angle2, radius, isLargeArc));
+            current = point;
         }
 
         public override void AddEllipse(Point center, Size radius, bool isFilled)
