@@ -181,9 +181,9 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions.Behaviors
                     return;
                 }
 
-                if (Math.Abs(oldLine.X1 - newLine.X1) < 0.1 ||
-                    Math.Abs(oldLine.Y1 - newLine.Y1) < 0.1 ||
-                    Math.Abs(oldLine.X2 - newLine.X2) < 0.1 ||
+                if (Math.Abs(oldLine.X1 - newLine.X1) < 0.1 &&
+                    Math.Abs(oldLine.Y1 - newLine.Y1) < 0.1 &&
+                    Math.Abs(oldLine.X2 - newLine.X2) < 0.1 &&
                     Math.Abs(oldLine.Y2 - newLine.Y2) < 0.1)
                 {
                     // The lines are equals, just return.
