@@ -4,6 +4,7 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
+    using System.ComponentModel;
 
     /// <summary>
     /// Bulk operations write to Items directly and raise one Reset, not an event per item.
@@ -28,11 +29,13 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
 
             foreach (var i in collection)
             {
-                // Only CollectionChanged is raised; no PropertyChanged for Count or the indexer.
+                // Items is written directly; change notifications are raised once below.
                 this.Items.Add(i);
             }
 
             // Reset is raised even when the input is empty.
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -49,6 +52,8 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
                 this.Items.Remove(i);
             }
 
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -73,6 +78,8 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
                 this.Items.Add(i);
             }
 
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
