@@ -38,9 +38,8 @@ namespace Melnotro.Designer.SystemDesign.UI.ViewModels.HitTestResolver
 
         protected override void ApplyChanges(object args)
         {
-            // Reached only with a current item; a null CurrentItem here throws
-            // NullReferenceException.
-            result = CurrentItem.SourceObject;
+            // A null CurrentItem here leaves the result null, as after a cancel.
+            result = CurrentItem?.SourceObject;
             base.ApplyChanges(args);
         }
 
