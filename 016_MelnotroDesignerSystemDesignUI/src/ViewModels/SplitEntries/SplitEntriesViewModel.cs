@@ -91,7 +91,7 @@ namespace Melnotro.Designer.SystemDesign.UI.ViewModels.SplitEntries
             set { SetAndNotify(ref showDetail, value); }
         }
 
-        public bool IsComponentsForSplitSelected => Items.SelectMany(i => i.Components).Any(c => c.IsChecked);
+        public bool IsComponentsForSplitSelected => Items.SelectMany(i => i.Components ?? Enumerable.Empty<ModuleEntryComponent>()).Any(c => c.IsChecked);
 
         protected override bool CanApplyChanges(object args)
         {
