@@ -103,7 +103,7 @@ namespace EDP_Constants
         /// <summary>
         /// ANSI C File.
         /// </summary>
-        public const char cDocKind_C = 'C';
+        public const string cDocKind_C = "C";
 
         /// <summary>
         /// C++ File.
@@ -113,7 +113,7 @@ namespace EDP_Constants
         /// <summary>
         /// ANSI C++ Header File.
         /// </summary>
-        public const char cDocKind_H = 'H';
+        public const string cDocKind_H = "H";
 
         /// <summary>
         /// Camtastic Package.

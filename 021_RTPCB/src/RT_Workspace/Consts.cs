@@ -66,7 +66,7 @@ namespace RT_Workspace
         /// <summary>
         /// A Circuit Source C file (*.C).
         /// </summary>
-        public const Char cDocKind_C = 'C';
+        public const String cDocKind_C = "C";
 
         /// <summary>
         /// An Melnotro Camtastic document (*.CAM).
@@ -291,7 +291,7 @@ namespace RT_Workspace
         /// <summary>
         /// A Circuit Source C header file (*.H).
         /// </summary>
-        public const Char cDocKind_H = 'H';
+        public const String cDocKind_H = "H";
 
         /// <summary>
         /// An Melnotro Harness definition file (*.HarDef)
