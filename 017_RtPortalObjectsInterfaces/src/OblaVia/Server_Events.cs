@@ -27,7 +27,10 @@ namespace OblaVia {
         }
         
         public TAFSManagerConnectionEventMethod(TAFSManagerConnectionEvent method) {
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(CreateMethodDelegate(method));
+            MethodDelegate d = CreateMethodDelegate(method);
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            GCHandle.Alloc(d);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
             // Data stays zero because the wrapped delegate needs no native context pointer.
             Data = IntPtr.Zero;
         }
@@ -82,7 +85,10 @@ namespace OblaVia {
         }
         
         public TProgressEventMethod(TProgressEvent method) {
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(CreateMethodDelegate(method));
+            MethodDelegate d = CreateMethodDelegate(method);
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            GCHandle.Alloc(d);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
             Data = IntPtr.Zero;
         }
     
@@ -123,7 +129,10 @@ namespace OblaVia {
         }
         
         public TExporterProcessGridDataSourceHandlerMethod(TExporterProcessGridDataSourceHandler method) {
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(CreateMethodDelegate(method));
+            MethodDelegate d = CreateMethodDelegate(method);
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            GCHandle.Alloc(d);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
             Data = IntPtr.Zero;
         }
     
