@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace RT_ClientServerInterface {
@@ -13,13 +14,20 @@ public struct TInstallationChangeHandlerMethod {
   public IntPtr Code;
   public IntPtr Data;
 
+  // Holds delegates created from managed callbacks so their function pointers stay valid.
+  private static readonly List<MethodDelegate> KeptDelegates = new List<MethodDelegate>();
+
   public TInstallationChangeHandlerMethod(IntPtr code, IntPtr data) {
     Code = code;
     Data = data;
   }
 
   public TInstallationChangeHandlerMethod(TInstallationChangeHandler method) {
-    Code = Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+    MethodDelegate methodDelegate = CreateMethodDelegate(method);
+    lock (KeptDelegates) {
+      KeptDelegates.Add(methodDelegate);
+    }
+    Code = Marshal.GetFunctionPointerForDelegate(methodDelegate);
     Data = IntPtr.Zero;
   }
 
