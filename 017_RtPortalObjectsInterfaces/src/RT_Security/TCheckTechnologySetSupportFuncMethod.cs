@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace RT_Security
@@ -12,6 +13,8 @@ namespace RT_Security
         public IntPtr Code;
 
         public IntPtr Data;
+
+        private static readonly List<MethodDelegate> LiveDelegates = new List<MethodDelegate>();
 
         /// <summary> Create the Method from a code and data pointer </summary>
         /// <remarks> To create a method compatible with a typed procedural variable the data
@@ -27,7 +30,9 @@ namespace RT_Security
         public TCheckTechnologySetSupportFuncMethod(TCheckTechnologySetSupportFunc method)
         {
             // The wrapper ignores its first parameter, so Data stays IntPtr.Zero.
-            Code = Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            MethodDelegate wrapper = CreateMethodDelegate(method);
+            lock (LiveDelegates) LiveDelegates.Add(wrapper);
+            Code = Marshal.GetFunctionPointerForDelegate(wrapper);
             Data = IntPtr.Zero;
         }
         /// <summary>
