@@ -633,9 +633,19 @@ namespace Rt_EDMS
         /// </summary>
         public TEDMSConnectivityMonitorConnectionChangedMethod(TEDMSConnectivityMonitorConnectionChanged method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        /// <summary>
+        /// Keeps wrapper delegates reachable so their function pointers stay valid for native code.
+        /// </summary>
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero (see Allocated), because GetDelegateForFunctionPointer throws on a
@@ -685,9 +695,16 @@ namespace Rt_EDMS
 
         public TEDMS_InUseDocumentStateChangedHandlerMethod(TEDMS_InUseDocumentStateChangedHandler method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero before calling.
@@ -733,9 +750,16 @@ namespace Rt_EDMS
 
         public TAFSManagerEventMethod(TAFSManagerEvent method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero before calling.
@@ -778,9 +802,16 @@ namespace Rt_EDMS
 
         public TUpdateProgressEventMethod(TUpdateProgressEvent method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// ACanceled and AMessage go by ref, so values set by the callee are visible here after the
@@ -829,9 +860,16 @@ namespace Rt_EDMS
 
         public TComletedEventMethod(TComletedEvent method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         public void Invoke(string AFileName)
         {
@@ -874,9 +912,16 @@ namespace Rt_EDMS
 
         public TExporterGetGridDataSourceHandlerMethod(TExporterGetGridDataSourceHandler method)
         {
-            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            var methodDelegate = CreateMethodDelegate(method);
+            lock (RootedDelegates)
+            {
+                RootedDelegates.Add(methodDelegate);
+            }
+            Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
+
+        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// AErorMessage is always assigned on return, as the out parameter requires.
