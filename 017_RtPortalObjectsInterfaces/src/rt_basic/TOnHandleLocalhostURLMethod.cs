@@ -29,7 +29,9 @@ namespace rt_basic
 
         public TOnHandleLocalhostURLMethod(TOnHandleLocalhostURL method)
         {
-            Code = Marshal.GetFunctionPointerForDelegate(CreateMethodDelegate(method));
+            MethodDelegate methodDelegate = CreateMethodDelegate(method);
+            GCHandle.Alloc(methodDelegate);
+            Code = Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = IntPtr.Zero;
         }
 
