@@ -38,13 +38,14 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper
         }
 
         /// <summary>
-        /// This does nothing when local libraries are not allowed, so in that case the cached list
-        /// is neither refreshed nor dropped.
+        /// When local libraries are not allowed, the library data is not refreshed, but the cached
+        /// list is still dropped.
         /// </summary>
         public void ClearMemoryCache(bool refreshData)
         {
             if (!IsLocalLibrariesAllowed)
             {
+                searchSources = null;
                 return;
             }
 
