@@ -152,7 +152,7 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper.SearchSource
                     var isAscending = sortDescription?.IsSortedAscending ?? false;
                     if (string.IsNullOrEmpty(sortField) || sortField == "<score>")
                     {
-                        return searchResponse.ToArray();
+                        return filteredResult.ToArray();
                     }
 
                     if (isAscending)
@@ -287,7 +287,7 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper.SearchSource
 
             // Values are compared case-insensitively under the invariant culture, with no unit
             // parsing. "10k" and "10000" are treated as different.
-            result |= (filterValue.Value.Equals(parameterValue, StringComparison.InvariantCultureIgnoreCase))
+            result |= (string.Equals(filterValue.Value, parameterValue, StringComparison.InvariantCultureIgnoreCase))
                 ? FilterAccordanceCase.ParameterEquals
                 : FilterAccordanceCase.ParameterDiffers;
             return result;
