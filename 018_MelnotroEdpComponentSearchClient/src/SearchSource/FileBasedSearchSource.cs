@@ -125,6 +125,7 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper.SearchSource
         private void HandleStart(Action<ISearchResultEnumerator> handler)
         {
             // Update cached search results if new search starts
+            this.components.Clear();
             this.RefreshCache();
 
             // The enumerator wraps the live components list, so it also sees items added later by
