@@ -143,9 +143,9 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.CategorySettings
             var existingRevisions = this.vaultClient.GetItemRevisionsByItemIds(updatedTemplates.Select(t => t.Guid).ToList());
             var operationResults = new List<IResult>();
 
-            // Not awaited, so the retagging of components that use each template runs alongside
+            // Awaited, so the retagging of components that use each template finishes before
             // the releases below.
-            UpdateRelatedComponentsIfNeeded(updatedTemplates, existingComponentsUpdateNeeded);
+            await UpdateRelatedComponentsIfNeeded(updatedTemplates, existingComponentsUpdateNeeded);
 
             foreach (var templateInfo in updatedTemplates)
             {
@@ -345,10 +345,10 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.CategorySettings
         }
 
         /// <summary>
-        /// async void: exceptions here do not reach UpdateComponentTypesForTemplates. Limit
+        /// Exceptions here reach UpdateComponentTypesForTemplates through the returned task. Limit
         /// int.MaxValue asks for every using item in one page.
         /// </summary>
-        private async void UpdateRelatedComponentsIfNeeded(IList<TemplateInfo> updatedTemplates, bool existingComponentsUpdateNeeded)
+        private async Task UpdateRelatedComponentsIfNeeded(IList<TemplateInfo> updatedTemplates, bool existingComponentsUpdateNeeded)
         {
             if (existingComponentsUpdateNeeded)
             {
