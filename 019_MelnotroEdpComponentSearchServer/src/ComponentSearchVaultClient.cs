@@ -227,6 +227,15 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper
             return task;
         }
 
+        private Task StartInBackgroundAsync(Func<CancellationToken, Task> action, bool highPriority = false)
+        {
+            Task inner = null;
+            var outer = StartInBackgroundAsync(cancel => { inner = action(cancel); }, highPriority);
+            var task = outer.ContinueWith(t => inner ?? t, TaskContinuationOptions.ExecuteSynchronously).Unwrap();
+            task.ContinueWith(OnTaskFaultedContinuation, TaskContinuationOptions.OnlyOnFaulted);
+            return task;
+        }
+
         private async void BackgroundCachingTimerCallback(object state)
         {
             var cancellationToken = (CancellationToken) state;
