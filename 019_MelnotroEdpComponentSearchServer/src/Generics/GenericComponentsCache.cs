@@ -74,9 +74,12 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Generics
             Templates = null;
             Filters = null;
             exception = null;
-            // A fresh task per load: waiters that read LoadingTask earlier hold the previous,
-            // already finished task.
-            taskSource = new TaskCompletionSource<object>();
+            // A fresh task per load unless one is still pending: waiters that read LoadingTask
+            // earlier then hold either the previous, already finished task or the shared pending one.
+            if (taskSource.Task.IsCompleted)
+            {
+                taskSource = new TaskCompletionSource<object>();
+            }
             IsLoading = true;
         }
 
