@@ -131,9 +131,9 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Generics
             var modelText = source.ModelLinks.First(ml =>
                     ml.DataType == "CB22DA24-E317-11DF-B822-12313F0024A2")
                 .DefaultValue;
-            var modelGuid = source.ModelLinks.First(ml =>
+            var modelGuid = source.ModelLinks.FirstOrDefault(ml =>
                     ml.DataType == "CB09A478-E317-11DF-B822-12313F0024A2")
-                .DefaultValue;
+                ?.DefaultValue;
             // ToDictionary throws on duplicate parameter names, which would fail the whole load.
             var parameters = source.Parameters
                 .ToDictionary(p => p.Name, p => p.DefaultValue?.ParameterValue ?? string.Empty);
@@ -208,10 +208,10 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Generics
                 ? new[] {categoryValue}
                 : new CategoryValue[0];
 
-            // A source that is not a filter provider returns a default pair with a null Value, and
-            // that null would throw at filter.Value.Any().
+            // A source that is not a filter provider returns an empty filter set for the category,
+            // which is then left out of the map.
             if (!(serverSearchSource is IFiltersProvider filtersProvider))
-                return new KeyValuePair<string, IReadOnlyCollection<Filter>>();
+                return new KeyValuePair<string, IReadOnlyCollection<Filter>>(categoryName, new Filter[0]);
 
             var fieldFilters = await filtersProvider
                 .GetAvailableFiltersByCategoriesAsync(productTypeCategory, true)
