@@ -508,7 +508,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
                             // Only ParameterFilterValue entries are used; a null value list gives
                             // null here.
                             var stringFilters = filter.Values == null ? null : filter.Values.OfType<ParameterFilterValue>();
-                            condition = CreateFilterCondition(condition, filter.Id, stringFilters);
+                            condition = stringFilters == null ? condition : CreateFilterCondition(condition, filter.Id, stringFilters);
                         }
                     }
                 }
