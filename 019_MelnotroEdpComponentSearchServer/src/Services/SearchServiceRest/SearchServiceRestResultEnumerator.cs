@@ -54,17 +54,17 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SearchServiceRest
         /// Facets are fetched by a separate request, and only when first awaited, so pages that
         /// never show filters cost nothing extra.
         /// </summary>
-        private static AsyncLazy<FacetsAndTotal> GetFacetsLoader(Task mainSearchTask, bool includeFacets, SearchRequestAfsEx searchRequest, List<string> categories, ComponentSearchVaultClient server, CancellationToken cancellation)
+        private static AsyncLazy<FacetsAndTotal> GetFacetsLoader(Task mainSearchTask, bool includeFacets, SearchRequestAfsEx searchRequest, List<string> categories, ComponentSearchVaultClient server, CancellationToken cancellation, List<FilterGroup> toApply)
         {
             if (!includeFacets)
             {
                 return EmptyFacetsLoader;
             }
 
-            return new AsyncLazy<FacetsAndTotal>(() => LoadFacetedCountersAsync(mainSearchTask, searchRequest, categories, server, cancellation));
+            return new AsyncLazy<FacetsAndTotal>(() => LoadFacetedCountersAsync(mainSearchTask, searchRequest, categories, server, cancellation, toApply));
         }
 
-        private static async Task<FacetsAndTotal> LoadFacetedCountersAsync(Task mainSearchTask, SearchRequestAfsEx searchRequest, List<string> categories, ComponentSearchVaultClient server, CancellationToken cancellation)
+        private static async Task<FacetsAndTotal> LoadFacetedCountersAsync(Task mainSearchTask, SearchRequestAfsEx searchRequest, List<string> categories, ComponentSearchVaultClient server, CancellationToken cancellation, List<FilterGroup> toApply)
         {
             // Waits for the document search first so the facet request never runs in parallel with
             // it; a fault or cancellation in the main search surfaces here too.
@@ -84,7 +84,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SearchServiceRest
                 IgnoreCategoriesProcessing = searchRequest.IgnoreCategoriesProcessing
             };
 
-            var response = await server.SearchAsync(request, categories, cancellation, null).ConfigureAwait(false);
+            var response = await server.SearchAsync(request, categories, cancellation, toApply).ConfigureAwait(false);
 
             return new FacetsAndTotal(response.FacetedCounters, response.Total);
         }
@@ -303,7 +303,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SearchServiceRest
                 var mainSearchTask = request.Server.SearchAsync(searchRequest, categories, cancellationToken, toApply);
                 // The facet loader is created before blocking, but it still starts only when
                 // awaited and then waits for this task.
-                var filterFieldsTask = GetFacetsLoader(mainSearchTask, request.IncludeFacets, searchRequest, categories, request.Server, cancellationToken);
+                var filterFieldsTask = GetFacetsLoader(mainSearchTask, request.IncludeFacets, searchRequest, categories, request.Server, cancellationToken, toApply);
 
                 // Blocks the calling thread until the search completes; failures arrive wrapped in
                 // an AggregateException.
@@ -315,7 +315,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services.SearchServiceRest
             {
                 // With no documents wanted there is nothing to wait for, so a completed task is
                 // passed in.
-                var filterFieldsTask = GetFacetsLoader(Task.FromResult(false), request.IncludeFacets, searchRequest, categories, request.Server, cancellationToken);
+                var filterFieldsTask = GetFacetsLoader(Task.FromResult(false), request.IncludeFacets, searchRequest, categories, request.Server, cancellationToken, toApply);
                 return new SearchServiceRestRequestResult(0, EmptyDocumentsSet, filterFieldsTask);
             }
         }
