@@ -181,7 +181,7 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Services
          return links
             .Select(c => new Edp.Search.Common.Interfaces.Dto.Component.ItemLinkDto
             {
-               LinkGuid = c.HRID,
+               LinkGuid = c.GUID,
                СhildItemGuid = c.ChildItemGUID,
                LinkName = c.HRID,
                LinkType = c.LinkTypeGUID,
