@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Melnotro.Sdk.DxpAppServer;
 using Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums;
@@ -96,8 +97,8 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.Utils
                 // The real value is preferred over the display value when present.
                 var valueString = param?.ParamRealValue ?? param?.ParamValue;
                 double value;
-                // Double.TryParse is culture-specific, so workaround: if Double.TryParse(("." -> ",")) => ok, so set ","
-                if (double.TryParse(valueString?.Replace(".", ","), out value))
+                // Double.TryParse is culture-specific, so workaround: set "," -> "." and parse with the invariant culture
+                if (double.TryParse(valueString?.Replace(",", "."), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                     return value;
             }
             return 0.0;
