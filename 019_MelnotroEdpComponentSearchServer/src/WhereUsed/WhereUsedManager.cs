@@ -82,9 +82,8 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.WhereUsed
             Task.WaitAll(revLinkTask, revItemTask);
 
             var result = revLinkTask.Result.Select(m => m.ParentItemRevisionGUID).Distinct().ToList();
-                        // Parent item GUIDs are added without Distinct and are queried as revision
-                        // GUIDs together with the revision GUIDs.
-                        result.AddRange(revItemTask.Result.Select(m => m.ParentItemGUID));
+                        // Parent item GUIDs are kept apart and their revisions are queried by item GUID.
+                        var itemGuids = revItemTask.Result.Select(m => m.ParentItemGUID).Distinct().ToList();
 
             var options = new VaultRequestOptions(VaultRequestOption.IncludeDeleted);
 
@@ -101,6 +100,12 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.WhereUsed
                         options);
 
                 revisions.AddRange(revs);
+            }
+            foreach (IEnumerable<string> chunck in itemGuids.Chunk(500))
+            {
+                var ins = string.Join(",", chunck.Select(m => QuoteValue(m)));
+
+                revisions.AddRange(vaultClient.GetItemRevisions("(ITEMGUID IN (" + ins + "))", options));
             }
             return revisions;
         }
