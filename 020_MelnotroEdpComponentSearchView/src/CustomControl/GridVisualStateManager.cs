@@ -141,7 +141,7 @@ namespace Melnotro.Edp.ComponentSearch.View.CustomControl
             // Get a value identifying a group row.
             object value = AttachedGrid.GetGroupRowValue(rowHandle);
             // Find the GroupRowInfo object associated with it.
-            GridGroupingRowInfo info = infoList.Find(i => i.Value.Equals(value));
+            GridGroupingRowInfo info = infoList.Find(i => object.Equals(i.Value, value));
             // If no data has been saved for this row, stop processing.
             if (info == null) return;
 
