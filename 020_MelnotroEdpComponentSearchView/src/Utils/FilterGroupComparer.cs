@@ -130,6 +130,11 @@ namespace Melnotro.Edp.ComponentSearch.View.Utils
             var xIsComponentTypeGroup = x.Name == ParameterUtils.GetDisplayName("ComponentType");
             var yIsComponentTypeGroup = y.Name == ParameterUtils.GetDisplayName("ComponentType");
 
+            if (xIsComponentTypeGroup && yIsComponentTypeGroup)
+            {
+                return 0;
+            }
+
             if (xIsComponentTypeGroup)
             {
                 return -1;
