@@ -70,7 +70,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.Breadcrumps
                 {
                     return Search.Common.View.Converters.ValueToDisplayValueConverter.Convert(normalizedDouble, filter.ValueDescriptor.Unit);
                 }
-                else if(Data.Dimensional.DimValue.TryParse(value.Value, filter.ValueDescriptor.Unit.Id, out var dim))
+                else if(Data.Dimensional.DimValue.TryParse(value.Value, filter.ValueDescriptor.Unit?.Id ?? Data.Dimensional.DimensionlessUnit.None, out var dim))
                 {
                     return Search.Common.View.Converters.ValueToDisplayValueConverter.Convert(dim);
                 }
