@@ -21,9 +21,10 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.ComponentTypesSettings
                 var childrenCount = treeViewItem?.Items.Count;
 
                 var sourceCategory = dropInfo.DragInfo.SourceItem as SettingsCategoryViewModel;
-                // The target becomes the parent only if its tree item already has children. A drop
-                // anywhere else makes the category a root, with an empty parent guid.
-                var parent = (childrenCount > 0) ? dropInfo.TargetItem as SettingsCategoryViewModel : null;
+                // The target becomes the parent only if the drop is onto its centre and its tree item
+                // already has children. A drop anywhere else makes the category a root, with an empty parent guid.
+                var parent = (childrenCount > 0 && dropInfo.InsertPosition.HasFlag(RelativeInsertPosition.TargetItemCenter))
+                    ? dropInfo.TargetItem as SettingsCategoryViewModel : null;
 
                 // The parent guid is set after base.Drop has moved the item, so the model and the
                 // tree agree before OnDrop fires.
