@@ -392,6 +392,12 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
                 }
             }
 
+            // Move takes the index after removal, so a slot past the item shifts back by one.
+            if (newPosition > itemPosition)
+            {
+                newPosition--;
+            }
+
             // IndexOf(Last()) is Count - 1 when items are distinct. If no slot is found,
             // newPosition equals Count, so it is clamped to the last index before Move.
             int lastPosition = collection.IndexOf(collection.Last());
@@ -645,7 +651,8 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
         {
             foreach (var deletedCategoryData in sourceMergeCategories)
             {
-                SettingsCategoryViewModel categoryToMerge = categoriesToMerge.FirstOrDefault(c => c.Guid == deletedCategoryData.Guid);
+                SettingsCategoryViewModel categoryToMerge = categoriesToMerge.FirstOrDefault(c => c.Guid == deletedCategoryData.Guid)
+                    ?? GetItemByGuid(deletedCategoryData.Guid);
                 if (categoryToMerge != null)
                 {
                     MergeCategoriesInTree(categoryToMerge, targetCategory);
