@@ -717,9 +717,9 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
 
         private void NavigateDefaultDatasheet(string path)
         {
-            // Blocks until the summary part loads. An empty path falls back to its first datasheet
-            // URL.
-            var manufacturerPart = this.getManufacturerPartForSummaryAsync.Value.Result;
+            // An empty path blocks until the summary part loads and falls back to its first
+            // datasheet URL.
+            var manufacturerPart = string.IsNullOrEmpty(path) ? this.getManufacturerPartForSummaryAsync.Value.Result : null;
             UriUtils.NavigateUrl(!string.IsNullOrEmpty(path) ? path : manufacturerPart.DatasheetUrls.FirstOrDefault());
         }
 
