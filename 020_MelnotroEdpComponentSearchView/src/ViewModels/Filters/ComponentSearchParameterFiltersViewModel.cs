@@ -83,6 +83,10 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.Filters
         public void SetSearchSourceType(SearchSourceType searchSourceType)
         {
             currentSearchSourceType = searchSourceType;
+            if (VisibleGroups is ListCollectionView listCollectionView)
+            {
+                listCollectionView.CustomSort = FilterGroupComparer;
+            }
         }
 
         private void UpdateFavoriteOnItems(IList<ParameterFilterGroupViewModel> items)
