@@ -70,6 +70,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
             editedValueError = null;
             if (string.IsNullOrEmpty(EditableValueText))
             {
+                DimValue = null;
                 return;
             }
             DimValue res;
