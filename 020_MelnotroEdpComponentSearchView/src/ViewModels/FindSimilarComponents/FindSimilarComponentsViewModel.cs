@@ -47,6 +47,10 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
         /// half-built filter lists are never written back.
         /// </summary>
         private long filtersInitializationTasksCount = 0;
+        /// <summary>
+        /// Incremented by each InitFilters run; only the latest run applies its results.
+        /// </summary>
+        private int filtersInitializationVersion;
 
         /// <summary>
         /// Created lazily once; applying marks the dialog applied until any filter selection
@@ -294,16 +298,24 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
         private async Task InitFilters()
         {
             Interlocked.Increment(ref filtersInitializationTasksCount);
+            var version = Interlocked.Increment(ref filtersInitializationVersion);
             // IsBusy is cleared even if loading throws, but the counter is decremented only on
             // success, so a failed load leaves saving blocked.
             using (new TryFinally(() => IsBusy = true, () => IsBusy = false))
             {
                 // Resumes on the captured context because the following steps set bound
                 // properties.
-                availableFacetGroupsById = await GetAvailableFilters().ConfigureAwait(true);
-                InitPropertiesFilters();
-                await InitModelFilters();
-                InitTechnicalFilters();
+                var availableFilters = await GetAvailableFilters().ConfigureAwait(true);
+                if (version == filtersInitializationVersion)
+                {
+                    availableFacetGroupsById = availableFilters;
+                    InitPropertiesFilters();
+                    await InitModelFilters();
+                    if (version == filtersInitializationVersion)
+                    {
+                        InitTechnicalFilters();
+                    }
+                }
             }
 
             Interlocked.Decrement(ref filtersInitializationTasksCount);
