@@ -140,7 +140,9 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents
             return filterGroup.Values
                 .Where(x => x != null)
                 .Select(x => new EditableParameterValueViewModel(x.Value, this.ValueDescriptor))
-                .OrderBy(x => (IComparable)x.DimValue ?? x.DisplayValueText)
+                .OrderBy(x => x.DimValue.HasValue ? 0 : 1)
+                .ThenBy(x => (IComparable)x.DimValue)
+                .ThenBy(x => x.DisplayValueText)
                 .ToList();
         }
 
