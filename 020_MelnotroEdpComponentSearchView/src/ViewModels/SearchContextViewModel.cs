@@ -1095,7 +1095,16 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
             var selectedComponent = SelectedComponents.FirstOrDefault();
             if (selectedComponent != null)
             {
-                RevisionInfoDto revisionInfo = await selectedComponent.Component.GetRevisionInfoAsync();
+                RevisionInfoDto revisionInfo;
+                try
+                {
+                    revisionInfo = await selectedComponent.Component.GetRevisionInfoAsync();
+                }
+                catch (Exception ex)
+                {
+                    ErrorMessage = ErrorExtensions.GetErrorMessage(ex);
+                    return;
+                }
 
                 var folderGuid = revisionInfo.FolderId;
                 var vaultGuid = selectedComponent.SourceGuid;
