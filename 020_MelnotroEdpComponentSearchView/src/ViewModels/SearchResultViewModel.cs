@@ -617,8 +617,9 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
             var settings = optionsManager.LoadSearchSettings(searchSourceKey);
             if (settings != null)
             {
-                // Throws if no settings were loaded before, since only the visible columns are
-                // replaced on the existing instance.
+                // If no settings were loaded before, the loaded instance is taken; otherwise only
+                // the visible columns are replaced on the existing instance.
+                searchResultSettings = searchResultSettings ?? settings;
                 searchResultSettings.VisibleColumns = settings.VisibleColumns;
                 RefreshColumns();
             }
@@ -721,9 +722,8 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
             List<ColumnParameters> columnsB)
         {
             // Columns count as equal when their ParamName matches; for duplicates the parent's
-            // entry wins, since Union keeps the first occurrence. A null ParamName throws in the
-            // hash function.
-            var comparer = new AnonymousEqualityComparer<ColumnParameters>((x, y) => x.ParamName == y.ParamName, x => x.ParamName.GetHashCode());
+            // entry wins, since Union keeps the first occurrence. A null ParamName hashes to zero.
+            var comparer = new AnonymousEqualityComparer<ColumnParameters>((x, y) => x.ParamName == y.ParamName, x => x.ParamName?.GetHashCode() ?? 0);
             return columnsA.Union(columnsB, comparer).OrderBy(x => x.VisibleIndex).ToList();
         }
 
