@@ -184,11 +184,13 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
         public void AddOrReplaceVirtualSource(ISearchSource source)
         {
             virtualSearchSourceProvider.AddOrReplaceSource(source);
+            searchSources = null;
         }
 
         public void RemoveVirtualSource(string sourceId)
         {
             virtualSearchSourceProvider.Remove(sourceId);
+            searchSources = null;
         }
 
         public void OnRefresh()
