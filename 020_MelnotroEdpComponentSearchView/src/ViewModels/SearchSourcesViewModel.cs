@@ -41,7 +41,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
         private readonly Dictionary<string, RootCategoryContextViewModel> sourceContextsById = new Dictionary<string, RootCategoryContextViewModel>();
         /// <summary>
         /// Holds only the contexts of remote sources created in the latest pass; these are the ones
-        /// preloaded, loaded and whose settings get saved.
+        /// preloaded and loaded.
         /// </summary>
         private List<RootCategoryContextViewModel> notExistingManagedSources = new List<RootCategoryContextViewModel>();
 
@@ -420,8 +420,8 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
 
         public void SaveStates()
         {
-            // Saves settings only for the remote contexts created in the latest pass.
-            notExistingManagedSources.ForEach(c => c.SaveSettings());
+            // Saves settings for all remote contexts, not only those created in the latest pass.
+            sourceContextsById.Values.Where(c => c.SearchSource.Type == SearchSourceType.Remote).ToList().ForEach(c => c.SaveSettings());
         }
 
         public void AddOrReplaceVirtualSource(ISearchSource source)
