@@ -128,8 +128,8 @@ namespace Melnotro.Edp.ComponentSearch.View.Views
             {
                 var items = ((TableView)sender).Grid.ItemsSource as ObservableCollectionEx<IGridRow>;
                 // With a trailing last row present, End selects the row just before it (index
-                // Count - 2) instead of the last row; the any-check keeps that index valid.
-                if (items != null && items.Any(r => r.IsLastRow))
+                // Count - 2) instead of the last row; the count check keeps that index valid.
+                if (items != null && items.Count > 1 && items.Any(r => r.IsLastRow))
                 {
                     ((TableView)sender).Grid.SelectedItems = new List<IGridRow> {items[items.Count - 2]};
                     ((TableView)sender).ScrollIntoView(((TableView)sender).Grid.SelectedItem);
