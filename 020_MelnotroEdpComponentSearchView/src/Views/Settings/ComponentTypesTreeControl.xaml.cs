@@ -77,18 +77,17 @@ namespace Melnotro.Edp.ComponentSearch.View.Views.Settings
             {
                 if (item is MenuItem menuItem && !menuItem.Items.IsEmpty)
                 {
+                    menuItem.IsEnabled = false;
                     foreach (var subMenuItem in menuItem.Items)
                     {
                         if (subMenuItem is MenuItem subMenu && subMenu.Command.CanExecute(null) && subMenu.Visibility == Visibility.Visible)
                         {
                             menuItem.IsEnabled = true;
-                            // The handler returns from the whole method here, so any later submenu
-                            // parents in this menu keep their previous IsEnabled state.
-                            return;
+                            // Only this submenu's scan stops here; later submenu parents in this
+                            // menu are still evaluated.
+                            break;
                         }
                     }
-
-                    menuItem.IsEnabled = false;
                 }
             }
         }
