@@ -62,8 +62,8 @@ namespace Melnotro.Edp.ComponentSearch.View.Views.Settings
         }
         
         /// <summary>
-        /// Enables each submenu parent only when a visible child command can execute; the return
-        /// means later parents in this menu are left unchanged.
+        /// Enables each submenu parent only when a visible child command can execute; every parent
+        /// in this menu is updated.
         /// </summary>
         private void TreeViewItemMenu_OnOpened(object sender, RoutedEventArgs e)
         {
@@ -76,16 +76,15 @@ namespace Melnotro.Edp.ComponentSearch.View.Views.Settings
             {
                 if (item is MenuItem menuItem && !menuItem.Items.IsEmpty)
                 {
+                    menuItem.IsEnabled = false;
                     foreach (var subMenuItem in menuItem.Items)
                     {
                         if (subMenuItem is MenuItem subMenu && subMenu.Command.CanExecute(null) && subMenu.Visibility == Visibility.Visible)
                         {
                             menuItem.IsEnabled = true;
-                            return;
+                            break;
                         }
                     }
-
-                    menuItem.IsEnabled = false;
                 }
             }
         }
