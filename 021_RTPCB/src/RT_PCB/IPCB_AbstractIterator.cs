@@ -25,7 +25,7 @@ namespace RT_PCB
     /// </summary>
     void DoNotUse_AddFilter_LayerSet_7();
     void AddFilter_IPCB_LayerSet([MarshalAs(UnmanagedType.Interface)] IPCB_LayerSet argLayerSet);
-    void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
+    void AddFilter_LayerSetA([MarshalAs(UnmanagedType.LPArray)] Basic.TV7_Layer[] argLayerSet);
     /// <summary>
     /// The area is given by two corner coordinates in integer board units.
     /// </summary>

@@ -35,7 +35,7 @@ namespace RT_PCB
         /// </summary>
         void DoNotUse_AddFilter_LayerSet_7();
         void AddFilter_IPCB_LayerSet([MarshalAs(UnmanagedType.Interface)] IPCB_LayerSet argLayerSet);
-        void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
+        void AddFilter_LayerSetA([MarshalAs(UnmanagedType.LPArray)] Basic.TV7_Layer[] argLayerSet);
         void AddFilter_Area(int argx1, int argy1, int argx2, int argy2);
         void AddFilter_AllLayers();
     }

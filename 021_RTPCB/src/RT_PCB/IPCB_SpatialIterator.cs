@@ -33,7 +33,7 @@ namespace RT_PCB
         /// A managed array is marshalled as a pointer to its first element. No element count is
         /// passed alongside it.
         /// </summary>
-        void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
+        void AddFilter_LayerSetA([MarshalAs(UnmanagedType.LPArray)] Basic.TV7_Layer[] argLayerSet);
         /// <summary>
         /// The area is given as two corner coordinates in board units.
         /// </summary>

@@ -281,7 +281,7 @@ void AddFilter_IPCB_LayerSet([MarshalAs(UnmanagedType.Interface)] IPCB_LayerSet 
 /// <summary>
 /// The array is marshaled in only; element changes made natively are not visible to the caller.
 /// </summary>
-void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
+void AddFilter_LayerSetA([MarshalAs(UnmanagedType.LPArray)] Basic.TV7_Layer[] argLayerSet);
 /// <summary>
 /// The area is given as two corner points in board coordinates.
 /// </summary>

@@ -230,7 +230,7 @@ namespace RT_PCB
    /// </summary>
    void DoNotUse_AddFilter_LayerSet_7();
    void AddFilter_IPCB_LayerSet([MarshalAs(UnmanagedType.Interface)] RT_PCB.IPCB_LayerSet argLayerSet);
-   void AddFilter_LayerSetA(Basic.TV7_Layer[] argLayerSet);
+   void AddFilter_LayerSetA([MarshalAs(UnmanagedType.LPArray)] Basic.TV7_Layer[] argLayerSet);
    /// <summary>
    /// Area corners are given as two integer points in board coordinates.
    /// </summary>
