@@ -28,7 +28,7 @@ namespace RT_ParameterList
         /// The caller allocates the buffer; argLength gives its capacity, normally sized from
         /// Length().
         /// </summary>
-        void CopyToPChar([In, MarshalAs(UnmanagedType.LPWStr)] StringBuilder argP, [In] int argLength);
+        void CopyToPChar([In, Out, MarshalAs(UnmanagedType.LPWStr)] StringBuilder argP, [In] int argLength);
         void DoNotUse_AsAnsiString_9();
         void DoNotUse_AsString_10();
         void CopyTo([In, MarshalAs(UnmanagedType.Interface)] IParameterList argDestination);
