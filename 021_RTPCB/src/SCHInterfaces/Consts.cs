@@ -39,9 +39,9 @@ namespace SCHInterfaces
         public static readonly IReadOnlyDictionary<SCH_Copper.TNetTopology, String> cNetTopologyDescStrings = new System.Collections.ObjectModel.ReadOnlyDictionary<SCH_Copper.TNetTopology, String>(
             new Dictionary<SCH_Copper.TNetTopology, String>()
             {
-                { SCH_Copper.TNetTopology.eNetTopology_Horizontal, "Topology - Shortest" },
-                { SCH_Copper.TNetTopology.eNetTopology_Vertical, "Topology - Horizontal" },
-                { SCH_Copper.TNetTopology.eNetTopology_SingleNetTrace, "Topology - Vertical" },
+                { SCH_Copper.TNetTopology.eNetTopology_Horizontal, "Topology - Horizontal" },
+                { SCH_Copper.TNetTopology.eNetTopology_Vertical, "Topology - Vertical" },
+                { SCH_Copper.TNetTopology.eNetTopology_SingleNetTrace, "Topology - Shortest" },
                 { SCH_Copper.TNetTopology.eNetTopology_DaisySimple, "Topology - Daisy-Simple" },
                 { SCH_Copper.TNetTopology.eNetTopology_DaisyMidDriven, "Topology - Daisy-MidDriven" },
                 { SCH_Copper.TNetTopology.eNetTopology_DaisyBalanced, "Topology - Daisy-Balanced" },
