@@ -392,7 +392,7 @@ namespace SCHInterfaces
     /// Each array is paired with its own count, and the marshaller passes the arrays as a whole;
     /// the counts must not exceed the length of the matching array.
     /// </summary>
-    void DefaultNetLabelState([MarshalAs(UnmanagedType.I1)] bool argIsPlacingBus, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject[] argWireArray, int argWireCount, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject[] argBusArray, int argBusCount, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject[] argWireObjectArray, int argWireObjCount, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject[] argBusObjectArray, int argBusObjCount, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argLastNetNameObject);
+    void DefaultNetLabelState([MarshalAs(UnmanagedType.I1)] bool argIsPlacingBus, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Interface)] IGraphicalObject[] argWireArray, int argWireCount, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Interface)] IGraphicalObject[] argBusArray, int argBusCount, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Interface)] IGraphicalObject[] argWireObjectArray, int argWireObjCount, [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Interface)] IGraphicalObject[] argBusObjectArray, int argBusObjCount, [MarshalAs(UnmanagedType.Interface)] IGraphicalObject argLastNetNameObject);
     /// <summary>
     /// argIsIncrement selects the direction of the step to the current port number, up or down.
     /// </summary>
