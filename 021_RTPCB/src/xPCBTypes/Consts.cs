@@ -1610,7 +1610,7 @@ namespace xPCBTypes
         {
             { TComponentStyle.eComponentStyle_Unknown, "All"},
             { TComponentStyle.eComponentStyle_Small, "(CompPinCount < 5)"},
-            { TComponentStyle.eComponentStyle_SMT_Small, "(IsSMTComponent And (CompPinCount < 5)"},
+            { TComponentStyle.eComponentStyle_SMT_Small, "(IsSMTComponent And (CompPinCount < 5))"},
             { TComponentStyle.eComponentStyle_Edge, "IsEdgeConnector"},
             { TComponentStyle.eComponentStyle_DIP, "IsDIP"},
             { TComponentStyle.eComponentStyle_SIP, "IsSIP"},
