@@ -97,9 +97,8 @@ namespace Melnotro.Edp.PartSearch.Plugin
                 PartChoiceList.ApplyChanges = true;
                 PartChoiceList.AssignItems(dialogModel.Items);
 
-                // The update is started but not awaited, so this returns true before the save has
-                // finished and any failure is not seen here.
-                PartChoiceList.UpdateDataAsync().ConfigureAwait(false);
+                // Blocks until the update has finished; a failure is rethrown to the caller.
+                PartChoiceList.UpdateDataAsync().GetAwaiter().GetResult();
 
                 return true;
             }
