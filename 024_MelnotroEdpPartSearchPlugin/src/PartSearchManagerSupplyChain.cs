@@ -184,9 +184,8 @@ namespace Melnotro.Edp.PartSearch.Plugin
 		}
 
 		/// <summary>
-		/// Blocks on the async version through Result. Because the continuation above wants the
-		/// calling context back, calling this on a UI thread that the awaited work must return to
-		/// can hang.
+		/// Waits for the async version. Because the continuation above wants the calling context
+		/// back, a UI thread keeps pumping messages while it waits so that continuation can run.
 		/// </summary>
 		public bool CreateOrEditPcl(
 			string vaultGuid,
@@ -195,6 +194,12 @@ namespace Melnotro.Edp.PartSearch.Plugin
 			System.Collections.Generic.IDictionary<string, string> componentParameters = null)
 		{
 			var operation = CreateOrEditPclAsync(vaultGuid, itemGuid, revisionGuid, componentParameters);
+			if (!operation.IsCompleted && System.Threading.SynchronizationContext.Current != null)
+			{
+				var frame = new System.Windows.Threading.DispatcherFrame();
+				operation.ContinueWith(_ => frame.Continue = false, TaskScheduler.Default);
+				System.Windows.Threading.Dispatcher.PushFrame(frame);
+			}
 			return operation.Result;
 		}
 
