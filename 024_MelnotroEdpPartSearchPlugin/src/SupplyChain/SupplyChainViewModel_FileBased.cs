@@ -86,13 +86,17 @@ namespace Melnotro.Edp.PartSearch.Plugin.SupplyChain
         }
 
         /// <summary>
-        /// Assumes Init found a component; with none selected, component is null here.
+        /// Returns an empty set when Init found no single selected component.
         /// </summary>
         protected override IDictionary<string, string> ComponentParameters
         {
             get
             {
                 var parameters = new Dictionary<string, string>();
+                if (component == null)
+                {
+                    return parameters;
+                }
                 for (int i = 0; i < component.Parameters().Count(); i++)
                 {
                     IParameter parameter = component.Parameters().Get(i);
