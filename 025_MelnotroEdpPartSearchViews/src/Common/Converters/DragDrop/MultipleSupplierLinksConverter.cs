@@ -146,6 +146,10 @@ namespace Melnotro.Edp.PartSearch.Views.Common.Converters.DragDrop
         /// </summary>
         private static Bitmap ConvertToBitmap(System.Windows.Media.Imaging.BitmapSource src)
         {
+            if (src.Format != System.Windows.Media.PixelFormats.Pbgra32)
+            {
+                src = new System.Windows.Media.Imaging.FormatConvertedBitmap(src, System.Windows.Media.PixelFormats.Pbgra32, null, 0);
+            }
             int width = src.PixelWidth;
             int height = src.PixelHeight;
             // Bytes per pixel are rounded up, so 32 bpp at 100 px wide gives a stride of 400.
@@ -155,7 +159,7 @@ namespace Melnotro.Edp.PartSearch.Views.Common.Converters.DragDrop
             {
                 ptr = Marshal.AllocHGlobal(height * stride);
                 src.CopyPixels(new Int32Rect(0, 0, width, height), ptr, height * stride, stride);
-                // The pixels are read as 32 bpp premultiplied ARGB whatever the source format.
+                // The pixels, converted above when needed, are read as 32 bpp premultiplied ARGB.
                 using (var btm = new Bitmap(width, height, stride, PixelFormat.Format32bppPArgb, ptr))
                 {
                     return new Bitmap(btm, new System.Drawing.Size(PartImageSize, PartImageSize));
