@@ -32,10 +32,11 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers
             }
 
             using (var stream = new MemoryStream(array))
+            using (var streamBitmap = new Bitmap(stream))
             {
-                // The stream is disposed when this returns, although GDI+ can still read from the
-                // stream after a bitmap is created.
-                return new Bitmap(stream);
+                // The stream is disposed when this returns, so a copy that does not read from it
+                // is returned.
+                return new Bitmap(streamBitmap);
             }
         }
     }
