@@ -57,7 +57,10 @@ namespace Melnotro.Edp.PartSearch.Views.Common.DragDrop
                 var encoder = new BmpBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(renderTarget));
                 encoder.Save(memStream);
-                return new Bitmap(memStream);
+                using (var streamBitmap = new Bitmap(memStream))
+                {
+                    return new Bitmap(streamBitmap);
+                }
             }
         }
     }
