@@ -25,6 +25,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels
         private readonly IComponentSupplyChainManager componentSupplyChainManager = SupplyChainEntry.Instance.ComponentSupplyChainManager;
         private ObservableCollection<PartChoiceViewModel_VaultBased> items;
         private IList<PartChoiceViewModel_VaultBased> selectedItems;
+        private readonly System.Threading.SemaphoreSlim updateLock = new System.Threading.SemaphoreSlim(1, 1);
 
         public string VaultGuid { get; set; }
 
@@ -169,6 +170,8 @@ namespace Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels
 
         public async Task UpdateDataAsync()
         {
+            // Saves run one after another so each one starts from the baseline left by the previous one.
+            await this.updateLock.WaitAsync();
             try
             {
                 // With no vault or with ApplyChanges off, edits stay in memory and the baseline is
@@ -205,6 +208,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels
             finally
             {
                 this.IsLoading = false;
+                this.updateLock.Release();
             }
         }
 
@@ -373,7 +377,14 @@ namespace Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels
             // Any rank change on any item saves the whole list, one vault call per change.
             if (e.PropertyName == "SystemRank")
             {
-                await this.UpdateDataAsync();
+                try
+                {
+                    await this.UpdateDataAsync();
+                }
+                catch (Exception)
+                {
+                    // The baseline is kept, so the next save sends the pending changes again.
+                }
             }
         }
     }
