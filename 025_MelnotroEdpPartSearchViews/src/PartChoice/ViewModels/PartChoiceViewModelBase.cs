@@ -107,9 +107,13 @@ namespace Melnotro.Edp.PartSearch.Views.PartChoice.ViewModels
                 return;
             }
 
-            // Data can be null when the supply lookup returns nothing, and DisplayDynamicData then
-            // reads data.Part.
-            this.DisplayDynamicData(this.DynamicData.Data);
+            // Data can be null when the supply lookup returns nothing, and then there is nothing
+            // to display.
+            var data = this.DynamicData.Data;
+            if (data != null)
+            {
+                this.DisplayDynamicData(data);
+            }
 
             // fire event
             this.DynamicDataChanged?.Invoke();
