@@ -46,10 +46,10 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.Converters
                     parsed = intArg;
                     return true;
                 case string strArg:
-                    // Parses with the current thread culture, not the converter's culture
-                    // argument, so a "0.5" parameter may fail where the decimal separator is a
-                    // comma.
-                    return double.TryParse(strArg, out parsed);
+                    // Parses with the invariant culture first, so a "0.5" parameter works where
+                    // the decimal separator is a comma, then falls back to the current culture.
+                    return double.TryParse(strArg, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed)
+                        || double.TryParse(strArg, out parsed);
             }
 
             // Anything else, null included, fails parsing and makes Convert throw.
