@@ -134,7 +134,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.Converters {
 
                 // With no candidates of its own, the base unit takes a derived match only when all
                 // matches agree on one dimension.
-                if (matchedUnits == null) {
+                if (matchedUnits == null || matchedUnits.Length == 0) {
                     var matchedByDerivedGroupedByDims =
                         matchedByDerived
                         .GroupBy(x => x.Dimension)
