@@ -61,6 +61,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.Converters
                         if (existingItem != null)
                         {
                             existingItem.Command = command.Command;
+                            existingItem.IsEnabled = command.Command != null;
                             existingItem.Icon = item.Icon;
                         }
                     }
