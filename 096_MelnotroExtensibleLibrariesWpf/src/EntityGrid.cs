@@ -619,10 +619,10 @@ namespace Melnotro.ExtensibleLibraries.Wpf
                 ScrollViewer scrollViewer = Grid?.View?.ScrollContentPresenter?.TemplatedParent as ScrollViewer;
                 if (scrollViewer != null)
                 {
-                    // Each unit of wheel delta scrolls one line. A standard notch of 120 moves 120
-                    // lines. A positive delta scrolls left.
+                    // A standard notch of 120 moves the system's wheel line count of lines. A
+                    // positive delta scrolls left.
                     Action action = e.Delta > 0 ? new Action(scrollViewer.LineLeft) : new Action(scrollViewer.LineRight);
-                    for (int i = 0; i < Math.Abs(e.Delta); i++)
+                    for (int i = 0; i < Math.Abs(e.Delta) * SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
                     {
                         action();
                     }

@@ -34,9 +34,9 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch
             BestFitAllColumnsCommand = new DelegateCommand(() => BestFitColumn(null), CanDoBestFit);
 
             var copyCommand = new CommandBinding(CopyCommand, CopySelection, CanCopySelection);
-            // Registered per class, so every FoundParts instance handles Copy through its own
+            // Registered per instance, so every FoundParts instance handles Copy through its own
             // PartsGrid.
-            CommandManager.RegisterClassCommandBinding(typeof(FoundParts), copyCommand);
+            CommandBindings.Add(copyCommand);
 
             InitializeComponent();
         }
@@ -242,9 +242,8 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch
         {
             if(e.Value == null) {return;}
             var text = e.Value.ToString();
-            // Replaces "Checked" before "Unchecked" would miss nothing, since "Unchecked" contains
-            // "Checked": that text becomes "UnYes".
-            e.Value = text.Replace("[]", "Models").Replace("Checked", "Yes").Replace("Unchecked", "No");
+            // Replaces "Unchecked" before "Checked", since "Unchecked" contains "Checked".
+            e.Value = text.Replace("[]", "Models").Replace("Unchecked", "No").Replace("Checked", "Yes");
         }
         
         /// <summary>
@@ -258,9 +257,10 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch
             var scrollViewer = (System.Windows.Controls.ScrollViewer)(sender as Melnotro.Controls.Wpf.Grid)?.View?.ScrollContentPresenter?.TemplatedParent;
             if (scrollViewer != null)
             {
-                // One line step per unit of Delta, so a standard notch of 120 scrolls 120 lines.
+                // The system's wheel line count per standard notch.
                 var partialAction = e.Delta > 0 ? (Action)scrollViewer.LineLeft : scrollViewer.LineRight;
-                for (var i = 0; i < Math.Abs(e.Delta); i++)
+                var steps = Math.Abs(e.Delta) * SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine;
+                for (var i = 0; i < steps; i++)
                 {
                     partialAction();
                 }

@@ -23,11 +23,11 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
 
             if (hscroll != null)
             {
-                // A positive delta (wheel moved away from the user) scrolls left. One line step
-                // runs per unit of delta, so a usual notch of 120 makes 120 line steps.
+                // A positive delta (wheel moved away from the user) scrolls left. A usual notch of
+                // 120 makes the system's wheel line count of line steps.
                 Action act = e.Delta > 0 ? (Action)hscroll.LineLeft : hscroll.LineRight;
 
-                for (int i = 0; i < Math.Abs(e.Delta); i++)
+                for (int i = 0; i < Math.Abs(e.Delta) * System.Windows.SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
                 {
                     act();
                 }
@@ -52,7 +52,7 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
             {
                 Action act = e.Delta > 0 ? (Action)arranger.LineLeft : arranger.LineRight;
 
-                for (int i = 0; i < Math.Abs(e.Delta); i++)
+                for (int i = 0; i < Math.Abs(e.Delta) * System.Windows.SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
                 {
                     act();
                 }
