@@ -42,6 +42,8 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.SearchBox.ViewModels
 
         private bool isFocused;
 
+        private int refreshVersion;
+
 
         private static ISuggestionsSearch SuggectionsSearchManager => SupplyChainEntry.Instance.PartManager;
 
@@ -120,11 +122,17 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.SearchBox.ViewModels
             {
                 // The wait placeholder keeps the list non-empty, so SetSuggestionsState does not
                 // hide it before results arrive.
+                var version = ++refreshVersion;
                 SetSuggestionsState(WaitSuggestions);
 
                 // ConfigureAwait(true) resumes on the calling context, so the Suggestions
                 // collection and IsSuggestionsShown are updated back on that thread.
                 var results = await BuildSuggestionSet().ConfigureAwait(true);
+
+                if (version != refreshVersion)
+                {
+                    return;
+                }
 
                 SetSuggestionsState(results);
             }
@@ -183,9 +191,14 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.SearchBox.ViewModels
         protected async Task<IEnumerable<ISuggestionItem>> BuildSuggestionSet()
         {
             // Updates the cache that LoadSuggestions returns when the text is unchanged.
-            suggestions = await LoadSuggestions().ConfigureAwait(false);
+            var requestedText = text;
+            var result = await LoadSuggestions().ConfigureAwait(false);
+            if (previousText == requestedText)
+            {
+                suggestions = result;
+            }
 
-            return suggestions;
+            return result;
         }
 
         private static IReadOnlyCollection<ISuggestionItem> Convert(IEnumerable<Melnotro.Edp.SupplyChain.Contracts.Dto.Suggestions.Suggestion> source)
