@@ -33,7 +33,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid.Col
         public const double PartNumberColumnSimpleViewMaxWidth = 200d;
         /// <summary>
         /// Starts just above the simple-view maximum width for the part number column. The width
-        /// passed to the constructor is not stored.
+        /// passed to the constructor replaces it.
         /// </summary>
         private double width = PartNumberColumnSimpleViewMaxWidth + 1;
         private ColumnSortOrder sortOrder;
@@ -47,6 +47,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid.Col
             Id = id;
             CategoryId = categoryId;
             this.sortIndex = sortIndex;
+            this.width = width;
         }
 
         public override string ToString()
