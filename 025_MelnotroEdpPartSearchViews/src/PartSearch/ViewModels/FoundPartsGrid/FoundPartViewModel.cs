@@ -309,17 +309,24 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid
         }
 
         /// <summary>
-        /// Async void because it is called from an event handler, so the caller cannot await it and
-        /// an exception thrown after the await is not caught here.
+        /// Async void because it is called from an event handler, so the caller cannot await it;
+        /// exceptions are therefore handled inside this method.
         /// </summary>
         private async void PreLoadRevisionsInfo()
         {
             // The revision info is fetched only when placement is possible and the vault of the
             // selected source is available; otherwise the value from the previous source stays in
             // place.
-            if (SelectedPreviewSource != null && SelectedPreviewSource.RevisionInfoLoader != null && IsPlacementPossible() && ComponentService.IsVaultAvailable(SelectedPreviewSource.SourceGuid))
+            try
             {
-                selectedPreviewRevisionInfo = await ComponentService.GetItemRevisionInfo(SelectedPreviewSource.RevisionInfoLoader.RevisionGuid, SelectedPreviewSource.SourceGuid);
+                if (SelectedPreviewSource != null && SelectedPreviewSource.RevisionInfoLoader != null && IsPlacementPossible() && ComponentService.IsVaultAvailable(SelectedPreviewSource.SourceGuid))
+                {
+                    selectedPreviewRevisionInfo = await ComponentService.GetItemRevisionInfo(SelectedPreviewSource.RevisionInfoLoader.RevisionGuid, SelectedPreviewSource.SourceGuid);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHelper.ShowException(ex);
             }
         }
 
