@@ -98,10 +98,16 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid {
                 }
             }
             // The default group is added only when something is left over, so no empty group ever
-            // appears. Add throws if a source group already uses the default name and took some
-            // names.
+            // appears. Names left over join a source group that already uses the default name and
+            // took some names.
             if (names.Count>0) {
-                groups.Add(defaultParametersGroupName, names.ToList());
+                if (groups.ContainsKey(defaultParametersGroupName)) {
+                    foreach (var name in names) {
+                        groups[defaultParametersGroupName].Add(name);
+                    }
+                } else {
+                    groups.Add(defaultParametersGroupName, names.ToList());
+                }
             }
             return new ParameterGrouping {
                 Groups = groups
