@@ -1446,7 +1446,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
             var newPartsLoaded = false;
             try
             {
-                await DoSearchAsync(searchMore: true).IgnoreCancellation().ConfigureAwait(false);
+                await DoSearchAsync(searchMore: true).IgnoreCancellation().ConfigureAwait(true);
             }
             catch (PartProvidersChangedException)
             {
@@ -1485,6 +1485,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
             using (CreateUxBenchmark(nameof(DoSearchAsync), value => TotalSearchTimeElapsed = value))
             {
                 IList<Exception> exceptions = null;
+                var partsProcessed = false;
 
                 // The order matters. The previous search is cancelled first. The requests are
                 // built before any await. The finally block always resets busy and loading state,
@@ -1518,6 +1519,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
                     // Facets are not awaited. Parts are shown first and facets update later on
                     // their own.
                     ProcessSearchResult(searchResult, facetsLoadTask, searchMore, GetCategoryIdForSettings());
+                    partsProcessed = true;
                 }
                 catch (PartProvidersChangedException)
                 {
@@ -1540,7 +1542,7 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
                     {
                         this.FoundParts.Clear();
                         GridItemsSource.Clear();
-                        GridColumns.Clear();
+                        GridColumns?.Clear();
                     }
 
                     TotalResults = 0;
@@ -1549,6 +1551,10 @@ namespace Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels
                 finally
                 {
                     FinalizeSearch(searchMore, exceptions);
+                    if (!partsProcessed)
+                    {
+                        SetWorkingState(WorkingState.FinishLoadSupplierLinks);
+                    }
                     IsLoadingNextPage = false;
                     CheckIsStartupMode();
                 }
