@@ -123,8 +123,15 @@ namespace Melnotro.Edp.PartSearch.Views.SupplyChain.ViewModels
             }
 
             // The update is written first, then the list is reloaded to show the stored result.
-            await UpdateDataAsync().ConfigureAwait(true);
-            await PartChoices.LoadDataAsync(true);
+            try
+            {
+                await UpdateDataAsync().ConfigureAwait(true);
+                await PartChoices.LoadDataAsync(true);
+            }
+            catch (Exception ex)
+            {
+                ErrorText = GetErrorText(ex);
+            }
         }
 
         protected override async void Remove()
