@@ -190,7 +190,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
                 ManufacturerParts = list.Count > partIndex && list[partIndex].Count > 0
                     ? list[partIndex].Select(ToDto).Cast<Contracts.Dto.ManufacturerPart>().ToList()
                     : new List<Contracts.Dto.ManufacturerPart>(),
-                TotalFound = list.Count - partIndex,
+                TotalFound = list.Count > partIndex ? list[partIndex].Count : 0,
             };
         }
 
@@ -1373,7 +1373,7 @@ namespace Melnotro.Edp.PartSource.Melnotro.SearchManager
 
                 // Zip pairs descriptors and response lists by position and stops at the shorter of
                 // the two.
-                foreach (var singleResponseList in descriptors.Zip(response, (descriptor, componentsList) => new { Descriptor = descriptor, Components = componentsList }))
+                foreach (var singleResponseList in descriptors.Where(item => Contracts.Extensions.IsPartNumber(item.PartNumber)).Zip(response, (descriptor, componentsList) => new { Descriptor = descriptor, Components = componentsList }))
                 {
                     var singleResult = new Contracts.Dto.PartsResult
                     {
