@@ -432,8 +432,8 @@ namespace Melnotro.Edp.Search.Common.View
 
         public string FiltersEnabled
         {
-            get { return (string) GetValue(FiltersEnabledProperty); }
-            set { SetValue(FiltersEnabledProperty, value); }
+            get { return GetValue(FiltersEnabledProperty).ToString(); }
+            set { SetValue(FiltersEnabledProperty, Convert.ToBoolean(value)); }
         }
 
         public bool FiltersExpanded
@@ -462,8 +462,8 @@ namespace Melnotro.Edp.Search.Common.View
 
         public string IsFiltersPopupOpen
         {
-            get { return (string) GetValue(IsFiltersPopupOpenProperty); }
-            set { SetValue(IsFiltersPopupOpenProperty, value); }
+            get { return GetValue(IsFiltersPopupOpenProperty).ToString(); }
+            set { SetValue(IsFiltersPopupOpenProperty, Convert.ToBoolean(value)); }
         }
 
         public DataTemplate SelectedComponentDetailsExpandedTemplate
