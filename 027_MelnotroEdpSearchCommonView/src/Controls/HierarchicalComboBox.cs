@@ -81,6 +81,10 @@ namespace Melnotro.Edp.Search.Common.View.Controls
             else
             {
                 SetSelectedItemInTreeView(originallySelectedItem);
+                if (originallySelectedItem != null)
+                {
+                    SetValue(SelectedItemProperty, originallySelectedItem);
+                }
             }
         }
 
@@ -270,7 +274,7 @@ namespace Melnotro.Edp.Search.Common.View.Controls
 
         /// <summary>
         /// Expands branches depth-first until the item is found. Branches that were opened only for
-        /// the search are collapsed again, except the parent of the found item.
+        /// the search are collapsed again, except the parent of the found item and its ancestors.
         /// </summary>
         private TreeViewItem FindSelectedItemInTree(object selectedItem)
         {
@@ -311,7 +315,8 @@ namespace Melnotro.Edp.Search.Common.View.Controls
                     var currentTreeViewItem = items as TreeViewItem;
                     foreach (var autoExpandedItem in autoExpandedItems)
                     {
-                        if (autoExpandedItem != currentTreeViewItem)
+                        if (autoExpandedItem != currentTreeViewItem &&
+                            (currentTreeViewItem == null || !autoExpandedItem.IsAncestorOf(currentTreeViewItem)))
                         {
                             autoExpandedItem.IsExpanded = false;
                         }
