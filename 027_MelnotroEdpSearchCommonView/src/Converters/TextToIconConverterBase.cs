@@ -140,7 +140,7 @@ namespace Melnotro.Edp.Search.Common.View.Converters
             };
 
             var foregroundBrush = DynamicResource.ButtonForeground;
-            var formattedText = new FormattedText(GetChars(text), CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, new Typeface("Courier New"), FontSize, foregroundBrush);
+            var formattedText = new FormattedText(GetChars(text) ?? string.Empty, CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, new Typeface("Courier New"), FontSize, foregroundBrush);
             var foregroundDrawing = new GeometryDrawing
             {
                 Geometry = formattedText.BuildGeometry(new Point(2, 2)),
