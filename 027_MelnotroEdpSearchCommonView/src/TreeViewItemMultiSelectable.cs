@@ -50,7 +50,7 @@ namespace Melnotro.Edp.Search.Common.View
         {
             base.OnHeaderChanged(oldHeader, newHeader);
             // The "{DisconnectedItem}" placeholder header is passed on as null.
-            this.parentTree.ItemHeaderChanged(this, newHeader.ToString() != "{DisconnectedItem}" ? newHeader : null);
+            this.parentTree.ItemHeaderChanged(this, newHeader != null && newHeader.ToString() != "{DisconnectedItem}" ? newHeader : null);
         }
 
         public bool IsSelectedExtended
