@@ -25,8 +25,13 @@ namespace Melnotro.Edp.Search.Common.View.Utils.UnitsConversion
 				return false;
 			}
 
-			// Uses the current culture and throws on text it cannot parse.
-			result = double.Parse(source.Substring(0, index));
+			// Uses the invariant culture and fails on text it cannot parse.
+			if (!double.TryParse(source.Substring(0, index), NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+			{
+				result = double.NaN;
+				unitString = null;
+				return false;
+			}
 			unitString = source.Substring(index).Trim();
 
 			// A bare number succeeds with an empty unit string.
