@@ -100,8 +100,8 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 
         public CategoryViewModel GetRootCategory(object id)
         {
-            // Compared with ==, so boxed ids match only by reference, never by value.
-            return this.CategoriesCollection.RootScopeCategories.FirstOrDefault(x => x.Id == id);
+            // Compared with object.Equals, so boxed ids match by value.
+            return this.CategoriesCollection.RootScopeCategories.FirstOrDefault(x => object.Equals(x.Id, id));
         }
 
         public void UpdateRootCategories(IEnumerable<CategoryValue> categories)
