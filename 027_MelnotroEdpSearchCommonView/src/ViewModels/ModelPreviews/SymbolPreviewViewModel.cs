@@ -129,6 +129,7 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels.ModelPreviews
 
         public override void Dispose()
         {
+            this.sharedAppearance.PropertyChanged -= this.SharedAppearance_PropertyChanged;
         }
 
         private async Task LoadSymbolAsync()
