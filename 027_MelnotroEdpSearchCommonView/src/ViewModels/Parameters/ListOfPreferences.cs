@@ -67,7 +67,7 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels.Parameters
 				return result;
 			}
 			
-			foreach (T item in remains)
+			foreach (T item in Enumerable.Reverse(remains))
 			{
 				// A count of 0 returns an empty result.
 				if (result.Count >= count) { return result; }
