@@ -354,11 +354,10 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 
         private void CheckIsModified()
         {
-            // Compares with the previous baseline, then moves the baseline to the limits, not to
-            // the selected values.
+            // Compares with the previous baseline, then moves the baseline to the selected values.
             IsModified = SelectedMin != prevMin || SelectedMax != prevMax;
-            prevMin = extremeMin;
-            prevMax = extremeMax;
+            prevMin = SelectedMin ?? Double.MinValue;
+            prevMax = SelectedMax ?? Double.MaxValue;
         }
 
         #endregion
@@ -388,7 +387,15 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
         {
             SelectedMin = ExtremeMin;
             SelectedMax = ExtremeMax;
+            selectedMinText = ExtremeMinText;
+            selectedMaxText = ExtremeMaxText;
+            // Back to the opposite extremes, so the next apply counts as modified again.
+            prevMin = Double.MinValue;
+            prevMax = Double.MaxValue;
             IsSelected = false;
+
+            RaisePropertyChanged(nameof(SelectedMinText));
+            RaisePropertyChanged(nameof(SelectedMaxText));
         }
 
         private string ValidateTextValue(string textValue)
