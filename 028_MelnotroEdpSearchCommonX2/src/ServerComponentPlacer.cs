@@ -224,7 +224,8 @@ namespace Melnotro.Edp.Search.Common.X2
         {
             var dragAndDropOfflineComponent = libraryServer.GetDragDropOfflineVaultComponent();
             info.ContinueWith(
-                FillDragAndDropDetails(info, dragAndDropOfflineComponent), TaskScheduler.FromCurrentSynchronizationContext());
+                FillDragAndDropDetails(info, dragAndDropOfflineComponent), TaskScheduler.FromCurrentSynchronizationContext())
+                .ContinueWith(t => System.Diagnostics.Trace.TraceError(t.Exception?.ToString()), TaskContinuationOptions.OnlyOnFaulted);
             return dragAndDropOfflineComponent;
         }
 
