@@ -17,8 +17,9 @@ namespace Melnotro.Edp.SupplyChain
     /// </summary>
     public class CurrencyManager : ICurrencyManager
     {
-        private static bool isInitialized;
+        private static volatile bool isInitialized;
         private static ISupplierManager supplierManager;
+        private static readonly object initLock = new object();
 
         public decimal? Convert(decimal sourceAmount, string sourceCurrency, string targetCurrency)
         {
@@ -53,8 +54,8 @@ namespace Melnotro.Edp.SupplyChain
         }
 
         /// <summary>
-        /// Not thread-safe: the flag is set before the server starts, so a concurrent caller can
-        /// see isInitialized true while supplierManager is still null.
+        /// Thread-safe: the flag is set only after the server has started and a supplier manager
+        /// was obtained, so a failed attempt is retried on the next call.
         /// </summary>
         private static void EnsureInitialized()
         {
@@ -63,9 +64,17 @@ namespace Melnotro.Edp.SupplyChain
                 return;
             }
 
-            isInitialized = true;
-            GlobalVars.Client.StartServer("IntegratedLibrary");
-            supplierManager = EDP.Utils.GetSupplierManager();
+            lock (initLock)
+            {
+                if (isInitialized)
+                {
+                    return;
+                }
+
+                GlobalVars.Client.StartServer("IntegratedLibrary");
+                supplierManager = EDP.Utils.GetSupplierManager();
+                isInitialized = supplierManager != null;
+            }
         }
     }
 }
