@@ -16,16 +16,24 @@ namespace Melnotro.Edp.SupplyChain
         public bool IsNetworkActivityEnabled =>
             NetworkActivityMonitor.IsAllowedInPreferences(NetworkArea.SearchNetworkComponent, isSilent: true);
 
+        private ISet<VaultId> pendingOldServersSet;
+
         public void OnServerSetUpdated(ISet<VaultId> oldServersSet, ISet<VaultId> newServersSet)
         {
             if (!IsNetworkActivityEnabled)
             {
-                // When network activity is disabled the change is ignored, so the managers keep
-                // their previous set of vaults.
+                // When network activity is disabled the change is deferred, so the managers keep
+                // their previous set of vaults until the next update while enabled.
+                if (pendingOldServersSet == null)
+                {
+                    pendingOldServersSet = new HashSet<VaultId>(oldServersSet);
+                }
                 return;
             }
 
-            OnServerSetUpdatedInternal(oldServersSet, newServersSet);
+            var effectiveOldServersSet = pendingOldServersSet ?? oldServersSet;
+            pendingOldServersSet = null;
+            OnServerSetUpdatedInternal(effectiveOldServersSet, newServersSet);
         }
 
         protected abstract void OnServerSetUpdatedInternal(ISet<VaultId> oldServersSet, ISet<VaultId> newServersSet);
