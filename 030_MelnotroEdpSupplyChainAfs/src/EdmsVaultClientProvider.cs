@@ -76,9 +76,8 @@ namespace Melnotro.Edp.SupplyChain.Afs
             }
             catch (Exception)
             {
-                // Returns a null task, not a task holding null, so awaiting this result throws
-                // instead of yielding null.
-                return null;
+                // Returns a task holding null, so awaiting this result yields null.
+                return Task.FromResult<string>(null);
             }
         }
     }
