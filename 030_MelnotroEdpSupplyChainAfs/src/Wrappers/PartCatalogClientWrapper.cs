@@ -25,11 +25,11 @@ namespace Melnotro.Edp.SupplyChain.Afs.Wrappers
 
       this.client = new PartCatalog2ClientSM(serviceUrl);
 
-      // ExecutionAndPublication makes concurrent first callers share one load. A load that throws
-      // is cached by Lazy, so later calls rethrow the same error.
+      // PublicationOnly makes concurrent first callers share the first load that completes. A load
+      // that throws is not cached by Lazy, so a later call loads again.
       this.partCatalogOptionsFastLoader = new Lazy<PartCatalogOptions>(
         this.GetPartCatalogOptionsFast,
-        System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
+        System.Threading.LazyThreadSafetyMode.PublicationOnly);
     }
 
     /// <inheritdoc />
