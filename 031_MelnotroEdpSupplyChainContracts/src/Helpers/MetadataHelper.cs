@@ -30,9 +30,9 @@ namespace Melnotro.Edp.SupplyChain.Contracts.Helpers
                 return null;
             }
 
-            // Each segment must contain '='. A segment without one, including the single segment
-            // from an empty string, fails on parts[1]. Repeated keys make ToDictionary throw.
-            return source.Split('|').Select(str =>
+            // Each non-empty segment must contain '='. A segment without one fails on parts[1];
+            // empty segments, such as from an empty string, are skipped. Repeated keys make ToDictionary throw.
+            return source.Split('|').Where(str => str.Length > 0).Select(str =>
             {
                 var parts = str.Split('=');
                 return new KeyValuePair<string, string>(parts[0], parts[1]);
