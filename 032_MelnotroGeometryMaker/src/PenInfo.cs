@@ -127,6 +127,8 @@ namespace Melnotro.GeometryMaker
 		{
 			this.zoom = zoom;
 			this.UpdateZoomedWidth();
+			this.gdiPen?.Dispose();
+			this.gdiPen = null;
 		}
 
 		private System.Drawing.Drawing2D.LineJoin GetGdiLineJoin()
