@@ -27,6 +27,7 @@ namespace Melnotro.GeometryMaker.SVG
         private float height;
         private int totalClipCount;
         private int currentClipCount;
+        private int activeClipId;
         private string rootId;
         /// <summary>
         /// The top of the stack is the product of all pushed matrices, not just the last one
@@ -167,8 +168,15 @@ namespace Melnotro.GeometryMaker.SVG
 
         public void DrawImage(Image image, RawRectangleF source, RawRectangleF dest, float alpha, ref IDisposable cacheItem)
         {
-            // Converts the edge-based destination rectangle into position plus size.
-            DrawImage(image, dest.Left, dest.Top, dest.Right - dest.Left, dest.Bottom - dest.Top, alpha, ref cacheItem);
+            float sourceWidth = source.Right - source.Left;
+            float sourceHeight = source.Bottom - source.Top;
+            using (var part = new System.Drawing.Bitmap((int)Math.Ceiling(sourceWidth), (int)Math.Ceiling(sourceHeight)))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(part))
+                    g.DrawImage(image, new System.Drawing.RectangleF(0, 0, sourceWidth, sourceHeight), new System.Drawing.RectangleF(source.Left, source.Top, sourceWidth, sourceHeight), GraphicsUnit.Pixel);
+                // Converts the edge-based destination rectangle into position plus size.
+                DrawImage(part, dest.Left, dest.Top, dest.Right - dest.Left, dest.Bottom - dest.Top, alpha, ref cacheItem);
+            }
         }
 
         /// <summary>
@@ -359,9 +367,9 @@ namespace Melnotro.GeometryMaker.SVG
             }
 
             var clip = string.Empty;
-            // While any clip is open, the text references the clip path with the most recent id.
+            // While any clip is open, the text references the innermost open clip path.
             if (currentClipCount > 0)
-                clip = string.Format("clip-path=\"url(#ClipRect{0})\"", totalClipCount);
+                clip = string.Format("clip-path=\"url(#ClipRect{0})\"", activeClipId);
 
             svgString.AppendFormat("<text {0} x = \"{1}\" y=\"{2}\" font-size=\"{3}px\" font-family=\"{4}\" fill=\"{5}\" {6} {7}>{8}</text>",
                 clip, startX.ToInvariantStr(), startY.ToInvariantStr(),
@@ -495,6 +503,8 @@ namespace Melnotro.GeometryMaker.SVG
         {
             totalClipCount++;
             currentClipCount++;
+            int previousClipId = activeClipId;
+            activeClipId = totalClipCount;
             float startX, startY, endX, endY;
             ApplyTransformXY(x1, y1, out startX, out startY);
             ApplyTransformXY(x2, y2, out endX, out endY);
@@ -507,6 +517,7 @@ namespace Melnotro.GeometryMaker.SVG
             {
                 svgString.Append("</g>");
                 currentClipCount--;
+                activeClipId = previousClipId;
             });
         }
 
