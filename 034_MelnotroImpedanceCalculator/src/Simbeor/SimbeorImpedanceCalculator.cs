@@ -371,7 +371,7 @@ namespace Melnotro.ImpedanceCalculator.Simbeor
             }
             var simbeorRoughness = new simbeorRoughness() {
                 roughnessModel = (eSimbeorRoughnessModel)tlconfig.RoughnessModelType,
-                RF = tlconfig.RoughnessFactorModelRf.Value / 100.0,
+                RF = tlconfig.RoughnessFactorModelRf.Value,
                 SR = tlconfig.RoughnessFactorModelSr.ConvertTo(LengthUnit.Micron).Value,
             };
             var result = SimbeorZCalc.simbeor_setStriplineStackup(zcalcHandle, thick, ref simbeorDielectricBelow, ref simbeorDielectricAbove, ref simbeorRoughness, DefaultRelativeResistivity);
