@@ -477,6 +477,8 @@ namespace Melnotro.ImpedanceCalculator.Simbeor
 
 		private void PostProcess()
 		{
+			if (!String.IsNullOrEmpty(projectName))
+				NativeMethods.simbeorsdk_projectDelete(projectName);
 		}
 
 		private void Calculate(TLConfig tlconfig, TLElectricParameters electricParameters, bool forward)
