@@ -258,7 +258,8 @@ namespace Melnotro.LayerStackManager.Implementation.Correctors
                             context.CorrectAbsElectricLayerSpanLength(
                                 stackInfo.ElectricLayers,
                                 DefaultViaSpanCorrector.MicroViaMaxSpan,
-                                DefaultViaSpanCorrector.MicroViaMaxSpan);
+                                DefaultViaSpanCorrector.MicroViaMaxSpan,
+                                true);
                         }
                         break;
                 }
