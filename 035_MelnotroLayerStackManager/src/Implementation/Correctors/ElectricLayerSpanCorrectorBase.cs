@@ -205,8 +205,8 @@ namespace Melnotro.LayerStackManager.Implementation.Correctors
 
         /// <summary>
         /// Moves the ends within allowedLayers so their index distance lies in [minSpan, maxSpan].
-        /// Whenever a correction is needed, the distance is set to minSpan, whether the span was
-        /// too short or too long. preferStartLayerShift keeps the stop and moves the start;
+        /// Whenever a correction is needed, the distance is set to minSpan if the span was too short
+        /// or to maxSpan if it was too long. preferStartLayerShift keeps the stop and moves the start;
         /// otherwise the start is kept.
         /// </summary>
         public void CorrectAbsElectricLayerSpanLength(
@@ -238,22 +238,22 @@ namespace Melnotro.LayerStackManager.Implementation.Correctors
                 {
                     if (this.IsUpToDown)
                     {
-                        // Keeps the stop and places the start minSpan above it. If that passes the
-                        // top, both are pinned to the top.
-                        startLayerOfAllowedIndex = stopLayerOfAllowedIndex - minSpan;
+                        // Keeps the stop and places the start the corrected span above it. If that
+                        // passes the top, both are pinned to the top.
+                        startLayerOfAllowedIndex = stopLayerOfAllowedIndex - correctedAbsSpan;
                         if (startLayerOfAllowedIndex < 0)
                         {
                             startLayerOfAllowedIndex = 0;
-                            stopLayerOfAllowedIndex = startLayerOfAllowedIndex + minSpan;
+                            stopLayerOfAllowedIndex = startLayerOfAllowedIndex + correctedAbsSpan;
                         }
                     }
                     else
                     {
-                        startLayerOfAllowedIndex = stopLayerOfAllowedIndex + minSpan;
+                        startLayerOfAllowedIndex = stopLayerOfAllowedIndex + correctedAbsSpan;
                         if (startLayerOfAllowedIndex >= allowedLayers.Count)
                         {
                             startLayerOfAllowedIndex = allowedLayers.Count - 1;
-                            stopLayerOfAllowedIndex = startLayerOfAllowedIndex - minSpan;
+                            stopLayerOfAllowedIndex = startLayerOfAllowedIndex - correctedAbsSpan;
                         }
                     }
                 }
@@ -263,20 +263,20 @@ namespace Melnotro.LayerStackManager.Implementation.Correctors
                     {
                         // Example: 4 allowed layers, start 3, minSpan 1, up-to-down gives stop 4,
                         // which is past the end. Stop is pinned to 3 and start moves to 2.
-                        stopLayerOfAllowedIndex = startLayerOfAllowedIndex + minSpan;
+                        stopLayerOfAllowedIndex = startLayerOfAllowedIndex + correctedAbsSpan;
                         if (stopLayerOfAllowedIndex >= allowedLayers.Count)
                         {
                             stopLayerOfAllowedIndex = allowedLayers.Count - 1;
-                            startLayerOfAllowedIndex = stopLayerOfAllowedIndex - minSpan;
+                            startLayerOfAllowedIndex = stopLayerOfAllowedIndex - correctedAbsSpan;
                         }
                     }
                     else
                     {
-                        stopLayerOfAllowedIndex = startLayerOfAllowedIndex - minSpan;
+                        stopLayerOfAllowedIndex = startLayerOfAllowedIndex - correctedAbsSpan;
                         if (stopLayerOfAllowedIndex < 0)
                         {
                             stopLayerOfAllowedIndex = 0;
-                            startLayerOfAllowedIndex = stopLayerOfAllowedIndex + minSpan;
+                            startLayerOfAllowedIndex = stopLayerOfAllowedIndex + correctedAbsSpan;
                         }
                     }
                 }
