@@ -163,6 +163,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             {
                 layer.Properties[property.Key] = property.Value;
             }
+            layer.AggregatedProperties.Update();
 
             return layer;
         }
