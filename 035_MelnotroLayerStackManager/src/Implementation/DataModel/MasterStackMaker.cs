@@ -404,6 +404,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                 if (!layerToInsert.IsElectric() && parentLayer.IsElectric())
                 {
                     var layersToInsertNow = shared.TakeWhile(x => !x.IsElectric()).ToList();
+                    var refIndex = defaultStack.Layers.IndexOf(refLayer);
 
                     InsertLayerList(stackup, defaultStack, sourceStack, layersToInsertNow, refLayer, reverse);
 
@@ -412,7 +413,9 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                         shared.Remove(layer);
                     }
 
-                    refLayer = layersToInsertNow.LastOrDefault() ?? parentLayer;
+                    refLayer = layersToInsertNow.Count > 0
+                        ? defaultStack.Layers[reverse ? Math.Max(refIndex, 0) : refIndex + layersToInsertNow.Count]
+                        : parentLayer;
 
                     continue;
                 }
@@ -519,15 +522,15 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         }
 
         /// <summary>
-        /// In reverse mode the index is IndexOf(parent) - 1, clamped to 0, so the copy lands one
-        /// slot above the layer before the parent. For example, a parent at 3 gives insert index 2.
+        /// In reverse mode the index is IndexOf(parent), clamped to 0, so the copy lands directly
+        /// above the parent. For example, a parent at 3 gives insert index 3.
         /// </summary>
         private static Layer InsertLayer(Stackup stackup, LayerStack sourceStack, LayerStack defaultStack, Layer parentLayer, Layer layer, bool reverse)
         {
             Layer parentLayerCopy = GetDefaultLayerByStackLayer(stackup, defaultStack, layer);
             ReplaceLayerIdsInStack(stackup, sourceStack, layer, parentLayerCopy.Id);
 
-            var index = reverse ? defaultStack.Layers.IndexOf(parentLayer) - 1 : defaultStack.Layers.IndexOf(parentLayer) + 1;
+            var index = reverse ? defaultStack.Layers.IndexOf(parentLayer) : defaultStack.Layers.IndexOf(parentLayer) + 1;
             defaultStack.Layers.Insert(index < 0 ? 0 : index, parentLayerCopy);
 
             return parentLayerCopy;
@@ -624,8 +627,8 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             for (var i = 0; i < layers.Count; i++)
              {
                 Layer layer = layers[i];
-                // The copy is stamped with the source stack id, not the master's.
-                Layer defaultStackLayer = GetDefaultLayerByStackLayer(stackup, stack, layer);
+                // The copy is stamped with the master stack id.
+                Layer defaultStackLayer = GetDefaultLayerByStackLayer(stackup, defaultStack, layer);
                 ReplaceLayerIdsInStack(stackup, stack, layer, defaultStackLayer.Id);
 
                 try
