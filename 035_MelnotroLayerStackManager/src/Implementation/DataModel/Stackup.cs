@@ -258,6 +258,10 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         public Stackup Clone(IStackupDocumentInternal document)
         {
             var clone = new Stackup();
+            clone.type = type;
+            clone.roughnessModelType = roughnessModelType;
+            clone.roughnessFactorModelSr = roughnessFactorModelSr;
+            clone.roughnessFactorModelRf = roughnessFactorModelRf;
             foreach (var stack in Stacks)
                 clone.Stacks.Add(stack.Clone(clone));
             foreach (var ip in ImpedanceProfiles)
