@@ -58,9 +58,9 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             Document.ApiToModelMapper.Map(layerStackData, stack);
             StackupImpl.Stacks.Insert(index, stack);
 
-            // The first stack is the template. The new stack copies its layer list, types, enabled
-            // and read-only flags, and symmetry.
-            LayerStack defaultStack = StackupImpl.Stacks.FirstOrDefault();
+            // The first of the other stacks is the template. The new stack copies its layer list,
+            // types, enabled and read-only flags, and symmetry.
+            LayerStack defaultStack = StackupImpl.Stacks.FirstOrDefault(s => s != stack) ?? stack;
 
             if (defaultStack is null)
             {
@@ -453,6 +453,10 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             {
                 Guid? symmetricLayerId = stack!.LayerStackInfo!.GetSymmetricMasterLayer(layerId.Id)?.Id;
                 Layer symmetricLayer = symmetricLayerId.HasValue ? stack.Layers.Dictionary.GetOrDefault(symmetricLayerId.Value) : null;
+                if (symmetricLayer == null)
+                {
+                    return;
+                }
                 // The mirror receives the same data, with the mirror step suppressed so the update
                 // does not bounce back to this layer.
                 UpdateLayerImpl(symmetricLayer.LayerId, layerData, true);
@@ -811,7 +815,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
 
             // Lines on the removed layer or its mirror are dropped; the surviving lines lose only
             // their references to the primary layer.
-            StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId);
+            StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.StackId == layerId.StackId && (tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId));
 
             foreach (TransmissionLine tl in StackupImpl.TransmissionLines)
             {
