@@ -788,43 +788,43 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             // The info is rebuilt after both removals and before the references are cleared.
             UpdateLayerStackInfo(stack);
 
-            // Span endpoints that point at the removed primary layer are set to null rather than
-            // removed.
+            // Span endpoints that point at the removed layer or its mirror are set to null rather
+            // than removed.
             foreach (ViaSpan span in stack.ViaSpans)
             {
-                if (span.StartLayerId == layerId.Id)
+                if (span.StartLayerId == layerId.Id || span.StartLayerId == symmetricLayerId)
                 {
                     span.StartLayerId = null;
                 }
-                if (span.StopLayerId == layerId.Id)
+                if (span.StopLayerId == layerId.Id || span.StopLayerId == symmetricLayerId)
                 {
                     span.StopLayerId = null;
                 }
             }
             foreach (DrillSpan span in stack.DrillSpans)
             {
-                if (span.StartLayerId == layerId.Id)
+                if (span.StartLayerId == layerId.Id || span.StartLayerId == symmetricLayerId)
                 {
                     span.StartLayerId = null;
                 }
-                if (span.StopLayerId == layerId.Id)
+                if (span.StopLayerId == layerId.Id || span.StopLayerId == symmetricLayerId)
                 {
                     span.StopLayerId = null;
                 }
             }
 
-            // Lines on the removed layer or its mirror are dropped; the surviving lines lose only
-            // their references to the primary layer.
+            // Lines on the removed layer or its mirror are dropped; the surviving lines lose their
+            // references to either.
             StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.StackId == layerId.StackId && (tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId));
 
             foreach (TransmissionLine tl in StackupImpl.TransmissionLines)
             {
-                if (tl.BottomRefLayerId == layerId.Id)
+                if (tl.BottomRefLayerId == layerId.Id || tl.BottomRefLayerId == symmetricLayerId)
                 {
                     tl.BottomRefLayerId = null;
                 }
 
-                if (tl.TopRefLayerId == layerId.Id)
+                if (tl.TopRefLayerId == layerId.Id || tl.TopRefLayerId == symmetricLayerId)
                 {
                     tl.TopRefLayerId = null;
                 }

@@ -93,12 +93,12 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                     // remove drill span and via span layers
                     foreach (var viaSpan in layerStack.ViaSpans)
                     {
-                        if (viaSpan.StartLayerId == layerId.Id)
+                        if (viaSpan.StartLayerId == layerId.Id || viaSpan.StartLayerId == symmetricLayerId)
                         {
                             viaSpan.StartLayerId = null;
                         }
 
-                        if (viaSpan.StopLayerId == layerId.Id)
+                        if (viaSpan.StopLayerId == layerId.Id || viaSpan.StopLayerId == symmetricLayerId)
                         {
                             viaSpan.StopLayerId = null;
                         }
@@ -106,12 +106,12 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
 
                     foreach (var drillSpan in layerStack.DrillSpans)
                     {
-                        if (drillSpan.StartLayerId == layerId.Id)
+                        if (drillSpan.StartLayerId == layerId.Id || drillSpan.StartLayerId == symmetricLayerId)
                         {
                             drillSpan.StartLayerId = null;
                         }
 
-                        if (drillSpan.StopLayerId == layerId.Id)
+                        if (drillSpan.StopLayerId == layerId.Id || drillSpan.StopLayerId == symmetricLayerId)
                         {
                             drillSpan.StopLayerId = null;
                         }
@@ -123,12 +123,12 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                     // survive as lines with one side unreferenced.
                     foreach (var transmissionLine in StackupImpl.TransmissionLines)
                     {
-                        if (transmissionLine.BottomRefLayerId == layerId.Id)
+                        if (transmissionLine.BottomRefLayerId == layerId.Id || transmissionLine.BottomRefLayerId == symmetricLayerId)
                         {
                             transmissionLine.BottomRefLayerId = null;
                         }
 
-                        if (transmissionLine.TopRefLayerId == layerId.Id)
+                        if (transmissionLine.TopRefLayerId == layerId.Id || transmissionLine.TopRefLayerId == symmetricLayerId)
                         {
                             transmissionLine.TopRefLayerId = null;
                         }
