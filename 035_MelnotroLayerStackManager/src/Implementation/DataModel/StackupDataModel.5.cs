@@ -61,7 +61,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                 if (parentStack.HasValue)
                 {
                     var archiveStack = StackupImpl.Stacks.GetByKey(parentStack.Value);
-                    TryFindBestLayerSequence(section, archiveStack, stack, sectionStack);
+                    TryFindBestLayerSequence(section, stack, archiveStack, sectionStack);
                 }
             }
 
@@ -538,15 +538,25 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             var refSection = branch.BranchSections.FirstOrDefault(x => x.Id == refSectionId);
 
             // normalize links
+            BranchSection parentRefSection = null;
+            BranchSection childRefSection  = null;
             if (refSection != null)
             {
-                CleanUpSectionStacksLinks(direction == LayerStackInsertDirection.Up
-                                              ? refSection
-                                              : branch.BranchSections.FirstOrDefault(x => x.ParentSectionId == refSection.Id));
+                parentRefSection = direction == LayerStackInsertDirection.Up
+                    ? refSection
+                    : branch.BranchSections.FirstOrDefault(x => x.ParentSectionId == refSection.Id);
+                childRefSection = direction == LayerStackInsertDirection.Up
+                    ? branch.BranchSections.FirstOrDefault(x => x.Id == refSection.ParentSectionId)
+                    : refSection;
+                CleanUpSectionStacksLinks(parentRefSection);
             }
 
             // define direction of stackup going
             InsertNewSectionImpl(branch, refSection, direction, newBranchSection);
+            if (childRefSection != null)
+                newBranchSection.ParentSectionId = childRefSection.Id;
+            if (parentRefSection != null)
+                parentRefSection.ParentSectionId = newBranchSection.Id;
             return newBranchSection;
         }
 
