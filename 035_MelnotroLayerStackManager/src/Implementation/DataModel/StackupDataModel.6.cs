@@ -564,7 +564,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                         // The child is moved up to the grandparent and then reconnected through a
                         // layer they share.
                         childSection.ParentSectionId = currentSection.ParentSectionId;
-                        TryMatchBySharedLayers(childSection, parentSection);
+                        TryMatchBySharedLayers(parentSection, childSection);
                     }
                 }
 
