@@ -526,8 +526,13 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         /// </summary>
         private Layer GetTopLayerStackWithSharedLayersBefore(BranchSection sectionBefore, LayerStack masterLayerStack, out Layer layerInSection)
         {
-            // sectionBefore is dereferenced without a check, so a new section with no parent
-            // reaches this point with null.
+            // A new section with no parent reaches this point with null, and then there is no
+            // match.
+            if (sectionBefore == null)
+            {
+                layerInSection = null;
+                return null;
+            }
             var layerStacks = sectionBefore.Stacks.Where(x => x.LayerStackId != null && StackupImpl.Stacks.Dictionary.ContainsKey((Guid)x.LayerStackId)).Select(x => StackupImpl.Stacks.GetByKey((Guid)x.LayerStackId)).ToList();
 
             foreach (var rootLayer in masterLayerStack.LayerStackInfo.ElectricMasterLayers.OfType<Layer>())
