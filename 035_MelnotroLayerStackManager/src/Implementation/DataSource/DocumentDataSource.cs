@@ -191,7 +191,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataSource
             // Create the scope before reading trackers, and dispose it in the catch below, so a
             // failure while building the editor scope never leaves an open transaction scope
             // behind.
-            var scope = base.BeginScope(context, TransactionScopeOption.Required);
+            var scope = base.BeginScope(context, scopeOption);
             try
             {
                 // get the data state tracker of the border scope
