@@ -209,6 +209,13 @@ namespace Melnotro.LayerStackManager.Implementation.Document
                 this.DocumentNameChangedEvent -= handler;
             }
 
+            if (this.DocumentServices != null)
+            {
+                this.DocumentServices.DocumentServicesChanged -= this.OnDocumentServicesProviderServicesChanged;
+                this.DocumentServices.Dispose();
+                this.DocumentServices = null;
+            }
+
             this.DocumentContainer.Dispose();
         }
 
