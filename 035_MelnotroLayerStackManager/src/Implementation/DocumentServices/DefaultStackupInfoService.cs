@@ -728,7 +728,8 @@ namespace Melnotro.LayerStackManager.Implementation.DocumentServices
                 result.CalcMode = modes.Contains (TLCalculationMode.SpacingBased)
                     ? TLCalculationMode.SpacingBased
                     : modes.First ();
-                result.IsDifferential = profile.Type == ImpedanceProfileType.Differential;
+                result.IsDifferential = profile.Type == ImpedanceProfileType.Differential ||
+                                        profile.Type == ImpedanceProfileType.DifferentialCoplanar;
                 // Modes not listed here, None included, leave width and gap unset. Each mode seeds
                 // only the dimensions it needs as inputs, all at 5 mil.
                 switch (result.CalcMode) {
