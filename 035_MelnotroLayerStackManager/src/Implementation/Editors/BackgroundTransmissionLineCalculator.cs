@@ -218,7 +218,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                             // This sits in a finally block, so the notification is sent even if a
                             // Completed handler throws. It is sent for timed-out runs as well as
                             // finished ones.
-                            messenger.Send(
+                            messenger?.Send(
                                                                         new ImpedanceProfileComputedMessage(
                                                                             this,
                                                                             transactionContext.Document.DocumentId));
@@ -416,6 +416,8 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
             catch (Exception)
             {
                 calculatorExceptionOccured = useSimpleCalculator;
+                if (!calculatorExceptionOccured)
+                    throw;
             }
             finally
             {
