@@ -257,14 +257,14 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                 var startIndex = stackInfo.GetMasterLayerIndex(drill.StartLayerId);
                 var stopIndex = stackInfo.GetMasterLayerIndex(drill.StopLayerId);
                 // A non-negative span length counts as a top-down drill. Its via continues from
-                // the stop layer to the bottom electric layer, but only if the stop index is past
-                // the top electric layer index.
-                if (!(drill.LayerSpanLength < 0) && stopIndex > stackInfo.GetMasterLayerIndex(stackInfo.TopElectricLayer?.Id))
+                // the stop layer to the bottom electric layer, but only if the stop index is before
+                // the bottom electric layer index.
+                if (!(drill.LayerSpanLength < 0) && stopIndex < stackInfo.GetMasterLayerIndex(stackInfo.BotElectricLayer?.Id))
                 {
                     startLayer = stackInfo.GetLayer(drill.StopLayerId);
                     stopLayer = stackInfo.BotElectricLayer;
                 }
-                else if (drill.LayerSpanLength < 0 && stopIndex < stackInfo.GetMasterLayerIndex(stackInfo.BotElectricLayer?.Id))
+                else if (drill.LayerSpanLength < 0 && stopIndex > stackInfo.GetMasterLayerIndex(stackInfo.TopElectricLayer?.Id))
                 {
                     startLayer = stackInfo.GetLayer(drill.StopLayerId);
                     stopLayer = stackInfo.TopElectricLayer;
