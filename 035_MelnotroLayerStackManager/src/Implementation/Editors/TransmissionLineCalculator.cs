@@ -250,6 +250,10 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                     IImpedanceCalculator advCalc = this.Document.ImpedanceCalculatorComponent?.GetAdvancedCalculator();
                     RecalculateTransmissionLine(advCalc, transactionContext, transmissionLine, impedanceProfile);
                 }
+                else
+                {
+                    throw;
+                }
             }
         }
 
