@@ -194,7 +194,7 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                     }
                 }
             }
-            else if(trcIndex < beginIndex)
+            else if(beginIndex < 0 || trcIndex < beginIndex)
             {
                 beginIndex = trcIndex;
             }
@@ -216,9 +216,8 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
             {
                 lastIndex = trcIndex;
             }
-            // If neither a reference nor any impedance dielectric is found, the first-index
-            // lookups may give -1, which this loop would read as an index; callers rely on
-            // BuildConfiguration having checked the layers first.
+            // If neither a top reference nor any impedance dielectric is found, the range starts
+            // at the trace layer rather than at the -1 the first-index lookup gives.
             for (int i = beginIndex; i <= lastIndex; i++)
             {
                 ILayer layer = layersOfStack[i];
