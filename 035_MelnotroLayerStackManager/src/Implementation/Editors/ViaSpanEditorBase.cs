@@ -232,11 +232,11 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                 return "Vias are not allowed for specified stack";
             }
 
-            // A null type skips this check, even though CreateDefaultViaSpanData then picks
-            // thru-hole, which may not be among the allowed types.
-            if (type != null && !availableViaTypes.Contains(type.Value))
+            // A null type is checked as thru-hole, the type CreateDefaultViaSpanData then picks.
+            var effectiveType = type ?? ViaSpanType.ThruHole;
+            if (!availableViaTypes.Contains(effectiveType))
             {
-                return String.Format("Via of type {0} is not allowed for specified stack", type);
+                return String.Format("Via of type {0} is not allowed for specified stack", effectiveType);
             }
 
             return null;
