@@ -29,6 +29,7 @@ namespace Melnotro.LayerStackManager.Implementation
             : base(serializer, interactiveProcessFactory, isReadOnly, createNewDocument)
         {
             string finalFilePath;
+            this.defaultDirectory = defaultDirectory;
             if(!string.IsNullOrEmpty(filePath))
             {
                 // A path with no root, such as a bare "stack.x", is placed in the default
