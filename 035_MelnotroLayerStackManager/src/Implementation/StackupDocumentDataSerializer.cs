@@ -85,9 +85,10 @@ namespace Melnotro.LayerStackManager.Implementation
 
         public void Serialize(string filePath, IStackupDocumentData document, StackupDocumentFormat formatHint = null, IStackupData stackupData = null)
         {
-            using (var stream = System.IO.File.Create(filePath))
+            using (var stream = new MemoryStream())
             {
                 Serialize(stream, document, formatHint, stackupData);
+                System.IO.File.WriteAllBytes(filePath, stream.ToArray());
             }
         }
     }
