@@ -123,7 +123,7 @@ namespace Melnotro.LayerStackManager.Implementation.Validators
                     // Library checks apply only when the stack requires library compliance and an
                     // id was found.
                     if (materialId != null && 
-                        Document.Stackup.Stacks.TryGetByKey(ObjectToValidate.LayerId.StackId, out ILayerStack stack) &&
+                        Stackup.Stacks.TryGetByKey(ObjectToValidate.LayerId.StackId, out ILayerStack stack) &&
                         stack.LibraryCompliance)
                     {
                         var materialLibrary = Document?.MaterialLibrary;
