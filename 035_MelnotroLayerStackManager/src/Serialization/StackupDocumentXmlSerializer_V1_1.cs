@@ -853,12 +853,12 @@ namespace Melnotro.LayerStackManager.Serialization
 
         private void ReadXml(XmlReader reader, ref TLElectricParameters tlelectricParameters)
         {
-            tlelectricParameters.Z = reader.ReadOptionalAttribute("Z", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x));
-            tlelectricParameters.Ze = reader.ReadOptionalAttribute("Ze", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x));
-            tlelectricParameters.Zo = reader.ReadOptionalAttribute("Zo", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x));
-            tlelectricParameters.TP = reader.ReadOptionalAttribute("TP", x => (PropagationDelayValue?)PropagationDelayValue.Parse(x));
-            tlelectricParameters.L = reader.ReadOptionalAttribute("L", x => (ElectricInductancePerUnitLengthValue?)ElectricInductancePerUnitLengthValue.Parse(x));
-            tlelectricParameters.C = reader.ReadOptionalAttribute("C", x => (ElectricCapacitancePerUnitLengthValue?)ElectricCapacitancePerUnitLengthValue.Parse(x));
+            tlelectricParameters.Z = reader.ReadOptionalAttribute("Z", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x, CultureInfo.InvariantCulture, null));
+            tlelectricParameters.Ze = reader.ReadOptionalAttribute("Ze", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x, CultureInfo.InvariantCulture, null));
+            tlelectricParameters.Zo = reader.ReadOptionalAttribute("Zo", x => (ElectricResistanceValue?)ElectricResistanceValue.Parse(x, CultureInfo.InvariantCulture, null));
+            tlelectricParameters.TP = reader.ReadOptionalAttribute("TP", x => (PropagationDelayValue?)PropagationDelayValue.Parse(x, CultureInfo.InvariantCulture, null));
+            tlelectricParameters.L = reader.ReadOptionalAttribute("L", x => (ElectricInductancePerUnitLengthValue?)ElectricInductancePerUnitLengthValue.Parse(x, CultureInfo.InvariantCulture, null));
+            tlelectricParameters.C = reader.ReadOptionalAttribute("C", x => (ElectricCapacitancePerUnitLengthValue?)ElectricCapacitancePerUnitLengthValue.Parse(x, CultureInfo.InvariantCulture, null));
 
             reader.ReadChildElements(() =>
             {
@@ -1060,16 +1060,16 @@ namespace Melnotro.LayerStackManager.Serialization
                         if (propertyMetadata.Dimension != null)
                         {
                             propertyMetadata.MinValue = reader.ReadOptionalAttribute("Min",
-                                x => (DimValue?)DimValue.Parse(x, propertyMetadata.Dimension.Value));
+                                x => (DimValue?)DimValue.Parse(x, CultureInfo.InvariantCulture, null, propertyMetadata.Dimension.Value));
                             propertyMetadata.MaxValue = reader.ReadOptionalAttribute("Max",
-                                x => (DimValue?)DimValue.Parse(x, propertyMetadata.Dimension.Value));
+                                x => (DimValue?)DimValue.Parse(x, CultureInfo.InvariantCulture, null, propertyMetadata.Dimension.Value));
                         }
                         else
                         {
                             propertyMetadata.MinValue = reader.ReadOptionalAttribute("Min",
-                                x => (DimValue?)DimValue.Parse(x));
+                                x => (DimValue?)DimValue.Parse(x, CultureInfo.InvariantCulture));
                             propertyMetadata.MaxValue = reader.ReadOptionalAttribute("Max",
-                                x => (DimValue?)DimValue.Parse(x));
+                                x => (DimValue?)DimValue.Parse(x, CultureInfo.InvariantCulture));
                         }
                         reader.Skip();
                         break;
