@@ -29,7 +29,13 @@ namespace Melnotro.LayerStackManager.UI.Automation
                 return new List<AutomationPeer>();
             }
 
-            children.AddRange(GetChildPeers(Owner));
+            foreach (var childPeer in GetChildPeers(Owner))
+            {
+                if (!children.Contains(childPeer))
+                {
+                    children.Add(childPeer);
+                }
+            }
 
             return children;
         }
