@@ -1,9 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
 using Melnotro.ActiveBOM;
 using Melnotro.ActiveBOM.Server;
+using Melnotro.ActiveBOM.Server.Dialogs;
 using Melnotro.HostStandIn;
 using Xunit;
 
@@ -73,6 +75,17 @@ namespace BomUi.Tests
             var lines = File.ReadAllLines(csv);
             Assert.Equal("Comment,Description", lines[0].TrimStart('\uFEFF'));
             Assert.Contains("\"10k\",\"Resistor\"", lines);
+        }
+
+        [Fact]
+        public void Manual_solution_dialog_reports_a_duplicate_price_break_after_a_valid_one()
+        {
+            var dialog = new ManualSolutionDialogViewModel("Create Manual Solution");
+            dialog.PriceBreaks.Add(dialog.CreatePriceBreak(1, 0.5, ""));
+            dialog.PriceBreaks.Add(dialog.CreatePriceBreak(10, 0.4, ""));
+            dialog.PriceBreaks.Add(dialog.CreatePriceBreak(10, 0.3, ""));
+
+            Assert.Equal("Non unique quantity", ((IDataErrorInfo)dialog).Error);
         }
     }
 }

@@ -84,6 +84,20 @@ namespace Comments.Tests
         }
 
         [Fact]
+        public async Task StoredDrawingWithoutArea_GivesTheThreadTheDrawingsBounds()
+        {
+            var placed = Placed("DOC-1", "Check C5");
+            placed.AreaLeft = placed.AreaTop = placed.AreaRight = placed.AreaBottom = 0;
+            var guid = (await Post(host.Start(), placed)).Guid;
+            var stored = ((JArray)host.Server.State["CommentThreads"][CommentsHost.ProjectGuid]).Single(t => (string)t["Guid"] == guid);
+            stored["Data"] = (string)stored["Data"] + "|SerializedData=" + "{\"Vertices\":[[{\"X\":0,\"Y\":0},{\"X\":10,\"Y\":5},{\"X\":30,\"Y\":20}]]}";
+
+            var thread = (CommentThreadGraphical)(await host.Start().Project.GetCommentThreads()).Single();
+
+            Assert.Equal((10, 20, 30, 5), (thread.AreaLeft, thread.AreaTop, thread.AreaRight, thread.AreaBottom));
+        }
+
+        [Fact]
         public async Task Reply_AddsTheCommentWithItsMentionToTheThread()
         {
             var plugin = host.Start();

@@ -1,12 +1,23 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Autofac;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
+using Melnotro.Edp.ComponentSearch.Interfaces.Generics;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSourceProviders;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSources;
+using Melnotro.Edp.ComponentSearch.ServerWrapper.Generics;
+using Melnotro.GenericComponents.Contracts.Filters;
+using Melnotro.Data.Dimensional;
+using Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents;
+using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Xunit;
+using DtoSortOrder = Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums.DtoSortOrder;
+using DtoSortSearchField = Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Request.DtoSortSearchField;
+using VaultTypedParameterFieldHelper = Melnotro.Sdk.DxpAppServer.VaultTypedParameterFieldHelper;
 
 namespace EdpComponentSearch.Tests
 {
@@ -67,6 +78,55 @@ namespace EdpComponentSearch.Tests
                 Assert.Equal(new[] { "47k", "4k7" }, value.Values.Select(v => v.Value).OrderBy(v => v, System.StringComparer.Ordinal));
                 Assert.Equal(new[] { "RES-47K" }, page.Items.Select(c => c.Name));
             }
+        }
+
+        [Fact]
+        public void GenericTemplates_ASecondLoadWhileOneIsPending_StillReleasesTheEarlierWaiters()
+        {
+            var cache = new GenericComponentsCache();
+            cache.StartLoading();
+            var waiting = cache.LoadingTask;
+
+            cache.StartLoading();
+            cache.FinishLoading(new IGenericComponentTemplateInfo[0], new Dictionary<string, IReadOnlyCollection<Filter>>());
+
+            Assert.True(waiting.IsCompleted);
+        }
+
+        [Fact]
+        public void LegacyServerSearch_SortsDecimalValuesOfATypedParameterByTheirNumber()
+        {
+            ALU_SearchItemBase Item(string hrid, string value) => new ALU_SearchItem { HRID = hrid, TypedParameters = { new ALU_TypedParameter { ParamName = "Capacitance", ParamRealValue = value } } };
+            var manager = typeof(GenericComponentsCache).Assembly.GetType("Melnotro.Edp.ComponentSearch.ServerWrapper.Utils.LocalSortManager");
+            var sort = new[] { new DtoSortSearchField("Capacitance" + VaultTypedParameterFieldHelper.TypedMark + "F-TYPE", DtoSortOrder.Asc) };
+
+            var sorted = (List<ALU_SearchItemBase>)manager.GetMethod("Sort").Invoke(Activator.CreateInstance(manager), new object[] { new[] { Item("C-10U", "0.00001"), Item("C-2U2", "0.0000022") }, sort });
+
+            Assert.Equal(new[] { "C-2U2", "C-10U" }, sorted.Select(i => i.HRID));
+        }
+
+        [Fact]
+        public void FindSimilar_ParameterWithAParsedAndAnUnparsedValueOffersBoth()
+        {
+            var ohm = new ValueDescriptor(ValueKind.Dimensional, DimUnitRepository.Units[ElectricResistanceUnit.Ohm]);
+            var group = new FilterGroup("R", "Resistance", "Resistance", false,
+                new[] { new ParameterFilterValue("1", "n/a"), new ParameterFilterValue("2", "10") }, ohm);
+
+            var filter = new ParameterFilterViewModel("Resistance", "10", group, true);
+
+            Assert.Equal(2, filter.AvailableValues.Count);
+            Assert.Contains(filter.AvailableValues, v => v.EditableValueText == "n/a");
+        }
+
+        [Fact]
+        public void FindSimilar_ClearedValueNoLongerKeepsTheOldNumber()
+        {
+            var ohm = new ValueDescriptor(ValueKind.Dimensional, DimUnitRepository.Units[ElectricResistanceUnit.Ohm]);
+            var value = new EditableParameterValueViewModel("10", ohm);
+
+            value.EditableValueText = string.Empty;
+
+            Assert.Null(value.DimValue);
         }
     }
 }

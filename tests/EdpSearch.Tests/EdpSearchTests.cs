@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using Melnotro.Edp.PartSearch.Interfaces;
+using Melnotro.Edp.PartSearch.Views.Common;
 using Melnotro.Edp.SupplyChain.Afs;
 using Melnotro.Edp.SupplyChain.Contracts;
 using Melnotro.Edp.SupplyChain.Contracts.AfsInteraction;
@@ -96,6 +98,34 @@ namespace EdpSearch.Tests
 
             Assert.Equal(new[] { "ERJ-3EKF1002V", "RC0603FR-074K7L" }, result.Parts.Select(p => p.PartNumber));
             Assert.Equal(1.0, result.Parts[0].ConfidenceRate);
+        }
+
+        [Fact]
+        public void ParameterGrouping_PutsTheUngroupedNamesIntoASourceGroupAlreadyNamedOther()
+        {
+            // The part search groups a part's parameters by the groups the search sent; a sent
+            // group named "Other" holds Resistance, so Tolerance is left over for "Other".
+            var groupingManager = typeof(ParameterGrouping).Assembly.GetType("Melnotro.Edp.PartSearch.Views.PartSearch.ViewModels.FoundPartsGrid.GroupingManager");
+            var part = new ManufacturerPart { Parameters = new List<Parameter> { new Parameter("Resistance", "10k"), new Parameter("Tolerance", "1%") } };
+            var sent = new ParameterGrouping { Groups = { ["Other"] = new List<string> { "Resistance" } } };
+
+            var grouping = (ParameterGrouping)groupingManager.GetMethod("CreateFromPart").Invoke(null, new object[] { part, sent });
+
+            Assert.Equal(new[] { "Resistance", "Tolerance" }, grouping.Groups["Other"]);
+        }
+
+        [Fact]
+        public void FileBasedSupplyChain_GivesNoComponentParametersWhenNoComponentIsSelected()
+        {
+            // What the Add dialog is opened with for a library document with no single selected
+            // component.
+            var supplyChain = new Melnotro.Edp.PartSearch.Plugin.SupplyChain.SupplyChainViewModel_FileBased(false);
+
+            var parameters = (IDictionary<string, string>)typeof(Melnotro.Edp.PartSearch.Plugin.SupplyChain.SupplyChainViewModel_FileBased)
+                .GetProperty("ComponentParameters", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(supplyChain);
+
+            Assert.Empty(parameters);
         }
     }
 }

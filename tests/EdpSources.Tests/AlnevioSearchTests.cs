@@ -122,6 +122,28 @@ namespace EdpSources.Tests
         }
 
         [Fact]
+        public void PartSource_PartNumberTooShortToSend_LeavesTheNextPartItsOwnResult()
+        {
+            var request = BatchPartsRequest.CreateFromMpns(AlnevioSearchManager.PartProviderInfo, new Dictionary<string, string> { { "Vishay", "R" }, { "Yageo", "RC0603FR-0710KL" } });
+
+            var result = Manager().GetBatchAsync(request, CancellationToken.None).Result;
+
+            Assert.False(result.Results.ContainsKey(new PartDescriptor("Vishay", "R")));
+            Assert.Equal("1001", Assert.Single(result.Results[new PartDescriptor("Yageo", "RC0603FR-0710KL")].ManufacturerParts).Id);
+        }
+
+        [Fact]
+        public void PartByNumber_TotalFoundCountsTheFoundParts()
+        {
+            var request = PartsRequest.CreateFromMpn(AlnevioSearchManager.PartProviderInfo, "Yageo", "RC0603FR");
+
+            var result = Manager().GetAsync(request, CancellationToken.None).Result;
+
+            Assert.Equal(2, result.ManufacturerParts.Count);
+            Assert.Equal(2, result.TotalFound);
+        }
+
+        [Fact]
         public void RejectedRequest_IsReportedAsInvalidRequest()
         {
             var request = AlternativesRequest.Create(AlnevioSearchManager.PartProviderInfo, "999", 5);

@@ -92,6 +92,33 @@ namespace Lsm.Tests
         }
 
         [Fact]
+        public void StackInsertedBeforeTheFirstGetsItsLayers()
+        {
+            using (var host = new LsmHost())
+            using (var document = host.Lsm.CreateNewStackupDocument())
+            {
+                var first = document.Stackup.DefaultStack;
+                var layerIds = first.Layers.Select(l => l.Id).ToArray();
+
+                var stack = document.DocumentEditor.StackEditor.InsertDefaultStack(first.Id, true);
+
+                Assert.Equal(layerIds, document.Stackup.Stacks[stack.Id].Layers.Select(l => l.Id));
+            }
+        }
+
+        [Fact]
+        public void NewFileGoesToTheGivenDefaultDirectory()
+        {
+            var directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            using (var host = new LsmHost())
+            {
+                var provider = host.Lsm.CreateStackupDocumentDataFileProvider(false, true, "Board.stackupx", directory);
+
+                Assert.Equal(Path.Combine(directory, "Board.stackupx"), provider.DocumentFileName);
+            }
+        }
+
+        [Fact]
         public void SavedDocumentOpensWithItsLayers()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".stackupx");

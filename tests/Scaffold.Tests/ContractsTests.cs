@@ -45,6 +45,14 @@ namespace Scaffold.Tests
         }
 
         [Fact]
+        public void Metadata_EmptyDictionaryReadsBackEmpty()
+        {
+            var line = new Dictionary<string, string>().ToMetadataLine(includePrefix: true);
+
+            Assert.Empty(new[] { line }.TryParseMetadata());
+        }
+
+        [Fact]
         public void MergeSupplierLinks_JoinsLinksOfTheSamePartFromSeveralFinds()
         {
             var provider = new PartProviderInfo("Cloud", "{A1}", PartProviderType.Melnotro);

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Melnotro.Designer.SystemDesign.UI.Extensions;
 using Melnotro.Designer.SystemDesign.UI.Models.ConnectionManager;
 using Xunit;
 
@@ -21,6 +24,18 @@ namespace SysDesign.Tests
             action.RollbackAction();
             Assert.Equal(new[] { "A1", "GND" }, new[] { target.PinName, target.NetName });
             Assert.False(conflict.IsResolved);
+        }
+
+        [Fact]
+        public void RangeCollection_AddRange_ReportsTheNewCount()
+        {
+            var nets = new ObservableRangeCollection<string>();
+            var changed = new List<string>();
+            ((INotifyPropertyChanged)nets).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            nets.AddRange(new[] { "GND", "VCC" });
+
+            Assert.Contains("Count", changed);
         }
     }
 }
