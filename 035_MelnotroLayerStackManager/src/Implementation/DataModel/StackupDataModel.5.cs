@@ -176,17 +176,7 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             newBranchSection.Stacks.Add(sectionStack);
 
             var refSection = branch.BranchSections.FirstOrDefault(x => x.Id == refSectionId);
-            BranchSection parentRefSection = null;
-            BranchSection childRefSection  = null;
-            if (refSection != null)
-            {
-                parentRefSection = direction == LayerStackInsertDirection.Up
-                    ? refSection
-                    : branch.BranchSections.FirstOrDefault(x => x.ParentSectionId == refSection.Id);
-                childRefSection = direction == LayerStackInsertDirection.Up
-                    ? branch.BranchSections.FirstOrDefault(x => x.Id == refSection.ParentSectionId)
-                    : refSection;
-            }
+            FindSectionsAround(branch, refSection, direction, out var parentRefSection, out var childRefSection);
 
             // define direction of stackup going
             InsertNewSectionImpl(branch, refSection, direction, newBranchSection);
@@ -538,18 +528,8 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             var refSection = branch.BranchSections.FirstOrDefault(x => x.Id == refSectionId);
 
             // normalize links
-            BranchSection parentRefSection = null;
-            BranchSection childRefSection  = null;
-            if (refSection != null)
-            {
-                parentRefSection = direction == LayerStackInsertDirection.Up
-                    ? refSection
-                    : branch.BranchSections.FirstOrDefault(x => x.ParentSectionId == refSection.Id);
-                childRefSection = direction == LayerStackInsertDirection.Up
-                    ? branch.BranchSections.FirstOrDefault(x => x.Id == refSection.ParentSectionId)
-                    : refSection;
-                CleanUpSectionStacksLinks(parentRefSection);
-            }
+            FindSectionsAround(branch, refSection, direction, out var parentRefSection, out var childRefSection);
+            CleanUpSectionStacksLinks(parentRefSection);
 
             // define direction of stackup going
             InsertNewSectionImpl(branch, refSection, direction, newBranchSection);
@@ -558,6 +538,25 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
             if (parentRefSection != null)
                 parentRefSection.ParentSectionId = newBranchSection.Id;
             return newBranchSection;
+        }
+
+        /// <summary>
+        /// The sections that border a section inserted next to refSection: parentRefSection will
+        /// point to the new section, and the new section points to childRefSection.
+        /// </summary>
+        private static void FindSectionsAround(Branch branch, BranchSection refSection, LayerStackInsertDirection direction,
+                                               out BranchSection parentRefSection, out BranchSection childRefSection)
+        {
+            parentRefSection = null;
+            childRefSection  = null;
+            if (refSection == null)
+                return;
+            parentRefSection = direction == LayerStackInsertDirection.Up
+                ? refSection
+                : branch.BranchSections.FirstOrDefault(x => x.ParentSectionId == refSection.Id);
+            childRefSection = direction == LayerStackInsertDirection.Up
+                ? branch.BranchSections.FirstOrDefault(x => x.Id == refSection.ParentSectionId)
+                : refSection;
         }
 
         private void CleanUpSectionStacksLinks(BranchSection section)
