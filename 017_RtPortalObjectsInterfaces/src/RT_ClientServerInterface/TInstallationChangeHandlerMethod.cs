@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace RT_ClientServerInterface {
@@ -14,9 +13,6 @@ public struct TInstallationChangeHandlerMethod {
   public IntPtr Code;
   public IntPtr Data;
 
-  // Holds delegates created from managed callbacks so their function pointers stay valid.
-  private static readonly List<MethodDelegate> KeptDelegates = new List<MethodDelegate>();
-
   public TInstallationChangeHandlerMethod(IntPtr code, IntPtr data) {
     Code = code;
     Data = data;
@@ -24,9 +20,8 @@ public struct TInstallationChangeHandlerMethod {
 
   public TInstallationChangeHandlerMethod(TInstallationChangeHandler method) {
     MethodDelegate methodDelegate = CreateMethodDelegate(method);
-    lock (KeptDelegates) {
-      KeptDelegates.Add(methodDelegate);
-    }
+    // Kept alive for the process lifetime, since native code may call it at any time.
+    GCHandle.Alloc(methodDelegate);
     Code = Marshal.GetFunctionPointerForDelegate(methodDelegate);
     Data = IntPtr.Zero;
   }

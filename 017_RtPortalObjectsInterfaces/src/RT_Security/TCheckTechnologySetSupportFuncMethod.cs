@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace RT_Security
@@ -13,8 +12,6 @@ namespace RT_Security
         public IntPtr Code;
 
         public IntPtr Data;
-
-        private static readonly List<MethodDelegate> LiveDelegates = new List<MethodDelegate>();
 
         /// <summary> Create the Method from a code and data pointer </summary>
         /// <remarks> To create a method compatible with a typed procedural variable the data
@@ -31,7 +28,8 @@ namespace RT_Security
         {
             // The wrapper ignores its first parameter, so Data stays IntPtr.Zero.
             MethodDelegate wrapper = CreateMethodDelegate(method);
-            lock (LiveDelegates) LiveDelegates.Add(wrapper);
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            GCHandle.Alloc(wrapper);
             Code = Marshal.GetFunctionPointerForDelegate(wrapper);
             Data = IntPtr.Zero;
         }

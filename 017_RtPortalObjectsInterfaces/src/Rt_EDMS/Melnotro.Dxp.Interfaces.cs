@@ -634,18 +634,11 @@ namespace Rt_EDMS
         public TEDMSConnectivityMonitorConnectionChangedMethod(TEDMSConnectivityMonitorConnectionChanged method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        /// <summary>
-        /// Keeps wrapper delegates reachable so their function pointers stay valid for native code.
-        /// </summary>
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero (see Allocated), because GetDelegateForFunctionPointer throws on a
@@ -696,15 +689,11 @@ namespace Rt_EDMS
         public TEDMS_InUseDocumentStateChangedHandlerMethod(TEDMS_InUseDocumentStateChangedHandler method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero before calling.
@@ -751,15 +740,11 @@ namespace Rt_EDMS
         public TAFSManagerEventMethod(TAFSManagerEvent method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// Code must be nonzero before calling.
@@ -803,15 +788,11 @@ namespace Rt_EDMS
         public TUpdateProgressEventMethod(TUpdateProgressEvent method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// ACanceled and AMessage go by ref, so values set by the callee are visible here after the
@@ -861,15 +842,11 @@ namespace Rt_EDMS
         public TComletedEventMethod(TComletedEvent method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         public void Invoke(string AFileName)
         {
@@ -913,15 +890,11 @@ namespace Rt_EDMS
         public TExporterGetGridDataSourceHandlerMethod(TExporterGetGridDataSourceHandler method)
         {
             var methodDelegate = CreateMethodDelegate(method);
-            lock (RootedDelegates)
-            {
-                RootedDelegates.Add(methodDelegate);
-            }
+            // Kept alive for the process lifetime, since native code may call it at any time.
+            System.Runtime.InteropServices.GCHandle.Alloc(methodDelegate);
             Code = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(methodDelegate);
             Data = System.IntPtr.Zero;
         }
-
-        private static readonly System.Collections.Generic.List<MethodDelegate> RootedDelegates = new System.Collections.Generic.List<MethodDelegate>();
 
         /// <summary>
         /// AErorMessage is always assigned on return, as the out parameter requires.
