@@ -51,9 +51,9 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
                         }
                         else
                         {
-                            // The fallback can go negative when the grid is narrower than
-                            // MinWidth, and a negative MaxWidth is rejected by WPF.
-                            var maxWidth = grid.RenderSize.Width - columnDefinitions[1].MinWidth;
+                            // The fallback is kept at zero or above when the grid is narrower than
+                            // MinWidth, since a negative MaxWidth is rejected by WPF.
+                            var maxWidth = System.Math.Max(0, grid.RenderSize.Width - columnDefinitions[1].MinWidth);
                             columnDefinitions[0].MaxWidth = maxWidth;
                         }
                     }
@@ -72,7 +72,7 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
                         }
                         else
                         {
-                            var maxWidth = grid.RenderSize.Width - columnDefinitions[0].MinWidth;
+                            var maxWidth = System.Math.Max(0, grid.RenderSize.Width - columnDefinitions[0].MinWidth);
                             columnDefinitions[1].MaxWidth = maxWidth;
                         }
                     }
