@@ -52,9 +52,9 @@ namespace Melnotro.LayerStackManager.UI.Controls.BoardSectionGraphics
                             dc.Pop();
                             break;
                         case HorizontalAlignment.Center:
-                            // Center starts the text at mid-width, so the text itself sits right
-                            // of centre.
-                            dc.PushTransform(new TranslateTransform(Width / 2 + Model.Offset.X, 3 + Model.Offset.Y));
+                            // Center places the middle of the text at mid-width, so the text
+                            // sits centred in the cell.
+                            dc.PushTransform(new TranslateTransform(Width / 2 - headerBox.Width / 2 + Model.Offset.X, 3 + Model.Offset.Y));
                             dc.DrawGlyphRun(BoardRenderBrushService.InfoCell.ColumnForeground,
                                 GetGlyph(Model.Header, DynamicResource.NormalFontSize));
                             dc.Pop();
