@@ -21,8 +21,8 @@ namespace Melnotro.LayerStackManager.UI.Controls.BoardSectionGraphics
         /// </summary>
         public MaterialMismatchOverlayRender(PathGeometry geometry, bool isCritical, bool showIcons, bool showBorder)
         {
-            Width = geometry.Bounds.Width;
-            Height = geometry.Bounds.Height;
+            Width = geometry.Bounds.IsEmpty ? 0 : geometry.Bounds.Width;
+            Height = geometry.Bounds.IsEmpty ? 0 : geometry.Bounds.Height;
             Geometry = geometry;
             IsCritical = isCritical;
             ShowBorder = showBorder;
