@@ -60,7 +60,7 @@ namespace Melnotro.LayerStackManager.UI.Controls.Implementation
         }
 
         /// <summary>
-        /// UpdateFromSource assigns through the PropertyValue setter, so a refresh can write the
+        /// UpdateFromSource assigns the backing field directly, so a refresh does not write the
         /// value read from the grid back to it.
         /// </summary>
         private void OnPropertyValueChanged()
@@ -76,14 +76,14 @@ namespace Melnotro.LayerStackManager.UI.Controls.Implementation
         }
 
         /// <summary>
-        /// CanEdit is set before PropertyValue, so any write-back triggered by the value sees the
+        /// CanEdit is set before PropertyValue, so the value's change notification sees the
         /// current edit state.
         /// </summary>
         public void UpdateFromSource()
         {
             this.DisplayName = this.Property.ActualDisplayName;
             this.CanEdit = this.LayerPropertyGrid.CanEditProperty(this.Property);
-            this.PropertyValue = this.LayerPropertyGrid.GetPropertyValue(this.Property);
+            this.SetAndNotify(ref this.propertyValue, this.LayerPropertyGrid.GetPropertyValue(this.Property), nameof(this.PropertyValue));
         }
 
         #region IDataErrorInfo
