@@ -20,12 +20,12 @@ namespace Melnotro.LayerStackManager.UI.Converters
                 return new GridLength((double)value);
             }
 
-            // The parameter "2*" gives a 2-star length, "40" an Auto length with value 40.
+            // The parameter "2*" gives a 2-star length, "40" a pixel length of 40.
             var gridLength = default(GridLength?);
             var input = parameter != null ? parameter.ToString() : null;
             if (!string.IsNullOrEmpty(input))
             {
-                var gridUnitType = GridUnitType.Auto;
+                var gridUnitType = GridUnitType.Pixel;
                 var num = input.IndexOf('*');
                 if (num >= 0)
                 {
