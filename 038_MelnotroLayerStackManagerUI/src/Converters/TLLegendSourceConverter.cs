@@ -53,9 +53,8 @@ namespace Melnotro.LayerStackManager.UI.Converters
                     for (var i = 0; i < model.CoplanarDielectricsBetweenTraces.Length; i++)
                     {
                         var name = model.CoplanarDielectricsBetweenTraces.Length > 1 ? $"REr{i + 1}" : "REr";
-                        // Values come from the first entries of Dielectrics, not from the coplanar
-                        // array, and will throw if Dielectrics is null.
-                        items.Add(name, model.Dielectrics.ToArray()[i].DielectricConstant);
+                        // Values come from the coplanar array itself.
+                        items.Add(name, model.CoplanarDielectricsBetweenTraces[i].DielectricConstant);
                     }
                 }
 
