@@ -67,9 +67,9 @@ namespace Melnotro.LayerStackManager.UI.TraceLineImages
             // t1 is the position along line A, so t1 = 0 gives p1 and t1 = 1 gives p2. The point
             // can lie outside both segments.
             double t1 = ((p1.X - p3.X) * B2 + (p3.Y - p1.Y) * A2) / det;
-            // Only infinity is tested. Collinear lines give 0/0, which is NaN, so they pass this
-            // check and return true with a NaN point.
-            if (double.IsInfinity(t1))
+            // Infinity and NaN are both tested. Collinear lines give 0/0, which is NaN, so they
+            // are also treated as no intersection.
+            if (double.IsInfinity(t1) || double.IsNaN(t1))
             {
                 intersection = new Point(double.NaN, double.NaN);
                 return false;
