@@ -114,8 +114,8 @@ namespace Melnotro.LayerStackManager.UI.TraceLineImages
         }
 
         /// <summary>
-        /// Cached on first access and never cleared, so later changes to Width, Height or subclass
-        /// properties do not reach it.
+        /// Cached on first access and cleared by ResetDrawing, so later changes to Width, Height or
+        /// subclass properties rebuild it.
         /// </summary>
         public List<Point> TopLine
         {
@@ -203,6 +203,8 @@ namespace Melnotro.LayerStackManager.UI.TraceLineImages
         protected void ResetDrawing()
         {
             drawing = null;
+            topLine = null;
+            bottomLine = null;
         }
 
         protected virtual DrawingGroup GenerateDrawing()
