@@ -107,7 +107,11 @@ namespace Melnotro.LayerStackManager.UI.TraceLineImages
             }
 
             // Equal gaps around the traces; for two non-coplanar traces (1 - 0.36) / 3 ≈ 0.213.
-            var distanceToCenter = (profileWidth - traceCount * traceWidthPercent) / (traceCount + 1);
+            // Traces that do not fit are narrowed so the gaps stay open; four coplanar traces get
+            // 0.64 / 5 = 0.128 each with gaps of 0.0256.
+            var traceWidth = traceCount * traceWidthPercent < profileWidth ? traceWidthPercent : profileWidth / (traceCount + 1);
+            var baseWidth = baseWidthPercent * traceWidth / traceWidthPercent;
+            var distanceToCenter = (profileWidth - traceCount * traceWidth) / (traceCount + 1);
             var points = new List<Point>();
 
             // Coplanar ground starts at the top, runs 0.12 across, then slopes down to 0.18 at the
@@ -123,14 +127,14 @@ namespace Melnotro.LayerStackManager.UI.TraceLineImages
                 points.Add(new Point(0, 1));
             }
 
-            // Each trace is 0.18 wide at Y=1 and narrows to a 0.09 top at Y=0, a 0.045 slope on
-            // each side.
+            // Each trace is up to 0.18 wide at Y=1 and narrows to a top half that width at Y=0,
+            // with equal slopes on each side.
             for (var i = 0; i < traceCount; i++)
             {
                 points.Add(new Point(points.Last().X + distanceToCenter, 1));
-                points.Add(new Point(points.Last().X + (traceWidthPercent - baseWidthPercent) / 2, 0));
-                points.Add(new Point(points.Last().X + baseWidthPercent, 0));
-                points.Add(new Point(points.Last().X + (traceWidthPercent - baseWidthPercent) / 2, 1));
+                points.Add(new Point(points.Last().X + (traceWidth - baseWidth) / 2, 0));
+                points.Add(new Point(points.Last().X + baseWidth, 0));
+                points.Add(new Point(points.Last().X + (traceWidth - baseWidth) / 2, 1));
             }
 
             if (IsCoplanar)
