@@ -273,7 +273,12 @@ namespace Melnotro.LayerStackManager.UI.ViewModels.Board.SectionModels
             foreach (var sLayer in parentBranchSection.Layers)
             {
                 if (sLayer.IsAirGap)
+                {
+                    if (fixBranchSection)
+                        difference += sLayer.SizeRation;
+
                     continue;
+                }
                 if (!sLayer.LayerId.HasValue)
                     continue;
 
