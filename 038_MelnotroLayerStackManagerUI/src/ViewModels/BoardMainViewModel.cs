@@ -602,7 +602,12 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             }
             else if (SelectedBranch != null && SelectedSectionId != DocumentViewModel.SelectedSectionId.Value.Id)
             {
-                SelectedBranchSection = SelectedBranch.BranchSections.FirstOrDefault(x => x.BranchSectionId == DocumentViewModel.SelectedSectionId);
+                var navigatedSection = SelectedBranch.BranchSections.FirstOrDefault(x => x.BranchSectionId == DocumentViewModel.SelectedSectionId);
+                if (SelectedBranchSectionStack != null && (navigatedSection == null || !navigatedSection.Stacks.Contains(SelectedBranchSectionStack)))
+                {
+                    SelectedBranchSectionStack = null;
+                }
+                SelectedBranchSection = navigatedSection;
             }
         }
 
@@ -627,7 +632,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             // directly.
             if (SelectedBranchSectionStack?.BranchSectionStackId == message.BranchSectionStackId)
             {
-                SelectedBranchSectionStack = SelectedBranchSection.Stacks.FirstOrDefault(x => x.BranchSectionStackId == message.BranchSectionStackId);
+                SelectedBranchSectionStack = SelectedBranchSection?.Stacks.FirstOrDefault(x => x.BranchSectionStackId == message.BranchSectionStackId);
             }
             else
             {
@@ -702,8 +707,9 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                 {
                     continue;
                 }
-                // The section is set before the stack because changing the section clears a stack
-                // that does not belong to it.
+                // The branch is set first because selecting a branch selects its first section;
+                // the section and then the stack found in it follow.
+                SelectedBranchId = branch.Id;
                 SelectedBranchSection = branchSection;
                 SelectedBranchSectionStack = stack;
                 return true;
@@ -759,7 +765,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             // is no longer in the section, the selection clears.
             if (layerStackChangedMessages.Any() && SelectedBranchSectionStack != null && layerStackChangedMessages.Any(x => x.StackId == SelectedBranchSectionStack.LayerStackId))
             {
-                SelectedBranchSectionStack = SelectedBranchSection.Stacks.FirstOrDefault(x => x.BranchSectionStackId == SelectedBranchSectionStack.BranchSectionStackId);
+                SelectedBranchSectionStack = SelectedBranchSection?.Stacks.FirstOrDefault(x => x.BranchSectionStackId == SelectedBranchSectionStack.BranchSectionStackId);
             }
         }
 
