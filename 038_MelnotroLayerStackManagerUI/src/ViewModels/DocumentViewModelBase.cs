@@ -699,12 +699,12 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         protected virtual void OnTechnologyUIComponentChanged()
         {
             LayerSchema = Document.LayerSchema;
-            // TechnologyUIComponent may be null when no feature provides one, and this line
-            // dereferences it.
-            LayoutService = TechnologyUIComponent.CreateViewLayoutService(this);
+            // TechnologyUIComponent may be null when no feature provides one, and then no layout
+            // service is created.
+            LayoutService = TechnologyUIComponent?.CreateViewLayoutService(this);
             // Falls back to the layer stack manager's provider when the technology component
-            // supplies none.
-            LayerBrushResourceKeyProvider = TechnologyUIComponent.GetLayerBrushResourceKeyProvider() ??
+            // is absent or supplies none.
+            LayerBrushResourceKeyProvider = TechnologyUIComponent?.GetLayerBrushResourceKeyProvider() ??
                                             LsmUIComponent.GetLayerBrushResourceKeyProvider();
         }
 
