@@ -227,7 +227,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
 
         private void OnStackupDocumentAggregatedMessage(StackupDocumentAggregatedMessage message)
         {
-            if (message.DocumentId != Document.DocumentId)
+            if (SourceStack == null || message.DocumentId != Document.DocumentId)
                 return;
 
             // A stack change implies a summary refresh too, so layerCollectionMessageReceived is
