@@ -36,6 +36,8 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
 
         private Guid? selectedStackId;
 
+        private bool resolvingSelectedStack;
+
         public Guid? SelectedStackId
         {
             get { return this.selectedStackId; }
@@ -50,7 +52,8 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         /// </summary>
         private void OnSelectedStackChanged()
         {
-            this.SelectedStackId = this.SelectedStack?.Id;
+            if (!this.resolvingSelectedStack)
+                this.SelectedStackId = this.SelectedStack?.Id;
         }
 
         /// <summary>
@@ -61,7 +64,15 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
         protected void OnSelectedStackIdChanged()
         {
             this.DocumentViewModel.SelectedStackId = this.SelectedStackId;
-            this.SelectedStack = this.SelectedStackId.HasValue ? this.Stacks.FirstOrDefault(s => s.Id == this.SelectedStackId.Value) : null;
+            this.resolvingSelectedStack = true;
+            try
+            {
+                this.SelectedStack = this.SelectedStackId.HasValue ? this.Stacks.FirstOrDefault(s => s.Id == this.SelectedStackId.Value) : null;
+            }
+            finally
+            {
+                this.resolvingSelectedStack = false;
+            }
         }
         #endregion
 
@@ -69,7 +80,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             : base(documentViewModel)
         {
             // Taken from the document before the stacks are loaded, so SelectedStack may stay null
-            // until a later id change resolves it.
+            // until the stacks are loaded and the id is resolved.
             this.SelectedStackId = this.DocumentViewModel.SelectedStackId;
             this.InitializeCommands();
         }
@@ -141,6 +152,9 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                         select x, (src, dst) => src.Id == dst.Id,
                         src => new LayerStackViewModel(this, src, false));
                 });
+
+                if (this.SelectedStack == null && this.SelectedStackId.HasValue)
+                    this.SelectedStack = Stacks.FirstOrDefault(s => s.Id == this.SelectedStackId.Value);
             }
         }
 
