@@ -531,7 +531,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
             UIService.ExceptionBarrier(() =>
             {
                 canAddLayers = Document.DocumentEditor?.LayerEditor?.CanInsertDefaultLayer(layerTypeId,
-                    SelectedLayerId.Value.StackId, SelectedLayerId.Value.Id, InsertSettings.InsertLayerPosition ==  InsertLayerPosition.Above) == true;
+                    SelectedLayerId.Value.StackId, SelectedLayerId.Value.Id, (InsertSettings.InsertLayerPosition ==  InsertLayerPosition.Above) != IsPrintedType) == true;
             }, "InsertLayerAboveCanExecute", this, ex =>
             {
                 canAddLayers = false;
@@ -665,7 +665,7 @@ namespace Melnotro.LayerStackManager.UI.ViewModels
                     var isAbove = InsertSettings.InsertLayerPosition == InsertLayerPosition.Above;
                     // For printed stackups the chosen position is flipped before insertion, so
                     // "Above" in the settings inserts below the selected layer and the reverse;
-                    // the can-insert check in CanAddLayersImpl tests the unflipped position.
+                    // the can-insert check in CanAddLayersImpl tests the same flipped position.
                     if (IsPrintedType)
                         isAbove = !isAbove;
 
