@@ -74,6 +74,6 @@ namespace Melnotro.OptionsPages.Service.Extensions
 		/// </summary>
 		public override ReadOnlyObservableCollection<object> Groups =>
 			new ReadOnlyObservableCollection<object>(
-				new ObservableCollection<object>(GetCustomGroups().Union(base.Groups)));
+				new ObservableCollection<object>(GetCustomGroups().Union(base.Groups ?? Enumerable.Empty<object>())));
 	}
 }
