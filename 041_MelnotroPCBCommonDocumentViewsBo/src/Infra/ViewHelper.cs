@@ -41,6 +41,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra
                     };
 
                     parent.RaiseEvent(newWheelEvent);
+                    e.Handled = true;
                 }
             }
         }
@@ -70,6 +71,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Infra
                         RoutedEvent = System.Windows.UIElement.MouseWheelEvent
                     };
                     parent.RaiseEvent(newWheelEvent);
+                    e.Handled = true;
                 }
             }
         }
