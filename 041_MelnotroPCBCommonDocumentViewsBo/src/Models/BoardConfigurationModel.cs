@@ -73,8 +73,8 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Models
 		}
 
 		/// <summary>
-		/// Clears Board without disposing it. Dispose will then find Board null and leave it alone,
-		/// but it disposes documentReference again, which is null by then.
+		/// Clears Board without disposing it. Dispose will then find Board and documentReference
+		/// null and leave them alone.
 		/// </summary>
 		internal void OnClosing(IServerDocument doc)
 		{
@@ -896,14 +896,13 @@ GlobalVars.Client.GetCurrentView());
 		#endregion
 
 		/// <summary>
-		/// Safe to call after OnInit, but a second call, or a call after OnClosing, dereferences a
-		/// null documentReference.
+		/// Safe to call after OnInit, after OnClosing, or more than once.
 		/// </summary>
 		public void Dispose()
 		{
 			this.Board?.Dispose();
 			this.Board = null;
-			this.documentReference.Dispose();
+			this.documentReference?.Dispose();
 			this.documentReference = null;
 		}
 	}
