@@ -14,8 +14,8 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
         private readonly IMessenger messenger;
         private readonly BoardConfigurationViewModel configViewModel;
         private readonly ComponentLayerModel model;
-        private readonly TopLayerViewModel top;
-        private readonly BottomLayerViewModel bottom;
+        private TopLayerViewModel top;
+        private BottomLayerViewModel bottom;
         private bool inEditMode;
 
         public ComponentLayerViewModel(BoardConfigurationViewModel configViewModel,
@@ -38,6 +38,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
                 if (value != null)
                 {
                     model.Top = value.Model;
+                    top = value;
                 }
                 RaisePropertyChanged(() => Top);
             }
@@ -51,6 +52,7 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
                 if (value != null)
                 {
                     model.Bottom = value.Model;
+                    bottom = value;
                 }
                 RaisePropertyChanged(() => Bottom);
             }
