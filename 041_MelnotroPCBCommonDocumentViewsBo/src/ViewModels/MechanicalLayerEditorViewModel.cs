@@ -83,7 +83,9 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels
             layer = mechLayer;
             LayerName = layer.Name;
             LayerNumber = layer.LayerNumber;
-            MechLayerKind = layer.MechLayerKind;
+            mechLayerKind = layer.MechLayerKind;
+            RaisePropertyChanged("MechLayerKind");
+            RaisePropertyChanged("IsChanged");
             AvailableMechLayerKinds = availableMechLayerKinds;
 
             layerNumberValidationAccess = validationAccessible;
