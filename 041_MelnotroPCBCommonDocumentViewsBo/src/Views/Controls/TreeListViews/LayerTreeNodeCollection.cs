@@ -75,7 +75,12 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Views.Controls.Tr
 
             // Goes through RemoveAt and InsertItem so the Index bookkeeping is applied.
             this.RemoveAt(index);
-            this.InsertItem(index, item);
+            if (item.Parent == this.parent)
+            {
+                this.Remove(item);
+            }
+
+            this.InsertItem(Math.Min(index, this.Count), item);
         }
     }
 }
