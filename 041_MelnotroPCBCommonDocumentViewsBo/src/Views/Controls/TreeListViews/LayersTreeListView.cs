@@ -387,9 +387,22 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Views.Controls.Tr
                 parent.Children.Add(newNode);
             }
 
-            // rowIndex is the parent's row. The new row is parent row + child position + 1, so a
-            // parent at row 4 and child index 2 gives row 7.
-            treeViewListNodes.Insert(rowIndex + index + 1, newNode);
+            // A collapsed parent, or one without a row under a collapsed ancestor, keeps the new
+            // node but shows no row for it.
+            if (parent != internalTreeViewListRoot && (rowIndex < 0 || !parent.IsExpanded))
+            {
+                return;
+            }
+
+            // rowIndex is the parent's row. The new row follows the parent's row and the rows of
+            // each earlier sibling and its visible descendants.
+            int newRow = rowIndex + 1;
+            for (int i = 0; i < index; i++)
+            {
+                newRow += 1 + parent.Children[i].VisibleChildrenCount;
+            }
+
+            treeViewListNodes.Insert(newRow, newNode);
         }
 
         public void DropChildrenRows(LayerTreeNode child, bool removeParent)
