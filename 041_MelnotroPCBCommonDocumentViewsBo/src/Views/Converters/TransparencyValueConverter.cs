@@ -16,6 +16,11 @@ namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Views.Converters
                 return 0;
             }
 
+            if (!(values[0] is float) || !(values[1] is bool))
+            {
+                return 0;
+            }
+
             var transparency = (float) values[0];
             var isMixed = (bool) values[1];
             // Turns a 0 to 1 fraction into a whole percentage, e.g. 0.456 becomes 46; a mixed
