@@ -13,12 +13,14 @@ namespace Melnotro.PCB.DocumentViews.Behaviors
                 null);
 
         /// <summary>
-        /// Registered with GridSelectionChangeBehavior as owner and the name "GridType", so the
-        /// name is tied to that owner type rather than this behavior.
+        /// Registered with this behavior as owner and the name "GridType", so the
+        /// name is tied to this behavior.
         /// </summary>
         public static readonly DependencyProperty CommandParameterProperty =
-           DependencyProperty.Register("GridType", typeof(GridTypes), typeof(GridSelectionChangeBehavior),
+           DependencyProperty.Register("GridType", typeof(GridTypes), typeof(TableViewRowDoubleClickBehavior),
                null);
+
+        public static readonly DependencyProperty GridTypeProperty = CommandParameterProperty;
 
         public ICommand RowDoubleClickCommand
         {
