@@ -48,7 +48,7 @@ namespace Melnotro.PCB.DocumentViews.Behaviors
 
             // Only clicks on read-only cells count as row clicks; editable cells are left to the
             // grid so the editor can open.
-            if (hitInfo.InRow && RowClickCommand != null && hitInfo.Column.ReadOnly)
+            if (hitInfo.InRow && RowClickCommand != null && hitInfo.Column != null && hitInfo.Column.ReadOnly)
             {
                 RowClickCommand.Execute(GridType);
                 // Marking the event handled stops the grid's own click handling for that read-only
