@@ -455,7 +455,7 @@ namespace RT_PCB
 		eRule_Slope_Falling_Edge = eRule_MaxSlope_FallingEdge,
 		eRule_Slope_Rising_Edge = eRule_MaxSlope_RisingEdge,
 		eRule_Supply_Nets = eRule_SupplyNets,
-		eRule_Testpoint = 89,
+		eRule_Testpoint = eRule_MaxMinHoleSize,
 		eRule_Width = eRule_MaxMinWidth,
 	}
 

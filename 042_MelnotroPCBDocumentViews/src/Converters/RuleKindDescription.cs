@@ -85,7 +85,7 @@ namespace Melnotro.PCB.DocumentViews.Converters
             { TRuleKind.eRule_None                             ,  "None" },
             { TRuleKind.eRule_ModifiedPolygon                  ,  "Modified Polygon" },
             { TRuleKind.eRule_BoardOutlineClearance            ,  "Board Outline Clearance" },
-            { TRuleKind.eRule_MaxMinHoleSize                   ,  "Max Via Stub Length (Back Drilling rule)" },
+            { TRuleKind.eRule_BackDrilling                     ,  "Max Via Stub Length (Back Drilling rule)" },
 
             { TRuleKind.eRule_CreepageDistance                 ,  "Creepage Distance" },
             { TRuleKind.eRule_ReturnPath                       ,  "Return Path" },
