@@ -270,8 +270,7 @@ namespace Melnotro.Sch.Compilation.Adapters.Collectors
             for (int index = 0; index < pins.Count - 1; ++index)
             {
                 NetItemPinAdapter pin1 = pins[index];
-                // A pin already marked as a duplicate does not start its own run, so each
-                // duplicate is only listed for removal once.
+                // A pin already marked as a duplicate does not start its own run.
                 if (!pin1.IsDuplicate)
                 {
                     int nextIndex = index + 1;
@@ -294,8 +293,9 @@ namespace Melnotro.Sch.Compilation.Adapters.Collectors
             }
             if (pinsToRemove == null)
                 return;
-            // Removing from the highest index down keeps the lower indices still to remove valid.
-            foreach (int index in pinsToRemove.OrderByDescending(pinIdx => pinIdx))
+            // Two runs can list the same pin, so each index is removed once. Removing from the
+            // highest index down keeps the lower indices still to remove valid.
+            foreach (int index in pinsToRemove.Distinct().OrderByDescending(pinIdx => pinIdx))
                 pins.RemoveAt(index);
         }
     }
