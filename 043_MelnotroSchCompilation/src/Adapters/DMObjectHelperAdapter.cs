@@ -1473,15 +1473,15 @@ namespace Melnotro.Sch.Compilation.Adapters
         /// </summary>
         public void Rule_SetDefinedByLogicalDocument(IRule rule, bool value)
         {
-            // Unlike the other rule and part setters, there is no early return here: the adapter's
-            // own flag is set and then the call still continues to the original helper, so both
-            // sides receive the value.
+            // Like the other rule and part setters, the adapter's own flag is set and the call
+            // stops there; only foreign rules continue to the original helper.
             if (rule is RuleAdapter impl)
             {
                 impl.SetDefinedByLogicalDocument(value);
+                return;
             }
             // This call dereferences origHelper without a null check, so it requires
-            // SetOriginalImplementation to have been called first, even for a RuleAdapter.
+            // SetOriginalImplementation to have been called first for foreign rules.
             origHelper.Rule_SetDefinedByLogicalDocument(rule, value);
         }
 
