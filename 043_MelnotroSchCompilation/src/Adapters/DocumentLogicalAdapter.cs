@@ -36,8 +36,8 @@ namespace Melnotro.Sch.Compilation.Adapters
         private Dictionary<Layer2Id, NetItemPortAdapter> portsMap;
         private Dictionary<Layer2Id, NetItemSheetEntryAdapter> sheetEntriesMap;
         private UDMModelBuilder udmModelBuilder;
-        private readonly Lazy<IReadOnlyDictionary<Layer3Id, NetAdapter>> netsMap;
-        private readonly Lazy<IReadOnlyDictionary<Layer3Id, HarnessNetAdapter>> harnessNetsMap;
+        private Lazy<IReadOnlyDictionary<Layer3Id, NetAdapter>> netsMap;
+        private Lazy<IReadOnlyDictionary<Layer3Id, HarnessNetAdapter>> harnessNetsMap;
         private readonly List<DocumentPhysicalAdapter> documentPhysicalAdapters = new List<DocumentPhysicalAdapter>();
 
         #endregion
@@ -45,7 +45,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public DocumentLogicalAdapter(Layer3Id id, ProjectAdapter project, SchematicData schematic) : base(id, project,
             schematic) {
-            // The maps are built on first lookup and then kept. GetNet and GetHarnessNet compile
+            // The maps are built on first lookup and then kept until the next compile. GetNet and GetHarnessNet compile
             // before reading them, so that first lookup sees the compiled collector.
             netsMap = new Lazy<IReadOnlyDictionary<Layer3Id, NetAdapter>>(CollectNetsMap);
             harnessNetsMap = new Lazy<IReadOnlyDictionary<Layer3Id, HarnessNetAdapter>>(CollectHarnessNetsMap);
@@ -53,9 +53,9 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         protected DocumentLogicalAdapter(Layer3Id id, DocumentLogicalAdapter documentLogical) : base(id,
             documentLogical) {
-            // Copies made through this constructor share the physical-copy list, the port and
-            // sheet-entry maps, the builder and the lazy net maps with the source by reference. A
-            // compile or physical-copy change made through one instance is seen by all of them.
+            // Copies made through this constructor share the physical-copy list with the source
+            // and start from its port and sheet-entry maps, builder and lazy net maps. A compile
+            // replaces the builder and the net maps of the compiled instance only.
             documentPhysicalAdapters = documentLogical.documentPhysicalAdapters;
             portsMap = documentLogical.portsMap;
             sheetEntriesMap = documentLogical.sheetEntriesMap;
@@ -416,6 +416,8 @@ namespace Melnotro.Sch.Compilation.Adapters
             udmModelBuilder = new UDMModelBuilder(Project, compiledData, this, 
                 (id, hierarchyPath) => Project.GetDocumentLogicalAdapter(id));
             udmModelBuilder.Build();
+            netsMap = new Lazy<IReadOnlyDictionary<Layer3Id, NetAdapter>>(CollectNetsMap);
+            harnessNetsMap = new Lazy<IReadOnlyDictionary<Layer3Id, HarnessNetAdapter>>(CollectHarnessNetsMap);
             // After Build this reports whether compiled data exists. An exception from the
             // compiler or the builder propagates instead of returning false.
             return udmModelBuilder?.CompiledData != null;
