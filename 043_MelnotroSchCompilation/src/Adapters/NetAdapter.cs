@@ -609,7 +609,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         /// <summary>
         /// Returns true at the first NoErc directive that has error kinds to suppress, or
-        /// all-suppress set, or a connection-pair string that is null, empty or only whitespace.
+        /// all-suppress set, or a connection-pair string that is not null, empty or only whitespace.
         /// </summary>
         public bool DM_SuppressERC()
         {
@@ -618,7 +618,7 @@ namespace Melnotro.Sch.Compilation.Adapters
                 if (directive.Info.Value is NoErc noErc)
                 {
                     if (noErc.GetErrorKindSetToSuppress().Count > 0 ||
-                        string.IsNullOrWhiteSpace(noErc.GetConnectionPairsToSuppress()) ||
+                        !string.IsNullOrWhiteSpace(noErc.GetConnectionPairsToSuppress()) ||
                         noErc.GetSuppressAll())
                     {
                         return true;
