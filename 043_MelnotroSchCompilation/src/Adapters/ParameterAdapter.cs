@@ -204,7 +204,7 @@ namespace Melnotro.Sch.Compilation.Adapters
 
         public IDMObject DM_OriginalOwner()
         {
-            return OwnerObject;
+            return OriginalOwnerObject;
         }
 
         public bool DM_Visible()
