@@ -215,11 +215,11 @@ namespace Melnotro.Sch.Compilation.Adapters
 		{
 			var i1 = DM_RangeValue1();
 			var i2 = DM_RangeValue2();
-			// Width is the absolute distance between the two range values, e.g. 7 and 0 give 7. A
+			// Width is the inclusive count between the two range values, e.g. 7 and 0 give 8. A
 			// negative value on either side means no range, and the width is then 1.
 			if (i1 >= 0 && i2 >= 0)
 			{
-				return Math.Abs(i2 - i1);
+				return Math.Abs(i2 - i1) + 1;
 			}
 			return 1;
 		}
