@@ -452,8 +452,11 @@ namespace Melnotro.Sch.Compilation.Compiler.Processors
             {
                 // If a connecting pin is not found, we can just create and connect the new SignalInfo directly.
                 var newSignalInfo = signalsCreator.CreateSignal(alternatePin, alternatePinInfo.HierarchyPath);
-                compilationState.AddVisitedPins(signalsCreator.GetVisitedPins(), newSignalInfo);
-                compiledData.AddSignal(newSignalInfo);
+                if (newSignalInfo != null)
+                {
+                    compilationState.AddVisitedPins(signalsCreator.GetVisitedPins(), newSignalInfo);
+                    compiledData.AddSignal(newSignalInfo);
+                }
             }
         }
     }
