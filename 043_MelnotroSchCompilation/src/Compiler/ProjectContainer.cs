@@ -384,7 +384,7 @@ namespace Melnotro.Sch.Compilation.Compiler
         private void WriteProjectStructure()
         {
             // The structure is written only for historic projects whose watcher has completed.
-            if ((ProjectWatcher.IsCompleted() && ProjectType == ProjectType.Historic))
+            if ((ProjectWatcher != null && ProjectWatcher.IsCompleted() && ProjectType == ProjectType.Historic))
             {
                 var projectData = ProjectAdapter.ProjectData;
                 ProjectStructureWriter.Write(ProjectAdapter.ProjectStructure, projectData.Schematics, projectData.ProjectFilePath);
