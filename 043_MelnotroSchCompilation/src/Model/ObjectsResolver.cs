@@ -522,12 +522,11 @@ namespace Melnotro.Sch.Compilation.Model
         /// <summary>
         /// Buses are resolved as wide nets, not buses, because the callers search the resolved INet
         /// for net items. Any connection type other than net, bus or harness gives null. That
-        /// includes a null result from the caller's GetObject lookup, which fails before this
-        /// switch is reached.
+        /// includes a null result from the caller's GetObject lookup.
         /// </summary>
         private IDMObject ResolveLogicalObject(Connection srcConnection)
         {
-            switch (srcConnection.GetConnectionType())
+            switch (srcConnection?.GetConnectionType())
             {
                 case ConnectionType.Net:
                     return ResolveLogicalObject((Net)srcConnection);
