@@ -192,6 +192,9 @@ namespace Melnotro.Sch.Compilation.ModelUtils
                     totalMatch = false;
             }
 
+            foreach (PartInfo unmatchedSubPart in subParts2.Where(part => part.Id.Equals(Layer3Id.Empty)))
+                unmatchedSubPart.Id = Layer3Id.Create();
+
             return totalMatch;
         }
 
