@@ -96,7 +96,8 @@ public class PortsCollector : BaseCollector
             // from throwing.
             if (port.Signals.Value.IsBusSignalsLabel() && busPrefixToPortsNames.TryGetValue(port.Signals.Value.BusPrefix, out List<string> ports))
             {
-                ports.Remove(port.GetName());
+                int index = ports.FindIndex(name => name.Equals(port.GetName(), StringComparison.OrdinalIgnoreCase));
+                if (index >= 0) ports.RemoveAt(index);
                 // When the last port with the prefix goes, the sheet is unregistered by prefix,
                 // mirroring the first add.
                 if (ports.Count == 0)
