@@ -102,9 +102,45 @@ public class ProjectScopeObjectsCollector : IProjectScopeObjectsCollector
     public void RemoveCollector(string text, NetLabelsCollector collector)
     {
         RemoveCollector(netLabelCollectors, text, collector);
-        // Drops the sheet from every bus format it still lists, so each removal needs the
-        // collector's map to still show the removed label.
-        RemoveNetLabelBusCollector(collector);
+        // Drops the sheet from the removed label's bus format unless another label still uses it,
+        // so each removal needs the collector's map to still show the removed label.
+        RemoveNetLabelBusFormat(text, collector);
+    }
+
+    private void RemoveNetLabelBusFormat(string text, NetLabelsCollector collector)
+    {
+        BusSignals removed = default;
+        bool found = false;
+        foreach (KeyValuePair<string, BusSignals> netLabel in collector.GetNetLabelsBusFormat())
+        {
+            if (string.Equals(netLabel.Key, text, StringComparison.OrdinalIgnoreCase))
+            {
+                removed = netLabel.Value;
+                found = true;
+            }
+        }
+
+        if (!found)
+        {
+            return;
+        }
+
+        foreach (KeyValuePair<string, BusSignals> netLabel in collector.GetNetLabelsBusFormat())
+        {
+            if (!string.Equals(netLabel.Key, text, StringComparison.OrdinalIgnoreCase) && netLabel.Value.Equals(removed))
+            {
+                return;
+            }
+        }
+
+        if (netLabelBusFormatCollectors.TryGetValue(removed, out HashSet<Layer2Id> schematics))
+        {
+            schematics.Remove(collector.SchematicId);
+            if (schematics.Count == 0)
+            {
+                netLabelBusFormatCollectors.Remove(removed);
+            }
+        }
     }
 
     private void RemoveNetLabelBusCollector(NetLabelsCollector collector)
