@@ -56,9 +56,12 @@ namespace Melnotro.Sch.Core.Design
         /// </summary>
         public ProjectVariant(ProjectVariantData projectVariant) : this(projectVariant.UniqueId, projectVariant.Description, projectVariant.Index)
         {
-            // The caller's dictionary is stored as-is, not copied. Its key comparer is whatever
-            // the caller built it with.
-            parameters = projectVariant.Parameters;
+            // The caller's parameters are copied into this variant's own dictionary, which
+            // compares keys ignoring case.
+            foreach (var parameter in projectVariant.Parameters)
+            {
+                parameters[parameter.Key] = parameter.Value;
+            }
             foreach (var variation in projectVariant.Variations)
             {
                 AddVariation(new Variation(variation));

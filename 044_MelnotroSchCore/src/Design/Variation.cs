@@ -56,9 +56,11 @@ public class Variation
 
     public Variation(DataProject.VariationData variation) : this(variation.Designator, variation.UniqueId, variation.Kind, variation.AlternatePart, variation.AlternateLibraryLink)
     {
-        // Replaces the case-insensitive dictionary with the data's own instance, so lookups follow
-        // its comparer and changes are shared with the source data.
-        parameters = variation.Parameters;
+        // The data's parameters are copied into this instance's own case-insensitive dictionary.
+        foreach (var p in variation.Parameters)
+        {
+            parameters[p.Key] = p.Value;
+        }
     }
 
     public bool TryGetParameter(string parameterName, out string? parameter)
