@@ -94,7 +94,7 @@ public class Variation
         {
             TVariationKind.TVK_DifferentPart => !AlternateLibraryLink.IsValid() ||
                                                 AlternateLibraryLink.HasSameOrCompatibleFootprint(originalFootprint),
-            TVariationKind.TVK_NotFitted => !AlternateLibraryLink.IsValid() &&
+            TVariationKind.TVK_NotFitted => !AlternateLibraryLink.IsValid() ||
                                             AlternateLibraryLink.HasSameOrCompatibleFootprint(originalFootprint),
             _ => true,
         };
