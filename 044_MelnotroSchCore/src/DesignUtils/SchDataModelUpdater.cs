@@ -115,6 +115,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             if (obj.SchData.GetOwner() is IGraphicalObject owner)
             {
                 owner.GetDocument()?.I_UnRegisterFromDocument(owner);
+                owners.Remove(owner);
 
                 if (EnableRobots)
                 {
@@ -204,10 +205,10 @@ namespace Melnotro.Sch.Core.DesignUtils
             var graphicalObject = blanket.SchData;
             var polygon = GetOwner(graphicalObject) as IPolygon;
             var sections = blanket.GetSections();
-            // Only the vertices both sides have are written; extra sections or extra polygon
-            // vertices beyond the shorter count are dropped. Example: 5 vertices and 3 sections
+            // The polygon takes one vertex per section, so its vertex count grows or shrinks to
+            // match the sections. Example: 5 vertices and 3 sections
             // gives 3.
-            int num = Math.Min(polygon.GetState_VerticesCount(), sections.Count);
+            int num = sections.Count;
             polygon.SetState_VerticesCount(num);
             polygon.SynchronizeLocationCountToInner();
             for (int i = 0; i < num; i++)
