@@ -45,8 +45,7 @@ namespace Melnotro.Sch.Core.DesignUtils
         public SchDataModelUpdater()
         {
             EnableRobots = true;
-            // May resolve to null, so EnableRobots must be turned off before any owner is touched
-            // if no robot manager is registered.
+            // May resolve to null; robot messages are then skipped.
             robotManager = IoCProvider.ResolveOptional<IRobotManager>();
         }
 
@@ -69,7 +68,7 @@ namespace Melnotro.Sch.Core.DesignUtils
                 owners.Add(owner);
                 if (EnableRobots)
                 {
-                    robotManager.SendMessage(owner, Consts.c_BroadCast, BeginModifyMessage, Consts.c_NoEventData);
+                    robotManager?.SendMessage(owner, Consts.c_BroadCast, BeginModifyMessage, Consts.c_NoEventData);
                 }
             }
 
@@ -119,7 +118,7 @@ namespace Melnotro.Sch.Core.DesignUtils
 
                 if (EnableRobots)
                 {
-                    robotManager.SendMessage(owner, Consts.c_BroadCast, ClearMessage, Consts.c_NoEventData);
+                    robotManager?.SendMessage(owner, Consts.c_BroadCast, ClearMessage, Consts.c_NoEventData);
                 }
                 owner.DestroyObject();
             }
@@ -162,7 +161,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             {
                 foreach (var owner in owners)
                 {
-                    robotManager.SendMessage(owner, Consts.c_BroadCast, EndModifyMessage, Consts.c_NoEventData);
+                    robotManager?.SendMessage(owner, Consts.c_BroadCast, EndModifyMessage, Consts.c_NoEventData);
                 }
             }
             ClearInternal();
@@ -179,7 +178,7 @@ namespace Melnotro.Sch.Core.DesignUtils
             {
                 foreach (var owner in owners)
                 {
-                    robotManager.SendMessage(owner, Consts.c_BroadCast, CancelModifyMessage, Consts.c_NoEventData);
+                    robotManager?.SendMessage(owner, Consts.c_BroadCast, CancelModifyMessage, Consts.c_NoEventData);
                 }
             }
             ClearInternal();

@@ -23,7 +23,7 @@ namespace Melnotro.Sch.Core.Editor
 
         public EngineObjectsCommandManager()
         {
-            // Optional resolve; with robots enabled it is used without a null check.
+            // Optional resolve; robot messages are skipped when no manager is registered.
             this.robotManager = IoCProvider.ResolveOptional<IRobotManager>();
             robotsEnabled = true;
         }
@@ -46,7 +46,7 @@ namespace Melnotro.Sch.Core.Editor
                     // on the two lists staying the same length and order.
                     this.savedObjects.Add(obj2.I_Replicate_SetOriginal() as IGraphicalObject);
                     if (this.robotsEnabled)
-                        this.robotManager.SendMessage(obj2, Consts.c_BroadCast, (ushort) 2, Consts.c_NoEventData);
+                        this.robotManager?.SendMessage(obj2, Consts.c_BroadCast, (ushort) 2, Consts.c_NoEventData);
                     obj2.GraphicallyInvalidate();
                 }
             }
@@ -111,7 +111,7 @@ namespace Melnotro.Sch.Core.Editor
                 var savedObject = this.savedObjects[index];
                 originalObject.I_RestoreFromCopy(savedObject);
                 if (this.robotsEnabled)
-                    this.robotManager.SendMessage(originalObject, Consts.c_BroadCast, 5,
+                    this.robotManager?.SendMessage(originalObject, Consts.c_BroadCast, 5,
                         Consts.c_NoEventData);
             }
 
@@ -127,7 +127,7 @@ namespace Melnotro.Sch.Core.Editor
             if (this.robotsEnabled)
             {
                 foreach (var originalObject in this.originalObjects)
-                    this.robotManager.SendMessage(originalObject, Consts.c_BroadCast, 3,
+                    this.robotManager?.SendMessage(originalObject, Consts.c_BroadCast, 3,
                         Consts.c_NoEventData);
             }
 
