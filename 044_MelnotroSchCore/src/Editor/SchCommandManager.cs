@@ -177,12 +177,6 @@ namespace Melnotro.Sch.Core.Editor
 
         private void ProcessConnectivity(Func<Layer2Id, Command> commandFunc, EditorActionType actionType)
         {
-            // Mirror and align-to-grid change no connectivity, so attached wires are neither moved
-            // nor disconnected.
-            if (actionType == EditorActionType.Mirror || actionType == EditorActionType.AlignToGrid)
-            {
-                return;
-            }
             var (fullyConnectedConnections, connectionsToDisconnectPins) = CollectConnectionsToModify();
             // Connections already in the selection were moved by Execute; removing them prevents
             // applying the command twice.
