@@ -156,9 +156,9 @@ namespace Melnotro.Sch.Core.Interactive
 
         public bool RedrawJunctionsIfNeeded()
         {
-            // Returns true only when no redraw was flagged, which is the opposite of the flag's
-            // name; the flag is cleared either way.
-            bool redrawNeeded = this.redrawJunctionsRequired == false;
+            // Returns true only when a redraw was flagged, as the flag's
+            // name says; the flag is cleared either way.
+            bool redrawNeeded = this.redrawJunctionsRequired;
             this.redrawJunctionsRequired = false;
             return redrawNeeded;
         }
