@@ -199,6 +199,12 @@ namespace Melnotro.Sch.Core.Interactive
 
             try
             {
+                // The preview is drawn in invert mode, so drawing it again at the old place erases it.
+                if (GetSymbolDrawn(argDragDropInfo))
+                {
+                    ExportToScreenInvert(component);
+                }
+
                 component.MoveToXY(dragLocation.X, dragLocation.Y);
                 SchDocument.SetState_HighlightedSpotsArrays(component);
                 ExportToScreenInvert(component);
@@ -337,15 +343,15 @@ namespace Melnotro.Sch.Core.Interactive
 
             // Each coordinate of the bounding rectangle is converted with the painter's zoom
             // correction before it is compared.
-            var dragRight = Painter.ZoomCorrectCoordX(br.Left);
-            var dragLeft = Painter.ZoomCorrectCoordX(br.Right);
+            var dragLeft = Painter.ZoomCorrectCoordX(br.Left);
+            var dragRight = Painter.ZoomCorrectCoordX(br.Right);
             var dragTop = Painter.ZoomCorrectCoordY(br.Top);
             var dragBottom = Painter.ZoomCorrectCoordY(br.Bottom);
 
-            return br.Right >= dragRight &&
-                   br.Left <= dragLeft &&
-                   br.Top >= dragBottom &&
-                   br.Bottom <= dragTop;
+            return rect.Right >= dragLeft &&
+                   rect.Left <= dragRight &&
+                   rect.Bottom >= dragTop &&
+                   rect.Top <= dragBottom;
         }
 
         /// <summary>
