@@ -257,17 +257,17 @@ namespace Melnotro.Sch.Core.Interactive
                     else if (DragMode == DragVaultComponentMode.DeviceSheet)
                     {
                         ExportToScreenInvert(deviceSheet);
-                        // An unloaded sheet never had placement started, so there is nothing to
-                        // finalize or destroy.
-                        if (vaultComponent.GetSymbolLoaded())
-                        {
-                            SchDocument.FinalizePlacementProcess(deviceSheet);
-                            deviceSheet.DestroyObject();
-                            deviceSheet = null;
-                        }
                     }
 
                     vaultComponent.SetSymbolDrawn(false);
+                }
+                // An unloaded sheet never had placement started, so there is nothing to
+                // finalize or destroy.
+                if (DragMode == DragVaultComponentMode.DeviceSheet && vaultComponent.GetSymbolLoaded())
+                {
+                    SchDocument.FinalizePlacementProcess(deviceSheet);
+                    deviceSheet.DestroyObject();
+                    deviceSheet = null;
                 }
                 // This runs for every vault drag object on leave, whether or not a preview was
                 // drawn.
