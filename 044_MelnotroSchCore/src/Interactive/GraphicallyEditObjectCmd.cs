@@ -244,6 +244,7 @@ namespace Melnotro.Sch.Core.Interactive
                 // box comparison decides.
                 if (!string.IsNullOrEmpty(uniqueId) && string.Equals(uniqueId, temp.GetState_UniqueId(), StringComparison.OrdinalIgnoreCase))
                 {
+                    delta = 0;
                     founded = temp;
                     return true;
                 }
