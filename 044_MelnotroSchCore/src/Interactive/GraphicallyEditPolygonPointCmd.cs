@@ -305,8 +305,9 @@ namespace Melnotro.Sch.Core.Interactive
         {
             if (ObjectHandle is IPolygon pol && pol.GetState_VerticesCount() > 0)
             {
-                // The last vertex, as index equals count with numbering from 1.
-                return pol.GetState_Vertex(pol.GetState_VerticesCount());
+                // The dragged vertex, numbered from 1; the last vertex if the index is not set.
+                int count = pol.GetState_VerticesCount();
+                return pol.GetState_Vertex(pointIndex >= 1 && pointIndex <= count ? pointIndex : count);
             }
 
             return base.GetCursorLocationFromObject();
