@@ -64,6 +64,8 @@ namespace Melnotro.Sch.Core.Model
             this.compileSemaphore = synchronization.compileSemaphore;
             this.dataAccessLock = synchronization.dataAccessLock;
             this.compilationInitEvent = synchronization.compilationInitEvent;
+            this.documentsLoadedEventsSyncObject = synchronization.documentsLoadedEventsSyncObject;
+            this.documentsLoadedEvents = synchronization.documentsLoadedEvents;
         }
 
         #endregion
