@@ -43,11 +43,11 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
                 return null;
             }
 
-            // Only LastWrite changes are reported, across all subdirectories.
+            // LastWrite and file name changes are reported, across all subdirectories.
             var watcher = new FileSystemWatcher(mainDirectory, filesFilter)
                           {
                               IncludeSubdirectories = true,
-                              NotifyFilter = NotifyFilters.LastWrite
+                              NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName
                           };
             watcher.Changed += OnChanged;
             watcher.Deleted += OnChanged;
