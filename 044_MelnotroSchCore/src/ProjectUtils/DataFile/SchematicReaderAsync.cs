@@ -159,9 +159,9 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
                 SchDataModel2.Instance.GetProjectSheetsLoadingLocks(documents.Select(document => document.FullPath), projectData.ProjectFilePath);
                 
                 // The continuation runs only on fault and reports to the unhandled-exception
-                // consumer; a token cancelled before the start ends up in the
-                // TaskCanceledException catch.
-                await Task.Factory.StartNew(() => Load(documents, projectInfoProvider, projectData, token, actionOnComplete, actionOnCancel), token).ContinueWith(tsk =>
+                // consumer; a cancelled token is handled inside Load, which always runs so the
+                // sheet locks are released.
+                await Task.Factory.StartNew(() => Load(documents, projectInfoProvider, projectData, token, actionOnComplete, actionOnCancel), CancellationToken.None).ContinueWith(tsk =>
                 {
                     Logger.Fatal("Schematic loading problem", tsk.Exception);
                     IoCProvider.Resolve<IUnhandledExceptionConsumer>().Process(tsk.Exception);
