@@ -53,7 +53,7 @@ namespace Melnotro.Sch.Core.ProjectUtils
 
                 // Only direct properties of the Parameters object are read; other tokens are
                 // skipped.
-                foreach (var token in specialStringsToken.Values())
+                foreach (var token in specialStringsToken.Children())
                 {
                     if (!(token is JProperty property)) { continue; }
                     if (specialStrings.ContainsKey(property.Name)) { continue; }
