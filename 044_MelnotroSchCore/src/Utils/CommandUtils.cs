@@ -42,11 +42,10 @@ namespace Melnotro.Sch.Core.Utils
                     (x, y) = (y, -x);
                     break;
             }
-            // The mirror negates both axes, which is skipped at 180 because that rotation already
-            // negates both.
-            if (mirror && rotation != TRotationBy90.eRotate180)
+            // The mirror reflects across the vertical axis, negating X only.
+            if (mirror)
             {
-                (x, y) = (-x, -y);
+                x = -x;
             }
             return new Point(x, y);
         }
