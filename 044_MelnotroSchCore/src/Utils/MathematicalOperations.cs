@@ -336,7 +336,7 @@ namespace Melnotro.Sch.Core.Utils
                 from (1):
                 a2=-a1/b1
                 b2=-1*/
-                double a2Temp = (b1 == -1) ? a1 : ((b1 > 0) ? (-(double)a1 / (double)b1) : ((double)a1 / (double)b1));
+                double a2Temp = (b1 == -1) ? a1 : (-(double)a1 / (double)b1);
                 // In the general case the output is normalised so that b2 = -1, and the slope is
                 // written into a2.
                 double b2Temp = -(1 / a2Temp);
