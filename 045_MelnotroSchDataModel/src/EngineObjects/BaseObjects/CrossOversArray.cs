@@ -55,7 +55,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects.BaseObjects
 
         public ILocationArray GetState_SegmentCrossOverArrayAt(int argSegmentIndex)
         {
-            return segmentCrossOvers[argSegmentIndex];
+            return segmentCrossOvers[argSegmentIndex - 1];
         }
 
         /// <summary>
