@@ -132,9 +132,9 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 rt.Top = vertex.Y + gapFromEdge;
                 CheckRectangle(rt);
                 // 4th button
-                rt.Left = vertex.X - gapFromEdge;
+                rt.Left = vertex.X + gapFromEdge;
                 rt.Bottom = vertex.Y + (gapFromEdge + buttonSide);
-                rt.Right = vertex.X - (gapFromEdge + buttonSide);
+                rt.Right = vertex.X + (gapFromEdge + buttonSide);
                 rt.Top = vertex.Y + gapFromEdge;
                 CheckRectangle(rt);
             }
