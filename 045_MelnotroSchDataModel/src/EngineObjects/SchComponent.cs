@@ -568,7 +568,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			List<ISchParameter> allParam = GetState_AllParametersWithoutCommentOrTextFields(component);
 			for (int i = 0; i < 8; ++i)
 			{
-				var param = component.GetState_ParameterByName(string.Format("Part Field {0}", i));
+				var param = component.GetState_ParameterByName(string.Format("Part Field {0}", i + 1));
 				if(param != null)
 				{
 					partFieldParam.Add(param);
@@ -2010,7 +2010,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 				param.SetState_ReadOnlyState(TParameter_ReadOnlyState.eReadOnlyCompletely);
 				param.SetState_IsHidden(true);
 			}
-			param.SetState_Text(value ? "True" : "False");
+			param.SetState_Text(value ? "False" : "True");
 		}
 
         /// <summary>
@@ -2613,7 +2613,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			var iterator = new SchIterator(DataObject, TLookupDepth.eAllChildren, TObjectId.eParameter);
 			iterator.AddFilter_CurrentPartPrimitives();
             iterator.AddFilter(new SchDataIteratorFilterOrdinal(TObjectAttribute.eIsConfigurable, SchDataIteratorFilterAbstract.BoolToInt(false)));
-			iterator.AddFilter(new SchDataIteratorFilterOrdinal(TObjectAttribute.eIsHidden, SchDataIteratorFilterAbstract.BoolToInt(true)));
+			iterator.AddFilter(new SchDataIteratorFilterOrdinal(TObjectAttribute.eIsHidden, SchDataIteratorFilterAbstract.BoolToInt(false)));
 			if (iterator.Any())
 				return iterator.First() as ISchParameter;
 			return GetState_Designator();
@@ -3959,7 +3959,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
             sheetSymbolLocation.Y = ownerDocument == null
                                         ? boundingRect.y1 - Rt_Schematic.Consts.cDefaultSheetFileNamePosition[TUnitSystem.eUnitSystem_mils]
-                                        : Rt_Schematic.Consts.cDefaultSheetFileNamePosition[ownerDocument.GetState_UnitSystem()];
+                                        : boundingRect.y1 - Rt_Schematic.Consts.cDefaultSheetFileNamePosition[ownerDocument.GetState_UnitSystem()];
 
             sheetFileName.SetState_Location(sheetSymbolLocation);
 
