@@ -1818,8 +1818,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         /// </summary>
         public void UpdateDisplayForLogicalSheet()
         {
-            // Only direct children are visited here, while most other lookups in this class use
-            // any depth.
+            // Children at any depth are visited here, as in most other lookups in this class.
             HashSet<TObjectId> objectToUpdate = new HashSet<TObjectId>
             {
                 TObjectId.eComponent, TObjectId.eBitmap,
@@ -1828,7 +1827,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 TObjectId.eEmbeddedTable
             };
 
-            foreach (var graphicalObject in DataObject.GetObjects<IGraphicalObject>(TLookupDepth.eChildren, objectToUpdate))
+            foreach (var graphicalObject in DataObject.GetObjects<IGraphicalObject>(TLookupDepth.eAnyChild, objectToUpdate))
             {
                 // Clear override display string
                 switch (graphicalObject)
@@ -3446,6 +3445,10 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             IGraphicalObject probe = null;
 
             var graphicalView = GetGraphicalView();
+            if (graphicalView == null)
+            {
+                return null;
+            }
             graphicalView.ObjectEditor().PlaceObject(TObjectId.eProbe, options, mode, this, graphicalView, ref probe, null, 0);
             return probe as IProbe;
         }
