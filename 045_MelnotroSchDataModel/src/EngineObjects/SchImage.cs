@@ -382,8 +382,8 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             int num2 = Math.Abs(ownBoundingRectangle.Height());
             if (this.picture.Width > 0 && this.picture.Height > 0 && num1 > 0 && num2 > 0)
             {
-                // The smaller pixel-per-unit ratio picks the axis that limits the fit.
-                double num3 = Math.Min((double) this.picture.Width / num1, (double) this.picture.Height / num2);
+                // The larger pixel-per-unit ratio picks the axis that limits the fit.
+                double num3 = Math.Max((double) this.picture.Width / num1, (double) this.picture.Height / num2);
                 num1 = (int) (this.picture.Width / num3);
                 num2 = (int) (this.picture.Height / num3);
             }
