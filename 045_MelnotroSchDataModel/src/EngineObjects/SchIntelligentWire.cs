@@ -132,6 +132,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			{
 				editedProperties = false;
 				wiredBusEntryCount = 0;
+				wiredBusEntryAddresses.Clear();
 				busOnBusEntryPrefix = string.Empty;
 			}
 			objectType = TObjectId.eNoObject;
@@ -140,6 +141,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			netLabelEdge = 0;
 			netNameTogglePos = 0;
 			netNameToggleCount = 0;
+			netNameToggleArray.Clear();
 		}
 
 		/// <summary>
@@ -922,6 +924,13 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			if (!IsValidNetName(netName, ref validObjectNet, ref width, ref errorMsg))
 			{
 				return false;
+			}
+			foreach (var hotBus in hotSpotBuses)
+			{
+				if (!IsValidNetName(SchDataModel.Instance.Helper.GetNetNameForObject(hotBus), ref validObjectNet, ref width, ref errorMsg))
+				{
+					return false;
+				}
 			}
 			foreach (var hotObject in hotSpotBusObjects)
 			{
