@@ -460,8 +460,10 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         {
             if (component is ISchComponent schComponent)
             {
+                bool wasCurrent = GetState_CurrentSchComponent() == schComponent;
                 RemoveComponent(schComponent);
-                LibraryViewNotifier().Notify_RemoveComponent(schComponent);
+                if (!wasCurrent)
+                    LibraryViewNotifier().Notify_RemoveComponent(schComponent);
             }
         }
 
@@ -635,14 +637,18 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         }
 
         /// <summary>
-        /// Releases only the reference passed in and sets it to null; the cached checker field is
-        /// not reset.
+        /// Releases the reference passed in and sets it to null; the cached checker field is
+        /// reset when it holds the same checker.
         /// </summary>
         public void Sch_LibraryRuleChecker_Destroy(ref ISch_LibraryRuleChecker ruleChecker)
         {
             if (ruleChecker == null)
             {
                 return;
+            }
+            if (ReferenceEquals(this.ruleChecker, ruleChecker))
+            {
+                this.ruleChecker = null;
             }
             ruleChecker.ReleaseComObject();
             ruleChecker = null;
@@ -668,57 +674,61 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             }
 
             TransferComponentsPrimitivesBackFromEditor();
-
-            // File names are compared without case; with overwriting off, names taken earlier in
-            // this run are added so two components never write the same file.
-            HashSet<string> existingFilePathHashSet = new HashSet<string>(Directory.GetFiles(outputDirectoryPath), StringComparer.OrdinalIgnoreCase);
-            var outputDocument = (SchLib)Create(null);
-            outputDocument.SetOwner(ServerDocumentBasic());
-            outputDocument.SetState_FolderGUID(DataObject.GetFolderGUID());
-            outputDocument.SetState_LifeCycleDefinitionGUID(DataObject.GetLifeCycleDefinitionGUID());
-            outputDocument.SetState_RevisionNamingSchemeGUID(DataObject.GetRevisionNamingSchemeGUID());
-            outputDocument.SetState_ReleaseVaultGUID(DataObject.GetReleaseVaultGUID());
-
-            var schIterator = SchIterator.GetObjects<ISchComponent>(DataObject, TLookupDepth.eExcludeRecursiveOwner, TObjectId.eSchComponent);
-            foreach (var obj in schIterator)
+            try
             {
-                // A copy is made, so removing parameters or models never touches this library's
-                // components.
-                if (obj.I_Replicate_ForgetOriginal() is not SchComponent component)
+                // File names are compared without case; with overwriting off, names taken earlier in
+                // this run are added so two components never write the same file.
+                HashSet<string> existingFilePathHashSet = new HashSet<string>(Directory.GetFiles(outputDirectoryPath), StringComparer.OrdinalIgnoreCase);
+                var outputDocument = (SchLib)Create(null);
+                outputDocument.SetOwner(ServerDocumentBasic());
+                outputDocument.SetState_FolderGUID(DataObject.GetFolderGUID());
+                outputDocument.SetState_LifeCycleDefinitionGUID(DataObject.GetLifeCycleDefinitionGUID());
+                outputDocument.SetState_RevisionNamingSchemeGUID(DataObject.GetRevisionNamingSchemeGUID());
+                outputDocument.SetState_ReleaseVaultGUID(DataObject.GetReleaseVaultGUID());
+
+                var schIterator = SchIterator.GetObjects<ISchComponent>(DataObject, TLookupDepth.eExcludeRecursiveOwner, TObjectId.eSchComponent);
+                foreach (var obj in schIterator)
                 {
-                    continue;
+                    // A copy is made, so removing parameters or models never touches this library's
+                    // components.
+                    if (obj.I_Replicate_ForgetOriginal() is not SchComponent component)
+                    {
+                        continue;
+                    }
+
+                    var outputFilePath = Path.Combine(outputDirectoryPath, FileUtils.RemoveBadCharactersFromFileName(component.GetState_LibReference()) + ".Schlib");
+
+                    if (!overwriteExistingFile)
+                    {
+                        outputFilePath = RtUtilEx.GetNextUniqueFileName(outputFilePath, existingFilePathHashSet);
+                        existingFilePathHashSet.Add(outputFilePath);
+                    }
+
+                    if (removeBadCharactersFromName)
+                    {
+                        // The library reference is renamed to match the final file name, including any
+                        // suffix that made it unique.
+                        component.SetState_LibReference(FileUtils.GetFullFileNameWithoutExtension(outputFilePath));
+                    }
+
+                    if (removeChildObjects != default)
+                    {
+                        RemoveChildObjects(component, removeChildObjects);
+                    }
+
+                    outputDocument.AddComponent(component);
+
+                    SaveLoadUtils.SaveLibraryFile(outputDocument, outputFilePath, TSerializerType.LibPackage, TFileFormatVersion.eLatest);
+
+                    // The component is taken out after saving, so the next file holds only its own
+                    // component.
+                    outputDocument.RemoveComponent(component);
                 }
-
-                var outputFilePath = Path.Combine(outputDirectoryPath, FileUtils.RemoveBadCharactersFromFileName(component.GetState_LibReference()) + ".Schlib");
-
-                if (!overwriteExistingFile)
-                {
-                    outputFilePath = RtUtilEx.GetNextUniqueFileName(outputFilePath, existingFilePathHashSet);
-                    existingFilePathHashSet.Add(outputFilePath);
-                }
-
-                if (removeBadCharactersFromName)
-                {
-                    // The library reference is renamed to match the final file name, including any
-                    // suffix that made it unique.
-                    component.SetState_LibReference(FileUtils.GetFullFileNameWithoutExtension(outputFilePath));
-                }
-
-                if (removeChildObjects != default)
-                {
-                    RemoveChildObjects(component, removeChildObjects);
-                }
-
-                outputDocument.AddComponent(component);
-
-                SaveLoadUtils.SaveLibraryFile(outputDocument, outputFilePath, TSerializerType.LibPackage, TFileFormatVersion.eLatest);
-
-                // The component is taken out after saving, so the next file holds only its own
-                // component.
-                outputDocument.RemoveComponent(component);
             }
-
-            TransferComponentsPrimitivesToEditor();
+            finally
+            {
+                TransferComponentsPrimitivesToEditor();
+            }
         }
 
         /// <summary>
@@ -897,7 +907,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             }
 
             var currentComponent = GetState_CurrentSchComponent();
-            if (currentComponent != null)
+            if (currentComponent != null && currentComponent == component)
             {
                 LibraryViewNotifier().Notify_RemoveComponent(currentComponent);
 
