@@ -30,7 +30,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         }
 
         /// <summary>
-        /// Stacks visible direct-child parameters downward from the top-left of the bounds that
+        /// Stacks visible direct-child parameters upward from the top-left of the bounds that
         /// exclude parameters and hidden objects.
         /// </summary>
         public virtual void OffsetParameters_Default()
