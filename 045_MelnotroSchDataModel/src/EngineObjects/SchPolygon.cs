@@ -238,7 +238,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 			int state_HitVertex = GetState_HitVertex(location, state_HitSegment);
 			// Missing every segment, or clicking the middle of the segment that is already
 			// selected, deselects the whole polygon and clears the sub-selection.
-			if ((isSegmentSelected && state_HitSegment == selectedVertexIndex && state_HitVertex == 0) || state_HitSegment == 0)
+			if ((isSegmentSelected && state_HitSegment == selectedVertexIndex && state_HitVertex == 0) || state_HitSegment <= 0)
 			{
 				base.SetSelectionWithHitLocation(value, location);
 				selectedVertexIndex = 0;
