@@ -124,9 +124,9 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 var prevLocation = GetState_Vertex(vertexCount - 1);
                 var originalLocation = location;
                 // A repeated last vertex gives no direction, so the angle is taken from the
-                // previous pair instead; this reads vertex count minus two, so it assumes at least
-                // three vertices whenever the last two coincide.
-                if (GeometryUtils.LocationsEqual(prevLocation, location))
+                // previous pair instead; with only two vertices there is no earlier pair, so the
+                // last pair is kept.
+                if (vertexCount > 2 && GeometryUtils.LocationsEqual(prevLocation, location))
                 {
                     prevLocation = GetState_Vertex(vertexCount - 2);
                     location = GetState_Vertex(vertexCount - 1);
