@@ -183,8 +183,8 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         }
 
         /// <summary>
-        /// The 180 degree case goes down twice the size, unlike the other orientations. Bounds
-        /// below 180 are therefore 1000000 wide and 2000000 tall.
+        /// Every orientation gives bounds 1000000 wide and 1000000 tall, placed around the
+        /// location according to the orientation.
         /// </summary>
         public override TCoordRect GetState_OwnBoundingRectangle()
         {
@@ -211,7 +211,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
                 case TRotationBy90.eRotate180:
                     boundingRect.Top = loc.Y;
-                    boundingRect.Bottom = loc.Y - ProbeYSize - ProbeYSize;
+                    boundingRect.Bottom = loc.Y - ProbeYSize;
                     boundingRect.Right = loc.X;
                     boundingRect.Left = loc.X - ProbeXSize;
                     break;
@@ -284,15 +284,14 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                         boundingRect.Right = ownBoundingRect.Right;
                     }
 
-                    // Top keeps the smallest value and Bottom the largest. This looks inverted
-                    // against the name, but the same fields are used consistently in the deltas
-                    // below.
-                    if (boundingRect.Top == -1 || ownBoundingRect.Top < boundingRect.Top)
+                    // Top keeps the largest value and Bottom the smallest, matching how the
+                    // deltas below use these fields.
+                    if (boundingRect.Top == -1 || ownBoundingRect.Top > boundingRect.Top)
                     {
                         boundingRect.Top = ownBoundingRect.Top;
                     }
 
-                    if (boundingRect.Bottom == -1 || ownBoundingRect.Bottom > boundingRect.Bottom)
+                    if (boundingRect.Bottom == -1 || ownBoundingRect.Bottom < boundingRect.Bottom)
                     {
                         boundingRect.Bottom = ownBoundingRect.Bottom;
                     }
