@@ -125,6 +125,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             if (locCount > 1 && GeometryUtils.LocationsEqual(locationArray.GetLocation(1), locationArray.GetLocation(locCount)))
             {
                 locationArray.RemoveLocation(locCount);
+                locCount--;
             }
 
             // When the original is not placed in a container, the closing edge (last vertex back
@@ -141,9 +142,10 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
                 GeometryUtils.ConvertToPositiveSlope(ref p, ref q);
                 // Adjacent edges share a vertex and would always intersect, so they are only
-                // tested for overlap.
+                // tested for overlap. The last edge is tested against the closing edge only when
+                // that edge is part of the shape.
                 TLocation p2 = locationArray.GetLocation(j + 1);
-                TLocation q2 = locationArray.GetLocation(j + 2);
+                TLocation q2 = locationArray.GetLocation((j + 2 <= locCount) ? (j + 2) : (num2 == 0) ? 1 : (j + 1));
                 if (!GeometryUtils.LocationsEqual(p2, q2))
                 {
                     GeometryUtils.ConvertToPositiveSlope(ref p2, ref q2);
