@@ -133,6 +133,8 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils
             MoveByXY(min1, -min2);
             SetState_XSize(GetState_XSize() - min1);
             SetState_YSize(GetState_YSize() - min2);
+            max1 -= min1;
+            max2 -= min2;
 
             // Enlarges only when an entry lies past the current size; the block is never reduced.
             if (max1 > GetState_XSize())
