@@ -200,7 +200,7 @@ namespace Melnotro.Sch.DataModel.ImportExport
             }
 
             for (var i = footprintCount; i < 4; i++)
-                Serializer.Export_String(string.Empty, "Footprint" + (i + 1));
+                Serializer.Export_String(string.Empty, "Footprint" + i);
         }
 
         private void ExportParameterListV10(RT_SchDataModel.ISchDataComponent component)
@@ -213,7 +213,7 @@ namespace Melnotro.Sch.DataModel.ImportExport
             for (var i = 0; i < count; i++) Serializer.Export_String(parameters[i].GetText(), "LibraryField" + i);
 
             for (var i = count; i < 8; i++)
-                Serializer.Export_String(string.Empty, "LibraryField" + (i + 1));
+                Serializer.Export_String(string.Empty, "LibraryField" + i);
         }
 
         private void ExportPartListV10(RT_SchDataModel.ISchDataComponent component)
