@@ -370,9 +370,13 @@ namespace Melnotro.Sch.DataModel.ImportExport
             break;
             case '"':
             {
-              // The opening quote is already the current character, so this loop stops on it at
-              // once and nothing is skipped.
-              while (i < data.Length && data[i] != '"') { i++; }
+              // The quoted section is copied as it stands, quotes included, up to the closing
+              // quote.
+              result.Append(c);
+              i++;
+              while (i < data.Length && data[i] != '"') { result.Append(data[i]); i++; }
+              if (i < data.Length)
+                result.Append(data[i]);
             }
             break;
             case 'M':
