@@ -726,6 +726,7 @@ namespace Melnotro.Sch.DataModel.ImportExport
                 // A Redirection stream names the target reference directly, and it takes priority
                 // over the Data stream and the header alias table.
                 Serializer.Import_DynamicString(ref sectionName, "SectionName");
+                Serializer.EndStream();
                 return sectionName;
             }
 
