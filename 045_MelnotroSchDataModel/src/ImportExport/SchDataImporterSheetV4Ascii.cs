@@ -177,6 +177,7 @@ namespace Melnotro.Sch.DataModel.ImportExport
             if (documentFontId > 0)
             {
                 documentFontId = SchDataFontManager.Instance.GetFontIDInTranslator(documentFontId);
+                sheet.SetSystemFont(documentFontId);
             }
 
             // 4. Read sheet instructions

@@ -109,6 +109,7 @@ namespace Melnotro.Sch.DataModel.ImportExport
 			if (systemFontFromFile != 0)
 			{
 				systemFont = SchDataFontManager.Instance.GetFontIDInTranslator(systemFontFromFile);
+				sheet.SetSystemFont(systemFont);
 			}
 
 			int nReserved2 = 0;
