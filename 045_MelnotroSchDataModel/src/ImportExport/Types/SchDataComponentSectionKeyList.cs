@@ -136,6 +136,8 @@ namespace Melnotro.Sch.DataModel.ImportExport.Types
                     }
                 }
             }
+
+            serializer.EndStream();
         }
     }
 }
