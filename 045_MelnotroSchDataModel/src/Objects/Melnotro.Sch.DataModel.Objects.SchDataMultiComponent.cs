@@ -250,13 +250,12 @@ namespace Melnotro.Sch.DataModel.Objects
         public override void CopyAdditionalFieldsTo(ISchDataObject destination)
         {
             base.CopyAdditionalFieldsTo(destination);
-            // Children are shared with the destination, not copied, and Add makes the destination
-            // their owner.
+            // Each child is replicated, and Add makes the destination the owner of the copy.
             if (destination is SchDataMultiComponent schDataMultiComponent && this.definition.ObjectList != null)
             {
                 foreach (ISchDataObject item in this.definition.ObjectList)
                 {
-                    schDataMultiComponent.Add(item);
+                    schDataMultiComponent.Add(item.Replicate());
                 }
             }
         }
