@@ -69,12 +69,13 @@ namespace Melnotro.Sch.DataModel.Objects
         {
             if (this.objectList != null)
             {
-                // The reference index is read before the removal, so if the moved object was in
-                // front of the reference it ends right after it.
+                // The reference index is read before the removal and shifted down by one when the
+                // moved object was in front of the reference.
                 int num = this.objectList.IndexOf(referenceObj);
+                int pos = this.objectList.IndexOf(obj);
                 if (num != -1 && this.objectList.Remove(obj))
                 {
-                    this.objectList.Insert(num, obj);
+                    this.objectList.Insert(pos < num ? num - 1 : num, obj);
                 }
             }
         }
@@ -84,10 +85,11 @@ namespace Melnotro.Sch.DataModel.Objects
             if (this.objectList != null)
             {
                 int num = this.objectList.IndexOf(referenceObj);
+                int pos = this.objectList.IndexOf(obj);
                 // Nothing moves when either object is missing; the list is left unchanged.
                 if (num != -1 && this.objectList.Remove(obj))
                 {
-                    this.objectList.Insert(num + 1, obj);
+                    this.objectList.Insert((pos < num ? num - 1 : num) + 1, obj);
                 }
             }
         }
