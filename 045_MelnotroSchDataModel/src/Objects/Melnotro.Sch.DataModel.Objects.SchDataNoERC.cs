@@ -87,7 +87,7 @@ namespace Melnotro.Sch.DataModel.Objects
         }
 
         /// <summary>
-        /// The suppressed error-kind set is not copied here; the connection pairs are copied into
+        /// The suppressed error-kind set is copied here; the connection pairs are copied into
         /// the destination's array.
         /// </summary>
         public override void CopyFieldsTo(ISchDataObject argDataObject)
@@ -99,6 +99,8 @@ namespace Melnotro.Sch.DataModel.Objects
             }
 
             schDataNoERC.GetConnectionPairsToSuppress().Assign(this.connectionPairsToSuppress);
+            TErrorKindSet errorKindSet = this.errorKindSetToSuppress;
+            schDataNoERC.SetErrorKindSetToSuppress(ref errorKindSet);
             schDataNoERC.SetIsActive(this.isActive);
             schDataNoERC.SetOrientation(this.orientation);
             schDataNoERC.SetSuppressAll(this.suppressAll);
