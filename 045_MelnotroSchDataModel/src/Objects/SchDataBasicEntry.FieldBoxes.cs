@@ -124,7 +124,7 @@ namespace Melnotro.Sch.DataModel.Objects
 
 		/// <summary>
 		/// Copies the base fields, then the entry fields, and only when the target is an
-		/// ISchDataBasicEntry. The side is not among the fields copied here.
+		/// ISchDataBasicEntry. The side is among the fields copied here.
 		/// </summary>
 		public override void CopyFieldsTo(ISchDataObject argDataObject)
 		{
@@ -137,6 +137,7 @@ namespace Melnotro.Sch.DataModel.Objects
 			}
 
 			dataObject.SetName(name);
+			dataObject.SetSide(side);
 			dataObject.SetHarnessType(harnessType);
 			dataObject.SetDistanceFromTop(distanceFromTop);
 			dataObject.SetTextColor(textColor);
