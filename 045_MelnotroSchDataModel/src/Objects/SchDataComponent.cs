@@ -72,6 +72,7 @@ namespace Melnotro.Sch.DataModel.Objects
 			this.dummyParameter = dataComponent.dummyParameter;
 			this.filePosition = dataComponent.filePosition;
 			this.footprint = dataComponent.footprint;
+			this.genericComponentTemplateGuid = dataComponent.genericComponentTemplateGuid;
 			this.hasOnlyCurrentPartInfo = dataComponent.hasOnlyCurrentPartInfo;
 			this.isMirrored = dataComponent.isMirrored;
 			this.itemGUID = dataComponent.itemGUID;
