@@ -94,7 +94,10 @@ namespace Melnotro.Sch.DataModel.Objects
         public void SetData(System.IntPtr argData, int argSize)
         {
             data = new byte[argSize];
-            System.Runtime.InteropServices.Marshal.Copy(argData, data, 0, argSize);
+            if (argSize != 0)
+            {
+                System.Runtime.InteropServices.Marshal.Copy(argData, data, 0, argSize);
+            }
         }
 
         public void SetEmbedImage(bool argValue)
