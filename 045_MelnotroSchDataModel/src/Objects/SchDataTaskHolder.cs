@@ -51,7 +51,7 @@ namespace Melnotro.Sch.DataModel.Objects
         }
 
         /// <summary>
-        /// The text field is not copied; only the name, name colour and process reach the target.
+        /// The name, name colour, process and text reach the target.
         /// </summary>
         public override void CopyFieldsTo(ISchDataObject argDataObject)
         {
@@ -66,6 +66,7 @@ namespace Melnotro.Sch.DataModel.Objects
             target.SetInstanceName(instanceName);
             target.SetNameColor(nameColor);
             target.SetProcess(process);
+            target.SetText(text);
         }
 
         /// <summary>
