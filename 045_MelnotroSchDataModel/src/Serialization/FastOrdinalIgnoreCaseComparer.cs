@@ -23,6 +23,7 @@ namespace Melnotro.Sch.DataModel.Serialization
             {
                 int c = obj[i];
                 if (c >= 97 && c <= 122) c &= CASE_MASK;
+                else if (c > 127) c = char.ToUpperInvariant((char)c);
                 // Each step computes hash * 33 XOR c; overflow wraps silently. For example, "a"
                 // gives (5381 * 33) ^ 65 = 177508.
                 hash = ((hash << 5) + hash) ^ c;
