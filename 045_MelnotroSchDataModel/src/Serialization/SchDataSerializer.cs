@@ -1475,7 +1475,7 @@ namespace Melnotro.Sch.DataModel.Serialization
 
             string res = value;
 
-            // Position in res used for edits. It advances once per source character.
+            // Position in res used for edits. It advances once per source character and once per inserted character.
             int correction = 0;
             for (int i = 0; i < value.Length; i++, correction++)
             {
@@ -1488,6 +1488,7 @@ namespace Melnotro.Sch.DataModel.Serialization
                         if (!keepUnchanged)
                         {
                             InsertChar(ref res, correction, '\u008E');
+                            correction++;
                         }
                         break;
                 }
