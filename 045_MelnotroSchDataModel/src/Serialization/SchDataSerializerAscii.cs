@@ -134,9 +134,9 @@ namespace Melnotro.Sch.DataModel.Serialization
         {
             while (!String.IsNullOrEmpty(data))
             {
-                // Convert.ToByte throws OverflowException for characters above 255, but any such
-                // character would be a non-delimiter anyway.
-                Byte ch = Convert.ToByte(data.First());
+                // Characters above 255 are compared by their code, and any such character is a
+                // non-delimiter.
+                int ch = data.First();
                 switch (ch)
                 {
                     case SpaceOrd:
@@ -190,7 +190,7 @@ namespace Melnotro.Sch.DataModel.Serialization
             {
                 // A quote in the middle of an unquoted token ends the token. The quote is then
                 // left at the front of data and starts the next token as a quoted string.
-                Byte ch = Convert.ToByte(data.First());
+                int ch = data.First();
                 switch (ch)
                 {
                     case SpaceOrd:
@@ -322,9 +322,8 @@ namespace Melnotro.Sch.DataModel.Serialization
         {
             byte[] buffer;
             int result = ReadData(out buffer, 1, name);
-            // The buffer from the sized overload is always empty here, so this indexing throws
-            // IndexOutOfRangeException.
-            data = buffer[0];
+            // The buffer from the sized overload is always empty here, so the byte reads as 0.
+            data = buffer.Length > 0 ? buffer[0] : (byte)0;
             return result;
         }
 
