@@ -226,6 +226,7 @@ namespace Melnotro.Sch.DataModel.Serialization
 			{
 				this.SaveCurrent();
 				this.streamData.SetLength(0L);
+				this.mode = 0;
 			}
 			else if (this.stream != null)
 			{
