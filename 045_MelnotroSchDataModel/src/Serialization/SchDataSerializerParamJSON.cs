@@ -319,7 +319,7 @@ namespace Melnotro.Sch.DataModel.Serialization
         /// </summary>
         public override bool FindNextStream()
         {
-            for (var i = currentObjectIndex; i < objectList.Count; i++)
+            for (var i = Math.Max(currentObjectIndex, 0); i < objectList.Count; i++)
             {
                 var type = GetObjectTypeForObject(objectList[i]);
                 if (GetBinaryCodeByObjectType(type) == 1)
@@ -417,9 +417,8 @@ namespace Melnotro.Sch.DataModel.Serialization
         protected override int ReadData(out byte data, string name)
         {
             var bytes = ReadData(out var tmp, 1, name);
-            // The buffer from the call above is always empty, so this line throws
-            // IndexOutOfRangeException.
-            data = tmp[0];
+            // The buffer from the call above is always empty, so data falls back to 0.
+            data = tmp.Length > 0 ? tmp[0] : (byte)0;
             return bytes;
         }
 
