@@ -34,9 +34,9 @@ namespace Melnotro.Sch.DataModel.Utils
             }
         }
 
-        private async void LoadParametersForType(string type)
+        private void LoadParametersForType(string type)
         {
-            loadedParameters[type] = await InitParametersFromServer(type);
+            loadedParameters[type] = InitParametersFromServer(type).GetAwaiter().GetResult();
         }
 
         /// <summary>
