@@ -301,8 +301,8 @@ namespace Melnotro.Sch.Painter
 
             // Runs at most 100 times and never for metafiles. Each pass lowers zoom by 0.1 and
             // rebuilds the rectangle around the same centre. It stops early once zoom would fall
-            // below the floor, or once the rectangle no longer encloses the target box.
-            for (var i = 0; (!context.Settings.IsMetaFile && (i < 100)) && this.MyRectEnclosingCoordRect(newRect, argX1, argY1, argX2, argY2); )
+            // below the floor, or once the rectangle encloses the target box.
+            for (var i = 0; (!context.Settings.IsMetaFile && (i < 100)) && !this.MyRectEnclosingCoordRect(newRect, argX1, argY1, argX2, argY2); )
             {
                 i++;
                 double newZoom = context.Settings.ZoomFactor - 0.1;
