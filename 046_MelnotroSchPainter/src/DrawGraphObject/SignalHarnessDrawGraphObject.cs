@@ -228,7 +228,7 @@ namespace Melnotro.Sch.Painter.DrawGraphObject
             Point included1;
             Point included2;
 
-            OrderLocationsLowerAndHigher(over1, over2, out included1, out included2);
+            OrderLocationsLowerAndHigher(over1, over2, out included2, out included1);
 
             int busWidth = SchematicConstants.BusLineWidth[lineSize];
             int busWidthHalf = busWidth / 2;
