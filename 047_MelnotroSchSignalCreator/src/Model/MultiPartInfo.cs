@@ -31,6 +31,7 @@ namespace Melnotro.Sch.SignalCreator.Model
         {
             //it is possible that not every sub-part has footprint
             PartInfo firstPartInfo = subParts.Values
+                .Where(p => !string.IsNullOrEmpty(p.Footprint))
                 .OrderBy(p => p.Footprint, AlphaNumericComparatorFast.Instance).FirstOrDefault();
             footprint = firstPartInfo?.Footprint ?? string.Empty;
             return footprint;
