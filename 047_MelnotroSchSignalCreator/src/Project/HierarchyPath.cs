@@ -32,8 +32,8 @@ namespace Melnotro.Sch.SignalCreator.Project
         /// </summary>
         private readonly int hashCodeValue;
         /// <summary>
-        /// Filled lazily on the first call to GetUniqueIdsPathString; nothing ever resets it, so
-        /// channel values set later do not appear in it.
+        /// Filled lazily on the first call to GetUniqueIdsPathString; SetBottomChannelValue resets
+        /// it, so channel values set later appear in it.
         /// </summary>
         private string uniqueIdsPathString;
 
@@ -339,6 +339,7 @@ namespace Melnotro.Sch.SignalCreator.Project
             if (channelValues.Count != 0)
             {
                 channelValues[channelValues.Count - 1] = channelValue;
+                uniqueIdsPathString = null;
             }
         }
 
