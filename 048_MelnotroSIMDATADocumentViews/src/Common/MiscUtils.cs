@@ -153,11 +153,11 @@ namespace Melnotro.SimData.DocumentViews.Common {
                     int rawLength = rawString.Length;
                     int nextCharIndex = expIndex + 2;
                     if (nextCharIndex < rawLength) {
-                        if (rawString[nextCharIndex].Equals("0")) {
+                        if (rawString[nextCharIndex].Equals('0')) {
                             nextCharIndex++;
-                            resultText = negativeSign + " " + rawString.Substring(1, expIndex - 1) + " " +
-                                rawString.Substring(nextCharIndex, rawLength - nextCharIndex + 1);
                         }
+                        resultText = negativeSign + " " + rawString.Substring(0, expIndex) + " " +
+                            rawString.Substring(nextCharIndex, rawLength - nextCharIndex);
                     }
                 }
                 else {
