@@ -400,7 +400,7 @@ namespace Melnotro.SimData.DocumentViews.ViewModels
 			}
 
 			CursorsWaveMeasurement.Clear();
-			if (!IsCursorNotNull(CursorA) && !IsCursorNotNull(CursorB))
+			if (!IsCursorNotNull(CursorA) || !IsCursorNotNull(CursorB))
 			{
 				return;
 			}
