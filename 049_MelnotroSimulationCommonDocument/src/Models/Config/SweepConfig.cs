@@ -280,22 +280,21 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Config
           case ToleranceParameterType.Resistors:
             Utils.GetOrSetParam(ref config, "MonteCarlo_ResistorTolerance", tolerance.Value.ToString(), x =>
             {
-              int value;
-              // Only whole numbers load. A saved value whose text does not parse as int, such as a
-              // decimal, is ignored.
-              if (int.TryParse(x, out value))
+              RelativePercentValue value;
+              // A saved value whose text does not parse as a percentage is ignored.
+              if (RelativePercentValue.TryParse(x, out value))
               {
-                tolerance.Value = (RelativePercentValue)(double)value;
+                tolerance.Value = value;
               }
             }, saveLoadType);
             break;
           default:
             Utils.GetOrSetParam(ref config, "MonteCarlo_CapacitorTolerance", tolerance.Value.ToString(), x =>
             {
-              int value;
-              if (int.TryParse(x, out value))
+              RelativePercentValue value;
+              if (RelativePercentValue.TryParse(x, out value))
               {
-                tolerance.Value = (RelativePercentValue)(double)value;
+                tolerance.Value = value;
               }
             }, saveLoadType);
             break;
