@@ -139,10 +139,10 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Config
         string originalParam = paramName + "=" + paramValue;
         originalParam = Regex.Replace(originalParam, "[-\\/\\\\^$*+?.()|[\\]{}]", "\\$&");
         // The first pattern removes a key that has a preceding '|'. The second removes a key at
-        // the start of the string. A key that is the whole string matches neither pattern, so it
-        // stays although true is returned.
+        // the start of the string. The third removes a key that is the whole string.
         config = Regex.Replace(config, "\\|" + originalParam, string.Empty, RegexOptions.IgnoreCase);
         config = Regex.Replace(config, "^" + originalParam + "\\|", string.Empty, RegexOptions.IgnoreCase);
+        config = Regex.Replace(config, "^" + originalParam + "$", string.Empty, RegexOptions.IgnoreCase);
         return true;
       }
       return false;
