@@ -33,7 +33,7 @@ namespace Melnotro.Simulation.Common.DocumentViews.Models.Config.Xml
       // Any failure, including a missing file, bad XML or a schema mismatch, returns null, and
       // callers must handle that.
       try {
-        using (var reader = new FileStream(filename, FileMode.Open))
+        using (var reader = new FileStream(filename, FileMode.Open, FileAccess.Read))
         using (var xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null })) {
           var serializer = new XmlSerializer(typeof(ProjectConfig));
           return (ProjectConfig)serializer.Deserialize(xmlReader);
