@@ -184,9 +184,9 @@ namespace Melnotro.Simulation.Common.DocumentViews.Repositories
         public SimulationSource? AddSimulationSource(PreparationModel model, SimSourceType simSourceType)
         {
             string typeStr = simSourceType == SimSourceType.Voltage ? "VSRC" : "ISRC";
-            // Placement only counts as done when a voltage-source object comes back; either way
+            // Placement only counts as done when a source object comes back; either way
             // nothing is returned, and the model is refreshed from the document.
-            if (SchDocument?.PlaceSingleSource(typeStr) is not ISch_Voltage)
+            if (SchDocument?.PlaceSingleSource(typeStr) is null)
             {
                 return null;
             }
