@@ -124,10 +124,13 @@ namespace Melnotro.Simulation.Common.DocumentViews.ViewModels.Preparation
                 return;
             }
 
-            // For a VD negative probe type Create returns null, and that null would be added to
+            // For a VD negative probe type Create returns null, and nothing is added to
             // the list.
             var probeViewModel = ProbeViewModel.Create(newProbeSource, model, repository);
-            Probes.Add(probeViewModel);
+            if (probeViewModel != null)
+            {
+                Probes.Add(probeViewModel);
+            }
         }
 
         public ICommand RemoveProbeSourceCommand =>
