@@ -83,7 +83,10 @@ namespace Melnotro.SupplyChain.Views
     /// </summary>
     private void CopyToClipboard()
     {
-      Clipboard.SetDataObject(Text);
+      string text = Text;
+      if (text == null)
+        return;
+      Clipboard.SetDataObject(text);
     }
   }
 }
