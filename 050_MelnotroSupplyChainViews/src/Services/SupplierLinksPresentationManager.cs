@@ -412,16 +412,18 @@ namespace Melnotro.SupplyChain.Views.Services
             decimal unitPrice;
             int quantity;
             PriceBreak bestBreak;
-            // The best break and its total are chosen from unconverted source prices, so
-            // totalPrice stays in the source currency. Only the returned break is converted
-            // afterwards.
+            // The best break is chosen from unconverted source prices. The returned break is
+            // converted afterwards and the total is recomputed from its converted price.
             CalculatePriceAndQuantity(priceBreaks, source.AvailableQuantity, options, out unitPrice, out quantity, out bestBreak);
             // Example: 100 units at 0.40 gives a total of 40.00.
             totalPrice = unitPrice * quantity;
             orderQuantity = quantity;
 
             if (bestBreak != null)
+            {
                 Application.Current.Dispatcher.Invoke(() => { bestBreak = PreparePriceBreak(bestBreak, source.Currency, options.TargetCurrency); });
+                totalPrice = bestBreak.Price * quantity;
+            }
 
             return bestBreak;
         }
