@@ -75,7 +75,7 @@ namespace Melnotro.TemplateManager.DataProviders
             {
                 // Items are matched to returned revisions by GUID, ignoring case. A revision whose
                 // GUID matches no item is dropped.
-                configItems.FirstOrDefault(i => string.Equals(i.RevisionGUID(), revision.GetGUID(), System.StringComparison.OrdinalIgnoreCase))?.SetItemRevision(revision);
+                configItems.Where(i => string.Equals(i.RevisionGUID(), revision.GetGUID(), System.StringComparison.OrdinalIgnoreCase)).ToList().ForEach(i => i.SetItemRevision(revision));
             }
             return configItems;
         }
