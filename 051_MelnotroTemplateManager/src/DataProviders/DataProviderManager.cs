@@ -189,9 +189,12 @@ namespace Melnotro.TemplateManager.DataProviders
                 return;
             }
             var itemRevisionList  = itemsResult.GetItemRevisions();
-            // A successful answer with no revision list returns without completing the result.
+            // A successful answer with no revision list completes with an empty list.
             if (itemRevisionList == null)
+            {
+                asyncResultGn.SetSuccess();
                 return;
+            }
             foreach (var itemRevision in itemRevisionList.GetEnumerable<Rt_EDMS.IULB_ItemRevision>().ToList())
             {
                 if (itemRevision.GetIsActive())
