@@ -134,9 +134,9 @@ namespace Melnotro.TemplateManager.DataProviders
                 serverTemplateList.Clear();
 
                 string guids = GetServerTemplateGuids();
-                // This runs on the calling thread; the list appended below holds whatever is
-                // loaded by then, and later results arrive through the callback.
-                LoadServerTemplatesInfo(guids, forceSynchronoues: false);
+                // This runs on the calling thread and waits for the load, so the list appended
+                // below holds the loaded templates.
+                loadServerTemplatesInfoTask = LoadServerTemplatesInfo(guids, forceSynchronoues: true);
             }
 
             serverTemplateList.ForEach(i => list.Add(i));
