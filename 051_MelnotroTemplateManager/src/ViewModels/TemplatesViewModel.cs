@@ -481,6 +481,7 @@ namespace Melnotro.TemplateManager.ViewModels
                 // return the removed template.
                 var source = CurrentTemplateInfo.Location == TemplateLocation.Local ? TTemplateSource.LocalOnly : TTemplateSource.Server;
                 templateManager.InvalidateCache(source, CurrentTemplateInfo.Kind);
+                footprintsFromServer.Remove(CurrentTemplateInfo);
                 templates.Remove(CurrentTemplateInfo);
                 RefreshCollections();
             }
@@ -1112,6 +1113,7 @@ namespace Melnotro.TemplateManager.ViewModels
             {
                 template.IsDefault = false;
             }
+            localDefaultsBeforeHide.Clear();
             defaultsModified = true;
             RefreshCollections();
         }
