@@ -15,6 +15,7 @@ namespace Melnotro.Vcs.Git.UI.Dialogs
         private readonly Func<IWindow> viewFactory;
         private readonly IProgressMonitorViewModel viewModel;
         private Thread dialogThread;
+        private readonly ManualResetEventSlim dialogReady = new ManualResetEventSlim(false);
 
         public BackgroundDialogBase(Func<IWindow> viewFactory, IProgressMonitorViewModel viewModel)
         {
@@ -30,10 +31,12 @@ namespace Melnotro.Vcs.Git.UI.Dialogs
                 return;
             }
 
+            this.dialogReady.Reset();
             this.dialogThread = new Thread(() =>
             {
                 var window = this.viewFactory.Invoke();
                 window.DataContext = this.viewModel;
+                this.dialogReady.Set();
                 window.ShowDialog();
             });
             // WPF windows need a single-threaded apartment thread.
@@ -52,6 +55,7 @@ namespace Melnotro.Vcs.Git.UI.Dialogs
                     // The view model is set on the dialog's own dispatcher because its
                     // property-change notifications drive that thread's bindings. Closing works by
                     // marking the run as canceled.
+                    this.dialogReady.Wait();
                     Dispatcher.FromThread(dialogThread).Invoke(() => this.viewModel.IsCanceled = true);
                 }
                 dialogThread = null;
