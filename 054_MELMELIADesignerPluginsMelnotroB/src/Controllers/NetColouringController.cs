@@ -77,12 +77,17 @@ namespace MELMELIA.DesignerPlugins.Melnotro.BusinessLayer.Controllers
         }
 
         /// <summary>
-        /// Requires ShowInitialJtagAccess to have run first, since m_schDocs is only filled there
-        /// or in PreSettingColours and is set to null at the end here. The save parameter is not
-        /// read; the files are always saved.
+        /// Does nothing unless ShowInitialJtagAccess has run first, since m_schDocs is only filled
+        /// there or in PreSettingColours and is set to null at the end here. The save parameter is
+        /// not read; the files are always saved.
         /// </summary>
         public void HideJtagAccess(bool save = true)
         {
+            if (m_schDocs == null)
+            {
+                return;
+            }
+
             if (!AccessMelnotroAPI(out EDP.IProject proj, out DXP.IProcessControl processCon))
             {
                 return;
