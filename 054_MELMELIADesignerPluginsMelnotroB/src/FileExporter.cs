@@ -19,6 +19,10 @@ namespace MELMELIA.DesignerPlugins.Melnotro.BusinessLayer
 
             DXP.IServerDocument outputDoc = client.OpenDocument("OUTPUTJOB", outputFilePath);
             var outputJob = outputDoc as EDP.IWSM_OutputJobDocument;
+            if (outputJob == null)
+            {
+                return null;
+            }
             string netlistPath = null;
             // Only the PCAD netlist is produced here; netlistPath stays null if the required
             // medium is not found.
