@@ -61,22 +61,27 @@ namespace MELMELIA.DesignerPlugins.Melnotro.BusinessLayer
         }
 
         /// <summary>
-        /// Lazy: the iterator is destroyed only when enumeration runs to the end, so callers that
-        /// stop early leave it undestroyed.
+        /// Lazy: the iterator is destroyed when enumeration runs to the end or when the
+        /// enumerator is disposed after stopping early.
         /// </summary>
         private IEnumerable<SCH.ISch_BasicContainer> EnumerateSchematicObject(SCH.ISch_BasicContainer parentObject, SCH.TObjectId filter)
         {
             SCH.ISch_Iterator schIterator = SCH.ISch_BasicContainerHelper.SchIterator_Create(parentObject);
-            schIterator.AddFilter_ObjectSet(new SCH.TObjectSet(filter));
-            SCH.ISch_BasicContainer schObject = schIterator.FirstSchObject();
-            while (schObject != null)
+            try
             {
-                yield return schObject;
+                schIterator.AddFilter_ObjectSet(new SCH.TObjectSet(filter));
+                SCH.ISch_BasicContainer schObject = schIterator.FirstSchObject();
+                while (schObject != null)
+                {
+                    yield return schObject;
 
-                schObject = schIterator.NextSchObject();
+                    schObject = schIterator.NextSchObject();
+                }
             }
-
-            SCH.ISch_BasicContainerHelper.SchIterator_Destroy(parentObject, ref schIterator);
+            finally
+            {
+                SCH.ISch_BasicContainerHelper.SchIterator_Destroy(parentObject, ref schIterator);
+            }
         }
     }
 }

@@ -74,19 +74,25 @@ namespace MELMELIA.Melnotro.BusinessLayer
 
 		/// <summary>
 		/// The iterator is created only when enumeration starts, and it is filtered to the one
-		/// object type given.
+		/// object type given. It is destroyed when enumeration ends or is stopped early.
 		/// </summary>
 		private IEnumerable<SCH.ISch_BasicContainer> EnumerateSchematicObject(SCH.ISch_BasicContainer parentObject, SCH.TObjectId filter)
 		{
 			var schIterator = SCH.ISch_BasicContainerHelper.SchIterator_Create(parentObject);
-			SCH.ISch_IteratorHelper.AddFilter_ObjectSet(schIterator, new SCH.TObjectSet(filter));
-
-			for (SCH.ISch_BasicContainer schObj = SCH.ISch_IteratorHelper.FirstSchObject(schIterator);
-				schObj != null; schObj = SCH.ISch_IteratorHelper.NextSchObject(schIterator))
+			try
 			{
-				yield return schObj;
+				SCH.ISch_IteratorHelper.AddFilter_ObjectSet(schIterator, new SCH.TObjectSet(filter));
+
+				for (SCH.ISch_BasicContainer schObj = SCH.ISch_IteratorHelper.FirstSchObject(schIterator);
+					schObj != null; schObj = SCH.ISch_IteratorHelper.NextSchObject(schIterator))
+				{
+					yield return schObj;
+				}
 			}
-			SCH.ISch_BasicContainerHelper.SchIterator_Destroy(parentObject, ref schIterator);
+			finally
+			{
+				SCH.ISch_BasicContainerHelper.SchIterator_Destroy(parentObject, ref schIterator);
+			}
 		}
 
 	}
