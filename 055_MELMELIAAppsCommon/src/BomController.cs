@@ -381,7 +381,7 @@ namespace MELMELIA.AppsCommon
         public bool DoAllDeviceBomDetailsMatch(IEnumerable<DeviceDescriptor> devices)
         {
             var netClasses = devices.Select(d => m_netClasses.GetNCComponent(d));
-            var boms = netClasses.Select(c => c.Bom.BomFieldData);
+            var boms = netClasses.Select(c => c?.Bom.BomFieldData ?? Enumerable.Empty<BomFieldData>());
             // Every set is compared against the first one, so an empty device list gives true
             // without calling First.
             return boms.All(b => b.IsSameSet(boms.First()));            
