@@ -401,7 +401,11 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 				}
 			}
 			else
-				DeleteFilters(new List<FullConnTestOutputFilter>());
+			{
+				m_view.ShowAllTests();
+				foreach (FullConnTestOutputTestFilter testFilter in DataViewSettings.Filters.OfType<FullConnTestOutputTestFilter>().Where(f => f.IsValid))
+					ApplyFilter(testFilter);
+			}
 		}
 
 		public void ApplyFilter(FullConnTestOutputFilter filter)
@@ -416,18 +420,23 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 				bool hideNetIfAllTestsMatchCriteria = net.RequiresAllTestsToMatchCriteria;
 				List<int> tests = net.Tests;
 				
-				// In this branch every test row is judged on its own, so a column can be filtered
-				// by one test and added to FilteredColumns more than once.
+				// In this branch a column meets the condition only when every selected test row
+				// meets it.
 				if (hideNetIfAllTestsMatchCriteria)
 				{
-					foreach (int testRow in tests)
+					for (int col = 1; col < Table.NumCols; col++)
 					{
-						for (int col = 1; col < Table.NumCols; col++)
+						bool AllMeetCondition = true;
+						foreach (int testRow in tests)
 						{
 							string[] cellWR = Table[testRow + 3, col].Split(' ');
-							bool AllMeetCondition = CheckFilterCriteria(drivingCriteria, cellWR);
-							FilterNetIfNecessary(visible, col, AllMeetCondition);
+							if (CheckFilterCriteria(drivingCriteria, cellWR) == false)
+							{
+								AllMeetCondition = false;
+								break;
+							}
 						}
+						FilterNetIfNecessary(visible, col, AllMeetCondition);
 					}
 				}
 				else /*do not require all return cells to match criteria to hide the net.*/
