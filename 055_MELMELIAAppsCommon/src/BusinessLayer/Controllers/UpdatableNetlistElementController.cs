@@ -72,6 +72,11 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 
         protected override IEnumerable<PinDescriptor> GetPins()
         {
+            if (Display.HasFlag(NetlistDisplayOption.ExternalBoardDevicesOnTop))
+            {
+                return m_pinCtrl.GetPinsOnExternalHardware();
+            }
+
             return m_pinCtrl.GetPinsInCircuit();
         }
 
