@@ -11,8 +11,8 @@ using MELMELIA.ProjectClasses;
 namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 {
 	/// <summary>
-	/// One instance per project scope, so the last parent or provider passed to Create decides
-	/// where clicks go for every button it built.
+	/// One instance per project scope; each button sends clicks to the parent or provider
+	/// passed to the Create call that built it.
 	/// </summary>
 	[Lifetime(Lifetime.InstancePerMatchingLifetimeScope, LifetimeScope.Project)]
 	internal class ExploreChainToolStripButtonFactory : IExploreChainToolStripButtonFactory
@@ -31,12 +31,14 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 		public ToolStripItem Create(ExplorerForm parent)
 		{
 			m_parent = parent;
+			m_provider = null;
 			return CreateItem();
 		}
 
 		public ToolStripItem Create(IExplorerProvider provider)
 		{
 			m_provider = provider;
+			m_parent = null;
 			return CreateItem();
 		}
 
@@ -74,22 +76,18 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 
 		private ToolStripItem CreateChainToolStripItem(string name, List<PinDescriptor> list)
 		{
-			// The route's pin list rides in Tag so the shared click handler can recover it.
+			// The route's pin list rides in Tag; clicks go to the form or provider captured here.
 			var item = new ToolStripMenuItem(name) {Tag = list};
-			item.Click += ChainClick;
-			return item;
-		}
-
-		private void ChainClick(object sender, System.EventArgs e)
-		{
-			// The form takes precedence over the provider when both have been set.
-			if (sender is ToolStripMenuItem item && item.Tag is List<PinDescriptor> list)
+			var parent = m_parent;
+			var provider = m_provider;
+			item.Click += (s, e) =>
 			{
-				if (m_parent != null)
-					m_parent.ResetCurrentView(list);
-				else if (m_provider != null)
-					m_provider.Show(list);
-			}
+				if (parent != null)
+					parent.ResetCurrentView(list);
+				else if (provider != null)
+					provider.Show(list);
+			};
+			return item;
 		}
 	}
 }
