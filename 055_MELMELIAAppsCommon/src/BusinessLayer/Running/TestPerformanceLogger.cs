@@ -111,6 +111,8 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
                 {
                     var csv = new CsvHelper.CsvWriter(writer, CsvConfig.Default);
                     csv.WriteRecord(record);
+                    csv.NextRecord();
+                    csv.Flush();
                 }
             }
         }
