@@ -760,6 +760,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
         /// </summary>
         private async void HandlePostFunctionCompletion(Task<uint> task)
         {
+            await Task.Yield();
             await HandleTestFunctionCompletion(task).ConfigureAwait(true);
         }
 
@@ -774,6 +775,12 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Running
 
             // Wait for completion
             uint result;
+
+            if (m_state == State.RunningFunction)
+            {
+                m_functionSummary = null;
+                m_functionDetails = null;
+            }
 
             try
             {
