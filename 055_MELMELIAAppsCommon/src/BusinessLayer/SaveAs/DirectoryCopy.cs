@@ -46,10 +46,11 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 			var uniqueCopyPath = copyDestinationPathUnique.GetUniquePath();
 			m_copyDestination = uniqueCopyPath;
 
-			// A reused identical folder is reported as copied but keeps m_copyDestination set, so
-			// Undo deletes it too.
+			// A reused identical folder is reported as copied but clears m_copyDestination, so
+			// Undo leaves it in place.
 			if (DirectoryExistsAndIsNonEmpty(uniqueCopyPath))
 			{
+				m_copyDestination = null;
 				return CopyFileResult.Success(uniqueCopyPath);
 			}
 
