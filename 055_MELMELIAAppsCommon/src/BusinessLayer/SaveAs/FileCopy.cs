@@ -53,6 +53,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 			// so it is reused without copying.
 			if (File.Exists(uniqueCopyPath))
 			{
+				m_copyDestination = null;
 				return CopyFileResult.Success(uniqueCopyPath);
 			}
 
@@ -75,7 +76,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 		}
 
 		/// <summary>
-		/// A reused identical file also gets deleted, because m_copyDestination is still set for
+		/// A reused identical file is left in place, because m_copyDestination is cleared for
 		/// it.
 		/// </summary>
 		protected override void Delete()
