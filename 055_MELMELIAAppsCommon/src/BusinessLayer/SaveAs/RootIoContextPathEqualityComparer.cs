@@ -20,9 +20,9 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
 
         public int GetHashCode(RootIoContext obj)
         {
-            // The hash uses the raw BaseDir string while equality uses PathsEqual, so two paths
-            // that compare equal can still have different hashes.
-            return obj.BaseDir.GetHashCode();
+            // The hash ignores case, separator style and trailing separators, so paths that
+            // PathsEqual treats as equal hash alike.
+            return obj.BaseDir.Replace('\\', '/').TrimEnd('/').ToUpperInvariant().GetHashCode();
         }
     }
 }
