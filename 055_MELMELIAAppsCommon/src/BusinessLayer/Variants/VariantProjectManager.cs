@@ -149,9 +149,9 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 			if (opened.IsSuccess)
 			{
 				Result<T> resolved = await task.ResolveAsync(m_scopeManager);
-				// The item comes from the task, but errors from opening and resolving are
-				// combined; the state is always Success here.
-				return new Result<T>(resolved.Item, ResultState.Success, opened.Errors.Concat(resolved.Errors));
+				// The item and state come from the task, but errors from opening and resolving are
+				// combined.
+				return new Result<T>(resolved.Item, resolved.State, opened.Errors.Concat(resolved.Errors));
 			}
 
 			return Result.WithItem<T>(opened, default);
@@ -165,12 +165,17 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 			}
 
 			// The previous variant is closed before the new one opens, so a failed open leaves no
-			// variant open and raises no VariantChanged.
+			// variant open and raises VariantChanged only if a variant was closed.
+			bool wasOpen = VariantState != null || m_scopeManager.IsOpen;
 			CloseCore();
 
 			Result<OpenVariantData> opened = await m_variantOpener.OpenAsync(variantName);
 			if (!opened.IsSuccess)
 			{
+				if (wasOpen)
+				{
+					VariantChanged?.Invoke(this, EventArgs.Empty);
+				}
 				return opened.WithoutItem();
 			}
 
@@ -197,9 +202,9 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Variants
 
 		protected async Task<Result> OpenVariantIfRequiredAsync(string variantName, ICanOpenVariant openVariant)
 		{
-			// Names are compared ignoring case, so "A" and "a" count as already open; a null name
-			// matches when no variant is open.
-			if (string.Equals(variantName, CurrentVariantName, StringComparison.InvariantCultureIgnoreCase))
+			// Names are compared ignoring case, so "A" and "a" count as already open; a match
+			// counts only while the variant scope is open.
+			if (m_scopeManager.IsOpen && string.Equals(variantName, CurrentVariantName, StringComparison.InvariantCultureIgnoreCase))
 			{
 				return Result.Success();
 			}
