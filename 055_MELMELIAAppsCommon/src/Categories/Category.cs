@@ -183,12 +183,12 @@ namespace MELMELIA.AppsCommon.Categories {
 			} else {
 				clone.SimplePattern = SimplePattern;
 			}
-			if (RegExpBomDesc != null) {
+			if (SimplePatternBomDesc == null) {
 				clone.RegExpBomDesc = RegExpBomDesc;
 			} else {
 				clone.SimplePatternBomDesc = SimplePatternBomDesc;
 			}
-			if (RegExpBomValue != null) {
+			if (SimplePatternBomValue == null) {
 				clone.RegExpBomValue = RegExpBomValue;
 			} else {
 				clone.SimplePatternBomValue = SimplePatternBomValue;
