@@ -66,9 +66,8 @@ namespace MELMELIA.AppsCommon.Categories
 
         public DeviceCategory Clone()
         {
-            // Passing null gives the clone an empty list of device file paths, not this category's
-            // paths.
-            DeviceCategory newcat = new DeviceCategory(DisplayName, null);
+            // The clone is given this category's list of device file paths.
+            DeviceCategory newcat = new DeviceCategory(DisplayName, PossibleDeviceFilePaths);
             CloneCore(newcat);
 
             return newcat;
