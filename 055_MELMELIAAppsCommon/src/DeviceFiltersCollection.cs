@@ -267,6 +267,8 @@ namespace MELMELIA.AppsCommon
         //
         private void ImportSerializedData(SerializableFilters settings)
         {
+            if (settings == null)
+                return;
             // Imported categories are appended to whatever the list already holds. With the
             // serializing constructor the list is expected to be empty, so only the saved
             // categories survive.
