@@ -302,11 +302,11 @@ namespace MELMELIA.AppsCommon
                 m_builtInFilters[BuiltInFilterType.Capacitor].RegExp = settings.CapacitorRegEx;
 
             // Older settings stored the connector pattern as "CON#,CN#,J#"; such a category is
-            // moved to the current resource pattern. A user-edited pattern is left alone.
-            // SingleOrDefault and Single throw if two categories share this display name.
-            if (settings.DeviceCategories.SingleOrDefault(dc => dc.DisplayName == "Suggested Connectors")?.SimplePattern == "CON#,CN#,J#")
+            // moved to the current resource pattern. A user-edited pattern is left alone. Only the
+            // first category with this display name is checked and updated.
+            if (settings.DeviceCategories.FirstOrDefault(dc => dc.DisplayName == "Suggested Connectors")?.SimplePattern == "CON#,CN#,J#")
             {
-                m_categories.Single(dc => dc.DisplayName == "Suggested Connectors").SimplePattern = Resources.SimplePattern_Selector_Connectors;
+                m_categories.First(dc => dc.DisplayName == "Suggested Connectors").SimplePattern = Resources.SimplePattern_Selector_Connectors;
             }
             // Temporary backwards compat for diodes
             SetCategoryRegexToBuiltInFilter("Suggested Diodes", BuiltInFilterType.Diode);

@@ -330,12 +330,12 @@ namespace MELMELIA.AppsCommon
             }
 
             // Update connectors simple pattern if they match the format from App v3.2
-            var connectors = settings.DeviceCategories.Where(dc => dc.DisplayName == m_connectorsString).SingleOrDefault();
+            var connectors = settings.DeviceCategories.Where(dc => dc.DisplayName == m_connectorsString).FirstOrDefault();
             if (connectors?.SimplePattern == "CON#,CN#,J#")
             {
-                // The imported list mirrors the serialized categories one for one, so a match
-                // found above means Single finds exactly one here.
-                m_deviceCategories.Where(dc => dc.DisplayName == m_connectorsString).Single().SimplePattern = Resources.SimplePattern_Selector_Connectors;
+                // The imported list mirrors the serialized categories one for one, so the first
+                // match here is the category checked above.
+                m_deviceCategories.Where(dc => dc.DisplayName == m_connectorsString).First().SimplePattern = Resources.SimplePattern_Selector_Connectors;
             }
             // Handle deprecated builtin filter names from v9.4.0 and earlier
             SetCategoryRegexToBuiltInFilter("Suggested Diodes", BuiltInFilterType.Diode);
