@@ -107,6 +107,8 @@ namespace MELMELIA.AppsCommon.Output
         {
             CatchInvalidOperationException(() =>
             {
+                FlushTestOutput();
+
                 m_xmlWriter.WriteEndElement();
             });
         }
@@ -115,6 +117,8 @@ namespace MELMELIA.AppsCommon.Output
         {
             CatchInvalidOperationException(() =>
             {
+                FlushTestOutput();
+
                 m_xmlWriter.WriteStartElement(XmlLogConstants.TestFunctionElement);
                 m_xmlWriter.WriteAttributeString(XmlLogConstants.NameAttr, testFunction);
             });
@@ -161,6 +165,8 @@ namespace MELMELIA.AppsCommon.Output
         {
             CatchInvalidOperationException(() =>
             {
+                FlushTestOutput();
+
                 m_xmlWriter.WriteEndElement();
 
                 WriteHeader(header);
