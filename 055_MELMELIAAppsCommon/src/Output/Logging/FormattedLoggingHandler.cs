@@ -347,9 +347,13 @@ namespace MELMELIA.AppsCommon.Output.Logging
             int index = sb.Length - count;
             sb.Remove(index, count);
             lastLine.RawContent = sb.ToString();
-            // The same index is used for the plain text. This assumes the plain text and the last
-            // line end with the same characters.
-            m_currentTestPlainText?.Remove(index, count);
+            // The same count is removed from the end of the plain text. This assumes the plain text
+            // and the last line end with the same characters.
+            if (m_currentTestPlainText != null)
+            {
+                int plainCount = Math.Min(count, m_currentTestPlainText.Length);
+                m_currentTestPlainText.Remove(m_currentTestPlainText.Length - plainCount, plainCount);
+            }
         }
 
         /// <summary>
@@ -366,8 +370,12 @@ namespace MELMELIA.AppsCommon.Output.Logging
                 return;
             }
 
-            // Last() throws when nothing is buffered, for example straight after a flush.
-            var lastLine = m_testOutput.Last();
+            // Nothing is buffered straight after a flush, so there is no line to replace in.
+            var lastLine = m_testOutput.LastOrDefault();
+            if (lastLine == null)
+            {
+                return;
+            }
             int lastLineOffset = FindLastLineOffset(lastLine.RawContent);
 
             StringBuilder sb = new StringBuilder(lastLine.RawContent);
