@@ -131,6 +131,7 @@ namespace MELMELIA.AppsCommon.Output.Logging
 					// full. After a merge, further appends only reach the memory buffer.
 					m_tempFileWriter.Close();
 					m_tempFileWriter.Dispose();
+					m_tempFileWriter = null;
 
 					using (var temp = new FileStream(m_tempFilename, FileMode.Open, FileAccess.Read))
 					using (var real = new FileStream(logFilePath, FileMode.Append, FileAccess.Write)) {
@@ -301,11 +302,16 @@ namespace MELMELIA.AppsCommon.Output.Logging
 		/// <param name="text">The text to insert.</param>
 		public void ReplaceText(int offset, string text, OutputFormatSettings format)
 		{
-			// The write can go past the end of the buffer. Nothing checks that offset + text
-			// length fits on the last line.
+			// Text that runs past the end of the buffer is appended.
 			int lineOffset = FindLastLineOffset();
 			for (int i = 0; i < text.Length; i++) {
-				m_builder[lineOffset + offset + i] = text[i];
+				int pos = lineOffset + offset + i;
+				if (pos < m_builder.Length) {
+					m_builder[pos] = text[i];
+				}
+				else {
+					m_builder.Append(text[i]);
+				}
 			}
 		}
 
