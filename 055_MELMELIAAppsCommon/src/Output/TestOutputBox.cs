@@ -386,7 +386,7 @@ namespace MELMELIA.AppsCommon.Output
                 }
 
                 // Wait to reload if we have new a document
-                if (m_savedHtml != null && m_savedHtml.Status != System.Threading.Tasks.TaskStatus.WaitingForActivation)
+                if (m_savedHtml != null)
                 {
                     await ReloadPageAsync();
                 }
