@@ -109,6 +109,7 @@ namespace MELMELIA.AppsCommon {
 	public class PinsNetlistElementController : UpdatableNetlistElementController {
 		private readonly IQueryDeviceController m_deviceCtrl;
 		private readonly IQueryPinController m_pinCtrl;
+		private readonly bool m_selectingExternalBoards;
 
 		public PinsNetlistElementController(IProjectChangedController projectChanged, IQueryDeviceController deviceCtrl,
 			IQueryPinController pinCtrl, bool selectExternalBoards = false)
