@@ -304,9 +304,9 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls.PinMap
         {
             get
             {
-                // Visibility of the check box encodes whether high drive applies to this pin; a
-                // hidden check box means Undefined.
-                if (CheckBox(PinDetailsItem.HighDrive).Visible)
+                // The visibility flag of the row encodes whether high drive applies to this pin; a
+                // cleared flag means Undefined.
+                if (IsControlVisible(PinDetailsItem.HighDrive))
                 {
                     return CheckBox(PinDetailsItem.HighDrive).Checked
                             ? DriveStrength.HighDrive
