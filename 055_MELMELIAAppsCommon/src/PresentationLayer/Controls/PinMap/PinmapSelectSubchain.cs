@@ -86,7 +86,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls.PinMap
         var containingSubchainName = this.m_subchainResets.Where(kvp => kvp.Value == this.m_currentSequence).Select(kvp => kvp.Key).SingleOrDefault();
         // Single throws when no subchain or several subchains have this name, and the catch
         // reports that.
-        m_currentSequenceSubchain = m_subchains.Where(s => s.Name == containingSubchainName).Select(s => s.Name).Single();
+        m_currentSequenceSubchain = containingSubchainName == null ? null : m_subchains.Where(s => s.Name == containingSubchainName).Select(s => s.Name).Single();
       }
       catch(InvalidOperationException)
       {
