@@ -409,10 +409,9 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Controls
 
         private void ReCalculateHeight()
         {
-            // The height assumes every row is as tall as the first. Items[0] throws when the list
-            // is empty, so this must only run while the list has at least one row. For example, 5
-            // rows of 18 px give a height of 90.
-            int height = Items[0].Bounds.Height * Items.Count;
+            // The height assumes every row is as tall as the first; an empty list has a height of
+            // 0. For example, 5 rows of 18 px give a height of 90.
+            int height = Items.Count == 0 ? 0 : Items[0].Bounds.Height * Items.Count;
             Height = height;
         }
 
