@@ -93,10 +93,10 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             {
                 // For example, text 50 wide with a 16-pixel image gives 50 + 2 + 16 + 2 + 6 = 76.
                 case ToolStripItemDisplayStyle.ImageAndText:
-                    return contentWidth + IconPaddingLeft + item.Image.Size.Width +
+                    return contentWidth + IconPaddingLeft + (item.Image?.Size.Width ?? 0) +
                         IconPaddingRight + TextPaddingRight;
                 case ToolStripItemDisplayStyle.Image:
-                    return contentWidth + IconPaddingLeft + item.Image.Size.Width +
+                    return contentWidth + IconPaddingLeft + (item.Image?.Size.Width ?? 0) +
                         IconPaddingRight;
                 // For example, text 50 wide gives 2 + 6 + 50 = 58.
                 case ToolStripItemDisplayStyle.Text:
