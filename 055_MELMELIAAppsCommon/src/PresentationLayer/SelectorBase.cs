@@ -240,6 +240,11 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 						// the constructor creates it that way.
 						m_filterParts[0] = Filter.FilterText;
 						m_filterParts[1] = string.Empty;
+						if (!string.IsNullOrEmpty(TextAfterDot))
+						{
+							TextAfterDot = string.Empty;
+							OnTextAfterDotChanged(TextAfterDot);
+						}
 					}
 
                     // Only elements whose state changes are collected, into separate dictionaries,
