@@ -50,6 +50,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Selectors
                         else
                         {
                             m_variantsList.SetItemAsDisabled(m_variantsList.Items.Where(i => i.Text == variantName).SingleOrDefault(), variantHasErrors);
+                            newItem.Checked = newItem.Checked && !variantHasErrors;
                         }
                     }
                     UpdateSelectAllCheckbox();
@@ -61,10 +62,13 @@ namespace MELMELIA.AppsCommon.PresentationLayer.Selectors
         {
             foreach (ListViewItem item in m_variantsList.Items)
             {
-                if (variants.TryGetValue(item.Text, out var hasErrors) && hasErrors)
+                if (variants.TryGetValue(item.Text, out var hasErrors))
                 {
-                    m_variantsList.SetItemAsDisabled(item, true);
-                    item.Checked = false;
+                    m_variantsList.SetItemAsDisabled(item, hasErrors);
+                    if (hasErrors)
+                    {
+                        item.Checked = false;
+                    }
                 }
             }
             m_variantsWithErrors = variants;
