@@ -1,15 +1,25 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Lsm.Tests;
 using Melnotro.HostStandIn;
+using Melnotro.Infrastructure.Components;
+using Melnotro.Infrastructure.Composition;
+using Melnotro.Infrastructure.Composition.Unity;
+using Melnotro.Infrastructure.Messaging;
+using Melnotro.Infrastructure.Messaging.GalaSoft;
 using Melnotro.LayerStackManager;
 using Melnotro.LayerStackManager.Component;
 using Melnotro.LayerStackManager.Components;
 using Melnotro.LayerStackManager.LayerSchema;
 using Melnotro.LayerStackManager.Module.PcbIntegration;
 using Melnotro.LayerStackManager.Module.PcbIntegration.Providers;
+using Melnotro.LayerStackManager.Services;
+using Melnotro.LayerStackManager.UI.Component;
+using Melnotro.LayerStackManager.UI.Services;
+using Melnotro.LayerStackManager.UI.ViewModels;
 using Xunit;
 
 namespace LsmUi.Tests
@@ -124,6 +134,83 @@ namespace LsmUi.Tests
                 Assert.Equal(prepregId, layers[5].Id);
                 Assert.Equal(8, layers.Count);
             }
+        }
+
+        /// <summary>The editor's stacks list (038) on a stack-up document, under a document view model not yet initialized.</summary>
+        private LayerStacksViewModel OpenStacksList(IStackupDocument document, Guid? selectedStackId)
+        {
+            var container = new UnityContainerAdapter();
+            container.Configure(config =>
+            {
+                config.RegisterInstance<IStackupDocumentInternal>((IStackupDocumentInternal)document);
+                config.RegisterInstance<ILayerStackManagerUIComponent>(new LsmUIComponentStandIn(lsm));
+                config.RegisterType<IMessenger, GalaSoftMessenger>(LifetimePolicy.Singleton);
+            });
+            var documentViewModel = new DocumentSettingsDialogViewModel(container, string.Empty, "Stackup") { SelectedStackId = selectedStackId };
+            return new LayerStacksViewModel(documentViewModel);
+        }
+
+        [Fact]
+        public void StacksList_KeepsTheDocumentsSelectionOfAStackItDoesNotList()
+        {
+            using (var document = lsm.CreateNewStackupDocument())
+            {
+                var listed = document.Stackup.DefaultStack;
+                var unlisted = document.DocumentEditor.StackEditor.InsertDefaultStack(null, false);
+                var stacks = OpenStacksList(document, null);
+                stacks.Stacks.Add(new LayerStackViewModel(stacks, listed, false));
+                stacks.SelectedStack = stacks.Stacks[0];
+
+                stacks.SelectedStackId = unlisted.Id;
+
+                Assert.Null(stacks.SelectedStack);
+                Assert.Equal(unlisted.Id, stacks.SelectedStackId);
+                Assert.Equal(unlisted.Id, stacks.DocumentViewModel.SelectedStackId);
+            }
+        }
+
+        [Fact]
+        public void StacksList_ShowsTheDocumentsSelectedStackOnceLoaded()
+        {
+            using (var document = lsm.CreateNewStackupDocument())
+            {
+                var stack = document.Stackup.DefaultStack;
+                var stacks = OpenStacksList(document, stack.Id);
+
+                stacks.UpdateFromSource();
+
+                Assert.Equal(stack.Id, stacks.SelectedStack?.Id);
+                Assert.Equal(stack.Id, stacks.DocumentViewModel.SelectedStackId);
+            }
+        }
+
+        [Fact]
+        public void DocumentView_OpensWithoutATechnologyUIComponent()
+        {
+            using (var document = lsm.CreateNewStackupDocument())
+            {
+                var documentViewModel = OpenStacksList(document, null).DocumentViewModel;
+
+                documentViewModel.Initialize();
+
+                Assert.True(documentViewModel.IsInitialized);
+                Assert.Null(documentViewModel.LayoutService);
+            }
+        }
+
+        private sealed class LsmUIComponentStandIn : ILayerStackManagerUIComponent
+        {
+            public LsmUIComponentStandIn(ILayerStackManagerComponent lsm)
+            {
+                LayerStackManagerComponent = lsm;
+            }
+
+            public ILayerStackManagerComponent LayerStackManagerComponent { get; }
+            public IComponent Owner => null;
+            public IEnumerable<IComponent> Dependencies => Enumerable.Empty<IComponent>();
+            public IComponentLoader ComponentLoader => null;
+            public ILayerBrushResourceKeyProvider GetLayerBrushResourceKeyProvider() => null;
+            public void Dispose() { }
         }
     }
 }

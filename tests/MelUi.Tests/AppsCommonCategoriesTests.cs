@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MELMELIA.AppsCommon;
 using MELMELIA.AppsCommon.Categories;
 using MELMELIA.Common;
@@ -78,6 +79,25 @@ namespace MelUi.Tests
             Assert.True(filters.DoesBomDataMatchUnfittedDevice("R1", valueNf, SuggestUnfittedMethod.AnyAttribute));
             Assert.False(filters.DoesBomDataMatchUnfittedDevice("R1", statusOmit, SuggestUnfittedMethod.AnyAttribute));
             Assert.True(filters.DoesBomDataMatchUnfittedDevice("R1", statusOmit, SuggestUnfittedMethod.Attribute));
+        }
+
+        /// <summary>
+        /// Saved filters holding two "Suggested Connectors" categories still load (055), and the first, in the
+        /// pattern of App v3.2, gets the current connector pattern.
+        /// </summary>
+        [Fact]
+        public void SavedFiltersWithTwoConnectorCategoriesLoad()
+        {
+            var saved = new SerializableFilters();
+            saved.DeviceCategories.Add(new SerializableCategory { DisplayName = "Suggested Connectors", RegExp = "^CON", SimplePattern = "CON#,CN#,J#" });
+            saved.DeviceCategories.Add(new SerializableCategory { DisplayName = "Suggested Connectors", RegExp = "^X", SimplePattern = "X#" });
+
+            var filters = new FiltersCollection(saved);
+
+            var connectors = filters.Devices.DeviceCategories.Where(c => c.DisplayName == "Suggested Connectors").ToList();
+            Assert.Equal(2, connectors.Count);
+            Assert.NotEqual("CON#,CN#,J#", connectors[0].SimplePattern);
+            Assert.Equal("X#", connectors[1].SimplePattern);
         }
     }
 }

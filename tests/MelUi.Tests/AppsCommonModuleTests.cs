@@ -5,11 +5,13 @@ using System.Threading;
 using Autofac;
 using MELMELIA;
 using MELMELIA.AppsCommon;
+using MELMELIA.AppsCommon.Output.Logging;
 using MELMELIA.Controls;
 using MELMELIA.DI;
 using MELMELIA.Common;
 using MELMELIA.IO;
 using MELMELIA.ProjectClasses;
+using MELMELIA.Runtime.Output;
 using MELMELIA.Settings;
 using Xunit;
 
@@ -92,6 +94,22 @@ namespace MelUi.Tests
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The plain-text log (055) takes text that overwrites the last line past its end: the rest is appended.
+        /// </summary>
+        [Fact]
+        public void PlainTextLogAppendsWhatOverwritesPastTheEndOfTheLastLine()
+        {
+            using (var log = new PlainTextLoggingHandler(null))
+            {
+                log.AppendText(OutputTextType.Normal, null, "x\nab");
+
+                log.ReplaceText(1, "XY", null);
+
+                Assert.Equal("x\naXY", log.AllText);
             }
         }
     }

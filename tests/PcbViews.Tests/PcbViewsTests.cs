@@ -53,6 +53,20 @@ namespace PcbViews.Tests
             Assert.Equal("Clearance at via", panel.WaivedViolationList.Single().Description);
         }
 
+        /// <summary>The board configuration model of an open board may be disposed a second time, as a view is disposed by its form and by the entry.</summary>
+        [Fact]
+        public void BoardConfigurationModel_DisposedTwice_DoesNotThrow()
+        {
+            var board = TempFile("board.PcbDoc", "Rule;eRule_Width;Width;All;;Min = 8mil\n");
+            var client = Host(new StringWriter());
+            client.RegisterServer("PCB", typeof(Melnotro.PCB.DocumentViews.Entry).Assembly.Location);
+            var document = client.OpenDocument("PCB", board);
+
+            var model = new Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Models.BoardConfigurationModel(new DXP.ServerDocumentReference(document));
+            model.Dispose();
+            model.Dispose();
+        }
+
         /// <summary>The templates of the host's template folder are listed and one is made the schematic default.</summary>
         [Fact]
         public void TemplateManager_ListsLocalTemplatesAndAppliesOneAsDefault()
@@ -90,6 +104,33 @@ namespace PcbViews.Tests
 
             Assert.Equal(new[] { "D1N4148", "D1N4148.mdl", "General", "Diode", "D" }, new[] { data.ModelName, data.ModelLocation, data.ModelKind, data.ModelSubKind, data.ModelPrefix });
             Assert.Equal("Area Factor=2", string.Join(",", data.GetParametersCopy().Values.Select(p => p.Name + "=" + p.Value)));
+        }
+
+        /// <summary>The Monte Carlo tolerances a document saved are read back when it loads.</summary>
+        [Fact]
+        public void SimulationConfig_LoadsTheSavedMonteCarloTolerances()
+        {
+            Host(new StringWriter());
+            var saved = new Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.AdvancedSettingsModel();
+            saved.Tolerances.Add(new Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.ToleranceParameter
+            {
+                Type = Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.ToleranceParameterType.Resistors,
+                Value = new Melnotro.Data.Dimensional.RelativePercentValue(5),
+            });
+            string config = string.Empty;
+            Melnotro.Simulation.Common.DocumentViews.Models.Config.SweepConfig.SetMonteCarloTolerances(ref config, saved, false,
+                Melnotro.Simulation.Common.DocumentViews.Models.Config.ParamSaveLoadType.Save);
+
+            var loaded = new Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.AdvancedSettingsModel();
+            loaded.Tolerances.Add(new Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.ToleranceParameter
+            {
+                Type = Melnotro.Simulation.Common.DocumentViews.Models.Analysis.Settings.ToleranceParameterType.Resistors,
+                Value = new Melnotro.Data.Dimensional.RelativePercentValue(10),
+            });
+            Melnotro.Simulation.Common.DocumentViews.Models.Config.SweepConfig.SetMonteCarloTolerances(ref config, loaded, false,
+                Melnotro.Simulation.Common.DocumentViews.Models.Config.ParamSaveLoadType.Load);
+
+            Assert.Equal(5d, loaded.Tolerances.Single().Value.Value);
         }
     }
 }

@@ -4,16 +4,20 @@ using System.Linq;
 using Melnotro.Sch.Compilation.Adapters;
 using Melnotro.Sch.Compilation.Compiler;
 using Melnotro.Sch.Compilation.Compiler.Settings;
+using Melnotro.Sch.Compilation.Model;
 using Melnotro.Sch.Core;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.Core.Utils;
+using Melnotro.Sch.DataModel;
 using Melnotro.Sch.Data.Project.Annotation;
 using Melnotro.Sch.Interfaces.Design;
 using Melnotro.Sch.Interfaces.Verification;
 using Melnotro.Sch.SignalCreator.ProjectUtils;
 using RT_ClientServerInterface;
+using RT_SchDataModel;
+using Rt_Schematic;
 using RT_Workspace;
 using Xunit;
 
@@ -63,6 +67,60 @@ namespace Sch.Tests
             Assert.Equal(TErrorKind.eError_FloatingNetLabel, violation.DM_ErrorKind());
             Assert.Equal(1, violation.DM_RelatedObjectCount());
             Assert.NotNull(violation.DM_RelatedObjects(0));
+        }
+
+        /// <summary>A violation as a check engine reports it on a power port.</summary>
+        private sealed class PowerPortViolation : ISchViolation
+        {
+            public PowerPortViolation(PowerObject powerPort) => AffectedObjects = new object[] { powerPort };
+            public TErrorKind ErrorKind => TErrorKind.eError_FloatingPowerObject;
+            public TErrorLevel ErrorLevel => TErrorLevel.eErrorLevelWarning;
+            public TConnectionCode Code1 => default;
+            public TConnectionCode Code2 => default;
+            public bool IsSuppressed => false;
+            public IReadOnlyList<object> AffectedObjects { get; }
+            public string DocumentPath() => @"C:\P\Sheet1.SchDoc";
+            public string Description() => "Floating power object GND";
+        }
+
+        private static CompiledData CompileProject(ProjectData project)
+        {
+            var structure = new ProjectStructureBuilder(project.Schematics).Build(TFlattenMode.None);
+            return ProjectCompiler.CreateCompiledData(project, structure, HierarchyBuilder.Build(project, structure),
+                new List<ProjectVariant>(), new Annotations(new AnnotationDataContainer()), CompilationSettings.CreateDefault());
+        }
+
+        // A power port placed off any wire has no connection; a violation on it still gets a related object.
+        [Fact]
+        public void Violation_on_a_power_port_off_any_wire_gets_a_related_object()
+        {
+            var fixture = new SchematicFixture();
+            var power = (ISchDataPower)SchDataModel.Instance.CreateDataModelObject(null, TObjectId.ePowerObject);
+            power.SetText("GND");
+            power.SetLocation(SchematicFixture.Loc(8, 8));
+            fixture.Sheet.AddEx(power);
+            var project = SignalsTests.BuildProject(fixture);
+
+            var violationManager = new ProjectAdapter(CompileProject(project)).ViolationManager;
+            var powerPort = project.Schematics.Values.Single().GetObjects().OfType<PowerObject>().Single();
+            violationManager.AddViolation(new PowerPortViolation(powerPort));
+
+            Assert.NotNull(violationManager.GetViolations().Single().DM_RelatedObjects(0));
+        }
+
+        // Compiling the sheet alone again gives its nets new ids; the sheet then finds its net by the new id.
+        [Fact]
+        public void Sheet_compiled_again_finds_its_net_by_the_new_id()
+        {
+            var compiledData = CompileProject(SignalsTests.BuildProject(new SchematicFixture()));
+            var projectAdapter = new ProjectAdapter(compiledData);
+            var label = compiledData.GetSignals().Single(signal => signal.FullNameInfo.FullName == "NET1").Objects.First(o => o.Value is NetLabel);
+            var sheet = (DocumentLogicalAdapter)projectAdapter.GetDocumentByPath(@"C:\P\Sheet1.SchDoc");
+            Assert.NotNull(sheet.GetNet(sheet.GetMatchingObjectOccurrence(label).GlobalSignal.Id));
+
+            projectAdapter.MainCompile(TCompileMode.COMPILE_MODE_SINGLE_DOCUMENT, sheet, false, out _);
+
+            Assert.Equal("NET1", sheet.GetNet(sheet.GetMatchingObjectOccurrence(label).GlobalSignal.Id)?.DM_FullNetName());
         }
 
         // The compiler takes the host project's mode (ApplicationUtils) and builds the structure and signals in it, as the

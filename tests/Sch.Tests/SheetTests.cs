@@ -2,9 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using Melnotro.Sch.DataModel;
+using Melnotro.Sch.DataModel.EngineObjects;
+using Melnotro.Sch.DataModel.EngineObjects.BaseObjects;
 using Melnotro.Sch.DataModel.Objects;
 using RT_SchDataModel;
 using Rt_Schematic;
+using rt_basic;
+using SCHInterfaces;
 using Xunit;
 
 namespace Sch.Tests
@@ -74,6 +78,40 @@ namespace Sch.Tests
         }
 
         [Fact]
+        public void Moving_a_part_child_behind_or_before_a_later_child_puts_it_next_to_that_child()
+        {
+            var part = new SchDataMultiComponent((ISch_BasicContainer)null, TObjectId.eSchComponent);
+            var a = SchDataModel.Instance.CreateDataModelObject(null, TObjectId.eRectangle);
+            var b = SchDataModel.Instance.CreateDataModelObject(null, TObjectId.eLine);
+            var c = SchDataModel.Instance.CreateDataModelObject(null, TObjectId.eArc);
+            part.Add(a);
+            part.Add(b);
+            part.Add(c);
+
+            part.MoveObjectBeforeReference(a, c);
+            Assert.Equal(new[] { b, a, c }, Enumerable.Range(0, part.Count()).Select(part.GetAt));
+
+            part.MoveObjectBehindReference(a, c);
+            Assert.Equal(new[] { b, c, a }, Enumerable.Range(0, part.Count()).Select(part.GetAt));
+        }
+
+        [Fact]
+        public void A_copy_of_a_multi_part_component_leaves_the_original_children_alone()
+        {
+            var part = new SchDataMultiComponent((ISch_BasicContainer)null, TObjectId.eSchComponent);
+            var body = (ISchDataRectangle)SchDataModel.Instance.CreateDataModelObject(null, TObjectId.eRectangle);
+            part.Add(body);
+
+            var copy = (ISchDataContainer)part.Replicate();
+
+            Assert.Same(part, body.GetOwnerContainer());
+            Assert.Equal(0, part.IndexOf(body));
+            Assert.Equal(1, copy.Count());
+            Assert.NotSame(body, copy.GetAt(0));
+            Assert.Same(copy, copy.GetAt(0).GetOwnerContainer());
+        }
+
+        [Fact]
         public void Import_of_a_missing_file_fails_with_a_message()
         {
             var sheet = (ISchDataSheet)SchDataModel.Instance.CreateDataModelObject(null, TObjectId.eSheet);
@@ -105,6 +143,45 @@ namespace Sch.Tests
 
             Assert.False(ok);
             Assert.Contains("Read mode only", error);
+        }
+
+        [Fact]
+        public void Crossovers_of_the_last_segment_are_read_by_their_1_based_index()
+        {
+            var crossOvers = new CrossOversArray();
+            crossOvers.SetState_SegmentCrossOverCount(1, 2);
+
+            Assert.Equal(2, crossOvers.GetState_SegmentCrossOverArrayAt(1).GetLocationCount());
+        }
+
+        [Fact]
+        public void Clicking_off_a_selected_polygon_deselects_it()
+        {
+            var polygon = (IPolygon)ObjectsFactory.Instance.CreateObjectById(TObjectId.ePolygon);
+            polygon.SetState_VerticesCount(3);
+            polygon.SetState_Vertex(1, SchematicFixture.Loc(0, 0));
+            polygon.SetState_Vertex(2, SchematicFixture.Loc(10, 0));
+            polygon.SetState_Vertex(3, SchematicFixture.Loc(0, 10));
+            polygon.SetState_Selection(true);
+
+            polygon.SetSelectionWithHitLocation(false, SchematicFixture.Loc(50, 50));
+
+            Assert.False(polygon.GetState_Selection());
+        }
+
+        [Fact]
+        public void Keeping_the_aspect_fits_the_image_inside_its_box()
+        {
+            var image = (SchImage)ObjectsFactory.Instance.CreateObjectById(TObjectId.eImage);
+            image.SetState_Location(SchematicFixture.Loc(0, 0));
+            image.SetState_Corner(SchematicFixture.Loc(4, 2));
+            image.CreateNewBitmap();                                 // a square 1x1 picture
+
+            image.SetState_KeepAspect(true);
+
+            var box = image.GetState_OwnBoundingRectangle();
+            Assert.Equal(SchematicFixture.Loc(2, 2).X, box.Right);
+            Assert.Equal(SchematicFixture.Loc(2, 2).Y, box.Top);
         }
     }
 }

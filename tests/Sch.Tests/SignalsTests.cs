@@ -64,5 +64,31 @@ namespace Sch.Tests
             Assert.Contains(signal.Objects, o => o.Value is Port);
             Assert.Single(signal.LocalSignals);
         }
+
+        [Fact]
+        public void A_multi_part_takes_the_footprint_of_a_sub_part_that_has_one()
+        {
+            var project = BuildProject(new SchematicFixture());
+            var slotA = project.Schematics.Values.Single().GetObjects().OfType<Part>().Single();
+            var slotB = BuildProject(new SchematicFixture()).Schematics.Values.Single().GetObjects().OfType<Part>().Single();
+            slotB.SetCurrentPartId(2);
+            var multiPart = new MultiPartInfo(Layer3Id.Create(), null);
+
+            multiPart.AddSubPart(new PartInfo(Layer3Id.Create(), null, string.Empty, slotA, HierarchyPath.Empty, project, false));
+            multiPart.AddSubPart(new PartInfo(Layer3Id.Create(), null, "SOIC8", slotB, HierarchyPath.Empty, project, false));
+
+            Assert.Equal("SOIC8", multiPart.Footprint);
+        }
+
+        [Fact]
+        public void A_channel_set_on_a_path_appears_in_its_unique_ids_string()
+        {
+            var path = HierarchyPath.Empty.MoveDown(new Layer2Id("S1"), new Layer2Id("C1"), "U1");
+            Assert.Equal(@"\S1", path.GetUniqueIdsPathString());
+
+            path.SetBottomChannelValue(2);
+
+            Assert.Equal(@"\2S1", path.GetUniqueIdsPathString());
+        }
     }
 }
