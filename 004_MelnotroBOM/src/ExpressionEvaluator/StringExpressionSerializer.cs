@@ -178,16 +178,9 @@ namespace Melnotro.BOM.ExpressionEvaluator
 
     public override AbstractExpression Deserialize(string expression)
     {
-      // Starts every call from the beginning of the string with a clean parser state.
-      state = ParserState.ExpressionExpected;
-      stopParse = false;
-      quoted = false;
-      exprExists = false;
-      expr1 = expr2 = expr3 = null;
-      oper1 = oper2 = unaryOper = funcName = null;
-      functionParams.Clear();
+      // Every call starts from the beginning of the string on a fresh parser, as nested parses do.
       var start = 0;
-      return GetExpressionFromString(expression, ref start);
+      return NewInstance().GetExpressionFromString(expression, ref start);
     }
 
 
