@@ -80,35 +80,28 @@ namespace Melnotro.Comments.ServerModule.Services
 
                 var idsServiceUrl = this.projectSettings.GetIDSServiceUrl(projectInfo);
                 var sessionID = this.projectSettings.GetSessionId(projectInfo);
-                // The IDS user query is capped at 100 records, so the IDs are queried in batches
-                // of at most 100.
                 var userIdMappings = new HashSet<UserIDKey>();
-                var tenantIDs = notCachedUsers.ToArray();
-                for (var i = 0; i < tenantIDs.Length; i += 100)
+                await this.QueryUsersInBatchesAsync(notCachedUsers.ToArray(), idsServiceUrl, sessionID, userRecord =>
                 {
-                    var queryResult = await this.QueryUsersAsync(tenantIDs.Skip(i).Take(100).ToArray(), idsServiceUrl, sessionID);
-                    foreach (var userRecord in queryResult.QueryResult.Records)
+                    var userResult = new IDSUser(userRecord);
+                    var key = new UserIDKey(userResult.GlobalUserGuid, userResult.UserId, userResult.Email);
+                    if (string.IsNullOrEmpty(key.GlobalUserID))
                     {
-                        var userResult = new IDSUser(userRecord);
-                        var key = new UserIDKey(userResult.GlobalUserGuid, userResult.UserId, userResult.Email);
-                        if (string.IsNullOrEmpty(key.GlobalUserID))
-                        {
-                            result.Add(AddToCache(key, userResult, idsServiceUrl));
-                        }
-                        else
-                        {
-                            // A tenant user with a global GUID is not cached here; its global GUID is
-                            // queued for the global IDS lookup and the pair is kept so the tenant ID
-                            // can be joined back onto the global record.
-                            notCachedUsers.Add(key.GlobalUserID);
-                            userIdMappings.Add(key);
-                        }
-
-                        // Runs for both branches, so the tenant ID is always dropped from the pending
-                        // set; a user with a global GUID stays pending only by that GUID.
-                        notCachedUsers.Remove(key.TennantUserID);
+                        result.Add(AddToCache(key, userResult, idsServiceUrl));
                     }
-                }
+                    else
+                    {
+                        // A tenant user with a global GUID is not cached here; its global GUID is
+                        // queued for the global IDS lookup and the pair is kept so the tenant ID
+                        // can be joined back onto the global record.
+                        notCachedUsers.Add(key.GlobalUserID);
+                        userIdMappings.Add(key);
+                    }
+
+                    // Runs for both branches, so the tenant ID is always dropped from the pending
+                    // set; a user with a global GUID stays pending only by that GUID.
+                    notCachedUsers.Remove(key.TennantUserID);
+                });
 
                 // find missing users on global IDS Service
                 if (notCachedUsers.Any())
@@ -120,23 +113,17 @@ namespace Melnotro.Comments.ServerModule.Services
                     // pending is then marked unknown for good.
                     if (!string.IsNullOrEmpty(sessionID))
                     {
-                        var globalIDs = notCachedUsers.ToArray();
-                        for (var i = 0; i < globalIDs.Length; i += 100)
+                        await this.QueryUsersInBatchesAsync(notCachedUsers.ToArray(), idsServiceUrl, sessionID, user =>
                         {
-                            var externalUsersResult =
-                                await this.QueryUsersAsync(globalIDs.Skip(i).Take(100).ToArray(), idsServiceUrl, sessionID);
-                            foreach (var user in externalUsersResult.QueryResult.Records)
-                            {
-                                var userResult = new IDSUser(user);
-                                // Rejoins the global record to the tenant ID taken from the first
-                                // query; for users found only globally there is no mapping and the
-                                // tenant ID stays null.
-                                var tennantID = userIdMappings.FirstOrDefault(u => string.Equals(u.GlobalUserID, userResult.UserId)).TennantUserID;
-                                var key = new UserIDKey(userResult.UserId, tennantID, userResult.Email);
-                                result.Add(AddToCache(key, userResult, idsServiceUrl, true));
-                                notCachedUsers.Remove(key.GlobalUserID);
-                            }
-                        }
+                            var userResult = new IDSUser(user);
+                            // Rejoins the global record to the tenant ID taken from the first
+                            // query; for users found only globally there is no mapping and the
+                            // tenant ID stays null.
+                            var tennantID = userIdMappings.FirstOrDefault(u => string.Equals(u.GlobalUserID, userResult.UserId)).TennantUserID;
+                            var key = new UserIDKey(userResult.UserId, tennantID, userResult.Email);
+                            result.Add(AddToCache(key, userResult, idsServiceUrl, true));
+                            notCachedUsers.Remove(key.GlobalUserID);
+                        });
                     }
                 }
 
@@ -373,6 +360,23 @@ namespace Melnotro.Comments.ServerModule.Services
 
             usersCache.AddOrUpdate(userKey, userInfo, (k, v) => userInfo);
             return userInfo;
+        }
+
+        /// <summary>
+        /// The IDS user query is capped at 100 records, so the IDs are queried in batches of at
+        /// most 100; each batch's records are handed on before the next batch is queried.
+        /// </summary>
+        private async Task QueryUsersInBatchesAsync(string[] usersIDs, string idsServerUrl, string sessionID,
+            Action<UserDetails> onRecord)
+        {
+            for (var i = 0; i < usersIDs.Length; i += 100)
+            {
+                var queryResult = await this.QueryUsersAsync(usersIDs.Skip(i).Take(100).ToArray(), idsServerUrl, sessionID);
+                foreach (var userRecord in queryResult.QueryResult.Records)
+                {
+                    onRecord(userRecord);
+                }
+            }
         }
 
         private async Task<QueryUsersDetailsResponse> QueryUsersAsync(string[] usersIDs,
