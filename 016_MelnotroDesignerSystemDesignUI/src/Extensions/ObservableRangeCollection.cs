@@ -34,8 +34,7 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
             }
 
             // Reset is raised even when the input is empty.
-            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
-            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+            this.OnCountAndIndexerChanged();
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -52,8 +51,7 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
                 this.Items.Remove(i);
             }
 
-            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
-            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+            this.OnCountAndIndexerChanged();
             this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
@@ -78,9 +76,14 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions
                 this.Items.Add(i);
             }
 
+            this.OnCountAndIndexerChanged();
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        private void OnCountAndIndexerChanged()
+        {
             this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
 }
