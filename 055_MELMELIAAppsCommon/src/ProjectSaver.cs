@@ -133,6 +133,10 @@ namespace MELMELIA.AppsCommon
         {
             var developerProject = projectState.DeveloperProject;
             var preamble = projectState.Preamble;
+            if (preamble == null)
+            {
+                return;
+            }
             var prepostFuncs = developerProject.RunnerInfo.TestListInfo.Functions;
 
             developerProject.RunnerInfo.TestListInfo = new TestListInfo(preamble.TestList)
