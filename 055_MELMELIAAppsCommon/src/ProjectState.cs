@@ -147,7 +147,7 @@ namespace MELMELIA.AppsCommon
 		{
 			// Only projects that do not come from a pack file persist settings to a file beside
 			// the project. Pack-based projects keep their settings in memory only.
-			if (PackFile is NullPackFileData)
+			if (PackFile is NullPackFileData && projectPath != null)
 			{
 				string settingsPath = Settings.ProjectSettings.GetSettingsFileName(projectPath);
 				return new Settings.ProjectSettings(settingsPath);
