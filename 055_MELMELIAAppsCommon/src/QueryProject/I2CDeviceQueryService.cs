@@ -33,10 +33,8 @@ namespace MELMELIA.AppsCommon.QueryProject
         public IEnumerable<I2CDeviceDescriptor> IdentifyPotentialI2CDevices(IEnumerable<DeviceDescriptor> devices)
         {
             IEnumerable<I2CDeviceDescriptor> potentialDevices = GetAllPotentialI2CDevices(devices);
-            // Only results whose device is in the passed list are kept, although that same list
-            // was excluded from the search, so this filter and the exclusion work against each
-            // other.
-            return potentialDevices.Where(d => devices.Contains(d.Device));
+            // Results whose device is in the passed list are dropped, as those devices are excluded.
+            return potentialDevices.Where(d => !devices.Contains(d.Device));
         }
         
         
