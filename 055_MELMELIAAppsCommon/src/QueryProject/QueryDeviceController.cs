@@ -545,9 +545,8 @@ namespace MELMELIA.AppsCommon.QueryProject
             // non-empty library id; every other case falls back to a plain file identifier.
             if (board != null && board.ReferencesLibraryFile(file, out Guid id) && id != Guid.Empty)
             {
-                // Assumes the id resolves to a library; if the library cannot be found, Name is
-                // read on null and this throws.
-                return new XJEaseLibraryIdentifier(file, id, m_queryLibrary.GetLibraryById(id).Name);
+                // If the library cannot be found, the unknown-library name is used instead.
+                return new XJEaseLibraryIdentifier(file, id, GetBasicLibraryNameForFile(id));
             }
             else
             {
