@@ -61,10 +61,10 @@ namespace MELMELIA.AppsCommon.QueryProject
         {
             var ncNet = new NetRef(net.BoardName, net.NetName);
             var board = m_deviceController.AllBoards.FirstOrDefault(b => b.Name == net.BoardName);
-            if (board != null)
+            if (board?.NCBoard != null)
             {
-                // Assumes the matched board has an NCBoard; GetNetsInCircuit filters null
-                // NCBoards, but this call does not.
+                // Like GetNetsInCircuit, a board without an NCBoard is skipped, so the NetRef
+                // stays unresolved.
                 var error = ncNet.Resolve(board.NCBoard.Circuit, board.NCBoard);
                 if (error != null)
                     OutputSource.Log.WriteLine("Resolve of {0} ToNetRef failed: {1}", net, error.Message);
