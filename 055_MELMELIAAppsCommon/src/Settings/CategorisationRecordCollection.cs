@@ -69,7 +69,7 @@ namespace MELMELIA.AppsCommon.Settings
                 // Steps into the first child. The loop stops at the parent's end tag.
                 reader.Read();
 
-                while (reader.NodeType != XmlNodeType.EndElement)
+                while (reader.MoveToContent() != XmlNodeType.EndElement)
                 {
                     reader.MoveToContent();
                     switch (reader.Name)
@@ -102,6 +102,7 @@ namespace MELMELIA.AppsCommon.Settings
                             break;
                     }
                 }
+                reader.ReadEndElement();
             }
             catch (XmlException)
             {
