@@ -268,30 +268,37 @@ namespace MELMELIA.AppsCommon
 			//We do not want to update the state in the runner whilst we have control of the hardware
 			//This would confuse the 'previous shift' checks
 			var scanData = new StoreScanData(m_hwif);
-
-			//Get the target PID we intend to shift on to
-			var pid = m_runtime.Debugger.TargetProcessId;
-
-			// make sure the bitstream includes the bypasses etc.
-			var data = m_hwif.Teleport(pid, false);
-
-			// The first call in a session starts the runtime with the restored globals; later
-			// calls only teleport the data in and reapply the TCK frequency.
-			if (m_sessionStarted)
+			try
 			{
-				m_runtime.Hardware.Teleport(data);
-				m_runtime.PresetFrequency(m_hwif.TckFrequency);
-			}
-			else
-			{
-				m_globals.Restore(m_runtime);
-				m_runtime.StartSession(data, false);
-				m_sessionStarted = true;
-			}
+				//Get the target PID we intend to shift on to
+				var pid = m_runtime.Debugger.TargetProcessId;
 
-			// Cleared after every handover, because the chain state comes from the probe driver
-			// and not from a fresh access.
-			m_runtime.DoFirstJtagAccessChecks = false;
+				// make sure the bitstream includes the bypasses etc.
+				var data = m_hwif.Teleport(pid, false);
+
+				// The first call in a session starts the runtime with the restored globals; later
+				// calls only teleport the data in and reapply the TCK frequency.
+				if (m_sessionStarted)
+				{
+					m_runtime.Hardware.Teleport(data);
+					m_runtime.PresetFrequency(m_hwif.TckFrequency);
+				}
+				else
+				{
+					m_globals.Restore(m_runtime);
+					m_runtime.StartSession(data, false);
+					m_sessionStarted = true;
+				}
+
+				// Cleared after every handover, because the chain state comes from the probe driver
+				// and not from a fresh access.
+				m_runtime.DoFirstJtagAccessChecks = false;
+			}
+			catch
+			{
+				scanData.Dispose();
+				throw;
+			}
 			return scanData;
 		}
 
