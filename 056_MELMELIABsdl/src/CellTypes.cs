@@ -29,11 +29,11 @@ namespace MELMELIA.Bsdl
 					// silently come back into the 2013 and 2015 sets.
 					return GetStandardCellTypes(SpecVersion.Std_1149_1_2001).Where(c => c.Name != "BC_6");
 				case SpecVersion.Std_1149_1_2001:
-					// The 2001 set is the 1994 cells followed by the 2001 additions, without the
-					// 1990 cells; m_cellsDot1_1994 holds only the cells added in 1994.
-					return m_cellsDot1_1994.Concat(m_cellsDot1_2001);
+					// The 2001 set is the full 1994 set followed by the 2001 additions;
+					// m_cellsDot1_1994 holds only the cells added in 1994.
+					return GetStandardCellTypes(SpecVersion.Std_1149_1_1994).Concat(m_cellsDot1_2001);
 				case SpecVersion.Std_1149_1_1994:
-					return m_cellsDot1_1994;
+					return m_cellsDot1_1990.Concat(m_cellsDot1_1994);
 				case SpecVersion.Std_1149_1_1990:
 					return m_cellsDot1_1990;
 				case SpecVersion.Std_1149_6_2015:
