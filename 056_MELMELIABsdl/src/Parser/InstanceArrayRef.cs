@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using MELMELIA.Collections;
 
 namespace MELMELIA.Bsdl.Parser
@@ -32,7 +33,7 @@ namespace MELMELIA.Bsdl.Parser
                 return true;
             if (Indexes == null || other.Indexes == null)
                 return false;
-            return Indexes.IsSameSet(other.Indexes);
+            return Indexes.SequenceEqual(other.Indexes);
         }
 
         public override bool Equals(object? obj) =>
