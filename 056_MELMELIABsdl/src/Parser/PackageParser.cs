@@ -60,6 +60,7 @@ namespace MELMELIA.Bsdl.Parser
         public PackageParser(IIoContext ioContext, string filename, bool strict) : this(strict)
         {
             m_embedded = false;
+            Filename = filename;
 
             m_lexerFactory = () =>
            {
@@ -77,6 +78,7 @@ namespace MELMELIA.Bsdl.Parser
         {
             m_embedded = false;
 
+            Filename = displayFilename;
             m_lexerFactory = () => new BsdlLexer(stream, displayFilename, Strict);
         }
 
