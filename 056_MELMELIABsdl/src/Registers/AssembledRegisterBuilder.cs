@@ -233,7 +233,8 @@ internal class AssembledRegisterBuilder
         {
             // Each pass continues after the previous SEGMUX, so several excludable segments in one
             // register are processed in order.
-            FieldsInstance? muxField = FindField(register, "SEGMUX", i, _ => true);
+            FieldsInstance? muxField = members.Skip(i).OfType<FieldsInstance>()
+                .FirstOrDefault(f => f.FieldName.BsdlEquals("SEGMUX"));
             if (muxField is null)
             {
                 break;
@@ -387,10 +388,14 @@ internal class AssembledRegisterBuilder
                     return false;
                 }
                 FieldIdent innerRef = fieldRef with { InstancePath = inner };
-                // For an array parent, a null index list falls through to the loop; an empty index
+                // For an array parent, a null index list applies to every element; an empty index
                 // list means no indexes were given and is not accepted for arrays.
                 if (parent is InstanceArray parentArray && (outer.Indexes is null || outer.Indexes.Count != 0))
                 {
+                    if (outer.Indexes is null)
+                    {
+                        return ResolveInstanceFieldOptions(parentArray, innerRef, instanceOptions, optionsValidator);
+                    }
                     // Each index entry is expanded to its integers, so a range applies the options
                     // to every element it covers.
                     foreach (int i in outer.Indexes!.SelectMany(i => (IEnumerable<int>)i))
