@@ -126,7 +126,7 @@ namespace MELMELIA.Bsdl.Validation
                 }
 
                 // A cell that has a merged input cell is itself treated as merged. The merged
-                // input cell then attaches to the port after it and keeps the port's input cell
+                // input cell then attaches to the port after it and becomes the port's input cell
                 // (see SelectInputCell).
                 ValidateCell(segment, cell, isMerged: cell.MergedInputCell != null);
 
@@ -406,8 +406,8 @@ namespace MELMELIA.Bsdl.Validation
         }
 
         /// <summary>
-        /// The first input cell always wins. After that, a non-merged cell replaces the current
-        /// input cell, while a merged cell keeps the existing one. A cell and its merged input cell
+        /// The first input cell always wins. After that, a merged cell replaces the current
+        /// input cell, while a non-merged cell keeps the existing one. A cell and its merged input cell
         /// are validated in that order, so the cell is attached first.
         /// </summary>
         private CellEntry SelectInputCell(Port port, CellEntry cell, bool isMerged)
@@ -418,7 +418,7 @@ namespace MELMELIA.Bsdl.Validation
             }
 
             // Merged cells must always be selected over bidir cells.
-            return isMerged ? port.InputCell : cell;
+            return isMerged ? cell : port.InputCell;
         }
 
         /// <summary>
