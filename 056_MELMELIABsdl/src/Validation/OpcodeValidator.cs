@@ -273,9 +273,8 @@ namespace MELMELIA.Bsdl.Validation
                     Errors.AddError("No EXTEST instruction defined.", "1149.1-2001 B.8.11.3d");
                 }
                 // EXTEST is always present after this step. A substituted EXTEST uses the all-zero
-                // opcode, and its DR length is left as the constructor sets it rather than the
-                // boundary length.
-                instruction = new NCJtagInstruction(NCInstruction.EXTEST) { Opcode = m_extestOpcodeValue };
+                // opcode, and its DR length is the boundary length.
+                instruction = new NCJtagInstruction(NCInstruction.EXTEST) { Opcode = m_extestOpcodeValue, DrLength = Data.BoundaryLength };
                 Data.Instructions.Add(instruction);
             }
             else
