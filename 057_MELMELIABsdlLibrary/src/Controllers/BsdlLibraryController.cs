@@ -395,9 +395,10 @@ namespace MELMELIA.BsdlLibrary.Controllers
 
         public long NewDeviceId()
         {
-            // Deleted rows are not filtered out here. The ordering is by DeviceID, highest first.
+            // Deleted rows are filtered out here. The ordering is by DeviceID, highest first.
             return
                 (from devices in DeviceTable.AsEnumerable()
+                        .Where(devices => devices.RowState != DataRowState.Deleted)
                         .OrderByDescending(devices => devices.Field<long>("DeviceID"))
                     select devices.Field<long>("DeviceID")
                 ).First();
