@@ -499,11 +499,20 @@ namespace MELMELIA.Collections
         public static IEnumerable<T> RepeatedItems<T>(this IEnumerable<T> sequence)
         {
             Guard.AgainstNull(sequence, nameof(sequence));
-            var uniqueItems = new HashSet<T>();
 
-            // Add returns false for an item already in the set, so every occurrence after the
-            // first is returned. For 1, 2, 1, 1, 3 the result is 1, 1.
-            return sequence.Where(i => !uniqueItems.Add(i));
+            return findRepeatedItems();
+
+            IEnumerable<T> findRepeatedItems()
+            {
+                var uniqueItems = new HashSet<T>();
+
+                // Add returns false for an item already in the set, so every occurrence after the
+                // first is returned. For 1, 2, 1, 1, 3 the result is 1, 1.
+                foreach (var i in sequence)
+                {
+                    if (!uniqueItems.Add(i)) yield return i;
+                }
+            }
         }
 
         /// <summary>
@@ -542,16 +551,18 @@ namespace MELMELIA.Collections
                 ++thisSetCount;
             }
 
+            var otherElements = new HashSet<T>(comparer);
             var otherSetCount = 0;
             foreach (T element in other)
             {
                 // This returns false at the first element of other that is missing from this,
                 // without reading the rest of other.
                 if (!thisElements.Contains(element)) return false;
+                otherElements.Add(element);
                 ++otherSetCount;
             }
 
-            return (otherSetCount == thisSetCount);
+            return (otherSetCount == thisSetCount) && (otherElements.Count == thisElements.Count);
         }
 
         /// <summary>
