@@ -128,6 +128,11 @@ namespace MELMELIA.Common
                             proc.Kill();
                             throw new CommandLineAppException("Application timed out");
                         }
+
+                        // The untimed wait lets the asynchronous readers finish delivering output.
+                        proc.WaitForExit();
+
+                        stdinTask.Wait();
                     }
                     else
                     {
