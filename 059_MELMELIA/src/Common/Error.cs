@@ -117,15 +117,16 @@ namespace MELMELIA.Common
 
 				// An empty list gives -1: its placeholder becomes empty text and later
 				// placeholders shift down by one.
-				addedCount = ((IEnumerable<object>)arg).Count() - 1; // -1 because we removed the original
+				int addedNow = ((IEnumerable<object>)arg).Count() - 1; // -1 because we removed the original
 
 				// Put the actual placeholder back at the end
 				// and update all the other placeholders
 				Regex findAndReplaceRegex = new Regex(@"{(\d+)}");
 				// Renumbering must run before the substitution below, or the newly inserted
 				// {i+1}... placeholders would be shifted too.
-				format = findAndReplaceRegex.Replace(format, (match) => IncrementPlaceHolder(match, insertIndex, addedCount));
+				format = findAndReplaceRegex.Replace(format, (match) => IncrementPlaceHolder(match, insertIndex, addedNow));
 				format = format.Replace("{" + insertIndex + "}", otherSb.ToString());
+				addedCount += addedNow;
 			}
 			return objects.ToArray();
 		}
