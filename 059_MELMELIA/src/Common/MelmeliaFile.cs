@@ -355,7 +355,7 @@ namespace MELMELIA.Common
         #region Parse methods
 
         /// <summary>
-        /// Writes "(name,path,Type)" and quotes any part that contains a space. For example, "my
+        /// Writes "(name,path,Type)" and quotes any part that contains a space or comma. For example, "my
         /// a.txt" in "dir" of type X becomes ("my a.txt",dir,X). Parse reads this format back.
         /// </summary>
         public string ParsableString
@@ -367,7 +367,7 @@ namespace MELMELIA.Common
 
                 if (m_filename != null)
                 {
-                    if (m_filename.Contains(" "))
+                    if (m_filename.Contains(" ") || m_filename.Contains(","))
                     {
                         parsableFileName = string.Format("\"{0}\"", m_filename);
                     }
@@ -379,7 +379,7 @@ namespace MELMELIA.Common
 
                 if (m_filePath != null)
                 {
-                    if (m_filePath.Contains(" "))
+                    if (m_filePath.Contains(" ") || m_filePath.Contains(","))
                     {
                         parsableFilePath = string.Format("\"{0}\"", m_filePath);
                     }
