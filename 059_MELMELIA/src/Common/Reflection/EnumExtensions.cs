@@ -86,6 +86,11 @@ namespace MELMELIA.Common.Reflection
                 enumValue = default(T);
                 return false;
             }
+            catch (OverflowException)
+            {
+                enumValue = default(T);
+                return false;
+            }
         }
         /// <summary>
         /// Enumerates all flags set on a value
