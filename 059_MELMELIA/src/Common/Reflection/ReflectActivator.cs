@@ -29,10 +29,9 @@ namespace MELMELIA.Common.Reflection
         {
             var lookup = BuildTypeLookup(possibleArguments);
 
-            // Only public constructors are tried, from fewest parameters up. The first constructor
-            // whose parameters are all supplied wins, so a parameterless constructor is used
-            // whenever one exists.
-            foreach (var ctor in type.GetConstructors().OrderBy(c => c.GetParameters().Length))
+            // Only public constructors are tried, from most parameters down. The first constructor
+            // whose parameters are all supplied wins, so the fullest match is used.
+            foreach (var ctor in type.GetConstructors().OrderByDescending(c => c.GetParameters().Length))
             {
                 object[] ctorArgs;
                 if (MatchConstructor(ctor, lookup, out ctorArgs))
