@@ -21,9 +21,9 @@ namespace MELMELIA.Common {
                         // producing an empty file.
                         ZipEntry zipEntry = zipFile.FirstOrDefault() ?? throw new IOException("Zip file is empty");
 
-                        // OpenWrite does not truncate, so an existing longer file keeps its
-                        // trailing bytes beyond the extracted length.
-                        using (FileStream fs = File.OpenWrite(filename)) {
+                        // Create truncates an existing file, so no bytes beyond the extracted
+                        // length remain.
+                        using (FileStream fs = File.Create(filename)) {
                             zipEntry.Extract(fs);
                         }
                     }
