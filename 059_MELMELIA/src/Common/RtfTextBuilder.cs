@@ -140,11 +140,19 @@ namespace MELMELIA.Common
             {
                 if (utf32Code > 127)
                 {
-                    m_rtfContent.Append($@"\u{utf32Code} ");
                     if (byteArray.Length != m_ansiEquivalentByteCount)
                     {
                         m_ansiEquivalentByteCount = byteArray.Length;
                         m_rtfContent.Append($@"\uc{m_ansiEquivalentByteCount} ");
+                    }
+                    if (utf32Code > 0xFFFF)
+                    {
+                        string surrogates = char.ConvertFromUtf32(utf32Code);
+                        m_rtfContent.Append($@"\u{(short)surrogates[0]} {byteArray}\u{(short)surrogates[1]} ");
+                    }
+                    else
+                    {
+                        m_rtfContent.Append($@"\u{utf32Code} ");
                     }
                 }
                 m_rtfContent.Append($"{byteArray}");
