@@ -124,7 +124,7 @@ namespace MELMELIA.Common.Serialization
 		/// <returns>XElement with the serialized data</returns>
 		public static XElement ToXElement(object obj)
 		{
-			XmlSerializer x = new XmlSerializer(obj.GetType(), new XmlAttributeOverrides());
+			XmlSerializer x = new XmlSerializer(obj.GetType());
 			XDocument doc = new XDocument();
 
 			using (var writer = doc.CreateWriter())
