@@ -35,6 +35,7 @@ namespace MELMELIA.Common
 				dest.SetLength(end);
 				for (int pos = startPos; pos < end; )
 					pos += src.Read(dest.GetBuffer(), pos, end - pos);
+				dest.Position = end;
 			}
 			else
 				src.CopyTo((Stream)dest);
