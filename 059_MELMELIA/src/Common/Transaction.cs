@@ -37,7 +37,8 @@ namespace MELMELIA.Common
             }
             catch (Exception ex)
             {
-                Rollback(m_rollback, ex);
+                m_state = (T)m_rollback.Clone();
+                Rollback((T)m_rollback.Clone(), ex);
 
                 // Rethrown after rollback so the caller still sees the failure; Run can be called
                 // again with the same snapshot.
