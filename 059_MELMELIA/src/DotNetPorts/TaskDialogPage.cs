@@ -89,8 +89,11 @@ namespace MELMELIA.DotNetPorts
 			}
 		    finally
 		    {
-				// The page is unbound whether the dialog closed normally or threw.
+				// The page, and any page navigated to, is unbound whether the dialog closed
+				// normally or threw.
 				BoundDialog = null;
+				if (dialog.CurrentPage != null)
+					dialog.CurrentPage.BoundDialog = null;
 			}
 
 		    if (hr != HResults.S_OK)
