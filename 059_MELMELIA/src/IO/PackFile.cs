@@ -152,6 +152,7 @@ namespace MELMELIA.IO
 					}
 					catch
 					{
+						outputStream.Discard = true;
 						outputStream.Dispose();
 						throw;
 					}
@@ -206,6 +207,7 @@ namespace MELMELIA.IO
 		{
 			private readonly PackFile m_packFile;
 			public string StoredName { get; }
+			public bool Discard { get; set; }
 			bool m_disposed;
 
 			public UnpackedFileStream(PackFile packFile, string storedName, string tempFilename, FileAccess access)
@@ -230,7 +232,7 @@ namespace MELMELIA.IO
 						// The commit must run before the base dispose because it reads this
 						// stream. The finally still releases the pack reference if the commit
 						// throws.
-						m_packFile.CommitChangedFile(this);
+						if (!Discard) m_packFile.CommitChangedFile(this);
 						base.Dispose(true);
 					}
 					finally
