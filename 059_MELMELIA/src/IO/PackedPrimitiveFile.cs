@@ -68,8 +68,15 @@ namespace MELMELIA.IO {
          }
 
          byte[] buf = new byte[(int)bytes];
-         // A single Read call. A short count sets AtEof below.
-         int bytesRead = m_stream.Read(buf, 0, (int)bytes);
+         // Read until the request is filled or the stream ends. A short count sets AtEof below.
+         int bytesRead = 0;
+         while (bytesRead < bytes) {
+            int n = m_stream.Read(buf, bytesRead, (int)bytes - bytesRead);
+            if (n == 0) {
+               break;
+            }
+            bytesRead += n;
+         }
          if (bytesRead > 0) {
             // Copy what we've read
             fixed (byte* p = buf) {
