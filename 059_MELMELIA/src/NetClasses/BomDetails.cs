@@ -55,9 +55,9 @@ namespace MELMELIA.NetClasses
             new BomValueMatcher(" ([0-9]+) M ([0-9]+) K ",
                     m =>
                     {
-                        // Mixed mega notation, e.g. "2M2K": 2 * 1000000 + 2 * 1000 = 2002000.
+                        // Mixed mega notation, e.g. "2M2K": 2 * 1000000 + 2 * 100000 = 2200000.
                         decimal value = Convert.ToDecimal(m.Groups[1].Value) * 1000000;
-                        value += Convert.ToDecimal(m.Groups[2].Value) * 1000;
+                        value += Convert.ToDecimal(m.Groups[2].Value) * 100000;
                         return value;
                     }),
             new BomValueMatcher(" ([0-9]+) R ([0-9]*) (?!ES)",
