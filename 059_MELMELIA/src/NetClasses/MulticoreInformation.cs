@@ -119,9 +119,8 @@ namespace MELMELIA.NetClasses
 				return null;
 			}
 
-			// Returns the first mapped external pin with a matching PinNum, or null when none
-			// matches.
-			return m_coreToExternal[pin].FirstOrDefault(p => p.PinNum == pin.PinNum);
+			// Returns the first mapped external pin, or null when none is mapped.
+			return m_coreToExternal[pin].FirstOrDefault();
 		}
 
 		/// <summary>
