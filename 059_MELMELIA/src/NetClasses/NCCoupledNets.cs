@@ -361,6 +361,13 @@ namespace MELMELIA.NetClasses
         {
             NCPin fromPin = null;
 
+            NCPin firstPin = connector.Pins.FirstOrDefault();
+            if (firstPin != null && connector.Pins.Skip(1).Any(p => p.Net == firstPin.Net))
+            {
+                // circular coupling cap, just ignore
+                return;
+            }
+
             foreach (NCPin pin in connector.Pins)
             {
                 if (fromPin == null)
@@ -594,10 +601,12 @@ namespace MELMELIA.NetClasses
                                 coupleConn != foundConn)
                             {
                                 firstHalfCoupleCaps.Add(coupleConn);
-                                // The far net can be added twice when two capacitors reach it.
-                                // Contains and Remove calls on the list still treat it as one
-                                // member.
-                                firstHalfNets.Add(coupleConn.OtherPin(pin).Net);
+                                // The far net is added only once, even when two capacitors reach
+                                // it.
+                                if (!firstHalfNets.Contains(coupleConn.OtherPin(pin).Net))
+                                {
+                                    firstHalfNets.Add(coupleConn.OtherPin(pin).Net);
+                                }
                                 if (!firstHalfNets.Contains(pin.Net))
                                 {
                                     firstHalfNets.Add(pin.Net);
@@ -790,7 +799,10 @@ namespace MELMELIA.NetClasses
                             {
                                 moveCoupleConn.Add(conn);
                                 NCNet otherNet = conn.From.Net == net ? conn.To.Net : conn.From.Net;
-                                moveNets.Add(otherNet);
+                                if (!moveNets.Contains(otherNet))
+                                {
+                                    moveNets.Add(otherNet);
+                                }
                                 allFound = false;
                                 foreach (NCPin otherNetPin in otherNet.AllConnectedPins)
                                 {
