@@ -57,8 +57,8 @@ namespace MELMELIA.NetClasses
 
         public override void Disconnect()
         {
-            // Without a coupled net the connector was a same-net cap, recorded only on From's net.
-            NCCoupledNet net = From.Net.CoupledNet;
+            // A same-net cap is recorded only on From's net and belongs to no coupled group.
+            NCCoupledNet net = ReferenceEquals(From.Net, To.Net) ? null : From.Net.CoupledNet;
             if (net != null)
             {
                 net.RemoveCoupling(this);
