@@ -2296,7 +2296,7 @@ namespace MELMELIA.NetClasses
 							}
 							else
 							{
-								context.Pending.Add(this, m_defaultDriverAndConstantNetCheck);
+								context.Pending.Add(net, net.m_defaultDriverAndConstantNetCheck);
 							}
 						}
 					}
@@ -2709,6 +2709,7 @@ namespace MELMELIA.NetClasses
 				}
 
 				// Non-conflicting internal pull becomes none when close to conflicting pull
+				FloatSetBy = FloatSource.Internal;
 				if (!m_internalPullsCheck.Check())
 				{
 					commonValue = FloatValue.None;
