@@ -957,12 +957,12 @@ namespace MELMELIA.NetClasses
                         // check for loop
                         foreach (var net in nets[netCount])
                         {
-                            // The else-if means one net that holds both ends only sets fromFound.
+                            // A net that holds both ends sets both flags.
                             if ((ends[0].Net == net))
                             {
                                 fromFound = true;
                             }
-                            else if (ends[1].Net == net)
+                            if (ends[1].Net == net)
                             {
                                 toFound = true;
                             }
