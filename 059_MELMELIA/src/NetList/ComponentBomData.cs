@@ -28,7 +28,7 @@ namespace MELMELIA.NetList
 
 		// Combines two Data collections into one.
 		// removeDuplicates parameter set to true can be used sparingly to ensure no two bom field data entries will
-		// have the same field name, preferring the one on the right in case of conflict.
+		// have the same field name, preferring the one on the left (this) in case of conflict.
 		public ComponentBomData Combine(ComponentBomData other, bool removeDuplicates = false)
 		{
 			// If either is null, return the other and save ourselves some work
