@@ -68,6 +68,8 @@ namespace MELMELIA.Preamble
 			FlushLine();
 			// Stream-based contexts have no file, so Commit only flushes the pending built line
 			// for them.
+			if (m_file != null)
+				m_writer.Flush();
 			m_file?.Commit();
 		}
 
