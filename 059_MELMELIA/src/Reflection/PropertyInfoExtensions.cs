@@ -18,8 +18,9 @@ namespace MELMELIA.Reflection
 			// property unwrapped.
 			MethodInfo get = property.GetGetMethod();
 			MethodInfo set = property.GetSetMethod();
-			if ((get != null && get.IsVirtual)
-				|| (set != null && set.IsVirtual))
+			if (property.DeclaringType != null && property.DeclaringType.IsClass
+				&& ((get != null && get.IsVirtual)
+				|| (set != null && set.IsVirtual)))
 			{
 				// Only virtual accessors can be split across the hierarchy, so non-virtual
 				// properties are returned as they are.
