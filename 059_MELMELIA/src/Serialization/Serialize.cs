@@ -164,7 +164,7 @@ namespace MELMELIA.Serialization
         /// </remarks>
         public static System.Xml.Linq.XElement ToXElement(object obj)
         {
-            var serializer = new XmlSerializer(obj.GetType(), new XmlAttributeOverrides());
+            var serializer = new XmlSerializer(obj.GetType());
             var xdoc = new System.Xml.Linq.XDocument();
             using (var writer = xdoc.CreateWriter())
             {
