@@ -340,7 +340,7 @@ namespace MELMELIA.Test.Ui
             try
             {
                 // perform the drag and drop
-                await DragAndDrop(m_startControl, m_startPoint, dropEndPoint);
+                await DragAndDrop(m_startControl, m_startControl.PointToScreen(m_startPoint), m_startControl.PointToScreen(dropEndPoint));
             }
             finally
             {
