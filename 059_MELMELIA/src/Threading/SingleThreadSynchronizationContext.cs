@@ -52,7 +52,7 @@ namespace MELMELIA.Threading
 			m_itemAdded.WaitOne();
 			lock (m_queue)
 			{
-				// An empty queue after waking happens once Dispose has flooded the semaphore.
+				// An empty queue after waking happens once Kill has signalled the semaphore.
 				// Returning null lets the worker go back and check its stop flag.
 				if (m_queue.Count == 0)
 					return null;
@@ -69,8 +69,7 @@ namespace MELMELIA.Threading
 		{
 			if (disposing && !m_disposed)
 			{
-				// Poison the sync context thread
-				m_itemAdded.Release(int.MaxValue);
+				// Poison the sync context thread; Kill sets the stop flag and wakes the worker.
 				// Must not be called from the worker thread, because Join would then wait on
 				// itself.
 				m_workerThread.Kill();
@@ -163,6 +162,7 @@ namespace MELMELIA.Threading
 				if (m_threadObj.IsAlive)
 				{
 					m_stop = true;
+					m_context.m_itemAdded.Release();
 					m_threadObj.Join();
 				}
 			}
