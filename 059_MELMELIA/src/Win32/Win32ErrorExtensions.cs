@@ -16,7 +16,7 @@ namespace MELMELIA.Win32
 		/// <remarks>
 		/// The conversion is documented as <see href="https://msdn.microsoft.com/en-us/library/windows/desktop/aa378137(v=vs.85).aspx">here</see>.
 		/// </remarks>
-		public static int ToHResult(this Win32Error error) => unchecked((int)(0x80000000 | FacilityWin32 | (uint)error));
+		public static int ToHResult(this Win32Error error) => (uint)error == 0 ? 0 : unchecked((int)(0x80000000 | FacilityWin32 | (uint)error));
 
 		/// <summary>
 		/// Converts the Win32 error into a friendly message, something you can display in a dialogue. Requires
