@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MELMELIA.Win32;
 
@@ -21,6 +22,18 @@ namespace MELMELIA.WinForms {
 		/// Set to <code>true</code> once <see cref="Abort"/> has been called
 		/// </summary>
 		private bool m_aborted;
+
+		/// <summary>
+		/// Window message asking a window to close
+		/// </summary>
+		private const uint WM_CLOSE = 0x0010;
+
+		/// <summary>
+		/// Queues a message to the thread that owns the window
+		/// </summary>
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
 		/// <summary>
 		/// Displays the dialog box managed by the <see cref="AbortableDialogHost"/>.
@@ -51,13 +64,15 @@ namespace MELMELIA.WinForms {
 		/// If there's no dialog box managed then calling this is safe - it has no effect.
 		/// </summary>
 		public void Abort() {
-			// Set before destroying the window so that Show already sees the abort when the dialog
+			// Set before closing the window so that Show already sees the abort when the dialog
 			// call returns.
 			m_aborted = true;
 
 			// Zero means no dialog is being tracked, so the call only records the abort.
-			if (m_hwnd != IntPtr.Zero) {
-				User.DestroyWindow(m_hwnd);
+			IntPtr hwnd = m_hwnd;
+			if (hwnd != IntPtr.Zero) {
+				// The owning thread handles the message, so this works from any thread.
+				PostMessage(hwnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
 			}
 		}
 
