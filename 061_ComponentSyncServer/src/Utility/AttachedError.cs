@@ -17,8 +17,8 @@ namespace ComponentSync.Server.Utility
     /// Sets the error text.
     /// </summary>
     /// <param name="element">The element.</param>
-    /// <param name="value">if set to <c>true</c> [value].</param>
-    public static void SetErrorText(UIElement element, bool value)
+    /// <param name="value">The error text.</param>
+    public static void SetErrorText(UIElement element, string value)
     {
       // The property is registered with an empty-string default.
       element.SetValue(ErrorTextProperty, value);
