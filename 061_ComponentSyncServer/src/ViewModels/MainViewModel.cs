@@ -261,6 +261,7 @@ namespace ComponentSync.Server.ViewModels
             ChangeDestinationServerCommand.RaiseCanExecuteChanged();
             RefreshCommand.RaiseCanExecuteChanged();
             ExecuteSynchronizationCommand.RaiseCanExecuteChanged();
+            ((RelayCommand<object>)AutoSyncScheduleCommand).RaiseCanExecuteChanged();
         }
 
         private void OnConfigurationChanged(object sender, EventArgs e)
