@@ -718,7 +718,8 @@ namespace MELMELIA.ConnectionTest
 
                         //We add a new RWVal so the RW value to this pin.
                         //Use the ID as the LED index number
-                        report.PinRWValues[pin].Add(new RWVal(ictLedNumber, rw_read, rw_write));
+                        if (report.PinRWValues.ContainsKey(pin))
+                            report.PinRWValues[pin].Add(new RWVal(ictLedNumber, rw_read, rw_write));
                     }
                 }
             }
