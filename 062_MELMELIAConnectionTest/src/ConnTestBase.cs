@@ -25,6 +25,7 @@ namespace MELMELIA.ConnectionTest
         //logic test only
         protected List<RTComponent> m_dot6PulseDevices;
         protected List<RTComponent> m_dot6TrainDevices;
+        private uint m_setNetCounter;
 
         #endregion
         #region Protected Properties
@@ -303,6 +304,7 @@ namespace MELMELIA.ConnectionTest
         internal protected void SetOutputFromDrivenValue(int testNo, CTMode mode)
         {
             List<RTNetBase> nets = mode == CTMode.Dot6 ? AllActiveNetsInDot6Tests : AllActiveNets;
+            m_setNetCounter = 0;
 
             for (int i = 0; i < nets.Count; i++)
             {
@@ -328,6 +330,7 @@ namespace MELMELIA.ConnectionTest
         internal protected void SetOutput(DriveValue value, int testNo, CTMode mode)
         {
             List<RTNetBase> nets = mode == CTMode.Dot6 ? AllActiveNetsInDot6Tests : AllActiveNets;
+            m_setNetCounter = 0;
 
             for (int i = 0; i < nets.Count; i++)
             {
@@ -337,7 +340,6 @@ namespace MELMELIA.ConnectionTest
 
         private void SetValueCore(int testNo, CTMode mode, List<RTNetBase> nets, int netNo, DriveValue valToSetOnThisNet)
         {
-            uint counter = 0;
             RTNetBase net = nets[netNo];
             CTNetInfo ctInfo = net.ConnTest[mode];
 
@@ -403,9 +405,9 @@ namespace MELMELIA.ConnectionTest
                     }
                 }
 
-                // The counter is local to this call and goes to at most 1, so the batch scan below
-                // only happens when MaxSetNets is 1.
-                counter++;
+                // The counter lives across the calls of one pass, so a scan is forced after every
+                // MaxSetNets driven nets.
+                m_setNetCounter++;
             }
             else
             {
@@ -413,10 +415,10 @@ namespace MELMELIA.ConnectionTest
             }
 
             // A MaxSetNets of zero means no limit, so no intermediate scan is forced.
-            if (counter == MaxSetNets && MaxSetNets != 0)
+            if (m_setNetCounter == MaxSetNets && MaxSetNets != 0)
             {
                 ScanForcedAndUpdateExternalHardware();
-                counter = 0;
+                m_setNetCounter = 0;
             }
         }
 
@@ -446,10 +448,14 @@ namespace MELMELIA.ConnectionTest
                     {
                         SetNetOutput(nets[i], DriveValue.Low, mode);
                     }
+                    else if (ctInfo.Driven[testNo / 4] == CTNetDrive.HighLow && currNet.Float == FloatValue.Pulldown)
+                    {
+                        SetNetOutput(nets[i], DriveValue.High, mode);
+                    }
                     counter++;
                 }
 
-                // Unlike SetValueCore, the counter lives across the loop, so a scan is forced
+                // As in SetValueCore, the counter lives across the loop, so a scan is forced
                 // after every MaxSetNets driven nets.
                 if (counter == MaxSetNets && MaxSetNets != 0)
                 {
@@ -662,10 +668,9 @@ namespace MELMELIA.ConnectionTest
                                         }
                                         else
                                         {
-                                            // valToDrive is Low for every non-High value, so a
-                                            // wildcard that follows an earlier recorded step is
-                                            // stored as Low.
-                                            CTNetDrive state = valToDrive == DriveValue.Low ? CTNetDrive.Low : CTNetDrive.High;
+                                            // A wildcard that follows an earlier recorded step
+                                            // continues the value of that step.
+                                            CTNetDrive state = testNo > 0 && ictData.ContainsKey(testNo - 1) ? ictData[testNo - 1].DrivenVal : CTNetDrive.Low;
                                             if (testNo > 0 && ictData.ContainsKey(testNo - 1))
                                             {
                                                 ictData.Add(testNo, new CTStepData(testNo, state));
