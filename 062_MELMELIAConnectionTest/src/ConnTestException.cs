@@ -6,7 +6,7 @@ namespace MELMELIA.ConnectionTest
     public abstract class ConnTestException : Exception
     {
         /// <summary>
-        /// args are applied with string.Format here and in each derived class, so format strings
+        /// args are applied with string.Format here, so format strings
         /// should not contain stray braces.
         /// </summary>
         public ConnTestException(string format, params object[] args) : base(string.Format(format,args))
@@ -16,13 +16,13 @@ namespace MELMELIA.ConnectionTest
     [Serializable]
     public class ConnTestRuntimeException : ConnTestException
     {
-        public ConnTestRuntimeException(string format, params object[] args) : base(string.Format(format, args)) { }
+        public ConnTestRuntimeException(string format, params object[] args) : base(format, args) { }
     }
 
 
     [Serializable]
     public class ConnTestSetupException : ConnTestException
     {
-        public ConnTestSetupException(string format, params object[] args) : base(string.Format(format, args)) { }
+        public ConnTestSetupException(string format, params object[] args) : base(format, args) { }
     }
 }
