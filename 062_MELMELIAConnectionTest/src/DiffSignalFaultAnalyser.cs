@@ -38,15 +38,12 @@ namespace MELMELIA.ConnectionTest
                                 }
                             }
                             // If the grouped pin's net has no coupled net outside Leakage mode,
-                            // nothing is added for that leg.
-                            if (error.ErrorFoundMode != CTMode.Leakage)
+                            // its own net is added for that leg.
+                            if (rtpin.GroupedPin.Net.CoupledNet != null && error.ErrorFoundMode != CTMode.Leakage)
                             {
-                                if (rtpin.GroupedPin.Net.CoupledNet != null)
+                                if (!error.ShortNets.Contains(rtpin.GroupedPin.Net.CoupledNet))
                                 {
-                                    if (!error.ShortNets.Contains(rtpin.GroupedPin.Net.CoupledNet))
-                                    {
-                                        error.ShortNets.Add(rtpin.GroupedPin.Net.CoupledNet);
-                                    }
+                                    error.ShortNets.Add(rtpin.GroupedPin.Net.CoupledNet);
                                 }
                             }
                             else
@@ -63,8 +60,8 @@ namespace MELMELIA.ConnectionTest
 		}
 
         /// <summary>
-        /// Only the first DiffSignalClosed entry with the same net count is compared; its result is
-        /// returned at once, even if a later entry would match.
+        /// Every DiffSignalClosed entry with the same net count is compared; true is returned as
+        /// soon as one holds all the same nets.
         /// </summary>
         public bool IsDiffSignalErrorDuplicate(CTErrorList errors, CTErrorInfo newErr)
         {
@@ -72,14 +69,19 @@ namespace MELMELIA.ConnectionTest
             {
                 if (errInfo.ErrorType == CTErrorType.DiffSignalClosed && errInfo.ShortNets.Count == newErr.ShortNets.Count)
                 {
+                    bool allMatch = true;
                     foreach (RTNetBase net in errInfo.ShortNets)
                     {
                         if (!newErr.ShortNets.Contains(net))
                         {
-                            return false;
+                            allMatch = false;
+                            break;
                         }
                     }
-                    return true;
+                    if (allMatch)
+                    {
+                        return true;
+                    }
                 }
             }
 
@@ -321,7 +323,7 @@ namespace MELMELIA.ConnectionTest
                 errors.Remove(relevantShort);
                 errors.Remove(undetectedInvShort);
             }
-            else
+            else if (posLeg != null)
             {
                 bool negDefectiveProbe = NetHadUnknownError(negLeg);
                 bool posDefectiveProbe = NetHadUnknownError(posLeg);
