@@ -284,7 +284,8 @@ namespace MELMELIA.ConnectionTest
                                                     // control is set. In that case the short cannot be
                                                     // observed.
                                                     if (controlledPin.Net == pin.GroupedPin.Net ||
-                                                        controlledPin.Net.CoupledNet == pin.GroupedPin.CoupledNet)
+                                                        (controlledPin.Net.CoupledNet != null &&
+                                                         controlledPin.Net.CoupledNet == pin.GroupedPin.CoupledNet))
                                                     {
                                                         bCommonChanelConflict = true;
                                                         break;
