@@ -683,7 +683,7 @@ namespace MELMELIA.ConnectionTest
          {
             if (diffNets.ContainsKey(outputNet))
             {
-               checkWireOrOtherNet = m_core.DiffInputNets[outputNet];
+               checkWireOrOtherNet = diffNets[outputNet];
             } // If it is the positive half of a differential signal, then it may be possible to test by using the otherway through the differential net.
             // When both checks hold, the second assignment wins, giving the positive net found
             // through FindPosNet.
@@ -1470,12 +1470,12 @@ namespace MELMELIA.ConnectionTest
                         }
                      }
                   }
-                  else if (netCT.Read[testNo] != OppositeValue(loopNetCT.Write[testNo]))
+                  else if (netCT.Read[testNo] != CTValue.FLOAT_VALUE && netCT.Read[testNo] != OppositeValue(loopNetCT.Write[testNo]))
                   {
                      shortedNetsInverted.RemoveAt((int)testNo2--);
                      continue;
                   }
-                  else if (netCT.ReadAC[testNo] != OppositeValue(loopNetCT.Write[testNo]))
+                  else if (netCT.ReadAC[testNo] != CTValue.FLOAT_VALUE && netCT.ReadAC[testNo] != OppositeValue(loopNetCT.Write[testNo]))
                   {
                      shortedNetsInverted.RemoveAt((int)testNo2--);
                      continue;
@@ -2232,7 +2232,7 @@ namespace MELMELIA.ConnectionTest
                                        break;
                                     }
                                     RTPin groupedPin = (pin as RTPin).GroupedPin;
-                                    if (groupedPin != null && groupedPin.ConnTest[m_mode] != null && groupedPin.ConnTest[m_mode].Write != null && groupedPin.ConnTest[m_mode].Write[testNo] != CTValue.FLOAT_VALUE)
+                                    if (groupedPin != null && groupedPin.ConnTest[m_mode] != null && groupedPin.ConnTest[m_mode].Write != null && groupedPin.ConnTest[m_mode].Write[testNo * 4] != CTValue.FLOAT_VALUE)
                                     {
                                        break;
                                     }
