@@ -143,6 +143,7 @@ namespace MELMELIA.ConnectionTest
             }
             catch (Hwif.BrokenChainException ex)
             {
+                Chain.CheckConflictingWrites = orginalConflictSetting;
                 throw new Hwif.BrokenChainException("No devices found in JTAG chain.", ex);
             }
 
@@ -289,6 +290,10 @@ namespace MELMELIA.ConnectionTest
             catch (CircuitException ci)
             {
                 raise_DisplayError(this, new TextEventArgs($"{ci.Message}\n"));
+            }
+            finally
+            {
+                this.Chain.CheckConflictingWrites = orginalConflictSetting;
             }
 
             return retval;
@@ -442,7 +447,7 @@ namespace MELMELIA.ConnectionTest
                                 } // One pin has driver the other has a receiver
                             } // Both nets have each other as a possible connection
                         } // Net has an input pin
-                        else
+                        else if (testNet.DefaultInputPin != null)
                         {
                             // A target without a driver pin, or this net without an input pin,
                             // cannot be cross-checked, so the one-sided match is reported as it
@@ -615,8 +620,8 @@ namespace MELMELIA.ConnectionTest
                             continue;
                         }
 
-                        // Every other pin that does not conflict is driven high too, so all nets
-                        // sharing this control are tested together as one group.
+                        // Every other pin that now conflicts follows this pin's 1, so it is driven
+                        // high too and its net is tested together with this one as one group.
                         if (CheckForConflicts(jtagNetPin, false))
                         {
                             jtagNetList.Add((RTNetBase)jtagNetPin.Net);
