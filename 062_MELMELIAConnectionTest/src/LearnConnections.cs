@@ -288,6 +288,11 @@ namespace MELMELIA.ConnectionTest
             {
                 raise_DisplayError(this, new TextEventArgs(string.Format("{0}\n", e.Message)));
             }
+            finally
+            {
+                // restore write checker
+                Chain.CheckConflictingWrites = originalCheckBitstreamState;
+            }
 
             return success;
         }
@@ -486,6 +491,11 @@ namespace MELMELIA.ConnectionTest
                             }
                             continue;
                         }
+                    }
+                    RTNetDriver connectedInput = connected.CurrentInput;
+                    if (connectedInput == null || connectedInput.Pin == null)
+                    {
+                        continue;
                     }
                     m_foundConnections.Add(
                      new ConnectPinsDescriptor(GetPinDescriptor(net.CurrentDriver.Pin),
