@@ -1413,12 +1413,20 @@ namespace MELMELIA.ConnectionTest
                                     // stay on the block for the next pattern.
                                     removeConstraints( block, currConstraints );
                                 }
-                                else if ( outNet != null && !triedButCantDrive.Contains( outNet ) )
-                                    triedButCantDrive.Add( outNet );
+                                else
+                                {
+                                    removeConstraints( block, currConstraints );
+                                    if ( outNet != null && !triedButCantDrive.Contains( outNet ) )
+                                        triedButCantDrive.Add( outNet );
+                                }
                                 FixupLogicMultiDriveNegLegNets( negativeLegNets, block, mode );
                             }
-                            else if ( outNet != null && !triedButCantDrive.Contains( outNet ) )
-                                triedButCantDrive.Add( outNet );
+                            else
+                            {
+                                removeConstraints( block, currConstraints );
+                                if ( outNet != null && !triedButCantDrive.Contains( outNet ) )
+                                    triedButCantDrive.Add( outNet );
+                            }
                         }
                         // testNo goes up inside this call, so the four patterns get consecutive
                         // numbers.
