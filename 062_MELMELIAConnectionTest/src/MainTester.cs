@@ -675,9 +675,9 @@ namespace MELMELIA.ConnectionTest
                             {
                                 var posNet = m_core.FindPosNet(pin.Net, diffPairNets, m_mode);
 
-                                // A negative net whose positive net is not a key in the map is
+                                // A negative net whose positive net is not on this cell is
                                 // parked: positive high and negative low, recorded as pulled.
-                                if (!diffPairNets.ContainsKey(posNet))
+                                if (!posNetsOnCell.Contains(posNet))
                                 {
                                     /* park this one. */
                                     m_core.SetNetOutput(posNet, DriveValue.High, m_mode);
