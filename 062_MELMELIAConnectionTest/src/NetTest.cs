@@ -131,12 +131,11 @@ namespace MELMELIA.ConnectionTest
 					hardware.Initialise(this.OutputHandler);
 			}
 
-			// Runs outside the try, so if setup throws, the finally cleanup below does not run and
-			// the caller must recover the chain.
-			this.SetNetTestInitialState();
-
 			try
 			{
+				// Runs inside the try, so if setup throws, the finally cleanup below still runs.
+				this.SetNetTestInitialState();
+
 				if (m_netTestConfig.Random)
 					this.RunRandomNetTest();
 				else
@@ -593,7 +592,7 @@ namespace MELMELIA.ConnectionTest
 				// Any normal pin must have its enable set so driving this net - nets can be left in Hi
 				// if switched at a different time to the value
 				IActivePin pin = net.ConnTest[this.Mode].DefaultDriver;
-				if (!pin.IsBufferPin)
+				if (pin != null && !pin.IsBufferPin)
 					pin.SetEnable(true);
 			}
 		}
@@ -665,6 +664,7 @@ namespace MELMELIA.ConnectionTest
 			// Only cycle through the other pins attached to the net when the default driver is not a buffer
 			if (!defaultDriver.IsBufferPin)
 			{
+				IActivePin previousDriver = defaultDriver;
 				foreach (RTNetDriver driver in net.NetDrivers)
 				{
 					if (driver.IsPin && driver.Pin != defaultDriver)
@@ -694,8 +694,9 @@ namespace MELMELIA.ConnectionTest
 						this.PrintText("\tSwitching driver to {0}.\n", driver.Pin.DisplayName);
 						// The old driver is disabled before the new one is enabled, so both are
 						// never set to drive in the same scan.
-						defaultDriver.SetEnable(false);
+						previousDriver.SetEnable(false);
 						driver.Pin.SetEnable(true);
+						previousDriver = driver.Pin;
 
 						this.DoubleScanChain("A problem occurred changing driver.\n");
 
