@@ -123,7 +123,7 @@ namespace MELMELIA.ConnectionTest.NetTest
 			DebugWriteLine("Starting Learn Connections\n");
 
 			// Conflict checking on the chain is turned off during the test, because writes on
-			// linked nets can disagree on purpose; it is only restored on the success path.
+			// linked nets can disagree on purpose; it is restored however the test ends.
 			bool oldConflictingWritesState = Chain.CheckConflictingWrites;
 			Chain.CheckConflictingWrites = false;
 
@@ -144,6 +144,7 @@ namespace MELMELIA.ConnectionTest.NetTest
 			}
 			catch (BrokenChainException e)
 			{
+				Chain.CheckConflictingWrites = oldConflictingWritesState;
 				throw new BrokenChainException("No devices found in\tJTAG chain.", e);
 			}
 
@@ -266,7 +267,8 @@ namespace MELMELIA.ConnectionTest.NetTest
 			#region Catch specific test exceptions
 			catch (ConnTestException e)
 			{
-				DisplayError(this, new TextEventArgs(String.Format("{0}\n", e.Message)));
+				if (DisplayError != null)
+					DisplayError(this, new TextEventArgs(String.Format("{0}\n", e.Message)));
 			}
 			catch (HardwareException e)
 			{
@@ -277,13 +279,19 @@ namespace MELMELIA.ConnectionTest.NetTest
 				string errorText = string.Format("{0}\n", e.Message);
 				if (m_lastDrivenPin != null)
 					errorText += string.Format("The last pin driven was {0}", GetDisplayPin(m_lastDrivenPin).DisplayName);
-				DisplayError(this, new TextEventArgs(errorText));
+				if (DisplayError != null)
+					DisplayError(this, new TextEventArgs(errorText));
 			}
 			catch (CircuitException e)
 			{
-				DisplayError(this, new TextEventArgs(String.Format("{0}\n", e.Message)));
+				if (DisplayError != null)
+					DisplayError(this, new TextEventArgs(String.Format("{0}\n", e.Message)));
 			}
 			#endregion Catch specific test exceptions
+			finally
+			{
+				Chain.CheckConflictingWrites = oldConflictingWritesState;
+			}
 
 			return success;
 		}
@@ -780,9 +788,8 @@ namespace MELMELIA.ConnectionTest.NetTest
 			}
 
 			Boolean connectionValid = false;
-			// The loop stops at the first mismatch, but connectionValid stays true if an earlier
-			// step matched, so the result depends on the first step matching rather than on all
-			// twenty.
+			// The loop stops at the first mismatch and clears connectionValid, so the result is
+			// only true when all twenty steps match.
 			for (int k = 0; k < 20; k++)
 			{
 				// We're writing a set of data to the net containing the commone control pin, do do that as generically as possible by cycling through
@@ -818,6 +825,7 @@ namespace MELMELIA.ConnectionTest.NetTest
 				if (readDriverValue != values[k] || readDestValue != values[k])
 				{
 					DebugWriteLine("Connection ruled out\n");
+					connectionValid = false;
 					break;
 				}
 				else
