@@ -1722,11 +1722,11 @@ namespace MELMELIA.ConnectionTest.NetTest
                         skipKeyPress = false;
 
                         PrintText("\tSwitching driver to " + driver.Pin.DisplayName + ".\n");
-                        // Only the original default driver is disabled here, never the previous
-                        // alternative one. As a result, after the first handover more than one
-                        // alternative pin can remain enabled.
+                        // The previous driver is disabled here, so only one pin drives the net
+                        // after each handover.
                         origPin.SetEnable(false);
                         driver.Pin.SetEnable(true);
+                        origPin = driver.Pin;
 
                         DoubleScanChain("A problem occurred changing driver.\n");
 
