@@ -103,7 +103,17 @@ namespace MELMELIA.ConnectionTest
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + Wait.GetHashCode();
+                hash = hash * 31 + WaitFromStep.GetHashCode();
+                hash = hash * 31 + Random.GetHashCode();
+                hash = hash * 31 + Seed.GetHashCode();
+                hash = hash * 31 + Forwards.GetHashCode();
+                hash = hash * 31 + UseAllDrivers.GetHashCode();
+                return hash;
+            }
         }
     }
 }
