@@ -86,7 +86,7 @@ namespace Comparers
                 if (i < j)
                     return -1;
                 else
-                    return 1;
+                    return i > j ? 1 : 0;
             }
             else
                 return s1.CompareTo(s2);
@@ -113,6 +113,11 @@ namespace Comparers
                 {
                     i = 0;
                     return 0;
+                }
+                else if (i >= index.Length)
+                {
+                    i = 0;
+                    return String.CompareOrdinal(s, s3);
                 }
                 else
                     return Compare(s1, s2);
