@@ -156,7 +156,7 @@ namespace ConstantSpace
         /// Наименование, Обозначение and the designator letter prefix. Quantity is set to the group
         /// size and DM_PhysicalDesignator to the folded range string. Rows are mutated in place and
         /// removed from the passed list. If the first remaining row already has a Количество value,
-        /// the list is returned as is, and rows merged so far are not included.
+        /// the remaining rows are returned as is, preceded by the rows merged so far.
         /// </summary>
         public static List<string[]> cxlop(List<string[]> list)
         {
@@ -170,7 +170,10 @@ namespace ConstantSpace
                 // A non-empty Количество marks the rows as already grouped, so they are returned
                 // without regrouping.
                 if (!item[Array.IndexOf(XMLConstants.tags_attributes, "Количество")].Equals(""))
+                {
+                    list.InsertRange(0, alist);
                     return list;
+                }
                 string designators = "";
                 // FindAll keeps the list order, so sub_list[0] is item itself. The predicate is
                 // the same one RemoveAll uses below, so the counted rows are exactly the rows
