@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using MELMELIA.AppsCommon;
@@ -90,6 +91,16 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
 
         private static void CopyLibraryFile(LibraryFile file, BaseIoContext io)
         {
+            CopyLibraryFile(file, io, new HashSet<LibraryFile>());
+        }
+
+        private static void CopyLibraryFile(LibraryFile file, BaseIoContext io, HashSet<LibraryFile> visited)
+        {
+            if (!visited.Add(file))
+            {
+                return;
+            }
+
             // A file with null or empty contents is not written, but its includes are still
             // copied.
             if (file.Contents != null && file.Contents.Any())
@@ -97,11 +108,10 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                 file.CopyFile(io.GetFullPath(file.FileName), true, false);
             }
 
-            // Include files are copied recursively, so a file that includes itself, directly or
-            // indirectly, never ends.
+            // Include files are copied recursively; a file already copied in this chain is skipped.
             foreach (var included in file.IncludeFiles)
             {
-                CopyLibraryFile(included, io);
+                CopyLibraryFile(included, io, visited);
             }
         }
     }
