@@ -304,8 +304,8 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer.Controllers
                         // counts as a hit when the name is "ABC123".
                         if (!fileDetails.Name.Contains(term, StringComparison.CurrentCultureIgnoreCase)
                             && !fileDetails.Description.Contains(term, StringComparison.CurrentCultureIgnoreCase)
-                            && !term.Contains(fileDetails.Name,StringComparison.CurrentCultureIgnoreCase)
-                            && !term.Contains(fileDetails.Description, StringComparison.CurrentCultureIgnoreCase))
+                            && (string.IsNullOrEmpty(fileDetails.Name) || !term.Contains(fileDetails.Name,StringComparison.CurrentCultureIgnoreCase))
+                            && (string.IsNullOrEmpty(fileDetails.Description) || !term.Contains(fileDetails.Description, StringComparison.CurrentCultureIgnoreCase)))
                         {
                             hitInMeta = false;
                             break;
