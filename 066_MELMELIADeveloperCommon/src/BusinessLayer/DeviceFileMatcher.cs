@@ -270,6 +270,18 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
                    PinBGARegex.IsMatch(firstFilePin);
         }
 
+        private static bool IsMatchOrFalse(string input, string pattern, RegexOptions options)
+        {
+            try
+            {
+                return Regex.IsMatch(input, pattern, options);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+        }
+
         private int CheckBussesAgainstDeviceNetList(DeviceFile file, PinCollection pins)
         {
             var numMatches = 0;
@@ -299,11 +311,11 @@ namespace MELMELIA.DeveloperCommon.BusinessLayer
                 // never match, and the second test drops every "n" and matches case-sensitively,
                 // only for names longer than 2.
                 var devPinsForGroup = pins.Where(p =>
-                                                  Regex.IsMatch(p.Net.Name, bus.Name,
+                                                  IsMatchOrFalse(p.Net.Name, bus.Name,
                                                       RegexOptions.IgnoreCase) &&
                                                   bus.Name.Length > 1 ||
-                                                  Regex.IsMatch(p.Net.Name,
-                                                      bus.Name.Replace("n", "")) &&
+                                                  IsMatchOrFalse(p.Net.Name,
+                                                      bus.Name.Replace("n", ""), RegexOptions.None) &&
                                                   bus.Name.Length > 2)
                                           .ToList();
 
