@@ -322,7 +322,7 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             var model = await m_createSuggestionsTask;
 
             // If the user cancels the task, we don't want to go any further (it'll be using disposed objects)
-            if (m_createSuggestionsCancellationTokenSource.IsCancellationRequested || IsDisposed)
+            if (IsDisposed || m_createSuggestionsCancellationTokenSource?.IsCancellationRequested != false)
             {
                 return;
             }
