@@ -97,12 +97,11 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             var categoryColumns = new Dictionary<Category<DeviceDescriptor>, string[]>();
 
             var selectedColumnNames = m_deviceColumnVisibility
-                .Where(x => x.visible)
                 .Select(x => x.displayName);
 
             foreach (var category in categories)
             {
-                // The category name comes first, then only the visible optional columns. This
+                // The category name comes first, then every optional column, hidden or not. This
                 // layout must match the order GetElementSubItems and GetColumnEntries produce for
                 // each row.
                 var columns = new List<string>
@@ -121,6 +120,14 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             }
 
             base.CreateCategoriesAndPopulate(categoryColumns, boardNames, true);
+
+            for (var i = 0; i < m_deviceColumnVisibility.Count; i++)
+            {
+                if (!m_deviceColumnVisibility[i].visible)
+                {
+                    m_treeSelector.HideColumn(i + 1);
+                }
+            }
         }
 
         public IEnumerable<DeviceSettingsDescriptor> SelectedDevices =>
@@ -185,7 +192,6 @@ namespace MELMELIA.DeveloperCommon.PresentationLayer.Controls
             bool includeBoardName)
         {
             var columns = m_deviceColumnVisibility
-                .Where(x => x.visible)
                 .Select(x => x.displayName)
                 .ToList();
 
