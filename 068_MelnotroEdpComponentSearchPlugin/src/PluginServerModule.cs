@@ -439,7 +439,11 @@ namespace Melnotro.Edp.ComponentSearch.Plugin
                 case (int)DocumentNotificationCode.DocumentSaved:
                     // DocumentSaved returns null for a document without a file name, so nothing is
                     // refreshed in that case.
-                    dispatcher.Invoke(DocumentSaved(documentNotification.GetServerDocument()?.GetFileName()), System.Windows.Threading.DispatcherPriority.Send);
+                    var savedAction = DocumentSaved(documentNotification.GetServerDocument()?.GetFileName());
+                    if (savedAction != null)
+                    {
+                        dispatcher.Invoke(savedAction, System.Windows.Threading.DispatcherPriority.Send);
+                    }
                     break;
 
                 case (int)DocumentNotificationCode.DocumentProjectActivating:
@@ -448,7 +452,11 @@ namespace Melnotro.Edp.ComponentSearch.Plugin
 
                 case (int)DocumentNotificationCode.DocumentReleased:
                     // Only a released CmpLib document produces an action; other kinds give null.
-                    dispatcher.Invoke(DocumentReleased(documentNotification.GetServerDocument()?.GetKind()), System.Windows.Threading.DispatcherPriority.Send);
+                    var releasedAction = DocumentReleased(documentNotification.GetServerDocument()?.GetKind());
+                    if (releasedAction != null)
+                    {
+                        dispatcher.Invoke(releasedAction, System.Windows.Threading.DispatcherPriority.Send);
+                    }
                     break;
             }
         }
@@ -624,7 +632,13 @@ namespace Melnotro.Edp.ComponentSearch.Plugin
 
             // Normalised with GetFullPath so relative or differently written paths still match the
             // file names reported by version control.
-            var vcsWorkingFolder = Path.GetFullPath(vcsManager.GetState_SVNDbLibRepositoryWorkingFolder());
+            var rawWorkingFolder = vcsManager.GetState_SVNDbLibRepositoryWorkingFolder();
+            if (string.IsNullOrEmpty(rawWorkingFolder))
+            {
+                return;
+            }
+
+            var vcsWorkingFolder = Path.GetFullPath(rawWorkingFolder);
             if (fileNames.IndexOf(vcsWorkingFolder, StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 dispatcher.BeginInvoke(new Action(async () => await panel.RefreshAllContent()));
