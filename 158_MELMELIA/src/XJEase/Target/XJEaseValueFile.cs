@@ -121,7 +121,7 @@ namespace MELMELIA.XJEase.Target {
         public void Unlock() => BitFile.Unlock();
 
         public void Seek(IntValue offset, SeekOrigin origin) {
-            if (offset.Width >= 64) {
+            if (offset.Width > 64) {
                 throw new ArgumentException("Invalid seek offset.");
             }
             ulong val = offset.Value;

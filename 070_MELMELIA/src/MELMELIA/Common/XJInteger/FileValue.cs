@@ -60,8 +60,8 @@ namespace MELMELIA.Common.XJInteger
         {
             XJ_FILE_INFO* info = GetInfo();
 
-            // Offsets of 64 bits or wider are rejected before the raw value is passed on.
-            if (offset.Width >= 64)
+            // Offsets wider than 64 bits are rejected before the raw value is passed on.
+            if (offset.Width > 64)
             {
                 throw new ArgumentException("Invalid seek offset.");
             }
