@@ -84,8 +84,11 @@ namespace MELMELIA.Common.XJInteger
         public static implicit operator IntValueBuilder([MarshalAs(UnmanagedType.U1)] bool value)
         {
             // The bool is passed to the capacity constructor, so true gives a 1-bit-wide builder
-            // and false gives a zero-width one. Neither holds a set bit.
-            return new IntValueBuilder(value ? 1U : 0U);
+            // and false gives a zero-width one. For true, bit 0 is then set so the builder holds 1.
+            var builder = new IntValueBuilder(value ? 1U : 0U);
+            if (value)
+                builder[0U] = true;
+            return builder;
         }
 
         /// <summary>
