@@ -473,7 +473,7 @@ namespace DXP
             if (Utils.FileOwnershipIsOwnedByOther(fileName, out _unused1, out hostName))
             {
                 var widgt = GlobalVars.DXPWorkspacePreferences;
-                Utils.FileOwnershipWarnOwnedByOther(fileName, _unused1, hostName, widgt.GetFileOwnership_WarningLevelSave());
+                Utils.FileOwnershipWarnOwnedByOther(fileName, _unused1, hostName, widgt?.GetFileOwnership_WarningLevelSave() ?? TFileOwnershipWarningLevel.WARNING_NONE);
                 return false;
             }
 
@@ -494,7 +494,7 @@ namespace DXP
 
             if (Utils.FileOwnershipIsOwnedByOther(argNewFileName, out _unused1, out hostName))        // target file acquisitionlock currently in place
             {
-                Utils.FileOwnershipWarnOwnedByOther(argNewFileName, _unused1, hostName, GlobalVars.DXPWorkSpace.DM_Preferences().GetFileOwnership_WarningLevelSave());
+                Utils.FileOwnershipWarnOwnedByOther(argNewFileName, _unused1, hostName, GlobalVars.DXPWorkspacePreferences?.GetFileOwnership_WarningLevelSave() ?? TFileOwnershipWarningLevel.WARNING_NONE);
                 return false;
             }
 
