@@ -46,9 +46,8 @@ namespace DXP
             var aResult = argStr;
             if (argStr.IndexOf(argSubStr) == 0) // Starts from argSubStr
             {
-                // Substring(0) returns the whole string, so only one leading '.' is removed, and
-                // only when the string starts with one.
-                aResult = argStr.Substring(0);  // Cut the left part.
+                // The prefix is cut, then one leading '.' is removed when the remainder starts with one.
+                aResult = argStr.Substring(argSubStr.Length);  // Cut the left part.
 
                 if (aResult.Length > 0 && aResult[0] == '.')
                 {
@@ -61,10 +60,9 @@ namespace DXP
 
         public static bool NotificationStartsFrom(string argStr, string argSubStr)
         {
-            // The last character of argSubStr's span must be '.', or the two strings must be the
-            // same length. An empty argSubStr makes IndexOf return 0 and the index -1 throw,
-            // unless argStr is also empty.
-            return (argStr.IndexOf(argSubStr) == 0) && ( (argSubStr.Length == argStr.Length) || (argStr[argSubStr.Length - 1] == '.'));
+            // The character right after argSubStr's span must be '.', or the two strings must be the
+            // same length.
+            return (argStr.IndexOf(argSubStr) == 0) && ( (argSubStr.Length == argStr.Length) || (argStr[argSubStr.Length] == '.'));
         }
         /// <summary>
         /// Triggers a hotkey from a kd.platform object
@@ -210,9 +208,14 @@ namespace DXP
                 {
                     FileOwnershipWarnListOwnedByOther(filesDetails, warningLevel);
                 }
-                // This rebinds only the local parameter, so the caller's list is not changed. Only
-                // the warnings take effect.
-                files = files.Except(ownedByOther, StringComparer.CurrentCultureIgnoreCase).ToList();
+                // The owned files are removed from the caller's list in place.
+                for (int i = files.Count - 1; i >= 0; i--)
+                {
+                    if (ownedByOther.Contains(files[i], StringComparer.CurrentCultureIgnoreCase))
+                    {
+                        files.RemoveAt(i);
+                    }
+                }
             }
         }
 
