@@ -59,9 +59,9 @@ namespace Melnotro.Dxp.Classes
 		{
 			var fileName = new StringBuilder(iconName);
 
-			// Only the 16x16 size gets the "_x2" suffix; every other size uses the plain name, so
+			// Every size other than 16x16 gets the "_x2" suffix; the 16x16 size uses the plain name, so
 			// "Pcb" becomes "Pcb_x2.png" or "Pcb.png".
-			if (size == ImageSize._16X16)
+			if (size != ImageSize._16X16)
 				fileName.Append("_x2");
 
 			fileName.Append(".png");
