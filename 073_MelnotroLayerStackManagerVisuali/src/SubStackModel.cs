@@ -189,7 +189,7 @@ namespace Melnotro.LayerStackManager.Visualization
             modelList.Clear();
 
             // No layers found for the Substack. Therefore dont add the models to the 3D viewer
-            if (SubStack == null || DefaultStack.Layers.Count == 0)
+            if (SubStack == null || DefaultStack == null || DefaultStack.Layers.Count == 0)
                 return;
 
             this.AddLayers();
