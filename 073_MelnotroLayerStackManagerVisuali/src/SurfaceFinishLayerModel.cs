@@ -74,7 +74,7 @@ namespace Melnotro.LayerStackManager.Visualization
             {
                 Point3D c = viaModel.Center;
 
-                // This is a squared distance, but it is compared against maxDist unsquared below;
+                // This is a squared distance, so it is compared against maxDist squared below;
                 // for example, a via at distance 3 gives 9.
                 double dist = Point.Subtract(p, new Point(c.X, c.Y)).LengthSquared;
                 if (dist < minDist)
@@ -85,7 +85,7 @@ namespace Melnotro.LayerStackManager.Visualization
             }
 
             // When ViaModels is empty, minDist stays at double.MaxValue and null is returned.
-            if (minDist <= maxDist)
+            if (minDist <= maxDist * maxDist)
             {
                 return result;
             }
