@@ -77,9 +77,9 @@ namespace MELMELIA.Controls
             }
             else
             {
-                // The path as given goes to Create, while m_libPath below always records the
-                // .bsdllib form of it.
-                m_library = m_bsdlLibraryFactory.Create(libPath, m_ioContext, m_libraryCnxn);
+                // The .bsdllib form of the path goes to Create, matching what m_libPath below
+                // records.
+                m_library = m_bsdlLibraryFactory.Create(newLibPath, m_ioContext, m_libraryCnxn);
             }
 
             m_libPath = newLibPath;
