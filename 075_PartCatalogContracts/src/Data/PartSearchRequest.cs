@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -7,6 +8,7 @@ namespace PartCatalog.Contracts.Data
     /// Values are powers of two, so filters can be combined with a bitwise OR, e.g. InStock|Rohs =
     /// 3.
     /// </summary>
+    [Flags]
     [DataContract(Namespace = "http://PartCatalog2.melnotro.com/")]
     public enum FilterPartItem
     {
