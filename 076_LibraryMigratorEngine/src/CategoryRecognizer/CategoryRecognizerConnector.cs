@@ -52,6 +52,7 @@ namespace LibraryMigrator.Engine.CategoryRecognizer
 		private bool IsMatchedParameterValue(string value) => IsMatched(value, ParameterMask2) || IsMatched(value, ParameterMask3);
 
 		private bool IsMatchedParameterValueExt(string value) => IsMatched(value, ParameterMask1) || IsMatched(value, ParameterMask2) ||
+		                                                         IsMatched(value, ParameterMask3) ||
 		                                                         IsMatched(value, ParameterMask4) || IsMatched(value, ParameterMask5) ||
 		                                                         IsMatched(value, ParameterMask6);
 	}
