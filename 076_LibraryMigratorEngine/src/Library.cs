@@ -1208,8 +1208,8 @@ namespace LibraryMigrator.Engine
                 case ComponentTemplateAction.SetComponentTemplateFromSourceLibrary:
                     {
                         // A library whose template comes from another library follows that
-                        // library's setting, recursively. A missing library throws. Two libraries
-                        // pointing at each other would recurse without end.
+                        // library's setting, recursively. A missing library throws. Libraries
+                        // pointing at each other in a loop throw as well.
                         var relatedLibrary = libraryList.FirstOrDefault(i => !string.IsNullOrEmpty(i.ReadableName) && Utils.IsSameText(i.ReadableName, settings.LibraryName));
                         if (relatedLibrary == null)
                         {
@@ -1218,8 +1218,37 @@ namespace LibraryMigrator.Engine
                             throw new Exception("Related component template library '" + settings.LibraryName + "' is not found");
                         }
 
+                        if (IsComponentTemplateSourceLoop(library, libraryList))
+                        {
+                            throw new Exception("Related component template library '" + settings.LibraryName + "' refers back to library '" + library.ReadableName + "'");
+                        }
+
                         return GetSearchComponentTemplateData(relatedLibrary, libraryList, out componentTemplateList, out action);
                     }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Checks whether the chain of component template source libraries loops
+        /// </summary>
+        /// <param name="library">Library</param>
+        /// <param name="libraryList">Related library list</param>
+        /// <returns>Whether the chain loops</returns>
+        private static bool IsComponentTemplateSourceLoop(ILibrary library, List<ILibrary> libraryList)
+        {
+            var visited = new HashSet<ILibrary>();
+            var current = library;
+            while (current != null && current.Settings.ComponentTemplate.Action == ComponentTemplateAction.SetComponentTemplateFromSourceLibrary)
+            {
+                if (!visited.Add(current))
+                {
+                    return true;
+                }
+
+                var name = current.Settings.ComponentTemplate.LibraryName;
+                current = libraryList.FirstOrDefault(i => !string.IsNullOrEmpty(i.ReadableName) && Utils.IsSameText(i.ReadableName, name));
             }
 
             return false;
