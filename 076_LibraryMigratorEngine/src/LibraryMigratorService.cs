@@ -292,6 +292,11 @@ namespace LibraryMigrator.Engine
 
         public void SplitLibraries(List<ILibrary> libraryList)
         {
+            if (this.processingLibraries == null)
+            {
+                this.isCanceledProcessLibraries = false;
+            }
+
             if (this.isCanceledProcessLibraries || !this.serverDataProvider.CheckLoginToServer())
             {
                 return;
