@@ -119,7 +119,26 @@ namespace LibraryMigrator.Engine.Services
                     {
                         if (this.channel != null)
                         {
-                            ((IClientChannel)this.channel).Close();
+                            IClientChannel clientChannel = (IClientChannel)this.channel;
+                            try
+                            {
+                                if (clientChannel.State == CommunicationState.Faulted)
+                                {
+                                    clientChannel.Abort();
+                                }
+                                else
+                                {
+                                    clientChannel.Close();
+                                }
+                            }
+                            catch (CommunicationException)
+                            {
+                                clientChannel.Abort();
+                            }
+                            catch (TimeoutException)
+                            {
+                                clientChannel.Abort();
+                            }
                         }
                     }
 
