@@ -168,6 +168,7 @@ namespace LibraryMigrator.Engine.Services
         public async Task ReloadComponentTypeTagListAsync()
         {
             var result = await FilterTagTreeAsync("", false, false, false, 0);
+            this.componentTypeTagList.Clear();
             FillComponentTypeTagList(result);
         }
 
@@ -205,6 +206,7 @@ namespace LibraryMigrator.Engine.Services
             IEnumerable<IULB_Tag> EnumeratePath(IULB_Tag tag)
             {
                 var currentTag = tag;
+                yield return currentTag;
                 while((currentTag = FindParentTag(currentTag)) != null)
                 {
                     yield return currentTag;
