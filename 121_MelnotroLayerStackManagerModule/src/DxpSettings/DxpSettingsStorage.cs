@@ -105,9 +105,6 @@ namespace Melnotro.LayerStackManager.Module.DxpSettings
 
                 optionsWriter.WriteString(sectionPath, VersionField, section.Version.ToString());
                 optionsWriter.WriteString(sectionPath, SearializationMethodField, section.SerializationMethod.ToString());
-                // The unsplit value is written in addition to the chunks; for the registry this
-                // writes the same value twice.
-                optionsWriter.WriteString(sectionPath, DataField, base64EncodedString);
                 WriteIniSafeString(optionsWriter, sectionPath, DataField, base64EncodedString);
                 optionsWriter.WriteString(sectionPath, DataTypeField, section.DataType);
             }

@@ -117,7 +117,6 @@ namespace Melnotro.MaterialLibrary.Module.Settings
                 var sectionPath = GetSectionPath(section.Id);
                 optionsWriter.WriteString(sectionPath, VersionField, section.Version.ToString());
                 optionsWriter.WriteString(sectionPath, SearializationMethodField, section.SerializationMethod.ToString());
-                optionsWriter.WriteString(sectionPath, DataField, dataString);
                 WriteIniSafeString(optionsWriter, sectionPath, DataField, dataString);
                 optionsWriter.WriteString(sectionPath, DataTypeField, section.DataType);
             }
