@@ -106,6 +106,10 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Configuration
                             childPropertyDto.DefaultValue.SerilizationMethod,
                             childPropertyDto.DefaultValue.Dimension);
                     }
+                    else
+                    {
+                        property.DefaultValue = null;
+                    }
                 });
           
             CreateMap<EntityDto, Entity>()
