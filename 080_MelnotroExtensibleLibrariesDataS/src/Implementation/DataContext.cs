@@ -81,9 +81,10 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
 		/// </summary>
 		private void RebuildTypeHierarchy()
 		{
-			// This removes only one level per pass; deeper orphans are removed when
-			// UpdateRelations finds their base type gone during the walk.
-			Types.RemoveAll( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) );
+			// Each pass removes one level, so passes repeat until no type is left whose base type
+			// is missing.
+			while ( Types.Any( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) ) )
+				Types.RemoveAll( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) );
 			TypeExtensions.RemoveAll( t => !Types.ContainsKey( t.ExtendedTypeId ) );
 			RebuildInheritedTypesHierarchy( Guid.Empty );
 		}
