@@ -347,13 +347,19 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
             {
                 // Every client is queried concurrently. The query is not ordered, so if more than
                 // one service returns data for the id, the one that wins is not fixed. If no
-                // service returns data, metadata is null and a null DTO and a null source are
-                // passed on.
+                // service returns data, the local type with that id, if any, is removed.
                 var metadata = Clients.AsParallel()
                                       .Select(x => new { Source = x.Name, Data = x.Service.GetTypeMetadata(typeId) })
                                       .Where(x => x.Data != null)
                                       .FirstOrDefault();
-                UpdateTypeFromSourceData(metadata?.Data, metadata?.Source);
+                if (metadata == null)
+                {
+                    TypeMetadata type = DataContext.Types.Dictionary.GetOrDefault(typeId);
+                    if (type != null)
+                        UpdateTypeFromSourceData(type, (TypeMetadataDto)null);
+                }
+                else
+                    UpdateTypeFromSourceData(metadata.Data, metadata.Source);
             }
         }
 
@@ -452,7 +458,14 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                     })
                     .Where(x => x.Data != null)
                     .FirstOrDefault();
-                UpdateTypeExtensionFromSourceData(metadata?.Data, metadata?.Source);
+                if (metadata == null)
+                {
+                    TypeExtensionMetadata typeExtension = DataContext.TypeExtensions.Dictionary.GetOrDefault(typeExtensionId);
+                    if (typeExtension != null)
+                        UpdateTypeExtensionFromSourceData(typeExtension, (TypeExtensionMetadataDto)null);
+                }
+                else
+                    UpdateTypeExtensionFromSourceData(metadata.Data, metadata.Source);
             }
         }
 
@@ -520,7 +533,14 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                                            .Select(x => new { Source = x.Name, Data = x.Service.GetEntity(entityId) })
                                            .Where(x => x.Data != null)
                                            .FirstOrDefault();
-                UpdateEntityFromSourceData(sourcedEntity?.Data, sourcedEntity?.Source);
+                if (sourcedEntity == null)
+                {
+                    Entity entity = DataContext.Entities.Dictionary.GetOrDefault(entityId);
+                    if (entity != null)
+                        UpdateEntityFromSourceData(entity, (EntityDto)null);
+                }
+                else
+                    UpdateEntityFromSourceData(sourcedEntity.Data, sourcedEntity.Source);
                 // Extensions are fetched only when some service still has the entity. If the
                 // entity was removed, its extensions are not queried.
                 if (includingExtensions && sourcedEntity != null)
@@ -626,7 +646,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
 
         /// <summary>
         /// As with types, when several services return the extension, the one that wins is not
-        /// fixed. If no service returns it, null values are passed on.
+        /// fixed. If no service returns it, the local extension with that id, if any, is removed.
         /// </summary>
         public void UpdateEntityExtensionFromSource(EntityExtensionId entityExtensionId)
         {
@@ -636,7 +656,14 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                                                     .Select(x => new { Source = x.Name, Data = x.Service.GetEntityExtension(entityExtensionId) })
                                                     .Where(x => x.Data != null)
                                                     .FirstOrDefault();
-                UpdateEntityExtensionFromSourceData(sourceEntityExtension?.Data, sourceEntityExtension?.Source);
+                if (sourceEntityExtension == null)
+                {
+                    EntityExtension entityExtension = DataContext.EntityExtensions.Dictionary.GetOrDefault(entityExtensionId);
+                    if (entityExtension != null)
+                        UpdateEntityExtensionFromSourceData(entityExtension, (EntityExtensionDto)null);
+                }
+                else
+                    UpdateEntityExtensionFromSourceData(sourceEntityExtension.Data, sourceEntityExtension.Source);
             }
         }
 
