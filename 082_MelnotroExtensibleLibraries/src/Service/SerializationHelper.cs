@@ -6,6 +6,7 @@ namespace Melnotro.ExtensibleLibraries.Service
 	using System.Globalization;
 	using System.IO;
 	using System.Linq;
+	using System.Reflection;
 	using System.Runtime.Serialization;
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Xml.Serialization;
@@ -238,11 +239,61 @@ namespace Melnotro.ExtensibleLibraries.Service
 					using (var memoryStream = new MemoryStream(Convert.FromBase64String(s)))
 					{
 						var formatter = new BinaryFormatter();
+						formatter.Binder = new PropertyTypeBinder(propertyType);
 						return formatter.Deserialize(memoryStream);
 					}
 
 				default:
 					throw new Exception(string.Format("Unknown serialization method: {0}", method));
+			}
+		}
+
+		private sealed class PropertyTypeBinder : SerializationBinder
+		{
+			private readonly HashSet<Type> allowedTypes = new HashSet<Type>();
+
+			public PropertyTypeBinder(Type propertyType)
+			{
+				AddType(propertyType);
+			}
+
+			private void AddType(Type type)
+			{
+				if (type == null || !allowedTypes.Add(type))
+				{
+					return;
+				}
+				if (type.IsArray)
+				{
+					AddType(type.GetElementType());
+				}
+				if (type.IsGenericType)
+				{
+					foreach (var argument in type.GetGenericArguments())
+					{
+						AddType(argument);
+					}
+				}
+				for (var current = type; current != null; current = current.BaseType)
+				{
+					foreach (var field in current.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!field.IsNotSerialized)
+						{
+							AddType(field.FieldType);
+						}
+					}
+				}
+			}
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				var type = Type.GetType(typeName + ", " + assemblyName);
+				if (type == null || !allowedTypes.Contains(type))
+				{
+					throw new SerializationException(string.Format("Type {0} is not expected in a property value", typeName));
+				}
+				return type;
 			}
 		}
 	}
