@@ -1391,9 +1391,9 @@ namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
                     selectFolderMetrics.ElapsedMilliseconds);
             }
 
-            // Reached only after the try block finishes, so loading is cleared here even for a
-            // partial result.
-            IsLoading = false;
+            // Reached only after the try block finishes, so loading stays set for a partial
+            // result.
+            IsLoading = !result.IsCompleted;
             RaisePropertyChanged(nameof(AnyComponents));
         }
 
@@ -1511,6 +1511,10 @@ namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
                     sortInfo.ColumnType = GetParameterType(newRequest, sortInfo.ColumnName);
                     newRequest.SortOptions = sortInfo;
 
+                    // lastSearchRequest is replaced before the load, so page events during the
+                    // load match the new request.
+                    lastSearchRequest = newRequest;
+
                     // The busy block lets ProcessSearchResult and selection handling skip notices
                     // while the sorted data arrives.
                     using (sortingMonitor.DeclareBusyBlock())
@@ -1518,9 +1522,6 @@ namespace Plugins.FolderAspects.FlexibleBrowseItems.Wpf.Views
                         await searchService.LoadDataAsync(newRequest);
                     }
 
-                    // lastSearchRequest is replaced only after the load, so page events during the
-                    // load still match the previous request.
-                    lastSearchRequest = newRequest;
                     AddPartSearchTeaser();
                 }
             }
