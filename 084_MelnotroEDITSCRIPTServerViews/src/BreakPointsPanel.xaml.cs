@@ -226,9 +226,9 @@ namespace Melnotro.EDITSCRIPT.ServerViews
         #region Helper methods
         private BreakPoint GetBreakPoint(RoutedEventArgs e)
         {
-            // Throws if nothing is selected; the commands that call this need exactly one selected
+            // Returns null if nothing is selected; the commands that call this need exactly one selected
             // row unless the parameter is true.
-            return GetSelectedItemsGridControl()[0];
+            return GetSelectedItemsGridControl().FirstOrDefault();
         }
 
         private bool IsSingleItemSelected()
