@@ -385,8 +385,7 @@ namespace ExcelSpace
                     workbook.SetSheetName(i, "Лист регистрации изменений.");
 
                     // The change-record row is filled only when the change instruction is exactly
-                    // "Все". The date property must parse with Convert.ToDateTime, or an exception
-                    // escapes into the constructor and no file is written.
+                    // "Все". A date property that does not parse as a date is written as it stands.
                     if (GetPropertiesByName("Указания_изменение_ПЭ3").Equals("Все"))
                     {
                         row = worksheet.GetRow(5);
@@ -394,7 +393,9 @@ namespace ExcelSpace
                         row.GetCell(7).SetCellValue(GetPropertiesByName("Порядковый_номер_изменения_ПЭ3"));
                         row.GetCell(13).SetCellValue("-");
                         row.GetCell(14).SetCellValue(GetPropertiesByName("Номер_документа_изменение_ПЭ3"));
-                        row.GetCell(17).SetCellValue(Convert.ToDateTime(GetPropertiesByName("Дата_изменения_ПЭ3")).ToString("dd.MM.yy"));
+                        DateTime change_date;
+                        string change_date_text = GetPropertiesByName("Дата_изменения_ПЭ3");
+                        row.GetCell(17).SetCellValue(DateTime.TryParse(change_date_text, out change_date) ? change_date.ToString("dd.MM.yy") : change_date_text);
                     }
                     // The change-record sheet is the last one handled, so the loop ends here.
                     break;

@@ -816,8 +816,10 @@ namespace ExcelSpace
                         row.GetCell(13).SetCellValue("-");
                         row.GetCell(14).SetCellValue(GetPropertiesByName("Номер_документа_изменение_СП"));
                         // Dates are written as dd.MM.yy. A value that cannot be read as a date
-                        // throws here.
-                        row.GetCell(17).SetCellValue(Convert.ToDateTime(GetPropertiesByName("Дата_изменения_СП")).ToString("dd.MM.yy"));
+                        // is written as it stands.
+                        DateTime change_date;
+                        string change_date_text = GetPropertiesByName("Дата_изменения_СП");
+                        row.GetCell(17).SetCellValue(DateTime.TryParse(change_date_text, out change_date) ? change_date.ToString("dd.MM.yy") : change_date_text);
                     }
                 }
             }
