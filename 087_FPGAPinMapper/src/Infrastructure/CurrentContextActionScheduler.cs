@@ -32,11 +32,11 @@ namespace FPGA.PinMapper.Infrastructure
         {
             try
             {
-                // An action that schedules more work while the queue runs adds to this list and
-                // makes the foreach throw; Clear in finally then drops the remaining actions.
-                foreach (var action in queue)
+                // An action that schedules more work while the queue runs adds to this list;
+                // the index loop then runs those appended actions in the same pass.
+                for (int i = 0; i < queue.Count; i++)
                 {
-                    action();
+                    queue[i]();
                 }
             }
             finally
@@ -63,10 +63,16 @@ namespace FPGA.PinMapper.Infrastructure
             // The 'null' check and assignment ops must only be called in the same sync context the task is. 
             task = new Task(() =>
                  {
-                     ProcessQueue();
-                     // Cleared only after the queue ran, so calls to Schedule in between just
-                     // append to the current run.
-                     task = null;    // reset
+                     try
+                     {
+                         ProcessQueue();
+                     }
+                     finally
+                     {
+                         // Cleared only after the queue ran, so calls to Schedule in between just
+                         // append to the current run.
+                         task = null;    // reset
+                     }
                  });
 
             // Needs a SynchronizationContext on the calling thread;
