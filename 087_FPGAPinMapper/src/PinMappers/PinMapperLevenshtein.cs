@@ -66,6 +66,7 @@ namespace FPGA.PinMapper.PinMappers
                 for (var j = 0; j < destExternalPins.Length; j++)
                 {
                     var destName = destExternalPins[j][externalPinNameField];
+                    if (destName == null) continue;
                     var distance = LevenshteinDistance(sourceName, destName);
                     if (distance < items[i].distance)
                     {
@@ -86,6 +87,7 @@ namespace FPGA.PinMapper.PinMappers
                 // Two pins can pick the same record; once it is taken it is nulled, so only the
                 // first pin gets it.
                 if (item.distance == distanceMin
+                 && item.index >= 0
                  && sourcePins[i] != null
                  && destExternalPins[item.index] != null)
                 {
