@@ -118,7 +118,7 @@ namespace FPGA.PinMapper.ServerModule
             for (var i = 0; i < DocumentCount; ++i)
             {
                 var document = ((IPinInfoServerDocument)GetDocuments(i)).GetData();
-                if (document.GetDocumentId() == argId)
+                if (document != null && document.GetDocumentId() == argId)
                     return document;
             }
 
