@@ -65,8 +65,8 @@ namespace FPGA.PinMapper.ViewModel
         {
             return new PcbFootprintData
             {
-                Name = footprintInfo.Name,
-                Description = footprintInfo.Description,
+                Name = footprintInfo?.Name,
+                Description = footprintInfo?.Description,
                 Library = null,
                 IsLoaded = false,
                 SelectedPins = selectedPins,
