@@ -100,6 +100,7 @@ namespace FPGA.PinMapper.ViewModel
                     selectedComponent.PropertyChanged += OnSelectedComponentPropertyChanged;
                 RaisePropertyChanged(nameof(SelectedComponent));
                 RaisePropertyChanged(nameof(ExternalPinData));
+                RaisePropertyChanged(nameof(SelectedFootprint));
                 RaisePropertyChanged(nameof(PinReportFile));
                 RaisePropertyChanged(nameof(CanChoosePinReportFile));
                 RaisePropertyChanged(nameof(CanApply));
