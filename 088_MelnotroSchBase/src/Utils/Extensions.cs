@@ -26,16 +26,16 @@ namespace Melnotro.Sch.Base.Utils
         {
             int_t Floor(int_t value)
             {
-                // Integer division truncates toward zero, so negative values round up here. For
-                // example -13 with grid 10 gives -10.
-                return value / gridSize * gridSize;
+                // The remainder is taken as non-negative, so negative values round down too. For
+                // example -13 with grid 10 gives -20.
+                return value - (value % gridSize + gridSize) % gridSize;
             }
             
             int_t Ceil(int_t value)
             {
-                // For negative values the remainder is negative. For example -13 % 10 = -3, which
-                // gives -13 + 13 = 0.
-                int_t modulo = value % gridSize;
+                // The remainder is taken as non-negative. For example -13 with grid 10 gives 7,
+                // which gives -13 + 3 = -10.
+                int_t modulo = (value % gridSize + gridSize) % gridSize;
                 return modulo == 0 ? value : value + (gridSize - modulo);
             }
 
@@ -54,12 +54,12 @@ namespace Melnotro.Sch.Base.Utils
         {
             int_t Floor(int_t value)
             {
-                return value / gridSize * gridSize;
+                return value - (value % gridSize + gridSize) % gridSize;
             }
             
             int_t Ceil(int_t value)
             {
-                int_t modulo = value % gridSize;
+                int_t modulo = (value % gridSize + gridSize) % gridSize;
                 return modulo == 0 ? value : value + (gridSize - modulo);
             }
 
