@@ -38,7 +38,7 @@ namespace Melnotro.Sch.Base.Utils.FormulaEvaluator
             if (double.TryParse(variableValue, out value))
             {
                 var hasExponent = variableValue.Contains("E", System.StringComparison.OrdinalIgnoreCase);
-                var hasLeadingZero = variableValue.StartsWith("0");
+                var hasLeadingZero = variableValue.Length > 1 && variableValue.StartsWith("0") && char.IsDigit(variableValue[1]);
                 if (!hasExponent && !hasLeadingZero)
                 {
                     return FixDoubleFormat(variableValue);
