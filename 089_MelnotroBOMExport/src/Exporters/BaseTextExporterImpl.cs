@@ -70,10 +70,10 @@ namespace Melnotro.BOM.Export.Exporters
                 sb.Append(column.Caption);
             }
 
-            // WriteLineAsync adds its own line terminator, so the header is followed by one blank
+            // The line terminator is appended explicitly, so the header is followed by no blank
             // line.
             var lineEnd = "\r\n";
-            await writer.WriteLineAsync($"{sb}{lineEnd}").ConfigureAwait(false);
+            await writer.WriteAsync($"{sb}{lineEnd}").ConfigureAwait(false);
         }
 
         private async Task WriteData(TextWriter writer, BomGrid grid)
