@@ -707,10 +707,20 @@ namespace Melnotro.Edp.UI.Controls
         private async Task DisplayFootPrint(PcbFootprintData data)
         {
             // The form is set even when it is null, which clears any previously shown painter.
+            var version = displayVersion;
             var form = await GetPcbPreviewFormAsync(data.PcbPreviewModel);
+            if (version != displayVersion)
+                return;
             PcbComponent.SetExternalForm(form);
             if (form is null)
                 return;
+            // Sends the current layer, pin colour and selection settings to the new painter.
+            UpdateLayersVisibility();
+            UpdateLayersColors();
+            OnPinColorsChanged(PinColors, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            if (SelectedPinsCollection is not null)
+                RegisterListener(new ModelEditorSelectionListener(this));
+            ShowPinsAsSelected(SelectedPinsCollection);
             LibraryDisplayText = string.Empty;
             // The library text is shown only when there is a preview model, otherwise it stays
             // empty.
@@ -728,6 +738,7 @@ namespace Melnotro.Edp.UI.Controls
         /// </summary>
         private void FootprintDataChanged(PcbFootprintData footprintData)
         {
+            displayVersion++;
             // A null footprint shows the fallback name rather than leaving the name blank.
             FootprintName = footprintData?.Name ?? "Name is missing";
             LibraryDisplayText = footprintData?.Library;
@@ -1104,6 +1115,7 @@ namespace Melnotro.Edp.UI.Controls
         }
 
         private bool suppressPinSelection;
+        private int displayVersion;
         private ObservableCollectionEx<string> selectedPinsCollection;
         private ObservableCollectionEx<PcbFootprintPinInfo> pinColors;
     }
