@@ -229,6 +229,11 @@ namespace Melnotro.VersionControl.DomainServices.Background
             // Folders that exist on disk are left out. Without recursive, only direct children
             // count; the relative part's directory name must be "\".
             return cache.GetAll(x => x.StartsWith(folderPath, StringComparison.OrdinalIgnoreCase)
+                                     && (x.Length == folderPath.Length
+                                         || folderPath.EndsWith(Path.DirectorySeparatorChar.ToString())
+                                         || folderPath.EndsWith(Path.AltDirectorySeparatorChar.ToString())
+                                         || x[folderPath.Length] == Path.DirectorySeparatorChar
+                                         || x[folderPath.Length] == Path.AltDirectorySeparatorChar)
                                      && !fileSystemService.IsDirectoryExists(x)
                                      && (recursive || x.Length > folderPath.Length && Path.GetDirectoryName(x.Substring(folderPath.Length)) == @"\"));
         }
