@@ -120,7 +120,7 @@ namespace Melnotro.VersionControl.DomainServices
             }
 
             fileSystemService.CopyFile(historyItemName, fileName, true);
-            if (fileSystemService.GetAttributes(fileName) == FileAttributes.ReadOnly)
+            if ((fileSystemService.GetAttributes(fileName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
             {
                 fileSystemService.SetAttributes(fileName, FileAttributes.Normal);
             }
