@@ -165,7 +165,8 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
                     // Example: a URI ending in "/repo" gives the segment "repo". A host-only URI
                     // yields "/" as its last segment.
                     var repoUri = new Uri(data.Vault.GetRepositoryAddress());
-                    var repoName = repoUri.Segments.LastOrDefault() ?? repoUri.Host;
+                    var lastSegment = repoUri.Segments.LastOrDefault()?.Trim('/');
+                    var repoName = string.IsNullOrEmpty(lastSegment) ? repoUri.Host : lastSegment;
                     checkoutPath = Path.Combine(checkoutPath, repoName);
                 }
             }
@@ -347,7 +348,7 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
 
             // The list holds the project path plus its logical and generated documents on the same
             // drive. Only their distinct parent folders are invalidated.
-            var filesToRefresh = GetFilesToRefresh(project.GetProject(), projectPath);
+            var filesToRefresh = project.GetProject() == null ? new List<string> { projectPath } : GetFilesToRefresh(project.GetProject(), projectPath);
 
             var folders = filesToRefresh.Select(filePath => FileSystemService.GetParentFolder(filePath)).Distinct();
             foreach (var folder in folders)
@@ -433,6 +434,7 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
                 if (RefreshEntireProject(filePath))
                 {
                     // Skip selective refresh of individual documents here, because the entire project was 'refreshed' above
+                    SendNotification(VcsNotification.Update, documents, project.GetProject()?.DM_ManagedProjectGUID());
                     return; 
                 }
             }
