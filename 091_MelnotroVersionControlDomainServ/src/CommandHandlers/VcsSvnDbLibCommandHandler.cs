@@ -56,7 +56,7 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
             foreach (var searchPlace in searchPlaces.ToList())
             {
                 string workDirPath;
-                if (IsSvnDbLibWorkingDirectoryExists(searchPlace, path, out workDirPath))
+                if (IsSvnDbLibWorkingDirectoryExists(searchPlace, path, out workDirPath) || string.IsNullOrEmpty(workDirPath))
                 {
                     continue;
                 }
@@ -113,8 +113,8 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
         }
 
         /// <summary>
-        /// Returns false with an empty path while no working folder is configured, which lets the
-        /// checkout treat every place as missing.
+        /// Returns false with an empty path while no working folder is configured; the checkout
+        /// then skips every place.
         /// </summary>
         private bool IsSvnDbLibWorkingDirectoryExists(string searchPlace, string repositoryUrl, out string workDirPath)
         {
