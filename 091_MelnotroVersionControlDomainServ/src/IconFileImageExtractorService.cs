@@ -303,6 +303,7 @@ namespace Melnotro.VersionControl.DomainServices
                     foundFileName = Path.Combine(currentFolderPath, fileName);
                     if (this.fileSystemService.IsFileExists(foundFileName + ExtClassic))
                     {
+                        foundFileName += ExtClassic;
                         return true;
                     }
                 }
