@@ -290,6 +290,11 @@ namespace Melnotro.VersionControl.DomainServices
 			foreach (var file in fileNames)
 			{
 				var historyFiles = localHistoryManager.GetHistory(file);
+				if (historyFiles == null)
+				{
+					continue;
+				}
+
 				var numFiles = historyFiles.GetBackupCount();
 				for (int i = 0; i < numFiles; i++)
 				{
