@@ -27,7 +27,7 @@ namespace Melnotro.VersionControl.DomainServices
 
         /// <summary>
         /// Layout must match the native structure field by field, since SHGetFileInfo writes into
-        /// it; 256 and 80 are the character sizes of its two text buffers.
+        /// it; 260 and 80 are the character sizes of its two text buffers.
         /// </summary>
         public struct Shfileinfo
         {
@@ -40,7 +40,7 @@ namespace Melnotro.VersionControl.DomainServices
             readonly int iIcon;
             readonly uint dwAttributes;
 
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             readonly string szDisplayName;
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = Namesize)]

@@ -5,7 +5,7 @@ namespace Melnotro.Vcs.Git.Extensions
 {
     public static class NativeMethods
     {
-        private const int MaxPath = 256;
+        private const int MaxPath = 260;
 
         /// <summary>
         /// Field order and the fixed string sizes set the layout passed to SHGetFileInfo; changing
