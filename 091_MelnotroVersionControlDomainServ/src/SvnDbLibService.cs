@@ -82,6 +82,11 @@ namespace Melnotro.VersionControl.DomainServices
             {
                 var repositoryWorkingDirectoryName = SVNDblibDoc_GetWorkingDirectoryNameFromRepositoryPath(searchPlace, repositoryURL);
 
+                if (string.IsNullOrEmpty(repositoryWorkingDirectoryName))
+                {
+                    continue;
+                }
+
                 var localWorkingDirectoryName = Path.Combine(vcsPreferences.SvnDbLibRepositoryWorkingFolder, repositoryWorkingDirectoryName);
 
                 // A substring match, so the local folder may occur anywhere in the full path, not
