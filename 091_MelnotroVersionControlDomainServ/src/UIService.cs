@@ -127,11 +127,16 @@ namespace Melnotro.VersionControl.DomainServices
         }
 
         /// <summary>
-        /// The vault must not be null, because its provider type is read first. The selected path
+        /// When no vault is given, null is returned as for a cancelled dialog. The selected path
         /// is trimmed of surrounding whitespace.
         /// </summary>
         private VcsImportData ValidateAndCreateImportData(IVcsDesignVault vault, string selectedPath)
         {
+            if (vault == null)
+            {
+                return null;
+            }
+
             var providerType = vault.GetProviderType();
 
             return new VcsImportData(vault, selectedPath.Trim());
