@@ -1449,17 +1449,17 @@ namespace Melnotro.VersionControl.DomainServices
                             && revisions != null
                             && revisions.GetCount() > 0;
             // Visibility ignores the file status: in normal mode the command is always visible,
-            // and in copper compare mode it is visible only for documents whose kind is
-            // SVNDATABASELIB, compared ignoring case.
+            // and in copper compare mode it is visible only for documents of the product's PCB
+            // kind, compared ignoring case.
             state.Visible = !commandData.IsCopperCompareMode || this.IsPCBCopperCompareApplicable(fileName);
         }
 
         private bool IsPCBCopperCompareApplicable(string fileName)
         {
-            // Copper compare is offered only for documents of kind SVNDATABASELIB, compared
+            // Copper compare is offered only for documents of the product's PCB kind, compared
             // ignoring case.
             return string.Equals(client.GetDocumentKindFromDocumentPath(fileName),
-                "SVNDATABASELIB", StringComparison.OrdinalIgnoreCase);
+                client.ProductInfo().GetPCBDocumentKind(), StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -1807,9 +1807,9 @@ namespace Melnotro.VersionControl.DomainServices
         {
             TVCSStatus[] statuses;
 
-            // Unlock is enabled by VCS_ADDED status, not by a lock status.
+            // Unlock is enabled by a lock held by this user (VCS_LOCKEDUSER).
             state.Enabled = this.TryGetProjectStatuses(commandData.VcsProject, fileName, out statuses)
-                            && statuses.Contains(TVCSStatus.VCS_ADDED);
+                            && statuses.Contains(TVCSStatus.VCS_LOCKEDUSER);
             state.Visible = true;
         }
 
@@ -1839,12 +1839,10 @@ namespace Melnotro.VersionControl.DomainServices
         {
             TVCSStatus[] statuses;
 
-            // Add is enabled only when the status lookup fails but still yields a non-null array;
-            // TryGetProjectStatuses leaves statuses null on every failure path, so the null check
-            // decides this case.
+            // Add is enabled when the status lookup fails or none of the file's statuses is in
+            // canAddStatuses.
             state.Enabled = !this.TryGetProjectStatuses(commandData.VcsProject, fileName, out statuses)
-                            && statuses != null
-                            && !this.canAddStatuses.Intersect(statuses).Any();
+                            || !this.canAddStatuses.Intersect(statuses).Any();
             state.Visible = true;
         }
 
