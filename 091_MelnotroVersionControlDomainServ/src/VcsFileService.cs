@@ -60,7 +60,7 @@ namespace Melnotro.VersionControl.DomainServices
         /// Hides lock files whose names start with "~$" and end with "_loc", so ownership markers
         /// never show up in the list.
         /// </summary>
-        private readonly Regex ownershipFilePattern = new Regex("^~$.+_loc$");
+        private readonly Regex ownershipFilePattern = new Regex("^~\\$.+_loc$");
 
         public VcsFileService(IClient client, IVcsProjectService vcsProjectService, IIconFileImageExtractorService fileIconService, IFileSystemService fileSystemService, IVcsBackgroundService backgroundService, IDXPWorkSpace workSpace, IUIService uiService , IVcsFileNamesFactory fileNamesFactory)
         {
@@ -290,8 +290,8 @@ namespace Melnotro.VersionControl.DomainServices
         }
 
         /// <summary>
-        /// Asks about each read-only file until the user answers Yes to All. After that, read-only
-        /// flags are cleared without asking again.
+        /// Asks about each read-only file until the user answers Yes to All or No to All. After
+        /// that, read-only files are cleared or skipped without asking again.
         /// </summary>
         private IVcsFileNames FilterVcsFileNamesForDeletion(IVcsFileNames fileNames)
         {
@@ -315,22 +315,22 @@ namespace Melnotro.VersionControl.DomainServices
                     if (dialogNeeded)
                     {
                         filterResult = this.uiService.GetYesAllNoChoiceResult(string.Format(Properties.Resource.DeleteReadOnlyFile, file));
-                        dialogNeeded = !(filterResult == MultipleChoiceResult.YesAll);
+                        dialogNeeded = !(filterResult == MultipleChoiceResult.YesAll || filterResult == MultipleChoiceResult.NoAll);
                     }
-                    // Any answer except No clears the read-only flag, including No to All.
-                    if (filterResult != MultipleChoiceResult.No) // Reset attributes
+                    // Only Yes or Yes to All clears the read-only flag; No, No to All or a dialog
+                    // closed without a choice keeps the file.
+                    if (filterResult == MultipleChoiceResult.Yes || filterResult == MultipleChoiceResult.YesAll) // Reset attributes
                     {
                         FileAttributes attr = this.fileSystemService.GetAttributes(file);
                         this.fileSystemService.SetFileAttributes(file, attr & ~FileAttributes.ReadOnly);
-                    }      
+                    }
+                    else
+                    {
+                        continue;
+                    }
                 }
-                // A file is only queued while the latest answer is Yes to All or No to All. The
-                // starting value No to All means writable files are queued while no dialog has
-                // been shown.
-                if (filterResult == MultipleChoiceResult.NoAll || filterResult == MultipleChoiceResult.YesAll) // Queue for delete
-                {
-                    filteredFileNamesPath.Add(file);    
-                }
+                // Writable files, and read-only files the user agreed to delete, are queued.
+                filteredFileNamesPath.Add(file);
             }
 
             return filteredFileNamesPath;
