@@ -170,7 +170,7 @@ namespace Melnotro.ExtensibleLibraries.Service
                     if (DataContext.Version < DataContext.CurrentVersion)
                     {
                         DataContext.Version = DataContext.CurrentVersion;
-                        SaveData(true, true);
+                        try { SaveData(true, true); } catch { }
                     }
                     return true;
                 }
@@ -178,7 +178,7 @@ namespace Melnotro.ExtensibleLibraries.Service
             }
             catch
             {
-                // Any read, deserialize or upgrade failure counts as "not loaded", so the
+                // Any read or deserialize failure counts as "not loaded", so the
                 // constructor moves on to the backup.
                 return false;
             }
