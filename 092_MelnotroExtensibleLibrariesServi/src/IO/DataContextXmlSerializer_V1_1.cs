@@ -865,7 +865,13 @@ namespace Melnotro.ExtensibleLibraries.Service.IO
 
 		private object ReadScalarPropertyValue(XmlReader reader, Type valueType = null)
 		{
-			Type propertyType = valueType ?? TypeFromString(reader.GetAttribute("Type"));
+			string typeName = reader.GetAttribute("Type");
+			if (typeName == null && valueType == null)
+			{
+				reader.Skip();
+				return null;
+			}
+			Type propertyType = typeName != null ? TypeFromString(typeName) : valueType;
 			PropertyValueSerializationMethod serializationMethod = reader.ReadOptionalAttribute("SerializationMethod", a => (PropertyValueSerializationMethod)Enum.Parse(typeof(PropertyValueSerializationMethod), a));
 			Dimension? dimension = reader.ReadOptionalAttribute("Dimension", a => (Dimension?)Enum.Parse(typeof(Dimension), a));
 
