@@ -148,9 +148,8 @@ namespace Melnotro.ActiveBOM.Catalog
             // component never lands in another component's alternative group.
             return items.FirstOrDefault(
                        item =>
-                           matchItem(item) && (item.ItemType == BomItemType.Automatic
-                                               || item.ItemType == BomItemType.Vault &&
-                                               item.AlternativeUniqueIds.Contains(componentUniqueId)))
+                           matchItem(item) && item.ItemType == BomItemType.Vault &&
+                           item.AlternativeUniqueIds.Contains(componentUniqueId))
                    ?? items.FirstOrDefault(
                        item =>
                            matchItem(item) && (item.ItemType == BomItemType.Automatic
