@@ -37,6 +37,7 @@ namespace Melnotro.ActiveBOM.Options
             visibleOrder.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(VisibleOrder));
             visibleOrder2.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(VisibleOrder2));
             columnsColumnsAliases.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(ColumnsAliases));
+            customColumns.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(CustomColumns));
             groupParameters.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(GroupParameters));
             manufacturerLinkParameters.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(ManufacturerLinkParameters));
             favoriteSuppliers.PropertyChanged += (sender, e) => OnPropertyChanged(nameof(FavoriteSuppliers));
