@@ -24,7 +24,7 @@ namespace Melnotro.ActiveBOM.Solutions
 
         public override bool Equals(object other)
         {
-            return Solution.Equals(other);
+            return Equals(other as IPrioritySolution);
         }
 
         public override int GetHashCode()
