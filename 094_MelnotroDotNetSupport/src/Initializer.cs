@@ -272,8 +272,8 @@ namespace Melnotro.DotNetSupport
             if (ServicePointManager.ServerCertificateValidationCallback != validationCallback)
             {
                 // Reads the current callback before replacing it; if another component set it to
-                // null this line throws.
-                string message = string.Format("{0}", ServicePointManager.ServerCertificateValidationCallback.Method.DeclaringType);
+                // null the message is empty.
+                string message = string.Format("{0}", ServicePointManager.ServerCertificateValidationCallback?.Method.DeclaringType);
                 ServicePointManager.ServerCertificateValidationCallback = validationCallback;
                 System.Windows.Forms.MessageBox.Show(message, "Invalid ServerCertificateValidationCallback", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
             }
