@@ -487,12 +487,12 @@ namespace Melnotro.ExtensibleLibraries.Wpf
             }
 
             // VisualIndex is one past the largest among columns before the insert point. For
-            // example, indexes 0, 1 and 3 give 4. Max throws if insertIndex is 0, because no
-            // earlier column exists.
-            var lastVisualIndex = Data.ColumnsData.Where((cd, i) => i < insertIndex).Max(cd => cd.Settings.VisualIndex) + 1;
+            // example, indexes 0, 1 and 3 give 4. If insertIndex is 0, no earlier column exists
+            // and the result is 0.
+            var lastVisualIndex = (Data.ColumnsData.Where((cd, i) => i < insertIndex).Max(cd => (int?)cd.Settings.VisualIndex) ?? -1) + 1;
             // DefaultOrdering is taken the same way, but int.MaxValue is left as is so the
             // increment cannot overflow.
-            var lastOrdering = Data.ColumnsData.Where((cd, i) => i < insertIndex).Max(cd => cd.PropertyDefinition.DefaultOrdering);
+            var lastOrdering = Data.ColumnsData.Where((cd, i) => i < insertIndex).Max(cd => (int?)cd.PropertyDefinition.DefaultOrdering) ?? -1;
             if (lastOrdering < int.MaxValue)
             {
                 lastOrdering++;
