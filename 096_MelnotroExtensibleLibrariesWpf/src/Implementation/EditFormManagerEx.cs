@@ -30,7 +30,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf.Implementation
             var editFormData = base.CreateEditFormData();
             foreach(var editFormCellData in editFormData.EditFormCellData.OfType<EditFormCellData>())
             {
-                var editorTemplateSelector = GetColumn(editFormCellData).CellTemplateSelector ?? EditorTemplateSelector;
+                var editorTemplateSelector = GetColumn(editFormCellData)?.CellTemplateSelector ?? EditorTemplateSelector;
                 if (editorTemplateSelector != null)
                 {
                     var editorTemplate = editorTemplateSelector.SelectTemplate(editFormCellData, View);
