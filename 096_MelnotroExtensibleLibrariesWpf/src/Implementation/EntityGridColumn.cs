@@ -90,7 +90,7 @@ public class EntityGridColumn : ViewModelBase
 		{
 			foreach (var ep in Properties)
 			{
-				if (!(ep.Metadata is IAttachedPropertyMetadata))
+				if (ep.Metadata != null && !(ep.Metadata is IAttachedPropertyMetadata))
 				{
 					ep.Metadata = Grid.DataSource.GetTypeProperty(ep.Metadata.Id);
 				}
@@ -119,7 +119,7 @@ public class EntityGridColumn : ViewModelBase
 		Fixed = Properties.Where(ep => ep.VisuaMetadata != null && ep.VisuaMetadata.Fixed != FixedStyle.None).Select(ep => ep.VisuaMetadata.Fixed).FirstOrDefault();
 
 		// The column is editable if at least one of its properties is writable.
-		CanEdit = Properties.Any(ep => !ep.Metadata.IsReadOnly);
+		CanEdit = Properties.Any(ep => ep.Metadata != null && !ep.Metadata.IsReadOnly);
 
 		// A column without any visual metadata stays configurable.
 		IsConfigurable = visual != null
