@@ -99,7 +99,7 @@ namespace Melnotro.BOM.Repository
 						variation.DM_VariationKind() != TVariationKind.dkVariation_Installed)
 					{
 						// look for pcb variedComponent too
-						var pcbVariedComponent = variedComponent != null ? GetMatchedPcbComponent(variedComponent) : null;
+						var pcbVariedComponent = variedComponent != null && Repository.Options.IncludePcbParameters && !IsSourcePcbDoc ? GetMatchedPcbComponent(variedComponent) : null;
 
 						// Shares the parent's index so all variations carry the same item number.
 						var varDocComponent = Repository.CreateComponent(variedComponent ?? component, pcbVariedComponent ?? pcbComponent, index, variation);
