@@ -261,6 +261,7 @@ namespace Melnotro.BOM.Repository
                 // add new variation parameters
                 foreach (KeyValuePair<string, IParameterVariation> parameterVariation in parameterVariations)
                 {
+                    if (isNameUsed != null && isNameUsed(parameterVariation.Key)) { continue; }
                     var repositoryParameter = new RepositoryParameter(
                         parameterVariation.Value.DM_ParameterName(),
                         parameterVariation.Value.DM_CalculatedValue(Component, Variation),
