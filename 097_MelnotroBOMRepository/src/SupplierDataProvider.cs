@@ -133,9 +133,9 @@ namespace Melnotro.BOM.Repository
             Task<IULB_ItemsResult> itemsWithLatestRevisionTask = vault.GetItemsWithLatestRevisionByItemGuidsAsync(itemGuids);
             Task<IULB_ItemRevisionsResult> revisionsTask = vault.GetItemRevisionsByGuidAsync(revisionGuids);
 
-            // ConfigureAwait(true) resumes on the captured context before the revision and item
-            // objects are read.
-            await Task.WhenAll(revisionsTask, itemsWithLatestRevisionTask).ConfigureAwait(true);
+            // ConfigureAwait(false) does not resume on the captured context, so the synchronous
+            // wrapper can block on the result without deadlocking.
+            await Task.WhenAll(revisionsTask, itemsWithLatestRevisionTask).ConfigureAwait(false);
 
             var items = itemsWithLatestRevisionTask.Result.Items().ToList();
             var itemRevisions = itemsWithLatestRevisionTask.Result.ItemRevisions().ToList();
