@@ -46,7 +46,7 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Sorting
         }
 
         /// <summary>
-        /// Shared across all threads and is not locked. Only values that parse are stored.
+        /// Shared across all threads and locked on itself. Only values that parse are stored.
         /// </summary>
         private static readonly Dictionary<string, string> Cache = new Dictionary<string, string>();
 
@@ -59,9 +59,12 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Sorting
             var value = match.Value;
 
             string result;
-            if (Cache.TryGetValue(value, out result))
+            lock (Cache)
             {
-                return result;
+                if (Cache.TryGetValue(value, out result))
+                {
+                    return result;
+                }
             }
 
             IDimValue resultValue = null;
@@ -88,7 +91,10 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Sorting
 
                 // The surrounding whitespace is part of the match, so it is lost in the
                 // replacement.
-                Cache[value] = result;
+                lock (Cache)
+                {
+                    Cache[value] = result;
+                }
 
                 return result;
             }
