@@ -148,7 +148,11 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Tasks
 					// Runs even if the loop throws, so the thread count cannot stay inflated and
 					// block new threads.
 					processingTasks = false;
-					Interlocked.Decrement(ref workThreads);
+					lock (tasks)
+					{
+						Interlocked.Decrement(ref workThreads);
+						if (tasks.Count > 0) StartNewThread();
+					}
 				}
 			})
 			{
