@@ -261,6 +261,11 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper
             catch (Exception err)
             {
                 LogException(err);
+                // A failed pass is logged, and caching goes on with the next one.
+                if (!cancellationToken.IsCancellationRequested)
+                {
+                    backgroundCachingTimer.Change(BackgroundCachingPeriod, Timeout.Infinite);
+                }
             }
         }
 

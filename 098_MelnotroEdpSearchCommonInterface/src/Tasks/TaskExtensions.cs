@@ -34,8 +34,8 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Tasks
 
 			public void OnCompleted(Action continuation)
 			{
-				// Resumes even if the task faulted or was cancelled. GetResult does not rethrow,
-				// so an awaited failure is silently ignored.
+				// Resumes even if the task faulted or was cancelled. GetResult then rethrows
+				// the task's exception.
 				task.ContinueWith(x => continuation(), scheduler);
 			}
 
@@ -45,10 +45,11 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Tasks
 			}
 
 			/// <summary>
-			/// Empty by design: a faulted task is not observed here.
+			/// Rethrows the exception of a faulted or cancelled task.
 			/// </summary>
 			public void GetResult()
 			{
+				task.GetAwaiter().GetResult();
 			}
 		}
 	}
