@@ -553,7 +553,7 @@ namespace Melnotro.Controls.Custom
                     // The replacement font is built from the old font's family and size, so the
                     // old one may be disposed only afterwards.
                     Font font = new Font(item.Font.FontFamily, item.Font.Size, fontStyle);
-                    if (item.Font != null)
+                    if (item.Font != null && !ReferenceEquals(item.Font, this.popup.Font))
                         item.Font.Dispose();
                     item.Font = font;
                 }
