@@ -232,7 +232,7 @@ namespace Melnotro.Controls.Tree
                 {
                     // Clears the enlarged area first, so the default sort glyph does not show
                     // through.
-                    g.FillRectangle(bgBrush, new Rectangle(r.X, r.Y, vWidth, vHeight));
+                    g.FillRectangle(bgBrush, new Rectangle(vx, vy, vWidth + 1, vHeight + 1));
                 }
                 g.FillRectangle(bgBrush, r);
             }
