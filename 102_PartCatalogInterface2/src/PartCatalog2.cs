@@ -954,7 +954,7 @@ namespace PartCatalogInterface2
                 if (argWaitUntilCompleted)
                 {
                     this.GetPartChoiceListByInfo(ref result, tempPartIdentifierList);
-
+                    result.SetIsCompleted(true);
                 }
                 else
                 {
