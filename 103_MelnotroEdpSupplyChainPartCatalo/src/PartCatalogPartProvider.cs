@@ -333,11 +333,11 @@ namespace Melnotro.Edp.SupplyChain.PartCatalogPartProvider
 				out var _, out var manufactureParts, out var partialExceptions);
 
 			// Only the first matching part's supplier links are returned. If it has no supplier
-			// parts, SupplierLinks is null and ToList throws.
+			// parts, SupplierLinks is null and an empty list is returned.
 			var part = manufactureParts.FirstOrDefault();
 			return part == null
 				? SupplierPartsResult.Empty
-				: new SupplierPartsResult {SupplierParts = part.SupplierLinks.ToList(), PartialExceptions = partialExceptions};
+				: new SupplierPartsResult {SupplierParts = part.SupplierLinks?.ToList() ?? new List<SupplierPart>(), PartialExceptions = partialExceptions};
 		}
 
 		#endregion Suppliers
