@@ -119,7 +119,8 @@ namespace Melnotro.Designer.SystemDesign.Assistants.LogicalAssistants
 
             // A source that resolves to the owning project's own file is never added to or removed
             // from itself.
-            if (StringHelper.SameText(sourceAbsolutePath, modifiedDocumentProject.DM_ProjectFullPath()))
+            if (modifiedDocumentProject != null &&
+                StringHelper.SameText(sourceAbsolutePath, modifiedDocumentProject.DM_ProjectFullPath()))
                 return;
 
             switch (sourceOperation.Operation)
