@@ -79,9 +79,10 @@ namespace Melnotro.Designer.SystemDesign.Clipboard
         /// <remarks>The call is recursive and is limited by the depth of the tree</remarks>
         private static int GetDept(List<DrawingDocumentItem> list, DrawingDocumentItem person)
         {
-            // Throws if the parent is not in the list; the list holds the recursive selection, so
-            // the ancestors of selected items are expected to be in it.
-            return person.Parent == null ? 0 : GetDept(list, list.First(p => p == person.Parent)) + 1;
+            // A parent that is not in the list counts as a root; the list holds the recursive
+            // selection, so an unselected host is not cloned.
+            var parent = person.Parent == null ? null : list.FirstOrDefault(p => p == person.Parent);
+            return parent == null ? 0 : GetDept(list, parent) + 1;
         }
 
         private static DrawingDocumentItem CloneItemToDocument(DrawingDocumentItem item,
