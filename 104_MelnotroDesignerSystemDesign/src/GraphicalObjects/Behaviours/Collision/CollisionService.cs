@@ -19,6 +19,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
     public class CollisionService : ICollisionService
     {
         private bool isInvalid;
+        private readonly HashSet<DrawingDocumentPage> validPages = new HashSet<DrawingDocumentPage>();
         /// <summary>
         /// Points are stored only under the item whose collider found them. An item with no entry
         /// is treated as having no collisions.
@@ -51,7 +52,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
 
             // Rebuilding uses the excludeRules of whichever query comes first after invalidation.
             // Later queries with different rules read that cached result.
-            if (isInvalid)
+            if (isInvalid && !validPages.Contains(item.Page))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
@@ -84,7 +85,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 return EmptyCollisionPoints;
             }
 
-            if (isInvalid)
+            if (isInvalid && !validPages.Contains(item.Page))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
@@ -134,6 +135,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
         public void InvalidateCollisions()
         {
             isInvalid = true;
+            validPages.Clear();
         }
 
         private void CalculateCollisions(DrawingDocumentPage page, string[] excludeRules)
@@ -142,7 +144,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
             var colliders = page.Items.SelectMany(item => item.GetBehaviours<ColliderBehaviour>()).Where(collider => collider != null).ToArray();
 
             // The page's entries are cleared before the empty check, so a page with no colliders
-            // ends up with no collisions. isInvalid stays true in that case.
+            // ends up with no collisions. The page stays invalid in that case.
             ClearCollisions(page);
 
             if (colliders.Length == 0)
@@ -226,8 +228,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                     }
                 }
             });
-            // Cleared only after a full pass over a non-empty page.
-            isInvalid = false;
+            // Marked valid only after a full pass over a non-empty page.
+            validPages.Add(page);
         }
 
         private bool CalculateCollisions(DrawingDocumentPage page, ColliderBehaviour collider1, ColliderBehaviour collider2, string[] excludeRules)
