@@ -90,9 +90,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Connection
                 {
                     position.ParentAnchor = AnchorType.BottomLeft;
                     position.Rotation = OrthogonalRotation.Ccw90;
-                    // Up stacks by the 20-mil offset times the index, not by the 200-mil step the
-                    // other directions use.
-                    position.Offset = new Vector(-offset, offset * index);
+                    // Up stacks downwards by the 200-mil step times the index, mirroring Down.
+                    position.Offset = new Vector(-offset, -step * index);
                 }
 
                 else if (box.Direction == Vectors.Right)
