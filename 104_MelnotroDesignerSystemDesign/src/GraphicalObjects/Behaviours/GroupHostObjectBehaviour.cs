@@ -76,10 +76,10 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours
                 }
             }
 
-            // With no grouped items on the page, every tracked identifier is removed and reported.
-            if (Helper.IsEmpty(groups))
+            // Every tracked identifier of a group name with no grouped items left on the page is removed and reported.
+            if (groupHosts.Keys.Any(k => groups.All(g => g.Key != k)))
             {
-                foreach (var groupHost in groupHosts)
+                foreach (var groupHost in groupHosts.Where(h => groups.All(g => g.Key != h.Key)))
                 {
                     foreach (var group in groupHost.Value.ToList())
                     {
