@@ -194,7 +194,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.ModuleEntri
             var totalCellCount = (int)(Math.Round(moduleBounds.Height, Tolerance) / Math.Round(Container.Document.DocumentOptions.GridSize, Tolerance));
             // This must undo the half-height shift applied in GetOffsetBySlotNumber, so that an
             // existing entry's offset maps back to its starting slot.
-            var positionOffset = RenderingDefaults.ModuleEntry.HorizontalSize.Height / 2 * (dock == Dock.Right ? 0 : 1);
+            var positionOffset = RenderingDefaults.ModuleEntry.HorizontalSize.Height / 2;
             slotsMachine = new SlotsMachine(totalCellCount);
             var chosenDockSideItems = module.Children.OfType<ModuleEntryDocumentItem>().Where(i => i != item && i.DockedToModuleSide == dock).ToArray();
             foreach (ModuleEntryDocumentItem child in chosenDockSideItems)
