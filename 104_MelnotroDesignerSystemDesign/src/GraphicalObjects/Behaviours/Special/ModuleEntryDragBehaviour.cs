@@ -279,8 +279,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Special
 
 
 		/// <summary>
-		/// Mirror of the horizontal case for top and bottom sides; growth steps here use deltaX
-		/// rather than the grid size.
+		/// Mirror of the horizontal case for top and bottom sides; growth steps here use the
+		/// grid size.
 		/// </summary>
 		void DragVerticalItem(ModuleEntryDocumentItem item, ModuleDocumentItem parent, Point location, Dock dock)
 		{
@@ -326,17 +326,18 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Special
 				return;
 			}
 
+			var gridSize = item.Document?.DocumentOptions.GridSize ?? item.Parent.Document.DocumentOptions.GridSize;
 			if (deltaX > 0)
 			{
-				// For the bottom dock the neighbours shift back by deltaX to keep their place as
+				// For the bottom dock the neighbours shift back by one grid step to keep their place as
 				// the bottom-right corner moves.
 				ExpandParentRight(parent, neighborhood, resultBounds,
-					dock == Dock.Bottom ? -Math.Abs(deltaX) : 0.0, Math.Abs(deltaX));
+					dock == Dock.Bottom ? -Math.Abs(gridSize) : 0.0, Math.Abs(gridSize));
 			}
 			else
 			{
-				ExpandParentLeft(parent, neighborhood, resultBounds, dock == Dock.Bottom ? 0.0 : Math.Abs(deltaX),
-					-Math.Abs(deltaX));
+				ExpandParentLeft(parent, neighborhood, resultBounds, dock == Dock.Bottom ? 0.0 : Math.Abs(gridSize),
+					-Math.Abs(gridSize));
 			}
 
 			DragItemImpl(resultBounds.TopLeft, dock);
