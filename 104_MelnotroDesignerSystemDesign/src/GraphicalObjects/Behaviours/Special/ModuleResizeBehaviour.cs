@@ -421,7 +421,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Special
                             // If any step causes an error, fail.
                             if (!newOffsets.HasValue)
                             {
-                                return null;
+                                return newOffsets;
                             }
                         }
 
@@ -498,7 +498,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Special
                             // If any step causes an error, fail.
                             if (!newOffsets.HasValue)
                             {
-                                return null;
+                                return newOffsets;
                             }
                         }
 
