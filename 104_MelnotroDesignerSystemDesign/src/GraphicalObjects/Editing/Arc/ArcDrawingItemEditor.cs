@@ -78,6 +78,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Arc
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            controlPointShift = VectorExtensions.UndefinedVector;
             SavedState.Trace(item => item.ExtremePoint1);
             SavedState.Trace(item => item.ExtremePoint2);
             SavedState.Trace(item => item.MiddlePoint);
