@@ -33,8 +33,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Arc
                 Model.Document.DocumentOptions.SnappingDistance,
                 (DrawingDocumentItem item) => item != Model,
                 (DrawingDocumentItem item, DrawingSnapPrimitive snap) =>
-                    options.SnapToVertices && snap.SnapType == DrawingSnapType.Vertex &&
-                    options.SnapToCircleCenters && snap.SnapDesignation == DrawingSnapDesignation.CircleCenter,
+                    (options.SnapToVertices && snap.SnapType == DrawingSnapType.Vertex) ||
+                    (options.SnapToCircleCenters && snap.SnapDesignation == DrawingSnapDesignation.CircleCenter),
                 out snapRenderer);
         }
 
