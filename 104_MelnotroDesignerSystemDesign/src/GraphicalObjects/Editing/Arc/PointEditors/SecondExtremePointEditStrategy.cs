@@ -22,7 +22,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Arc.PointEdito
             // direction is flipped to follow the drag.
             if (ArcGeometryHelper.IsAngleBetween((arc.EndAngle - arc.ArcTotalAngle).ToRadians(), newArcAngle.ToRadians(), ArcGeometryHelper.GetArcAngle(opposite).ToRadians()))
             {
-                arc.IsClockwiseAngle = Vector.AngleBetween(newVector, opposite) < 0;
+                arc.IsClockwiseAngle = Vector.AngleBetween(opposite, newVector) < 0;
             }
 
             newVector.Normalize();
@@ -39,7 +39,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Arc.PointEdito
                     // used.
                     middlePointNormal = arc.IsClockwiseAngle ? newVector.OrthogonalRight() : newVector.OrthogonalLeft();
                 }
-                else if ((Vector.AngleBetween(oldVector, newVector) < 0) ^ !arc.IsClockwiseAngle)
+                else if ((Vector.AngleBetween(oldVector, newVector) > 0) ^ !arc.IsClockwiseAngle)
                 {
                     middlePointNormal *= -1;
                 }
