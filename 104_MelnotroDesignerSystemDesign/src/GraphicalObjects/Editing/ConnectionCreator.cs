@@ -46,6 +46,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
             // The connection type comes from the editing state and defaults to Net when no type is
             // supplied. It must be set before base.OnBeginEdit, because InitPage reads it.
             this.connectionType = (TSdConnectionType?)data.State ?? TSdConnectionType.Net;
+            this.rightMouseClickCount = 0;
             base.OnBeginEdit(data);
         }
 
@@ -95,8 +96,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
         public override bool OnRightMouseButtonUp(Point cursorLocationInWindow)
         {
             UpdateContext(cursorLocationInWindow);
-            // The counter is never reset in this class, so only the first right-button release of
-            // this editor's lifetime can end the path through CancelPoint.
+            // The counter is reset when editing begins, so only the first right-button release of
+            // each edit can end the path through CancelPoint.
             this.rightMouseClickCount++;
 
             if (HasEditingStarted && this.rightMouseClickCount == 1 && DrawingTool.CancelPoint())
