@@ -114,6 +114,18 @@ namespace Bom.Tests
         }
 
         [Fact]
+        public void Priority_solution_is_found_in_the_list_of_solutions()
+        {
+            var manager = Manager();
+            var mcu = Item(manager, "STM32");
+            AddPartChoice(manager, mcu, "ST", "STM32F4", "Digi", 100, 5.0);
+
+            var solutions = manager.GetPrioritySolutions(mcu).ToList();
+
+            Assert.Equal(0, solutions.IndexOf(solutions[0]));
+        }
+
+        [Fact]
         public void Checks_report_duplicate_line_numbers_and_designators()
         {
             var repository = new TestRepository();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
 using Melnotro.Edp.ComponentSearch.Interfaces;
 using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
@@ -13,6 +14,7 @@ using Melnotro.GenericComponents.Contracts.Filters;
 using Melnotro.Data.Dimensional;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
+using Melnotro.Edp.Search.Common.Interfaces.Tasks;
 using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Xunit;
 using DtoSortOrder = Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums.DtoSortOrder;
@@ -127,6 +129,15 @@ namespace EdpComponentSearch.Tests
             value.EditableValueText = string.Empty;
 
             Assert.Null(value.DimValue);
+        }
+
+        [Fact]
+        public void BackgroundWork_AFailureAwaitedOnTheSchedulerIsRethrown()
+        {
+            Func<Task> awaitFailure = async () =>
+                await Task.Run(() => { throw new InvalidOperationException(); }).ConfigureScheduler(TaskScheduler.Default);
+
+            Assert.Throws<InvalidOperationException>(() => awaitFailure().GetAwaiter().GetResult());
         }
     }
 }

@@ -84,6 +84,17 @@ namespace Gost.Tests
         }
 
         [Fact]
+        public void ChangeRecordOfAllSheetsWithoutADate_IsStillWritten()
+        {
+            string project = Project();
+            var properties = new[,] { { "Обозначение", "АБВГ.123" }, { "Указания_изменение_ПЭ3", "Все" }, { "Указания_изменение_СП", "Все" } };
+            var reader = Report(project, new Variant("V1", new[] { Row("R1", "Р1-12 10 кОм", "Прочие изделия") }.ToList(), properties));
+
+            Assert.True(File.Exists(new ExcelPerechen(project, new PerechenRoot(reader.Variants).razdels, reader.Variants[0].Properties).ExcelPath));
+            Assert.True(File.Exists(Specification(project, reader).ExcelPath));
+        }
+
+        [Fact]
         public void Vedomost_NumbersPurchasedItemsWithTheirCount()
         {
             string project = Project();

@@ -58,6 +58,34 @@ namespace Host.Tests
             // Code 4 (name changing) carries the old name.
             Assert.Equal("[notification] melnotro.dxp.document code=4 file=b.PcbDoc" + output.NewLine, output.ToString());
         }
+
+        [Fact]
+        public void Utils_RemovesFilesLockedByAnotherUserFromTheCallersList()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N"))).FullName;
+            var locked = Path.Combine(folder, "a.SchDoc");
+            var free = Path.Combine(folder, "b.SchDoc");
+            try
+            {
+                File.WriteAllLines(DXP.Utils.GetOwnershipFileName(locked), new[] { "ComputerName=other-pc", "UserName=bob", "ProcessID=1" });
+                var files = new System.Collections.Generic.List<string> { locked, free };
+
+                DXP.Utils.FileOwnershipRemoveFilesOwnedByOther(files, TFileOwnershipWarningLevel.WARNING_NONE);
+
+                Assert.Equal(new[] { free }, files);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Utils_CutsAndMatchesANotificationPrefix()
+        {
+            Assert.Equal("Opened", DXP.Utils.CutNotificationLeft("Document.Opened", "Document"));
+            Assert.True(DXP.Utils.NotificationStartsFrom("Document.Opened", "Document"));
+        }
     }
 
     /// <summary>

@@ -149,6 +149,45 @@ namespace Lsm.Tests
         }
 
         [Fact]
+        public void RemovingABaseTypeRemovesEveryTypeDerivedFromIt()
+        {
+            var library = OpenLibrary(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml"));
+            var laminate = new TypeDefinition { Id = Guid.NewGuid(), BaseTypeId = MaterialTypeId, TypeName = "Laminate" };
+            var core = new TypeDefinition { Id = Guid.NewGuid(), BaseTypeId = laminate.Id, TypeName = "Core" };
+            library.AddType(new TypeDefinition { Id = MaterialTypeId, TypeName = "Material" }, "Library");
+            library.AddType(laminate, "Library");
+            library.AddType(core, "Library");
+
+            library.RemoveType(MaterialTypeId);
+
+            Assert.Null(library.GetTypeMetadata(laminate.Id));
+            Assert.Null(library.GetTypeMetadata(core.Id));
+        }
+
+        [Fact]
+        public void OlderLibraryFileThatCannotBeRewrittenIsStillRead()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                var library = OpenLibrary(path);
+                library.AddType(new TypeDefinition { Id = MaterialTypeId, TypeName = "Core" }, "Library");
+                library.CommitChangesToSources();
+                File.WriteAllText(path, File.ReadAllText(path).Replace(" Version=\"1.1.0.0\"", " Version=\"1.0.0.0\""));
+                File.Delete(Path.ChangeExtension(path, ".bak"));
+
+                // Held open without write sharing, so the upgrade cannot rewrite the file.
+                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    Assert.Equal("Core", OpenLibrary(path).GetTypeMetadata(MaterialTypeId).TypeName);
+            }
+            finally
+            {
+                File.Delete(path);
+                File.Delete(Path.ChangeExtension(path, ".bak"));
+            }
+        }
+
+        [Fact]
         public void ValueOfAnotherTypeIsRefused()
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");

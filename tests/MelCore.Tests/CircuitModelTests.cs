@@ -23,6 +23,12 @@ namespace MelCore.Tests
         }
 
         [Fact]
+        public void BomValueReadsMixedMegaNotation()
+        {
+            Assert.Equal(2200000m, new BomDetails("R1", "", "2M2K").ResistanceValue.Value);
+        }
+
+        [Fact]
         public void LogicValidityLimitsACoverOnlyOnThePinsItNames()
         {
             var board = new NCBoard("B1");

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Common.XJInteger;
 using MELMELIA.FileDebug;
@@ -8,6 +10,7 @@ using MELMELIA.IO;
 using MELMELIA.Serialization;
 using MELMELIA.Settings;
 using MELMELIA.Switches;
+using MELMELIA.Threading;
 using ProtoBuf;
 using Xunit;
 
@@ -84,6 +87,15 @@ namespace MelCore.Tests
         }
 
         [Fact]
+        public void BuilderFromTrueHoldsOne()
+        {
+            IntValueBuilder flag = true;
+
+            Assert.True(flag);
+            Assert.Equal(1ul, ((IntValue)flag).Value);
+        }
+
+        [Fact]
         public void SwitchesParseIntoProperties()
         {
             var switches = new TestSwitches();
@@ -100,6 +112,43 @@ namespace MelCore.Tests
         {
             Assert.Throws<CommandLineArgsException>(() => new TestSwitches().Parse(new[] { "-x" }));
             Assert.Throws<CommandLineArgsException>(() => new TestSwitches().Parse(new[] { "-a" }));
+        }
+
+        [Fact]
+        public void SetHelpersSeeAMissingItemAndRepeatOnEveryPass()
+        {
+            Assert.False(new[] { 1, 2 }.IsSameSet(new[] { 1, 1 }));
+            var repeats = new[] { 1, 2, 1 }.RepeatedItems();
+            Assert.Equal(new[] { 1 }, repeats);
+            Assert.Equal(new[] { 1 }, repeats);
+        }
+
+        [Fact]
+        public void CopiesKeepTheirBytes()
+        {
+            var dest = new MemoryStream();
+            StreamExtensions2.CopyTo((Stream)new MemoryStream(new byte[] { 1, 2 }), dest);
+            dest.WriteByte(3);
+            Assert.Equal(new byte[] { 1, 2, 3 }, dest.ToArray());
+
+            using (var temp = new TempFolder())
+            {
+                var zip = new MemoryStream();
+                using (var z = new Ionic.Zip.ZipFile()) { z.AddEntry("a.txt", "new"); z.Save(zip); }
+                var path = Path.Combine(temp.Path, "a.txt");
+                File.WriteAllText(path, "old and longer");
+                ResourceUtils.UnzipResource(zip.ToArray(), path);
+                Assert.Equal("new", File.ReadAllText(path));
+            }
+        }
+
+        [Fact]
+        public void SyncContextDisposesWithWorkStillQueued()
+        {
+            var context = new SingleThreadSynchronizationContext();
+            context.Post(_ => Thread.Sleep(100), null);
+            context.Post(_ => { }, null);
+            context.Dispose();
         }
 
         [Fact]

@@ -53,5 +53,11 @@ end MY_CELLS;
             Assert.Empty(result.CellTypes);
             Assert.Contains(result.Errors, e => e.Location.LineNumber == 9);
         }
+
+        [Fact]
+        public void ParseResultCarriesTheDisplayFileName()
+        {
+            Assert.Equal("my_cells.bsd", Parse(Package, strict: true).Filename);
+        }
     }
 }

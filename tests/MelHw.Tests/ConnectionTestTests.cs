@@ -5,6 +5,7 @@ using MELMELIA.ConnectionTest;
 using MELMELIA.Hwif;
 using MELMELIA.PinMap.Parser;
 using MELMELIA.Runtime;
+using MELMELIA.Runtime.Circuit;
 using MELMELIA.Runtime.Output;
 using Xunit;
 using Xunit.Abstractions;
@@ -90,6 +91,16 @@ namespace MelHw.Tests
             var error = Assert.Single(test.Errors);
             Assert.Equal(CTErrorType.Stuck0, error.ErrorType);
             Assert.Equal("B1.N3", NetNames(error));
+        }
+
+        [Fact]
+        public void DiffSignalErrorIsADuplicateOfASameNetsEntryAfterAnotherPair()
+        {
+            var circuit = new RTCircuit(TwoDeviceBoard.CreateNetlist(out _));
+            CTErrorInfo Closed(params string[] nets) => new CTErrorInfo { ErrorType = CTErrorType.DiffSignalClosed, ShortNets = nets.Select(n => (RTNetBase)circuit.GetNet("B1", n)).ToList() };
+            var errors = new CTErrorList { Closed("N1", "N2"), Closed("N3", "N4") };
+
+            Assert.True(new DiffSignalFaultAnalyser().IsDiffSignalErrorDuplicate(errors, Closed("N4", "N3")));
         }
 
         [Fact]

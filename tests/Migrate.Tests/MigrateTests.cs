@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using ComponentSync.Core.Configuration;
 using LibraryMigrator.Engine;
+using LibraryMigrator.Engine.CategoryRecognizer;
 using LibraryMigrator.Engine.Interfaces;
 using LibraryMigrator.Infrastructure.InversionOfControl;
 using LibraryMigrator.Server;
@@ -62,6 +64,14 @@ namespace Migrate.Tests
 
             Assert.False(serverData.CheckLoginToServer(out var message));
             Assert.StartsWith("Please login to server", message);
+        }
+
+        [Fact]
+        public void ConnectorRecognizer_RecognizesAPartNamedConnectorByItsName()
+        {
+            var recognizer = new CategoryRecognizerConnector(null);
+
+            Assert.True(recognizer.TryRecognizeExt("USB connector", new Dictionary<string, Parameter>()));
         }
 
         [Fact]

@@ -1,17 +1,20 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Melnotro.Edp.SupplyChain.Contracts.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.Helpers;
 using Melnotro.Edp.SupplyChain.Contracts.PartProviders;
 using Melnotro.GenericComponents.Contracts;
 using Melnotro.SystemBOM;
+using CatalogData = PartCatalog.Contracts.Data;
 using Xunit;
 
 namespace Scaffold.Tests
 {
     /// <summary>
-    /// System BOM file (072), generic component comment (120), supplier link merging (031).
+    /// System BOM file (072), generic component comment (120), supplier link merging (031), part
+    /// catalog search request (075).
     /// </summary>
     public class ContractsTests
     {
@@ -66,6 +69,17 @@ namespace Scaffold.Tests
 
             var part = Assert.Single(merged);
             Assert.Equal(new[] { "A", "B" }, part.SupplierLinks.Select(l => l.SupplierPartNumber).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void PartSearchRequest_WithCombinedFiltersIsSentAndReadBack()
+        {
+            var serializer = new DataContractSerializer(typeof(CatalogData.PartSearchRequest));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new CatalogData.PartSearchRequest { SearchValue = "LM317", FilterPartItem = CatalogData.FilterPartItem.InStock | CatalogData.FilterPartItem.Rohs });
+            stream.Position = 0;
+
+            Assert.Equal(CatalogData.FilterPartItem.InStock | CatalogData.FilterPartItem.Rohs, ((CatalogData.PartSearchRequest)serializer.ReadObject(stream)).FilterPartItem);
         }
     }
 }

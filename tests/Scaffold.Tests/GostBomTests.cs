@@ -52,6 +52,23 @@ namespace Scaffold.Tests
         }
 
         [Fact]
+        public void Cxlop_KeepsMergedRowsWhenALaterRowAlreadyHasAQuantity()
+        {
+            var counted = Row("R1", "Р1-12 10 кОм");
+            counted[Array.IndexOf(XMLConstants.tags_attributes, "Количество")] = "2";
+            var merged = Constants.cxlop(new List<string[]> { Row("C1", "К10-17 0,1 мкФ"), counted });
+            Assert.Equal(new[] { "C1", "R1" }, merged.Select(r => Cell(r, XMLConstants.DM_PD)));
+        }
+
+        [Fact]
+        public void SortArray_OrdersRowsEqualInEveryKeyColumn()
+        {
+            var rows = new List<string[]> { new[] { "Вода", "2" }, new[] { "Вода", "1" } };
+            rows.Sort(new Comparers.SortArray(new[] { 0 }));
+            Assert.Equal(new[] { "1", "2" }, rows.Select(r => r[1]));
+        }
+
+        [Fact]
         public void PerechenRoot_GroupsPartsIntoDeviceSectionsInDesignatorOrder()
         {
             var rows = new List<string[]> { Row("R2", "Р1-12 10 кОм"), Row("C1", "К10-17 0,1 мкФ"), Row("R1", "Р1-12 10 кОм") };

@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
+using Melnotro.VersionControl.Contracts.Models.Cache;
+using Melnotro.VersionControl.DomainServices;
+using Melnotro.VersionControl.DomainServices.Background;
+using Melnotro.VersionControl.DomainServices.Cache;
 using RT_VcsInterfaces;
 using Xunit;
 
@@ -49,6 +53,20 @@ namespace Vcs.Tests
             Assert.Equal("NoModificationStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Top.SchDoc")));
             Assert.Equal("ModifiedStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Board.PcbDoc")));
             Assert.Equal("NotInVersionControlStatus", projects.GetFileStatusStringInCurrentProject(session.PathOf("Notes.txt")));
+        }
+
+        [Fact]
+        public void CachedFilesInAFolder_LeaveOutASiblingFolderThatStartsWithItsName()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "vcs-" + Guid.NewGuid().ToString("N"));
+            var cache = new ManagedMemoryCache<VcsProjectMetadata>();
+            cache.AddOrUpdate(new VcsProjectMetadata(Path.Combine(root, "Lib", "a.SchLib")));
+            cache.AddOrUpdate(new VcsProjectMetadata(Path.Combine(root, "Lib2", "b.SchLib")));
+            var background = new VcsBackgroundService(cache, new FileSystemService(), null, null, null);
+
+            var files = background.GetCachedFilesInFolder(Path.Combine(root, "Lib"), true);
+
+            Assert.Equal(new[] { Path.Combine(root, "Lib", "a.SchLib") }, files.Select(f => f.Key));
         }
 
         [Fact]
