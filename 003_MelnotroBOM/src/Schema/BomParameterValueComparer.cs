@@ -117,13 +117,8 @@ namespace Melnotro.BOM.Schema
                 return 0;
             }
 
-            // For other types the hash also uses the text, because Equals compares text when the
-            // two parameters' types differ.
-            if (typeof(TParamType) == typeof(string))
-            {
-                return BomParameterStrValueComparer.OrdinalIgnoreCase.GetHashCode(obj);
-            }
-
+            // The hash uses the text for every type, because Equals compares text when the two
+            // parameters' types differ.
             return BomParameterStrValueComparer.OrdinalIgnoreCase.GetHashCode(obj);
         }
 
