@@ -33,13 +33,10 @@ namespace Melnotro.ActiveBOM.Server.ViewModels
             // An empty input leaves the name and the chosen part at their defaults, and the
             // getters then receive that default choice.
             SupplierName = partChoices.Select(GetSupplierName).FirstOrDefault();
-            // Must be set before the price breaks are built, because UpdatePriceBreaks reads
-            // Choosen.
+            // Setting Choosen also builds the price break list for it.
             Choosen = partChoices.FirstOrDefault();
             AvailablePartChoices = new ObservableCollectionEx<SpnChoiceViewModel>(partChoices.Select(GetSpnChoiceViewModel));
             SetPriorityCommand = new DelegateCommand<uint>(value => Priority = value);
-
-            UpdatePriceBreaks(true);
 
             EditSolutionCommand = new DelegateCommand(EditSolution);
             DeleteSolutionCommand = new DelegateCommand(DeleteSolution);
