@@ -11,6 +11,7 @@ using Melnotro.Comments.Contracts.Model;
 using Melnotro.Comments.Contracts.Services;
 using Melnotro.Sdk.DxpAppServer;
 using Melnotro.Sdk.DxpAppServer.Common;
+using Melnotro.Sdk.DxpAppServer.Extentions;
 using Melnotro.Sdk.DxpAppServer.IDSServiceProxy;
 using Melnotro.Sdk.DxpAppServer.Projects;
 using Melnotro.Sdk.DxpAppServer.SecurityServiceProxy;
@@ -369,9 +370,9 @@ namespace Melnotro.Comments.ServerModule.Services
         private async Task QueryUsersInBatchesAsync(string[] usersIDs, string idsServerUrl, string sessionID,
             Action<UserDetails> onRecord)
         {
-            for (var i = 0; i < usersIDs.Length; i += 100)
+            foreach (var batch in usersIDs.Chunk(100))
             {
-                var queryResult = await this.QueryUsersAsync(usersIDs.Skip(i).Take(100).ToArray(), idsServerUrl, sessionID);
+                var queryResult = await this.QueryUsersAsync(batch.ToArray(), idsServerUrl, sessionID);
                 foreach (var userRecord in queryResult.QueryResult.Records)
                 {
                     onRecord(userRecord);
