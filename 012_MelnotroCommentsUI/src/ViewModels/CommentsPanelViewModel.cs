@@ -141,12 +141,7 @@ namespace Melnotro.Comments.UI.ViewModels
             // and the busy indicator stopped without contacting a provider.
             if (string.IsNullOrEmpty(e.NewProject?.ManagedProjectGUID))
             {
-                if (projectCommentProvider is not null)
-                {
-                    projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
-                    projectCommentProvider.SelectedThreadChanged -= ProjectCommentProvider_SelectedThreadChanged;
-                    projectCommentProvider.FilterChanged -= ProjectCommentProvider_FilterChanged;
-                }
+                DetachProviderHandlers();
 				Threads.Clear();
                 projectInfo = null;
                 IsBusy = false;
@@ -200,12 +195,7 @@ namespace Melnotro.Comments.UI.ViewModels
 
             // Handlers are detached from the previous provider before replacing it, so events from
             // an old project never reach this panel.
-            if (projectCommentProvider is not null)
-			{
-				projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
-				projectCommentProvider.SelectedThreadChanged -= ProjectCommentProvider_SelectedThreadChanged;
-				projectCommentProvider.FilterChanged -= ProjectCommentProvider_FilterChanged;
-			}
+            DetachProviderHandlers();
 
 			this.projectInfo = projectInfo;
 			projectCommentProvider = commentServiceInternal.GetProvider(this.projectInfo);
@@ -226,6 +216,19 @@ namespace Melnotro.Comments.UI.ViewModels
 
 
 		}
+
+        /// <summary>
+        /// Detaches this panel's handlers from the current provider, if there is one.
+        /// </summary>
+        private void DetachProviderHandlers()
+        {
+            if (projectCommentProvider is not null)
+            {
+                projectCommentProvider.ThreadChanged -= ProjectCommentProvider_ThreadChanged;
+                projectCommentProvider.SelectedThreadChanged -= ProjectCommentProvider_SelectedThreadChanged;
+                projectCommentProvider.FilterChanged -= ProjectCommentProvider_FilterChanged;
+            }
+        }
 
         private void ProjectCommentProvider_FilterChanged(
             object sender,
