@@ -88,26 +88,29 @@ namespace Melnotro.Edp.ComponentSearch.ServerWrapper.WhereUsed
             var options = new VaultRequestOptions(VaultRequestOption.IncludeDeleted);
 
 
-            // The GUIDs are sent in batches of 500 so each IN clause stays bounded.
-            var chunked = result.Chunk(500);
+            AddRevisionsWhereIn(revisions, "GUID", result, options);
+            AddRevisionsWhereIn(revisions, "ITEMGUID", itemGuids, options);
+            return revisions;
+        }
+
+        /// <summary>
+        /// Adds the revisions whose field holds one of the GUIDs. The GUIDs are sent in batches of
+        /// 500 so each IN clause stays bounded.
+        /// </summary>
+        private void AddRevisionsWhereIn(List<VaultItemRevision> revisions, string field, IEnumerable<string> guids, VaultRequestOptions options)
+        {
+            var chunked = guids.Chunk(500);
             foreach (IEnumerable<string> chunck in chunked)
             {
                 var ins = string.Join(",", chunck.Select(m => QuoteValue(m)));
 
                 var revs =
                     vaultClient.GetItemRevisions(
-                        "(GUID IN (" + ins + "))",
+                        "(" + field + " IN (" + ins + "))",
                         options);
 
                 revisions.AddRange(revs);
             }
-            foreach (IEnumerable<string> chunck in itemGuids.Chunk(500))
-            {
-                var ins = string.Join(",", chunck.Select(m => QuoteValue(m)));
-
-                revisions.AddRange(vaultClient.GetItemRevisions("(ITEMGUID IN (" + ins + "))", options));
-            }
-            return revisions;
         }
 
         private static string QuoteValue(string value)
