@@ -43,13 +43,7 @@ namespace Melnotro.Edp.ComponentSearch.ClientWrapper
         /// </summary>
         public void ClearMemoryCache(bool refreshData)
         {
-            if (!IsLocalLibrariesAllowed)
-            {
-                searchSources = null;
-                return;
-            }
-
-            if (refreshData)
+            if (IsLocalLibrariesAllowed && refreshData)
             {
                 // The libraries are refreshed before the cache is cleared, so the next
                 // GetSearchSources call rebuilds its list from the refreshed data.
