@@ -404,18 +404,15 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                 if (!layerToInsert.IsElectric() && parentLayer.IsElectric())
                 {
                     var layersToInsertNow = shared.TakeWhile(x => !x.IsElectric()).ToList();
-                    var refIndex = defaultStack.Layers.IndexOf(refLayer);
 
-                    InsertLayerList(stackup, defaultStack, sourceStack, layersToInsertNow, refLayer, reverse);
+                    var lastInsertedCopy = InsertLayerList(stackup, defaultStack, sourceStack, layersToInsertNow, refLayer, reverse);
 
                     foreach (var layer in layersToInsertNow)
                     {
                         shared.Remove(layer);
                     }
 
-                    refLayer = layersToInsertNow.Count > 0
-                        ? defaultStack.Layers[reverse ? Math.Max(refIndex, 0) : refIndex + layersToInsertNow.Count]
-                        : parentLayer;
+                    refLayer = lastInsertedCopy ?? parentLayer;
 
                     continue;
                 }
@@ -595,17 +592,18 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
         /// Forward mode inserts after the reference and advances the index to keep order. Reverse
         /// mode reuses one index, so each copy pushes the earlier ones down. For example, [a,b]
         /// reversed above ref at 5 gives b,a,ref, which restores the original top-down order of the
-        /// reversed list.
+        /// reversed list. Returns the last copy inserted, or null when the list is empty.
         /// </summary>
-        private static void InsertLayerList(Stackup stackup, LayerStack defaultStack, LayerStack stack, IList<Layer> layersToInsert,
+        private static Layer InsertLayerList(Stackup stackup, LayerStack defaultStack, LayerStack stack, IList<Layer> layersToInsert,
             Layer refLayer, bool reverse)
         {
             var index = defaultStack.Layers.IndexOf(refLayer);
             index = reverse ? index : ++index;
 
+            Layer layerCopy = null;
             foreach (var layer in layersToInsert)
             {
-                var layerCopy = GetDefaultLayerByStackLayer(stackup, defaultStack, layer);
+                layerCopy = GetDefaultLayerByStackLayer(stackup, defaultStack, layer);
                 ReplaceLayerIdsInStack(stackup, stack, layer, layerCopy.Id);
                 defaultStack.Layers.Insert(index < 0 ? 0 : index, layerCopy);
                 if (!reverse)
@@ -613,6 +611,8 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                     index++;
                 }
             }
+
+            return layerCopy;
         }
 
         /// <summary>
