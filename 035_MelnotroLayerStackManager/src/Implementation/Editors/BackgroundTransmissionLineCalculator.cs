@@ -405,16 +405,10 @@ namespace Melnotro.LayerStackManager.Implementation.Editors
                                                                     config,
                                                                     parameters);
             }
-            catch (ImpedanceCalculationException)
+            catch (Exception)
             {
                 // This is true only when the simple calculator failed, and that is the only case
                 // that triggers the fallback.
-                calculatorExceptionOccured = useSimpleCalculator;
-                if (!calculatorExceptionOccured)
-                    throw;
-            }
-            catch (Exception)
-            {
                 calculatorExceptionOccured = useSimpleCalculator;
                 if (!calculatorExceptionOccured)
                     throw;
