@@ -109,18 +109,8 @@ public class ProjectScopeObjectsCollector : IProjectScopeObjectsCollector
 
     private void RemoveNetLabelBusFormat(string text, NetLabelsCollector collector)
     {
-        BusSignals removed = default;
-        bool found = false;
-        foreach (KeyValuePair<string, BusSignals> netLabel in collector.GetNetLabelsBusFormat())
-        {
-            if (string.Equals(netLabel.Key, text, StringComparison.OrdinalIgnoreCase))
-            {
-                removed = netLabel.Value;
-                found = true;
-            }
-        }
-
-        if (!found)
+        // The bus-format map ignores case, so this lookup finds the removed label's entry.
+        if (!collector.GetNetLabelsBusFormat().TryGetValue(text, out BusSignals removed))
         {
             return;
         }
