@@ -911,10 +911,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             {
                 LibraryViewNotifier().Notify_RemoveComponent(currentComponent);
 
-                if (currentComponent == component)
-                {
-                    SetState_CurrentSchComponent(null);
-                }
+                SetState_CurrentSchComponent(null);
             }
 
             componentList.Delete(index);
