@@ -359,10 +359,10 @@ namespace MELMELIA.NetClasses
         /// </summary>
         internal void AddCoupling(NCCouplingConnector connector)
         {
-            NCPin fromPin = null;
-
-            NCPin firstPin = connector.Pins.FirstOrDefault();
-            if (firstPin != null && connector.Pins.Skip(1).Any(p => p.Net == firstPin.Net))
+            // The first pin sets the reference net. A capacitor whose ends share that net is
+            // ignored before anything is recorded.
+            NCPin fromPin = connector.Pins.FirstOrDefault();
+            if (fromPin != null && connector.Pins.Skip(1).Any(p => p.Net == fromPin.Net))
             {
                 // circular coupling cap, just ignore
                 return;
@@ -370,18 +370,6 @@ namespace MELMELIA.NetClasses
 
             foreach (NCPin pin in connector.Pins)
             {
-                if (fromPin == null)
-                {
-                    // The first pin only sets the reference net. Later pins are compared with it
-                    // to spot a capacitor whose ends share one net.
-                    fromPin = pin;
-                }
-                else if (fromPin.Net == pin.Net)
-                {
-                    // circular coupling cap, just ignore
-                    return;
-                }
-
                 // The coupling connector is recorded on each end net at most once, so repeated
                 // calls do not duplicate it.
                 if (!pin.Net.CouplingConnectors.Contains(connector))
