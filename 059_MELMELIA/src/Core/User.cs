@@ -75,6 +75,9 @@ namespace MELMELIA.Win32
         public static extern IntPtr SendMessage(IntPtr hwnd, WindowsMessage msg, int wParam, string lParam);
 
         [DllImport("user32.dll")]
+        public static extern bool PostMessage(IntPtr hwnd, WindowsMessage msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
         public static extern bool PeekMessage(out Msg msg, IntPtr hwnd, uint filterMin, uint filterMax, PeekMessage remove);
 
         [DllImport("user32.dll")]

@@ -158,6 +158,7 @@ namespace MELMELIA.Win32
 
         // Window messages the controls send or handle, under the names they use
         WM_ENABLE = 0x000A,
+        WM_CLOSE = 0x0010,
         WM_LBUTTONDOWN = 0x0201,
         WM_THEMECHANGED = 0x031A,
         SETREDRAW = 0x000B,

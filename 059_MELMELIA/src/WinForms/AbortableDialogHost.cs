@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MELMELIA.Win32;
 
@@ -22,18 +21,6 @@ namespace MELMELIA.WinForms {
 		/// Set to <code>true</code> once <see cref="Abort"/> has been called
 		/// </summary>
 		private bool m_aborted;
-
-		/// <summary>
-		/// Window message asking a window to close
-		/// </summary>
-		private const uint WM_CLOSE = 0x0010;
-
-		/// <summary>
-		/// Queues a message to the thread that owns the window
-		/// </summary>
-		[DllImport("user32.dll")]
-		[return: MarshalAs(UnmanagedType.Bool)]
-		private static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
 		/// <summary>
 		/// Displays the dialog box managed by the <see cref="AbortableDialogHost"/>.
@@ -72,7 +59,7 @@ namespace MELMELIA.WinForms {
 			IntPtr hwnd = m_hwnd;
 			if (hwnd != IntPtr.Zero) {
 				// The owning thread handles the message, so this works from any thread.
-				PostMessage(hwnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+				User.PostMessage(hwnd, WindowsMessage.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
 			}
 		}
 
