@@ -670,9 +670,9 @@ namespace MELMELIA.ConnectionTest
                                         {
                                             // A wildcard that follows an earlier recorded step
                                             // continues the value of that step.
-                                            CTNetDrive state = testNo > 0 && ictData.ContainsKey(testNo - 1) ? ictData[testNo - 1].DrivenVal : CTNetDrive.Low;
                                             if (testNo > 0 && ictData.ContainsKey(testNo - 1))
                                             {
+                                                CTNetDrive state = ictData[testNo - 1].DrivenVal;
                                                 ictData.Add(testNo, new CTStepData(testNo, state));
                                             }
                                             //pulling
