@@ -19,8 +19,6 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 	{
 		private readonly IChainRoutesController m_chainRoutesController;
 		private readonly IJtagChainNameCollection m_jtagChainNameCollection;
-		private ExplorerForm m_parent;
-		private IExplorerProvider m_provider;
 
 		public ExploreChainToolStripButtonFactory(IChainRoutesController chainRoutesController, IJtagChainNameCollection jtagChainNameCollection)
 		{
@@ -30,30 +28,26 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 
 		public ToolStripItem Create(ExplorerForm parent)
 		{
-			m_parent = parent;
-			m_provider = null;
-			return CreateItem();
+			return CreateItem(parent, null);
 		}
 
 		public ToolStripItem Create(IExplorerProvider provider)
 		{
-			m_provider = provider;
-			m_parent = null;
-			return CreateItem();
+			return CreateItem(null, provider);
 		}
 
 		/// <summary>
 		/// Returns null when no route has pins, a single menu item when only one chain qualifies,
 		/// and a drop-down holding every chain otherwise.
 		/// </summary>
-		private ToolStripItem CreateItem()
+		private ToolStripItem CreateItem(ExplorerForm parent, IExplorerProvider provider)
 		{
 			// The query is lazy and is run again by each Count and by ToArray, building new items
 			// each time; only the items finally returned are shown.
 			IEnumerable<ToolStripItem> itemList = m_chainRoutesController.GetAllRoutes()
 				.Where(r => r.Value.Count > 0)
 				.Select(r => new {r, name = m_jtagChainNameCollection[r.Key]})
-				.Select(a => CreateChainToolStripItem(a.name, a.r.Value));
+				.Select(a => CreateChainToolStripItem(a.name, a.r.Value, parent, provider));
 
 			if (itemList.Count() == 0)
 			{
@@ -74,12 +68,10 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
 			}
 		}
 
-		private ToolStripItem CreateChainToolStripItem(string name, List<PinDescriptor> list)
+		private ToolStripItem CreateChainToolStripItem(string name, List<PinDescriptor> list, ExplorerForm parent, IExplorerProvider provider)
 		{
 			// The route's pin list rides in Tag; clicks go to the form or provider captured here.
 			var item = new ToolStripMenuItem(name) {Tag = list};
-			var parent = m_parent;
-			var provider = m_provider;
 			item.Click += (s, e) =>
 			{
 				if (parent != null)
