@@ -71,7 +71,6 @@ namespace MELMELIA.AppsCommon.Settings
 
                 while (reader.MoveToContent() != XmlNodeType.EndElement)
                 {
-                    reader.MoveToContent();
                     switch (reader.Name)
                     {
                         case FileCategorisationRecord.ElementName:
