@@ -72,6 +72,8 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 
         protected override IEnumerable<PinDescriptor> GetPins()
         {
+            // Pin choice must follow the same display flag as GetDevices so pins and devices come
+            // from the same set.
             if (Display.HasFlag(NetlistDisplayOption.ExternalBoardDevicesOnTop))
             {
                 return m_pinCtrl.GetPinsOnExternalHardware();
@@ -82,10 +84,8 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Controllers
 
         protected override IEnumerable<(PinDescriptor pin, NetDescriptor net)> GetPinsOnNets()
         {
-            // Pin choice must follow the same display flag as GetDevices so pins and devices come
-            // from the same set.
-            IEnumerable<PinDescriptor> pins = Display.HasFlag(NetlistDisplayOption.ExternalBoardDevicesOnTop)
-                ? m_pinCtrl.GetPinsOnExternalHardware() : m_pinCtrl.GetPinsInCircuit();
+            // The pins are the ones GetPins lists, so they follow the same display flag.
+            IEnumerable<PinDescriptor> pins = GetPins();
 
             // Pins with no net are dropped, so unconnected pins never appear in the pin-to-net
             // pairs.
