@@ -83,8 +83,9 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
 		{
 			// Each pass removes one level, so passes repeat until no type is left whose base type
 			// is missing.
-			while ( Types.Any( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) ) )
-				Types.RemoveAll( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) );
+			while ( Types.RemoveAll( t => !t.BaseTypeId.Equals( Guid.Empty ) && !Types.ContainsKey( t.BaseTypeId ) ) > 0 )
+			{
+			}
 			TypeExtensions.RemoveAll( t => !Types.ContainsKey( t.ExtendedTypeId ) );
 			RebuildInheritedTypesHierarchy( Guid.Empty );
 		}
