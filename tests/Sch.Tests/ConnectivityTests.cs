@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Melnotro.Sch.Core;
@@ -8,7 +6,6 @@ using Melnotro.Sch.Core.DesignUtils;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.Core.ProjectUtils;
 using Melnotro.Sch.Core.Utils;
-using Melnotro.Sch.Data.Project.Annotation;
 using Melnotro.Sch.DataModel;
 using Melnotro.Sch.Interfaces.Design;
 using RT_SchDataModel;
@@ -34,22 +31,6 @@ namespace Sch.Tests
             var idGenerator = new IdGenerator();
             fixture.Sheet.SetUniqueId(idGenerator.GenerateUniqueId());
             return SchematicBuilder.Build(@"C:\P\Sheet1.SchDoc", fixture.Sheet, idGenerator, SchematicDataState.Loaded).GetSchematicData();
-        }
-
-        /// <summary>Builds the sheet and adds it to a project, keeping its builder for later edits.</summary>
-        private static SchematicBuilder BuildInProject(SchematicFixture fixture, out ProjectData project)
-        {
-            fixture.Port.SetStyle(TPortArrowStyle.eLeft);
-            var idGenerator = new IdGenerator();
-            fixture.Sheet.SetUniqueId(idGenerator.GenerateUniqueId());
-            var builder = SchematicBuilder.Build(@"C:\P\Sheet1.SchDoc", fixture.Sheet, idGenerator, SchematicDataState.Loaded);
-            var owner = Defaults<IProjectContainer>.Create(new Dictionary<string, Func<object[], object>>
-            {
-                ["get_Annotations"] = _ => new Annotations(new AnnotationDataContainer()),
-            });
-            project = new ProjectData(idGenerator, owner, @"C:\P\P.PrjPcb");
-            project.AddSchematicIfNotExists(builder.GetSchematicData());
-            return builder;
         }
 
         private static void Delete(SchematicBuilder builder, Layer2Id id)
@@ -122,7 +103,7 @@ namespace Sch.Tests
                 label.SetLocation(SchematicFixture.Loc(8, y));
                 fixture.Sheet.AddEx(label);
             }
-            var builder = BuildInProject(fixture, out ProjectData project);
+            var project = SignalsTests.BuildProject(fixture, out SchematicBuilder builder);
             var busE = builder.GetSchematicData().GetObjects().OfType<NetLabel>().Single(label => label.Text == "E[0..3]");
 
             Delete(builder, busE.Id);
@@ -144,7 +125,7 @@ namespace Sch.Tests
                 port.SetLocation(SchematicFixture.Loc(8, y));
                 fixture.Sheet.AddEx(port);
             }
-            var builder = BuildInProject(fixture, out ProjectData project);
+            var project = SignalsTests.BuildProject(fixture, out SchematicBuilder builder);
             var ports = builder.GetSchematicData().GetObjects().OfType<Port>().ToList();
 
             Delete(builder, ports.Single(port => port.GetName() == "D[0..3]").Id);

@@ -26,7 +26,10 @@ namespace Sch.Tests
             new SchDataModelFactory().CreateDataModel();
         }
 
-        internal static ProjectData BuildProject(SchematicFixture fixture)
+        internal static ProjectData BuildProject(SchematicFixture fixture) => BuildProject(fixture, out _);
+
+        /// <summary>Builds the sheet into a project, keeping the sheet's builder for later edits.</summary>
+        internal static ProjectData BuildProject(SchematicFixture fixture, out SchematicBuilder builder)
         {
             fixture.Port.SetStyle(Rt_Schematic.TPortArrowStyle.eLeft);
             fixture.Part.SetCurrentPartID(1);
@@ -34,14 +37,14 @@ namespace Sch.Tests
             fixture.Pin2.SetOwnerPartId(1);
             var idGenerator = new IdGenerator();
             fixture.Sheet.SetUniqueId(idGenerator.GenerateUniqueId());
-            var schematic = SchematicBuilder.Build(@"C:\P\Sheet1.SchDoc", fixture.Sheet, idGenerator, SchematicDataState.Loaded).GetSchematicData();
+            builder = SchematicBuilder.Build(@"C:\P\Sheet1.SchDoc", fixture.Sheet, idGenerator, SchematicDataState.Loaded);
 
             var owner = Defaults<IProjectContainer>.Create(new Dictionary<string, Func<object[], object>>
             {
                 ["get_Annotations"] = _ => new Annotations(new AnnotationDataContainer()),
             });
             var project = new ProjectData(idGenerator, owner, @"C:\P\P.PrjPcb");
-            project.AddSchematicIfNotExists(schematic);
+            project.AddSchematicIfNotExists(builder.GetSchematicData());
             return project;
         }
 
