@@ -33,18 +33,26 @@ namespace Sch.Tests
             new SchDataModelFactory().CreateDataModel();
         }
 
-        /// <summary>A violation as a check engine reports it: a floating net label.</summary>
-        private sealed class LabelViolation : ISchViolation
+        /// <summary>A violation as a check engine reports it on one object: a floating net label or power port.</summary>
+        private sealed class CheckViolation : ISchViolation
         {
-            public LabelViolation(NetLabel label) => AffectedObjects = new object[] { label };
-            public TErrorKind ErrorKind => TErrorKind.eError_FloatingNetLabel;
+            private readonly string description;
+
+            public CheckViolation(TErrorKind errorKind, object affectedObject, string description)
+            {
+                ErrorKind = errorKind;
+                AffectedObjects = new[] { affectedObject };
+                this.description = description;
+            }
+
+            public TErrorKind ErrorKind { get; }
             public TErrorLevel ErrorLevel => TErrorLevel.eErrorLevelWarning;
             public TConnectionCode Code1 => default;
             public TConnectionCode Code2 => default;
             public bool IsSuppressed => false;
             public IReadOnlyList<object> AffectedObjects { get; }
             public string DocumentPath() => @"C:\P\Sheet1.SchDoc";
-            public string Description() => "Floating net label NET1";
+            public string Description() => description;
         }
 
         [Fact]
@@ -61,26 +69,12 @@ namespace Sch.Tests
 
             var violationManager = new ProjectAdapter(compiledData).ViolationManager;
             var label = project.Schematics.Values.Single().GetObjects().OfType<NetLabel>().Single();
-            violationManager.AddViolation(new LabelViolation(label));
+            violationManager.AddViolation(new CheckViolation(TErrorKind.eError_FloatingNetLabel, label, "Floating net label NET1"));
 
             var violation = violationManager.GetViolations().Single();
             Assert.Equal(TErrorKind.eError_FloatingNetLabel, violation.DM_ErrorKind());
             Assert.Equal(1, violation.DM_RelatedObjectCount());
             Assert.NotNull(violation.DM_RelatedObjects(0));
-        }
-
-        /// <summary>A violation as a check engine reports it on a power port.</summary>
-        private sealed class PowerPortViolation : ISchViolation
-        {
-            public PowerPortViolation(PowerObject powerPort) => AffectedObjects = new object[] { powerPort };
-            public TErrorKind ErrorKind => TErrorKind.eError_FloatingPowerObject;
-            public TErrorLevel ErrorLevel => TErrorLevel.eErrorLevelWarning;
-            public TConnectionCode Code1 => default;
-            public TConnectionCode Code2 => default;
-            public bool IsSuppressed => false;
-            public IReadOnlyList<object> AffectedObjects { get; }
-            public string DocumentPath() => @"C:\P\Sheet1.SchDoc";
-            public string Description() => "Floating power object GND";
         }
 
         private static CompiledData CompileProject(ProjectData project)
@@ -103,7 +97,7 @@ namespace Sch.Tests
 
             var violationManager = new ProjectAdapter(CompileProject(project)).ViolationManager;
             var powerPort = project.Schematics.Values.Single().GetObjects().OfType<PowerObject>().Single();
-            violationManager.AddViolation(new PowerPortViolation(powerPort));
+            violationManager.AddViolation(new CheckViolation(TErrorKind.eError_FloatingPowerObject, powerPort, "Floating power object GND"));
 
             Assert.NotNull(violationManager.GetViolations().Single().DM_RelatedObjects(0));
         }
