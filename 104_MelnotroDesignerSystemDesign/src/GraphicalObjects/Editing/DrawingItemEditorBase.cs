@@ -74,6 +74,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing
             // Raised before EditingData is cleared so handlers still see it.
             this.EditEnded?.Invoke(this, new DrawingItemEditingEndedEventArgs(cancel));
             this.EditingData = null;
+            this.EditingPage = null;
         }
 
         public event EventHandler<DrawingItemEditingEndedEventArgs> EditEnded;
