@@ -371,9 +371,9 @@ using IAdvancedSettingsService = Melnotro.Designer.SystemDesign.Services.Setting
                 return;
 
             // Routing ignores obstacles while several items overlap under the mouse.
-            pathFinder.IgnoreObstacles = mouseContext.ItemsOver.Length > 1;
+            pathFinder.IgnoreObstacles = mouseContext.ItemsOver?.Length > 1;
             pathFinder.MoveLastStopPoint(EditPoint.ConnectToPosition, EditPoint.Direction);
-            pathFinder.ApplyPathPoints(Item);
+            pathFinder.ApplyPathPoints(Item, initialPath);
         }
 
         public void BeginMovePointWithHost()
