@@ -10,8 +10,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
 {
 	/// <summary>
 	/// Keeps a net change log: removing an item cancels its earlier add, and adding cancels its
-	/// earlier remove. An item added and then deleted in one gesture still ends with a Remove
-	/// entry.
+	/// earlier remove. An item added and then deleted in one gesture leaves no entry.
 	/// </summary>
 	public class DrawingToolWatcher
 	{
@@ -34,18 +33,22 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
 		public void RegisterRemove(DrawingDocumentItem item)
 		{
 			// Edit entries are discarded too, since a removed item has nothing left to edit.
+			var wasAdded = this.HasAction(item, DrawingToolActionType.Add);
 			this.RemoveIfExists(item, DrawingToolActionType.Add);
 			this.RemoveIfExists(item, DrawingToolActionType.Edit);
 
-			this.actions.Add(new DrawingToolAction(item, DrawingToolActionType.Remove));
+			if (!wasAdded)
+				this.actions.Add(new DrawingToolAction(item, DrawingToolActionType.Remove));
 		}
 
 		public void RegisterRemove(DrawingDocumentItem item, DrawingDocumentItem parent)
 		{
+			var wasAdded = this.HasAction(item, DrawingToolActionType.Add);
 			this.RemoveIfExists(item, DrawingToolActionType.Add);
 			this.RemoveIfExists(item, DrawingToolActionType.Edit);
 
-			this.actions.Add(new DrawingToolAction(item, DrawingToolActionType.Remove, parent));
+			if (!wasAdded)
+				this.actions.Add(new DrawingToolAction(item, DrawingToolActionType.Remove, parent));
 		}
 
 		public void RegisterEdit(DrawingDocumentItem item)
