@@ -20,6 +20,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
     {
         private ControlPointData[] savedControlPoints;
 
+        private ControlPointData[] finalControlPoints;
+
         [Import] private ISnapHighlightingService snapHighlightingService;
 
         public override bool DocumentDeactivationStopsEditing => false;
@@ -51,7 +53,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
 
         private void CreateCommands(CommandBuilder commandBuilder, bool cancel)
         {
-            var controlPointData = EditingItemRenderer.ControlPoints.ToArray();
+            var controlPointData = finalControlPoints;
             commandBuilder.AddCommand(new ChangeDocumentItemControlPointsCommand(Model, controlPointData,
                 EditingItemRenderer.PageRenderer));
         }
@@ -59,6 +61,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
         public override void OnEndEdit(bool cancel)
         {
             var controlPointData = EditingItemRenderer.ControlPoints.ToArray();
+            finalControlPoints = controlPointData;
             // The start geometry is restored before commands run, so the change reaches the
             // document as one undoable command holding the final points.
             EditingItemRenderer.ApplyControlPointLocations(savedControlPoints);
