@@ -42,6 +42,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Circl
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            currentPointIndex = 0;
             primitiveDefaultsService.SetUserDefaultsToPrimitive(Model);
             previousCursor = data.UI.MouseCursor;
             data.UI.MouseCursor = Cursors.Cross;

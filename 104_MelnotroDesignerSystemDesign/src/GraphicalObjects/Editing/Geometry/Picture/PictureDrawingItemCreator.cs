@@ -50,6 +50,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Pictu
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            currentPointIndex = 0;
 
             this.PrimitiveDefaultsService.SetUserDefaultsToPrimitive(Model);
             Model.InCreation = true;

@@ -38,6 +38,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Recta
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            this.currentPointIndex = 0;
 
             this.PrimitiveDefaultsService.SetUserDefaultsToPrimitive(this.Model);
 
