@@ -37,6 +37,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Line
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            currentPointIndex = 0;
             PrimitiveDefaultsService.SetUserDefaultsToPrimitive(Model);
             previousCursor = data.UI.MouseCursor;
             data.UI.MouseCursor = Cursors.Cross;
