@@ -160,7 +160,16 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Pictu
                 Model.Rect = new Rect(firtsPoint, GetEditingPoint(hit.PointOnPage, snap, hit.Page.SheetProperties));
                 // The rectangle is set before the dialog opens; closing the dialog without a file
                 // passes true and cancels creation.
-                OnEndEdit(!OpenImageFile());
+                bool opened = false;
+                try
+                {
+                    opened = OpenImageFile();
+                }
+                catch (System.ArgumentException)
+                {
+                }
+
+                OnEndEdit(!opened);
             }
 
             return true;
