@@ -92,6 +92,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Geometry.Text
                 }
 
                 EditingData.UI.MouseCursor = previousCursor;
+                currentPointIndex = 0;
                 base.OnEndEdit(cancel);
             }
         }
