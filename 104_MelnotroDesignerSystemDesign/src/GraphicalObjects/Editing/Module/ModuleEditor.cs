@@ -45,6 +45,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Module
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            controlPointIndex = null;
             savedControlPoints = EditingItemRenderer.ControlPoints.ToArray();
             // The tool is composed by hand because it is created here, not by the container.
             moduleDrawingTool = new ModuleDrawingTool(Model.Page);
