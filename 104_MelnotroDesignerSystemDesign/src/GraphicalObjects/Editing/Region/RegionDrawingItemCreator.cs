@@ -56,6 +56,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
         public override void OnBeginEdit(DrawingDocumentEditingData data)
         {
             base.OnBeginEdit(data);
+            rightMouseClickCount = 0;
 
             // The user's default properties are applied to the new region before any segment is
             // created.
