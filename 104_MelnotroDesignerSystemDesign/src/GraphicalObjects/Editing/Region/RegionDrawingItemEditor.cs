@@ -93,6 +93,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
             base.OnBeginEdit(data);
 
             lastCursorPoint = null;
+            firstMouseMoveDone = false;
+            breakingEdgeEditor = null;
 
             int? currentControlPointIndex = ItemEditingData.MouseDraggingControlPointIndex;
 
@@ -102,6 +104,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
             {
                 currentVertexEditor = null;
                 currentEdgeEditor = null;
+                targetSegment = null;
 
                 movableSegments = Model.Segments.Select(s => new SegmentState(s)).ToArray();
                 return;
@@ -119,6 +122,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
         private void SetupEditors(int controlPointIndex)
         {
             movableSegments = null;
+            currentVertexEditor = null;
+            currentEdgeEditor = null;
 
             segmentIndex = ControlPointIndexer.GetSegmentIndex(Model, controlPointIndex);
 
@@ -421,7 +426,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
         {
             try
             {
-                if (!cancel)
+                // A whole-region drag is recorded even when cancelled, because its moves stay on
+                // the page.
+                if (!cancel || movableSegments != null)
                 {
                     ExecuteSegmentsChangedCommands();
                 }
@@ -475,7 +482,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
 
         /// <summary>
         /// Every step of the drag moves all vertices, and also arc centres so arcs keep their
-        /// shape, and records this as its own command.
+        /// shape; the whole move is recorded as one command when the edit ends.
         /// </summary>
         public void MoveItem(Vector shift)
         {
@@ -484,7 +491,6 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
                 return;
             }
  
-            MultiCommand mc = new MultiCommand();
             foreach (SegmentState state in movableSegments)
             {
                 state.Segment.Point += shift;
@@ -492,10 +498,9 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Region
                 {
                     state.Segment.Center += shift;
                 }
-                mc.AddCommand(new ChangeSegmentCommand(Model, state));
+                // Saved so that IsChanged reports the move when the edit ends.
+                state.Save();
             }
-
-            Model.Document?.CommandContext.Execute(mc);
             
             Model.NotifySegmentsChanged();
         }
