@@ -73,22 +73,14 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions
         }
 
         /// <summary>
-        /// Checks that cos and sin each lie between the two bound values. This avoids wrap-around
-        /// at 0/2π but only matches the short arc between the angles.
+        /// Checks that the offset from the first angle lies between 0 and the signed short sweep to
+        /// the second angle. This avoids wrap-around at 0/2π but only matches the short arc between the angles.
         /// </summary>
         public static bool IsAngleBetween(this double angleRadians, double firstAngleRadians, double secondAngleRadians)
         {
-            var angleRadiansCos = Math.Cos(angleRadians);
-            var angleRadiansSin = Math.Sin(angleRadians);
-
-            var firstAngleRadiansCos = Math.Cos(firstAngleRadians);
-            var firstAngleRadiansSin = Math.Sin(firstAngleRadians);
-
-            var secondAngleRadiansCos = Math.Cos(secondAngleRadians);
-            var secondAngleRadiansSin = Math.Sin(secondAngleRadians);
-
-            return angleRadiansCos.IsBetween(firstAngleRadiansCos, secondAngleRadiansCos, Epsilon) &&
-                angleRadiansSin.IsBetween(firstAngleRadiansSin, secondAngleRadiansSin, Epsilon);
+            var span = Math.IEEERemainder(secondAngleRadians - firstAngleRadians, 2 * Math.PI);
+            var offset = Math.IEEERemainder(angleRadians - firstAngleRadians, 2 * Math.PI);
+            return offset.IsBetween(0, span, Epsilon);
         }
 
         public static bool IsClockwise(this IArcFigure arc)
@@ -198,6 +190,10 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions
                 return null;
             }
 
+            if (centerToCenterProjectionDistance < Epsilon)
+            {
+                centerProjectionOnLine = direction.OrthogonalLeft();
+            }
             centerProjectionOnLine.Normalize();
             // Half the angle the chord subtends at the center. Rotating the foot direction by
             // ±angle reaches both intersection points.
