@@ -61,10 +61,10 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
             Point nextPoint = nextNode.Value.Position;
             Vector nextPointDirection = nextNode.Value.Direction;
 
-            // The offsets are zero, so the direction points equal the positions themselves, and
-            // the stub segments in GetConnectionPoints have no length.
-            int currentOffset = 0;
-            int nextOffset = 0;
+            // The direction points lie DirectionOffset away from the positions along their
+            // directions, which gives the stub segments in GetConnectionPoints their length.
+            double currentOffset = DirectionOffset;
+            double nextOffset = DirectionOffset;
 
             Point currentDirectionPoint =
                 new Point(currentPoint.X + currentPointDirection.X*currentOffset,
