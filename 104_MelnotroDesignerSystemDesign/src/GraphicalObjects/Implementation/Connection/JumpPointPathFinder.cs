@@ -114,12 +114,19 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
                 }
             }
             
-            // The first step node is forced walkable after obstacles are applied, otherwise an
-            // obstacle touching the endpoint would make the search start on a blocked node.
+            // The first and last step nodes are forced walkable after obstacles are applied, otherwise an
+            // obstacle touching an endpoint would make the search start or end on a blocked node.
             Jps.Field.SetNode(new JumpPointSearch.Node
             {
                 X = intStartPoint1.X,
                 Y = intStartPoint1.Y,
+                IsWalkableHorizontal = true,
+                IsWalkableVertical = true
+            });
+            Jps.Field.SetNode(new JumpPointSearch.Node
+            {
+                X = intEndPoint1.X,
+                Y = intEndPoint1.Y,
                 IsWalkableHorizontal = true,
                 IsWalkableVertical = true
             });
