@@ -49,9 +49,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation
             RegisterBehaviour(new Behaviours.SelectableBehaviour());
             RegisterBehaviour(new GroupConfirmBehaviour(() => Connection.GraphicConnectionHelper.GetConnectionGroupId(this),
                                                         ui => ui.AskConfirmationToDeleteConnection()));
-            // Visual lines register a collider here and again on the next line, so they end up
-            // with two collider behaviours while other types get one.
-            if (connectionDrawingType == Connection.ConnectionDrawingItemTypes.Visual) RegisterBehaviour(ColliderBehaviourFactory.CreateColliderBehaviour(this));
+            // Every drawing type gets one collider behaviour.
             RegisterBehaviour(ColliderBehaviourFactory.CreateColliderBehaviour(this));
             RegisterBehaviour(new Behaviours.ConnectionSelectionBehavior());
             RegisterBehaviour(new Behaviours.Connection.ConnectionDragDropHostBehaviour());
