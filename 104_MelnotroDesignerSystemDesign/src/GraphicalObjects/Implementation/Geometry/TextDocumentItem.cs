@@ -139,8 +139,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
 
         /// <summary>
         /// The copy gets a fresh id from the target document. Font is cloned so the two items do
-        /// not share one FontStyle; Font must not be null here. UseDocumentFont and InCreation are
-        /// not copied, so the copy keeps their defaults.
+        /// not share one FontStyle; Font must not be null here. InCreation is
+        /// not copied, so the copy keeps its default.
         /// </summary>
         public override DrawingDocumentItem CloneToDocument(DrawingDocument document)
         {
@@ -151,6 +151,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometr
                 Text = Text,
                 Color = Color,
                 Font = Font.Clone(),
+                UseDocumentFont = UseDocumentFont,
                 HorizontalAlignment = HorizontalAlignment,
                 VerticalAlignment = VerticalAlignment,
                 Rotation = Rotation,
