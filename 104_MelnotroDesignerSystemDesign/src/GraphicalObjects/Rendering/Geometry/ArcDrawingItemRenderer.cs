@@ -119,34 +119,36 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering.Geometry
             var inNeg1Neg2Quart = IsInQuart( false, false, point1Vector, point2Vector, middlePointVector );
             var inNeg2Pos1Quart = IsInQuart( true, false, point1Vector, point2Vector, middlePointVector );
 
-            // Touching two neighboring quadrants means the arc crosses the axis between them, so
-            // that axis extreme joins the bounds. With center (0,0), radius 5 and ends (5,0) and
-            // (0,5), the middle point lies in the quadrant both ends border, so (5,0) is added,
-            // which is already an end point.
-            if ( inPos1Pos2Quart && inPos2Neg1Quart )
+            // An axis extreme joins the bounds when it lies on the middle point's side of the
+            // chord between the end points, since that side of the circle is the arc. With center
+            // (0,0), radius 5 and ends (5,0) and (0,5), the extreme (5,0) lies on the chord and is
+            // not added, as it is already an end point.
+            if ( IsOnMiddleSide( Arc.CenterPoint + new Vector( 0, Arc.Radius ) ) )
             {
                 expandedArcBounds.Union( Arc.CenterPoint + new Vector( 0, Arc.Radius ) );
             }
 
-            if ( inPos2Neg1Quart && inNeg1Neg2Quart )
+            if ( IsOnMiddleSide( Arc.CenterPoint + new Vector( -Arc.Radius, 0 ) ) )
             {
                 expandedArcBounds.Union( Arc.CenterPoint + new Vector( -Arc.Radius, 0 ) );
             }
 
-            if ( inNeg1Neg2Quart && inNeg2Pos1Quart )
+            if ( IsOnMiddleSide( Arc.CenterPoint + new Vector( 0, -Arc.Radius ) ) )
             {
                 expandedArcBounds.Union( Arc.CenterPoint + new Vector( 0, -Arc.Radius ) );
             }
 
-            if ( inNeg2Pos1Quart && inPos1Pos2Quart )
+            if ( IsOnMiddleSide( Arc.CenterPoint + new Vector( Arc.Radius, 0 ) ) )
             {
                 expandedArcBounds.Union( Arc.CenterPoint + new Vector( Arc.Radius, 0 ) );
             }
 
-            // When two opposite quadrants are both touched, the arc is treated as reaching around,
-            // and the full circle box is returned. This also overrides the unions above.
-            if ( ( inPos1Pos2Quart && inNeg1Neg2Quart ) ||
-                 ( inPos2Neg1Quart && inNeg2Pos1Quart ) )
+            // When two opposite quadrants are both touched and the center lies on the middle
+            // point's side of the chord, the arc is treated as reaching around, and the full
+            // circle box is returned. This also overrides the unions above.
+            if ( ( ( inPos1Pos2Quart && inNeg1Neg2Quart ) ||
+                   ( inPos2Neg1Quart && inNeg2Pos1Quart ) ) &&
+                 IsOnMiddleSide( Arc.CenterPoint ) )
             {
                 var vector = new Vector( Arc.Radius, Arc.Radius );
                 return new Rect( Arc.CenterPoint - vector, Arc.CenterPoint + vector );
@@ -160,6 +162,16 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering.Geometry
             // Signs are tested with >=, so a vector on an axis belongs to the positive side of
             // that axis.
             return vectors.Any( v => ( v.X >= 0 ) == positiveX && ( v.Y >= 0 ) == positiveY );
+        }
+
+        private bool IsOnMiddleSide( Point point )
+        {
+            // True when the point lies strictly on the same side of the end point chord as the
+            // middle point.
+            var chord = Arc.ExtremePoint2 - Arc.ExtremePoint1;
+            var pointSide = Vector.CrossProduct( chord, point - Arc.ExtremePoint1 );
+            var middleSide = Vector.CrossProduct( chord, Arc.MiddlePoint - Arc.ExtremePoint1 );
+            return pointSide * middleSide > 0;
         }
 
         public override void OnGeometryChanged( bool invalidate )
