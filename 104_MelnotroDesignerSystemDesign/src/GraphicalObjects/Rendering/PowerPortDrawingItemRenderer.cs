@@ -184,6 +184,11 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Rendering
             }
 
             context.DrawGlyph(rect, glyph, this.PowerPort.LineStyle, null);
+
+            if (this.PowerPort.Rotation != 0)
+            {
+                context.PopTransform();
+            }
         }
 
         #endregion
