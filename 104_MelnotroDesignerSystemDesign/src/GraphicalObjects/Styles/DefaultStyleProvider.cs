@@ -143,8 +143,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Styles.DefaultsStyles
     public class CalloutDefaults : IDefaultStyleProvider
     {
         /// <summary>
-        /// This is a single instance created with the provider. Apply assigns it directly, so every
-        /// callout styled by this provider shares the same LineStyle object.
+        /// This is a single instance created with the provider. Apply assigns a clone of it, so each
+        /// callout styled by this provider gets its own LineStyle object.
         /// </summary>
         public LineStyle LineStyle { get; } = new LineStyle
         {
@@ -171,7 +171,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Styles.DefaultsStyles
 
             // Callouts ignore the document defaults entirely and use this class's fixed values.
             // ArrowStyle is never applied here.
-            callout.LineStyle = this.LineStyle;
+            callout.LineStyle = this.LineStyle.Clone();
 
             callout.FontStyle = this.FontStyle;
             callout.ElbowStyle = this.ElbowStyle;
