@@ -143,6 +143,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Styles.DefaultsStyles
 			note.TitleVisible = defaults.Note.TitleVisible;
 			note.Title = defaults.Note.Title;
 			note.TitleFont = defaults.Note.TitleFontStyle;
+			note.ElementFont = defaults.Note.ElementFontStyle;
 			// The text colours are taken from the colour carried inside each saved font style, not
 			// from a separate colour setting.
 			note.TitleTextColor = defaults.Note.TitleFontStyle.Color;
