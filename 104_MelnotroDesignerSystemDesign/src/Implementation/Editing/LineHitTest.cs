@@ -38,7 +38,10 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Editing
                 // Strict bounds leave the ends to the endpoint check below.
                 if (point.X > minX && point.X < maxX)
                 {
-                    return Math.Abs(point1.Y + b*(point.X - point1.X)/a - point.Y) < tolerance;
+                    if (Math.Abs(point1.Y + b*(point.X - point1.X)/a - point.Y) < tolerance)
+                    {
+                        return true;
+                    }
                 }
             }
 
