@@ -19,11 +19,10 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Extensions.Comparers
             var v2 = y as ConnectionPointDocumentItem;
             if (v1 != null && v2 != null)
             {
-                // When both are closed ends, x is still reported as smaller, so the order between
-                // equal closed ends is not consistent.
+                // When both are closed ends, they are reported as equal.
                 if (v1.IsClosedEnd)
                 {
-                    return -1;
+                    return v2.IsClosedEnd ? 0 : -1;
                 }
                 if (v2.IsClosedEnd)
                 {
