@@ -799,7 +799,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.UI.DocumentActions
 
         /// <summary>
         /// For sources that are not .PrjPcb, the request is redirected to a library. PCB becomes
-        /// SCH_LIB and any other direction becomes PCB_LIB.
+        /// PCB_LIB and any other direction becomes SCH_LIB.
         /// </summary>
         private void CrossprobeToSourceDocument(CrossProbeDirection direction, DrawingDocumentItem selectedItem)
         {
@@ -810,8 +810,8 @@ namespace Melnotro.Designer.SystemDesign.Implementation.UI.DocumentActions
             if (Path.GetExtension(sourceDocumentData.SourceProject).ToLower() != (".PrjPcb").ToLower())
             {
                 requestDirection = (direction == CrossProbeDirection.PCB)
-                    ? CrossProbeDirection.SCH_LIB
-                    : CrossProbeDirection.PCB_LIB;
+                    ? CrossProbeDirection.PCB_LIB
+                    : CrossProbeDirection.SCH_LIB;
             }
 
             CrossProbeHelper.CrossprobeToSourceDocument(ui.ServerDocument, sourceDocumentData, requestDirection);
