@@ -80,7 +80,7 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Serialization
             // The two font ids are resolved separately on load, so the title font and the entry
             // font can differ.
             CreateMap<NoteDocumentItemData, NoteDocumentItem>()
-                .IncludeBase<DrawingDocumentItemData, NoteDocumentItem>().IgnoreAllNullStructure()
+                .IncludeBase<DrawingDocumentItemData, DrawingDocumentItem>().IgnoreAllNullStructure()
                 .ForMember(data => data.TitleFont, opts => opts.MapFrom((src, dst, mbr, res) => res.GetFontStyleById((NoteDocumentItemData)src, s => s.TitleFontStyleId)))
                 .ForMember(data => data.ElementFont, opts => opts.MapFrom((src, dst, mbr, res) => res.GetFontStyleById((NoteDocumentItemData)src, s => s.ElementFontStyleId)));
         }
