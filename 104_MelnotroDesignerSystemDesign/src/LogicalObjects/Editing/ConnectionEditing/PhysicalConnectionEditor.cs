@@ -317,14 +317,13 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing.ConnectionEditin
             Pin matedPin1 = pin1Connection == null ? null : PhysicalConnectionHelper.GetMatedPin(pin1Connection, pin1);
             Pin matedPin2 = pin2Connection == null ? null : PhysicalConnectionHelper.GetMatedPin(pin2Connection, pin2);
 
-            // Both mated pins are detached only when both exist; each is then mated to the other
-            // side's pin. With just one mated pin it is moved straight onto the other pin's
-            // connection.
-            if (matedPin1 != null && matedPin2 != null)
-            {
+            // Each mated pin that exists is detached first; each is then mated to the other
+            // side's pin.
+            if (matedPin1 != null)
                 RemovePin(matedPin1, pin1Connection);
+
+            if (matedPin2 != null)
                 RemovePin(matedPin2, pin2Connection);
-            }
 
             if (matedPin1 != null)
                 MatePinsTryToUseExistingConnections(pin2, matedPin1);
@@ -347,10 +346,10 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing.ConnectionEditin
             // Removal must come before adding, otherwise adding pin 2 to pin 1's connection while
             // pin 2 is still in its own would give it two connections.
             if (pin1Connection != null)
-                RemovePin(pin1, pin1Connection);
+                NetEditor.RemovePin(pin1, pin1Connection.Net);
 
             if (pin2Connection != null)
-                RemovePin(pin2, pin2Connection);
+                NetEditor.RemovePin(pin2, pin2Connection.Net);
 
             if (pin1Connection != null)
                 AddPin(pin2, pin1Connection);
