@@ -219,8 +219,9 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing
                     CompoundConnectionEditor.AddEntriesConnection(connection, entry1, entry2, document);
                     entriesConnectionCounts[entry1]++;
                     entriesConnectionCounts[entry2]++;
-                    // Stops scanning partners once entry1 is full, keeping its limit of two.
-                    if (entriesConnectionCounts[entry1] >= 2) break;
+                    // Stops after one new partner so each entry links only to the next one,
+                    // forming a single chain.
+                    break;
                 }
             }
         }
