@@ -416,12 +416,13 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation
 		}
 
         /// <summary>
-        /// Clears the list without resetting the items' Owner, so cleared items still report this
+        /// Clears the list and resets the items' Owner, so cleared items no longer report this
         /// container as owner.
         /// </summary>
         public void ClearItems(LogicalObjectKind objectKind)
         {
             var xitems = GetItemList(objectKind);
+            xitems?.ToList().ForEach(x => PrivateSetter.SetOwner(x, null));
             xitems?.Clear();
         }
         #endregion
