@@ -216,11 +216,9 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Data.Parameters
                 {
                     var newParamValue = GetParameterValue(parameter.Name, context);
                     // The trailing word boundary keeps "=Date" from matching inside "=DateX".
-                    Regex regex = new Regex(Regex.Escape(param) + @"\b");
-                    // The whole text is lowered on every replacement, so the result loses its
-                    // original casing wherever any placeholder was found; a null value removes the
-                    // placeholder.
-                    res = regex.Replace(res.ToLower(),  (newParamValue ?? string.Empty));
+                    Regex regex = new Regex(Regex.Escape(param) + @"\b", RegexOptions.IgnoreCase);
+                    // A null value removes the placeholder.
+                    res = regex.Replace(res,  (newParamValue ?? string.Empty));
                 }
             }
             return res;
