@@ -247,7 +247,7 @@ namespace Melnotro.Designer.SystemDesign.Implementation.Editing.Items
         {
             AlignmentPoint[] points = new AlignmentPoint[0];
             points = renderers.Aggregate(points,
-                (current, renderer) => current.Union(renderer.GetAlignmentPoints()).ToArray());
+                (current, renderer) => current.Union(renderer.GetAlignmentPoints() ?? new AlignmentPoint[0]).ToArray());
 
             bool first = false;
             Rect bounds = new Rect();

@@ -74,7 +74,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                             // distance of 10 gives deltaY = 5.
                             var currentDeltaY = entityLine.StartPoint.Y - surroundingLine.StartPoint.Y;
 
-                            if (Math.Abs(currentDeltaY) <= snappingDistance)
+                            if (IsHorizontalLine(entityLine) && Math.Abs(currentDeltaY) <= snappingDistance)
                             {
                                 if (!horizontalLineEncountered)
                                 {
@@ -94,7 +94,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                         {
                             var currentDeltaX = entityLine.StartPoint.X - surroundingLine.StartPoint.X;
 
-                            if (Math.Abs(currentDeltaX) <= snappingDistance)
+                            if (IsVerticalLine(entityLine) && Math.Abs(currentDeltaX) <= snappingDistance)
                             {
                                 if (!verticalLineEncountered)
                                 {
@@ -240,7 +240,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                         {
                             // Points from every item are merged into one array, and items with no
                             // renderer are skipped.
-                            movingPoints = movingPoints.Union(itemRenderer.GetAlignmentPoints()).ToArray();
+                            movingPoints = movingPoints.Union(itemRenderer.GetAlignmentPoints() ?? new AlignmentPoint[0]).ToArray();
                         }
                     }
 
@@ -412,7 +412,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
 
                         if (itemRenderer != null)
                         {
-                            points = points.Union(itemRenderer.GetAlignmentPoints()).ToArray();
+                            points = points.Union(itemRenderer.GetAlignmentPoints() ?? new AlignmentPoint[0]).ToArray();
                         }
                     }
 
@@ -515,7 +515,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                             // 47 against a guide at y = 50 gives -3.
                             var currentDeltaY = pointLine.StartPoint.Y - pageLine.StartPoint.Y;
 
-                            if (Math.Abs(currentDeltaY) <= snappingDistance)
+                            if (this.IsHorizontalLine(pointLine) && Math.Abs(currentDeltaY) <= snappingDistance)
                             {
                                 if (!horizontalLineEncountered)
                                 {
@@ -533,7 +533,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                         {
                             var currentDeltaX = pointLine.StartPoint.X - pageLine.StartPoint.X;
 
-                            if (Math.Abs(currentDeltaX) <= snappingDistance)
+                            if (this.IsVerticalLine(pointLine) && Math.Abs(currentDeltaX) <= snappingDistance)
                             {
                                 if (!verticalLineEncountered)
                                 {
@@ -612,7 +612,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                         {
                             var currentDeltaY = primitiveLine.StartPoint.Y - surroundingLine.StartPoint.Y;
 
-                            if (Math.Abs(currentDeltaY) <= snappingDistance)
+                            if (this.IsHorizontalLine(primitiveLine) && Math.Abs(currentDeltaY) <= snappingDistance)
                             {
                                 if (!horizontalLineEncountered)
                                 {
@@ -630,7 +630,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
                         {
                             var currentDeltaX = primitiveLine.StartPoint.X - surroundingLine.StartPoint.X;
 
-                            if (Math.Abs(currentDeltaX) <= snappingDistance)
+                            if (this.IsVerticalLine(primitiveLine) && Math.Abs(currentDeltaX) <= snappingDistance)
                             {
                                 if (!verticalLineEncountered)
                                 {
