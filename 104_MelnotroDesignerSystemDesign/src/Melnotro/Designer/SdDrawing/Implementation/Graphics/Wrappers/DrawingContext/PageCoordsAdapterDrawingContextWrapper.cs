@@ -38,12 +38,12 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
         #region Transformations
 
         /// <summary>
-        /// Only the offset goes through the page mapping; a translation is treated as a point, so
-        /// any origin shift in that mapping is applied to it as well.
+        /// Only the offset goes through the page mapping; a translation is treated as a vector, so
+        /// any origin shift in that mapping is removed from it.
         /// </summary>
         public override void PushTranslateTransform(double x, double y)
         {
-            var p = PageRenderer.PointOnPageToCanvas(new Point(x, y));
+            var p = PageRenderer.PointOnPageToCanvas(new Point(x, y)) - PageRenderer.PointOnPageToCanvas(new Point(0, 0));
             this.PushTransform(new TranslateTransform(p.X, p.Y));
         }
 
