@@ -145,8 +145,8 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
 
         public override void DrawGlyph(Rect rect, BaseGlyph glyph, LineStyle lineStyle, FillStyle fillStyle)
         {
-            // The thickness of the passed line style is changed, so the caller's object is altered
-            // on every call.
+            // The thickness of the passed line style is changed while the pen is built and then
+            // restored.
             if(lineStyle == null)
             {
                 throw new ArgumentNullException("lineStyle");
@@ -161,7 +161,10 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
             // because scaling effectively makes thickness twice as 
             // high as should be
             //
+            var originalThickness = lineStyle.Thickness;
             lineStyle.Thickness /= 2;
+            XPen pen = graphicResourcesService.GetPdfPen(lineStyle);
+            lineStyle.Thickness = originalThickness;
 
             PathGeometry geometry = glyph.GlyphGeometry.GetFlattenedPathGeometry();
             // Scaled first, then moved so its bounds' top-left sits on the rectangle's top-left.
@@ -169,7 +172,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
             XGraphicsPath path = PdfWpf.ToPath(GetTranslatedGeometry(pdfRect, scaledGeometry));
 
             DrawingContext.DrawGeometry(
-                graphicResourcesService.GetPdfPen(lineStyle),
+                pen,
                 fillStyle != null ? graphicResourcesService.GetPdfBrush(fillStyle) : null,
                 path);
         }
@@ -354,9 +357,8 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
         #endregion
 
         /// <summary>
-        /// Returns the smaller dimension divided by the larger, so the result is at most 1, and 1
-        /// when they differ by less than 0.001. For example 50 and 200 give 0.25, and so do 200 and
-        /// 50.
+        /// Returns the factor that scales dimension1 to dimension2, and 1 when they differ by less
+        /// than 0.001. For example 50 and 200 give 4, and 200 and 50 give 0.25.
         /// </summary>
         private static double GetGeometryDelta(double dimension1, double dimension2)
         {
@@ -374,7 +376,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
                 }
                 else
                 {
-                    result = dimension1 / dimension2;
+                    result = dimension1 > 0 ? dimension2 / dimension1 : 0;
                 }
             }
 
