@@ -364,14 +364,16 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Math
         /// <see cref="IMathService.GetLineMiddlePoint"/>
         public Point GetLineMiddlePoint(Point a, Point b)
         {
-            // When a equals b the zero vector normalizes to NaN components, so the result is NaN
-            // rather than a.
+            // When a equals b the zero vector is left as it is, so the result is a.
             var distance = Distance(a, b);
 
             var va = (System.Windows.Vector)a;
 
             var vb = (System.Windows.Vector)b - va;
-            vb.Normalize();
+            if (vb.LengthSquared > 0)
+            {
+                vb.Normalize();
+            }
 
             return (Point)(va + vb * (distance / 2));
         }
@@ -451,10 +453,10 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Math
                 centerY += (poly[i].Y + poly[j].Y) * temp;
             }
 
-            // Only a sum of at least 1e-7 yields a centroid; anything else, including an empty
+            // Only a sum of magnitude at least 1e-7 yields a centroid; anything else, including an empty
             // list, returns (0,0). E.g. (0,0),(0,2),(2,2),(2,0) sums to 8, both center sums reach
             // 24, and 24/(8·3) gives (1,1).
-            if (accumulatedArea < 1e-7f)
+            if (System.Math.Abs(accumulatedArea) < 1e-7f)
             {
                 return new Point();
             }
