@@ -131,8 +131,12 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
                 {
                     UnsubscribeFromDocumentEvents();
                     ClearItemRenderers();
+                    page.PropertyChanged -= Page_PropertyChanged;
+                    page.BeforePropertyChanged -= Page_BeforePropertyChanged;
                 }
                 page = value;
+                if (page == null)
+                    return;
                 // Sizes the canvas before renderers are added, because the page-to-canvas
                 // conversion depends on Height.
                 UpdateControlSize();
@@ -418,7 +422,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
         }
 
         /// <summary>
-        /// Only the PropertyChanged subscription on the current page is released here.
+        /// The subscriptions on the current page and its document are released here.
         /// </summary>
         protected void Dispose(bool disposing)
         {
@@ -427,6 +431,8 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
                 if (page != null)
                 {
                     page.PropertyChanged -= Page_PropertyChanged;
+                    page.BeforePropertyChanged -= Page_BeforePropertyChanged;
+                    UnsubscribeFromDocumentEvents();
                 }
             }
         }
