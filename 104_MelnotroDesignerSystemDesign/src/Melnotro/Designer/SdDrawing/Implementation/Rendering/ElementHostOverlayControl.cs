@@ -18,10 +18,20 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
-            // The same event args object is raised again on every child in turn.
+            // Each child under the mouse gets its own copy of the event args.
             foreach (var child in this.Children)
             {
-                ((UIElement)child).RaiseEvent(e);
+                var element = (UIElement)child;
+                if (element.InputHitTest(e.GetPosition(element)) == null)
+                {
+                    continue;
+                }
+
+                var args = new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, e.ChangedButton)
+                {
+                    RoutedEvent = UIElement.MouseLeftButtonDownEvent
+                };
+                element.RaiseEvent(args);
             }
         }
     }
