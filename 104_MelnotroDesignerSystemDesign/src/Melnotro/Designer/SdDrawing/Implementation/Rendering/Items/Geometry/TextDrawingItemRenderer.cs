@@ -207,7 +207,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Geometry
                             xOffset = (textRect.Width - formattedText.Width)/2;
                             break;
                         case Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment.Right:
-                            xOffset = formattedText.Width - textRect.Width;
+                            xOffset = textRect.Width - formattedText.Width;
                             break;
                         default:
                             throw new Exception();
