@@ -181,7 +181,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Items.Note
             // The bullet is sized from the width of "99", so one- and two-digit numbers share one
             // square. The result is the larger of width and height plus 6, so the square is never
             // smaller than the text in either direction.
-            var bulletText = textCachingService.GetFormattedText("99", ElementFont, Note.ElementTextColor, Alignment.HorizontalAlignment.Left);
+            var bulletText = TextCachingService.GetFormattedText("99", ElementFont, Note.ElementTextColor, Alignment.HorizontalAlignment.Left);
             return Math.Max(bulletText.Width, bulletText.Height) + 6;
         }
 
