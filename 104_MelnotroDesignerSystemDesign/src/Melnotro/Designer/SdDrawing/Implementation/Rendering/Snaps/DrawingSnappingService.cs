@@ -178,6 +178,11 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Snaps
                 }
             }
 
+            if (minimalDistanceSnap != null && minimalDistanceSnap.SnapType == DrawingSnapType.Point)
+            {
+                minimumDistance *= 2;
+            }
+
             // Returns null when there are no snaps, when all snaps are filtered out, or when the
             // nearest one is beyond snapDistance.
             if (minimalDistanceSnap != null && minimumDistance <= snapDistance)
