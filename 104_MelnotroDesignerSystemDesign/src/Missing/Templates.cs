@@ -117,8 +117,8 @@ namespace Melnotro.Designer.Templates.Primitives
 
     public class RoundRectangleTemplatePrimitive : RectangleTemplatePrimitive
     {
-        public int CornerXRadius { get; set; }
-        public int CornerYRadius { get; set; }
+        public double CornerXRadius { get; set; }
+        public double CornerYRadius { get; set; }
     }
 
     public class EllipseTemplatePrimitive : RectangleTemplatePrimitive

@@ -26,10 +26,9 @@ namespace Melnotro.Designer.Templates.Resolvers
             primitive.IsTransparent = schRoundRectangle.GetState_Transparent();
             primitive.Size = SchematicLineSizeConverter.Convert(schRoundRectangle.GetState_LineWidth());
             primitive.Rect = SchematicRectangleConverter.Convert(schRoundRectangle.BoundingRectangle(), measurementSystem);
-            // The corner radii are copied in raw schematic units, unlike the rectangle, which goes
-            // through the unit converter.
-            primitive.CornerXRadius = schRoundRectangle.GetState_CornerXRadius();
-            primitive.CornerYRadius = schRoundRectangle.GetState_CornerYRadius();
+            // The corner radii go through the unit converter, like the rectangle.
+            primitive.CornerXRadius = SchematicUnitValueConverter.Convert(schRoundRectangle.GetState_CornerXRadius(), measurementSystem);
+            primitive.CornerYRadius = SchematicUnitValueConverter.Convert(schRoundRectangle.GetState_CornerYRadius(), measurementSystem);
             return new SheetTemplatePrimitive[] { primitive };
         }
     }
