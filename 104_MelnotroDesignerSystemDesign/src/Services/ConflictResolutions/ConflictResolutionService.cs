@@ -109,8 +109,11 @@ namespace Melnotro.Designer.SystemDesign.Services.ConflictResolutions
 				    {
 					    var swappedPins = GetSwapedPins(document, resolvedConflict);
 					    // Each pin takes the net name recorded for its id in SwappedPins.
-					    resolver.SetExternalNetName(swappedPins.Item1, resolvedConflict.SwappedPins[swappedPins.Item1.Id], false);
-					    resolver.SetExternalNetName(swappedPins.Item2, resolvedConflict.SwappedPins[swappedPins.Item2.Id], false);
+					    if (swappedPins.Item1 != null && swappedPins.Item2 != null)
+					    {
+						    resolver.SetExternalNetName(swappedPins.Item1, resolvedConflict.SwappedPins[swappedPins.Item1.Id], false);
+						    resolver.SetExternalNetName(swappedPins.Item2, resolvedConflict.SwappedPins[swappedPins.Item2.Id], false);
+					    }
 				    }
 				    else if (resolvedConflict.ResolveType == ResolveType.SwapPinSequence)
 				    {
