@@ -33,9 +33,13 @@ namespace Melnotro.Designer.SystemDesign.Services.Move
             var isInBounds = true;
             if (!ignoreValidation)
             {
-                // Each entry is checked alone in its new state, and then the module is checked as
-                // a whole; any collision cancels every change to this module.
-                isInBounds = entryToStateMap.All(p => ValidateCollision(p.Key, p.Value.OldState, p.Value.NewState)) &&
+                // All entries are placed in their new state, each is checked against that layout,
+                // and then the module is checked as a whole; any collision cancels every change to this module.
+                foreach (var entryMap in entryToStateMap)
+                {
+                    entryMap.Value.NewState.Apply(entryMap.Key);
+                }
+                isInBounds = entryToStateMap.All(p => ValidateCollision(p.Key, p.Value.NewState, p.Value.NewState)) &&
                              !CollisionService.HasCollisions(module, true);
             }
 
