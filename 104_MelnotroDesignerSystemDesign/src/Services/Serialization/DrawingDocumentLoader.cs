@@ -86,11 +86,10 @@ namespace Melnotro.Designer.SystemDesign.Services.Serialization
             primitiveService.ApplyEngineeringDefaultsToDocument(document);
 
 
-            if (document.Pages.Count == 0)
+            DocumentDefaultData documentDefaults =
+                LoadData<DocumentDefaultData>(archive, "defaults.json");
+            if (documentDefaults != null)
             {
-                DocumentDefaultData documentDefaults =
-                    LoadData<DocumentDefaultData>(archive, "defaults.json");
-
                 mapper.Map(documentDefaults, document.DocumentDefaults);
             }
         }
