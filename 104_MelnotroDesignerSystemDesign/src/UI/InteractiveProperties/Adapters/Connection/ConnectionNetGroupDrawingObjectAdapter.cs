@@ -133,10 +133,12 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Conne
             var command = commandGenerator(entry);
             if (command != null)
             {
+                var oldFrom = this.entriesConnection.ConnectionEntry1;
+                var oldTo = this.entriesConnection.ConnectionEntry2;
                 this.CommandContext?.Execute(command);
-                // Bookmark is looked up with the entries read after the command ran.
-                if (this.bookmarkManager?.IsBookmarkExist(this.entriesConnection.ConnectionEntry1,
-                        this.entriesConnection.ConnectionEntry2) == true)
+                // Bookmark is looked up with the entries read before the command ran.
+                if (this.bookmarkManager?.IsBookmarkExist(oldFrom,
+                        oldTo) == true)
                 {
                     // Builds the new pair: the changed end takes the chosen entry, the other end
                     // keeps its current entry.
@@ -146,8 +148,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Conne
                     var to = !isFromEntry
                         ? entry
                         : this.entriesConnection.ConnectionEntry2;
-                    this.bookmarkManager.UpdateBookmark(this.entriesConnection.ConnectionEntry1,
-                        this.entriesConnection.ConnectionEntry2, from, to);
+                    this.bookmarkManager.UpdateBookmark(oldFrom,
+                        oldTo, from, to);
                 }
 
                 this.DocumentContext?.SendMessage(new DrawingPrimitiveChangedMessage(this));
