@@ -44,8 +44,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         {
             var dashPatterns = documentOptions.LineStyleSettings.DashPatternPresets.ToArray();
             // New ids are one past the highest existing id, so ids stay unique even after removals
-            // leave gaps; e.g. ids 1, 2, 5 give 6. Max throws on an empty preset list.
-            var currentMaxId = dashPatterns.Select(pc => pc.Id).ToArray().Max() + 1;
+            // leave gaps; e.g. ids 1, 2, 5 give 6. An empty preset list counts as a maximum of the default id.
+            var currentMaxId = dashPatterns.Select(pc => pc.Id).DefaultIfEmpty().Max() + 1;
             string newName = null;
             // Takes the lowest free number, starting at 0: with "Dash Pattern #0" and "#1" taken,
             // the new name is "Dash Pattern #2".
@@ -112,8 +112,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         {
             var thicknessPatterns = documentOptions.LineStyleSettings.ThicknessPresets.ToArray();
             // Same id rule as dash patterns: one past the current maximum, and an empty list
-            // throws.
-            var currentMaxId = thicknessPatterns.Select(pc => pc.Id).ToArray().Max() + 1;
+            // counts as a maximum of the default id.
+            var currentMaxId = thicknessPatterns.Select(pc => pc.Id).DefaultIfEmpty().Max() + 1;
             string newName = null;
             for (var i = 0; i < int.MaxValue; i++)
             {
