@@ -91,8 +91,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Geome
             // skipped only when the segment is already an arc with exactly this angle.
             if (targetSegmentWrapper == null || !targetSegmentWrapper.IsArc || (targetSegmentWrapper.ArcFullAngle != arcAngle))
             {
-                // currentAngle is set at the start of ChangeArc and cleared only after commands
-                // run. While it still holds a value, further angle requests are ignored.
+                // currentAngle is set at the start of ChangeArc and cleared once the edit has
+                // finished. While it still holds a value, further angle requests are ignored.
                 if (!currentAngle.HasValue)
                 {
                     ChangeArc(arcAngle);
@@ -129,8 +129,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Geome
 
         private void ChangeArc(double arcAngle)
         {
-            // This is recorded before editing, so a change that produces no commands leaves it
-            // set.
+            // This is recorded before editing and cleared when the edit has finished.
             currentAngle = arcAngle;
             var index = region.GetIndexBySegment(segment);
             var nextSegment = region.GetNextSegmentForIndex(index);
@@ -150,6 +149,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Geome
                 // The panel is notified only after the arc commands have run.
                 region.Document?.Context.SendMessage(new DrawingPrimitiveChangedMessage(this));
             }
+            currentAngle = null;
         }
 
         protected string ConvertPointsToLength(double points)
