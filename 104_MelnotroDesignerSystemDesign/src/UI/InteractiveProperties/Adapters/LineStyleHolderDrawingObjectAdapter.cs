@@ -27,11 +27,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
 
         public virtual void SetLineStyle(LineStyle lineStyle)
         {
-            // With no existing line style, the change is silently ignored.
-            if (Model.LineStyle != null)
-            {
-                this.ExecutePropertyChangeCommand(Model, obj=>((ILineStyleHolder)obj).LineStyle, LineStyleConverter.ConvertFrom(lineStyle));
-            }
+            this.ExecutePropertyChangeCommand(Model, obj=>((ILineStyleHolder)obj).LineStyle, LineStyleConverter.ConvertFrom(lineStyle));
         }
 
         public virtual LineStyleSettings GetLineStyleSettings()
