@@ -123,6 +123,9 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters
             // A null or empty name never matches a parameter, so the call returns early.
             if (string.IsNullOrEmpty(parameterName)) return;
 
+            // Without a logical owner there is no Parameter to remove.
+            if (parametrizedObject == null) return;
+
             var parameter = Enumerable.FirstOrDefault(parametrizedObject.Parameters, x => x.Name == parameterName);
 
             // The logical parameter and its drawing label are found separately by name; both must
