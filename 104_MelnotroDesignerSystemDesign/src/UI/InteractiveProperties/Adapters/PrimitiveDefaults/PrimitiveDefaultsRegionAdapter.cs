@@ -79,17 +79,16 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Primi
         }
 
         /// <summary>
-        /// The preset lists come from the Rectangle defaults, not Region, while
-        /// GetLineThicknessPresets reads Region; all region line edits are resolved against these
-        /// Rectangle lists.
+        /// The preset lists come from the Region defaults, as GetLineThicknessPresets does; all
+        /// region line edits are resolved against these Region lists.
         /// </summary>
         public LineStyleSettings GetLineStyleSettings()
         {
             return new LineStyleSettings
             {
-                DashPatternPresets = DocumentDefaults.Rectangle.LineDashPatterns
+                DashPatternPresets = DocumentDefaults.Region.LineDashPatterns
                     .Select(LineDashPatternPresetConveter.ConvertTo).ToArray(),
-                ThicknessPresets = DocumentDefaults.Rectangle.LineThicknesses
+                ThicknessPresets = DocumentDefaults.Region.LineThicknesses
                     .Select(LineThicknessPresetConverter.ConvertTo).ToArray()
             };
         }
