@@ -146,6 +146,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties
                 // Stays true when the document or item is not cached, or when the cached adapter's
                 // model no longer sits on a page.
                 bool adapterIsNotInCache = true;
+                var isSelected = selectedItems != null && (selectedItems.Contains(drawingObject) || selectedItems.OfType<LinkedPropertyDocumentItem>().Any(i => Equals(i.Parent, drawingObject)));
                 if (drawingObject.Document != null && docToAdaptersCache.TryGetValue(drawingObject.Document, out docAdaptersCache))
                 {
                     if (docAdaptersCache.TryGetValue(drawingObject.Id, out adapterCacheItem))
@@ -160,7 +161,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties
 
                         if (!adapterIsNotInCache)
                         {
-                            cachedAdapter.IsSelected = selectedItems?.Contains(drawingObject) ?? false;
+                            cachedAdapter.IsSelected = isSelected;
 
                             result.Add(cachedAdapter);
                         }
@@ -175,7 +176,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties
                     if (adapter != null)
                     {
                         componentCompositionService.SatisfyImportsOnce(adapter);
-                        adapter.IsSelected = selectedItems?.Contains(drawingObject) ?? false;
+                        adapter.IsSelected = isSelected;
 
                         if (drawingObject.Document != null)
                         {
