@@ -31,12 +31,15 @@ namespace Melnotro.VersionControl.Wpf.Behaviors
                 typeof(TableViewRowDoubleClickBehavior),
                 new PropertyMetadata((s, e) =>
                 {
-                    if (s is TableViewRowDoubleClickBehavior behavior)
+                    if (s is TableViewRowDoubleClickBehavior behavior && behavior.AssociatedObject != null)
                     {
                         // Removing before adding keeps a single subscription however often the
                         // value changes.
                         behavior.AssociatedObject.RowDoubleClick -= behavior.AssociatedObject_RowDoubleClick;
-                        behavior.AssociatedObject.RowDoubleClick += behavior.AssociatedObject_RowDoubleClick;
+                        if ((bool)e.NewValue)
+                        {
+                            behavior.AssociatedObject.RowDoubleClick += behavior.AssociatedObject_RowDoubleClick;
+                        }
                     }
                 }));
         /// <summary>
