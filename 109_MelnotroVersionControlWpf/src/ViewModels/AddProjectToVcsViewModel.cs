@@ -181,16 +181,15 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         }
 
         /// <summary>
-        /// Only checked file items are returned; checked folders add nothing themselves. Root must
-        /// not be null, so this needs at least one project with files.
+        /// Only checked file items are returned; checked folders add nothing themselves. With no
+        /// project roots the result is empty.
         /// </summary>
         public IVcsFileNames GetSelectedFiles()
         {
             var selectedFiles = Container.Resolve<IVcsFileNames>();
 
-            // SelfAndDescendants starts at the first project root only, so files of any later
-            // project are not returned.
-            foreach (var item in Root.SelfAndDescendants().Where(item => item.IsChecked))
+            // Every project root is walked, so checked files of all shown projects are returned.
+            foreach (var item in ProjectItems.SelectMany(r => r.SelfAndDescendants()).Where(item => item.IsChecked))
             {
                 if (item.IsFile)
                 {
@@ -352,14 +351,13 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         private DisplayItemsContainer GetItemsForDisplay(IVcsProjectInfo projectInfo)
         {
             FilesProvider provider = GetFilesProvider();
-            // The project root is listed with the project's own path, while subfolders below use
-            // ProjectFullPath.
+            // The project root and the subfolders below are listed with the project's own path.
             ICollection<FileModel> files = provider(projectInfo.ProjectFolder, HideProjectFilesNotInProject, projectInfo.ProjectFullPath);
             var container = new DisplayItemsContainer(true);
             container.Files.AddRange(files);
             foreach (var folder in vcsFolderService.GetFolders(projectInfo.ProjectFolder, true))
             {
-                if (FillSubFolders(folder, container, provider))
+                if (FillSubFolders(folder, container, (f, h, p) => provider(f, h, projectInfo.ProjectFullPath)))
                 {
                     container.Folders.Add(folder.Path);
                 }
