@@ -654,11 +654,11 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         {
             foreach (var folder in folders)
             {
-                if (!string.IsNullOrEmpty(folder.Path))
+                if (!string.IsNullOrEmpty(folder.Path) && folder.Path.StartsWith(oldPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    // Both sides are lowered so the match ignores case, but the stored path ends
-                    // up all lower case. Replace swaps every occurrence, not only the leading one.
-                    folder.Path = folder.Path.ToLower().Replace(oldPath.ToLower(), newPath.ToLower());
+                    // The prefix match ignores case; only the leading old prefix is swapped and the
+                    // rest of the stored path keeps its case.
+                    folder.Path = newPath + folder.Path.Substring(oldPath.Length);
                 }
 
                 UpdateRootPath(folder.Folders, oldPath, newPath);
