@@ -53,15 +53,18 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
             if (!System.IO.Path.IsPathRooted(fileName) && !string.IsNullOrEmpty(fileName))
                 return;
 
+            var previousSelection = SelectedHistoryItems.ToList();
+
             Clear();
+            SelectedHistoryItems.Clear();
 
             CurrentFileName = fileName;
 
             if (fileSystemService.IsFileExists(CurrentFileName))
             {
-                // Intersect is lazy, so it is evaluated only in the loop below, after FillHistory
-                // has refilled AllHistoryItems.
-                var selectedIndexes = AllHistoryItems.Intersect(SelectedHistoryItems);
+                // The previous selection was copied before clearing, so it is matched in the loop
+                // below, after FillHistory has refilled AllHistoryItems.
+                var selectedIndexes = previousSelection;
 
                 localHistoryService.FillHistory(CurrentFileName, AllHistoryItems, ShowAutobackups);
 
@@ -70,7 +73,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
                     // Selection is restored by matching Index, because the refilled list holds new
                     // item objects.
                     var sameItem = AllHistoryItems.FirstOrDefault(x => x.Index == item.Index);
-                    if (sameItem != null)
+                    if (sameItem != null && !SelectedHistoryItems.Contains(sameItem))
                         SelectedHistoryItems.Add(sameItem);
                 }
             }
@@ -96,7 +99,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         {
             // Needs exactly one selected item that has an identifier and is not the first entry of
             // the full list.
-            return SelectedHistoryItems.Count == 1 && !string.IsNullOrEmpty(SelectedHistoryItems.First().Identifier) && AllHistoryItems.First() != SelectedHistoryItems.First();
+            return SelectedHistoryItems.Count == 1 && AllHistoryItems.Count > 0 && !string.IsNullOrEmpty(SelectedHistoryItems.First().Identifier) && AllHistoryItems.First() != SelectedHistoryItems.First();
         }
 
         private void LabelVersionCommandExecute(object obj)
@@ -136,7 +139,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         {
             // The first entry of the full list cannot be opened, so exactly one other item must be
             // selected.
-            return SelectedHistoryItems.Count == 1 && (AllHistoryItems.First() != SelectedHistoryItems.First());
+            return SelectedHistoryItems.Count == 1 && AllHistoryItems.Count > 0 && (AllHistoryItems.First() != SelectedHistoryItems.First());
         }
 
         private void OpenVersionCommandExecute(object obj)
