@@ -179,7 +179,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
             // The repository's own name is dropped from the list of taken names, so keeping its
             // current name in the form does not count as a duplicate.
             IVcsFileNames existingNames = GetExistingNames();
-            existingNames.Delete(existingNames.IndexOf(SelectedRepository.Name));
+            existingNames.Delete(existingNames.IndexOf(SelectedRepository.Name.Trim()));
 
             if (SelectedRepository.RunPropertiesForm(existingNames, false))
             {
@@ -311,8 +311,8 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
             OnPropertyChanged("CreateProviderMenuItems");
             OnPropertyChanged("ConnectProviderMenuItems");
             base.SetStateControls();
-            // Repositories are reloaded after the base state, and the current selection is kept if
-            // one exists.
+            // Repositories are reloaded after the base state; the current selection is found again
+            // by name in the new list, else the first repository is selected.
             FillRepositories();
         }
 
@@ -360,12 +360,11 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         {
             // Replaces the collection instead of clearing it, so the view picks up a new instance
             // through Set.
+            Repository previous = SelectedRepository;
             Repositories = new ObservableItemsCollection<Repository>(repositoryService.GetRepositories());
 
-            if (SelectedRepository == null)
-            {
-                SelectedRepository = Repositories.FirstOrDefault();
-            }
+            SelectedRepository = (previous == null ? null : Repositories.FirstOrDefault(x => x.Name == previous.Name))
+                ?? Repositories.FirstOrDefault();
         }
 
         private void RecalculateStatus()
