@@ -500,7 +500,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
 
         public void CompareRevisions(bool useCopperCompareMode)
         {
-            revisionsViewModel.CompareCommand.Execute(null);
+            revisionsViewModel.CompareCommand.Execute(useCopperCompareMode);
         }
 
         public bool CanOpenRevision()
