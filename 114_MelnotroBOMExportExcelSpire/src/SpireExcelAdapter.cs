@@ -71,7 +71,7 @@ namespace Melnotro.BOM.Export.Excel.Spire
 					break;
 				case Contracts.Spreadsheets.ExcelFileFormat.Xls85:
 				case Contracts.Spreadsheets.ExcelFileFormat.Xls97:
-					workbook.SaveToFile(fileName, ExcelVersion.Version2016);
+					workbook.SaveToFile(fileName, ExcelVersion.Version97to2003);
 					break;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(fileFormat), fileFormat, null);
