@@ -180,8 +180,8 @@ namespace Melnotro.LayerStackManager.StandardStackup.Editors
                 else
                 {
                     // Returns null when there is at most one electric master layer, so a
-                    // single-copper stack would throw here on the next line.
-                    var bottomMasterLayer = GetMasterBottomLayer(stack.LayerStackInfo);
+                    // single-copper stack uses its only electric layer instead.
+                    var bottomMasterLayer = GetMasterBottomLayer(stack.LayerStackInfo) ?? GetMasterTopLayer(stack.LayerStackInfo);
                     var masterLayerBelow = bottomMasterLayer.GetLayerBelow();
                     if (masterLayerBelow != null && masterLayerBelow.IsCopperPlating())
                     {
