@@ -18,7 +18,7 @@ namespace MultiBoardAssembly.DocumentPanel.Converters
         public Style HighlightRunStyle { get; set; }
         public object Convert(object[] value, Type targetType, object parameter, CultureInfo culture)
         {
-            string originalText = (string)value[0];
+            string originalText = value[0] == DependencyProperty.UnsetValue ? string.Empty : (string)value[0];
             // An unset filter is treated as empty, which gives one plain run.
             string filterText = value[1] == DependencyProperty.UnsetValue ? string.Empty : (string)value[1];
             ObservableCollection<Inline> results = new ObservableCollection<Inline>();
