@@ -152,9 +152,9 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree {
                 var matchRange = false;
                 foreach (var child in parentItem.ChildrenView) {
                     // The first end seen starts the range and the second ends it; if both ends are
-                    // the same item the loop runs on to the last child.
+                    // the same item only that item is yielded.
                     if (child == fromItem || child == toItem) {
-                        if (matchRange) {
+                        if (matchRange || fromItem == toItem) {
                             yield return child;
                             yield break;
                         }
