@@ -302,7 +302,6 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             // DataObject.SourceId rather than the view-model Id.
             Guid itemSourceId = argNotification.GetAffectedObjectID();
             IAssemblyTreeItemViewModel treeViewModel = FindItemBySourceId(itemSourceId);
-            IMBA_PartDataModel dataModel = null;
             switch (argNotification.GetKind())
             {
                 case TMBA_NotificationKind.ObjectSelected:
@@ -317,15 +316,10 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
                 case TMBA_NotificationKind.BuildModel:
                     IMBA_DataModel remoteDataModel = this.serverDocument.GetState_DataModel();
                     var builder = new AssemblyTreeViewModelBuilder(serverDocument, this);
-                    // dataModel is never assigned before this check, so this branch does not build
-                    // anything.
-                    if (dataModel != null)
+                    // The whole tree is built again from the document's data model.
+                    if (remoteDataModel is IMBA_DocumentDataModel dataModel)
                     {
-                        var rootItemViewModel = FindRootItem();
-                        if (rootItemViewModel != null)
-                        {
-                            builder.Build(rootItemViewModel, dataModel);
-                        }
+                        builder.Build(dataModel);
                     }
                     break;
                 case TMBA_NotificationKind.ModelChanged:
