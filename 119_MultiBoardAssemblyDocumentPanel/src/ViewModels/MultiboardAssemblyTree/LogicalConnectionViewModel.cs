@@ -51,13 +51,14 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
 
         /// <summary>
         /// Copies the designator and type from the source, which must be a connection data model.
-        /// The stored caption is not rebuilt here.
+        /// The stored caption is rebuilt from the new values.
         /// </summary>
         public override void UpdateObjectState(IMBA_CoreObjectDataModel source) {
             base.UpdateObjectState(source);
             IMBA_ConnectionDataModel connectionDataModel = source as IMBA_ConnectionDataModel;
             logicalConnectionDataModel.Designator = connectionDataModel.GetECOProperties().GetDesignator();
             logicalConnectionDataModel.ConnectionType = connectionDataModel.GetConnectionType();
+            this.Caption = logicalConnectionDataModel.Designator + " (" + GetConnectionTypeDisplayText(logicalConnectionDataModel.ConnectionType) + ")";
         }
     }
 }
