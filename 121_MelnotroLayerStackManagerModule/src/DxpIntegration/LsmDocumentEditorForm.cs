@@ -27,6 +27,7 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
     protected override void OnClosed(EventArgs e)
     {
       this.UnsubscribeKeyDown(this.WpfHost.Child);
+      base.OnClosed(e);
     }
 
     private void UnsubscribeKeyDown(object element)
