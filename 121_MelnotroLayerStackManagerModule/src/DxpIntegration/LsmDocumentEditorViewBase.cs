@@ -67,7 +67,15 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 		/// </summary>
 		private void EditorForm_HandleCreated(object sender, EventArgs e)
 		{
-			Document = (GetOwnerDocument() as LsmDocumentBase)?.StackupDocument;
+			var stackupDocument = (GetOwnerDocument() as LsmDocumentBase)?.StackupDocument;
+			if (stackupDocument != null && stackupDocument == document && !isAttached)
+			{
+				AttachStackupDocument();
+			}
+			else
+			{
+				Document = stackupDocument;
+			}
 		}
 
 		/// <summary>
