@@ -255,8 +255,8 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 					StackupDocument.DocumentServices.StackupEditor.UpdateStackup(stackupData);
 					foreach (var stack in StackupDocument.Stackup.Stacks)
 					{
-						// Every stack takes the adapter's symmetry and IsFlex, but keeps its own
-						// name.
+						// Every stack takes the adapter's symmetry, but keeps its own name and
+						// flex flag.
 						var stackData = GetLayerStackData(stack, stackSymmetry, false);
 						StackupDocument.DocumentEditor.StackEditor.UpdateStack(stackData);
 					}
@@ -294,7 +294,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 			return new LayerStackAdapter(stack)
 			{
 				Name = useCurrentStackName ? StackName : stack.Name,
-				IsFlex = IsFlex,
+				IsFlex = useCurrentStackName ? IsFlex : stack.IsFlex,
 				IsSymmetric = isSymmetric,
 			};
 		}
