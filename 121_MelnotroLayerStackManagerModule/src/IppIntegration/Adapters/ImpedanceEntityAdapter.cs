@@ -634,7 +634,7 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 				{
 					// The parameters are cloned so the edit builds a new set instead of changing
 					// the line's live parameters before the editor records the change.
-					TLElectricParameters tLElectricParameters = SourceTransmissionLine.ElectricParameters.Clone();
+					TLElectricParameters tLElectricParameters = SourceTransmissionLine.ElectricParameters?.Clone() ?? new TLElectricParameters();
 					// Only in propagation mode are the user's delay, inductance, capacitance and
 					// impedance copied into the parameters; in other modes the cloned parameters
 					// go back unchanged and only geometry, etch and coating values change.
