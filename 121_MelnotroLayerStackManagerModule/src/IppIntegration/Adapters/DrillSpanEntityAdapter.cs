@@ -110,13 +110,13 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 
 		private IDrillSpanData GetDrillSpanData()
 		{
-			// Start, stop and symmetry come from the adapter's fields; id, names and type come
-			// unchanged from the source span.
+			// Start, stop and symmetry come from the adapter's fields, the custom name from Name;
+			// id, auto name and type come unchanged from the source span.
 			var drillSpanData = new Melnotro.LayerStackManager.DrillSpanData
 			{
 				Id = SourceDrillSpan.Id,
 				AutoName = SourceDrillSpan.AutoName,
-				CustomName = SourceDrillSpan.CustomName,
+				CustomName = Name == SourceDrillSpan.AutoName ? SourceDrillSpan.CustomName : Name,
 				StartLayerId = this.StartLayerId,
 				StopLayerId = this.StopLayerId,
 				Type = SourceDrillSpan.Type,

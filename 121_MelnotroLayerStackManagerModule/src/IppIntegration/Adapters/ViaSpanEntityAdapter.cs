@@ -108,13 +108,13 @@ namespace Melnotro.LayerStackManager.Module.IppIntegration.Adapters
 
         private IViaSpanData GetViaSpanData()
         {
-            // Sends every editable field, not just the one that changed; identity and names come
-            // from the source span.
+            // Sends every editable field, not just the one that changed; identity and the auto name
+            // come from the source span, the custom name from Name.
             ViaSpanData viaSpanDat = new ViaSpanData()
             {
                 Id = SourceViaSpan.Id,
                 AutoName = SourceViaSpan.AutoName,
-                CustomName = SourceViaSpan.CustomName,
+                CustomName = Name == SourceViaSpan.AutoName ? SourceViaSpan.CustomName : Name,
                 StartLayerId = StartLayerId,
                 StopLayerId = StopLayerId,
                 Type = ViaType,
