@@ -135,8 +135,9 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
                 }
 
                 // The drill span feature is toggled only when some stack has drill spans and the
-                // feature exists and is available.
+                // feature exists, is available and is not already active.
                 if (dataModel.Stackup.Stacks.Any(x => x?.DrillSpans?.Count > 0) &&
+                    dataModel.Document.FeatureSetManager?.GetActiveFeatureSetComponents()?.ContainsKey(FeatureDescriptors.DrillSpanFeatureId) != true &&
                     dataModel.Document.FeatureSetManager?.Features?.ContainsKey(FeatureDescriptors.DrillSpanFeatureId) == true &&
                     dataModel.Document.FeatureSetManager?.Features[FeatureDescriptors.DrillSpanFeatureId]?.IsAvailable == true)
                 {
