@@ -241,6 +241,8 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             // Looks for board regions on the multi layer whose layer stack id, in braces and
             // ignoring case, equals stackId. If none match, the base check decides.
             var iterate = this.PcbBoard.BoardIterator_Create();
+            try
+            {
             var objectSet = new RT_PCB.TObjectSet();
             objectSet.Set(RT_PCB.TObjectId.eRegionObject);
             iterate.AddFilter_ObjectSet(objectSet);
@@ -259,6 +261,11 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
                         return true;
                     }
                 }
+            }
+            }
+            finally
+            {
+                this.PcbBoard.BoardIterator_Destroy(ref iterate);
             }
 
             return base.IsStackAssigned(stackId);
