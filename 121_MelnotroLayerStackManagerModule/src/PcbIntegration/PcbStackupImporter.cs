@@ -616,18 +616,20 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
                     // fix order
                     var stopLayerItem = new PCB.V7_Layer(pcbStopLayerV7Id);
                     // When the stop layer is an outer layer, start and stop are swapped so the
-                    // outer layer becomes the start of the backdrill. The swap persists for any
-                    // later substacks in this loop.
+                    // outer layer becomes the start of the backdrill. The swap applies to this
+                    // substack only.
+                    var spanStartLayer = startLayer;
+                    var spanStopLayer = stopLayer;
                     if (stopLayerItem.IsBottomLayer() || stopLayerItem.IsTopLayer())
                     {
-                        Helper.Swap(ref startLayer, ref stopLayer);
+                        Helper.Swap(ref spanStartLayer, ref spanStopLayer);
                     }
 
                     var addedBackDrill = new DrillSpanData()
                     {
                         Id = Guid.NewGuid(),
-                        StartLayerId = startLayer.Id,
-                        StopLayerId = stopLayer.Id,
+                        StartLayerId = spanStartLayer.Id,
+                        StopLayerId = spanStopLayer.Id,
                         Type = isBackdrill ? DrillSpanType.Backdrill : DrillSpanType.Buried
                     };
                     existingDrillSpan = addedBackDrill;
@@ -824,6 +826,11 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
 
             var pcbLayerStackMap = this.PcbToLsmStackupMapping.LayerStackMapping.Dictionary.GetOrDefault(substackId, null);
             var substack = pcbLayerStackMap?.LsmLayerStack;
+
+            if (substack == null)
+            {
+                return;
+            }
 
             var layerDataKey = this.GetPcbLayerKey(((PCB.V7_LayerBase)layer).Data, substack);
             var layerData = this.PcbToLsmStackupMapping.LayerMapping.Dictionary.GetOrDefault(layerDataKey, null)?.LsmDefaultLayer;
