@@ -119,9 +119,8 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration.Providers.Models
             if (layer.Properties.ContainsKey("Thickness"))
             {
                 Data.Dimensional.LengthValue thickness;
-                // Throws when the stored value is null, because ToString is called without a null
-                // check.
-                if (!Data.Dimensional.LengthValue.TryParse(((Dictionary<string, object>)layer.Properties)["Thickness"].ToString(),
+                // A null stored value is parsed as an empty string, so it counts as 0.
+                if (!Data.Dimensional.LengthValue.TryParse(((Dictionary<string, object>)layer.Properties)["Thickness"]?.ToString() ?? string.Empty,
                     out thickness))
                 {
                     return 0;
