@@ -37,14 +37,14 @@ namespace Melnotro.LayerStackManager.Module.Sdk
         public ILsmSdkDrillSpan GetItem(int argIndex)
         {
             // The index goes straight to the list, so an out-of-range index fails there.
-            return this.AdapterFactory.ExportObject<IDrillSpanData, ILsmSdkDrillSpan>(this.SourceObject[argIndex], this.ResolutionContext);
+            return this.AdapterFactory.ExportObject<IDrillSpan, ILsmSdkDrillSpan>(this.SourceObject[argIndex], this.ResolutionContext);
         }
 
         public ILsmSdkDrillSpan GetItemById([In, MarshalAs(UnmanagedType.BStr)] string argId)
         {
             // The id arrives as a string and is parsed into a GUID before the lookup.
             var id = SdkUtils.ImportGuid(argId);
-            return this.AdapterFactory.ExportObject<IDrillSpanData, ILsmSdkDrillSpan>(this.SourceObject.GetByKey(id), this.ResolutionContext);
+            return this.AdapterFactory.ExportObject<IDrillSpan, ILsmSdkDrillSpan>(this.SourceObject.GetByKey(id), this.ResolutionContext);
         }
     }
 }
