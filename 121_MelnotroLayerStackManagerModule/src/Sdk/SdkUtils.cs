@@ -196,12 +196,12 @@ namespace Melnotro.LayerStackManager.Module.Sdk
         public static string GetSupportedXLibInterfaces(this Type type)
         {
             // This walks the BaseType chain; an interface's BaseType is null, so for interface
-            // types only the type itself is compared.
+            // types only the type itself is checked for assignability to the base type.
             Func<Type, Type, bool> hasBaseType = (typeToCheck, baseType) =>
             {
                 while (typeToCheck != null)
                 {
-                    if (typeToCheck == baseType)
+                    if (baseType.IsAssignableFrom(typeToCheck))
                         return true;
 
                     typeToCheck = typeToCheck.BaseType;
