@@ -250,9 +250,9 @@ namespace EDP
                 }
             }
 
-            // Uses the current culture and throws FormatException on text it cannot parse, for
+            // Uses the invariant culture and throws FormatException on text it cannot parse, for
             // example "1.2.3".
-            var result = double.Parse(upperCaseString);
+            var result = double.Parse(upperCaseString, CultureInfo.InvariantCulture);
 
             // Without a unit marker the incoming argUnit decides, and on return it is set to the
             // unit used.
