@@ -66,18 +66,23 @@ namespace Melnotro.Edp.Classes.ComponentService
 			// The vault name falls back to "<Unknown>" when the cache has no entry for it.
 			var vaultName = cache.GetVaultInfo(vaultGuid, out var @out) ? @out : "<Unknown>";
 			var revisions = new System.Collections.Generic.List<Rt_EDMS.IULB_ItemRevision>();
+			var childVaults = new System.Collections.Generic.Dictionary<string, string>();
 			if (specification.IncludeSymbols || specification.IncludeFootprints)
 			{
 				// Follows each link of the component revision to its child revision, which may
 				// live in another vault.
-				revisions = cache.GetItemRevisionLinkList(vaultGuid, revisionGuid).GetEnumerable<Rt_EDMS.IULB_ItemRevisionLink>().ToList().Select(link => cache.GetItemRevision(link.GetChildVaultGUID(), link.GetChildItemRevisionGUID())).ToList();
+				revisions = cache.GetItemRevisionLinkList(vaultGuid, revisionGuid).GetEnumerable<Rt_EDMS.IULB_ItemRevisionLink>().ToList().Select(link =>
+				{
+					childVaults[link.GetChildItemRevisionGUID()] = link.GetChildVaultGUID();
+					return cache.GetItemRevision(link.GetChildVaultGUID(), link.GetChildItemRevisionGUID());
+				}).ToList();
 			}
 			var symbols = specification.IncludeSymbols ? GetSymbols(revisions).ToList() : new System.Collections.Generic.List<Rt_EDMS.IULB_ItemRevision>();
 			var footprints = specification.IncludeFootprints ? GetFootprints(revisions).ToList() : new System.Collections.Generic.List<Rt_EDMS.IULB_ItemRevision>();
-			// Image and file paths use the component's vaultGuid, not the child's own vault from
-			// the link.
-			var locsSch = symbols.Select(s => CreatePreviewModel(s, GetFullImageFile(cache, vaultGuid, s.GetGUID()), GetSchRevisionFile(cache, vaultGuid, s.GetGUID()))).ToList();
-			var locsPcb = footprints.Select(f => CreatePreviewModel(f, GetFullImageFile(cache, vaultGuid, f.GetGUID()), GetPcbRevisionFile(cache, vaultGuid, f.GetGUID()))).ToList();
+			// Image and file paths use the child's own vault from the link.
+			System.Func<string, string> vaultOf = g => childVaults.TryGetValue(g, out var v) ? v : vaultGuid;
+			var locsSch = symbols.Select(s => CreatePreviewModel(s, GetFullImageFile(cache, vaultOf(s.GetGUID()), s.GetGUID()), GetSchRevisionFile(cache, vaultOf(s.GetGUID()), s.GetGUID()))).ToList();
+			var locsPcb = footprints.Select(f => CreatePreviewModel(f, GetFullImageFile(cache, vaultOf(f.GetGUID()), f.GetGUID()), GetPcbRevisionFile(cache, vaultOf(f.GetGUID()), f.GetGUID()))).ToList();
 			var componentDetails = new ComponentDetails(locsSch, locsPcb) { Source = vaultName };
 			return componentDetails;
 		}
