@@ -87,7 +87,7 @@ namespace Melnotro.Edp.Classes.Utils {
                 var urlResult = await vault.ObtainDownloadUrlsAsync(key);
 
                 if (urlResult.Status == IULB_URLResultStatus.STATUS_OK)
-                    l.AddRange(urlResult.Urls);
+                    lock (l) l.AddRange(urlResult.Urls);
             }).ToArray();
             await Task.WhenAll(ops);
             return l;
