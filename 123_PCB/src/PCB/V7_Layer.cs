@@ -1233,7 +1233,7 @@ namespace PCB
         {
             if (this.IsCoverlayOutlineLayer())
             {
-                return Species - PCB.V7_Layer.COVERLAY_OUTLINE_MECHANICAL_INDEX_BASE + 1;
+                return (Species - PCB.V7_Layer.COVERLAY_OUTLINE_MECHANICAL_INDEX_BASE) / 2;
             }
             return -1;
         }
@@ -1784,7 +1784,7 @@ namespace PCB
                     result = RT_PCB.TV6_Layer.eBottomSolder;
                     break;
                 case RT_PCB.TLayerPartition.ePartPlaneFamily:
-                    result = (RT_PCB.TV6_Layer)(39 + (((this.Number() - 1 < 16) ? (this.Number() - 1) : 30) - 1));
+                    result = (RT_PCB.TV6_Layer)(39 + (((this.Number() < 16) ? this.Number() : 16) - 1));
                     break;
                 case RT_PCB.TLayerPartition.ePartDrillGuide:
                     result = RT_PCB.TV6_Layer.eDrillGuide;
@@ -1793,7 +1793,7 @@ namespace PCB
                     result = RT_PCB.TV6_Layer.eKeepOutLayer;
                     break;
                 case RT_PCB.TLayerPartition.ePartMechanicalFamily:
-                    result = (RT_PCB.TV6_Layer)(57 + (((this.Number() - 1 < 16) ? (this.Number() - 1) : 30) - 1));
+                    result = (RT_PCB.TV6_Layer)(57 + (((this.Number() < 16) ? this.Number() : 16) - 1));
                     break;
                 case RT_PCB.TLayerPartition.ePartDrillDrawing:
                     result = RT_PCB.TV6_Layer.eDrillDrawing;
