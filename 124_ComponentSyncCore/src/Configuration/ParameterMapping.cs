@@ -161,9 +161,11 @@ namespace ComponentSync.Core.Configuration
 				// position.
 				var index = mappingsList.IndexOf(mapping);
 
-				// Remove already raises a removed notification, so listeners receive it a second
-				// time below.
-				Remove(parameterName);
+				// The old mapping is detached and removed here; its removed notification is raised
+				// once below.
+				mapping.Detach();
+				mappingsMap.Remove(parameterName);
+				mappingsList.Remove(mapping);
 
 				var newMapping = new ParameterMapping(DataSourceTable, newParameterName, columnName, dataTypeName,
 					isRevisionParameter);
