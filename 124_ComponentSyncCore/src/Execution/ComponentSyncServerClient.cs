@@ -83,10 +83,10 @@ namespace ComponentSync.Core.Execution
 
                         if (!response.IsSuccessStatusCode)
                         {
-                            // For non-JSON error bodies, deserializing may throw or return null,
-                            // and only Message is checked for null.
-                            var error = JsonConvert.DeserializeObject<EisErrorResponse>(content);
-                            string errorMessage = "Failed to upload data to the server: \n" + (error.Message ?? content);
+                            // For empty or non-JSON error bodies, the raw content is used as the
+                            // message.
+                            var error = TryDeserializeError(content);
+                            string errorMessage = "Failed to upload data to the server: \n" + (error?.Message ?? content);
                             log.Fatal(errorMessage);
                             throw new SynchronizationException(errorMessage);
                         }
@@ -124,8 +124,8 @@ namespace ComponentSync.Core.Execution
                     else
                     {
                         var content = response.Content.ReadAsStringAsync().Result;
-                        var error = JsonConvert.DeserializeObject<EisErrorResponse>(content);
-                        log.Error("Error retrieving Csv import task status: " + (error.Message ?? content));
+                        var error = TryDeserializeError(content);
+                        log.Error("Error retrieving Csv import task status: " + (error?.Message ?? content));
                     }
                 }
             }
@@ -199,8 +199,8 @@ namespace ComponentSync.Core.Execution
                         else
                         {
                             var content = response.Content.ReadAsStringAsync().Result;
-                            var error = JsonConvert.DeserializeObject<EisErrorResponse>(content);
-                            string errorMessage = "Failed stop Csv import operation: " + (error.Message ?? content);
+                            var error = TryDeserializeError(content);
+                            string errorMessage = "Failed stop Csv import operation: " + (error?.Message ?? content);
                             log.Error(errorMessage);
                         }
                     
@@ -237,6 +237,18 @@ namespace ComponentSync.Core.Execution
             get
             {
                 return serviceDiscovery.Eis.ServiceUrl + EisStatusUrlSuffix;
+            }
+        }
+
+        private static EisErrorResponse TryDeserializeError(string content)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<EisErrorResponse>(content);
+            }
+            catch (JsonException)
+            {
+                return null;
             }
         }
 
