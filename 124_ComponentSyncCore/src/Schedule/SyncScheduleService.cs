@@ -122,10 +122,17 @@ namespace ComponentSync.Core.Schedule
                 else if (tasksList.Count > 0)
                 {
                     // Called only to check compatibility: an incompatible task throws, is
-                    // swallowed below and leaves associatedTask null, so a fresh definition is
+                    // removed and leaves associatedTask null, so a fresh definition is
                     // built.
-                    this.ConvertFromWinTask(tasksList[0]);
-                    associatedTask = tasksList[0];
+                    try
+                    {
+                        this.ConvertFromWinTask(tasksList[0]);
+                        associatedTask = tasksList[0];
+                    }
+                    catch (ScheduleServiceErrorException)
+                    {
+                        this.RemoveTask();
+                    }
                 }
             }
             catch (Exception)
@@ -215,8 +222,8 @@ namespace ComponentSync.Core.Schedule
                     }
                     catch (COMException e)
                     {
-                        // Only password-related failures are reported; any other COMException is
-                        // swallowed here, and the task may be left unregistered without an error.
+                        // Password-related failures are reported as such; any other COMException is
+                        // rethrown and reported as unexpected.
                         if (e.Message.ToUpper().Contains("HRESULT: 0x8007052E") || e.Message.ToLower().Contains("password"))
                         {
                             throw new ScheduleServiceErrorException(
@@ -224,6 +231,8 @@ namespace ComponentSync.Core.Schedule
                                 ScheduleServiceErrorReason.PasswordIncorrect,
                                 e);
                         }
+
+                        throw;
                     }
                 }
             }
