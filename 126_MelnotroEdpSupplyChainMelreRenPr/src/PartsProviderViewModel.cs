@@ -218,6 +218,10 @@ namespace Melnotro.Edp.SupplyChain.MelreRen.Preferences.ViewModels
 
         private void LoadPreferencesInternal(AlnevioPreference preference)
         {
+            lock (SyncLocations)
+            lock (SyncCurrencies)
+            lock (SyncSuppliers)
+            {
             locations.Clear();
             currencies.Clear();
             suppliers.Clear();
@@ -242,6 +246,7 @@ namespace Melnotro.Edp.SupplyChain.MelreRen.Preferences.ViewModels
                 suppliers.Add(supplierViewModel);
 
                 supplierViewModel.Enabled = preference.SelectedSuppliers.Any(s => s.SupId == supplierViewModel.SupId);
+            }
             }
         }
 
