@@ -161,6 +161,11 @@ namespace MelnotroBomSpace
         /// <returns>Успешность выполнения.</returns>
         protected override bool Checks()
         {
+            // Without a board (more than one was found) there is nothing to check against.
+            if (active_board == null)
+            {
+                return false;
+            }
             var t1 = CheckCount(); var t2 = check_Ids();
             return t1 && t2;
         }
