@@ -377,11 +377,19 @@ namespace MELMELIA.Hwif
             m_thread.Pause();
 
             PinMapping pinmap = m_lastPinMap;
-            if(pinmap == null)
-                throw new System.InvalidOperationException("No pinmap setup");
+            try
+            {
+                if(pinmap == null)
+                    throw new System.InvalidOperationException("No pinmap setup");
 
-            this.m_hwif.VerifyPinMap(pinmap);
-            this.m_hwif.EmptySkewCache();
+                this.m_hwif.VerifyPinMap(pinmap);
+                this.m_hwif.EmptySkewCache();
+            }
+            catch
+            {
+                m_thread.Resume();
+                throw;
+            }
 
             Frequency origTck = m_hwif.TckFrequency;
 
@@ -666,6 +674,11 @@ namespace MELMELIA.Hwif
             }
             finally
             {
+                try
+                {
+                    m_hwif.TckFrequency = origTck;
+                }
+                catch { }
                 m_thread.Resume();
             }
             return freq;
