@@ -91,6 +91,7 @@ namespace MELMELIA.Hwif.XJLink1
                         if (retriesLeft > 10)
                             throw new HardwareException("Playback appears to be deadlocked.");
                         Monitor.Enter(m_queue);
+                        released = false;
                     }
                     released = false;
                     try
