@@ -37,11 +37,13 @@ namespace MELMELIA.Hwif.XJLink2
                         break;
                     arguments = new object[0];
                     BeginInvoke(new Action(PlaybackCompletedRead), arguments);
+                    return;
                 }
                 else
                 {
                     arguments = new object[0];
                     BeginInvoke(new Action(PlaybackCompletedWrite), arguments);
+                    return;
                 }
             }
         }
