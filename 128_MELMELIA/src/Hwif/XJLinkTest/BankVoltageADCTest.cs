@@ -179,14 +179,14 @@ namespace MELMELIA.Hwif.XJLinkTest
       uint highADC = m_hwif.ReadVoltageFromADC(bank, m_inputThresholdADCChannel);
 
       // Turn down threshold voltage
-      SetInputVoltageThreshold(pm, bank, (bankVoltage / 256) * 255 - 1);
-      // The division truncates before multiplying. For example, 3300 mV gives (3300/256)*255 - 1 =
-      // 12*255 - 1 = 3059 mV.
+      SetInputVoltageThreshold(pm, bank, bankVoltage * 255 / 256 - 1);
+      // The multiply comes before the division. For example, 3300 mV gives 3300*255/256 - 1 =
+      // 3287 - 1 = 3286 mV.
       int lowADC = (int)m_hwif.ReadVoltageFromADC(bank, m_inputThresholdADCChannel);
 
       // Check threshold voltage reading has changed by correct amount
-      int expectedADC = (int)((highADC / 256) * 255);
-      // expectedADC truncates the same way; a highADC of 3300 gives 12*255 = 3060.
+      int expectedADC = (int)(highADC * 255 / 256);
+      // expectedADC is derived the same way; a highADC of 3300 gives 3300*255/256 = 3287.
       if (GetPercentageError(lowADC, expectedADC) >= m_inputThresholdRelativePercentError)
       {
         AppendError("Bank {0} voltage read as {1} mV.\n"
@@ -207,13 +207,13 @@ namespace MELMELIA.Hwif.XJLinkTest
     private void CheckInputThresholdAbsolute(PinMapping pm, int bank, int bankVoltage, int bankVoltageADC, int fraction)
     {
       // Set input threshold to high bank voltage and note ADC reading
-      SetInputVoltageThreshold(pm, bank, (bankVoltage / 256) * fraction);
-      // For example, 3300 mV with fraction 85 sets the threshold to 12*85 = 1020 mV; the expected
-      // reading is derived the same way from the measured bank value.
+      SetInputVoltageThreshold(pm, bank, bankVoltage * fraction / 256);
+      // For example, 3300 mV with fraction 85 sets the threshold to 3300*85/256 = 1095 mV; the
+      // expected reading is derived the same way from the measured bank value.
       int readADC = (int)m_hwif.ReadVoltageFromADC(bank, m_inputThresholdADCChannel);
 
       // Check threshold voltage reading has changed by correct amount
-      int expectedADC = (int)((bankVoltageADC / 256) * fraction);
+      int expectedADC = (int)(bankVoltageADC * fraction / 256);
       // Tolerance is the larger of 5% of the set bank voltage and 25. For example, 3300 mV gives
       // 165, while 400 mV gives 20, so 25 is used.
       int absoluteOffset = (int)(bankVoltage * m_inputThresholdAbsolutePercentError / 100);
