@@ -153,7 +153,7 @@ namespace MELMELIA.Hwif.XJLinkTest
                 case FrequencyReadTimePeriod.S_1:
                     return result;
                 case FrequencyReadTimePeriod.S_5:
-                    return result / 2; // Rounds down
+                    return result / 5; // Rounds down
                 case FrequencyReadTimePeriod.S_10:
                     return result / 10; // Rounds down
                 default:
