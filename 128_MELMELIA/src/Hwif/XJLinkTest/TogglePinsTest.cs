@@ -52,7 +52,7 @@ namespace MELMELIA.Hwif.XJLinkTest
                 bool anyTestFailed = false;
                 // Pin numbers start at 1. The PinMapping Pins array and the PIO bits are indexed
                 // from 0.
-                for (int pinNumber = 1; pinNumber < MaxPins; ++pinNumber)
+                for (int pinNumber = 1; pinNumber <= MaxPins; ++pinNumber)
                 {
                     if (!IsFixedPin(pinNumber))
                     {
@@ -395,7 +395,7 @@ namespace MELMELIA.Hwif.XJLinkTest
             int inverseErrorMask = ~errorMask;
             incorrectlyHighMask &= inverseErrorMask;
             incorrectlyLowMask &= inverseErrorMask;
-            for (int pinIndex = 1; pinIndex < MaxPins; pinIndex++)
+            for (int pinIndex = 1; pinIndex <= MaxPins; pinIndex++)
             {
                 int bitIsIncorrectlyLow = (int)((incorrectlyLowMask >> pinIndex) & 0x1);
                 // Flagged in both phases means the pin followed the pin under test both ways.
