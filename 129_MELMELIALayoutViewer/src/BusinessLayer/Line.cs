@@ -29,10 +29,11 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             var y = System.Math.Min(this.Start.Y, this.End.Y) - this.Width / 2;
             var heigt = System.Math.Abs(this.End.Y - this.Start.Y) + width;
             var width2 = System.Math.Abs(this.End.X - this.Start.X) + width;
-            this.Bounds = new RectangleF(x, y, width2, heigt);
+            var bounds = new RectangleF(x, y, width2, heigt);
             // Inflate grows each side by a further full width; the 12 by 2 example becomes 16 by 6
             // starting at (-3,-3).
-            this.Bounds.Inflate(this.Width,this.Width);
+            bounds.Inflate(this.Width,this.Width);
+            this.Bounds = bounds;
 
         }
 
