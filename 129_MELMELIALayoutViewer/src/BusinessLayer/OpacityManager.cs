@@ -72,9 +72,8 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
 
         private void ComponentFadeItem_MouseUp(object sender, MouseEventArgs e)
         {
-            // On mouse-up the component fade does only a fade redraw, unlike the net fade, which
-            // redraws everything.
-            m_renderTaskManager.ReDrawFade();
+            // On mouse-up the component fade redraws everything, like the net fade.
+            m_renderTaskManager.Redraw();
         }
 
         public float ComponentOpacity
