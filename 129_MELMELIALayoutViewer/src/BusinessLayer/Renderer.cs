@@ -418,6 +418,11 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
                 centreOffset = new Vector2(0.5f * (yMax + yMin - controlHeight), 0.5f * (xMax + xMin - controlWidth));
             }
 
+            if (Rotation.Direction == Direction.South || Rotation.Direction == Direction.West)
+            {
+                centreOffset = -centreOffset;
+            }
+
             var newOffset = Offset - centreOffset / m_zoom;
             // A drag with zero width or height, such as a single click, only re-centres and keeps
             // the current zoom, which also avoids dividing by zero.
@@ -1105,25 +1110,19 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             {
                 var imageLayerList = new List<ImageLayer>();
 
-                using (var wicBitmap = CreateWicBitmap())
+                foreach (var layer in m_layerCollection.EnabledImageLayers)
                 {
-                    using (var wicRenderTarget = CreateWicRenderTarget(wicBitmap))
-                    {
-                        foreach (var layer in m_layerCollection.EnabledImageLayers)
-                        {
-                            var wicImageLayer = new ImageLayer(layer.Name);
-                            await wicImageLayer.DecodeFeatureAsync(layer.ImageFeature, wicRenderTarget);
-                            wicImageLayer.Opacity = layer.Opacity;
-                            imageLayerList.Add(wicImageLayer);
-                        }
+                    var wicImageLayer = new ImageLayer(layer.Name);
+                    await wicImageLayer.DecodeFeatureAsync(layer.ImageFeature, buffer.Target);
+                    wicImageLayer.Opacity = layer.Opacity;
+                    imageLayerList.Add(wicImageLayer);
+                }
 
-                        DrawImageLayers(buffer, imageLayerList);
+                DrawImageLayers(buffer, imageLayerList);
 
-                        foreach (var l in imageLayerList)
-                        {
-                            l.Dispose();
-                        }
-                    }
+                foreach (var l in imageLayerList)
+                {
+                    l.Dispose();
                 }
             }
         }
