@@ -71,9 +71,8 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
         public void ClearSelection(string boardName)
         {
             var controller = _LayoutViewerControllerCollection.GetController(boardName);
-            // No null check here, unlike the colour methods, so an unknown board name fails on
-            // this call.
-            controller.ClearSelection();
+            // A board with no controller is silently skipped, as in the colour methods.
+            controller?.ClearSelection();
         }
 
         // Helper method to generate a callback action to be called after the board has been refreshed.
