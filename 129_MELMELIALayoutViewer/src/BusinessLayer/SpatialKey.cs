@@ -77,8 +77,8 @@ namespace MELMELIA.LayoutViewer.BusinessLayer
             //
             // and using the optimisation mentioned in the comment preceeding it
 
-            var x = aX ^ bX;
-            var y = aY ^ bY;
+            var x = unchecked((ulong)(aX ^ bX));
+            var y = unchecked((ulong)(aY ^ bY));
 
             // true if x and y have the same most significant bit
             bool samexand0y = ((x ^ y) < x) && ((x ^ y) < y);
