@@ -149,6 +149,7 @@ namespace MELMELIA.LayoutViewer.Controllers
 
             // Unlike the dialog handlers, this one is not removed in UnRegisterEvents, so zooming
             // keeps adjusting the increment after the dialog closes.
+            m_boardController.ZoomChanged -= BoardController_ZoomChanged;
             m_boardController.ZoomChanged += BoardController_ZoomChanged;
         }
 
