@@ -437,9 +437,11 @@ namespace MELMELIA.LayoutViewer.Controllers
             // The semaphore makes colouring calls run one at a time. Suppressing layer colours,
             // activating layers, setting colours and hiding objects must not interleave between
             // two concurrent calls. The features are fetched before entering, so the slow lookup
-            // is outside the lock. Release is not in a finally block, so an exception inside the
-            // lock leaves the semaphore held.
+            // is outside the lock. Release is in a finally block, so an exception inside the lock
+            // does not leave the semaphore held.
             await m_colorSemaphore.WaitAsync();
+            try
+            {
             m_layerSelector.SuppressLayerColours(padLayers);
             // Component layers among the pad layers are kept only if they face the requested view:
             // top for any view except Bottom, bottom for any view except Top. The result is a
@@ -452,7 +454,11 @@ namespace MELMELIA.LayoutViewer.Controllers
             m_colouringManager.SetObjectColours(colour, shapes, new List<Line>());
 
             m_colouringManager.HideUncolouredObjects(padLayers);
-            m_colorSemaphore.Release();
+            }
+            finally
+            {
+                m_colorSemaphore.Release();
+            }
         }
 
         public async Task ColourNetsAsync(IEnumerable<NCNet> nets, Color colour, bool displayComponents, bool activateLayers, bool highlight)
@@ -474,6 +480,8 @@ namespace MELMELIA.LayoutViewer.Controllers
             // Like ColourPinsAsync, this serialises the layer-suppression and colouring steps.
             // Feature lookup and highlighting happen before the lock.
             await m_colorSemaphore.WaitAsync();
+            try
+            {
             m_layerSelector.SuppressLayerColours(selectedLayers);
             if (displayComponents)
             {
@@ -490,7 +498,11 @@ namespace MELMELIA.LayoutViewer.Controllers
             m_colouringManager.SetObjectColours(colour, shapes, lines);
 
             m_colouringManager.HideUncolouredObjects(selectedLayers);
-            m_colorSemaphore.Release();
+            }
+            finally
+            {
+                m_colorSemaphore.Release();
+            }
         }
 
         private void ActivateLayers(IEnumerable<string> selectedLayers)
