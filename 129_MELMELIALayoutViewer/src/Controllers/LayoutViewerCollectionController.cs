@@ -110,9 +110,12 @@ namespace MELMELIA.LayoutViewer.Controllers
                 if (this.Succeeded != null) return;
                 bool succeeded = await this.OpeningTask;
                 this.Succeeded = succeeded;
-                foreach (var successAction in m_successActions)
+                if (succeeded)
                 {
-                    successAction?.Invoke();
+                    foreach (var successAction in m_successActions)
+                    {
+                        successAction?.Invoke();
+                    }
                 }
                 this.m_successActions.Clear();
             }
