@@ -281,6 +281,15 @@ namespace MELMELIA.LayoutViewer.PresentationLayer
                 }
                 else
                 {
+                    if (m_plugin != null)
+                    {
+                        m_toolStripModeOptions.Items.Remove(m_plugin.SelectionDropDown);
+                        if (m_plugin.ViewDropDown != null)
+                        {
+                            m_toolStripModeOptions.Items.Remove(m_plugin.ViewDropDown);
+                        }
+                        m_pluginTable.Controls.Remove(m_plugin.Legend);
+                    }
                     // The plugin's drop-downs are added to the mode-options strip and its legend
                     // goes in column 1, beside the strip. ViewDropDown is optional;
                     // SelectionDropDown and Legend are used without a null check.
