@@ -59,10 +59,10 @@ namespace MELMELIA.LayoutViewer.Shapes
             var lineGeometry = new PathGeometry(m_d2dFactory);
             using (var path = new PathGeometry(m_d2dFactory))
             {
-                if (symbol is EllipseSymbol ellipse && m_adjustRoundedEnds)
+                if (symbol is EllipseSymbol ellipse && m_adjustRoundedEnds && start != end)
                 {
                     // A vertical line divides by zero, giving infinity, and Atan then returns π/2,
-                    // so only Y is shortened. When start equals end the result is NaN.
+                    // so only Y is shortened. A zero-length line is left unadjusted.
                     var theta = System.Math.Atan(System.Math.Abs(end.Y - start.Y) / System.Math.Abs(end.X - start.X));
                     // The half width is split along the line direction. For example, width 2 at 0°
                     // moves each end by 1 in X.
