@@ -82,7 +82,7 @@ namespace MELMELIA.LayoutViewer.Shapes
             {
                 // With a gap angle of 10 degrees and four spokes the angles come to 0, 90, 180 and
                 // 270 degrees, in radians.
-                float computedAngle = (float)(Math.Round(((angle + i * spokeSegmentRatio) / (Math.PI / 4))) * (Math.PI / 4));
+                float computedAngle = (float)((Math.Round(((angle + i * spokeSegmentRatio) / (Math.PI / 4))) * (Math.PI / 4)) % (2 * Math.PI));
                 result.Add(computedAngle);
             }
 
