@@ -44,8 +44,8 @@ namespace MELMELIA.LayoutViewer.Shapes
             var radius = symbol.InnerDiameter / 2.0f + Width / 2.0f;
             var angle = MathUtil.DegreesToRadians(symbol.GapAngle);
             // Half-gap angle on the mid-circle; Asin throws no exception but gives NaN when
-            // SpokeGap exceeds the radius.
-            var gap = Math.Asin(symbol.SpokeGap / radius);
+            // SpokeGap exceeds the diameter.
+            var gap = Math.Asin(symbol.SpokeGap / 2.0f / radius);
 
             for (int spokeNumber = 0; spokeNumber < symbol.SpokeCount; spokeNumber++)
             {
