@@ -101,10 +101,10 @@ namespace MELMELIA.LayoutViewer.Shapes
             // half-plane checks below see values under 2π for positive input.
             rotationAngle = rotationAngle % ((float)System.Math.PI * 2);
             Matrix3x2 translation = Matrix3x2.Translation(0, 0);
-            // The angle in units of 45 degrees, modulo 2. A ratio above 0.5 means more than 22.5
-            // degrees past a multiple of 90 degrees, which counts as pointing toward a corner.
+            // The angle in units of 45 degrees, modulo 2. A ratio between 0.5 and 1.5 means more than
+            // 22.5 degrees from any multiple of 90 degrees, which counts as pointing toward a corner.
             double rotationRatio = rotationAngle / (System.Math.PI / 4) % 2;
-            bool nearCorner = rotationRatio > 0.5;
+            bool nearCorner = rotationRatio > 0.5 && rotationRatio < 1.5;
 
             if (nearCorner)
             {
