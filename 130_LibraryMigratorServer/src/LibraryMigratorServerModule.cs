@@ -399,7 +399,9 @@ namespace LibraryMigrator.Server
 				return false;
 			}
 
-			// Saves the focused document; its result decides whether migration continues.
+			// Shows the checked document so that the save of the focused document saves it; its
+			// result decides whether migration continues.
+			GlobalVars.Client.ShowDocument(document);
 			return interactionService.SaveFocusedDocument();
 		}
 	}
