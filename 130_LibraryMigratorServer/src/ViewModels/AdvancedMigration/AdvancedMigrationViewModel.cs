@@ -238,11 +238,18 @@ namespace LibraryMigrator.Server.ViewModels.AdvancedMigration
             //
             var dialogRunner = progressDialogRunnerFactory();
 
-            // The UI stays disabled while the dialog runs. If RunAsync throws, this is never reset
+            // The UI stays disabled while the dialog runs. If RunAsync throws, it is re-enabled
             // and no report is shown.
             IsUiEnabled = false;
-            var migrationResult = await dialogRunner.RunAsync(migratorService);
-            IsUiEnabled = true;
+            MigrationResult migrationResult;
+            try
+            {
+                migrationResult = await dialogRunner.RunAsync(migratorService);
+            }
+            finally
+            {
+                IsUiEnabled = true;
+            }
 
             var reportDialog = reportDialogFactory();
             reportDialog.Show(migrationResult, migratorService.Report);
