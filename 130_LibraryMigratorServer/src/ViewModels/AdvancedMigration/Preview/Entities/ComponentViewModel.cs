@@ -160,9 +160,10 @@ namespace LibraryMigrator.Server.ViewModels.AdvancedMigration.Preview.Entities
 			{
 				var viewModel = new ParameterViewModel(parameter);
 
-				// FieldMap is case-insensitive, so parameter names that differ only in case throw
-				// on Add.
-				FieldMap.Add(viewModel.Name, viewModel);
+				// FieldMap is case-insensitive, so of parameter names that differ only in case the
+				// first one is kept.
+				if (!FieldMap.ContainsKey(viewModel.Name))
+					FieldMap.Add(viewModel.Name, viewModel);
 			}
 		}
 
