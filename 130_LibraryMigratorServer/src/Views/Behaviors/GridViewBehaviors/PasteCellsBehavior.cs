@@ -55,6 +55,8 @@ namespace LibraryMigrator.Server.Views.Behaviors.GridViewBehaviors
             try
             {
                 var iterator = GridCellIterator.FromLeftTopOfSelection(Grid);
+                // With no selected cell and no current column there is nowhere to paste.
+                if (iterator.Column == null) return false;
                 foreach (string[] row in textTable.Cells)
                 {
                     // Each clipboard row starts again at the origin column.
