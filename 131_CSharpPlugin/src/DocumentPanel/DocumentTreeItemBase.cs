@@ -512,6 +512,7 @@ namespace CSharpPlugin.DocumentPanel
                 // For any node other than a board, the nearest board ancestor is used. If there is
                 // no such ancestor, parentBoardNode is null.
                 var parentBoardNode = FindParentByType(TreeViewPanelItem.Type.PCBBoard);
+                if (parentBoardNode == null) { return null; }
                 return RootTreeViewModel.DocumentViewInstance.Document.FindPart(parentBoardNode.TreeDataModelItem.InternalItemUID);
             }
             return RootTreeViewModel.DocumentViewInstance.Document.FindPart(TreeDataModelItem.InternalItemUID);
