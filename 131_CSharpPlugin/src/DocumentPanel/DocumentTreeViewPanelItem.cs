@@ -57,7 +57,7 @@ namespace CSharpPlugin.DocumentPanel
                 if (childNode == item1 || childNode == item2)
                 {
                     // If the range had already been initiated, return the finishing node and break.
-                    if (matchRange)
+                    if (matchRange || item1 == item2)
                     {
                         yield return childNode;
                         yield break;
@@ -133,6 +133,8 @@ namespace CSharpPlugin.DocumentPanel
 
             MouseRightButtonDownCommand =
                 new RelayCommand<object>(ExecuteMouseRightButtonDown, CanExecuteMouseRightButtonDown);
+            HideItemCommand = new RelayCommand<object>(ExecuteHideItemCommand, CanHideItemCommand);
+            ShowItemCommand = new RelayCommand<object>(ExecuteShowItemCommand, CanShowItemCommand);
 
         }
 

@@ -78,6 +78,8 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree {
             parentTreeViewModelWeakRef = new WeakReference<IAssemblyTreeViewModel>(parentTreeViewModel);
 
             MouseRightButtonDownCommand = new RelayCommand<object>(ExecuteMouseRightButtonDown, CanExecuteMouseRightButtonDown);
+            HideItemCommand = new RelayCommand<object>(ExecuteHideItemCommand, CanHideItemCommand);
+            ShowItemCommand = new RelayCommand<object>(ExecuteShowItemCommand, CanShowItemCommand);
         }
 
         bool isExpanded;
