@@ -21,7 +21,7 @@ namespace CSharpPlugin.DocumentPanel
             var mainText = (string)value[0];
             // An unset second value means no highlight. Surrounding whitespace in the search text
             // is ignored.
-            var highlightText = value[1] == DependencyProperty.UnsetValue ? string.Empty : (value[1] as string).Trim();
+            var highlightText = value[1] == DependencyProperty.UnsetValue ? string.Empty : (value[1] as string ?? string.Empty).Trim();
             var result = new ObservableCollection<Inline>();
 
             if (string.IsNullOrEmpty(highlightText))
