@@ -30,18 +30,18 @@ namespace CSharpPlugin
 		}
 
 		/// <summary>
-		/// Compares sums, not pairs: version 1.6 sums to 7 and reads as NeedRollback against 2.3,
-		/// and 3.2 sums to 5 and reads as Matched.
+		/// Compares the version first and the subversion second: 1.6 reads as NeedUpgrade against 2.3,
+		/// and 3.2 reads as NeedRollback.
 		/// </summary>
 		public DocumentVersion.Quality CheckVersion()
 		{
-			long num = 2 + 3;
-			long num2 = Version + Subversion;
-			if (num > num2)
+			long num = CurrentVersion;
+			long num2 = Version;
+			if (num > num2 || (num == num2 && CurrentSubversion > Subversion))
 			{
 				return DocumentVersion.Quality.NeedUpgrade;
 			}
-			if (num < num2)
+			if (num < num2 || (num == num2 && CurrentSubversion < Subversion))
 			{
 				return DocumentVersion.Quality.NeedRollback;
 			}
