@@ -229,7 +229,7 @@ namespace CSharpPlugin
     /// <summary>
     /// Polls about every 10 ms. Each tick sends either a full render command (when NeedRender is
     /// set) or a plain update command, then frees the viewer's cached callbacks. The state is
-    /// checked outside the lock, so one more tick can run after Stopped is set.
+    /// checked again under the lock, so no tick uses the viewer after Stopped is set.
     /// </summary>
     private void RenderingThread()
     {
@@ -247,6 +247,9 @@ namespace CSharpPlugin
         // progress has finished.
         lock (waitingForRender)
         {
+          if (renderingState == RenderingState.Stopped)
+            return;
+
           IntPtr callbackPointer;
 
           if (waitingForRender.NeedRender)
