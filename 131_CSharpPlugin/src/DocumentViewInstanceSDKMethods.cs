@@ -222,14 +222,16 @@ namespace CSharpPlugin
       // Sets the appropriated mating type if the argument is not null.
       if (type != null && type != newMate.Type)
       {
-        // These follow-up commands change the viewer's mate, but the returned object keeps the
-        // values it had when it was created.
+        // These follow-up commands change the viewer's mate, and the returned object is updated
+        // to match.
         ProcessCommand(new Command(Command.CommandType.Command_Mating_ApplyConstraintType, newMate.MateID, (int)type.Value, null, null, null));
+        newMate.Type = type.Value;
       }
 
       if (orientation != null && orientation != newMate.Orientation)
       {
         ProcessCommand(new Command(Command.CommandType.Command_Mating_ApplyConstraintDirection, newMate.MateID, (int)orientation.Value, null, null, null));
+        newMate.Orientation = orientation.Value;
       }
 
       return newMate;
