@@ -968,14 +968,21 @@ namespace CSharpPlugin
         ViewerCallback.ResultCode res = ViewerCallback.ResultCode.UNKNOWN_ERROR;
         // Adding the part to the viewer runs inside a progress display with an expected length of
         // 1000, while the part's real work finishes whenever it does.
-        new FakeProgressBar()
-          .Start(() =>
-            {
-              res = AddDesignDataToViewer(boardData, false);
+        try
+        {
+          new FakeProgressBar()
+            .Start(() =>
+              {
+                res = AddDesignDataToViewer(boardData, false);
 
-              Export.ExportTo3DViewer.PostProcessTemporaryFiles(boardData);
-              Export.ExportTo3DViewer.DeleteExportingTemporaryFiles(boardData);
-            }, 1000);
+                Export.ExportTo3DViewer.PostProcessTemporaryFiles(boardData);
+                Export.ExportTo3DViewer.DeleteExportingTemporaryFiles(boardData);
+              }, 1000);
+        }
+        catch (Exception)
+        {
+          // res keeps its value, so a part whose loading throws is reported and skipped below.
+        }
 
         // A part that fails is reported and skipped; it is left out of the ID map, so mates
         // referring to it are not rewritten.

@@ -36,6 +36,7 @@ namespace CSharpPlugin.FormsHelper.UI
             // Tops up the steps so the total is always 100. For example, after 40 ticks this adds
             // 60, and if the action ends before the first tick it adds 100.
             DXP.Utils.PercentUpdateByNumber(100 - stepsPassed);
+            task.GetAwaiter().GetResult();
         }
     }
 }
