@@ -81,7 +81,7 @@ namespace Melnotro.Designer.MultiBoardAssembly.Server.Implementation.UI
             base.ClearModified();
             // Runs after the base clear so the view reloads once the form's modified state is
             // reset.
-            this.CurrentView.Reload();
+            this.CurrentView?.Reload();
         }
 
         public override void SetKeywords(string argCommaList)
