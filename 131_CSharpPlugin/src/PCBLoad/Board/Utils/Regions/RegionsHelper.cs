@@ -205,6 +205,11 @@ namespace CSharpPlugin.PCBLoad.Board.Utils.Regions
                 // findNearest is off so a point outside all regions is reported as crossing, not
                 // snapped to a neighbour.
                 int regionInternalUID1 = GetRegion(x, y, false);
+                // For single region
+                if (SingleRegion == true)
+                {
+                    return regionInternalUID1;
+                }
                 // if this point is nor in any regions
                 if (regionInternalUID1 == -1)
                 {
