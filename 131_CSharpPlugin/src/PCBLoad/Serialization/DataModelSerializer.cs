@@ -116,7 +116,7 @@ namespace CSharpPlugin.PCBLoad.Serialization
 			if (studyStatus < DocumentVersion.Quality.NeedRollback || studyStatus != DocumentVersion.Quality.Matched)
                 {
                     mates.MatingPairs.Clear();
-					settings.NormalizeVersion();
+					if (settings != null) settings.NormalizeVersion();
                 }
 		}
 
