@@ -329,6 +329,7 @@ namespace CSharpPlugin
 				                    instance.DocumentViewForm.ResetEventsListener();
 				                    instance.StopViewer();
 				                    _viewInstances.Remove(sdoc);
+				                    ViewReleaseDocumentReference(sdoc);
 				                    break;
                                 case DocumentCreatedCode:
                                     AddViewToServerDocument(sdoc);
