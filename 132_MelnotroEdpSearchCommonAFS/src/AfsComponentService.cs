@@ -351,7 +351,7 @@ namespace Melnotro.Edp.Search.Common.AFS
                         var guid = result[i].ComponentTypes.First().DefaultValue;
                         // The type GUID and name are set only when the server returned a tag for
                         // that GUID; otherwise both fields keep whatever the template file held.
-                        if (typeNamesByGuids.TryGetValue(guid, out var name))
+                        if (guid != null && typeNamesByGuids.TryGetValue(guid, out var name))
                         {
                             result[i].ComponentTypeGuid = guid;
                             result[i].ComponentTypeName = name;
@@ -437,7 +437,7 @@ namespace Melnotro.Edp.Search.Common.AFS
                     if (result[i].ComponentTypes?.FirstOrDefault() != null)
                     {
                         var guid = result[i].ComponentTypes.First().DefaultValue;
-                        if (typeNamesByGuids.TryGetValue(guid, out var name))
+                        if (guid != null && typeNamesByGuids.TryGetValue(guid, out var name))
                         {
                             result[i].ComponentTypeGuid = guid;
                             result[i].ComponentTypeName = name;
