@@ -82,8 +82,8 @@ namespace Melnotro.Edp.Search.Common.AFS
                 else
                     await whenAll.ConfigureAwait(false);
             }
-            // Paths come back even for revisions whose download failed, because failures are
-            // swallowed in DownloadFileToCache.
+            // Download failures in DownloadFileToCache surface through the await above, so paths
+            // come back only when every download succeeded.
             return revisionFolders.Select(r => r.Item2);
         }
 
@@ -126,9 +126,9 @@ namespace Melnotro.Edp.Search.Common.AFS
                 }
 					catch (Exception)
                 {
-                    // Download or unzip errors are dropped, so the folder stays missing. The
-                    // finally block still removes the temp folder.
-                    return;                    
+                    // Download or unzip errors are passed on to the caller, so the folder stays
+                    // missing. The finally block still removes the temp folder.
+                    throw;
                 }
                 File.Delete(zipFile);
 
