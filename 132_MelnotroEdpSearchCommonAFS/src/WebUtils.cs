@@ -35,9 +35,9 @@ namespace Melnotro.Edp.Search.Common.AFS
                 using (var request = new HttpRequestMessage(HttpMethod.Get, requestUri))
                 {
                     var task = httpClient.SendAsync(request);
-                    // The status code is not checked, so an error response body is written to the
-                    // file as well.
+                    // The status code is checked before the body is written to the file.
                     var httpResponseMessage = scheduler == null ? await task.ConfigureAwait(false) : await task.ConfigureScheduler(scheduler);
+                    httpResponseMessage.EnsureSuccessStatusCode();
                     var contentTask = httpResponseMessage.Content.ReadAsStreamAsync();
                     using (Stream contentStream = scheduler == null ? await contentTask.ConfigureAwait(false) : await contentTask.ConfigureScheduler(scheduler))
                     using (var stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None, DefaultBufferSize, true))
