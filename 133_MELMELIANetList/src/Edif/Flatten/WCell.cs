@@ -219,7 +219,7 @@ namespace MELMELIA.NetList.Edif.Flatten
 
                     // Only nets that reach at least one child are reported, so each net is added
                     // once, at the level where it first enters a child.
-                    if (num > 0)
+                    if (num > 0 && !m_outerNets.Any(o => ReferenceEquals(o, net)))
                     {
                         listNets.Add(net);
                     }
