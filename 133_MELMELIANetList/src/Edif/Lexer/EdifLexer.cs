@@ -294,12 +294,13 @@ namespace MELMELIA.NetList.Edif.Lexer
                         yylval.Text = this.m_yytext.ToString();
                         // A keyword that is allowed as a child of the current context pushes a new
                         // context and returns that context's token. Otherwise the generic KEYWORD
-                        // is returned and the context stack is left unchanged.
+                        // is returned and a record with the current rules is pushed for its ')'.
                         if( this.m_current.Context.HasChildContexts && this.TryMatchContext( yylval.Text, out code ) )
                         {
                             return code;
                         }
 
+                        this.m_contextStack.Push( this.m_current = new ContextRecord( this.m_current.Context ) );
                         return EdifToken.KEYWORD;
 
                     case State.String:
@@ -341,6 +342,7 @@ namespace MELMELIA.NetList.Edif.Lexer
                         if( char.IsDigit( chr ) )
                         {
                             state = State.AsciiChar2;
+                            continue;
                         }
                         else if( chr == '%' || chr == Eof )
                         {
