@@ -33,7 +33,7 @@ namespace MELMELIA.NetList.Importers
 					// read as pins.
 					if (Regex.IsMatch(line, @"^\s*\*"))
 					{
-						nets = false;
+						nets = Regex.IsMatch(line, @"^\s*\*NET\b");
 						continue;
 					}
 
