@@ -55,9 +55,9 @@ namespace MELMELIA.NetList.Importers
 
                 var net = GetNet(netName);
 
-                // Quoted text and parenthesised text are removed before the pins are split, so
-                // that only "comp-pin" tokens remain.
-                pins = Regex.Replace(pins, @"['""].*?['""]", "");
+                // Double-quoted text and parenthesised text are removed before the pins are split,
+                // so that only "comp-pin" tokens remain.
+                pins = Regex.Replace(pins, @""".*?""", "");
                 pins = Regex.Replace(pins, @"\(.*?\)", "");
                 pins = Regex.Replace(pins, @"^\s*(.*?)\s*$", @"$1");
                 string[] endpoints = Regex.Split(pins, @"\s+");
