@@ -90,7 +90,7 @@ namespace MELMELIA.NetList.Importers
                         string pin = fields[i + 1];
 
                         // Remove any trailing '-' character after the component names (annoying, but some exist in the wild)
-                        var match2 = Regex.Match(component, @"^(\S+)-(:?\S+)$");
+                        var match2 = Regex.Match(component, @"^(\S+)-$");
                         if (match2.Success)
                         {
                             component = match2.Groups[1].Value;
@@ -115,7 +115,7 @@ namespace MELMELIA.NetList.Importers
                             }
                             else
                             {
-                                pin = pinNum;
+                                pin = pinName;
                             }
                         }
 
