@@ -254,9 +254,12 @@ namespace MELMELIA.NetList.Importers
         {
             foreach (var component in Board.Components)
             {
-                // Every component in the board came from ParseComponent, which always records its
-                // package, so this lookup assumes no other path adds components.
-                var packageName = m_componentPackages[component.Reference];
+                // A component added only through a net pin has no recorded package, so it gets no
+                // unconnected pins.
+                if (!m_componentPackages.TryGetValue(component.Reference, out var packageName))
+                {
+                    continue;
+                }
                 if (m_packages.TryGetValue(packageName, out var package))
                 {
                     // Package pins that no net named become unconnected pins, because the package
