@@ -83,10 +83,9 @@ namespace MELMELIA.NetList.Importers
                     valueBuilder.Append(line);
                 }
 
-                // Inside a known block the builder is never empty here, because a colon line
-                // always appends at least the text after the colon. That text may be empty,
-                // though, which would make this index -1.
-                if (valueBuilder[valueBuilder.Length - 1] == ';')
+                // The builder may be empty here when a key line ends right after the colon, so
+                // the entry then continues on the following lines.
+                if (valueBuilder.Length > 0 && valueBuilder[valueBuilder.Length - 1] == ';')
                 {
                     // Remove trailing ;
                     valueBuilder.Length -= 1;
