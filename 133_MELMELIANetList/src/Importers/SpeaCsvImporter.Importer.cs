@@ -91,6 +91,9 @@ namespace MELMELIA.NetList.Importers
 		{
 			var netName = "";
 
+			if (m_longNetNameColumn >= 0)
+				netName = csv.GetField(m_longNetNameColumn).Trim();
+
 			if (netName.Length == 0 && m_netNameColumn >= 0)
 				netName = csv.GetField(m_netNameColumn).Trim();
 
