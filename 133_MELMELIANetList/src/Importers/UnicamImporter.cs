@@ -19,9 +19,8 @@ namespace MELMELIA.NetList.Importers
 					break;
 				}
 
-				// The net name must be followed by at least one space, so a line ending right
-				// after the net fails.
-				Match m = Regex.Match(line, @"^(?<comp>\S+)\.(?<pin>\S+) +(?<net>\S+) +");
+				// The net name may be followed by more text or may end the line.
+				Match m = Regex.Match(line, @"^(?<comp>\S+)\.(?<pin>\S+) +(?<net>\S+)");
 
 				if (!m.Success)
 				{
