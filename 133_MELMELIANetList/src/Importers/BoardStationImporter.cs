@@ -16,7 +16,7 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = true;
 
             string line = input.ReadLine()!;
-            if (Regex.IsMatch(line, @"#\s*BOARD STATION COMPONENTS FILE FORMAT"))
+            if (line != null && Regex.IsMatch(line, @"#\s*BOARD STATION COMPONENTS FILE FORMAT"))
             {
                 while ((line = input.ReadLine()) != null)
                 {

@@ -19,7 +19,7 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = true;
 
             string line = input.ReadLine()!;
-            if (!line.StartsWith(":CADFILEINFO", StringComparison.Ordinal))
+            if (line == null || !line.StartsWith(":CADFILEINFO", StringComparison.Ordinal))
                 throw new NetListImportException(input, "Missing header line");
 
             while ((line = input.ReadLine()) != null)

@@ -20,9 +20,9 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = false;
             NCNet net = null;
 
-            // A file with no lines gives null here, and StartsWith would then throw.
+            // A file with no lines gives null here and fails like a missing header.
             string line = ReadNextLine(input);
-            if (!line.StartsWith("FILE_TYPE = EXPANDEDNETLIST;", StringComparison.Ordinal))
+            if (line == null || !line.StartsWith("FILE_TYPE = EXPANDEDNETLIST;", StringComparison.Ordinal))
                 throw new NetListImportException(input, "Header not found");
 
             while ((line = ReadNextLine(input)) != null)

@@ -23,7 +23,7 @@ namespace MELMELIA.NetList.Importers
 
             // The first non-blank line must be exactly "PARTS LIST" after trimming, or the whole
             // file is rejected.
-            if (line.Trim() != "PARTS LIST")
+            if (line?.Trim() != "PARTS LIST")
             {
                 throw new NetListImportException(input, "The netlist does not appear to be in Cadnetix format");
             }

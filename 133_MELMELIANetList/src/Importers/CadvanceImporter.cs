@@ -74,7 +74,7 @@ namespace MELMELIA.NetList.Importers
         /// </summary>
         protected static string ReadNextLine(LineStreamReader input)
         {
-            string line = input.ReadLine().Trim();
+            string line = input.ReadLine()?.Trim() ?? throw new LineParseException(input);
 
             if (line.EndsWith("{") || line == "}")
             {

@@ -16,7 +16,7 @@ namespace MELMELIA.NetList.Importers
         {
             string? line = input.ReadLine();
             // The first line must start with the header; no blank lines are skipped before it.
-            if (!Regex.IsMatch(line, @"^CONCISE NET LIST\b"))
+            if (line == null || !Regex.IsMatch(line, @"^CONCISE NET LIST\b"))
             {
                 throw new NetListImportException(input, "Did not find CONCISE NET LIST header");
             }

@@ -23,7 +23,7 @@ namespace MELMELIA.NetList.Importers
         {
             input.SkipBlankLines = true;
             // Blank lines are skipped first so the header may be preceded by them.
-            var line = input.ReadLine().Trim();
+            var line = input.ReadLine()?.Trim();
             if (line != "$NETS")
             {
                 throw new NetListImportException(input, "Missing $NETS header line");

@@ -26,7 +26,7 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = false;
 
             string line = input.ReadLine();
-            if (!Regex.IsMatch(line, @"^CYLELOR NETLIST 2\."))
+            if (line == null || !Regex.IsMatch(line, @"^CYLELOR NETLIST 2\."))
             {
                 throw new NetListImportException(input, "Missing header");
             }

@@ -24,9 +24,8 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = true;
 
             string line = input.ReadLine();
-            // Throws when the file is empty only if ReadLine's null reaches Regex.IsMatch, which
-            // rejects a null input.
-            if (!Regex.IsMatch(line, @"^Wire List"))
+            // An empty file gives null here and fails like a missing header.
+            if (line == null || !Regex.IsMatch(line, @"^Wire List"))
             {
                 throw new NetListImportException(input, "Header line not found.");
             }

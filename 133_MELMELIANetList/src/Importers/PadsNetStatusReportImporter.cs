@@ -17,7 +17,7 @@ namespace MELMELIA.NetList.Importers
             input.CommentPattern = new Regex(@"--- .*$");
 
             string line = input.ReadLine();
-            if (!line.StartsWith(@"NET STATUS REPORT --", StringComparison.Ordinal))
+            if (line == null || !line.StartsWith(@"NET STATUS REPORT --", StringComparison.Ordinal))
             {
                 throw new NetListImportException(input, "Missing header");
             }

@@ -16,7 +16,7 @@ namespace MELMELIA.NetList.Importers
 
             string line = input.ReadLine();
             // The first line must open the COMPONENT block; an empty file fails here.
-            if (!Regex.IsMatch(line, @"^\{COMPONENT\b"))
+            if (line == null || !Regex.IsMatch(line, @"^\{COMPONENT\b"))
             {
                 throw new NetListImportException(input, "Missing COMPONENT header");
             }

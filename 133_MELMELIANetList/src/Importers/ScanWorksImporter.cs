@@ -18,8 +18,8 @@ namespace MELMELIA.NetList.Importers
 
             string line = ReadNextLine(input);
             // The first two logical lines must be the version and PART headers; an empty file
-            // makes IsMatch fail on null.
-            if (!Regex.IsMatch(line, @"#NODLISTVERSION"))
+            // fails like a missing header.
+            if (line == null || !Regex.IsMatch(line, @"#NODLISTVERSION"))
             {
                 throw new NetListImportException(input, "Did not find NODLISTVERSION header");
             }

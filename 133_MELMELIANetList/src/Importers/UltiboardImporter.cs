@@ -19,7 +19,7 @@ namespace MELMELIA.NetList.Importers
 
 			string line = input.ReadLine();
 			// The first line must be the netlist banner.
-			if (!Regex.IsMatch(line, @"\+{5} Netlist of .* \+{5}"))
+			if (line == null || !Regex.IsMatch(line, @"\+{5} Netlist of .* \+{5}"))
 			{
 				throw new NetListImportException(input, "Missing header");
 			}

@@ -17,7 +17,7 @@ namespace MELMELIA.NetList.Importers
 			input.SkipBlankLines = true;
 
 			string line = input.ReadLine();
-			if (!Regex.IsMatch(line, @"^NET LIST REPORT --"))
+			if (line == null || !Regex.IsMatch(line, @"^NET LIST REPORT --"))
 			{
 				throw new NetListImportException(input, "Missing header");
 			}

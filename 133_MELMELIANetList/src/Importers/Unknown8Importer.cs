@@ -16,7 +16,7 @@ namespace MELMELIA.NetList.Importers
 
         protected override void Parse(LineStreamReader input)
         {
-            if (!input.ReadLine().StartsWith("% COMPONENTS"))
+            if (input.ReadLine()?.StartsWith("% COMPONENTS") != true)
             {
                 throw new LineParseException(input);
             }

@@ -24,7 +24,7 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = true;
 
             string line = input.ReadLine();
-            if (!line.StartsWith("LAYOUT", StringComparison.Ordinal))
+            if (line == null || !line.StartsWith("LAYOUT", StringComparison.Ordinal))
             {
                 throw new NetListImportException(input, "Missing header");
             }

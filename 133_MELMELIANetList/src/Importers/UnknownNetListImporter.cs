@@ -18,7 +18,7 @@ namespace MELMELIA.NetList.Importers
             input.SkipBlankLines = true;
 
             string line = input.ReadLine();
-            if (!line.StartsWith("** NET LIST **"))
+            if (line == null || !line.StartsWith("** NET LIST **"))
             {
                 throw new NetListImportException(input);
             }
