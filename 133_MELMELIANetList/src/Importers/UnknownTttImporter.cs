@@ -24,7 +24,8 @@ namespace MELMELIA.NetList.Importers
             input.CommentPattern = new Regex(@"^\*.*");
             input.SkipBlankLines = true;
 
-            if (!Regex.IsMatch(input.ReadLine(), @"^\{\$V1\.\d\}"))
+            string header = input.ReadLine();
+            if (header == null || !Regex.IsMatch(header, @"^\{\$V1\.\d\}"))
             {
                 throw new LineParseException(input, "Invalid header");
             }
