@@ -217,7 +217,7 @@ namespace MELMELIA.NetList.Importers
             // would misread the sibling that follows.
             if (reader.IsEmptyElement)
             {
-                reader.Skip();
+                // The caller's Skip moves past the empty element.
                 return;
             }
 
@@ -283,7 +283,7 @@ namespace MELMELIA.NetList.Importers
         {
             if (!reader.MoveToAttribute("Name"))
             {
-                MakeParseException("Missing net name");
+                throw MakeParseException("Missing net name");
             }
 
             var net = GetNet(reader.Value);
@@ -324,11 +324,11 @@ namespace MELMELIA.NetList.Importers
 
                     if (null == cptName)
                     {
-                        MakeParseException("Missing Component attribute");
+                        throw MakeParseException("Missing Component attribute");
                     }
                     else if (null == pinNum)
                     {
-                        MakeParseException("Missing Pin Number attribute");
+                        throw MakeParseException("Missing Pin Number attribute");
                     }
                     else
                     {
@@ -338,7 +338,7 @@ namespace MELMELIA.NetList.Importers
                         }
                         catch (ParseException e)
                         {
-                            MakeParseException(e.Message);
+                            throw MakeParseException(e, e.Message);
                         }
                     }
                 }
