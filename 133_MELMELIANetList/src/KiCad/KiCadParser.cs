@@ -450,7 +450,20 @@ namespace MELMELIA.NetList.KiCad
 
 				// In a field the value is written directly after the name expression, with no
 				// brackets, as in (field (name N) V).
-				string value = ParseIdentifier();
+				string value = m_lexer.ReadIdentifier();
+				if( value == null )
+				{
+					// A field may have a name but no value, in which case its closing bracket has
+					// already been read.
+					if( m_lexer.RawText != SExprToken.Close.ToLiteral() )
+					{
+						throw UnexpectedTokenException( "symbol or number" );
+					}
+
+					m_depth--;
+					return;
+				}
+
 				AddBomValue( bomBuilder, key, value );
 
 				ExpectClose();
