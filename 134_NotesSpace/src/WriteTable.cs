@@ -50,7 +50,8 @@ namespace NotesSpace
                     // Shows the format without the "*)" marker.
                     Table.Rows[i].Cells[System.Array.IndexOf(tags, "Формат")].Value = Elements[i][System.Array.IndexOf(tags, "Формат")].Replace("*)", "");
                     // Every occurrence of the document code is removed from the designation shown.
-                    Table.Rows[i].Cells[System.Array.IndexOf(tags, "Обозначение")].Value = Elements[i][System.Array.IndexOf(tags, "Обозначение")].Replace(Elements[i][System.Array.IndexOf(tags, "Код_документа")], "");
+                    string docCode = Elements[i][System.Array.IndexOf(tags, "Код_документа")];
+                    Table.Rows[i].Cells[System.Array.IndexOf(tags, "Обозначение")].Value = string.IsNullOrEmpty(docCode) ? Elements[i][System.Array.IndexOf(tags, "Обозначение")] : Elements[i][System.Array.IndexOf(tags, "Обозначение")].Replace(docCode, "");
 
                     cell = new DataGridViewComboBoxCell();
                     Table.Rows[i].Cells[System.Array.IndexOf(tags, "Наименование")] = cell;
