@@ -11,6 +11,6 @@ namespace MELMELIA.Odb.Features {
             Diameter = diameter;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"bfr{Diameter}";
+        public override string ToString() => $"bfr{Diameter.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
     }
 }

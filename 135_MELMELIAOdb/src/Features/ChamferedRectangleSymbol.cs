@@ -19,7 +19,7 @@ namespace MELMELIA.Odb.Features {
             Corners = corners;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"rect{Width}x{Height}xc{CornerRadius}x{Corners.SymbolString()}";
+        public override string ToString() => System.FormattableString.Invariant($"rect{Width}x{Height}xc{CornerRadius}x{Corners.SymbolString()}");
     }
     
     /// <summary>

@@ -33,6 +33,6 @@ namespace MELMELIA.Odb.Features {
             CornerRadius = cornerRadius;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"dpack{Size.Width}x{Size.Height}x{HorizontalGap}x{VerticalGap}x{Columns}x{Rows}x{CornerRadius}";
+        public override string ToString() => System.FormattableString.Invariant($"dpack{Size.Width}x{Size.Height}x{HorizontalGap}x{VerticalGap}x{Columns}x{Rows}x{CornerRadius}");
     }
 }

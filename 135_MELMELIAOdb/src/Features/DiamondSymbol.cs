@@ -13,6 +13,6 @@ namespace MELMELIA.Odb.Features {
             Size = size;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"di{Size.Width}x{Size.Height}";
+        public override string ToString() => System.FormattableString.Invariant($"di{Size.Width}x{Size.Height}");
     }
 }

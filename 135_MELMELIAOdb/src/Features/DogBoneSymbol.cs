@@ -33,6 +33,6 @@ namespace MELMELIA.Odb.Features {
             CornerRadius = cornerRadius;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"dogbone{Size.Width}x{Size.Height}x{HorizontalLineWidth}x{VerticalLineWidth}x{HorizontalCrossPoint}x{LineStyle.SymbolString()}x{CornerRadius}";
+        public override string ToString() => System.FormattableString.Invariant($"dogbone{Size.Width}x{Size.Height}x{HorizontalLineWidth}x{VerticalLineWidth}x{HorizontalCrossPoint}x{LineStyle.SymbolString()}x{CornerRadius}");
     }
 }

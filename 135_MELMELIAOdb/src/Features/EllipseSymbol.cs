@@ -19,6 +19,6 @@ namespace MELMELIA.Odb.Features {
             DiameterY = diameterY;
         }
         /// <inheritdoc/>
-        public override string ToString() => DiameterX == DiameterY ? $"r{DiameterX}" : $"oval{DiameterX}x{DiameterY}";
+        public override string ToString() => DiameterX == DiameterY ? System.FormattableString.Invariant($"r{DiameterX}") : System.FormattableString.Invariant($"oval{DiameterX}x{DiameterY}");
     }
 }

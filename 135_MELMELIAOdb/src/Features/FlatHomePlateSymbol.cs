@@ -25,11 +25,11 @@ namespace MELMELIA.Odb.Features {
         }
         /// <inheritdoc/>
         public override string ToString() {
-            var s = $"fhplate{Size.Width}x{Size.Height}x{CutSize.Width}x{CutSize.Height}";
+            var s = System.FormattableString.Invariant($"fhplate{Size.Width}x{Size.Height}x{CutSize.Width}x{CutSize.Height}");
             // Radii are printed only when both are non-zero; if only one is set, neither appears
             // in the name.
             if (AcuteCornerRadius != 0 && ObtuseCornerRadius != 0) {
-                s += $"x{AcuteCornerRadius}x{ObtuseCornerRadius}";
+                s += System.FormattableString.Invariant($"x{AcuteCornerRadius}x{ObtuseCornerRadius}");
             }
             return s;
         }

@@ -13,6 +13,6 @@ namespace MELMELIA.Odb.Features {
             Size = size;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"oval_h{Size.Width}x{Size.Height}";
+        public override string ToString() => System.FormattableString.Invariant($"oval_h{Size.Width}x{Size.Height}");
     }
 }

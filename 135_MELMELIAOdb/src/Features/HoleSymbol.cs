@@ -29,7 +29,7 @@ namespace MELMELIA.Odb.Features {
             NegativeTolerance = negativeTolerance;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"hole{Diameter}x{Status.SymbolString()}x{PositiveTolerance}x{NegativeTolerance}";
+        public override string ToString() => System.FormattableString.Invariant($"hole{Diameter}x{Status.SymbolString()}x{PositiveTolerance}x{NegativeTolerance}");
     }
     
     /// <summary>

@@ -25,11 +25,11 @@ namespace MELMELIA.Odb.Features {
         }
         /// <inheritdoc/>
         public override string ToString() {
-            var s = $"hplate{Size.Width}x{Size.Height}x{CutSize}";
+            var s = System.FormattableString.Invariant($"hplate{Size.Width}x{Size.Height}x{CutSize}");
             // Radii are printed only when both are non-zero, so a lone non-zero radius is dropped
             // from the name.
             if (AcuteCornerRadius != 0 && ObtuseCornerRadius != 0) {
-                s += $"x{AcuteCornerRadius}x{ObtuseCornerRadius}";
+                s += System.FormattableString.Invariant($"x{AcuteCornerRadius}x{ObtuseCornerRadius}");
             }
             return s;
         }

@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features {
             CornerSize = cornerSize;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"hex_l{Size.Width}x{Size.Height}x{CornerSize}";
+        public override string ToString() => System.FormattableString.Invariant($"hex_l{Size.Width}x{Size.Height}x{CornerSize}");
     }
 }

@@ -26,10 +26,10 @@ namespace MELMELIA.Odb.Features {
         }
         /// <inheritdoc/>
         public override string ToString() {
-            var s = $"rhplate{Size.Width}x{Size.Height}x{CutSize}";
+            var s = System.FormattableString.Invariant($"rhplate{Size.Width}x{Size.Height}x{CutSize}");
             // Both radii must be non-zero to be printed; one zero radius drops both.
             if (AcuteCornerRadius != 0 && ObtuseCornerRadius != 0) {
-                s += $"x{AcuteCornerRadius}x{ObtuseCornerRadius}";
+                s += System.FormattableString.Invariant($"x{AcuteCornerRadius}x{ObtuseCornerRadius}");
             }
             return s;
         }

@@ -28,6 +28,6 @@ namespace MELMELIA.Odb.Features {
             LineAngle = lineAngle;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"moire{RingWidth}x{RingGap}x{RingCount}x{LineWidth}x{Diameter}x{LineAngle}";
+        public override string ToString() => System.FormattableString.Invariant($"moire{RingWidth}x{RingGap}x{RingCount}x{LineWidth}x{Diameter}x{LineAngle}");
     }
 }

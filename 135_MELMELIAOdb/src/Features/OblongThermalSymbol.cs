@@ -30,6 +30,6 @@ namespace MELMELIA.Odb.Features {
             CornerType = cornerType;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"oblong_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}x{CornerType.SymbolString()}";
+        public override string ToString() => System.FormattableString.Invariant($"oblong_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}x{CornerType.SymbolString()}");
     }
 }

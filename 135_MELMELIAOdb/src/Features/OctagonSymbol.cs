@@ -16,6 +16,6 @@ namespace MELMELIA.Odb.Features {
             CornerSize = cornerSize;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"oct{Size.Width}x{Size.Height}x{CornerSize}";
+        public override string ToString() => System.FormattableString.Invariant($"oct{Size.Width}x{Size.Height}x{CornerSize}");
     }
 }

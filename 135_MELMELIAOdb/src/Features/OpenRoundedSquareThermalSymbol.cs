@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features {
             Corners = corners;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"{base.ToString()}xr{CornerRadius}x{Corners.SymbolString()}";
+        public override string ToString() => System.FormattableString.Invariant($"{base.ToString()}xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

@@ -16,6 +16,6 @@ namespace MELMELIA.Odb.Features {
             LineWidth = lineWidth;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"donut_o{Size.Width}x{Size.Height}x{LineWidth}";
+        public override string ToString() => System.FormattableString.Invariant($"donut_o{Size.Width}x{Size.Height}x{LineWidth}");
     }
 }

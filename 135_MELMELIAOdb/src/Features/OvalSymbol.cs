@@ -14,6 +14,6 @@ namespace MELMELIA.Odb.Features {
             Height = height;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"oval{Width}x{Height}";
+        public override string ToString() => System.FormattableString.Invariant($"oval{Width}x{Height}");
     }
 }

@@ -26,6 +26,6 @@ namespace MELMELIA.Odb.Features {
             LineWidth = lineWidth;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"o_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}";
+        public override string ToString() => System.FormattableString.Invariant($"o_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}");
     }
 }

@@ -22,10 +22,10 @@ namespace MELMELIA.Odb.Features {
         }
         /// <inheritdoc/>
         public override string ToString() {
-            var s = $"dshape{Size.Width}x{Size.Height}x{Relief}";
+            var s = System.FormattableString.Invariant($"dshape{Size.Width}x{Size.Height}x{Relief}");
             // The radius is printed only when non-zero, so "dshape2x3x0.5" has no radius field.
             if (CornerRadius != 0) {
-                s += $"x{CornerRadius}";
+                s += System.FormattableString.Invariant($"x{CornerRadius}");
             }
             return s;
         }

@@ -23,9 +23,9 @@ namespace MELMELIA.Odb.Features {
         }
         /// <inheritdoc/>
         public override string ToString() {
-            var s = $"radhplate{Size.Width}x{Size.Height}x{MiddleCurveSize}";
+            var s = System.FormattableString.Invariant($"radhplate{Size.Width}x{Size.Height}x{MiddleCurveSize}");
             if (CornerRadius != 0) {
-                s += $"x{CornerRadius}";
+                s += System.FormattableString.Invariant($"x{CornerRadius}");
             }
             return s;
         }

@@ -14,6 +14,6 @@ namespace MELMELIA.Odb.Features {
             LineWidth = lineWidth;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"donut_rc{Width}x{Height}x{LineWidth}";
+        public override string ToString() => System.FormattableString.Invariant($"donut_rc{Width}x{Height}x{LineWidth}");
     }
 }

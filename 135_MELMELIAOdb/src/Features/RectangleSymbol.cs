@@ -19,6 +19,6 @@ namespace MELMELIA.Odb.Features {
             Height = height;
         }
         /// <inheritdoc/>
-        public override string ToString() => Width == Height ? $"s{Width}" : $"rect{Width}x{Height}";
+        public override string ToString() => Width == Height ? System.FormattableString.Invariant($"s{Width}") : System.FormattableString.Invariant($"rect{Width}x{Height}");
     }
 }

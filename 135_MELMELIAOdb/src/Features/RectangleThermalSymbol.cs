@@ -27,7 +27,7 @@ namespace MELMELIA.Odb.Features
         }
 
         public override string ToString()
-            => $"{SymbolName}{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}";
+            => System.FormattableString.Invariant($"{SymbolName}{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}");
 
         /// <summary>
         /// An enum value outside the declared ones gives "rc_th?" rather than throwing.

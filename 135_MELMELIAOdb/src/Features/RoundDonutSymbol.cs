@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features
         /// Example: outer 10 and inner 6 give "donut_r10x6".
         /// </summary>
         public override string ToString()
-            => $"donut_r{OuterDiameter}x{InnerDiameter}";
+            => System.FormattableString.Invariant($"donut_r{OuterDiameter}x{InnerDiameter}");
     }
 }

@@ -28,7 +28,7 @@ namespace MELMELIA.Odb.Features
             // Any value other than Rounded, including undeclared ones, gives "ths".
             var symbolName = LineEndType == Type.Rounded ? "thr" : "ths";
             // Example: outer 10, inner 6, angle 45, 4 spokes, gap 1 give "thr10x6x45x4x1".
-            return $"{symbolName}{OuterDiameter}x{InnerDiameter}x{GapAngle}x{SpokeCount}x{SpokeGap}";
+            return System.FormattableString.Invariant($"{symbolName}{OuterDiameter}x{InnerDiameter}x{GapAngle}x{SpokeCount}x{SpokeGap}");
         }
     }
 }

@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features
         /// Emits width, height, line width, then the corner radius after "r" and the corner string.
         /// </summary>
         public override string ToString()
-            =>$"donut_rc{Width}x{Height}x{LineWidth}xr{CornerRadius}x{Corners.SymbolString()}";
+            =>System.FormattableString.Invariant($"donut_rc{Width}x{Height}x{LineWidth}xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

@@ -21,6 +21,6 @@ namespace MELMELIA.Odb.Features
         /// Example: 20 by 10 with radius 2 gives "rect20x10xr2x" followed by the corner string.
         /// </summary>
         public override string ToString()
-            => $"rect{Width}x{Height}xr{CornerRadius}x{Corners.SymbolString()}";
+            => System.FormattableString.Invariant($"rect{Width}x{Height}xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

@@ -31,7 +31,7 @@ namespace MELMELIA.Odb.Features
         /// string.
         /// </summary>
         public override string ToString()
-            => $"rc_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}" +
-                $"xr{CornerRadius}x{Corners.SymbolString()}";
+            => System.FormattableString.Invariant($"rc_ths{Size.Width}x{Size.Height}x{GapAngle}x{SpokeCount}x{SpokeGap}x{LineWidth}") +
+                System.FormattableString.Invariant($"xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

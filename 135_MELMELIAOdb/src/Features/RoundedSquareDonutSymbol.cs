@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features
         /// Reuses the square donut prefix and sizes, then appends the radius and the corner string.
         /// </summary>
         public override string ToString()
-            => $"donut_s{OuterSize}x{InnerSize}xr{CornerRadius}x{Corners.SymbolString()}";
+            => System.FormattableString.Invariant($"donut_s{OuterSize}x{InnerSize}xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

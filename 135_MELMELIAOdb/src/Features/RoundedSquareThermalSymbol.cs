@@ -30,7 +30,7 @@ namespace MELMELIA.Odb.Features
         /// corners.
         /// </summary>
         public override string ToString()
-            => $"s_ths{OuterSize}x{InnerSize}x{GapAngle}x{SpokeCount}x{SpokeGap}" +
-                $"xr{CornerRadius}x{Corners.SymbolString()}";
+            => System.FormattableString.Invariant($"s_ths{OuterSize}x{InnerSize}x{GapAngle}x{SpokeCount}x{SpokeGap}") +
+                System.FormattableString.Invariant($"xr{CornerRadius}x{Corners.SymbolString()}");
     }
 }

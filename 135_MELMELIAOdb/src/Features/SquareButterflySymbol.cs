@@ -13,6 +13,6 @@ namespace MELMELIA.Odb.Features
         /// Example: size 5 gives "bfs5".
         /// </summary>
         public override string ToString()
-            => $"bfs{Size}";
+            => System.FormattableString.Invariant($"bfs{Size}");
     }
 }

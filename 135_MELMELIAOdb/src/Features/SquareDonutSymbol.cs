@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features
         /// Example: outer 10 and inner 6 give "donut_s10x6".
         /// </summary>
         public override string ToString()
-            => $"donut_s{OuterSize}x{InnerSize}";
+            => System.FormattableString.Invariant($"donut_s{OuterSize}x{InnerSize}");
     }
 }

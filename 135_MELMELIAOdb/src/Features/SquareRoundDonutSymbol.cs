@@ -15,6 +15,6 @@ namespace MELMELIA.Odb.Features
         /// The outer shape is square and the hole is round, so the second value is a diameter.
         /// </summary>
         public override string ToString()
-            => $"donut_sr{OuterSize}x{InnerDiameter}";
+            => System.FormattableString.Invariant($"donut_sr{OuterSize}x{InnerDiameter}");
     }
 }

@@ -27,7 +27,7 @@ namespace MELMELIA.Odb.Features
         }
 
         public override string ToString()
-            => $"{SymbolName}{OuterSize}x{InnerSize}x{GapAngle}x{SpokeCount}x{SpokeGap}";
+            => System.FormattableString.Invariant($"{SymbolName}{OuterSize}x{InnerSize}x{GapAngle}x{SpokeCount}x{SpokeGap}");
 
         /// <summary>
         /// Maps each enum value to its prefix, and any value outside them to "s_th?".

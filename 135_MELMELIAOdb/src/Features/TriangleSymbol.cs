@@ -14,6 +14,6 @@ namespace MELMELIA.Odb.Features
             Height = height;
         }
 
-        public override string ToString() => $"tri{Base}x{Height}";
+        public override string ToString() => System.FormattableString.Invariant($"tri{Base}x{Height}");
     }
 }

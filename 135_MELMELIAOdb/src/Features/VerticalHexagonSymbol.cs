@@ -16,6 +16,6 @@ namespace MELMELIA.Odb.Features
             CornerSize = cornerSize;
         }
 
-        public override string ToString() => $"hex_s{Size.Width}x{Size.Height}x{CornerSize}";
+        public override string ToString() => System.FormattableString.Invariant($"hex_s{Size.Width}x{Size.Height}x{CornerSize}");
     }
 }
