@@ -33,6 +33,6 @@ namespace MELMELIA.Odb.Features {
             CornerRadius = cornerRadius;
         }
         /// <inheritdoc/>
-        public override string ToString() => $"cross{Size.Width}x{Size.Height}x{HorizontalLineWidth}x{VerticalLineWidth}x" + $"{CrossPoint.X}x{CrossPoint.Y}x{LineStyle.SymbolString()}x{CornerRadius}";
+        public override string ToString() => System.FormattableString.Invariant($"cross{Size.Width}x{Size.Height}x{HorizontalLineWidth}x{VerticalLineWidth}x") + System.FormattableString.Invariant($"{CrossPoint.X}x{CrossPoint.Y}x{LineStyle.SymbolString()}x{CornerRadius}");
     }
 }
