@@ -180,9 +180,10 @@ namespace MELMELIA.Odb.Images
                 if ((marker != MarkerSoi) && (marker != MarkerEoi) && !IsRestartMarker(marker))
                 {
                     var length = reader.ReadLittleEndianUInt16();
-                    if (marker == MarkerSof0)
+                    // Every start-of-frame marker in C0-CF except DHT (C4), JPG (C8) and DAC (CC).
+                    if ((marker & 0xF0) == MarkerSof0 && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
                     {
-                        // Skips the sample precision byte; height precedes width in SOF0.
+                        // Skips the sample precision byte; height precedes width in every SOFn.
                         reader.ReadByte();
                         int height = reader.ReadLittleEndianUInt16();
                         int width = reader.ReadLittleEndianUInt16();
