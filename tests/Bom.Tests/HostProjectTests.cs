@@ -85,6 +85,17 @@ namespace Bom.Tests
         }
 
         [Fact]
+        public void Excel_export_to_an_xls_file_is_written_in_the_legacy_binary_format()
+        {
+            var manager = BomManagerFactory.Instance.GetManagerForProject(Project);
+            var file = Path.Combine(folder, "Parts.xls");
+
+            manager.Export("Excel", file);
+
+            Assert.Contains("format=\"Version97to2003\"", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void Excel_automation_without_an_installed_Excel_is_the_exporters_own_error()
         {
             var manager = BomManagerFactory.Instance.GetManagerForProject(Project);

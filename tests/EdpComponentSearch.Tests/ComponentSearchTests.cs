@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,7 +15,9 @@ using Melnotro.GenericComponents.Contracts.Filters;
 using Melnotro.Data.Dimensional;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
+using Melnotro.Edp.Search.Common.AFS;
 using Melnotro.Edp.Search.Common.Interfaces.Tasks;
+using Melnotro.Edp.Search.Common.X2;
 using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Xunit;
 using DtoSortOrder = Melnotro.Sdk.DxpAppServer.Contracts.SearchService.DTO.Search.Enums.DtoSortOrder;
@@ -129,6 +132,29 @@ namespace EdpComponentSearch.Tests
             value.EditableValueText = string.Empty;
 
             Assert.Null(value.DimValue);
+        }
+
+        [Fact]
+        public void ComponentTemplates_ATemplateWhoseComponentTypeHasNoDefaultValueIsStillLoaded()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Released")).Parent.FullName;
+            File.WriteAllText(Path.Combine(folder, "Released", "TPL-RES.cmpt"), "{\"Parameters\":[],\"ComponentTypes\":[{}]}");
+            var revision = fixture.ReleaseFolder("TPL-RES", folder);
+
+            var templates = new AfsComponentService(new SpecialFolderProvider()).GetComponentTemplatesInfoAsync(fixture.Vault(), new[] { revision }).Result;
+
+            var template = Assert.Single(templates);
+            Assert.Equal("TPL-RES", template.Name);
+            Assert.Null(template.ComponentTypeGuid);
+        }
+
+        [Fact]
+        public void RevisionCache_ARevisionWhoseDownloadFailsGivesNoFolder()
+        {
+            var cache = new RevisionFileCachingService(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+
+            // The server holds no files for this revision, so its download is answered "not found".
+            Assert.ThrowsAny<Exception>(() => cache.GetRevisionFolderPathAsync(fixture.Vault(), Guid.NewGuid().ToString().ToUpperInvariant()).GetAwaiter().GetResult());
         }
 
         [Fact]

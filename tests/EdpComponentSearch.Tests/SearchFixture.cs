@@ -62,6 +62,19 @@ namespace EdpComponentSearch.Tests
             return revision;
         }
 
+        /// <summary>Releases a revision whose files are those of the given folder, as a librarian releases a component template.</summary>
+        public VaultItemRevision ReleaseFolder(string itemHrid, string folder)
+        {
+            var revision = new VaultItemRevision(true) { ItemGUID = Guid.NewGuid().ToString(), ItemHRID = itemHrid, HRID = itemHrid + "-1", Comment = itemHrid };
+            var script = new VaultScript();
+            script.AddCommandGroup("ReleaseALU_ItemRevisions").CreateCommandReleaseItemRevision().AddReleaseItem(revision, new VaultItemRevisionLinkList(), folder, string.Empty);
+            Vault().ExecuteScript(script, true);
+            return revision;
+        }
+
+        /// <summary>The vault signed in to as the host is.</summary>
+        public VaultClient Vault() => new VaultClient(Server.BaseUrl + "vault") { SessionID = Client.ServerConnection.SessionId };
+
         /// <summary>
         /// The panel's services: 118's registrations in 020's container builder. The current server
         /// is the host's, given to 028's connection info; 028's provider asks the host's EDMS library

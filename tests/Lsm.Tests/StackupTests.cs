@@ -56,6 +56,24 @@ namespace Lsm.Tests
         }
 
         [Fact]
+        public void SolderMaskIsInsertedIntoASingleCopperStack()
+        {
+            using (var host = new LsmHost())
+            using (var document = host.Lsm.CreateNewStackupDocument())
+            {
+                var stack = document.Stackup.DefaultStack;
+                var editor = document.DocumentEditor.LayerEditor;
+                editor.DeleteLayer(stack.Layers.Single(l => l.Name == "Bottom Solder").LayerId);
+                editor.DeleteLayer(stack.Layers.Single(l => l.Name == "Bottom Layer").LayerId);
+                var core = stack.Layers.Single(l => l.Name == "Dielectric 1");
+
+                var mask = editor.InsertDefaultLayer(BaseLayerSchemaTypes.SolderMaskLayerTypeId, stack.Id, core.Id, false);
+
+                Assert.Equal(new[] { "Top Solder", "Top Layer", "Dielectric 1", mask.Name }.OrderBy(n => n), Names(document).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
         public void MaterialSetsTheLayerThicknessAndTheTotal()
         {
             var libraryPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");

@@ -51,7 +51,7 @@ namespace Mba.Tests
         }
 
         /// <summary>Writes an assembly file with the entries DataModelSerializer.Serialize writes, and loads it back.</summary>
-        private static (List<PartDesignData> Parts, MatesCollection Mates, DocumentTreeNode Tree, DocumentSettings Settings) SaveAndLoad(bool versioned)
+        private static (List<PartDesignData> Parts, MatesCollection Mates, DocumentTreeNode Tree, DocumentSettings Settings) SaveAndLoad(bool versioned, DocumentVersion version = null)
         {
             var file = Path.Combine(Path.GetTempPath(), "mba-" + Guid.NewGuid() + ".MbaDoc");
             var mates = new MatesCollection();
@@ -65,6 +65,8 @@ namespace Mba.Tests
                     var documentSettings = new DocumentSettings { MeasurementSystem = TMBAMeasurementSystem.TMBAMS_Metric };
                     if (versioned)
                         documentSettings.NormalizeVersion();
+                    if (version != null)
+                        documentSettings.DocumentVersion = version;
                     DocumentSettingsSerializer.Serialize(documentSettings, archive);
                     PartSerializer.Serialize(Board(1, "P1", "Main"), archive);
                     PartSerializer.Serialize(Board(2, "P2", "Daughter"), archive);
@@ -100,6 +102,17 @@ namespace Mba.Tests
         public void AssemblyOfAnotherFileVersionLoadsWithoutItsMates()
         {
             var loaded = SaveAndLoad(false);
+
+            Assert.Equal(2, loaded.Parts.Count);
+            Assert.Empty(loaded.Mates.MatingPairs);
+            Assert.Equal(DocumentVersion.Quality.Matched, loaded.Settings.CheckVersion());
+        }
+
+        [Fact]
+        public void AssemblyOfANewerFileVersionLoadsWithoutItsMates()
+        {
+            // 3.2 is newer than the current 2.3, though both numbers add up to 5.
+            var loaded = SaveAndLoad(false, new DocumentVersion { Version = 3, Subversion = 2 });
 
             Assert.Equal(2, loaded.Parts.Count);
             Assert.Empty(loaded.Mates.MatingPairs);

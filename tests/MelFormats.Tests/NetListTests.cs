@@ -91,6 +91,116 @@ NET GND R1-2 U1-7
         }
 
         [Fact]
+        public void SfxT1ReadsANetSectionThatFollowsAnotherDirectly()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("board.t1",
+@"*NET
+'VCC' R1/1 U1/14
+*NET
+'GND' R1/2 U1/7
+");
+
+                var board = Import(folder, NetListFormat.SfxT1, "board.t1");
+
+                Assert.Equal("R1.1 U1.14", PinsOf(board, "VCC"));
+                Assert.NotNull(board.GetNet("GND"));
+                Assert.Equal("R1.2 U1.7", PinsOf(board, "GND"));
+            }
+        }
+
+        [Fact]
+        public void CadStarKeepsComponentsWhoseNamesHoldADash()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("board.cad",
+@"Net 1 : VCC
+R-1 1 R-2 1
+Net 2 : GND
+R-1 2 R-2 2
+");
+
+                var board = Import(folder, NetListFormat.CadStar, "board.cad");
+
+                Assert.Equal(new[] { "R-1", "R-2" }, board.Components.Select(c => c.Reference).OrderBy(r => r));
+                Assert.Equal("R-1.1 R-2.1", PinsOf(board, "VCC"));
+            }
+        }
+
+        [Fact]
+        public void LordaliaCcfReadsAnEntryWhoseValuesStartOnTheNextLine()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("board.ccf",
+@"NET {
+VCC:
+R1(1), U1(14);
+GND: R1(2),
+U1(7);
+}
+");
+
+                var board = Import(folder, NetListFormat.LordaliaCcf, "board.ccf");
+
+                Assert.Equal("R1.1 U1.14", PinsOf(board, "VCC"));
+                Assert.Equal("R1.2 U1.7", PinsOf(board, "GND"));
+            }
+        }
+
+        [Fact]
+        public void XmlNetListReadsPastAnEmptyNotConnectedPinsElement()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("board.xml",
+@"<?xml version=""1.0"" encoding=""utf-8""?>
+<NetList>
+  <Component Reference=""R1"">
+    <NotConnectedPins />
+  </Component>
+  <Component Reference=""U1"">
+    <Value>74HC00</Value>
+  </Component>
+  <Net Name=""VCC"">
+    <Pin Component=""R1"" Number=""1"" />
+    <Pin Component=""U1"" Number=""14"" />
+  </Net>
+</NetList>
+");
+
+                var board = Import(folder, NetListFormat.XmlNetList, "board.xml");
+
+                Assert.Equal(new[] { "R1", "U1" }, board.Components.Select(c => c.Reference).OrderBy(r => r));
+                Assert.NotNull(board.GetNet("VCC"));
+                Assert.Equal("R1.1 U1.14", PinsOf(board, "VCC"));
+            }
+        }
+
+        [Fact]
+        public void KiCadIgnoresAFieldWithoutAValue()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("board.net",
+@"(export (version D)
+  (components
+    (comp (ref R1) (value 10k) (fields (field (name Footprint)) (field (name MPN) RC0805)) (libsource (lib Device) (part R)))
+    (comp (ref U1) (value 74HC00) (libsource (lib Logic) (part 74HC00))))
+  (nets
+    (net (code 1) (name VCC) (node (ref R1) (pin 1)) (node (ref U1) (pin 14)))))
+");
+
+                var board = Import(folder, NetListFormat.KiCad, "board.net");
+
+                Assert.Equal(new[] { "R1", "U1" }, board.Components.Select(c => c.Reference).OrderBy(r => r));
+                Assert.Equal("R1.1 U1.14", PinsOf(board, "VCC"));
+            }
+        }
+
+        [Fact]
         public void MalformedFileGivesTheImportersOwnError()
         {
             using (var folder = new TempFolder())

@@ -117,5 +117,16 @@ namespace MelViewers.Tests
                 Assert.Equal(new[] { "bottom" }, reloaded.SelectedLayers);
             }
         }
+
+        [Fact]
+        public void SpatialKeysEitherSideOfTheOriginAreKeptApartWhenSorted()
+        {
+            var left = new SpatialKey(0, -1, 0);
+            var right = new SpatialKey(0, 1, 0);
+
+            Assert.True(left.CompareTo(right) < 0);
+            Assert.True(right.CompareTo(left) > 0);
+            Assert.Equal(2, new System.Collections.Generic.SortedSet<SpatialKey> { left, right }.Count);
+        }
     }
 }

@@ -44,5 +44,21 @@ namespace Sync.Tests
             Assert.Equal("revision", (string)attributes[1].Attribute("attributeType"));
             File.Delete(path);
         }
+
+        [Fact]
+        public void RenamingAMapping_ReportsTheOldMappingRemovedOnce()
+        {
+            var configuration = ExecutorTests.ComponentConfiguration("http://127.0.0.1:1", Path.GetTempPath());
+            var mappings = configuration.DataSources["caps"].Tables["caps.csv"].ParameterMappings;
+            int removed = 0, added = 0;
+            configuration.ParameterMappingRemoved += (s, e) => removed++;
+            configuration.ParameterMappingAdded += (s, e) => added++;
+
+            mappings.Set("Value", "Capacitance", "Value", "Text", true);
+
+            Assert.Equal(1, removed);
+            Assert.Equal(1, added);
+            Assert.Equal(new[] { "MPN", "Capacitance", "Comment" }, mappings.Select(m => m.ParameterName));
+        }
     }
 }

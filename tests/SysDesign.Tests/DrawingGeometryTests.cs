@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Windows;
+using Melnotro.Designer.SdDrawing.Implementation.Math;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
+using Melnotro.Designer.SystemDesign.Implementation.Editing;
+using Xunit;
+
+namespace SysDesign.Tests
+{
+    public class DrawingGeometryTests
+    {
+        // Arc editing: an angle at an axis extreme inside a short arc (here 0 rad between -0.1 and 0.1) lies on the arc.
+        [Fact]
+        public void IsAngleBetween_AngleAtAnAxisExtremeInsideTheArc_IsInside()
+        {
+            Assert.True(0.0.IsAngleBetween(-0.1, 0.1));
+            Assert.True((Math.PI / 2).IsAngleBetween(Math.PI / 2 - 0.2, Math.PI / 2 + 0.2));
+            Assert.False(0.3.IsAngleBetween(-0.1, 0.1));
+        }
+
+        // Region edge editing: a line through the circle's centre meets the circle at the two ends of a diameter.
+        [Fact]
+        public void CircleAndLineIntersection_LineThroughTheCentre_GivesBothEndsOfTheDiameter()
+        {
+            var points = ArcGeometryHelper.GetCircleAndLineIntersectionPoints(new Point(0, 0), 5, new Point(-10, 0), new Vector(1, 0));
+
+            Assert.Equal(2, points.Length);
+            var xs = points.Select(p => Math.Round(p.X, 6)).OrderBy(x => x).ToArray();
+            Assert.Equal(new[] { -5.0, 5.0 }, xs);
+            Assert.All(points, p => Assert.Equal(0, p.Y, 6));
+        }
+
+        // Drawing tool rollback: an item added and deleted in one gesture leaves nothing to re-add.
+        [Fact]
+        public void DrawingToolWatcher_ItemAddedThenRemovedInOneGesture_LeavesNoAction()
+        {
+            var watcher = new DrawingToolWatcher();
+            var parent = new LineDocumentItem(1);
+            var existing = new LineDocumentItem(2);
+            var created = new LineDocumentItem(3);
+
+            watcher.RegisterAdd(created, parent);
+            watcher.RegisterRemove(created, parent);
+            watcher.RegisterRemove(existing, parent);
+
+            var action = Assert.Single(watcher.Actions);
+            Assert.Same(existing, action.Item);
+            Assert.Equal(DrawingToolActionType.Remove, action.ActionType);
+        }
+
+        // Job "select a connection": the connection renderer hit-tests its segment with LineHitTest and the
+        // selection thickness; a click just beside a steep segment, within the tolerance, selects it.
+        [Fact]
+        public void LineHitTest_SteepSegment_HitsPointBesideItWithinTolerance()
+        {
+            var hitTest = new LineHitTest(new Point(0, 0), new Point(3, 100), 2);
+
+            Assert.True(hitTest.HitTest(new Point(2.5, 50)));
+            Assert.False(hitTest.HitTest(new Point(6, 50)));
+        }
+
+        // Job "place a callout": a callout attached to a line snap sits at the line's middle point; a
+        // zero-length line gives its own point.
+        [Fact]
+        public void GetLineMiddlePoint_ZeroLengthLine_GivesThePoint()
+        {
+            var mathService = new MathService();
+
+            Assert.Equal(new Point(10, 20), mathService.GetLineMiddlePoint(new Point(10, 20), new Point(10, 20)));
+            Assert.Equal(new Point(10, 25), mathService.GetLineMiddlePoint(new Point(10, 20), new Point(10, 30)));
+        }
+    }
+}
