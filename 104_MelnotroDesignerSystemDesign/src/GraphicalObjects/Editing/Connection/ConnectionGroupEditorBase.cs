@@ -31,7 +31,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.Connection
             // given.
             EditingData = data;
 
-            // The page is set up only on the first edit, from the document's current page.
+            // When the editing items gave no page, it is set up from the document's current page.
             if (EditingPage == null)
             {
                 Init(data.UI.DrawingDocument.CurrentPage);
