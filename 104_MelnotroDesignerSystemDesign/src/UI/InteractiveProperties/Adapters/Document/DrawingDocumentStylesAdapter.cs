@@ -44,7 +44,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         {
             var dashPatterns = documentOptions.LineStyleSettings.DashPatternPresets.ToArray();
             // New ids are one past the highest existing id, so ids stay unique even after removals
-            // leave gaps; e.g. ids 1, 2, 5 give 6. An empty preset list counts as a maximum of the default id.
+            // leave gaps; e.g. ids 1, 2, 5 give 6, and an empty preset list gives 1.
             var currentMaxId = dashPatterns.Select(pc => pc.Id).DefaultIfEmpty().Max() + 1;
             string newName = null;
             // Takes the lowest free number, starting at 0: with "Dash Pattern #0" and "#1" taken,
@@ -112,7 +112,7 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Docum
         {
             var thicknessPatterns = documentOptions.LineStyleSettings.ThicknessPresets.ToArray();
             // Same id rule as dash patterns: one past the current maximum, and an empty list
-            // counts as a maximum of the default id.
+            // gives 1.
             var currentMaxId = thicknessPatterns.Select(pc => pc.Id).DefaultIfEmpty().Max() + 1;
             string newName = null;
             for (var i = 0; i < int.MaxValue; i++)
