@@ -34,7 +34,8 @@ namespace Melnotro.Designer.SystemDesign.Services.Move
             if (!ignoreValidation)
             {
                 // All entries are placed in their new state, each is checked against that layout,
-                // and then the module is checked as a whole; any collision cancels every change to this module.
+                // and then the module is checked as a whole; any collision cancels every change to
+                // this module.
                 foreach (var entryMap in entryToStateMap)
                 {
                     entryMap.Value.NewState.Apply(entryMap.Key);
