@@ -62,13 +62,11 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
 
             if (fileSystemService.IsFileExists(CurrentFileName))
             {
-                // The previous selection was copied before clearing, so it is matched in the loop
-                // below, after FillHistory has refilled AllHistoryItems.
-                var selectedIndexes = previousSelection;
-
                 localHistoryService.FillHistory(CurrentFileName, AllHistoryItems, ShowAutobackups);
 
-                foreach (var item in selectedIndexes)
+                // The previous selection was copied before clearing, so it is matched here, after
+                // FillHistory has refilled AllHistoryItems.
+                foreach (var item in previousSelection)
                 {
                     // Selection is restored by matching Index, because the refilled list holds new
                     // item objects.
