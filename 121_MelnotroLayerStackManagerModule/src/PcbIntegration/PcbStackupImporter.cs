@@ -827,6 +827,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             var pcbLayerStackMap = this.PcbToLsmStackupMapping.LayerStackMapping.Dictionary.GetOrDefault(substackId, null);
             var substack = pcbLayerStackMap?.LsmLayerStack;
 
+            // A line whose substack or signal layer cannot be resolved is dropped without error.
             if (substack == null)
             {
                 return;
@@ -834,8 +835,7 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
 
             var layerDataKey = this.GetPcbLayerKey(((PCB.V7_LayerBase)layer).Data, substack);
             var layerData = this.PcbToLsmStackupMapping.LayerMapping.Dictionary.GetOrDefault(layerDataKey, null)?.LsmDefaultLayer;
-            // A line whose substack or signal layer cannot be resolved is dropped without error.
-            if ((substack == null) || layerData == null)
+            if (layerData == null)
             {
                 return;
             }
