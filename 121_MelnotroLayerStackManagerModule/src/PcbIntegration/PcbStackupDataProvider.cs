@@ -243,25 +243,25 @@ namespace Melnotro.LayerStackManager.Module.PcbIntegration
             var iterate = this.PcbBoard.BoardIterator_Create();
             try
             {
-            var objectSet = new RT_PCB.TObjectSet();
-            objectSet.Set(RT_PCB.TObjectId.eRegionObject);
-            iterate.AddFilter_ObjectSet(objectSet);
-            var layerSet = new RT_PCB.TV6_LayerSet();
-            layerSet.Set(RT_PCB.TV6_Layer.eV6_MultiLayer);
-            iterate.AddFilter_LayerSet(ref layerSet);
-            iterate.AddFilter_Method(RT_PCB.TIterationMethod.eProcessAll);
+                var objectSet = new RT_PCB.TObjectSet();
+                objectSet.Set(RT_PCB.TObjectId.eRegionObject);
+                iterate.AddFilter_ObjectSet(objectSet);
+                var layerSet = new RT_PCB.TV6_LayerSet();
+                layerSet.Set(RT_PCB.TV6_Layer.eV6_MultiLayer);
+                iterate.AddFilter_LayerSet(ref layerSet);
+                iterate.AddFilter_Method(RT_PCB.TIterationMethod.eProcessAll);
 
-            for (var pcbObject = iterate.FirstPCBObject(); pcbObject != null; pcbObject = iterate.NextPCBObject())
-            {
-                if (pcbObject is RT_PCB.IPCB_BoardRegion)
+                for (var pcbObject = iterate.FirstPCBObject(); pcbObject != null; pcbObject = iterate.NextPCBObject())
                 {
-                    RT_PCB.IPCB_BoardRegion region = (RT_PCB.IPCB_BoardRegion)pcbObject;
-                    if (("{" + stackId + "}").Equals(region.GetState_LayerStack().Id(), StringComparison.InvariantCultureIgnoreCase))
+                    if (pcbObject is RT_PCB.IPCB_BoardRegion)
                     {
-                        return true;
+                        RT_PCB.IPCB_BoardRegion region = (RT_PCB.IPCB_BoardRegion)pcbObject;
+                        if (("{" + stackId + "}").Equals(region.GetState_LayerStack().Id(), StringComparison.InvariantCultureIgnoreCase))
+                        {
+                            return true;
+                        }
                     }
                 }
-            }
             }
             finally
             {
