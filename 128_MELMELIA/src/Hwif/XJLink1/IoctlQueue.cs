@@ -93,7 +93,6 @@ namespace MELMELIA.Hwif.XJLink1
                         Monitor.Enter(m_queue);
                         released = false;
                     }
-                    released = false;
                     try
                     {
                         QueuedIoctl oldest = m_queue.Dequeue();
