@@ -658,11 +658,6 @@ namespace MELMELIA.Hwif
 
                         freq = possibleFreqs[test];
 
-                        try
-                        {
-                            m_hwif.TckFrequency = origTck;
-                        }
-                        catch (HardwareException) { break; }
                         break;
                     }
 
