@@ -26,8 +26,9 @@ namespace MELMELIA.Hwif.XJLink2
         private void ProcessCompletedIo()
         {
             object[] arguments;
-            // Peeks at recorded events: 51 queues a completed write, 52 a completed read, and
-            // anything else ends the loop. Handlers go through BeginInvoke and are not run here.
+            // Peeks at the next recorded event: 51 queues a completed write, 52 a completed read,
+            // and anything else queues nothing. Handlers go through BeginInvoke and are not run
+            // here, so the peek does not advance and one handler is queued per call.
             while (true)
             {
                 int next = (int)RecPlay.PlaybackPeekNext2();
