@@ -222,31 +222,31 @@ namespace Melnotro.Edp.SupplyChain.MelreRen.Preferences.ViewModels
             lock (SyncCurrencies)
             lock (SyncSuppliers)
             {
-            locations.Clear();
-            currencies.Clear();
-            suppliers.Clear();
+                locations.Clear();
+                currencies.Clear();
+                suppliers.Clear();
 
-            // Loads clones so that in-place edits through the view models do not touch the stored
-            // preference, which IsModified compares against.
-            foreach (var location in preference.OrderedLocations.Clone())
-            {
-                locations.Add(new LocationViewModel(location));
-            }
+                // Loads clones so that in-place edits through the view models do not touch the
+                // stored preference, which IsModified compares against.
+                foreach (var location in preference.OrderedLocations.Clone())
+                {
+                    locations.Add(new LocationViewModel(location));
+                }
 
-            foreach (var currency in preference.OrderedCurrencies.Clone())
-            {
-                currencies.Add(new CurrencyViewModel(currency));
-            }
+                foreach (var currency in preference.OrderedCurrencies.Clone())
+                {
+                    currencies.Add(new CurrencyViewModel(currency));
+                }
 
-            // Lists every known supplier and ticks only those whose SupId appears in the
-            // preference's selection.
-            foreach (var supplier in AlnevioSettings.AllSuppliers)
-            {
-                var supplierViewModel = new SupplierViewModel(supplier);
-                suppliers.Add(supplierViewModel);
+                // Lists every known supplier and ticks only those whose SupId appears in the
+                // preference's selection.
+                foreach (var supplier in AlnevioSettings.AllSuppliers)
+                {
+                    var supplierViewModel = new SupplierViewModel(supplier);
+                    suppliers.Add(supplierViewModel);
 
-                supplierViewModel.Enabled = preference.SelectedSuppliers.Any(s => s.SupId == supplierViewModel.SupId);
-            }
+                    supplierViewModel.Enabled = preference.SelectedSuppliers.Any(s => s.SupId == supplierViewModel.SupId);
+                }
             }
         }
 
