@@ -442,18 +442,18 @@ namespace MELMELIA.LayoutViewer.Controllers
             await m_colorSemaphore.WaitAsync();
             try
             {
-            m_layerSelector.SuppressLayerColours(padLayers);
-            // Component layers among the pad layers are kept only if they face the requested view:
-            // top for any view except Bottom, bottom for any view except Top. The result is a
-            // subset of padLayers, so the union adds nothing new.
-            IEnumerable<string> not_used = padLayers.Where(l =>
-                l == "comp_+_top" && view != DFTView.Bottom ||
-                l == "comp_+_bot" && view != DFTView.Top);
-            IEnumerable<string> selectedLayers = padLayers.Union(not_used);
-            ActivateLayers(selectedLayers);
-            m_colouringManager.SetObjectColours(colour, shapes, new List<Line>());
+                m_layerSelector.SuppressLayerColours(padLayers);
+                // Component layers among the pad layers are kept only if they face the requested view:
+                // top for any view except Bottom, bottom for any view except Top. The result is a
+                // subset of padLayers, so the union adds nothing new.
+                IEnumerable<string> not_used = padLayers.Where(l =>
+                    l == "comp_+_top" && view != DFTView.Bottom ||
+                    l == "comp_+_bot" && view != DFTView.Top);
+                IEnumerable<string> selectedLayers = padLayers.Union(not_used);
+                ActivateLayers(selectedLayers);
+                m_colouringManager.SetObjectColours(colour, shapes, new List<Line>());
 
-            m_colouringManager.HideUncolouredObjects(padLayers);
+                m_colouringManager.HideUncolouredObjects(padLayers);
             }
             finally
             {
@@ -482,22 +482,22 @@ namespace MELMELIA.LayoutViewer.Controllers
             await m_colorSemaphore.WaitAsync();
             try
             {
-            m_layerSelector.SuppressLayerColours(selectedLayers);
-            if (displayComponents)
-            {
-                // The connected components are also selected as a side effect of looking up their
-                // layers.
-                IEnumerable<string> layers = await GetConnectedComponentLayers(nets);
-                selectedLayers = selectedLayers.Union(layers);
-            }
-            if (activateLayers)
-            {
-                ActivateLayers(selectedLayers);
-            }
+                m_layerSelector.SuppressLayerColours(selectedLayers);
+                if (displayComponents)
+                {
+                    // The connected components are also selected as a side effect of looking up their
+                    // layers.
+                    IEnumerable<string> layers = await GetConnectedComponentLayers(nets);
+                    selectedLayers = selectedLayers.Union(layers);
+                }
+                if (activateLayers)
+                {
+                    ActivateLayers(selectedLayers);
+                }
 
-            m_colouringManager.SetObjectColours(colour, shapes, lines);
+                m_colouringManager.SetObjectColours(colour, shapes, lines);
 
-            m_colouringManager.HideUncolouredObjects(selectedLayers);
+                m_colouringManager.HideUncolouredObjects(selectedLayers);
             }
             finally
             {
