@@ -108,7 +108,7 @@ namespace CSharpPlugin.PCBLoad.Serialization
 
 		/// <summary>
 		/// When the stored version is not an exact match, or settings are absent, all mating pairs
-		/// are dropped and the settings version is normalized.
+		/// are dropped and the settings version, if there are settings, is normalized.
 		/// </summary>
 		public static void CheckVersion(ref List<PartDesignData> parts, ref Parts.Matings.MatesCollection mates, ref DocumentTreeNode tree, ref DocumentSettings settings)
 		{
