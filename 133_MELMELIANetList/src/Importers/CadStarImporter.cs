@@ -105,18 +105,8 @@ namespace MELMELIA.NetList.Importers
                         var match3 = Regex.Match(pin, @"(\S+)\/(\S+)");
                         if (match3.Success)
                         {
-                            var (pinNameString, pinNumString) = match3;
-                            string pinName = pinNameString;
-                            string pinNum = pinNumString;
-
-                            if (pinNum == "*")
-                            {
-                                pin = pinName;
-                            }
-                            else
-                            {
-                                pin = pinName;
-                            }
+                            var (pinName, _) = match3;
+                            pin = pinName;
                         }
 
                         CreatePin(net, component, pin);
