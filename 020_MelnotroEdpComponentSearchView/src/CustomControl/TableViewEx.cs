@@ -25,18 +25,16 @@ namespace Melnotro.Edp.ComponentSearch.View.CustomControl
         /// </summary>
         public TableViewEx()
         {
+            var descriptor = DependencyPropertyDescriptor.FromProperty(VisibleColumnsProperty, typeof(GridTableView));
             // Track changes in collection of visible columns.
-            DependencyPropertyDescriptor.FromProperty(VisibleColumnsProperty, typeof(GridTableView))
-                .                                         AddValueChanged(this, OnVisibleColumnsChanged);
+            descriptor.AddValueChanged(this, OnVisibleColumnsChanged);
             // Stop tracking while unloaded and resume tracking when loaded again.
             Loaded += (s, e) =>
             {
-                var descriptor = DependencyPropertyDescriptor.FromProperty(VisibleColumnsProperty, typeof(GridTableView));
                 descriptor.RemoveValueChanged(this, OnVisibleColumnsChanged);
                 descriptor.AddValueChanged(this, OnVisibleColumnsChanged);
             };
-            Unloaded += (s, e) => DependencyPropertyDescriptor.FromProperty(VisibleColumnsProperty, typeof(GridTableView))
-                .RemoveValueChanged(this, OnVisibleColumnsChanged);
+            Unloaded += (s, e) => descriptor.RemoveValueChanged(this, OnVisibleColumnsChanged);
         }
 
         /// <summary>
