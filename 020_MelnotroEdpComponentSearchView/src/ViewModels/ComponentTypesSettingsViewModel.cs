@@ -392,18 +392,14 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
                 }
             }
 
-            // Move takes the index after removal, so a slot past the item shifts back by one.
+            // Move takes the index after removal, so a slot past the item shifts back by one. If no
+            // slot is found, newPosition equals Count and so becomes the last index.
             if (newPosition > itemPosition)
             {
                 newPosition--;
             }
 
-            // IndexOf(Last()) is Count - 1 when items are distinct. If no slot is found,
-            // newPosition equals Count, so it is clamped to the last index before Move.
-            int lastPosition = collection.IndexOf(collection.Last());
-            int resultPosition = (newPosition > lastPosition) ? lastPosition : newPosition;
-
-            collection.Move(itemPosition, resultPosition);
+            collection.Move(itemPosition, newPosition);
         }
 
         private void ProcessItemMoveOrRename(ObservableCollectionEx<SettingsCategoryViewModel> containingCollection, SettingsCategoryViewModel item)
