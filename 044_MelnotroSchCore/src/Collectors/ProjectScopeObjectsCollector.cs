@@ -123,14 +123,7 @@ public class ProjectScopeObjectsCollector : IProjectScopeObjectsCollector
             }
         }
 
-        if (netLabelBusFormatCollectors.TryGetValue(removed, out HashSet<Layer2Id> schematics))
-        {
-            schematics.Remove(collector.SchematicId);
-            if (schematics.Count == 0)
-            {
-                netLabelBusFormatCollectors.Remove(removed);
-            }
-        }
+        RemoveBusFormatSchematic(removed, collector.SchematicId);
     }
 
     private void RemoveNetLabelBusCollector(NetLabelsCollector collector)
@@ -138,13 +131,18 @@ public class ProjectScopeObjectsCollector : IProjectScopeObjectsCollector
         Layer2Id schematicId = collector.SchematicId;
         foreach (KeyValuePair<string, BusSignals> netLabel in collector.GetNetLabelsBusFormat())
         {
-            if (netLabelBusFormatCollectors.TryGetValue(netLabel.Value, out HashSet<Layer2Id> schematics))
+            RemoveBusFormatSchematic(netLabel.Value, schematicId);
+        }
+    }
+
+    private void RemoveBusFormatSchematic(BusSignals busFormat, Layer2Id schematicId)
+    {
+        if (netLabelBusFormatCollectors.TryGetValue(busFormat, out HashSet<Layer2Id> schematics))
+        {
+            schematics.Remove(schematicId);
+            if (schematics.Count == 0)
             {
-                schematics.Remove(schematicId);
-                if (schematics.Count == 0)
-                {
-                    netLabelBusFormatCollectors.Remove(netLabel.Value); 
-                }
+                netLabelBusFormatCollectors.Remove(busFormat);
             }
         }
     }
