@@ -790,41 +790,59 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
 
             // Span endpoints that point at the removed layer or its mirror are set to null rather
             // than removed.
+            ClearSpanReferences(stack, layerId.Id, symmetricLayerId);
+
+            // Lines on the removed layer or its mirror are dropped; the surviving lines lose their
+            // references to either.
+            StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.StackId == layerId.StackId && (tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId));
+
+            ClearTransmissionLineReferences(layerId.Id, symmetricLayerId);
+        }
+
+        /// <summary>
+        /// Sets to null the via and drill span endpoints of the stack that point at the removed
+        /// layer or its mirror.
+        /// </summary>
+        private static void ClearSpanReferences(LayerStack stack, Guid layerId, Guid? symmetricLayerId)
+        {
             foreach (ViaSpan span in stack.ViaSpans)
             {
-                if (span.StartLayerId == layerId.Id || span.StartLayerId == symmetricLayerId)
+                if (span.StartLayerId == layerId || span.StartLayerId == symmetricLayerId)
                 {
                     span.StartLayerId = null;
                 }
-                if (span.StopLayerId == layerId.Id || span.StopLayerId == symmetricLayerId)
+                if (span.StopLayerId == layerId || span.StopLayerId == symmetricLayerId)
                 {
                     span.StopLayerId = null;
                 }
             }
             foreach (DrillSpan span in stack.DrillSpans)
             {
-                if (span.StartLayerId == layerId.Id || span.StartLayerId == symmetricLayerId)
+                if (span.StartLayerId == layerId || span.StartLayerId == symmetricLayerId)
                 {
                     span.StartLayerId = null;
                 }
-                if (span.StopLayerId == layerId.Id || span.StopLayerId == symmetricLayerId)
+                if (span.StopLayerId == layerId || span.StopLayerId == symmetricLayerId)
                 {
                     span.StopLayerId = null;
                 }
             }
+        }
 
-            // Lines on the removed layer or its mirror are dropped; the surviving lines lose their
-            // references to either.
-            StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.StackId == layerId.StackId && (tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId));
-
+        /// <summary>
+        /// Sets to null the top and bottom references of every transmission line that point at the
+        /// removed layer or its mirror.
+        /// </summary>
+        private void ClearTransmissionLineReferences(Guid layerId, Guid? symmetricLayerId)
+        {
             foreach (TransmissionLine tl in StackupImpl.TransmissionLines)
             {
-                if (tl.BottomRefLayerId == layerId.Id || tl.BottomRefLayerId == symmetricLayerId)
+                if (tl.BottomRefLayerId == layerId || tl.BottomRefLayerId == symmetricLayerId)
                 {
                     tl.BottomRefLayerId = null;
                 }
 
-                if (tl.TopRefLayerId == layerId.Id || tl.TopRefLayerId == symmetricLayerId)
+                if (tl.TopRefLayerId == layerId || tl.TopRefLayerId == symmetricLayerId)
                 {
                     tl.TopRefLayerId = null;
                 }

@@ -91,48 +91,13 @@ namespace Melnotro.LayerStackManager.Implementation.DataModel
                     }
 
                     // remove drill span and via span layers
-                    foreach (var viaSpan in layerStack.ViaSpans)
-                    {
-                        if (viaSpan.StartLayerId == layerId.Id || viaSpan.StartLayerId == symmetricLayerId)
-                        {
-                            viaSpan.StartLayerId = null;
-                        }
-
-                        if (viaSpan.StopLayerId == layerId.Id || viaSpan.StopLayerId == symmetricLayerId)
-                        {
-                            viaSpan.StopLayerId = null;
-                        }
-                    }
-
-                    foreach (var drillSpan in layerStack.DrillSpans)
-                    {
-                        if (drillSpan.StartLayerId == layerId.Id || drillSpan.StartLayerId == symmetricLayerId)
-                        {
-                            drillSpan.StartLayerId = null;
-                        }
-
-                        if (drillSpan.StopLayerId == layerId.Id || drillSpan.StopLayerId == symmetricLayerId)
-                        {
-                            drillSpan.StopLayerId = null;
-                        }
-                    }
+                    ClearSpanReferences(layerStack, layerId.Id, symmetricLayerId);
 
                     // remove transmission lines and references for this layer
                     StackupImpl.TransmissionLines.RemoveAll(tl => tl.Id.LayerId == layerId.Id || tl.Id.LayerId == symmetricLayerId);
                     // The remaining lines only lose their reference to the removed layer, so they
                     // survive as lines with one side unreferenced.
-                    foreach (var transmissionLine in StackupImpl.TransmissionLines)
-                    {
-                        if (transmissionLine.BottomRefLayerId == layerId.Id || transmissionLine.BottomRefLayerId == symmetricLayerId)
-                        {
-                            transmissionLine.BottomRefLayerId = null;
-                        }
-
-                        if (transmissionLine.TopRefLayerId == layerId.Id || transmissionLine.TopRefLayerId == symmetricLayerId)
-                        {
-                            transmissionLine.TopRefLayerId = null;
-                        }
-                    }
+                    ClearTransmissionLineReferences(layerId.Id, symmetricLayerId);
                 }
             }
         }
