@@ -23,14 +23,7 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
 
             if (hscroll != null)
             {
-                // A positive delta (wheel moved away from the user) scrolls left. A usual notch of
-                // 120 makes the system's wheel line count of line steps.
-                Action act = e.Delta > 0 ? (Action)hscroll.LineLeft : hscroll.LineRight;
-
-                for (int i = 0; i < Math.Abs(e.Delta) * System.Windows.SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
-                {
-                    act();
-                }
+                ScrollHorizontally(hscroll, e.Delta);
             }
 
             // The event is marked handled even when no ScrollViewer was found, so the grid never
@@ -50,15 +43,22 @@ namespace Melnotro.LayerStackManager.UI.Behaviors
 
             if (arranger != null)
             {
-                Action act = e.Delta > 0 ? (Action)arranger.LineLeft : arranger.LineRight;
-
-                for (int i = 0; i < Math.Abs(e.Delta) * System.Windows.SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
-                {
-                    act();
-                }
+                ScrollHorizontally(arranger, e.Delta);
             }
 
             e.Handled = true;
+        }
+
+        private static void ScrollHorizontally(ScrollViewer viewer, int delta)
+        {
+            // A positive delta (wheel moved away from the user) scrolls left. A usual notch of
+            // 120 makes the system's wheel line count of line steps.
+            Action act = delta > 0 ? (Action)viewer.LineLeft : viewer.LineRight;
+
+            for (int i = 0; i < Math.Abs(delta) * System.Windows.SystemParameters.WheelScrollLines / Mouse.MouseWheelDeltaForOneLine; i++)
+            {
+                act();
+            }
         }
     }
 }
