@@ -128,19 +128,13 @@ namespace MELMELIA.Common
                             proc.Kill();
                             throw new CommandLineAppException("Application timed out");
                         }
-
-                        // The untimed wait lets the asynchronous readers finish delivering output.
-                        proc.WaitForExit();
-
-                        stdinTask.Wait();
                     }
-                    else
-                    {
-                        // A zero or negative Timeout waits with no limit.
-                        proc.WaitForExit();
 
-                        stdinTask.Wait();
-                    }
+                    // A zero or negative Timeout waits here with no limit. After a timed wait, the
+                    // untimed wait lets the asynchronous readers finish delivering output.
+                    proc.WaitForExit();
+
+                    stdinTask.Wait();
                 }
                 catch (Win32Exception e)
                 {
