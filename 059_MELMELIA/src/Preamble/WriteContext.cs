@@ -69,8 +69,10 @@ namespace MELMELIA.Preamble
 			// Stream-based contexts have no file, so Commit only flushes the pending built line
 			// for them.
 			if (m_file != null)
+			{
 				m_writer.Flush();
-			m_file?.Commit();
+				m_file.Commit();
+			}
 		}
 
 		protected virtual void Dispose(bool disposing)
