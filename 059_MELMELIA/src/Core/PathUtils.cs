@@ -83,6 +83,12 @@ namespace MELMELIA.IO
             return PathComparer.Equals(Normalise(pathA), Normalise(pathB));
         }
 
+        /// <summary>Hash code for <paramref name="path"/> that agrees with <see cref="PathsEqual"/>.</summary>
+        public static int GetPathHashCode(string path)
+        {
+            return PathComparer.GetHashCode(Normalise(path));
+        }
+
         public static int ComparePaths(string pathA, string pathB)
         {
             return PathComparer.Compare(Normalise(pathA), Normalise(pathB));

@@ -22,7 +22,7 @@ namespace MELMELIA.AppsCommon.BusinessLayer.SaveAs
         {
             // The hash ignores case, separator style and trailing separators, so paths that
             // PathsEqual treats as equal hash alike.
-            return obj.BaseDir.Replace('\\', '/').TrimEnd('/').ToUpperInvariant().GetHashCode();
+            return PathUtils.GetPathHashCode(obj.BaseDir);
         }
     }
 }
