@@ -83,10 +83,7 @@ namespace Comparers
             s2 = DigitPattren.Replace(s2, "");
             if (s1.Equals(s2))
             {
-                if (i < j)
-                    return -1;
-                else
-                    return i > j ? 1 : 0;
+                return i.CompareTo(j);
             }
             else
                 return s1.CompareTo(s2);
