@@ -348,7 +348,8 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
 
             // The list holds the project path plus its logical and generated documents on the same
             // drive. Only their distinct parent folders are invalidated.
-            var filesToRefresh = project.GetProject() == null ? new List<string> { projectPath } : GetFilesToRefresh(project.GetProject(), projectPath);
+            var internalProject = project.GetProject();
+            var filesToRefresh = internalProject == null ? new List<string> { projectPath } : GetFilesToRefresh(internalProject, projectPath);
 
             var folders = filesToRefresh.Select(filePath => FileSystemService.GetParentFolder(filePath)).Distinct();
             foreach (var folder in folders)
