@@ -77,19 +77,16 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours
             }
 
             // Every tracked identifier of a group name with no grouped items left on the page is removed and reported.
-            if (groupHosts.Keys.Any(k => groups.All(g => g.Key != k)))
+            foreach (var groupHost in groupHosts.Where(h => groups.All(g => g.Key != h.Key)))
             {
-                foreach (var groupHost in groupHosts.Where(h => groups.All(g => g.Key != h.Key)))
+                foreach (var group in groupHost.Value.ToList())
                 {
-                    foreach (var group in groupHost.Value.ToList())
+                    var removeItemType = group.Value;
+                    groupHost.Value.Remove(group.Key);
+                    if (!isInvalid)
                     {
-                        var removeItemType = group.Value;
-                        groupHost.Value.Remove(group.Key);
-                        if (!isInvalid)
-                        {
-                            // Message only if scene is changed, not if it's loaded from file
-                            Page.Document.Context.SendMessage(new GroupHostObjectMessage(this, Page.Document, Page, false, group.Key, groupHost.Key, removeItemType));
-                        }
+                        // Message only if scene is changed, not if it's loaded from file
+                        Page.Document.Context.SendMessage(new GroupHostObjectMessage(this, Page.Document, Page, false, group.Key, groupHost.Key, removeItemType));
                     }
                 }
             }
