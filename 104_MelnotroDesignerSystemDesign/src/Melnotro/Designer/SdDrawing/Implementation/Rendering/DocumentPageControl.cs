@@ -140,14 +140,11 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Rendering
                 // Sizes the canvas before renderers are added, because the page-to-canvas
                 // conversion depends on Height.
                 UpdateControlSize();
-                if (page != null)
-                {
-                    AddRenderersForItems(page.Items);
-                    Document.ItemAdded += DocumentItem_Added;
-                    Document.ItemRemoving += DocumentItem_Removing;
-                    Document.DocumentOptionsChanged += Document_DocumentOptionsChanged;
-                    Document.DocumentPageCollectionChanged += DocumentPageCollectionChanged;
-                }
+                AddRenderersForItems(page.Items);
+                Document.ItemAdded += DocumentItem_Added;
+                Document.ItemRemoving += DocumentItem_Removing;
+                Document.DocumentOptionsChanged += Document_DocumentOptionsChanged;
+                Document.DocumentPageCollectionChanged += DocumentPageCollectionChanged;
                 page.PropertyChanged += Page_PropertyChanged;
                 page.BeforePropertyChanged += Page_BeforePropertyChanged;
                 UpdateGrids();
