@@ -195,27 +195,13 @@ namespace Melnotro.LayerStackManager.Module.Sdk
         /// <returns>comma-separated string of supported XLib interfaces</returns>
         public static string GetSupportedXLibInterfaces(this Type type)
         {
-            // This walks the BaseType chain; an interface's BaseType is null, so for interface
-            // types only the type itself is checked for assignability to the base type.
-            Func<Type, Type, bool> hasBaseType = (typeToCheck, baseType) =>
-            {
-                while (typeToCheck != null)
-                {
-                    if (baseType.IsAssignableFrom(typeToCheck))
-                        return true;
-
-                    typeToCheck = typeToCheck.BaseType;
-                }
-                return false;
-            };
-
             // Generic interfaces and IXLibObject itself are excluded; the result follows
             // GetInterfaces order, which is not guaranteed to be stable.
             var interfaces =
                 type.GetInterfaces()
                     .Where(x => !x.IsGenericType
                                 && x != typeof(IXLibObject)
-                                && hasBaseType(x, typeof(IXLibObject)));
+                                && typeof(IXLibObject).IsAssignableFrom(x));
 
             // Simple names without namespaces are joined with commas and no spaces; when nothing
             // matches the result is an empty string.
