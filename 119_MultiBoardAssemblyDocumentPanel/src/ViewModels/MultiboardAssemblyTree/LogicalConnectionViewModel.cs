@@ -28,7 +28,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             // The data object must be a LogicalConnectionDataObject, or the next line throws on
             // null.
             this.logicalConnectionDataModel = dataModel as LogicalConnectionDataObject;
-            this.Caption = logicalConnectionDataModel.Designator + " (" + GetConnectionTypeDisplayText(logicalConnectionDataModel.ConnectionType) + ")";
+            UpdateCaption();
         }
 
         public TSdConnectionType ConnectionType {
@@ -49,6 +49,10 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             return displayConnectionType[connectionType];
         }
 
+        private void UpdateCaption() {
+            this.Caption = logicalConnectionDataModel.Designator + " (" + GetConnectionTypeDisplayText(logicalConnectionDataModel.ConnectionType) + ")";
+        }
+
         /// <summary>
         /// Copies the designator and type from the source, which must be a connection data model.
         /// The stored caption is rebuilt from the new values.
@@ -58,7 +62,7 @@ namespace MultiBoardAssembly.DocumentPanel.ViewModels.MultiboardAssemblyTree
             IMBA_ConnectionDataModel connectionDataModel = source as IMBA_ConnectionDataModel;
             logicalConnectionDataModel.Designator = connectionDataModel.GetECOProperties().GetDesignator();
             logicalConnectionDataModel.ConnectionType = connectionDataModel.GetConnectionType();
-            this.Caption = logicalConnectionDataModel.Designator + " (" + GetConnectionTypeDisplayText(logicalConnectionDataModel.ConnectionType) + ")";
+            UpdateCaption();
         }
     }
 }
