@@ -357,7 +357,7 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
             container.Files.AddRange(files);
             foreach (var folder in vcsFolderService.GetFolders(projectInfo.ProjectFolder, true))
             {
-                if (FillSubFolders(folder, container, (f, h, p) => provider(f, h, projectInfo.ProjectFullPath)))
+                if (FillSubFolders(folder, container, provider, projectInfo.ProjectFullPath))
                 {
                     container.Folders.Add(folder.Path);
                 }
@@ -369,12 +369,12 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         /// Walks the folder tree depth first and adds a subfolder to its parent only if it or
         /// something below it holds files; returns whether anything was found.
         /// </summary>
-        private bool FillSubFolders(FolderModel folder, DisplayItemsContainer container, FilesProvider provider)
+        private bool FillSubFolders(FolderModel folder, DisplayItemsContainer container, FilesProvider provider, string projectFullPath)
         {
-            bool any = FillSubFiles(folder.Path, container, provider);
+            bool any = FillSubFiles(folder.Path, container, provider, projectFullPath);
             // The Where runs the recursion for every subfolder, so files of empty branches are
             // still gathered before being filtered out.
-            foreach (FolderModel subfolder in vcsFolderService.GetFolders(folder.Path, true).Where(sf => FillSubFolders(sf, container, provider)))
+            foreach (FolderModel subfolder in vcsFolderService.GetFolders(folder.Path, true).Where(sf => FillSubFolders(sf, container, provider, projectFullPath)))
             {
                 folder.Folders.Add(subfolder);
                 any = true;
@@ -385,9 +385,9 @@ namespace Melnotro.VersionControl.Wpf.ViewModels
         /// <summary>
         /// Adds this folder's files to the shared container and reports whether there were any.
         /// </summary>
-        private bool FillSubFiles(string folder, DisplayItemsContainer container, FilesProvider provider)
+        private bool FillSubFiles(string folder, DisplayItemsContainer container, FilesProvider provider, string projectFullPath)
         {
-            var subfiles = provider(folder, HideProjectFilesNotInProject, ProjectFullPath);
+            var subfiles = provider(folder, HideProjectFilesNotInProject, projectFullPath);
             container.Files.AddRange(subfiles);
             return subfiles.Any();
         }
