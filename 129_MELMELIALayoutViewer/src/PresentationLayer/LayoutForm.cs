@@ -272,23 +272,13 @@ namespace MELMELIA.LayoutViewer.PresentationLayer
                 if (value == null)
                 {
                     m_pluginTable.Visible = false;
-                    m_toolStripModeOptions.Items.Remove(m_plugin.SelectionDropDown);
-                    if (m_plugin.ViewDropDown != null)
-                    {
-                        m_toolStripModeOptions.Items.Remove(m_plugin.ViewDropDown);
-                    }
-                    m_pluginTable.Controls.Remove(m_plugin.Legend);
+                    RemovePluginControls();
                 }
                 else
                 {
                     if (m_plugin != null)
                     {
-                        m_toolStripModeOptions.Items.Remove(m_plugin.SelectionDropDown);
-                        if (m_plugin.ViewDropDown != null)
-                        {
-                            m_toolStripModeOptions.Items.Remove(m_plugin.ViewDropDown);
-                        }
-                        m_pluginTable.Controls.Remove(m_plugin.Legend);
+                        RemovePluginControls();
                     }
                     // The plugin's drop-downs are added to the mode-options strip and its legend
                     // goes in column 1, beside the strip. ViewDropDown is optional;
@@ -308,6 +298,16 @@ namespace MELMELIA.LayoutViewer.PresentationLayer
 
                 m_plugin = value;
             }
+        }
+
+        private void RemovePluginControls()
+        {
+            m_toolStripModeOptions.Items.Remove(m_plugin.SelectionDropDown);
+            if (m_plugin.ViewDropDown != null)
+            {
+                m_toolStripModeOptions.Items.Remove(m_plugin.ViewDropDown);
+            }
+            m_pluginTable.Controls.Remove(m_plugin.Legend);
         }
 
         public ToolStripProgressBar ToolStripProgressBar => m_toolStripProgressBar;
