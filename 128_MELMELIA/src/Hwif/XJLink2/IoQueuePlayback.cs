@@ -29,23 +29,18 @@ namespace MELMELIA.Hwif.XJLink2
             // Peeks at the next recorded event: 51 queues a completed write, 52 a completed read,
             // and anything else queues nothing. Handlers go through BeginInvoke and are not run
             // here, so the peek does not advance and one handler is queued per call.
-            while (true)
+            int next = (int)RecPlay.PlaybackPeekNext2();
+            if (next != 51)
             {
-                int next = (int)RecPlay.PlaybackPeekNext2();
-                if (next != 51)
-                {
-                    if (next != 52)
-                        break;
-                    arguments = new object[0];
-                    BeginInvoke(new Action(PlaybackCompletedRead), arguments);
+                if (next != 52)
                     return;
-                }
-                else
-                {
-                    arguments = new object[0];
-                    BeginInvoke(new Action(PlaybackCompletedWrite), arguments);
-                    return;
-                }
+                arguments = new object[0];
+                BeginInvoke(new Action(PlaybackCompletedRead), arguments);
+            }
+            else
+            {
+                arguments = new object[0];
+                BeginInvoke(new Action(PlaybackCompletedWrite), arguments);
             }
         }
     }
