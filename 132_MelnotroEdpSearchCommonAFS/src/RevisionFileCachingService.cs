@@ -112,24 +112,17 @@ namespace Melnotro.Edp.Search.Common.AFS
             try
             {
                 var zipFile = Path.Combine(tempPath, "revision.zip");
-                try
-                {
-                    var task =  WebUtils.DownloadAsync(url, zipFile, scheduler);
-                    if (scheduler != null)
-                        await task.ConfigureScheduler(scheduler);
-                    else
-                        await task.ConfigureAwait(false);
+                // Download or unzip errors are passed on to the caller, so the folder stays
+                // missing. The finally block still removes the temp folder.
+                var task =  WebUtils.DownloadAsync(url, zipFile, scheduler);
+                if (scheduler != null)
+                    await task.ConfigureScheduler(scheduler);
+                else
+                    await task.ConfigureAwait(false);
 
-                   var fileInfo = new FileInfo(zipFile);
-                    using (var zip = ZipFile.Read(zipFile))
-                        zip.ExtractAll(tempPath);
-                }
-					catch (Exception)
-                {
-                    // Download or unzip errors are passed on to the caller, so the folder stays
-                    // missing. The finally block still removes the temp folder.
-                    throw;
-                }
+               var fileInfo = new FileInfo(zipFile);
+                using (var zip = ZipFile.Read(zipFile))
+                    zip.ExtractAll(tempPath);
                 File.Delete(zipFile);
 
                 lock (downloadFileLock)
