@@ -35,13 +35,11 @@ namespace CSharpPlugin
 		/// </summary>
 		public DocumentVersion.Quality CheckVersion()
 		{
-			long num = CurrentVersion;
-			long num2 = Version;
-			if (num > num2 || (num == num2 && CurrentSubversion > Subversion))
+			if (CurrentVersion > Version || (CurrentVersion == Version && CurrentSubversion > Subversion))
 			{
 				return DocumentVersion.Quality.NeedUpgrade;
 			}
-			if (num < num2 || (num == num2 && CurrentSubversion < Subversion))
+			if (CurrentVersion < Version || (CurrentVersion == Version && CurrentSubversion < Subversion))
 			{
 				return DocumentVersion.Quality.NeedRollback;
 			}
