@@ -59,11 +59,8 @@ namespace Sch.Tests
         public void Compiled_project_has_the_labelled_net_and_reports_a_violation_on_its_label()
         {
             var project = SignalsTests.BuildProject(new SchematicFixture());
-            var structure = new ProjectStructureBuilder(project.Schematics).Build(TFlattenMode.None);
-            var hierarchies = HierarchyBuilder.Build(project, structure);
 
-            var compiledData = ProjectCompiler.CreateCompiledData(project, structure, hierarchies, new List<ProjectVariant>(),
-                new Annotations(new AnnotationDataContainer()), CompilationSettings.CreateDefault());
+            var compiledData = CompileProject(project);
 
             Assert.Contains(compiledData.GetSignals(), signal => signal.FullNameInfo.FullName == "NET1");
 
