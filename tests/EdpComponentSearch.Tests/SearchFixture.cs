@@ -53,19 +53,14 @@ namespace EdpComponentSearch.Tests
         /// <summary>Releases a component revision through the SDK, as a librarian does; its comment is the component name.</summary>
         public VaultItemRevision Release(string itemHrid, string description, params ALU_ItemRevisionParameter[] parameters)
         {
-            var vault = new VaultClient(Server.BaseUrl + "vault") { SessionID = Client.ServerConnection.SessionId };
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-            var revision = new VaultItemRevision(true) { ItemGUID = Guid.NewGuid().ToString(), ItemHRID = itemHrid, HRID = itemHrid + "-1", Comment = itemHrid, Description = description, RevisionParameters = parameters.ToList() };
-            var script = new VaultScript();
-            script.AddCommandGroup("ReleaseALU_ItemRevisions").CreateCommandReleaseItemRevision().AddReleaseItem(revision, new VaultItemRevisionLinkList(), folder, string.Empty);
-            vault.ExecuteScript(script, true);
-            return revision;
+            return ReleaseFolder(itemHrid, folder, description, parameters);
         }
 
         /// <summary>Releases a revision whose files are those of the given folder, as a librarian releases a component template.</summary>
-        public VaultItemRevision ReleaseFolder(string itemHrid, string folder)
+        public VaultItemRevision ReleaseFolder(string itemHrid, string folder, string description = null, params ALU_ItemRevisionParameter[] parameters)
         {
-            var revision = new VaultItemRevision(true) { ItemGUID = Guid.NewGuid().ToString(), ItemHRID = itemHrid, HRID = itemHrid + "-1", Comment = itemHrid };
+            var revision = new VaultItemRevision(true) { ItemGUID = Guid.NewGuid().ToString(), ItemHRID = itemHrid, HRID = itemHrid + "-1", Comment = itemHrid, Description = description, RevisionParameters = parameters.ToList() };
             var script = new VaultScript();
             script.AddCommandGroup("ReleaseALU_ItemRevisions").CreateCommandReleaseItemRevision().AddReleaseItem(revision, new VaultItemRevisionLinkList(), folder, string.Empty);
             Vault().ExecuteScript(script, true);
