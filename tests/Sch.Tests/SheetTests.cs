@@ -7,7 +7,6 @@ using Melnotro.Sch.DataModel.EngineObjects.BaseObjects;
 using Melnotro.Sch.DataModel.Objects;
 using RT_SchDataModel;
 using Rt_Schematic;
-using rt_basic;
 using SCHInterfaces;
 using Xunit;
 
