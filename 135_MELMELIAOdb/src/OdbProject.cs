@@ -185,7 +185,16 @@ namespace MELMELIA.Odb
             var queue = new BlockingCollection<PackEntry>();
             var enumeratingTask = Task.Run(async () =>
             {
-                var rootStep = await m_rootStepTask.ConfigureAwait(false);
+                Step rootStep;
+                try
+                {
+                    rootStep = await m_rootStepTask.ConfigureAwait(false);
+                }
+                catch
+                {
+                    queue.CompleteAdding();
+                    throw;
+                }
                 var packEnumerator = new PackEnumerator(queue, m_archive, cancelToken);
                 packEnumerator.Run(m_matrix.Steps, rootStep);
             });
