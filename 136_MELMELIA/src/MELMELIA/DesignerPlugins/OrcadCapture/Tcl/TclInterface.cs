@@ -12,7 +12,7 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture.Tcl
         /// Native entry points of the Tcl 8.6 runtime, called with the cdecl convention it exports.
         /// </summary>
         [DllImport("tcl86.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int Tcl_Eval(IntPtr interp, string command);
+        public static extern int Tcl_Eval(IntPtr interp, [MarshalAs(UnmanagedType.LPUTF8Str)] string command);
 
         [DllImport("tcl86.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern unsafe char* Tcl_GetStringResult(IntPtr interp);
@@ -52,6 +52,18 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture.Tcl
                 mTclInterp = pInterep;
         }
 
+        private static string PtrToStringUtf8(IntPtr ptr)
+        {
+            if (ptr == IntPtr.Zero)
+                return null;
+            int len = 0;
+            while (Marshal.ReadByte(ptr, len) != 0)
+                len++;
+            var bytes = new byte[len];
+            Marshal.Copy(ptr, bytes, 0, len);
+            return Encoding.UTF8.GetString(bytes);
+        }
+
         public unsafe int Tcl_Eval(string command, out String result)
         {
             if (mTclInterp == IntPtr.Zero)
@@ -68,7 +80,7 @@ namespace MELMELIA.DesignerPlugins.OrcadCapture.Tcl
                 int rtn = TclInterface.Tcl_Eval(mTclInterp, command);
                 // The result is copied into a managed string before the reset frees the
                 // interpreter's buffer.
-                result = Marshal.PtrToStringAnsi((IntPtr)TclInterface.Tcl_GetStringResult(mTclInterp));
+                result = PtrToStringUtf8((IntPtr)TclInterface.Tcl_GetStringResult(mTclInterp));
                 TclInterface.Tcl_ResetResult(mTclInterp);
                 return rtn;
             }
