@@ -39,9 +39,10 @@ namespace PartSource.Odbc
             // built.
             this.preference = new Lazy<OdbcPreference>(() => (OdbcPreference)this.preferenceManager.GetPreferences());
 
-            // The enabled tables are built once and then reused. If building them throws, Lazy
-            // keeps that exception and throws it again on every later use.
-            this.searchableTables = new Lazy<IEnumerable<OdbcSettingsTable>>(BuildAvailableTables);
+            // The enabled tables are built once and then reused. If building them throws, the
+            // exception is not kept and the next use tries to build them again.
+            this.searchableTables = new Lazy<IEnumerable<OdbcSettingsTable>>(BuildAvailableTables,
+                System.Threading.LazyThreadSafetyMode.PublicationOnly);
         }
 
         #region Interface methods
