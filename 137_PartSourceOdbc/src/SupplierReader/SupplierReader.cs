@@ -199,13 +199,12 @@ namespace PartSource.Odbc.SupplierReader
             {
                 return 0;
             } 
-            // Passes the parameter name where GetDataTypeField and ReadIntValue expect a column
-            // name, and passes the column name where ReadSystemParamStringValue expects a
-            // parameter name.
-            var type = GetDataTypeField(reader, paramName);
+            // GetDataTypeField and ReadIntValue take the column name; ReadSystemParamStringValue
+            // takes the parameter name.
+            var type = GetDataTypeField(reader, fieldName);
             if(type == typeof(string))
             {
-                var s = ReadSystemParamStringValue(reader, fieldName);
+                var s = ReadSystemParamStringValue(reader, paramName);
                 if(!string.IsNullOrEmpty(s))
                 {
                     int res;
@@ -218,7 +217,7 @@ namespace PartSource.Odbc.SupplierReader
             }
             else if(type == typeof(int) || type == typeof(decimal))
             {                
-                return ReadIntValue(reader, paramName);
+                return ReadIntValue(reader, fieldName);
             }
            
             return 0;
