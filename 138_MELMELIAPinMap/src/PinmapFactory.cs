@@ -24,7 +24,7 @@ namespace MELMELIA.PinMap
         /// of XJLink vs XJLink2)</exception>
         /// <exception cref="InvalidOperationException">This method hasn't been able to get the pinmap from the builtin location, or
         /// the builtin pinmap content contains errors</exception>
-        public static PinMapping Create(PinMappingType type, bool isXJLink2, PowerFromUsb powerPins = PowerFromUsb.Neither)
+        public static PinMapping Create(PinMappingType type, bool isXJLink2, PowerFromUsb powerPins = PowerFromUsb.Default)
         {
             // Templates are cached and shared, so the result is always a new PinMapping copied
             // from the template and never the template itself.
