@@ -214,11 +214,13 @@ namespace MELMELIA.PinMap.Sequences
                     item.Resolve(m_pinmapping);
                 }
 
-                // Resolving here means that setting a test reset name whose sequence is absent
-                // throws on the next Add.
-                ResolveTrst();
                 item.Normalise();
                 base.Add(item);
+                // A sequence added under the test reset name becomes the test reset sequence.
+                if (m_profile == null && m_trstName != null && item.Key == m_trstName)
+                {
+                    m_trst = item;
+                }
             }
             else if (m_pinmapping != null)
             {
@@ -371,6 +373,12 @@ namespace MELMELIA.PinMap.Sequences
             foreach (var subchainKey in subchainKeys)
             {
                 m_subchainResets.Remove(subchainKey);
+            }
+
+            if (key != null && m_trstName == key)
+            {
+                m_trstName = null;
+                m_trst = null;
             }
 
             return base.RemoveKey(key);
