@@ -225,7 +225,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
 
     private void DoDeleteSearchTemplate( object arg )
     {
-      SearchTemplateModel removeTemplate = SelectedSearchTemplate;
+      SearchTemplateModel removeTemplate = FocusedSearchTemplate;
       // Deleting needs a selection, the enterprise vault, user confirmation and a search service,
       // checked in that order, so the user is asked to confirm before the service is looked up.
       if( removeTemplate == null
@@ -711,8 +711,8 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
         case ViewAction.GoOut:
           break;
         case ViewAction.Refresh:
-          // SelectedSearchTemplate is dereferenced without a null check here.
-          SelectedSearchTemplate.SetParameter( "Nav_ForceRefresh", bool.TrueString );
+          // With nothing selected, DoSearchCore falls back to the generic search.
+          SelectedSearchTemplate?.SetParameter( "Nav_ForceRefresh", bool.TrueString );
           DoSearch();
           break;
       }
@@ -816,7 +816,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
     private bool HasTemplatePrivilege( string guid, AccessRights access )
     {
       if( access == AccessRights.AC_INVALID ) return false;
-      if( !TryGetSearchService( out IEDMS_SearchTemplatesService searchService, true )) return false;
+      if( !TryGetSearchService( out IEDMS_SearchTemplatesService searchService )) return false;
       // The cache has one slot per AccessRights value, indexed by the base-2 log of the value, so
       // each right must be a single bit: a right of 8 uses slot 3. This lines up with the array
       // built at field initialisation only if the rights, once AC_INVALID is dropped, sort to
