@@ -35,6 +35,8 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
 
         private bool isNewSearch;
 
+        private bool parametersLoadFailed;
+
         private ParameterViewModelBase selectedParameter;
 
         [Import]
@@ -62,10 +64,11 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
 
         public SearchEditDialogViewModel()
         {
-            // Add and Save are disabled while another search already uses the entered name.
+            // Add and Save are disabled while another search already uses the entered name. Save is
+            // also disabled when the parameters failed to load, so they are not saved as none.
             this.SaveCommand = new RelayCommand<Window>(
                 this.SaveAction,
-                _ => !this.IsSameSearchExist(this.Name));
+                _ => !this.parametersLoadFailed && !this.IsSameSearchExist(this.Name));
 
             this.AddCommand = new RelayCommand<Window>(
                 this.AddAction,
@@ -377,7 +380,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
                                        // stored template are copied onto it, so types come from
                                        // the vault and choices come from the template.
                                        var defaultParameter = parameterCreator.Create(param.Value, name);
-                                       if (parameter != null)
+                                       if (parameter != null && defaultParameter != null)
                                        {
                                            defaultParameter.IsAllowOverride = parameter.IsAllowOverride;
                                            defaultParameter.DefaultValue = parameter.DefaultValue;
@@ -429,6 +432,7 @@ namespace Plugins.AdvancedSearch.Wpf.ViewModels
             catch (Exception ex)
             {
                 Logger.Debug(ex);
+                this.parametersLoadFailed = true;
             }
 
             return Enumerable.Empty<ParameterViewModelBase>().ToList();
