@@ -490,6 +490,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			{
 				Logger.Debug(ex);
 				EDMS.ShowError(ex.Message);
+				IsLoading = false;
 			}
 
 			// Timing stops after the first result callback of each page. A later page also calls
@@ -832,7 +833,16 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			// This call back assumes that at most 1 result is returned because we filtered by item guid
 			var selectedGUID = SelectedItem?.GUID;
 			var isSelectionNeeded = false;
-			var enumerator = GetItemsResultEnumerator(e);
+			DxpItemsEnumerator enumerator;
+			try
+			{
+				enumerator = GetItemsResultEnumerator(e);
+			}
+			catch (Exception ex)
+			{
+				Logger.Debug(ex);
+				return;
+			}
 			// Selection follows a refreshed item only under filtered navigation. The item is then
 			// the first, and expected only, result.
 			if (!IsRequestOutdated(enumerator.AsyncContext) && enumerator.CanContinue && IsNavigationOptionFilteredSet(enumerator.AsyncContext))
@@ -882,6 +892,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 							isSelectionNeeded = true;
 						return true;
 					});
+					folderItemsAllCount++;
 				}
 
 				if (isItemVisible)
