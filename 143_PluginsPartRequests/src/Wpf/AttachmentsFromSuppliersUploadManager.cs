@@ -128,13 +128,15 @@ namespace Plugins.PartRequests.Wpf
                         DeepDiagnosticEnabled, 
                         "(" + System.Environment.CurrentManagedThreadId
                         + $"): Download/Upload attachments from suppliers: #{fileNum} -> '{downloadItems[0]}' upload finished.");
-                    // Failed uploads still add their default item here, so a list with only
-                    // failures can count as having results at line 117.
-                    resultItems.Add(item);
+                    // Failed uploads yield a default item, which is not counted as a result.
+                    if (item != null)
+                    {
+                        resultItems.Add(item);
+                    }
                 }
 
-                // If there are no failures and no results (an empty id list), TaskSource is never
-                // completed here.
+                // If there are no failures and no results (an empty id list), TaskSource is
+                // completed with the empty list.
                 if (inaccessibleFiles.Any())
                 {
                     var message = string.Join(System.Environment.NewLine, inaccessibleFiles);
@@ -152,7 +154,7 @@ namespace Plugins.PartRequests.Wpf
                     TaskSource.TrySetException(new System.InvalidOperationException(
                         string.Format(Properties.Resources.ErrorMsg_FilesWasNotDownloaded, message)));
                 }
-                else if (resultItems.Any())
+                else
                 {
                     Logger.DebugIf(DeepDiagnosticEnabled, "Upload attachments task successfully finished!");
                     TaskSource.TrySetResult(resultItems);
