@@ -182,7 +182,7 @@ namespace Plugins.PartRequests.Wpf
 
             // Example: a 12 MB file uses 5 MB chunks, so it is sent in 3 requests. A file smaller
             // than 5 MB is sent in one chunk the size of the file.
-            var chunkSize = Math.Min(5*1024*1024, (int)fileSize);
+            var chunkSize = Math.Max(1, Math.Min(5*1024*1024, (int)fileSize));
 
             using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read, chunkSize, true))
             {
