@@ -784,16 +784,15 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
         private void PushDataOntoUi(IEnumerable<ItemRevisionNodeWrapper> allNodes
                                   , ChildrenLoadingContext loadContext)
         {
+            // A superseded load returns before touching Nodes, so the newer rows stay in place.
+            if (loadContext.CancellationSource.IsCancellationRequested) {
+                return;
+            }
             using (this.Nodes.DeclareSuppressChangeEventsBlock())
 
             {
                 this.Nodes.Clear();
                 try {
-                    // The list is cleared before the cancellation check, so a superseded load
-                    // leaves the grid empty rather than showing stale rows.
-                    if (loadContext.CancellationSource.IsCancellationRequested) {
-                        return;
-                    }
                     foreach (var node in allNodes) {
                         this.Nodes.Add(node);
                     }
@@ -847,7 +846,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
             ItemRevisionNodeWrapper wrapper = (ItemRevisionNodeWrapper)this.SelectedNode;
             DXP.IEDMS_Vault itemVault = this.GetItemVault(wrapper);
 
-            DXP.IULB_ItemRevision itemRev = wrapper.Revision;
+            DXP.IULB_ItemRevision itemRev = wrapper?.Revision;
 
             DXP.IULB_Folder rootFolder = this.GetItemsFolder(selectedItems, itemRev, itemVault, true);
 
