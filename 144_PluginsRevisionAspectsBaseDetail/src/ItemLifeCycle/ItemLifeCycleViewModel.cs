@@ -245,8 +245,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle
 		private void HandleGetItem(object sender, AsyncCallbackEventArgs e)
 		{
 			itemResult = e.Result as IULB_ItemsResult;
-			// A failed item request reaches HandleRetrievalDone, which returns early because the
-			// other results are still null.
+			// A failed item request starts neither follow-up request, so the else branch below sets
+			// the message and summary.
 			if (itemResult.GetOutput().GetSuccess())
 			{
 				// Retrieve the item
@@ -272,7 +272,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle
 			}
 			else
 			{
-				HandleRetrievalDone();
+				ShowMessage(Resources.Text_LifecycleInfNotAvailable);
+				RevisionDetailsFrame.SetOnSummaryFrame_UpdateAspectSummary("B7853954-5A76-40A1-A555-A89FFC228889");
 			}
 		}
 
