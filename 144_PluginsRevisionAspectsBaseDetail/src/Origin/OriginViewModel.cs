@@ -209,7 +209,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.Origin
 			string revisionGuid = context.GetParameter("RevisionGUID", "");
 			// A stale result is dropped silently and never reaches FinishFetchData, because a
 			// newer request now owns the message and the summary.
-			if (Vault == null || revisionGuid == null || Revision.GetSourceVaultGUID() != vaultGuid || Revision.GetSourceGUID() != revisionGuid)
+			if (Vault == null || Revision == null || Revision.GetSourceVaultGUID() != vaultGuid || Revision.GetSourceGUID() != revisionGuid)
 			{
 				return;
 			}
