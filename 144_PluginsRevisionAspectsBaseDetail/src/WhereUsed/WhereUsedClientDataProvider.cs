@@ -49,6 +49,10 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
                 // The item-to-vault map holds only the current page's parents, so it is cleared
                 // before the next page is requested.
                 itemVaultGuids.Clear();
+                itemsResults.Clear();
+                isItemLinksLoaded = currentItemLinkPage == -1;
+                parentVaultCount = currentRevisionLinkPage == -1 ? 0 : -1;
+                vaultCount = -1;
                 RaiseLoadStartNotification();
             }
 
@@ -202,6 +206,10 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
         {
             if (!CheckQueryResult(e))
             {
+                // Without child revisions there are no revision links to page through.
+                currentRevisionLinkPage = -1;
+                parentVaultCount = 0;
+                LoadItemsByGUIDs();
                 return;
             }
             
@@ -230,6 +238,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
         {
             if (!CheckQueryResult(e))
             {
+                parentVaultCount = 0;
+                LoadItemsByGUIDs();
                 return;
             }
             
@@ -367,16 +377,17 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
 
         private void Callback_OnRecieveItemsResult(object sender, AsyncCallbackEventArgs e)
         {
-            if (CheckQueryResult(e))
+            // The count drops once this vault's used-revision lookup has answered. That lookup's
+            // callback checks for 0 to decide when loading is complete.
+            if (CheckQueryResult(e) && e.Result is IULB_ItemsResult itemsResult)
             {
-                var itemsResult = e.Result as IULB_ItemsResult;
                 itemsResults.Add(itemsResult);
+                LoadUsedRevision(itemsResult);
+                return;
             }
 
-            // The count drops before the used-revision lookup starts. That lookup's callback
-            // checks for 0 to decide when loading is complete.
             vaultCount--;
-            LoadUsedRevision(e.Result as IULB_ItemsResult);
+            FinishedLoading();
         }
 
         private string GetItemRevisionGUIDs(IInterfaceList revisions)
@@ -393,6 +404,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
             // There is nothing to link when either side has no revisions, so no query is sent.
             if (string.IsNullOrEmpty(itemRevGuids) || string.IsNullOrEmpty(refDesItemRevGuids))
             {
+                vaultCount--;
+                FinishedLoading();
                 return;
             }
 
@@ -409,6 +422,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
         {
             if (!CheckQueryResult(e))
             {
+                vaultCount--;
+                FinishedLoading();
                 return;
             }
 
@@ -421,7 +436,8 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
                 revisionGUIDsUsed.Add(key);
             }
 
-            // Only the callback that sees the item-vault count at 0 completes the load.
+            // Only the callback that brings the item-vault count to 0 completes the load.
+            vaultCount--;
             if (vaultCount == 0)
             {
                 FinishedLoading();
