@@ -2414,6 +2414,10 @@ namespace MELMELIA.ProjectClasses
             {
                 return false;
             }
+            if (!CompareLists(m_excludedDevices, other.m_excludedDevices))
+            {
+                return false;
+            }
             if (!CompareLists(m_constantPins, other.m_constantPins, DeepEqualityComparer<ConstantPin>.Default))
             {
                 return false;
