@@ -171,6 +171,16 @@ namespace MELMELIA.ProjectClasses
                 return false;
             }
 
+            if (AutoNetlistBomImport != other.AutoNetlistBomImport)
+            {
+                return false;
+            }
+
+            if (UnfittedSuggestionMethod != other.UnfittedSuggestionMethod)
+            {
+                return false;
+            }
+
             if (StartLine != other.StartLine)
             {
                 return false;

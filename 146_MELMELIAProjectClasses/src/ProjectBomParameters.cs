@@ -248,6 +248,11 @@ namespace MELMELIA.ProjectClasses
 				return false;
 			}
 
+			if (AutoNetlistBomImport != other.AutoNetlistBomImport)
+			{
+				return false;
+			}
+
 			if (StartLine != other.StartLine)
 			{
 				return false;
