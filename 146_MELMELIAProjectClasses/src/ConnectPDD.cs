@@ -114,7 +114,7 @@ namespace MELMELIA.ProjectClasses
         {
             // Once resolved, the PDD is not instantiated again, so the component is not reflagged
             // and connections are not duplicated.
-            if (Resolved)
+            if (Resolved || m_nccomponent != null)
                 return true;
 
             m_checkReferenceResolved.Error = null;
@@ -240,7 +240,7 @@ namespace MELMELIA.ProjectClasses
 
         public void Detach()
         {
-            if (Resolved)
+            if (m_nccomponent != null)
             {
                 // Clears only the PDD bit and leaves any other component type flags as they were.
                 m_nccomponent.ComponentType = m_nccomponent.ComponentType &~ NCCompType.PDDFile;
