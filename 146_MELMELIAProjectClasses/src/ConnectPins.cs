@@ -196,9 +196,9 @@ namespace MELMELIA.ProjectClasses
 
         private void DetachExternalHardware()
         {
-            // Unlike resolve, only file-loaded connections unregister here. A connector registered
-            // because of a board type stays registered.
-            if (!FromExternalHardwareFile)
+            // As in resolve, connections loaded from a file or touching an external hardware board
+            // unregister here.
+            if (!FromExternalHardwareFile  &&  !BothPins.Any(p => p.Component.Board.IsExternalHardware))
                 return;
 
             //Unregister this connector from the components (external hardware only)
