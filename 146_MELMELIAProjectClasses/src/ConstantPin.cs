@@ -39,19 +39,20 @@ namespace MELMELIA.ProjectClasses
                 if (m_state != DriveValue.NotApplicable)
                 {
                     this.PinReference.ConstantProvider?.Detach();
+                    this.PinReference.ConstantProvider = null;
                 }
 
                 m_state = value;
 
-                // If the constant is no longer needed, delete it and exit.
+                // If the constant is no longer needed, exit; its provider was deleted above.
                 if (m_state == DriveValue.NotApplicable)
                 {
-                    this.PinReference.ConstantProvider = null;
                     return;
                 }
 
-                // Otherwise, create a new provider and attach it to the net
-                if (this.PinReference.ConstantProvider != null)
+                // Otherwise, create a new provider and attach it to the net (an unresolved pin gets
+                // its provider when it resolves)
+                if (this.Resolved && this.PinReference.ConstantProvider == null)
                 {
                     ConstantProvider constantProvider = new(this, this.PinReference.NCPin, this.m_enabled);
                     this.PinReference.NCPin.Net.AddConstantProvider(constantProvider, null);
