@@ -75,7 +75,7 @@ namespace MELMELIA.ProjectClasses
                     // The layout in the model directory
                     yield return m_project.Io.CreateFile(netlist.OriginalFilename.ProjectFileName, MelmeliaFileType.Layout);                    
                 }
-                else if (PathUtils.IsDirectoryNameValid(netlistPath))
+                else if (PathUtils.IsDirectoryNameValid(netlistPath) && System.IO.Directory.Exists(netlistPath))
                 {
                     // The layout from the original external source(s)
                     foreach (var file in System.IO.Directory.EnumerateFiles(netlistPath, "*", System.IO.SearchOption.AllDirectories))
