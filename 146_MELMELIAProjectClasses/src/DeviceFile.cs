@@ -601,8 +601,12 @@ namespace MELMELIA.ProjectClasses
                     s = bnh.Name;
                 }
 
-                var bus = new Bus(s);
-                AddBus(bus);
+                var bus = Busses[s];
+                if (bus == null)
+                {
+                    bus = new Bus(s);
+                    AddBus(bus);
+                }
                 bus.AddPin(new PinRef(bnh.PinsContained[0].PinNum));
             }
         }
