@@ -84,7 +84,9 @@ namespace MELMELIA.ProjectClasses
             {
                 // Disable runs before the pin is detached, so the disconnection is disposed while
                 // its pin is still valid.
+                bool wasEnabled = m_enabled;
                 Disable();
+                m_enabled = wasEnabled;
                 Pin.Detach();
                 Resolved = false;
             }
