@@ -274,9 +274,9 @@ namespace MELMELIA.ProjectClasses
 
             builder.Append(ConditionType.GetDescription());
 
-            // OneOf and NotOneOf assume at least one parameter. An empty list makes the
-            // last-element index -1.
-            if (ConditionType == ConditionType.OneOf || ConditionType == ConditionType.NotOneOf)
+            // OneOf and NotOneOf list their parameters. An empty list adds nothing after the
+            // condition type.
+            if ((ConditionType == ConditionType.OneOf || ConditionType == ConditionType.NotOneOf) && ParameterList.Length > 0)
             {
                 // All items except the last are followed by a comma, and the last one follows " or
                 // ". For example [1,2,3] gives " 1, 2, or 3".

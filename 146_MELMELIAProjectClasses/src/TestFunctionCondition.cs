@@ -215,7 +215,7 @@ namespace MELMELIA.ProjectClasses
         {
             var sb = new StringBuilder();
             sb.Append(ConditionType.GetDescription());
-            if (ConditionType == ConditionType.OneOf || ConditionType == ConditionType.NotOneOf)
+            if ((ConditionType == ConditionType.OneOf || ConditionType == ConditionType.NotOneOf) && ParameterList.Length > 0)
             {
                 // Lists all values but the last with commas, then "or" before the last, e.g.
                 // {1,2,3} gives " 1, 2, or 3".
