@@ -40,6 +40,7 @@ namespace MELMELIA.ProjectClasses
 			// Members added later are attached to the observers already registered, so their
 			// errors are reported like the original members' errors.
 			m_members.AddRange(newMembers);
+			Resolved = false;
 
 			foreach(var member in newMembers)
 				m_observers.AttachAllTo(member);
