@@ -55,8 +55,8 @@ namespace MELMELIA.ProjectClasses.Identifiers
         /// <param name="ns">Optional namespace</param>
         public LogicIdentifier(MelmeliaFile file,string logicKey, LogicFootPrint footprint, LDDFileNamespace ns)
 		{
-			// File, LogicKey and FootPrint may be null here, but Equals, DisplayName and
-			// CompactText dereference LogicKey and FootPrint.
+			// File, LogicKey and FootPrint may be null here, but DisplayName and CompactText
+			// dereference File, and CompactText dereferences LogicKey.
 			this.File = file;
 			this.LogicKey = logicKey;
 			this.FootPrint = footprint;
@@ -75,7 +75,7 @@ namespace MELMELIA.ProjectClasses.Identifiers
 
         /// <summary>
         /// Two identifiers that both have a null File are equal whatever their key or footprint,
-        /// which stays consistent with GetHashCode only because of that case's XOR.
+        /// so GetHashCode leaves key and footprint out in that case.
         /// </summary>
         public bool Equals(LogicIdentifier other)
         {
@@ -86,12 +86,11 @@ namespace MELMELIA.ProjectClasses.Identifiers
                 if (!this.File.Equals(other.File))
                     return false;
 
-                // LogicKey and FootPrint must be non-null on this instance when File is set, or
-                // this throws.
-                if (!this.LogicKey.Equals(other.LogicKey))
+                // LogicKey and FootPrint may be null on either instance.
+                if (!object.Equals(this.LogicKey, other.LogicKey))
                     return false;
 
-                if (!this.FootPrint.Equals(other.FootPrint))
+                if (!object.Equals(this.FootPrint, other.FootPrint))
                     return false;
             }
             else if (this.File != null || other.File != null)
@@ -103,7 +102,8 @@ namespace MELMELIA.ProjectClasses.Identifiers
         }
 
         /// <summary>
-        /// XOR of the parts; null parts add nothing, and equal values always give equal hashes.
+        /// XOR of the parts; null parts add nothing, key and footprint count only when File is set,
+        /// and equal values always give equal hashes.
         /// </summary>
         public override int GetHashCode()
         {
@@ -112,10 +112,10 @@ namespace MELMELIA.ProjectClasses.Identifiers
             if (File != null)
                 hash ^= File.GetHashCode();
 
-            if (LogicKey != null)
+            if (File != null && LogicKey != null)
                 hash ^= LogicKey.GetHashCode();
 
-            if (FootPrint != null)
+            if (File != null && FootPrint != null)
                 hash ^= FootPrint.GetHashCode();
 
             return hash;
@@ -129,14 +129,13 @@ namespace MELMELIA.ProjectClasses.Identifiers
         {
             // For example, designator "U1", key "K" and file "a.xml" give "U1-K-a.xml"; with an
             // empty designator the result is "K-a.xml".
-            get { return string.Format("{0}{1}-{2}", this.FootPrint.Designator != "" ? this.FootPrint.Designator + "-" : "", this.LogicKey, this.File.ProjectFileName); }
+            get { return string.Format("{0}{1}-{2}", this.FootPrint != null && this.FootPrint.Designator != "" ? this.FootPrint.Designator + "-" : "", this.LogicKey, this.File.ProjectFileName); }
         }
 
         public override string CompactText(int widthAvailable, int numChars, Font font, out int textHeight)
         {
-            // Only an empty designator takes the shorter layout; a null designator goes to
-            // CompactFootPrint.
-            if (FootPrint.Designator == string.Empty)
+            // A missing footprint or a null or empty designator takes the shorter layout.
+            if (FootPrint == null || string.IsNullOrEmpty(FootPrint.Designator))
                 return CompactDefaultFootPrint(widthAvailable, numChars, font, out textHeight);
             else
                 return CompactFootPrint(widthAvailable, numChars, font, out textHeight);
