@@ -138,6 +138,27 @@ namespace MELMELIA.ProjectClasses.Logic
         {
             if (this.TruthTables.TryGetValue(ns, oldKey, out NCTruthTable tt))
             {
+                if (string.IsNullOrEmpty(newKey))
+                {
+                    throw new ArgumentNullException(nameof(newKey));
+                }
+
+                if (tt.BuiltInType == null)
+                {
+                    if (newKey.Contains("(") || newKey.Contains(")"))
+                    {
+                        throw new InvalidTTNameException("Cannot have a truth table containing the character '(' or ')'");
+                    }
+
+                    foreach (MELMELIA.Common.TTBuiltInGateType item in EnumExtensions.GetValues<MELMELIA.Common.TTBuiltInGateType>())
+                    {
+                        if (MELMELIA.Common.OutputFormatAttribute.ToString(item) == newKey)
+                        {
+                            throw new InvalidTTNameException("Cannot have a truth table the same as a an underlying built in truth table");
+                        }
+                    }
+                }
+
                 // The key is changed in place, so the namespace index must be rebuilt or lookups
                 // by the new key fail.
                 tt.Key = newKey;
