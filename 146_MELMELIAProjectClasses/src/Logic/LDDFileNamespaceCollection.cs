@@ -202,13 +202,13 @@ namespace MELMELIA.ProjectClasses.Logic
         /// </summary>
         public override int GetHashCode()
         {
-            HashCode retVal = new HashCode();
+            int retVal = 0;
             foreach (var ns in this.m_namespaces.Keys)
             {
-                retVal.Add(ns);
+                retVal ^= ns.GetHashCode();
             }
 
-            return retVal.ToHashCode();
+            return retVal;
         }
 
         /// <summary>
