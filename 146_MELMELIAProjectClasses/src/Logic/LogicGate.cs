@@ -159,6 +159,7 @@ namespace MELMELIA.ProjectClasses.Logic
             LogicGate clone = new LogicGate(TruthTableKey)
             {
                 Resolved = Resolved,
+                IsMultiDeviceLogic = IsMultiDeviceLogic,
                 m_nodeMisMatchError = m_nodeMisMatchError,
                 m_truthTableNotFoundError = m_truthTableNotFoundError,
             };
