@@ -266,16 +266,16 @@ namespace MELMELIA.ProjectClasses.Logic
         }
 
         /// <summary>
-        /// Footprints are hashed in stored order, while equality ignores order.
+        /// Footprints are hashed without regard to stored order, matching equality.
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = new HashCode();
+            int hashCode = 0;
             foreach (LogicFootPrint fp in FootPrints)
             {
-                hashCode.Add(fp);
+                hashCode ^= fp.GetHashCode();
             }
-            return hashCode.ToHashCode();
+            return hashCode;
         }
 
         /// <summary>
