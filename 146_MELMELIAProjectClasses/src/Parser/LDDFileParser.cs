@@ -207,7 +207,7 @@ namespace MELMELIA.ProjectClasses.Parser
                 // error at once, so an over-long row is reported at its first extra value.
                 var rowvals = new TTPinVal[ret.Pins.Count];
                 int rowcount = 0;
-                for (tok = lexer.NextToken(); tok.Value != LddToken.Semicolon; tok = lexer.NextToken())
+                for (; tok.Value != LddToken.Semicolon; tok = lexer.NextToken())
                 {
                     if (!lastWasValue && tok.Value != LddToken.Value ||
                         lastWasValue && tok.Value != LddToken.Comma)
