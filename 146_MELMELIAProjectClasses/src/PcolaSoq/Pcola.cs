@@ -53,7 +53,7 @@ namespace MELMELIA.ProjectClasses.PcolaSoq
 					// existing dirty flag is never cleared here.
 					IsDeviceScoreDirty = IsDeviceScoreDirty || AreScoresOverridden == false;
 					if (Parent != null)
-						Parent.IsDeviceScoreDirty = IsDeviceScoreDirty;
+						Parent.IsDeviceScoreDirty = Parent.IsDeviceScoreDirty || IsDeviceScoreDirty;
 				}
 			}
 		}
