@@ -192,10 +192,10 @@ namespace MELMELIA.ProjectClasses
                             NCBoard board = m_chain.Project.NCCircuit.Boards[descriptor.BoardName];
                             if (board != null)
                             {
-                                // GetComponent's result is used without a null check, so an
-                                // unknown device reference would fail here.
+                                // An unknown device reference leaves no pin to drive, so
+                                // nothing is registered for it.
                                 NCComponent device = board.GetComponent(descriptor.Device.Reference);
-                                NCPin pin = device.Pins.FirstOrDefault(p => p.PinNum == descriptor.PinKey);
+                                NCPin pin = device?.Pins.FirstOrDefault(p => p.PinNum == descriptor.PinKey);
                                 if (pin != null)
                                 {
                                     var constantProvider = new TrstConstantProvider(pin, step.Value);
