@@ -635,14 +635,17 @@ namespace MELMELIA.ProjectClasses
                     global?.RemoveBoardData(board.Name);
                 }
 
-                // Remove logic files associated with the board
-                foreach (var ld in board.GetRootAndVariantLogicDevices())
-                    RemoveLogicFileIfNotReferenced(ld.LDDFile);
+                // Logic files associated with the board are removed once the board is gone, so its
+                // own devices no longer count as references
+                var boardLogicDevices = board.GetRootAndVariantLogicDevices().ToList();
 
                 // Remove NC reference
                 board.DetachBoard();
                 NCCircuit.RemoveBoard(board.NCBoard);
                 m_boards.Remove(board);
+
+                foreach (var ld in boardLogicDevices)
+                    RemoveLogicFileIfNotReferenced(ld.LDDFile);
 
                 BoardRemoved?.Invoke(this, new BoardEventArgs(board));
             }
