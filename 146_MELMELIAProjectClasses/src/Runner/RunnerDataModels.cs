@@ -214,9 +214,8 @@ namespace MELMELIA.ProjectClasses.Runner
                 properties.SelectedTestDevices = SelectedTestDevices.Select(d => d.ToDeviceRef()).ToList();
             }
 
-            // This check is guarded by SelectedBusses but counts SelectedTestDevices, which must
-            // be non-null here or this throws.
-            if (SelectedBusses != null && SelectedTestDevices.Count > 0)
+            // Selected busses are passed on only when at least one is chosen.
+            if (SelectedBusses != null && SelectedBusses.Any())
             {
                 properties.SelectedBusses = SelectedBusses;
             }
