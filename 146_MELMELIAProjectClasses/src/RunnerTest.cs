@@ -299,7 +299,7 @@ namespace MELMELIA.ProjectClasses
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name == null ? 0 : Name.GetHashCode();
         }
 
         #endregion
