@@ -135,7 +135,7 @@ namespace MELMELIA.ProjectClasses
 
             // A file already in the output directory is never overwritten. Otherwise it is copied
             // from its full project path.
-            foreach (string file in new string[] { HwConfFilePath, PsListFilePath, TpListFilePath })
+            foreach (string file in new string[] { HwConfFilePath, PsListFilePath, TpListFilePath, PinListFilePath })
             {
                 if (file != null && !File.Exists(Path.Combine(circuitWriter.DirectoryName, file)))
                 { // File was embedded. Write it.
