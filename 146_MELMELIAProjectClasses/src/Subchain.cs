@@ -125,25 +125,20 @@ namespace MELMELIA.ProjectClasses
         }
 
         /// <summary>
-        /// Hashes ExternalHardware in list order while Equals ignores that order, so two equal
-        /// subchains with boards listed differently can hash differently. Invalid is hashed but
-        /// Equals does not compare it.
+        /// Hashes only the count of ExternalHardware, since Equals ignores order and duplicates.
+        /// Invalid is not hashed, as Equals does not compare it.
         /// </summary>
         public override int GetHashCode()
         {
             var hashCode = new HashCode();
             hashCode.Add(Name);
             hashCode.Add(TapGroup);
-            hashCode.Add(Invalid);
             foreach (var d in DevicesInChain)
             {
                 hashCode.Add(d);
             }
 
-            foreach (var ex in ExternalHardware)
-            {
-                hashCode.Add(ex);
-            }
+            hashCode.Add(ExternalHardware.Count);
 
             return hashCode.ToHashCode();
         }
