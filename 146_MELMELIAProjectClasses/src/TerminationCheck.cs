@@ -329,6 +329,8 @@ namespace MELMELIA.ProjectClasses
                 foreach (var comp in m_chain.GetChainOrder(chainNumber))
                 {
                     var pin = comp.TapPin[NCPinType.JtagTck];
+                    if (pin == null)
+                        continue;
                     if (comp.GetOwningMcd() != null)
                     {
                         var mcd = comp.GetOwningMcd();
