@@ -148,7 +148,7 @@ namespace MELMELIA.ProjectClasses {
 			foreach (var d in DefaultDrivers) {
 				clone.AddDefaultDriver(d.Clone());
 			}
-			Busses.Clear();
+			clone.Busses.Clear();
 			foreach (var bus in Busses) {
 				clone.AddBus(bus.Clone());
 			}
