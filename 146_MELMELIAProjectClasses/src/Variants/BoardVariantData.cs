@@ -154,9 +154,9 @@ namespace MELMELIA.ProjectClasses.Variants
         public override int GetHashCode()
         {
             var hashCode = new HashCode();
-            hashCode.Add(VariantName);
+            hashCode.Add(VariantName, StringComparer.OrdinalIgnoreCase);
             hashCode.Add(BomParameters);
-            foreach (var f in SchematicFiles) hashCode.Add(f);
+            hashCode.Add(SchematicFiles.Distinct().Aggregate(0, (h, f) => h ^ (f?.GetHashCode() ?? 0)));
             hashCode.Add(Variations);
             return hashCode.ToHashCode();
         }
