@@ -174,10 +174,12 @@ namespace MELMELIA.ProjectClasses.Variants
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            // Variations are added to the hash in insertion order. An empty collection gives the
-            // hash of no items.
+            // Variations are added to the hash in sorted order, matching Equals. An empty collection
+            // gives the hash of no items.
             var hashCode = new HashCode();
-            foreach (var v in m_list)
+            var sorted = m_list.ToList();
+            sorted.Sort(VariationComparer.Instance);
+            foreach (var v in sorted)
                 hashCode.Add(v);
             return hashCode.ToHashCode();
         }
