@@ -186,11 +186,11 @@ namespace MELMELIA.ProjectClasses.Variants
       {
         return false;
       }
-      if (Profiles.Count != other.Profiles.Count)
+      if (!Profiles.SequenceEqual(other.Profiles))
       {
         return false;
       }
-      if (m_projectVariations.Count != other.m_projectVariations.Count)
+      if (!m_projectVariations.SequenceEqual(other.m_projectVariations))
       {
         return false;
       }
