@@ -32,7 +32,8 @@ namespace MELMELIA.ProjectClasses.Variants
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      // Equality is defined by the derived DeepEquals, so a shared hash keeps equal variations consistent.
+      return 0;
     }
 
     public abstract bool DeepEquals(Variation other);
