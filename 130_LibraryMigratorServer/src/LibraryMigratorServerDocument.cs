@@ -135,7 +135,10 @@ namespace LibraryMigrator.Server
 
         protected override void Dispose(bool disposing)
         {
-            wpfHost.Child = null;
+            if (disposing)
+            {
+                wpfHost.Child = null;
+            }
             base.Dispose(disposing);
         }
     }

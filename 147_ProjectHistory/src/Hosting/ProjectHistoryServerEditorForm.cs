@@ -42,10 +42,13 @@ namespace ProjectHistory.Hosting
 
         protected override void Dispose(bool disposing)
         {
-            // The browser is disposed and the WPF child detached before the base form is torn
-            // down.
-            BrowserViewModel.Dispose();
-            wpfHost.Child = null;
+            // When disposing, the browser is disposed and the WPF child detached before the base
+            // form is torn down.
+            if (disposing)
+            {
+                BrowserViewModel.Dispose();
+                wpfHost.Child = null;
+            }
             base.Dispose(disposing);
         }
     }
