@@ -149,9 +149,9 @@ namespace ProjectHistory
             }
 
             var projectInfo = interactor.GetFocusedProject();
-            // GetFocusedProject returns null when no project is focused, so this line assumes one
-            // is.
-            if (projectInfo.ManagedProjectGuid != view.Document.ProjectInfo.ManagedProjectGuid)
+            // GetFocusedProject returns null when no project is focused; the view's project is then
+            // focused.
+            if (projectInfo?.ManagedProjectGuid != view.Document.ProjectInfo.ManagedProjectGuid)
             {
                 interactor.SetFocusedProject(view.Document.ProjectInfo);
             }
