@@ -15,12 +15,11 @@ namespace ProjectHistory.Utility
 
         public static IDictionary<string, string> ParseParameters(string parametersStr)
         {
-            // The whole string is unescaped before splitting, so an encoded "&" or "=" inside a
-            // value becomes a separator; a repeated name makes ToDictionary throw.
-            parametersStr = Uri.UnescapeDataString(parametersStr);
+            // Each name and value is unescaped after splitting, so an encoded "&" or "=" inside a
+            // value stays part of it; a repeated name makes ToDictionary throw.
             var parameters = QueryParametersParser.Matches(parametersStr)
                 .Cast<Match>()
-                .ToDictionary(m => m.Groups[1].Value, m => m.Groups[3].Value);
+                .ToDictionary(m => Uri.UnescapeDataString(m.Groups[1].Value), m => Uri.UnescapeDataString(m.Groups[3].Value));
 
             return parameters;
         }
