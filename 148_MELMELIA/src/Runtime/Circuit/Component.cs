@@ -278,7 +278,7 @@ namespace MELMELIA.Runtime.Circuit
         public DeviceDescriptor ToDescriptor()
         {
             DeviceDescriptor descriptor;
-            if (Board.Type == BoardType.Multicore)
+            if (Board.Type == BoardType.Multicore && IsJtagComponent)
             {
                 // A multicore component is described under its owning device's board and
                 // reference, with its own reference as the core name.
