@@ -351,41 +351,48 @@ namespace MELMELIA.Runtime
             using (new StoreScanData(Hwif, false, false))
             {
                 m_settingFreq = true;
-                // AutoSkew runs with the default magic byte enabled, whatever the current raw-mode
-                // setting is.
-                Hwif.MagicByteEnabled = true;
-                Hwif.MagicByte = (byte)HardwareHandle.DefaultMagicByte;
-                // A losing priority only re-skews at the current TCK, and leaves the target and
-                // priority unchanged.
-                if (priority < m_frequencyPriority)
-                {
-                    AutoSkew();
-                    return;
-                }
-                Hwif.TckFrequency = frequency;
                 try
                 {
-                    AutoSkew();
-                }
-                catch (BrokenChainException)
-                {
-                    // While in TRST, a skew failure is downgraded to a warning and the requested
-                    // TCK is kept. Outside TRST, the broken chain propagates.
-                    if (Hwif.InTrst)
+                    // AutoSkew runs with the default magic byte enabled, whatever the current raw-mode
+                    // setting is.
+                    Hwif.MagicByteEnabled = true;
+                    Hwif.MagicByte = (byte)HardwareHandle.DefaultMagicByte;
+                    // A losing priority only re-skews at the current TCK, and leaves the target and
+                    // priority unchanged.
+                    if (priority < m_frequencyPriority)
                     {
-                        Hwif.TckFrequency = frequency;
-                        OutputHandler.EmitWarning(new Warning(WarningId.TckFrequencyErrorInTrst));
+                        AutoSkew();
+                        return;
                     }
-                    else
+                    Hwif.TckFrequency = frequency;
+                    try
                     {
-                        throw;
+                        AutoSkew();
                     }
-                }
+                    catch (BrokenChainException)
+                    {
+                        // While in TRST, a skew failure is downgraded to a warning and the requested
+                        // TCK is kept. Outside TRST, the broken chain propagates.
+                        if (Hwif.InTrst)
+                        {
+                            Hwif.TckFrequency = frequency;
+                            OutputHandler.EmitWarning(new Warning(WarningId.TckFrequencyErrorInTrst));
+                        }
+                        else
+                        {
+                            throw;
+                        }
+                    }
 
-                // The target is read back from the hardware, which may have adjusted the requested
-                // value.
-                TargetFrequency = Hwif.TckFrequency;
-                m_frequencyPriority = priority;
+                    // The target is read back from the hardware, which may have adjusted the requested
+                    // value.
+                    TargetFrequency = Hwif.TckFrequency;
+                    m_frequencyPriority = priority;
+                }
+                finally
+                {
+                    m_settingFreq = false;
+                }
             }
         }
 
@@ -1326,7 +1333,7 @@ namespace MELMELIA.Runtime
                 throw new CircuitException("Unable to read AC receiver value of " + pin.DisplayName + " (" +
                     pin.Name + ").");
             }
-            if (!pin.IsAcInputReady || pin.ScanCellI_AC.Index > component.LastBoundaryLength)
+            if (!pin.IsAcInputReady || pin.ScanCellI_AC.Index >= component.LastBoundaryLength)
             {
                 return true;
             }

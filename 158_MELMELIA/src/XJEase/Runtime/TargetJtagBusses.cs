@@ -1130,7 +1130,7 @@ namespace MELMELIA.XJEase.Runtime
                             Circuit.RTPin pinAsPin = pin as Circuit.RTPin;
                             // Only input cells that lie within the last scanned boundary length
                             // were captured in the most recent scan.
-                            if (pinAsPin.ScanCellI.Index <= pinComp.LastBoundaryLength)
+                            if (pinAsPin.ScanCellI.Index < pinComp.LastBoundaryLength)
                             {
                                 if (pin.Read(out val))
                                 {

@@ -1711,7 +1711,7 @@ namespace MELMELIA.XJEase.Runtime
                             var pinIndex = rtPin.ScanCellI?.Index ?? rtPin.ScanCellO.Index;
                             // A cell outside the boundary length of the last scan holds no
                             // captured data.
-                            if (pinIndex <= rtComp.LastBoundaryLength)
+                            if (pinIndex < rtComp.LastBoundaryLength)
                             {
                                 if (nodeSrc.Read(out changedSomething))
                                 {
