@@ -403,7 +403,8 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.PDFParsing
             {
                 nextAssignmentIndex = assignment.AssignedIndex - 1;
             }
-            else if (MustJumpToAvoidSeenReference(assignment) || TryDifferentStartingChange())
+            else if (assignment.Count > assignment.AssignedIndex + 2 &&
+                     (MustJumpToAvoidSeenReference(assignment) || TryDifferentStartingChange()))
             {
                 string secondNextRef = assignment[assignment.AssignedIndex + 2];
 
