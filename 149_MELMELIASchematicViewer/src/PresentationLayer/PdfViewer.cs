@@ -802,7 +802,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
                         // Steps back with wrap-around. For example, with 3 results, progress 1
                         // becomes 0 and then wraps to 3.
                         SearchProgress = (SearchProgress - 1) % (NumSearchResults + 1);
-                        SearchProgress = SearchProgress == 0 ? NumSearchResults : SearchProgress;
+                        SearchProgress = SearchProgress <= 0 ? NumSearchResults : SearchProgress;
                     }
                     else
                     {

@@ -211,10 +211,10 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
             QueryForSearch();
 
             // With 3 results, 1 becomes 0, which maps to 3; from 0 (no prior step) the C#
-            // remainder is -1 % 4 = -1, which is not remapped.
+            // remainder is -1 % 4 = -1, which also maps to 3.
             SearchProgress = (SearchProgress - 1) % (NumSearchResults + 1);
 
-            if (SearchProgress == 0)
+            if (SearchProgress <= 0)
             {
                 SearchProgress = NumSearchResults;
             }
