@@ -37,11 +37,9 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
             m_parameters = searchParameters;
             m_pageCount = m_document.GetPageCount();
 
-            m_currentPage = m_parameters.StartPage;
-
-            // Counting moves m_currentPage, so the StartPage set above does not survive past this
-            // call.
+            // Counting moves m_currentPage, so StartPage is applied after this call.
             NumSearchResults = FindNumberOfMatches();
+            m_currentPage = m_parameters.StartPage;
             ResetSearch();
         }
 
@@ -220,8 +218,8 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.Search
                 }
             }
 
-            // The position is left at page 1 here, although the constructor then calls ResetSearch
-            // again on this same page.
+            // The position is left at page 1 here, although the constructor then moves to the
+            // start page and calls ResetSearch again.
             m_currentPage = 1;
             ResetSearch();
 
