@@ -112,7 +112,7 @@ namespace MELMELIA.SchematicViewer.BusinessLayer.UserFeedback
         {
             // HashCode is randomized per process, so these hashes must not be persisted alongside
             // the XML.
-            return HashCode.Combine(Board, ElementType, ElementReference, Text, DeviceText, Position, DevicePosition);
+            return HashCode.Combine(Board, ElementType, ElementReference, Text, DeviceText, Position);
         }
     }
 }
