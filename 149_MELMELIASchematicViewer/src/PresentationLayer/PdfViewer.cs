@@ -38,10 +38,11 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         private const double m_minZoomForComponentHighlight = 0.85;
 
         /// <summary>
-        /// Annotations added for the current highlight. ClearSearchResultHighlights removes them
-        /// all from page m_resultPage, so they are expected to lie on that page.
+        /// Annotations added for the current highlight. ClearSearchResultHighlights removes each
+        /// from the page recorded at the same index in m_currentAnnotationPages.
         /// </summary>
         private readonly List<pdftron.PDF.Annot> m_currentAnnotations = new List<pdftron.PDF.Annot>();
+        private readonly List<int> m_currentAnnotationPages = new List<int>();
         SchematicSearchStatusWatcher m_searchWatcher;
 
         private PageDisplay m_pageDisplay;
@@ -61,11 +62,6 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         /// EnableDisablePageLinks relies on this to skip redundant passes.
         /// </summary>
         private bool m_pageLinksEnabled = true;
-
-        /// <summary>
-        /// Page of the last selected result. Zero until a result is selected.
-        /// </summary>
-        private int m_resultPage = 0;
 
         private PdfTextSearch m_textSearch;
 
@@ -390,7 +386,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
                     {
                         if (IsPageLink(annot))
                         {
-                            AddPageLink(pageNum, i);
+                            AddPageLink(m_document.GetPageCount() + pageNum, i);
                         }
                         else
                         {
@@ -475,7 +471,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             m_pdfViewer.CloseDoc();
             old?.Dispose();
 
-            m_extractor.Dispose();
+            m_extractor?.Dispose();
             m_extractor = null;
         }
 
@@ -659,12 +655,12 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             }
 
             m_currentAnnotations.Add(CreateAndInsertSearchResultAnnotation(result));
+            m_currentAnnotationPages.Add(result.Page);
             if(result.OwningDeviceResult != null)
             {
                 m_currentAnnotations.Add(CreateAndInsertSearchResultAnnotation(result.OwningDeviceResult));
+                m_currentAnnotationPages.Add(result.OwningDeviceResult.Page);
             }
-
-            m_resultPage = result.Page;
 
             m_document.Unlock();
 
@@ -680,9 +676,8 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             ClearSearchResultHighlights();
 
             m_currentAnnotations.Add(CreateAndInsertTextSearchResultAnnotation(result));
+            m_currentAnnotationPages.Add(result.Page);
             
-            m_resultPage = result.Page;
-
             m_document.Unlock();
 
             EnsureVisible(result.Page);
@@ -690,21 +685,23 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         }
 
         /// <summary>
-        /// Every annotation is removed from page m_resultPage, whatever page it was created on.
+        /// Every annotation is removed from the page it was created on.
         /// Removal errors that match the two known messages are swallowed, so clearing twice is
         /// harmless.
         /// </summary>
         public void ClearSearchResultHighlights()
         {
+            int index = 0;
             foreach (pdftron.PDF.Annot annot in m_currentAnnotations)
             {
-                pdftron.PDF.Page page = m_document.GetPage(m_resultPage);
+                int pageNum = m_currentAnnotationPages[index++];
+                pdftron.PDF.Page page = m_document.GetPage(pageNum);
                 if(page != null)
                 {
                     try
                     {
                         page.AnnotRemove(annot);
-                        UpdateAnnotation(annot);
+                        UpdateAnnotation(annot, pageNum);
                     }
                     catch (pdftron.Common.PDFNetException exc) when (exc.Message.Contains("Attempted to read or write protected memory"))
                     {
@@ -718,6 +715,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             }
 
             m_currentAnnotations.Clear();
+            m_currentAnnotationPages.Clear();
         }
 
         public void ClearHighlightedText()
@@ -1133,11 +1131,11 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             }
         }
 
-        private void UpdateAnnotation(pdftron.PDF.Annot anno)
+        private void UpdateAnnotation(pdftron.PDF.Annot anno, int pageNum)
         {
             try
             {
-                m_pdfViewer.Update(anno, m_resultPage);
+                m_pdfViewer.Update(anno, pageNum);
             }
             catch (Exception e)
             {
@@ -1299,7 +1297,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             var pdfPage = pdf.GetPage(page);
 
             var startingRotation = pdfPage.GetRotation();
-            var rotation = (pdftron.PDF.Page.Rotate)(((int)startingRotation + steps) % 4);
+            var rotation = (pdftron.PDF.Page.Rotate)((((int)startingRotation + steps) % 4 + 4) % 4);
 
             pdfPage.SetRotation(rotation);
             m_pdfViewer.UpdatePageLayout();
@@ -1320,9 +1318,12 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             m_document?.Close();
 
             m_currentAnnotations.Clear();
-            m_resultPage = 0;
+            m_currentAnnotationPages.Clear();
 
-            // Existing rotations and page link indexes are not reset here.
+            // Rotations and page link indexes from the previous load are reset here.
+            m_defaultPageRotations.Clear();
+            m_pageLinkIndexes.Clear();
+            m_pageLinksEnabled = true;
             m_document = new pdftron.PDF.PDFDoc();
             MergedPdfInfo = new MergedPdfInfo();
             m_bookmarkParser?.Dispose();
