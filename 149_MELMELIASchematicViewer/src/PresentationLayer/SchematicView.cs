@@ -118,9 +118,9 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             foreach (var sfd in schematicInformation)
                 m_pdfInformation.Add(sfd.File, new SchematicFile(sfd));
 
-            // Only files that were opened as streams are walked, so saved rotations for a file
-            // that is not loaded are ignored.
-            var files = m_fileStreams.Select(t => t.Item1);
+            // Only the controller's current schematic files are walked, so saved rotations for a
+            // file that is not loaded are ignored.
+            var files = SchematicController.SchematicFiles;
 
             // Rotations are reset before the saved ones are applied, so pages with no saved entry
             // return to their unrotated state instead of keeping a previous rotation.
@@ -220,9 +220,15 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
 
         protected override void OnAllPagesRotated()
         {
-            // The map is cleared before the loop, so the TryGetValue below finds no entry, no page
-            // is added, and the board's schematic information is then saved with no entries.
+            // The map is rebuilt from the board's stored information before the loop, so each
+            // loaded file has an entry to record its pages in.
             m_pdfInformation.Clear();
+
+            var schematicInformation = m_boardQueryController.GetSchematicInformation(SchematicController.BoardName);
+
+            if (schematicInformation != null)
+                foreach (var sfd in schematicInformation)
+                    m_pdfInformation.Add(sfd.File, new SchematicFile(sfd));
 
             // Viewer page numbers run from 1 to PageCount inclusive across all merged PDFs.
             for (var page = 1; page <= m_viewer.PageCount; page++)
