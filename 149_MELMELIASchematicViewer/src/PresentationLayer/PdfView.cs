@@ -40,7 +40,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         /// <summary>
         /// Also counts the search box as text editing while it has focus.
         /// </summary>
-        protected override Boolean EditingText => base.EditingText || m_textSearchControl.Focused;
+        protected override Boolean EditingText => base.EditingText || (m_textSearchControl != null && m_textSearchControl.Focused);
 
         protected override void m_pageToolStripMenuItem_Click(Object sender, EventArgs e)
         {

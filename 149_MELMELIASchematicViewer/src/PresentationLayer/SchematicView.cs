@@ -248,7 +248,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             m_boardQueryController.SetSchematicInformation(SchematicController.BoardName, m_pdfInformation.Values);
         }
 
-        protected override bool EditingText => base.EditingText || m_textSearchControl.Focused || m_netListSearch.Focused;
+        protected override bool EditingText => base.EditingText || (m_textSearchControl != null && m_textSearchControl.Focused) || (m_netListSearch != null && m_netListSearch.Focused);
 
         protected override void m_pageToolStripMenuItem_Click(object sender, EventArgs e)
         {

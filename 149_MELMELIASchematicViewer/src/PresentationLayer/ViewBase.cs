@@ -97,12 +97,12 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
 
         /// <summary>
         /// Used by ProcessCmdKey to decide whether navigation keys belong to a text box or to page
-        /// navigation. This throws if no search control has been activated yet, because
-        /// ActiveSearchControl is dereferenced without a null check.
+        /// navigation. When no search control has been activated yet, only the zoom picker and
+        /// page number box are considered.
         /// </summary>
         protected virtual bool EditingText
         {
-            get { return m_zoomControl.ZoomPicker.Focused || m_pageNumberTextBox.Focused || ActiveSearchControl.Focused; }
+            get { return m_zoomControl.ZoomPicker.Focused || m_pageNumberTextBox.Focused || (ActiveSearchControl != null && ActiveSearchControl.Focused); }
         }
 
         #endregion Protected properties
