@@ -158,11 +158,11 @@ namespace Sort
         protected abstract void Initialization();
         public String EdIzm
         {
-            get { return ed_izm; }
+            get { return exponent > 1 ? ed_izm + exponent : ed_izm; }
         }
         public double Mantissa
         {
-            get { return Math.Round(mantissa,2); }
+            get { return mantissa; }
         }
         public String PristavkaSI
         {
