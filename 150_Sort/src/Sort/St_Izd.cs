@@ -67,7 +67,7 @@ namespace Sort
         }
         /// <summary>
         /// Takes the first token that matches a known standard name, case-insensitively; the token
-        /// after it must start with digits, e.g. "7798-70" gives 7798, else Int32.Parse throws.
+        /// after it gives the number from its leading digits, e.g. "7798-70" gives 7798, else zero.
         /// </summary>
         private void get_standart()
         {
@@ -80,8 +80,8 @@ namespace Sort
                     {
                         standart_name = split_name[i];
                         Regex n = new Regex(@"\D");
-                        String s = n.Split(split_name[i + 1])[0];
-                        standart_oboznach = Int32.Parse(s);
+                        String s = (i + 1 < split_name.Length) ? n.Split(split_name[i + 1])[0] : "";
+                        Int32.TryParse(s, out standart_oboznach);
                         break;
                     }
                 }
