@@ -39,7 +39,7 @@ namespace SimModel.DataModels.ImplementationsData
         }
 
         /// <summary>
-        /// Returns the new index, counting on entries being enumerated in insertion order. Returns
+        /// Returns the new entry's index in the dictionary's enumeration order. Returns
         /// -1 when the name is already present, and the existing entry is kept.
         /// </summary>
         public static int AddParameter(this Dictionary<string, ParameterData> dictionary, ParameterData parameter)
@@ -47,7 +47,7 @@ namespace SimModel.DataModels.ImplementationsData
             if (!dictionary.ContainsKey(parameter.Name))
             {
                 dictionary.Add(parameter.Name, parameter);
-                return dictionary.Count - 1;
+                return dictionary.Keys.ToList().IndexOf(parameter.Name);
             }
 
             return -1;
