@@ -282,7 +282,7 @@ namespace SimModel.Repositories
             // The display name is zero-based, so part index 1 is shown as "Part 0".
             info.PartName = string.Format("Part {0}", partId - 1);
             var componentDetails = componentModel.ComponentDetails;
-            var currentSymbol = componentDetails.Symbols.FirstOrDefault();
+            var currentSymbol = componentDetails?.Symbols.FirstOrDefault();
             if (currentSymbol != null)
             {
                 // Only the first symbol is used to build the preview painter. With no symbols, an
@@ -628,7 +628,7 @@ namespace SimModel.Repositories
             var setDesignator = (dataSource.ModelEditor?.SpicePrefix ?? string.Empty) + ImplementationData.ComponentDesignator;
             // The generated model name has to be replaced before @DESIGNATOR, because that pattern
             // also matches inside it.
-            netlistTemplate = Regex.Replace(netlistTemplate, "GENERATED_MODEL_@DESIGNATOR", dataSource.ModelName, (RegexOptions.IgnoreCase));
+            netlistTemplate = Regex.Replace(netlistTemplate, "GENERATED_MODEL_@DESIGNATOR", "GENERATED_MODEL_" + setDesignator, (RegexOptions.IgnoreCase));
             netlistTemplate = Regex.Replace(netlistTemplate, "@DESIGNATOR", setDesignator, (RegexOptions.IgnoreCase));
             netlistTemplate = Regex.Replace(netlistTemplate, "@MODEL", dataSource.ModelName, (RegexOptions.IgnoreCase));
             // Every remaining % followed by a digit becomes 0.
