@@ -827,6 +827,10 @@ namespace SimModel.ViewModels
             this.CurrentPart = (0 <= currentPartIndex && currentPartIndex < this.Parts.Count)
                                    ? this.Parts[currentPartIndex]
                                    : this.Parts.FirstOrDefault();
+            if (this.CurrentPart != null && !(0 <= currentPartIndex && currentPartIndex < this.Parts.Count))
+            {
+                this.CurrentPartNumber = this.CurrentPart.PartNumber;
+            }
         }
     }
 }
