@@ -197,8 +197,8 @@ namespace MELMELIA.TestCoverage
         }
         /// <summary>
         /// Runs the action over every complete block and reports progress as "n of total".
-        /// Cancellation clears coverage and returns without throwing, and an ArgumentException is
-        /// wrapped in a TestCoverageAnalysisException.
+        /// Cancellation throws an OperationCanceledException for the caller to clear coverage, and an
+        /// ArgumentException is wrapped in a TestCoverageAnalysisException.
         /// </summary>
         private void TryCatchLogicAnalysis(IProgress<string> progress,
             CancellationToken token,
@@ -214,13 +214,8 @@ namespace MELMELIA.TestCoverage
                 for (var index = 0; index < completeBlocks.Count; index++)
                 {
                     var block = completeBlocks[index];
-                    if (token.IsCancellationRequested)
-                    {
-                        // Clearing passes true, so every provider is cleared, not only the ones
-                        // for the partial recalculation.
-                        InitialiseGroupsAndProvidersForAnalysis(true);
-                        return;
-                    }
+                    // The caller clears coverage using its own recalculation setting.
+                    token.ThrowIfCancellationRequested();
 
                     progress?.Report(string.Format(toReport, index + 1, completeBlocks.Count));
                     action(block);
