@@ -45,6 +45,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         /// </summary>
         private Dictionary<PreviewType, IPreview> cachePreviews = new Dictionary<PreviewType, IPreview>();
         private AsyncCallbackDXP callbackGetCachedFiles = null;
+        private IPreview current3DPreview = null;
         private IModelEditorSelectionManager selectionManager = null;
 
         public PreviewManager()
@@ -294,7 +295,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
 
                 IPreview preview = null;
                 // Previews are looked up by type. A 3D preview is created again on every call
-                // because it is never stored.
+                // because it is never cached; the previous one is disposed.
                 if (!cachePreviews.TryGetValue(currnetPreviewType, out preview))
                 {
                     preview = CreatePreview(currnetPreviewType);
@@ -303,6 +304,15 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
                     if (currnetPreviewType != PreviewType.Model3D && preview != null)
                     {
                         cachePreviews.Add(currnetPreviewType, preview);
+                    }
+                    else if (preview != null)
+                    {
+                        if (current3DPreview != null)
+                        {
+                            DisposePreview(current3DPreview);
+                        }
+
+                        current3DPreview = preview;
                     }
                 }
 
@@ -425,6 +435,24 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
             return modelName;
         }
 
+        private void DisposePreview(IPreview item)
+        {
+            item.ClearView();
+            IDisposable disposable = item as IDisposable;
+            if (disposable != null)
+            {
+                disposable.Dispose();
+            }
+            else
+            {
+                var itemControl = item.GetControl();
+                if (itemControl != null && !itemControl.IsDisposed && !itemControl.Disposing)
+                {
+                    itemControl.Dispose();
+                }
+            }
+        }
+
         protected void ClearCachedPreviews()
         {
             foreach (var item in cachePreviews.Values)
@@ -483,6 +511,13 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
                         }
 
                         cachePreviews.Clear();
+
+                        if (current3DPreview != null)
+                        {
+                            DisposePreview(current3DPreview);
+                            current3DPreview = null;
+                        }
+
                         placeHolderControl.Dispose();
 
                         ResetSelectionManager();
