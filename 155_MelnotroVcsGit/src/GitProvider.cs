@@ -62,11 +62,10 @@ namespace Melnotro.Vcs.Git
             // recreating the provider.
             var userIdentity = this.userIdentityService.GetMelnotroIdentity();
 
-            // The returned string is always empty here, so a failed commit does not show up in
-            // this method's result.
-            gitService.Commit(localDirectory, fileNames, comment, userIdentity, null);
+            // An empty string means success; a failed commit returns its message.
+            var result = gitService.Commit(localDirectory, fileNames, comment, userIdentity, null);
 
-            return string.Empty;
+            return result.IsSuccess ? string.Empty : result.Message;
         }
 
         protected override IVcsProject CreateProjectImpl()
