@@ -636,7 +636,8 @@ namespace Melnotro.Vcs.Git
             {
                 // For local repositories the relative path is taken out of localPath, for example
                 // "D:\\work\\lib\\board" with path "lib\\board" gives "D:\\work".
-                clonePath = string.IsNullOrWhiteSpace(path) ? localPath : localPath.Replace(path, "");
+                var pathIndex = string.IsNullOrWhiteSpace(path) ? -1 : localPath.LastIndexOf(path, StringComparison.Ordinal);
+                clonePath = pathIndex < 0 ? localPath : localPath.Remove(pathIndex, path.Length);
                 clonePath = clonePath?.Trim().Trim('\\');
             }
             else
