@@ -263,7 +263,7 @@ namespace Melnotro.Vcs.Git.Implementation
                 if (!string.IsNullOrEmpty(designVaultSettingsResult.WorkingCopyPath))
                 {
                     SetDefaultWorkingCopy(designVaultSettingsResult.WorkingCopyPath);
-                    settingsService.SaveWorkingCopyPath(RepositoryAddress, designVaultSettingsResult.WorkingCopyPath);
+                    settingsService.SaveWorkingCopyPath(designVaultSettingsResult.RemotePath, designVaultSettingsResult.WorkingCopyPath);
                 }
 
                 SetName(designVaultSettingsResult.Name);
@@ -416,10 +416,10 @@ namespace Melnotro.Vcs.Git.Implementation
                                                                   TaskDialogIcon.eIconWarning, false);
 
                     // The single button in this dialog maps to eChooseExisting, so "Continue"
-                    // actually leads to choosing an existing repository folder.
+                    // accepts the chosen folder as the clone target.
                     if(result == TaskDialogResult.eChooseExisting)
                     {
-                        return ChooseExitingLocation();
+                        return path;
                     }
                     else
                     {
