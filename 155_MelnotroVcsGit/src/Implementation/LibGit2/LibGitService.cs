@@ -1341,7 +1341,7 @@ namespace Melnotro.Vcs.Git.Implementation.LibGit2
                 if (revisionBlob.TargetType == TreeEntryTargetType.Blob)
                 {
                     var blob = (Blob)revisionBlob.Target;
-                    using (var revisionWriteStream = File.OpenWrite(revisionFileName))
+                    using (var revisionWriteStream = File.Create(revisionFileName))
                     using (Stream revisionReadStream = blob.GetContentStream())
                     {
                         revisionReadStream.CopyTo(revisionWriteStream);
