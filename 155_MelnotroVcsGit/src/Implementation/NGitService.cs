@@ -258,13 +258,13 @@ namespace Melnotro.Vcs.Git.Implementation
         }
 
         /// <summary>
-        /// When path is an existing folder, a zip name built from the parent directory of
-        /// localDirectory is appended directly, with no separator added.
+        /// When path is an existing folder, a zip name built from the parent directory name of
+        /// localDirectory is combined with it.
         /// </summary>
         public GitOperationResult Export(string path, string localDirectory)
         {
             if (fileSystemService.IsDirectoryExists(path))
-                path = path + System.IO.Path.GetDirectoryName(localDirectory) + ZipExtension;
+                path = System.IO.Path.Combine(path, System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(localDirectory)) + ZipExtension);
 
             return libGitService.Export(path, localDirectory);
         }
