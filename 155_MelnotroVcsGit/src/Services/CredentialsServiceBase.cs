@@ -171,17 +171,19 @@ namespace Melnotro.Vcs.Git.Services
             IntPtr passwordPtr = IntPtr.Zero;
             try
             {
-                // ANSI conversion yields one byte per character, so the byte count equals the
-                // SecureString length.
-                passwordPtr = Marshal.SecureStringToGlobalAllocAnsi(secureString);
-                var dataBytes = new byte[secureString.Length];
-                Marshal.Copy(passwordPtr, dataBytes, 0, dataBytes.Length);
+                // The characters are copied as UTF-16 and encoded as UTF-8, which gives the
+                // same bytes as ASCII for ASCII-only secrets.
+                passwordPtr = Marshal.SecureStringToGlobalAllocUnicode(secureString);
+                var dataChars = new char[secureString.Length];
+                Marshal.Copy(passwordPtr, dataChars, 0, dataChars.Length);
+                var dataBytes = Encoding.UTF8.GetBytes(dataChars);
+                Array.Clear(dataChars, 0, dataChars.Length);
 
                 return dataBytes;
             }
             finally
             {
-                Marshal.ZeroFreeGlobalAllocAnsi(passwordPtr);
+                Marshal.ZeroFreeGlobalAllocUnicode(passwordPtr);
             }
         }
 
@@ -200,28 +202,23 @@ namespace Melnotro.Vcs.Git.Services
         private SecureString Decrypt(byte[] secureData)
         {
             var unsecureString = new SecureString();
-            var encoding = Encoding.ASCII;
+            var encoding = Encoding.UTF8;
             byte[] decryptedData = ProtectedData.Unprotect(secureData, EncryptionEntropy, DataProtectionScope.CurrentUser);
             if (decryptedData.Length > 0)
             {
-                // ASCII maps one byte to one char, so chunkSize works out to 1; for example, 8
-                // bytes give 8 chars.
-                int chunkSize = decryptedData.Length / encoding.GetCharCount(decryptedData, 0, decryptedData.Length);
-                char[] bufferedChar = new char[1];
+                // UTF-8 uses a variable number of bytes per char, so the whole array is decoded
+                // at once.
+                char[] bufferedChars = encoding.GetChars(decryptedData);
 
-                for (int offset = 0; offset < decryptedData.Length; offset += chunkSize)
+                foreach (char c in bufferedChars)
                 {
-                    encoding.GetChars(decryptedData, offset, chunkSize, bufferedChar, 0);
-
-                    unsecureString.AppendChar(bufferedChar[0]);
-
-                    // Each byte is zeroed once it has been copied, so the decrypted plain text
-                    // does not remain in the array.
-                    for (int i = offset; i < offset + chunkSize; i++)
-                    {
-                        decryptedData[i] = 0;
-                    }
+                    unsecureString.AppendChar(c);
                 }
+
+                // The bytes and chars are zeroed once copied, so the decrypted plain text
+                // does not remain in the arrays.
+                Array.Clear(bufferedChars, 0, bufferedChars.Length);
+                Array.Clear(decryptedData, 0, decryptedData.Length);
             }
             return unsecureString;
         }
