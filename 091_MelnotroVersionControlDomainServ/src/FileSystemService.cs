@@ -37,13 +37,12 @@ namespace Melnotro.VersionControl.DomainServices
 		{
 			// Files are deleted one by one first, so a missing, unreadable or too-long folder
 			// gives an empty list here and Directory.Delete below then throws.
-			var fileNames = GetFiles(folderPath, true);
+			var fileNames = GetFiles(folderPath, recursive);
 			foreach (var fileName in fileNames)
 			{
 				DeleteFile(fileName);
 			}
-			// With recursive false this throws if any subfolder remains, even after all files were
-			// removed.
+			// With recursive false this throws if any subfolder remains.
 			Directory.Delete(folderPath, recursive);
 		}
 

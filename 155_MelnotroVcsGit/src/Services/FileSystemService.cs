@@ -40,7 +40,7 @@ namespace Melnotro.Vcs.Git.Services
         /// </summary>
         public void DeleteFolder(string folderPath, bool recursive)
         {
-            foreach (var file in GetFiles(folderPath, true))
+            foreach (var file in GetFiles(folderPath, recursive))
             {
                 DeleteFile(file);
             }
