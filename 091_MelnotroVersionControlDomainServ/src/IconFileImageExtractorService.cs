@@ -204,6 +204,10 @@ namespace Melnotro.VersionControl.DomainServices
                     {
                         var serverWindowKind = this.client.GetWindowKindByName(documentKind);
                         result = GetImageFromSystemPath(serverWindowKind != null ? serverWindowKind.GetIconName() : documentKind);
+                        if (result != null)
+                        {
+                            TryAddImageToCache(documentKind, result);
+                        }
                     }
                 }
             }

@@ -210,6 +210,8 @@ namespace Melnotro.Vcs.Git.Services
                         result = GetImageFromSystemPath(serverWindowKind != null
                             ? serverWindowKind.GetIconName()
                             : documentKind);
+                        if (result != null)
+                            TryAddImageToCache(documentKind, result);
                     }
                 }
             }
