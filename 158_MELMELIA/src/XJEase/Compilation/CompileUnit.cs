@@ -376,7 +376,7 @@ namespace MELMELIA.XJEase.Compilation
 				// leaveOpen keeps the stream usable after disposing the writer flushes it.
 				using ( var writer = new StreamWriter( ms, Encoding.UTF8, 4096, leaveOpen: true ) )
 				{
-					WriteCode( writer, this.EnableDebugging );
+					WriteCode( writer, true, this.EnableDebugging );
 				}
 
 				// GetBuffer may be longer than the data written, so only Length bytes are used.
