@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using JetBrains.Annotations;
@@ -17,6 +18,9 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
 		[NotNull] readonly FileLocation m_location;
 
 		[NotNull] readonly IIoContext m_ioContext;
+
+		// Paths whose dependencies are currently being resolved.
+		[NotNull] readonly List<string> m_resolving = new List<string>();
 
 		// XJJI-1956: This is a workaround. When we extract an API_BINARY from an XJPack, we need to inspect references
 		// using the GetDependencies stage, but the DLL might be locked by the CLR when assembly files aren't copied
@@ -191,9 +195,20 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
 			// This is pretty ugly
 			ExternalApiInfo info = m_apis.GetAssemblyInfo(dllPath, LocatePackedDependencies);
 
-			// Recursive. Cycles among local dlls are not an issue, since each is added before its
-			// dependants return only when already in the list.
-			var dependencies = info.Dependencies.Select(dep => GetDllPathToLoad(dep.Path, dep.Location)).ToList();
+			// Recursive. Cycles among local dlls are cut by skipping a dependency whose own
+			// resolution is already under way further up the stack.
+			m_resolving.Add(dllPath);
+			List<ExternalApiDetails> dependencies;
+			try
+			{
+				dependencies = info.Dependencies
+					.Where(dep => !m_resolving.Any(p => PathUtils.PathsEqual(p, dep.Path)))
+					.Select(dep => GetDllPathToLoad(dep.Path, dep.Location)).ToList();
+			}
+			finally
+			{
+				m_resolving.Remove(dllPath);
+			}
 
 			// Time stamp needs to refer to the dll from which we will load
 			DateTime lastWrite = File.GetLastWriteTime(dllPath);
