@@ -174,7 +174,7 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
                 return (null, false);
             }
 
-            if (declarationOutCount > 0)
+            if (declaration.Outputs.Count > 0)
             {
                 int declarationIndex = 0;
                 int firstVarMatchIndex = 0;
@@ -190,7 +190,7 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
                     declarationIndex = 1;
                 }
 
-                for (int i = declarationIndex; i < declarationOutCount; i++)
+                for (int i = declarationIndex; i < declaration.Outputs.Count; i++)
                 {
                     for (int index = firstVarMatchIndex; index < varCount; index++)
                     {
@@ -387,6 +387,10 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
             }
             else if (isList)
             {
+                if (g.Length == 0)
+                {
+                    return (Depth: 0, FinalType: null, Error: "Only single type lists are supported.");
+                }
                 return CalculateDepth(currentDepth + 1, g.First());
             }
             else
