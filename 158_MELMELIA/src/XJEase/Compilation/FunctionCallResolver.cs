@@ -228,8 +228,7 @@ namespace MELMELIA.XJEase.Compilation
             }
             else
             {
-                var message = $"Function '{targetName}' " +
-                              $"none of the found definitions have the correct input and output arguments.";
+                FormattableString message = $"Function '{targetName}' none of the found definitions have the correct input and output arguments.";
 
                 OnUnresolvedFunction( call.Location, message );
             }
