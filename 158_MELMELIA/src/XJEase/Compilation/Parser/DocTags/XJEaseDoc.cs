@@ -176,7 +176,7 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
                     var line = fileSegment.Text.TrimEnd();
 
                     if (!isFirstLine)
-                        fullTextBuilder.AppendLine();
+                        fullTextBuilder.Append(NewLine);
 
                     // Each line's start offset is recorded before its text is appended, after any
                     // separator. FindLineNumber can then map any character index back to the
