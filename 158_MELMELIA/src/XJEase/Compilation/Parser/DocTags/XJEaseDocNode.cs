@@ -262,9 +262,8 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
                     // Using the traversal set, we'll bail as soon as we find a type that is already in the list
                     foreach (var t in node.ValidSubNodeTypes)
                     {
-                        // A type that is already on the current path, or is repeated among
-                        // siblings, counts as a cycle.
-                        if (!nodeTypesTraversed.Add(t))
+                        // A type that is already on the current path counts as a cycle.
+                        if (nodeTypesTraversed.Contains(t))
                         {
                             throw new InvalidOperationException("Circular XJEaseDoc node hierarchy found for " + nodeType.Name);
                         }
@@ -273,14 +272,8 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
                     // Continue traversing all types until we've exhausted the hierarchy
                     foreach (var t in node.ValidSubNodeTypes)
                     {
+                        nodeTypesTraversed.Add(t);
                         EnsureNoCyclesInType(t);
-                    }
-
-                    // Hierarchy handled, so drop these back from the traversal set
-                    foreach (var t in node.ValidSubNodeTypes)
-                    {
-                        // Removing these afterwards lets the same type appear under separate
-                        // branches without being reported.
                         nodeTypesTraversed.Remove(t);
                     }
                 }
