@@ -282,17 +282,11 @@ namespace MELMELIA.XJEase.Compilation
             {
                 bool isDevicePublic = false;
                 // In device mode, a Global declaration is stored as Internal and flagged as
-                // device-public instead. The visibility variable is reassigned, so later
-                // declarations in the same statement see Internal and skip this branch.
-                if (m_mode == CompilerMode.Device && visibility == Visibility.Global)
+                // device-public instead. The declared modifier is tested, so every declaration
+                // in the same statement takes this branch.
+                if (m_mode == CompilerMode.Device && modifiers.Visibility == Visibility.Global)
                 {
-                    // This tests the declared modifier rather than the local variable. After the
-                    // first declaration has rewritten visibility, the declared modifier is the
-                    // only place the Global request survives.
-                    if (modifiers.Visibility == Visibility.Global)
-                    {
-                        isDevicePublic = true;
-                    }
+                    isDevicePublic = true;
                     visibility = Visibility.Internal;
                 }
                 VariableSymbol existingSymbol = m_symbols.GetVariable(variableDecl.Name, visibility);
