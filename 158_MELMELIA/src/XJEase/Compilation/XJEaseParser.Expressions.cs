@@ -188,11 +188,12 @@ namespace MELMELIA.XJEase.Compilation
         private void ReduceTopLevelFunctions(DefinitionModifiers modifiers, List<FunctionDefinition> functions, XJEaseFunctionDocTagCollection functionDocTags)
         {
             // A missing scope modifier defaults to Internal.
-            Visibility visibility = modifiers.Visibility ?? Visibility.Internal;
+            Visibility groupVisibility = modifiers.Visibility ?? Visibility.Internal;
 
             foreach (FunctionDefinition definition in functions.Where(f => f.IsValid))
             {
                 FunctionSymbol function = definition.Function;
+                Visibility visibility = groupVisibility;
 
                 if (modifiers.Const.GetValueOrDefault())
                     EmitWarning(WarningId.ConstFunction, function.Location);
@@ -200,8 +201,8 @@ namespace MELMELIA.XJEase.Compilation
                 if (m_mode == CompilerMode.Device)
                 {
                     // In a device file a global function is recorded as device-public and then
-                    // stored as Internal. This reassigns the shared variable, so later functions
-                    // in the same group are also treated as Internal.
+                    // stored as Internal. Only this function's copy of the visibility is
+                    // reassigned, so later functions in the same group start from the group scope.
                     if (visibility == Symbols.Visibility.Global)
                     {
                         function.IsDevicePublic = true;
