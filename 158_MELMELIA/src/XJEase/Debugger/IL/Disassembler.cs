@@ -24,7 +24,7 @@ namespace MELMELIA.XJEase.Debugger.IL
         public int FindReturn(byte[] ilCode)
         {
             int offset = 0;
-            // Scanning is linear from offset 0, so data embedded after a switch would be misread;
+            // Scanning is linear from offset 0, stepping over each switch's jump table;
             // -1 means no ret was found before the end or an unsupported opcode.
             while (offset < ilCode.Length)
             {
@@ -41,7 +41,15 @@ namespace MELMELIA.XJEase.Debugger.IL
                 }
                 offset += opCodeSize;
                 // The next opcode starts after the opcode bytes and its inline operand.
-                offset += GetOpcodeArgLength(opCode);
+                if ((OpCodeFormat)OpCodeTypeInfo.OpCodes[(int)opCode].Type == OpCodeFormat.InlineSwitch)
+                {
+                    // A switch operand is a 4-byte target count followed by that many 4-byte targets.
+                    offset += 4 + 4 * BitConverter.ToInt32(ilCode, offset);
+                }
+                else
+                {
+                    offset += GetOpcodeArgLength(opCode);
+                }
             }
             return -1;
         }
@@ -107,8 +115,8 @@ namespace MELMELIA.XJEase.Debugger.IL
                 case OpCodeFormat.InlineR:
                 case OpCodeFormat.InlineI8:
                     return 8;
-                // A switch has a variable-length jump table, and 0 here leaves the scan misaligned
-                // after it.
+                // A switch has a variable-length jump table, which FindReturn sizes from the
+                // operand itself.
                 case OpCodeFormat.InlineSwitch:
                 case OpCodeFormat.InlinePhi:
                 default:
