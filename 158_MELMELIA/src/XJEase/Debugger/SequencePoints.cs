@@ -56,12 +56,12 @@ namespace MELMELIA.XJEase.Debugger
             {
                 // The first offset above ip ends the range and the one before starts it. E.g.
                 // offsets {0, 10, 25}, ip 12 gives [10, 25). If ip lies below the first offset, i
-                // is 0 and i - 1 is out of range.
+                // is 0 and the range starts at offset 0.
                 if (m_SPoffsets[i] > (int)ip)
                 {
                     range = new COR_DEBUG_STEP_RANGE[1];
                     range[0].endOffset = (uint)m_SPoffsets[i];
-                    range[0].startOffset = (uint)m_SPoffsets[i - 1];
+                    range[0].startOffset = i > 0 ? (uint)m_SPoffsets[i - 1] : 0u;
                     break;
                 }
             }
