@@ -45,6 +45,8 @@ namespace MELMELIA.XJEase.Debugger
             CorValue result = arrayValue;
             foreach (int subscript in accessPath)
             {
+                if (result == null)
+                    return null;
                 result = FollowSubscript(result.Dereference(), subscript);
             }
             return result;
