@@ -50,8 +50,8 @@ namespace MELMELIA.XJEase {
         /// </remarks>
         public static ExecutionTerminationMode GetWorstTerminationMode(this ExecutionTerminationMode mode, ExecutionTerminationMode otherMode) {
             // Priority order is BrokenChain, then ManuallyTriggered, then UserInputTriggered, then
-            // anything else. When mode is one of those three it is kept whatever otherMode is, so
-            // the order of arguments matters.
+            // anything else. Among those three the higher-priority mode is kept whichever argument
+            // it is in.
             switch (mode) {
                 case ExecutionTerminationMode.Returned:
                     // Returned is always run immediately after broken chain or manual.
@@ -65,6 +65,9 @@ namespace MELMELIA.XJEase {
                     // Manual trigger takes priority over user input because again we are
                     //  forcing an early scan by the Break button, and the ambiguous identify error
                     //  would tell us device information if it got to run.
+                    if (otherMode == ExecutionTerminationMode.BrokenChain || (otherMode == ExecutionTerminationMode.ManuallyTriggered && mode == ExecutionTerminationMode.UserInputTriggered)) {
+                        return otherMode;
+                    }
                     return mode;
             }
 
