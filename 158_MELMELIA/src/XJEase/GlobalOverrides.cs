@@ -21,7 +21,7 @@ public class GlobalOverrides
 	/// group 3 everything after the first '='. For example, "B1.U5.count=0x10" gives ("B1.U5",
 	/// "count", "0x10"), and "count=a=b" gives a value of "a=b".
 	/// </summary>
-	private readonly Regex m_argPattern = new("(?:(\\w+(?:\\.?\\w+))\\.)?(\\w+)=(.+)");
+	private readonly Regex m_argPattern = new("^(?:(\\w+(?:\\.?\\w+)?)\\.)?(\\w+)=(.+)");
 	/// <summary>
 	/// Splits a "board.device" prefix so the board part can be checked on its own before device
 	/// lookup.
