@@ -2099,7 +2099,10 @@ using MELMELIA.PinMap.Sequences;
                 break;
             case 431:
             case 432:
-                yygotominor.yy85 = yystack[yytop - 1].minor.yy143.PinNum - 1u;
+                if (!(yystack[yytop - 1].minor.yy143 is null))
+                {
+                    yygotominor.yy85 = yystack[yytop - 1].minor.yy143.PinNum - 1u;
+                }
                 yygotominor.yyLineNo = yystack[yytop - 3].minor.yyLineNo;
                 break;
             case 433:
