@@ -44,7 +44,7 @@ namespace MELMELIA.XJEase.Preamble
             // Order matters. PruneChain narrows the subchains and profiles that the pin pruning
             // then checks TAPs against. The test list is pruned last.
             ClearVariantData();
-            m_xjd.ReconcileProjects(m_project);
+            m_xjd?.ReconcileProjects(m_project);
             base.ApplyVariantCore(variant);
             PruneChain(variant);
             PruneUnusedChainsFromProjectAndPinMapping();
@@ -247,8 +247,8 @@ namespace MELMELIA.XJEase.Preamble
                 PinDescription tdi = tdiPin(index);
                 PinDescription tdo = tdoPin(index);
 
-                TdiTmsDriver usedTms = tdi.TdiTmsDriver;
-                TdiTckDriver usedTck = tdi.TdiTckDriver;
+                TdiTmsDriver usedTms = tdi?.TdiTmsDriver ?? TdiTmsDriver.NotUsed;
+                TdiTckDriver usedTck = tdi?.TdiTckDriver ?? TdiTckDriver.NotUsed;
 
                 m_project.Chain.RemoveTDIPin(index);
                 m_project.Chain.RemoveTDOPin(index);
@@ -273,18 +273,18 @@ namespace MELMELIA.XJEase.Preamble
                 // chainsToKeep is computed once before the loop, so only surviving chains count. A
                 // TMS driver shared by a kept chain stays in use, and its pins are not made
                 // unused.
-                if (!chainsToKeep.Any(i => tdiPin(i).TdiTmsDriver == usedTms))
+                if (tdi != null && !chainsToKeep.Any(i => tdiPin(i).TdiTmsDriver == usedTms))
                 {
                     makePinsUnused(usedTms.ToUsage());
                 }
 
-                if (!chainsToKeep.Any(i => tdiPin(i).TdiTckDriver == usedTck))
+                if (tdi != null && !chainsToKeep.Any(i => tdiPin(i).TdiTckDriver == usedTck))
                 {
                     makePinsUnused(usedTck.ToUsage());
                 }
 
                 // if there are extended chain names, get rid of those that don't exist any more
-                ExtraChainInfo eci = m_xjd.JTAGChainNames.FirstOrDefault(e => e.Index == index);
+                ExtraChainInfo eci = m_xjd?.JTAGChainNames.FirstOrDefault(e => e.Index == index);
                 if (eci != null)
                 {
                     m_xjd.JTAGChainNames.Remove(eci);
