@@ -115,6 +115,8 @@ namespace MELMELIA.XJEase.Preamble
 						{
 							throw new ParseException("Unexpected end of file found.");
 						}
+
+						break;
 					}
 					else if (token == McdFileToken.INVALID)
 					{
