@@ -271,7 +271,7 @@ namespace MELMELIA.XJEase.Preamble
 			if (curConnection != null)
 			{
 				m_project.RemoveConnections(new[] { curConnection });
-				m_project.AddConnection(boardName, variation.Connection);
+				AddError(variation, m_project.AddConnection(boardName, variation.Connection));
 			}
 			else
 			{
