@@ -232,7 +232,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation
             Guard.AgainstNull(userInteraction, nameof(userInteraction));
 
             m_startup = startup;
-            m_outputHandler = outputHandler;
+            m_outputHandler = outputHandler ?? new NullOutputHandler();
             m_uiWrapper = WrapUserInteraction(userInteraction);
 
             // Adding through AddOutputHandler rebuilds m_outputHandler from the list, replacing
