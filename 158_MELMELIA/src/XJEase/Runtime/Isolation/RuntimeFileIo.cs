@@ -86,6 +86,11 @@ internal class RuntimeFileIo : IRuntimeFileIo, IDisposable
             // file operations.
             m_io.NewCancellationToken += (_, e) =>
             {
+                if (IsDisposed)
+                {
+                    return;
+                }
+
                 UnregisterForCancellation();
                 RegisterForCancellation(e.Value);
             };
