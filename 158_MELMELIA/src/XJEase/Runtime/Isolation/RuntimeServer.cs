@@ -996,8 +996,8 @@ namespace MELMELIA.XJEase.Runtime.Isolation
 
         unsafe public void ApplyOverrideToNet(RTNet net, BusAccessOverrideInfo busOverride)
         {
-            // When both sources are set, the read source takes priority. ReleaseBusOverrideLocks,
-            // however, treats any override with a write source as a driver lock.
+            // When both sources are set, the read source takes priority. ReleaseBusOverrideLocks
+            // follows the same priority.
             bool isReadSource = busOverride.ReadSource != null;
 
             if (busOverride.ReadSource == null && busOverride.WriteSource == null)
@@ -1725,9 +1725,9 @@ namespace MELMELIA.XJEase.Runtime.Isolation
                 RTNet net = FindBusOverrideNet(busOverride);
                 if (net != null)
                 {
-                    // The lock type must match the one ApplyOverrideToNet took: a write source
-                    // locks the driver, otherwise the input.
-                    bool isWriteTarget = busOverride.WriteSource != null;
+                    // The lock type must match the one ApplyOverrideToNet took: a read source
+                    // locks the input, otherwise a write source locks the driver.
+                    bool isWriteTarget = busOverride.ReadSource == null && busOverride.WriteSource != null;
                     if (isWriteTarget)
                     {
                         net.ReleaseNetDriverLock();
