@@ -56,7 +56,10 @@ namespace MELMELIA.XJEase.Runtime
             set
             {
                 m_tckFreqOverride = value;
-                Chain?.PresetFrequency(m_tckFreqOverride.Value, FreqPriority.Override);
+                if (m_tckFreqOverride.HasValue)
+                {
+                    Chain?.PresetFrequency(m_tckFreqOverride.Value, FreqPriority.Override);
+                }
             }
         }
 
@@ -713,7 +716,8 @@ namespace MELMELIA.XJEase.Runtime
                 }
                 else if (liveBoard.State == ExternalHardwareStateMachine.HardwareState.Unknown)
                 {
-                    bool verboseDebug = Config.ExternalHardwareConfig?[cpt.Board.Type].ShowDebugOutput == true;
+                    bool verboseDebug = Config.ExternalHardwareConfig?.ContainsKey(cpt.Board.Type) == true
+                        && Config.ExternalHardwareConfig[cpt.Board.Type].ShowDebugOutput == true;
                     var output = verboseDebug ? m_io.Output : null;
 
                     liveBoard.Initialise(output);
