@@ -325,8 +325,18 @@ namespace MELMELIA.XJEase.Runtime {
                 if (nextDriver == null) {
                     return false;
                 }
-                if (nextDriver.IsBlock && !BlockIsControllableDriver(bus, net)) {
-                    return false;
+                if (nextDriver.IsBlock) {
+                    // The block is checked as the net's driver, then the original pin driver is put back.
+                    bool controllable;
+                    net.CurrentDriver = nextDriver;
+                    try {
+                        controllable = BlockIsControllableDriver(bus, net);
+                    } finally {
+                        net.CurrentDriver = driverPin;
+                    }
+                    if (!controllable) {
+                        return false;
+                    }
                 }
             }
             return true;
