@@ -91,7 +91,7 @@ namespace MELMELIA.XJEase.Runtime
                                 readPin = FindInputPin(relevantNet, testDevice);
                             }
 
-                            if (readPin.CanAccess())
+                            if ((readPin != null) && readPin.CanAccess())
                             {
                                 readPin.NotifyRead();
                                 readPins.Add(readPin);
@@ -665,6 +665,8 @@ namespace MELMELIA.XJEase.Runtime
                 {
                     throw new XJEase.XJEaseRuntimeException(errorMessage);
                 }
+
+                BackOutLogicInStmt(backOutData[currStmtPart]);
             }
 
             // Pin changes are applied to the chain only after every statement has found a state.

@@ -1185,6 +1185,8 @@ namespace MELMELIA.XJEase.Runtime
                             for (; i >= 0 && m_setStmtLineInfo[i].BlocksToUpdate.Count == 0; i--)
                             {
                             }
+
+                            if (i >= 0) BackOutLogicInStmt(backOutData[i]);
                         }
 
                         if (i < 0)
