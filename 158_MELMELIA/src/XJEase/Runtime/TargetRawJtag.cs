@@ -115,8 +115,8 @@ namespace MELMELIA.XJEase.Runtime
         }
 
         /// <summary>
-        /// When no range is given, the store covers the whole chain from bit 0. A count longer than
-        /// the chain grows the chain to that count and never shrinks it.
+        /// When no range is given, the store covers the whole chain from bit 0. A range running
+        /// past the chain end grows the chain to cover it and never shrinks it.
         /// </summary>
         public void ChainStore(bool isDr, IntValue value, BitRange? range)
         {
@@ -135,11 +135,11 @@ namespace MELMELIA.XJEase.Runtime
                 count = chainlength;
             }
 
-            if (count > chainlength)
+            if (start + count > chainlength)
                 if (isDr)
-                    hwif.DrLength = count;
+                    hwif.DrLength = start + count;
                 else
-                    hwif.IrLength = count;
+                    hwif.IrLength = start + count;
 
             // With an explicit range, the value is cut to its low count bits before copying.
             if (valueRangeSpecified)
