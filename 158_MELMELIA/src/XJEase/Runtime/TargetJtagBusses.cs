@@ -1400,7 +1400,7 @@ namespace MELMELIA.XJEase.Runtime
                             pin = FindDriverPin(net, bus.Component);
                         }
 
-                        if (pin.CanAccess())
+                        if ((pin != null) && pin.CanAccess())
                         {
                             if (TestSetIoStateLogic(pin, false))
                             {

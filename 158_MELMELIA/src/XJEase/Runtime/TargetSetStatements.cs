@@ -456,10 +456,10 @@ namespace MELMELIA.XJEase.Runtime
                                 var netSetToValidOutput = node.RelevantNet;
                                 // The net's own input pin is preferred. Otherwise any accessible
                                 // input pin that is not on the test device is used. If neither
-                                // exists, nodeNet is null and the CanAccess call fails.
+                                // exists, nodeNet is null and the node is skipped.
                                 var nodeNet = netSetToValidOutput.CurrentInput?.Pin ??
                                               FindInputPin(netSetToValidOutput, testDevice);
-                                if (nodeNet.CanAccess())
+                                if (nodeNet != null && nodeNet.CanAccess())
                                 {
                                     nodeNet.NotifyRead();
                                     pinsToUpdate.Add(nodeNet);
@@ -2144,7 +2144,7 @@ namespace MELMELIA.XJEase.Runtime
 
                         driverPin = driverPin ?? FindDriverPin(net, bus);
 
-                        if (driverPin.CanAccess())
+                        if (driverPin != null && driverPin.CanAccess())
                         {
                             if (TestSetIoStateLogic(driverPin, false))
                             {
