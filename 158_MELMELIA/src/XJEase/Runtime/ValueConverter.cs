@@ -104,7 +104,6 @@ namespace MELMELIA.XJEase.Runtime
             out object result)
         {
             Guard.AgainstNull(type, nameof(type));
-            Guard.AgainstNull(value, nameof(value));
 
             // Out and ref parameter types arrive as by-ref types, so their element type is used
             // for lookup and for the equality check below.
