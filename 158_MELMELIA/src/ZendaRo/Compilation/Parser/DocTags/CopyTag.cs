@@ -28,9 +28,8 @@ namespace MELMELIA.XJEase.Compilation.Parser.DocTags
             int endIndex = originalString.EndsWith(Environment.NewLine) ? Environment.NewLine.Length : 0;
 
             // "\r\n" on Windows: "\r\nabc\r\n" gives a start of 2 and a length of 7-2-2=3, which
-            // is "abc". Text made of a single newline alone would give a negative length and
-            // throw.
-            return originalString.Substring(startIndex, originalString.Length - endIndex - startIndex);
+            // is "abc". Text made of a single newline alone gives an empty string.
+            return originalString.Substring(startIndex, Math.Max(0, originalString.Length - endIndex - startIndex));
         }
 
     }
