@@ -654,12 +654,12 @@ namespace MELMELIA.XJEase.Compilation.Parser
 
         public IEnumerator<CodeStatement> GetEnumerator()
         {
-            // Empty has Multiple null, so enumerating it throws on the foreach.
+            // Empty has Multiple null, so enumerating it yields nothing.
             if (Single != null)
             {
                 yield return Single;
             }
-            else
+            else if (Multiple != null)
             {
                 foreach (var stmt in Multiple)
                 {
