@@ -85,8 +85,6 @@ namespace MELMELIA.Serialization
             {
                 while (true)
                 {
-                    // Reset on each pass so that a failed read yields default(T), not the previous
-                    // item.
                     var value = default(T);
 
                     try
@@ -100,8 +98,9 @@ namespace MELMELIA.Serialization
                     }
                     catch (ObjectDisposedException)
                     {
-                        // The pipe has been closed, so polling stops. value stays default(T).
+                        // The pipe has been closed, so polling stops and the enumeration ends.
                         m_disconnectTimer.Dispose();
+                        break;
                     }
                     
                     yield return value;

@@ -106,8 +106,9 @@ namespace MELMELIA.XJEase.Runtime.Isolation {
 					catch (ObjectDisposedException) // Sometimes the pipe will be disposed after our read attempt has started
 					{
 						// When the pipe was closed under a pending read, polling stops, and the
-						// default value of T is still yielded for that round.
+						// enumeration ends.
 						m_disconnectTimer.Dispose();
+						break;
 					}
 
 					yield return item;
