@@ -227,11 +227,11 @@ namespace MELMELIA.XJEase.Runtime.Isolation
         {
             // The project's IDCODE check and a clone of its connection test settings replace the
             // engine's. Cloning keeps the project's own object unchanged by the copy-back below.
-            var config = engineConfig.Update(
+            var config = (engineConfig ?? new JtagConfiguration(true, true, false, false)).Update(
                 idCodeCheckEnabled: project.Chain.IdcodeCheck,
                 connTestConfig: project.ConnectionTest.ConnTest?.Clone());
             // Ensure special options in the engine configuration are not overridden by the project
-            if (config.ConnTestConfig != null && engineConfig.ConnTestConfig != null)
+            if (config.ConnTestConfig != null && engineConfig?.ConnTestConfig != null)
             {
                 config.ConnTestConfig.OutputFullData = engineConfig.ConnTestConfig.OutputFullData;
                 config.ConnTestConfig.EnableSpeaBedOfNails = engineConfig.ConnTestConfig.EnableSpeaBedOfNails;
