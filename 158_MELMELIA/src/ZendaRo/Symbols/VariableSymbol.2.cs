@@ -8,7 +8,7 @@ namespace MELMELIA.XJEase.Symbols {
 	/// Holds the type, width and flags of a script variable; subclasses decide how a switch to
 	/// mutable updates their generated declaration.
 	/// </summary>
-	public abstract class VariableSymbol : Symbol {
+	public abstract partial class VariableSymbol : Symbol {
 		#region Fields
 
 		private IXJEaseValue m_initialValue;
