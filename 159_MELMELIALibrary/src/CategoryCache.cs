@@ -92,17 +92,21 @@ namespace MELMELIA.Library
 				tier = category.SubCategories.OfType<T>();
 			}
 
-			// Only the leaf is indexed by id; adding the same path twice, or two unsaved paths
-			// sharing id 0, throws on the duplicate key.
-			m_all.Add(category.Id, category);
+			// Only a stored leaf is indexed by id; adding the same stored path twice throws on the
+			// duplicate key.
+			if (category.Id != 0)
+			{
+				m_all.Add(category.Id, category);
+			}
 
 			return category;
 		}
 
 		public void Clear()
 		{
-			// Only the top level is cleared; the id index keeps its entries.
+			// Both the top level and the id index are cleared.
 			m_topLevel.Clear();
+			m_all.Clear();
 		}
 
 		public IEnumerator<Category> GetEnumerator()
