@@ -126,7 +126,7 @@ namespace MELMELIA.Library.DataAccess
             {
                 for (var i = 0; i < words.Length; ++i)
                 {
-                    var word = words[i].Replace("'", "''");
+                    var word = words[i];
                     word = "%" + word + "%";
                     // Each word gets its own parameter. The same names are reused in both queries,
                     // so the two parameter sets hold identical values.
