@@ -129,7 +129,7 @@ namespace MELMELIA.Library
                     // Each word is wrapped as %word% for a contains match. Words are bound as
                     // parameters, so LIKE wildcards such as % or _ typed by the user still act as
                     // wildcards.
-                    var value = searchTerms[i].Replace("'", "''");
+                    var value = searchTerms[i];
                     value = $"%{value}%";
 
                     var fieldName = $"@Parameter{i.ToString()}";

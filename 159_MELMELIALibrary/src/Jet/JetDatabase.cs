@@ -119,9 +119,7 @@ namespace MELMELIA.Library.Jet
 			{
 				for (int i = 0; i < parts.Count(); i++)
 				{
-					// The doubled quote is not needed for a parameter value, so a search for it's
-					// matches the text it''s.
-					string clause = parts[i].Replace("'", "''");
+					string clause = parts[i];
 
 					clause = $"%{clause}%";
 					// The same names are reused in both queries because OLE DB binds parameters by
