@@ -297,10 +297,9 @@ namespace MELMELIA.Library.SQLite
 			{
 				for (int i = 0; i < searchStrings.Count(); i++)
 				{
-					// Quotes are doubled even though the word is passed as a parameter, so a word
-					// containing ' only matches text with two quotes.
-					string searchStringWithEscapedSingleQuotes = searchStrings[i].Replace("'", "''");
-					string searchString = string.Format("%{0}%", searchStringWithEscapedSingleQuotes);
+					// The word is passed as a parameter, so quotes are kept as they are and a word
+					// containing ' matches text with that quote.
+					string searchString = string.Format("%{0}%", searchStrings[i]);
 					string fileParameterName = string.Format("@Parameter{0}", i.ToString());
 
 					fileSearchParameters.Add(new SQLiteParameter(fileParameterName, searchString) { DbType = System.Data.DbType.String });
