@@ -39,8 +39,8 @@ namespace MELMELIA.BelriTix.Business
 
         public override string[] ListAll()
         {
-            // These names keep the prefix, unlike the names Lucene passes to the other members.
-            return m_archive.AllFiles.Where(f => f.StartsWith(Prefix)).ToArray();
+            // These names have the prefix removed, like the names Lucene passes to the other members.
+            return m_archive.AllFiles.Where(f => f.StartsWith(Prefix)).Select(f => f.Substring(Prefix.Length)).ToArray();
         }
 
         public override IndexInput OpenInput(string name)

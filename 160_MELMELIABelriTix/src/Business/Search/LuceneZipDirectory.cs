@@ -41,7 +41,7 @@ namespace MELMELIA.BelriTix.Business.Search
 
     public override string[] ListAll()
     {
-      // These names keep the ".fulltext/" prefix, unlike the names passed to the other members.
+      // These names have the ".fulltext/" prefix removed, like the names passed to the other members.
       return m_archive.AllFiles.Where(f => f.StartsWith(Prefix)).Select(f => f.Substring(Prefix.Length)).ToArray();
     }
 
