@@ -22,9 +22,14 @@ namespace MELMELIA.BelriTix.Business
             using (var contents = archive.RetrieveContent(path))
             {
                 m_bytes = new byte[length];
-                // A single Read may return fewer bytes than requested. A short read leaves the
-                // rest of the buffer as zeros.
-                contents.Read(m_bytes, 0, m_bytes.Length);
+                // A single Read may return fewer bytes than requested, so keep reading until the
+                // buffer is full or the entry ends.
+                int total = 0;
+                int read;
+                while (total < m_bytes.Length && (read = contents.Read(m_bytes, total, m_bytes.Length - total)) > 0)
+                {
+                    total += read;
+                }
             }
 
             m_stream = new MemoryStream(m_bytes);
@@ -47,7 +52,9 @@ namespace MELMELIA.BelriTix.Business
 
         public override object Clone()
         {
-            return new LuceneZipInput(m_path, m_bytes);
+            var clone = new LuceneZipInput(m_path, m_bytes);
+            clone.m_stream.Position = m_stream.Position;
+            return clone;
         }
 
         public override long FilePointer => m_stream.Position;
