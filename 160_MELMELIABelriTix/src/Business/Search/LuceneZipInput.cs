@@ -54,13 +54,15 @@ namespace MELMELIA.BelriTix.Business.Search
     }
 
     /// <summary>
-    /// Each clone gets a fresh stream at position 0 while sharing the bytes, so clones can seek
-    /// independently.
+    /// Each clone gets a fresh stream at the original's position while sharing the bytes, so
+    /// clones can seek independently.
     /// </summary>
     public override object Clone()
     {
       // Less of an implementation is we don't create a whole new LuceneZipInput
-      return new LuceneZipInput(m_path, m_bytes);
+      var clone = new LuceneZipInput(m_path, m_bytes);
+      clone.m_stream.Position = m_stream.Position;
+      return clone;
     }
 
     public override long Position => m_stream.Position;
