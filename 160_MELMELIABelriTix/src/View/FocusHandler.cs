@@ -21,7 +21,7 @@ namespace MELMELIA.BelriTix.View
         /// </summary>
         public bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source)
         {
-            return true;
+            return false;
         }
 
         public void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next)
