@@ -287,21 +287,18 @@ namespace MELMELIA.BelriTix.View
 
         private void ResolveJavascriptObject(object sender, JavascriptBindingEventArgs e)
         {
-            // The object is created and registered on the UI thread, and only once per repository
-            // even if the page asks again.
-            this.BeginInvokeIfRequired(() =>
+            // The object is created and registered before the event returns, and only once per
+            // repository even if the page asks again.
+            if (IsDisposed)
             {
-                if (IsDisposed)
-                {
-                    return;
-                }
+                return;
+            }
 
-                IJavascriptObjectRepository repository = e.ObjectRepository;
-                if (e.ObjectName == BelritixJsObjectName && !repository.IsBound(BelritixJsObjectName))
-                {
-                    repository.Register(BelritixJsObjectName, m_jsObjectFactory(), isAsync: true, options: null);
-                }
-            });
+            IJavascriptObjectRepository repository = e.ObjectRepository;
+            if (e.ObjectName == BelritixJsObjectName && !repository.IsBound(BelritixJsObjectName))
+            {
+                repository.Register(BelritixJsObjectName, m_jsObjectFactory(), isAsync: true, options: null);
+            }
         }
 
         private void InitializeComponent()
