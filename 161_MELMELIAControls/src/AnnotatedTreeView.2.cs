@@ -104,7 +104,7 @@ namespace MELMELIA.Controls
             foreach (IAsyncTreeViewNode nodeModel in path)
             {
                 AsyncNode treeNode = nodes
-                    .Cast<AsyncNode>()
+                    .OfType<AsyncNode>()
                     .FirstOrDefault(n => ReferenceEquals(n.Model, nodeModel));
 
                 if (treeNode == null)
@@ -320,7 +320,7 @@ namespace MELMELIA.Controls
             }
 
             public IAsyncTreeViewNode Root => this;
-            public Uri Uri => new Uri("");
+            public Uri Uri => new Uri("", UriKind.Relative);
             public string Text => "";
             public bool IsError => false;
             public bool HasChildren => false;
