@@ -41,14 +41,21 @@ namespace MELMELIA.Controls
 			// both write into the box.
 			await CancelCurrentSearch();
 
+			// A newer keystroke arrived while waiting; its own handler will do the search.
+			if (text != m_textbox.Text)
+			{
+				return;
+			}
+
 			// Don't do suggestions if backspace was pressed (and momentarily text is going to be shorter)
 			if (m_lastKeyWasBackspace )
 			{
 				return;
 			}
 
-			// A fresh token source per search; the earlier one has already been cancelled and is
-			// not reused.
+			// A fresh token source per search; the earlier one is cancelled, as another handler may
+			// have started a search while this one waited, and is not reused.
+			m_cts?.Cancel();
 			m_cts = new();
 			m_currentSearch = SearchAsync(text, m_cts.Token);
 		}
