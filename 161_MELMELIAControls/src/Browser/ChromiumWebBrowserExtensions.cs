@@ -82,6 +82,10 @@ namespace MELMELIA.Controls.Browser
             {
                 return new JavascriptResponse();
             }
+            catch (ObjectDisposedException)
+            {
+                return new JavascriptResponse();
+            }
         }
 
         /// <summary>
