@@ -106,8 +106,11 @@ namespace MELMELIA.Controls
 		protected override void OnSelectedIndexChanged( EventArgs e )
 		{
 			base.OnSelectedIndexChanged( e );
-			// Every item is a Color, so the cast holds as long as an item is selected.
-			SelectedColor = (Color) SelectedItem!;
+			// Every item is a Color, so the pattern holds as long as an item is selected.
+			if ( SelectedItem is Color color )
+			{
+				SelectedColor = color;
+			}
 		}
 
 		/// <summary>
