@@ -268,9 +268,8 @@ namespace MELMELIA.Controls.Controllers
 				isPerfectMatch = true;
 			}
 
-			// The descriptor is attached only when there is a bracketed suffix; otherwise the item
-			// carries null.
-			return new NetlistElementDropDownItem(preMatchText, matchStr, postMatchText + rhsExtra, displayText, rhsExtra.Length == 0 ? null : item, true, isPerfectMatch);
+			// The descriptor is attached whether or not there is a bracketed suffix.
+			return new NetlistElementDropDownItem(preMatchText, matchStr, postMatchText + rhsExtra, displayText, item, true, isPerfectMatch);
 		}
 
 		private static string GetRhsExtraString(IDescriptor item)

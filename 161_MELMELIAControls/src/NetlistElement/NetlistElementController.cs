@@ -390,9 +390,8 @@ namespace MELMELIA.Controls.NetlistElement
             {
                 perfectMatch = true;
             }
-            // The item is attached only when there is extra right-hand text. A caller-supplied
-            // empty rhsExtra in pin-on-nets mode yields a null item.
-            return new NetlistElementDropDownItem(lhs, matchStr, rhs + rhsExtra, displayText, rhsExtra.Length == 0 ? null : item, true, perfectMatch);
+            // The item is attached whether or not there is extra right-hand text.
+            return new NetlistElementDropDownItem(lhs, matchStr, rhs + rhsExtra, displayText, item, true, perfectMatch);
         }
 
 
