@@ -78,9 +78,18 @@ namespace MELMELIA.Controls
 
         public bool EditingControlWantsInputKey(Keys key, bool dataGridViewWantsInputKey)
         {
-            // Claims every key so that arrow keys act within the combo box rather than moving to
-            // another cell.
-            return true;
+            // Claims every key except Tab, Enter and Escape so that arrow keys act within the combo box
+            // rather than moving to another cell. Escape first closes an open drop-down.
+            switch (key & Keys.KeyCode)
+            {
+                case Keys.Tab:
+                case Keys.Enter:
+                    return false;
+                case Keys.Escape:
+                    return DroppedDown;
+                default:
+                    return true;
+            }
         }
 
         public void PrepareEditingControlForEdit(bool selectAll)
