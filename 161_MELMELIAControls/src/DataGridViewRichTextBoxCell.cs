@@ -141,6 +141,7 @@ namespace MELMELIA.Controls
 
             // The offset by the top-left margin matches the margins taken off the bitmap size.
             graphics.DrawImage(bmp, cellBounds.Left + MarginPixels.Left, cellBounds.Top + MarginPixels.Top);
+            bmp.Dispose();
         }
 
         private void BuildRichTextFromValueWithTypeCheck(object cellRawValue, int rowIndex, DataGridViewCellStyle cellStyle)
