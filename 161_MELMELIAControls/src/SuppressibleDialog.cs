@@ -97,10 +97,9 @@ namespace MELMELIA.Controls
         /// <see cref="SuppressibleDialog">See summary</see>
         public new DialogResult ShowDialog(IWin32Window owner)
         {
-            // When suppressed, this is returned as is: the stored button, or DefaultResult if none
-            // was stored. ShowDialog is hidden with new, so calls made through a Form or XJDialog
-            // reference skip this logic.
-            DialogResult result = GetSuppressedResult();
+            // ShowDialog is hidden with new, so calls made through a Form or XJDialog reference skip
+            // this logic.
+            DialogResult result;
 
             // The dialog is shown unless the stored state is ticked and a checkbox is enabled.
             if (!m_checked || !CheckBoxEnabled)
@@ -113,6 +112,12 @@ namespace MELMELIA.Controls
                 {
                     SaveCheckedStateAndResult(result);
                 }
+            }
+            else
+            {
+                // When suppressed, this is returned as is: the stored button, or DefaultResult if
+                // none was stored.
+                result = GetSuppressedResult();
             }
 
             return result;
@@ -131,7 +136,7 @@ namespace MELMELIA.Controls
             // button as they were.
             bool checkBoxChecked = CheckBox?.Checked ?? false;
 
-            if (checkBoxChecked)
+            if (checkBoxChecked && m_manager != null)
             {
                 IMessageBoxCheckStateProvider settings = GetSettings();
                 settings.Checked = CheckBox.Checked;

@@ -75,9 +75,7 @@ namespace MELMELIA.Controls.Dialogs
 
         public new DialogResult ShowDialog( IWin32Window owner )
         {
-            // Worked out first so it is returned as-is when the dialog is skipped: the remembered
-            // result, else the DialogDescription attribute's DefaultResult.
-            DialogResult result = GetSuppressedResult();
+            DialogResult result;
 
             // The dialog is skipped only when the stored setting is ticked and a checkbox is
             // present and enabled.
@@ -91,6 +89,12 @@ namespace MELMELIA.Controls.Dialogs
                 {
                     SaveCheckedStateAndResult( result );
                 }
+            }
+            else
+            {
+                // Returned as-is when the dialog is skipped: the remembered result, else the
+                // DialogDescription attribute's DefaultResult.
+                result = GetSuppressedResult();
             }
             return result;
         }
@@ -110,7 +114,7 @@ namespace MELMELIA.Controls.Dialogs
         {
             // Only a ticked box is written. Leaving it unticked does not change the stored
             // setting.
-            if( CheckBox != null && CheckBox.Checked )
+            if( m_manager != null && CheckBox != null && CheckBox.Checked )
             {
                 SuppressibleDialogSetting setting = m_manager.Get( GetType() );
                 setting.Checked = CheckBox.Checked;
