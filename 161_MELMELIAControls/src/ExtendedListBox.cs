@@ -865,7 +865,7 @@ namespace MELMELIA.Controls
 				case Keys.Escape:
 					if (!(ctrl || shift || alt))
 					{
-						ClearSelection(false);
+						ClearSelection(true);
 					}
 
 					break;
