@@ -23,6 +23,8 @@ namespace MELMELIA.Controls.ExtendedListBox
         protected readonly int m_linkLabelHorizontalOffset;
         protected Bitmap? Icon { get; }
         private Size m_preferredSize;
+        private string? m_preferredSizeText;
+        private Font? m_preferredSizeFont;
 
         public override LayoutEngine LayoutEngine { get; } = new IconLinkLabelLayout();
 
@@ -46,9 +48,11 @@ namespace MELMELIA.Controls.ExtendedListBox
         /// <returns>The preferred size of the control based on the given proposed size.</returns>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            // Cached by width only; a change in height or content at the same width returns the
-            // old size.
-            if (m_preferredSize.Width == proposedSize.Width)
+            // Cached by width, message text and font; a change in height alone at the same width
+            // returns the old size.
+            if (m_preferredSize.Width == proposedSize.Width
+                && m_preferredSizeText == m_labelMessage.Text
+                && Equals(m_preferredSizeFont, m_labelMessage.Font))
             {
                 return m_preferredSize;
             }
@@ -64,6 +68,8 @@ namespace MELMELIA.Controls.ExtendedListBox
 
             // The width asked for is always used as is; only the height is computed.
             m_preferredSize = new Size(proposedSize.Width, desiredHeight);
+            m_preferredSizeText = m_labelMessage.Text;
+            m_preferredSizeFont = m_labelMessage.Font;
             return m_preferredSize;
         }
 
