@@ -313,10 +313,10 @@ namespace MELMELIA.Controls
             if (Items.Count < MaxDisplayCount && m_waitingAdds.Count > 0)
             {
               m_list.AddItem(m_waitingAdds.Dequeue());
-              if (m_waitingAdds.Count > 0)
-              {
-                m_list.AddItem(TooManyItems);
-              }
+            }
+            if (m_waitingAdds.Count > 0)
+            {
+              m_list.AddItem(TooManyItems);
             }
           }
         }

@@ -111,6 +111,8 @@ namespace MELMELIA.Controls.ExtendedListBox
         /// </summary>
         public void Clear()
         {
+            m_trickleTimer?.Dispose();
+            m_trickleTimer = null;
             m_waitingAdds.Clear();
             m_pendingChanges.Clear();
             SetTitle(m_bareTitle);
@@ -366,10 +368,10 @@ namespace MELMELIA.Controls.ExtendedListBox
                         {
                             // A freed slot is filled by the oldest waiting add.
                             ListBox.AddItem(m_waitingAdds.Dequeue());
-                            if (m_waitingAdds.Count != 0)
-                            {
-                                ListBox.AddItem(TooManyItems);
-                            }
+                        }
+                        if (m_waitingAdds.Count != 0)
+                        {
+                            ListBox.AddItem(TooManyItems);
                         }
                     }
                 }
@@ -452,11 +454,9 @@ namespace MELMELIA.Controls.ExtendedListBox
                         m_updateDelayTimer = null;
                     }
 
-                    // A running trickle stops here so it cannot touch the list after disposal.
-                    m_trickleTimer?.Dispose();
-
                     m_pendingChanges.Clear();
-                    // Clears held adds and the list as well as pending changes.
+                    // Also stops a running trickle, so it cannot touch the list after disposal, and
+                    // clears held adds and the list as well as pending changes.
                     Clear();
 
                     m_disposed = true;
