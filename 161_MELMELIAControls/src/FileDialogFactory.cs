@@ -384,9 +384,10 @@ namespace MELMELIA.Controls
             foreach (string projName in existingXJEFiles)
             {
                 // Matches when the .xje and .xjd names differ only in extension, e.g. "Board.xje"
-                // and "Board.xjd" both reduce to "Board". The comparison is case-sensitive, and
-                // Replace removes every occurrence, not only a trailing one.
-                if (projName.Replace(".xje", "") == fInfo.Name.Replace(".xjd", ""))
+                // and "Board.xjd" both reduce to "Board". The comparison ignores case, and only
+                // the trailing extension is removed.
+                if (string.Equals(Path.GetFileNameWithoutExtension(projName),
+                        Path.GetFileNameWithoutExtension(fInfo.Name), StringComparison.OrdinalIgnoreCase))
                 {
                     overwriteFile = true;
                     break;
