@@ -183,7 +183,10 @@ namespace MELMELIA.Controls.FileEditors
             var existingDocument = OpenDocuments[doc.Key];
             if (existingDocument != null)
             {
-                doc.Dispose();
+                if (!ReferenceEquals(existingDocument, doc))
+                {
+                    doc.Dispose();
+                }
             }
             else
             {
