@@ -54,6 +54,7 @@ namespace MELMELIA.Controls
 			{
 				SelectedFontSize = selectedSize;
 			}
+			base.OnSelectionChangeCommitted(e);
 		}
 
 		protected override void OnTextChanged(EventArgs e)
@@ -63,6 +64,7 @@ namespace MELMELIA.Controls
 			{
 				SelectedFontSize = newSize;
 			}
+			base.OnTextChanged(e);
 		}
 
 		protected override void OnLeave(EventArgs e)
@@ -73,12 +75,14 @@ namespace MELMELIA.Controls
 				// Leaving with invalid text puts back the last valid size.
 				Text = m_fontSize.ToString();
 			}
+			base.OnLeave(e);
 		}
 
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
-			// Only digits, backspace and '.' can be typed.
-			if (e.KeyChar == '\b' || e.KeyChar == '.')
+			base.OnKeyPress(e);
+			// Only digits, backspace and the current culture's decimal separator can be typed.
+			if (e.KeyChar == '\b' || e.KeyChar.ToString() == CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)
 			{
 				return;
 			}
