@@ -14,7 +14,7 @@ namespace MELMELIA.Controls
         {
             // A top-level parent's Location is already in screen coordinates. Example: a parent at
             // (100,100) sized 400x300 with a 200x100 dialog puts the dialog at (200,200).
-            var parentLocation = parent.Parent == null ? parent.Location : parent.PointToScreen(parent.Location);
+            var parentLocation = parent.Parent == null ? parent.Location : parent.Parent.PointToScreen(parent.Location);
 
             dialog.Location = new Point(parentLocation.X + parent.Size.Width / 2 - dialog.Size.Width / 2,
                 parentLocation.Y + parent.Size.Height / 2 - dialog.Size.Height / 2);
