@@ -68,7 +68,7 @@ namespace MELMELIA.Controls.GridModel
             {
                 // Indices past the model's entries, e.g. values typed into the box, are ignored,
                 // so SelectedIndex keeps pointing at a model entry.
-                if (devAgeComboBox.SelectedIndex < m_entries.Count)
+                if (devAgeComboBox.SelectedIndex >= 0 && devAgeComboBox.SelectedIndex < m_entries.Count)
                     SelectedIndex = devAgeComboBox.SelectedIndex;
             }
         }
