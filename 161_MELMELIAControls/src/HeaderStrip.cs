@@ -32,6 +32,10 @@ namespace MELMELIA.Controls
 			{
 				if (m_headerStyle != value)
 				{
+					if (m_headerStyle == HeaderStripStyle.Hidden)
+					{
+						Visible = true;
+					}
 					m_headerStyle = value;
 					SetHeaderStyle();
 				}
