@@ -88,7 +88,7 @@ namespace MELMELIA.Controls
 			if (success && renderer == null) {
 				renderer = new VisualStyles.VisualStyleRenderer(element);
 			}
-			else {
+			else if (success) {
 				renderer.SetParameters(element);
 			}
 			return success;
