@@ -89,6 +89,8 @@ namespace MELMELIA.Controls
 
     public void Clear()
     {
+      m_trickleTimer?.Dispose();
+      m_trickleTimer = null;
       m_waitingAdds.Clear();
       m_pendingChanges.Clear();
       SetTitle(m_bareTitle);
@@ -392,7 +394,6 @@ namespace MELMELIA.Controls
             m_updateDelayTimer.Dispose();
             m_updateDelayTimer = null;
           }
-          m_trickleTimer?.Dispose();
           m_pendingChanges.Clear();
           Clear();
           m_disposed = true;
