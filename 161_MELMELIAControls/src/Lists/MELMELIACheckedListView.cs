@@ -53,7 +53,7 @@ namespace MELMELIA.Controls.Lists
             Point boxPos = new Point(e.Item.Position.X - CheckboxWidth - 1, e.Item.Position.Y + (e.Bounds.Height - CheckboxWidth) / 2);
 
             // Draw checkbox
-            CheckBoxRenderer.DrawCheckBox(e.Graphics, boxPos, CheckBoxState.UncheckedDisabled);
+            CheckBoxRenderer.DrawCheckBox(e.Graphics, boxPos, e.Item.Checked ? CheckBoxState.CheckedDisabled : CheckBoxState.UncheckedDisabled);
 
             // Draw text
             TextRenderer.DrawText(
