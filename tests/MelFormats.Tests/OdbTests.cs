@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Ionic.Zip;
 using MELMELIA.IO;
 using MELMELIA.Odb;
@@ -94,6 +96,24 @@ TOP 1 10.9 20 0 N 1 0 R1-2
 
                     var gndFeatures = top.GetFeaturesForNetAsync(nets[1]).Result.ToList();
                     Assert.Same(pads[1], gndFeatures.Single().Feature);
+                }
+            }
+        }
+
+        [Fact]
+        public void PackingAJobWithoutStepsFailsInsteadOfWaiting()
+        {
+            using (var folder = new TempFolder())
+            {
+                // The root step cannot be loaded: the matrix lists a layer but no step.
+                folder.Write("job/matrix/matrix", "LAYER {\n   ROW=1\n   CONTEXT=BOARD\n   TYPE=SIGNAL\n   NAME=top\n   POLARITY=POSITIVE\n}\n");
+                folder.Write("job/misc/info", "JOB_NAME=demo\nUNITS=MM\n");
+                using (var project = new OdbProject(ArchiveFactory.Get(new BaseIoContext(folder.Path), "job")))
+                {
+                    var packing = Task.Run(() => project.GetPackEntries(CancellationToken.None).ToList());
+
+                    Assert.Same(packing, Task.WhenAny(packing, Task.Delay(20000)).Result);
+                    Assert.Equal("No steps found", Assert.ThrowsAny<OdbException>(() => packing.GetAwaiter().GetResult()).Message);
                 }
             }
         }

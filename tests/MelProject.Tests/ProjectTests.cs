@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using MELMELIA.Common;
 using MELMELIA.IO;
+using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
+using MELMELIA.ProjectClasses.Logic;
+using MELMELIA.ProjectClasses.Runner;
 using Xunit;
 
 namespace MelProject.Tests
@@ -78,6 +81,102 @@ namespace MelProject.Tests
             // Read canonicalises the circuit file path, which stays relative to the project's folder.
             Assert.Equal("test.xjp", reloaded.PreamblePath);
             Assert.Equal("R1 ignored, R2 unfitted", reloaded.ProjectNotes);
+        }
+
+        [Fact]
+        public void AnEditedConstantPinKeepsDrivingItsNet()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "test.xjp"))
+            {
+                var board = new Board("Main", io, new Netlist(io.CreateFile("board.net", MelmeliaFileType.Netlist)));
+                Assert.Null(project.AddBoard(board));
+                var pin = new ConstantPin(new ConstantPinRef("U1", "1"), DriveValue.High, true);
+                Assert.Null(board.AddConstantPin(pin));
+                NCNet sig = board.NCBoard.GetNet("SIG");
+                Assert.Equal(DriveValue.High, sig.ConstantValue);
+
+                // Another value, no value, then a value again: the net follows each edit.
+                board.EditConstantPin(pin, DriveValue.Low, true);
+                Assert.Equal(DriveValue.Low, sig.ConstantValue);
+                board.EditConstantPin(pin, DriveValue.NotApplicable, true);
+                Assert.False(sig.IsConstantNet);
+                board.EditConstantPin(pin, DriveValue.High, true);
+                Assert.Equal(DriveValue.High, sig.ConstantValue);
+            }
+        }
+
+        [Fact]
+        public void APinDisconnectStaysAppliedAndEnabledWhenTheBoardIsRevised()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "test.xjp"))
+            {
+                var board = new Board("Main", io, new Netlist(io.CreateFile("board.net", MelmeliaFileType.Netlist)));
+                Assert.Null(project.AddBoard(board));
+                board.AddDisconnect(new DisconnectPin(new PinRef("U1", "1")));
+                Assert.Equal("U1.1", board.NCBoard.GetComponent("U1").Pins["1"].Net.Name);
+
+                project.InvalidateRefsForRevision(new[] { "Main" });
+
+                Assert.Equal("U1.1", board.NCBoard.GetComponent("U1").Pins["1"].Net.Name);
+                project.Write(m_dir);
+            }
+            Assert.Matches(@"DISCONNECT U1\.1;", File.ReadAllText(Path.Combine(m_dir, "Board-Main.xje")));
+        }
+
+        [Fact]
+        public void ALogicFileWithATruthTableIsRead()
+        {
+            File.WriteAllText(Path.Combine(m_dir, "gates.ldd"),
+@"COMPAT_VERSION := 1;
+TABLE
+    NAME := ""INV""(""A"", ""Y"");
+    0, H;
+    1, L;
+END;
+".Replace("\r\n", "\n"));
+            var ldd = new LDDFile(new BaseIoContext(m_dir).CreateFile("gates.ldd", MelmeliaFileType.Ldd));
+
+            Assert.True(ldd.Parse(), ldd.ParseError.Value?.ToString());
+            NCTruthTable inv = ldd.TruthTables[new LDDFileNamespace(), "INV"];
+            Assert.Equal(new[] { "A", "Y" }, inv.Pins);
+            Assert.Equal(2, inv.NumRows);
+            Assert.Equal(TTPinVal.Zero, inv.GetTTValue(0, 0));
+            Assert.Equal(TTPinVal.Low, inv.GetTTValue(1, 1));
+        }
+
+        [Fact]
+        public void RemovingABoardDropsTheLogicFileOnlyItUsed()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "test.xjp"))
+            {
+                var board = new Board("Main", io, new Netlist(io.CreateFile("board.net", MelmeliaFileType.Netlist)));
+                var ldd = new LDDFile(io.CreateFile("gates.ldd", MelmeliaFileType.Ldd));
+                Assert.Null(board.AddLogicDevice(new LogicDevice("U1", ldd.File, ldd, new LDDFileNamespace(), "74HC00", "DIP14")));
+                Assert.Null(project.AddBoard(board));
+                Assert.True(project.LDDFiles.ContainsKey(ldd.Key));
+
+                project.RemoveBoard(board, out _);
+
+                Assert.False(project.LDDFiles.ContainsKey(ldd.Key));
+            }
+        }
+
+        [Fact]
+        public void ReloadsACircuitTestThatSelectsBussesButNoDevices()
+        {
+            var function = new CircuitTestFunction("Flash", new RunnerTestFunctionProperties { SelectedBusses = new[] { new DeviceBusInfo("Main", "U1", "DATA") } });
+            var tests = new TestList(new[] { new RunnerTestGroup("Program", function) }, Enumerable.Empty<RunnerCondition>());
+            var settings = new MelmeliaProject(Path.Combine(m_dir, "test.xjd"));
+            settings.RunnerInfo.TestListInfo = new TestListInfo(tests);
+            settings.Write(settings.ProjectPath);
+
+            var reloaded = new TestList(MelmeliaProject.Read(settings.ProjectPath).RunnerInfo.TestListInfo);
+
+            var bus = Assert.Single(reloaded.Single().Functions.Single().SelectedBusses);
+            Assert.Equal(("Main", "U1", "DATA"), (bus.Board, bus.Device, bus.Bus));
         }
     }
 }

@@ -112,5 +112,22 @@ namespace MelViewers.Tests
             Assert.False(assigner.HasConflicts);
             Assert.Equal(new[] { ("VCC", "R1"), ("GND", "R2") }, assigner.Select(a => (a.AnnotationFunctionString, a.CurrentReference)));
         }
+
+        [Fact]
+        public void A_conflict_that_only_a_longer_move_could_solve_is_left_when_the_annotations_have_two_candidates()
+        {
+            // VCC and GND fight over R1; their other candidate R2 is held by TCK, which has no other, and the only
+            // free bookmark (R3) is near none of them.
+            var vcc = new AnnotationBookmarkAssignment("VCC", new List<FoundBookmark> { new FoundBookmark("R1", 5), new FoundBookmark("R2", 10) });
+            var gnd = new AnnotationBookmarkAssignment("GND", new List<FoundBookmark> { new FoundBookmark("R1", 6), new FoundBookmark("R2", 12) });
+            var tck = new AnnotationBookmarkAssignment("TCK", new List<FoundBookmark> { new FoundBookmark("R2", 4) });
+            var tdi = new AnnotationBookmarkAssignment("TDI", new List<FoundBookmark> { new FoundBookmark("R4", 5), new FoundBookmark("R3", 45) });
+
+            var assigner = new MelnotroBookmarkLocationAssigner(new List<AnnotationBookmarkAssignment> { vcc, gnd, tck, tdi });
+            assigner.ResolveAllConflicts();
+
+            Assert.True(assigner.HasConflicts);
+            Assert.Equal(new[] { ("VCC", "R1"), ("GND", "R1"), ("TCK", "R2"), ("TDI", "R4") }, assigner.Select(a => (a.AnnotationFunctionString, a.CurrentReference)));
+        }
     }
 }

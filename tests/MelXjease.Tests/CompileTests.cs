@@ -4,11 +4,15 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using MELMELIA.Common;
 using MELMELIA.IO;
 using MELMELIA.ProjectClasses;
 using MELMELIA.XJEase;
 using MELMELIA.XJEase.Compilation;
 using MELMELIA.XJEase.Compilation.ExternalApi;
+using MELMELIA.XJEase.Compilation.Parser;
+using MELMELIA.XJEase.Symbols;
+using Microsoft.CodeAnalysis.CSharp;
 using Xunit;
 
 namespace MelXjease.Tests
@@ -76,6 +80,54 @@ namespace MelXjease.Tests
             var e = Assert.Throws<XJEaseException>(() => Compile(m_dir, "error.xjp", GeneratedCircuit("return undefinedName;"), a => reported = a));
             Assert.Equal("Internal error. Unable to compile output assembly.", e.Message);
             Assert.NotNull(reported);
+        }
+
+        private void BuildLibrary(string name, string source, params string[] references)
+        {
+            var library = CSharpCompilation.Create(name, new[] { CSharpSyntaxTree.ParseText(source) },
+                new[] { typeof(object).Assembly.Location }.Concat(references.Select(r => Path.Combine(m_dir, r + ".dll")))
+                    .Select(r => Microsoft.CodeAnalysis.MetadataReference.CreateFromFile(r)),
+                new CSharpCompilationOptions(Microsoft.CodeAnalysis.OutputKind.DynamicallyLinkedLibrary));
+            Assert.True(library.Emit(Path.Combine(m_dir, name + ".dll")).Success);
+        }
+
+        [Fact]
+        public void TwoExternalApisThatUseEachOtherAreBothLoaded()
+        {
+            BuildLibrary("First", "public static class First { public static int One() { return 1; } }");
+            BuildLibrary("Second", "public static class Second { public static int Two() { return First.One() + 1; } }", "First");
+            BuildLibrary("First", "public static class First { public static int One() { return 1; } public static int Three() { return Second.Two() + 1; } }", "Second");
+
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "api.xjp"))
+            using (var apis = new ExternalApis(project))
+            {
+                ExternalApiDetails first = apis.FindDll(FileLocation.Empty, io, "First.dll");
+                Assert.Contains(first.Dependencies, d => Path.GetFileName(d.LoadPath) == "Second.dll");
+                Assert.Single(apis.DllList, d => Path.GetFileName(d.LoadPath) == "First.dll");
+                Assert.Single(apis.DllList, d => Path.GetFileName(d.LoadPath) == "Second.dll");
+            }
+        }
+
+        [Fact]
+        public void AnExternalApiMethodWhoseTypesDoNotFitTheDeclarationIsACompileError()
+        {
+            BuildLibrary("api", "using System.Collections.Generic; public static class Api { " +
+                "public static string Name(int x) { return null; } public static void Take(List<string[]> x) { } }");
+
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "api.xjp"))
+            using (var apis = new ExternalApis(project))
+            {
+                ExternalApiDetails dll = apis.FindDll(FileLocation.Empty, io, "api.dll");
+                // INT n = Name(INT x): the method returns a string.
+                var name = new FunctionDefinition(new FunctionSymbol("Name", inputs: new[] { VariableSymbolFactory.MakeInt("x") }, outputs: new[] { VariableSymbolFactory.MakeInt("n") }));
+                var e = Assert.Throws<ExternalApiCompileException>(() => apis.Validate(name, dll, "Api.Name"));
+                Assert.Equal("Can not convert between XJEase type INT and external API type System.String.", e.Message);
+                // Take(STRING[] x): a list of arrays is not supported.
+                var take = new FunctionDefinition(new FunctionSymbol("Take", inputs: new[] { VariableSymbolFactory.MakeStringArray("x") }));
+                Assert.Throws<ExternalApiCompileException>(() => apis.Validate(take, dll, "Api.Take"));
+            }
         }
     }
 }

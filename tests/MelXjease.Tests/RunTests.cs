@@ -7,8 +7,10 @@ using MELMELIA.IO;
 using MELMELIA.PinMap.Parser;
 using MELMELIA.ProjectClasses;
 using MELMELIA.Runtime.Circuit;
+using MELMELIA.XJEase;
 using MELMELIA.XJEase.Runtime;
 using MELMELIA.XJEase.Runtime.Isolation;
+using MELMELIA.XJEase.Symbols;
 using MELMELIA.XJEase.Target;
 using Xunit;
 
@@ -66,6 +68,21 @@ namespace MelXjease.Tests
             finally
             {
                 ControllerBus.Unplug(controller);
+            }
+        }
+
+        [Fact]
+        public void ASetArgumentForAOneLetterDeviceIsNotAppliedToTheBoardGlobalOfThatName()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "set.xjp"))
+            {
+                var symbols = new SymbolTable(project);
+                symbols.AddVariableDeclaration(VariableSymbolFactory.MakeInt("count", Visibility.Global));
+                var overrides = new GlobalOverrides(new SymbolTableQuery(project, symbols, null, null));
+
+                var e = Assert.Throws<XJEaseException>(() => overrides.SetOverriedesFromArgs(new[] { "U.count=0x10" }, project));
+                Assert.Equal("Project does not contain device 'U'", e.Message);
             }
         }
     }

@@ -99,6 +99,31 @@ namespace Scaffold.Tests
         }
 
         [Fact]
+        public void SP_SumsMaterialsInTheirOwnUnitsAndListsStandardPartsWithoutANumber()
+        {
+            string[] Material(string name, string quantity, string unit)
+            {
+                var row = Row("", name, "Материалы");
+                row[Array.IndexOf(XMLConstants.tags_attributes, "Количество")] = quantity;
+                row[Array.IndexOf(XMLConstants.tags_attributes, "Примечание")] = unit;
+                return row;
+            }
+            var rows = new List<string[]>
+            {
+                Material("Клей ВК-9", "1", "л"), Material("Клей ВК-9", "1", "л"), Material("Лента ЛТ-19", "3", "м2"),
+                Row("", "Винт М3х8 ГОСТ", "Стандартные изделия"), Row("", "Винт М3х6 ГОСТ 17473-80", "Стандартные изделия"),
+            };
+
+            var configuration = new SP(new[] { new Variant("V1", rows, new string[0, 2]) }).razdels[0];
+
+            var materials = configuration.razdels.Single(s => s.Name == "Материалы").elements;
+            Assert.Equal(new[] { ("Клей ВК-9", "0,002", "м3"), ("Лента ЛТ-19", "3", "м2") },
+                materials.Select(r => (Cell(r, XMLConstants.NOMEN), Cell(r, "Количество"), Cell(r, "Примечание"))));
+            var standard = configuration.razdels.Single(s => s.Name == "Стандартные изделия").razdels.SelectMany(g => g.elements);
+            Assert.Equal(new[] { "Винт М3х6 ГОСТ 17473-80", "Винт М3х8 ГОСТ" }, standard.Select(r => Cell(r, XMLConstants.NOMEN)).OrderBy(n => n));
+        }
+
+        [Fact]
         public void XMLWriter_WritesVariantsAsConfigurations()
         {
             var material = Row("", "Припой ПОС-61", "Материалы");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Melnotro.Vcs.Git.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Interfaces;
 using Melnotro.VersionControl.Contracts.Models;
 using Melnotro.VersionControl.Contracts.Models.Cache;
@@ -158,6 +159,34 @@ namespace Vcs.Tests
             var comparer = session.Resolve<IHistoryComparerService>();
             Assert.Equal("one\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[1].Revision, file)));
             Assert.Equal("one\ntwo\n", File.ReadAllText(comparer.GetRevisionFileName(revisions[0].Revision, file)));
+        }
+
+        [Fact]
+        public void Revision_IsExtractedAgainOverAnEditedLongerCopy()
+        {
+            var session = new VcsSession();
+            var file = session.PathOf("Readme.txt");
+            var head = VcsSession.Git(session.Work, "rev-parse HEAD").Trim();
+            var comparer = session.Resolve<IHistoryComparerService>();
+            var revision = comparer.GetRevisionFileName(session.VcsProject, head, file);
+            File.AppendAllText(revision, "edited in the opened revision\n");
+
+            Assert.Equal(revision, comparer.GetRevisionFileName(session.VcsProject, head, file));
+
+            Assert.Equal("one\n", File.ReadAllText(revision));
+        }
+
+        [Fact]
+        public void Credentials_KeepAPasswordWithAccentedLetters()
+        {
+            var session = new VcsSession();
+            var credentials = Melnotro.Vcs.Git.Contracts.IoC.Container.Resolve<Melnotro.Vcs.Git.Services.ICredentialsService>();
+            var address = "https://example.com/" + Guid.NewGuid().ToString("N") + ".git";
+            var auth = new AuthSettings { BasicSettings = new BasicAuthSettings { UserName = "tester", Password = credentials.CreateSecureString("Prüfung-é") } };
+
+            Assert.True(credentials.SaveAuth(address, auth));
+
+            Assert.Equal("Prüfung-é", credentials.UnsecureSecureString(credentials.GetAuth(address).BasicSettings.Password));
         }
 
         [Fact]
