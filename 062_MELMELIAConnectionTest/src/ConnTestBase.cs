@@ -25,7 +25,6 @@ namespace MELMELIA.ConnectionTest
         //logic test only
         protected List<RTComponent> m_dot6PulseDevices;
         protected List<RTComponent> m_dot6TrainDevices;
-        private uint m_setNetCounter;
 
         #endregion
         #region Protected Properties
@@ -304,7 +303,7 @@ namespace MELMELIA.ConnectionTest
         internal protected void SetOutputFromDrivenValue(int testNo, CTMode mode)
         {
             List<RTNetBase> nets = mode == CTMode.Dot6 ? AllActiveNetsInDot6Tests : AllActiveNets;
-            m_setNetCounter = 0;
+            uint setNetCounter = 0;
 
             for (int i = 0; i < nets.Count; i++)
             {
@@ -323,22 +322,22 @@ namespace MELMELIA.ConnectionTest
                     default: valToSetOnThisNet = DriveValue.NotSet; break;
                 }
 
-                SetValueCore(testNo, mode, nets, i, valToSetOnThisNet);
+                SetValueCore(testNo, mode, nets, i, valToSetOnThisNet, ref setNetCounter);
             }
         }
 
         internal protected void SetOutput(DriveValue value, int testNo, CTMode mode)
         {
             List<RTNetBase> nets = mode == CTMode.Dot6 ? AllActiveNetsInDot6Tests : AllActiveNets;
-            m_setNetCounter = 0;
+            uint setNetCounter = 0;
 
             for (int i = 0; i < nets.Count; i++)
             {
-                SetValueCore(testNo, mode, nets, i, value);
+                SetValueCore(testNo, mode, nets, i, value, ref setNetCounter);
             }
         }
 
-        private void SetValueCore(int testNo, CTMode mode, List<RTNetBase> nets, int netNo, DriveValue valToSetOnThisNet)
+        private void SetValueCore(int testNo, CTMode mode, List<RTNetBase> nets, int netNo, DriveValue valToSetOnThisNet, ref uint setNetCounter)
         {
             RTNetBase net = nets[netNo];
             CTNetInfo ctInfo = net.ConnTest[mode];
@@ -407,7 +406,7 @@ namespace MELMELIA.ConnectionTest
 
                 // The counter lives across the calls of one pass, so a scan is forced after every
                 // MaxSetNets driven nets.
-                m_setNetCounter++;
+                setNetCounter++;
             }
             else
             {
@@ -415,10 +414,10 @@ namespace MELMELIA.ConnectionTest
             }
 
             // A MaxSetNets of zero means no limit, so no intermediate scan is forced.
-            if (m_setNetCounter == MaxSetNets && MaxSetNets != 0)
+            if (setNetCounter == MaxSetNets && MaxSetNets != 0)
             {
                 ScanForcedAndUpdateExternalHardware();
-                m_setNetCounter = 0;
+                setNetCounter = 0;
             }
         }
 
