@@ -67,21 +67,10 @@ namespace MELMELIA.ConnectionTest
         {
             foreach (CTErrorInfo errInfo in errors)
             {
-                if (errInfo.ErrorType == CTErrorType.DiffSignalClosed && errInfo.ShortNets.Count == newErr.ShortNets.Count)
+                if (errInfo.ErrorType == CTErrorType.DiffSignalClosed && errInfo.ShortNets.Count == newErr.ShortNets.Count
+                    && errInfo.ShortNets.TrueForAll(newErr.ShortNets.Contains))
                 {
-                    bool allMatch = true;
-                    foreach (RTNetBase net in errInfo.ShortNets)
-                    {
-                        if (!newErr.ShortNets.Contains(net))
-                        {
-                            allMatch = false;
-                            break;
-                        }
-                    }
-                    if (allMatch)
-                    {
-                        return true;
-                    }
+                    return true;
                 }
             }
 
