@@ -20,8 +20,6 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
     {
         private ControlPointData[] savedControlPoints;
 
-        private ControlPointData[] finalControlPoints;
-
         [Import] private ISnapHighlightingService snapHighlightingService;
 
         public override bool DocumentDeactivationStopsEditing => false;
@@ -51,9 +49,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
             Parent = (ModuleDocumentItem) Model.Parent;
         }
 
-        private void CreateCommands(CommandBuilder commandBuilder, bool cancel)
+        private void CreateCommands(CommandBuilder commandBuilder, ControlPointData[] controlPointData)
         {
-            var controlPointData = finalControlPoints;
             commandBuilder.AddCommand(new ChangeDocumentItemControlPointsCommand(Model, controlPointData,
                 EditingItemRenderer.PageRenderer));
         }
@@ -61,7 +58,6 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
         public override void OnEndEdit(bool cancel)
         {
             var controlPointData = EditingItemRenderer.ControlPoints.ToArray();
-            finalControlPoints = controlPointData;
             // The start geometry is restored before commands run, so the change reaches the
             // document as one undoable command holding the final points.
             EditingItemRenderer.ApplyControlPointLocations(savedControlPoints);
@@ -75,7 +71,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.FunctionalBloc
                     return;
                 }
 
-                ExecuteInCurrentContext(CreateCommands, cancel);
+                ExecuteInCurrentContext((commandBuilder, _) => CreateCommands(commandBuilder, controlPointData), cancel);
             }
 
             base.OnEndEdit(cancel);
