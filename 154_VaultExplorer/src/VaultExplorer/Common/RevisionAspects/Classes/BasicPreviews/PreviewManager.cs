@@ -438,6 +438,9 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
         private void DisposePreview(IPreview item)
         {
             item.ClearView();
+
+            // Disposable previews clean up themselves. For the rest, only their control is
+            // disposed.
             IDisposable disposable = item as IDisposable;
             if (disposable != null)
             {
@@ -491,23 +494,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
 
                         foreach (var item in cachePreviews.Values)
                         {
-                            item.ClearView();
-
-                            // Disposable previews clean up themselves. For the rest, only their
-                            // control is disposed.
-                            IDisposable disposable = item as IDisposable;
-                            if (disposable != null)
-                            {
-                                disposable.Dispose();
-                            }
-                            else
-                            {
-                                var itemControl = item.GetControl();
-                                if (itemControl != null && !itemControl.IsDisposed && !itemControl.Disposing)
-                                {
-                                    itemControl.Dispose();
-                                }
-                            }
+                            DisposePreview(item);
                         }
 
                         cachePreviews.Clear();
