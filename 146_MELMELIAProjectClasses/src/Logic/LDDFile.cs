@@ -99,25 +99,32 @@ namespace MELMELIA.ProjectClasses.Logic
                 throw new ArgumentNullException();
             }
 
-            // Built-in tables are exempt from the name rules; user tables may not use parentheses
-            // or shadow a built-in gate's output name.
+            CheckTruthTableName(table, table.Key);
+
+            this.TruthTables.Add(ns, table);
+        }
+
+        /// <summary>
+        /// Built-in tables are exempt from the name rules; user tables may not use parentheses
+        /// or shadow a built-in gate's output name.
+        /// </summary>
+        private static void CheckTruthTableName(NCTruthTable table, string key)
+        {
             if (table.BuiltInType == null)
             {
-                if (table.Key.Contains("(") || table.Key.Contains(")"))
+                if (key.Contains("(") || key.Contains(")"))
                 {
                     throw new InvalidTTNameException("Cannot have a truth table containing the character '(' or ')'");
                 }
 
                 foreach (MELMELIA.Common.TTBuiltInGateType item in EnumExtensions.GetValues<MELMELIA.Common.TTBuiltInGateType>())
                 {
-                    if (MELMELIA.Common.OutputFormatAttribute.ToString(item) == table.Key)
+                    if (MELMELIA.Common.OutputFormatAttribute.ToString(item) == key)
                     {
                         throw new InvalidTTNameException("Cannot have a truth table the same as a an underlying built in truth table");
                     }
                 }
             }
-
-            this.TruthTables.Add(ns, table);
         }
 
         public void AddTruthTables(LDDFileNamespace ns, IEnumerable<NCTruthTable> tables)
@@ -143,21 +150,7 @@ namespace MELMELIA.ProjectClasses.Logic
                     throw new ArgumentNullException(nameof(newKey));
                 }
 
-                if (tt.BuiltInType == null)
-                {
-                    if (newKey.Contains("(") || newKey.Contains(")"))
-                    {
-                        throw new InvalidTTNameException("Cannot have a truth table containing the character '(' or ')'");
-                    }
-
-                    foreach (MELMELIA.Common.TTBuiltInGateType item in EnumExtensions.GetValues<MELMELIA.Common.TTBuiltInGateType>())
-                    {
-                        if (MELMELIA.Common.OutputFormatAttribute.ToString(item) == newKey)
-                        {
-                            throw new InvalidTTNameException("Cannot have a truth table the same as a an underlying built in truth table");
-                        }
-                    }
-                }
+                CheckTruthTableName(tt, newKey);
 
                 // The key is changed in place, so the namespace index must be rebuilt or lookups
                 // by the new key fail.
