@@ -824,10 +824,11 @@ namespace SimModel.ViewModels
             // asynchronous part-info load.
             int currentPartIndex = this.CurrentPartNumber - 1;
             this.Parts = new ObservableCollectionEx<PartModel>(this.repository.GetParts(this.ModelEditor));
-            this.CurrentPart = (0 <= currentPartIndex && currentPartIndex < this.Parts.Count)
+            bool keepsCurrentPart = 0 <= currentPartIndex && currentPartIndex < this.Parts.Count;
+            this.CurrentPart = keepsCurrentPart
                                    ? this.Parts[currentPartIndex]
                                    : this.Parts.FirstOrDefault();
-            if (this.CurrentPart != null && !(0 <= currentPartIndex && currentPartIndex < this.Parts.Count))
+            if (this.CurrentPart != null && !keepsCurrentPart)
             {
                 this.CurrentPartNumber = this.CurrentPart.PartNumber;
             }
