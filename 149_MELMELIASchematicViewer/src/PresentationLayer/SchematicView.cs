@@ -110,13 +110,8 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             // here and in the go-to-page dialog resolve through it.
             SchematicController.PdfInfo = m_viewer.MergedPdfInfo;
 
-            var schematicInformation = m_boardQueryController.GetSchematicInformation(SchematicController.BoardName);
-
-            if (schematicInformation == null)
+            if (!AddStoredSchematicInformation())
                 return;
-
-            foreach (var sfd in schematicInformation)
-                m_pdfInformation.Add(sfd.File, new SchematicFile(sfd));
 
             // Only the controller's current schematic files are walked, so saved rotations for a
             // file that is not loaded are ignored.
@@ -141,6 +136,23 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
                         m_viewer.SetPageRotation(p, page.Rotated);
                 }
             }
+        }
+
+        /// <summary>
+        /// Adds a copy of each file entry the board has stored to the map. Returns false, adding
+        /// nothing, when the board has no stored schematic information.
+        /// </summary>
+        private bool AddStoredSchematicInformation()
+        {
+            var schematicInformation = m_boardQueryController.GetSchematicInformation(SchematicController.BoardName);
+
+            if (schematicInformation == null)
+                return false;
+
+            foreach (var sfd in schematicInformation)
+                m_pdfInformation.Add(sfd.File, new SchematicFile(sfd));
+
+            return true;
         }
 
         public void Show(IDescriptor descriptor)
@@ -223,12 +235,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             // The map is rebuilt from the board's stored information before the loop, so each
             // loaded file has an entry to record its pages in.
             m_pdfInformation.Clear();
-
-            var schematicInformation = m_boardQueryController.GetSchematicInformation(SchematicController.BoardName);
-
-            if (schematicInformation != null)
-                foreach (var sfd in schematicInformation)
-                    m_pdfInformation.Add(sfd.File, new SchematicFile(sfd));
+            AddStoredSchematicInformation();
 
             // Viewer page numbers run from 1 to PageCount inclusive across all merged PDFs.
             for (var page = 1; page <= m_viewer.PageCount; page++)
