@@ -314,7 +314,7 @@ namespace MELMELIA.XJEase.Runtime {
                 return true;
             }
 
-            if (driverPin.IsBlock && !BlockIsControllableDriver(bus, net)) {
+            if (driverPin.IsBlock && !BlockIsControllableDriver(bus, net, driverPin.Block)) {
                 return false;
             }
 
@@ -325,18 +325,8 @@ namespace MELMELIA.XJEase.Runtime {
                 if (nextDriver == null) {
                     return false;
                 }
-                if (nextDriver.IsBlock) {
-                    // The block is checked as the net's driver, then the original pin driver is put back.
-                    bool controllable;
-                    net.CurrentDriver = nextDriver;
-                    try {
-                        controllable = BlockIsControllableDriver(bus, net);
-                    } finally {
-                        net.CurrentDriver = driverPin;
-                    }
-                    if (!controllable) {
-                        return false;
-                    }
+                if (nextDriver.IsBlock && !BlockIsControllableDriver(bus, net, nextDriver.Block)) {
+                    return false;
                 }
             }
             return true;
@@ -395,7 +385,7 @@ namespace MELMELIA.XJEase.Runtime {
                 return false;
             }
 
-            if (driverPin.IsBlock && !BlockIsControllableDriver(bus, net)) {
+            if (driverPin.IsBlock && !BlockIsControllableDriver(bus, net, driverPin.Block)) {
                 return false;
             }
 
@@ -408,8 +398,7 @@ namespace MELMELIA.XJEase.Runtime {
             temporary constraints active) or another block and that every control input to the block can be
             driven at 0 while the output net is not being driven.
         */
-        private static bool BlockIsControllableDriver(RuntimeBus bus, RTNet outputNet) {
-            RTLogicBlock outputBlock = outputNet.CurrentDriver.Block;
+        private static bool BlockIsControllableDriver(RuntimeBus bus, RTNet outputNet, RTLogicBlock outputBlock) {
             // Every input-capable node other than the output net itself must have a driver the
             // test can control; one failing input makes the whole block uncontrollable.
             var inputs = outputBlock.Nodes.Where(n => n.IsInputCapable).Where(n => n.RelevantNet != outputNet);
