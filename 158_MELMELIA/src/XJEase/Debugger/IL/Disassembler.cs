@@ -41,15 +41,7 @@ namespace MELMELIA.XJEase.Debugger.IL
                 }
                 offset += opCodeSize;
                 // The next opcode starts after the opcode bytes and its inline operand.
-                if ((OpCodeFormat)OpCodeTypeInfo.OpCodes[(int)opCode].Type == OpCodeFormat.InlineSwitch)
-                {
-                    // A switch operand is a 4-byte target count followed by that many 4-byte targets.
-                    offset += 4 + 4 * BitConverter.ToInt32(ilCode, offset);
-                }
-                else
-                {
-                    offset += GetOpcodeArgLength(opCode);
-                }
+                offset += GetOpcodeArgLength(opCode, ilCode, offset);
             }
             return -1;
         }
@@ -89,7 +81,7 @@ namespace MELMELIA.XJEase.Debugger.IL
             return opCode;
         }
 
-        private static int GetOpcodeArgLength(ILOpCode opCode)
+        private static int GetOpcodeArgLength(ILOpCode opCode, byte[] ilCode, int operandOffset)
         {
             switch((OpCodeFormat)OpCodeTypeInfo.OpCodes[(int)opCode].Type)
             {
@@ -115,9 +107,9 @@ namespace MELMELIA.XJEase.Debugger.IL
                 case OpCodeFormat.InlineR:
                 case OpCodeFormat.InlineI8:
                     return 8;
-                // A switch has a variable-length jump table, which FindReturn sizes from the
-                // operand itself.
+                // A switch operand is a 4-byte target count followed by that many 4-byte targets.
                 case OpCodeFormat.InlineSwitch:
+                    return 4 + 4 * BitConverter.ToInt32(ilCode, operandOffset);
                 case OpCodeFormat.InlinePhi:
                 default:
                     return 0;
