@@ -128,9 +128,13 @@ namespace MELMELIA.Controls.Lists
         public int Add(object item)
         {
             T newItem = (T)item;
-            // An item rejected by the filter is never stored, not even in the full list, so it
-            // will not reappear when the filter is later changed or removed.
-            if (!m_filter.IsItemIncludedByFilter(newItem)) return -1;
+            // An item rejected by the filter is stored only in the full list, so it
+            // reappears when the filter is later changed or removed.
+            if (!m_filter.IsItemIncludedByFilter(newItem))
+            {
+                lock (SyncRoot) m_fullList.Add(newItem);
+                return -1;
+            }
 
             int indexOfNewItem;
             lock (SyncRoot) // Adding an item go across two separate lists
@@ -248,6 +252,10 @@ namespace MELMELIA.Controls.Lists
                     IsSorted = false;
                     FireListChangedEvent(ListChangedType.ItemAdded, index);
                 }
+            }
+            else
+            {
+                lock (SyncRoot) m_fullList.Add(newItem);
             }
         }
 
