@@ -33,7 +33,7 @@ namespace MELMELIA.Controls.Lists
                 {
                     // The expression is parsed first and stored only on success, so a failed parse
                     // leaves both the expression and the clauses unchanged.
-                    ParseFilterExpression(value);
+                    ParseFilterExpression(value ?? string.Empty);
                     m_filterExpression = value;
                 }
             }
