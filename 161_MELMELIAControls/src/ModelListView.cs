@@ -46,11 +46,23 @@ namespace MELMELIA.Controls
 
         private void Model_RowsAdded(object sender, RowsAddedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                this.BeginInvoke(() => Model_RowsAdded(sender, e));
+                return;
+            }
+
             AddRows(e.Rows);
         }
 
         private void Model_RowsRemoved(object sender, RowsRemovedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                this.BeginInvoke(() => Model_RowsRemoved(sender, e));
+                return;
+            }
+
             RemoveRows(e.RowNames);
         }
 
