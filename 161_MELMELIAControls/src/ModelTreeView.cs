@@ -46,6 +46,7 @@ namespace MELMELIA.Controls
         }
         return;
       }
+      base.OnKeyDown(e);
     }
 
     /// <summary>
