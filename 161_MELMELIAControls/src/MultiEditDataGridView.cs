@@ -38,7 +38,7 @@ namespace MELMELIA.Controls
         /// <summary>
         /// Allows the user to clear multiple cells by pressing Delete after selecting cells
         /// </summary>
-        [System.ComponentModel.DefaultValue(true)]
+        [System.ComponentModel.DefaultValue(false)]
         [System.ComponentModel.Browsable(true)]
         public bool AllowCellDelete { get; set; }
 
@@ -76,7 +76,7 @@ namespace MELMELIA.Controls
                 var comboBoxControl = EditingControl as ComboBox;
                 if (comboBoxControl != null && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex)
                 {
-                    comboBoxControl.Text = this[e.ColumnIndex, e.RowIndex].Value.ToString();
+                    comboBoxControl.Text = Convert.ToString(this[e.ColumnIndex, e.RowIndex].Value);
                 }
             }
         }
@@ -145,6 +145,14 @@ namespace MELMELIA.Controls
                 // OnDragDrop therefore run inside this call, and base.OnMouseDown runs only after
                 // the drag is over.
                 DoDragDrop(this[m_AutoFillColumnStartIndex, m_AutoFillRowStartIndex], DragDropEffects.Copy);
+                m_AutoFillMultipleCells = false;
+                m_AutoFillRowStartIndex = -1;
+                m_AutoFillColumnStartIndex = -1;
+                m_AutoFillRowEndIndex = -1;
+                m_AutoFillColumnEndIndex = -1;
+                m_AutoFillColumnStartIndex2 = -1;
+                m_AutoFillRowStartIndex2 = -1;
+                Invalidate();
             }
             else
             {
@@ -631,6 +639,10 @@ namespace MELMELIA.Controls
                 {
                     foreach (DataGridViewCell cell in SelectedCells)
                     {
+                        if (cell.ReadOnly)
+                        {
+                            continue;
+                        }
                         using (new ControlUpdater())
                         {
                             // DefaultNewRowValue is the value the column gives a fresh row, so a
@@ -644,11 +656,11 @@ namespace MELMELIA.Controls
                 {
                     // Set before removal, so the event is raised even if every removal is refused.
                     updatedValue = true;
-                    for (int i = 0; i < SelectedRows.Count; i++)
+                    foreach (DataGridViewRow row in SelectedRows.Cast<DataGridViewRow>().ToList())
                     {
                         try
                         {
-                            Rows.Remove(SelectedRows[i]);
+                            Rows.Remove(row);
                         }
                         catch (InvalidOperationException)
                         {
@@ -675,8 +687,7 @@ namespace MELMELIA.Controls
                 }
 
                 // HTML is tried first because it keeps cell boundaries even when a cell contains
-                // tabs or line breaks. Plain text is read only when the HTML data is present but
-                // not a string.
+                // tabs or line breaks. Plain text is read when no HTML string is available.
                 if (ClipboardUtils.TryGetData(this, DataFormats.Html, out object objData))
                 {
                     if (objData is string htmlFormat)
@@ -713,6 +724,10 @@ namespace MELMELIA.Controls
             {
                 int rowIndexStart = matchRow.Index + matchRow.Length;
                 int rowIndexEnd = htmlFormat.IndexOf(@"</tr>", rowIndexStart, StringComparison.InvariantCultureIgnoreCase);
+                if (rowIndexEnd < 0)
+                {
+                    break;
+                }
                 Match matchCell = rxCells.Match(htmlFormat, rowIndexStart, rowIndexEnd - rowIndexStart);
 
                 List<string> contents = new List<string>();
@@ -720,6 +735,10 @@ namespace MELMELIA.Controls
                 {
                     int cellIndexStart = matchCell.Index + matchCell.Length;
                     int cellIndexEnd = htmlFormat.IndexOf(@"</td>", cellIndexStart, StringComparison.InvariantCultureIgnoreCase);
+                    if (cellIndexEnd < 0)
+                    {
+                        break;
+                    }
                     string value = htmlFormat.Substring(cellIndexStart, cellIndexEnd - cellIndexStart);
                     // The HTML source's own line breaks are dropped. Only br and li tags (one line
                     // break) and div and p tags (two) become line breaks in the value.
@@ -728,13 +747,18 @@ namespace MELMELIA.Controls
                     value = Regex.Replace(value, @"<( )*li( )*>", "\r\n", RegexOptions.IgnoreCase);
                     value = Regex.Replace(value, @"<( )*div([^>])*>", "\r\n\r\n", RegexOptions.IgnoreCase);
                     value = Regex.Replace(value, @"<( )*p([^>])*>", "\r\n\r\n", RegexOptions.IgnoreCase);
-                    // A cell holding only &nbsp; is skipped rather than pasted as a space. Later
-                    // cells in that row shift one column left.
+                    // A cell holding only &nbsp; is pasted as an empty value, so later cells in
+                    // that row keep their columns.
                     if (value != "&nbsp;")
                     {
                         value = value.Replace("&nbsp;", " ");
-                        contents.Add(value);
+                        value = System.Net.WebUtility.HtmlDecode(value);
                     }
+                    else
+                    {
+                        value = string.Empty;
+                    }
+                    contents.Add(value);
                 }
 
                 // Rows with no kept cells are dropped and take no target row.
