@@ -105,9 +105,8 @@ namespace MELMELIA.Controls
             get => base.Tag as IDescriptor;
             set
             {
-                // Requires a controller to be set first and a non-null value; setting null throws
-                // before the tag changes.
-                base.Text = value.ToString(m_controller.AreBoardsDisplayed || Boards.Contains(value.BoardName));
+                // Requires a controller to be set first; setting null clears the text.
+                base.Text = value == null ? string.Empty : value.ToString(m_controller.AreBoardsDisplayed || Boards.Contains(value.BoardName));
                 InternalSetTag(value);
             }
         }

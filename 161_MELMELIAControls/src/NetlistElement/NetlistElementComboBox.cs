@@ -83,7 +83,7 @@ namespace MELMELIA.Controls.NetlistElement {
                 if (m_controller != null) {
                     // Sets the displayed text first, with board names shown when the controller
                     // displays boards or the board is an external one, then stores the tag.
-                    base.Text = value.ToString(m_controller.AreBoardsDisplayed || ExternalBoards.Boards.Contains(value.BoardName));
+                    base.Text = value == null ? string.Empty : value.ToString(m_controller.AreBoardsDisplayed || ExternalBoards.Boards.Contains(value.BoardName));
                 }
                 InternalSetTag(value);
             }
