@@ -182,7 +182,7 @@ namespace MELMELIA.Controls
                     {
                         // The first history entry gets a blank row in front of it as a separator
                         // from the match rows.
-                        Items.Add("");
+                        Items.Add(new NetlistElementDropDownItem(""));
                     }
                    
                     // History rows carry no bold part and are never matches, so SelectFirstIndex
