@@ -31,21 +31,24 @@ namespace MELMELIA.Controls.PCBInvestigator
 					IAutomation.RealTimeDrawing = false;
 					m_viewer.Investigator.IColorsetting.ColorMix = DrawingMode.NONE;
 					IStep step = m_viewer.Investigator.GetCurrentStep();
-					var ll = step.GetActiveLayerList();
-					foreach(string name in step.GetAllLayerNames())
+					if(step != null)
 					{
-						ILayer l = step.GetLayer(name);
-						bool on = ll.Contains(l);
-						if(on)
+						var ll = step.GetActiveLayerList();
+						foreach(string name in step.GetAllLayerNames())
 						{
-							// Active layers are disabled and re-enabled around the colour change
-							// so the new colour is applied to them.
-							l.DisableLayer();
-						}
-						l.Col = Color.FromArgb(255, 1, 1, 1); //When colours are turned off, the minimum allowed colour is 1,1,1, don't know why
-						if(on)
-						{
-							l.EnableLayer(true);
+							ILayer l = step.GetLayer(name);
+							bool on = ll.Contains(l);
+							if(on)
+							{
+								// Active layers are disabled and re-enabled around the colour change
+								// so the new colour is applied to them.
+								l.DisableLayer();
+							}
+							l.Col = Color.FromArgb(255, 1, 1, 1); //When colours are turned off, the minimum allowed colour is 1,1,1, don't know why
+							if(on)
+							{
+								l.EnableLayer(true);
+							}
 						}
 					}
 					m_viewer.Investigator.UseColoredTextInLayerList = false;
