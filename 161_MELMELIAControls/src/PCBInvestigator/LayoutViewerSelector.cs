@@ -331,7 +331,7 @@ namespace MELMELIA.Controls.PCBInvestigator
                     // Only nets on the given board have their pins coloured.
                     var boardNets =
                         from n in nets
-                        where n.NCNet.Board.Name == boardName
+                        where n.NCNet != null && n.NCNet.Board.Name == boardName
                         select n;
 
                     ColourPinsInNets(boardNets, colour);
