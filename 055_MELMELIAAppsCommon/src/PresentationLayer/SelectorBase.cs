@@ -131,7 +131,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 			set
 			{
 				// Setting has no effect while the checkbox is hidden.
-				if (m_checkSubComponents.Visible)
+				if (m_checkSubComponents.Enabled)
 				{
 					m_checkSubComponents.Checked = value;
 				}

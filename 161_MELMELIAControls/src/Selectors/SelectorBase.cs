@@ -49,8 +49,8 @@ namespace MELMELIA.Controls.Selectors
       {
          get => m_checkSubComponents.Checked;
          // A hidden sub-category box keeps its current state, so setting this has no effect while
-         // it is invisible.
-         set { if (m_checkSubComponents.Visible) m_checkSubComponents.Checked = value; }
+         // the option is disabled.
+         set { if (m_checkSubComponents.Enabled) m_checkSubComponents.Checked = value; }
       }
 
       public bool ShowSubCategoriesEnabled
