@@ -22,7 +22,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
             // is ignored.
             set
             {
-                if (TreeView != null)
+                if (value && TreeView != null)
                 {
                     // Multi-select trees add the node to the selection; a plain TreeView can hold
                     // only one selected node, so it replaces it.

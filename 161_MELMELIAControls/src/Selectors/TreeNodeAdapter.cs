@@ -67,7 +67,7 @@ namespace MELMELIA.Controls.Selectors
          // node.
          set
          {
-            if(TreeView != null)
+            if(value && TreeView != null)
             {
                if (TreeView is ConfigurableTreeView configurableTree)
                {
