@@ -255,8 +255,9 @@ namespace MELMELIA.Controls.Settings
 
         /// <summary>
         /// A form's path from GetControlString is just its Name, so these keys match what
-        /// SaveLayoutSettings writes. Nothing is restored unless all five entries exist. The direct
-        /// casts throw if an entry under these names holds another type.
+        /// SaveLayoutSettings writes. Nothing is restored unless every entry that the form's border
+        /// style saves exists. The direct casts throw if an entry under these names holds another
+        /// type.
         /// </summary>
         public static void LoadLayoutSettings(Form ctrl)
         {
@@ -266,7 +267,7 @@ namespace MELMELIA.Controls.Settings
             var leftProp = (IntFormProperty)FormProperties.Find(ctrl.Name, "Left");
             var windowStateProp = (FormStateFormProperty)FormProperties.Find(ctrl.Name, "WindowState");
 
-            if ((topProp != null) && (leftProp != null) && (heightProp != null) && (widthProp != null) && (windowStateProp != null))
+            if ((topProp != null) && (leftProp != null) && (windowStateProp != null) && (!IsSizable(ctrl) || ((heightProp != null) && (widthProp != null))))
             {
                 // Fixed-size forms keep their current size and take only the stored position and
                 // state.
