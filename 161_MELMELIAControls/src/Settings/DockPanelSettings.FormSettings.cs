@@ -192,7 +192,8 @@ namespace MELMELIA.Controls.Settings
 		}
 
 		/// <summary>
-		/// Restores only when all five values exist, so a partial record never moves the window.
+		/// Restores only when all needed values exist (size only for sizable forms), so a partial
+		/// record never moves the window.
 		/// </summary>
 		private void RestoreFormPosition(Form ctrl)
 		{
@@ -206,8 +207,7 @@ namespace MELMELIA.Controls.Settings
 
 			if (top != null
 			    && left != null
-			    && width != null
-			    && height != null
+			    && (!IsSizable(ctrl) || (width != null && height != null))
 			    && windowState != null)
 			{
 				Size size = IsSizable(ctrl) ? new Size(width.Value, height.Value) : ctrl.Size;
