@@ -75,9 +75,13 @@ namespace MELMELIA.Controls.Settings
                     }
                     while (reader.ReadToNextSibling("ExpandedState"));
 
-                    // Runs only when at least one entry exists; an empty element is left for the
-                    // serializer to handle.
+                    // Runs only when at least one entry exists; an element without entries is
+                    // consumed below.
                     reader.ReadEndElement();
+                }
+                else
+                {
+                    reader.Skip();
                 }
             }
 
