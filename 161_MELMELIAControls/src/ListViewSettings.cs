@@ -132,20 +132,20 @@ namespace MELMELIA.Controls
         /// <param name="map">Maps an old column index to a new one. Returning null will ignore the column.</param>
         public void Remap(Func<int, int?> map)
         {
-            // HiddenColumns, ColumnWidths and SortOrder must all be non-null here. Hidden columns
-            // that the map drops are removed.
+            // HiddenColumns, ColumnWidths or SortOrder that was not stored (null) stays null. Hidden
+            // columns that the map drops are removed.
             var newHiddenColumns = new SerializableList<int>();
-            foreach (var oldIndex in HiddenColumns)
+            foreach (var oldIndex in HiddenColumns ?? newHiddenColumns)
             {
                 var newIndex = map(oldIndex);
                 if (newIndex != null) newHiddenColumns.Add((int) newIndex);
             }
-            HiddenColumns = newHiddenColumns;
+            if (HiddenColumns != null) HiddenColumns = newHiddenColumns;
 
             var newColumnWidths = new List<int>();
             // Positions that no old column maps to are padded with 0, meaning no saved width. For
             // example, widths [80] with map 0→2 give [0, 0, 80].
-            for (int oldIndex = 0; oldIndex < ColumnWidths.Length; ++ oldIndex)
+            for (int oldIndex = 0; oldIndex < (ColumnWidths?.Length ?? 0); ++ oldIndex)
             {
                 var newIndex = map(oldIndex);
                 if(newIndex != null)
@@ -155,7 +155,8 @@ namespace MELMELIA.Controls
                     newColumnWidths[nnewIndex] = ColumnWidths[oldIndex];
                 }
             }
-            ColumnWidths = newColumnWidths.ToArray();
+            if (ColumnWidths != null) ColumnWidths = newColumnWidths.ToArray();
+            if (SortOrder == null) return;
 
             // Sort columns the map drops become -1. If the primary is lost, the secondary is
             // promoted; if both are lost, the sort order resets to a new default.

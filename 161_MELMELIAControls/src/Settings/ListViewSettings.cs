@@ -144,20 +144,21 @@ namespace MELMELIA.Controls.Settings
         {
             // Hidden columns that the map drops (returns null for) are removed from the list.
             var hiddenColumns = new SerializableList<int>();
-            foreach (int i in HiddenColumns)
+            foreach (int i in HiddenColumns ?? hiddenColumns)
             {
                 int? val = map(i);
                 if (val.HasValue)
                     hiddenColumns.Add(val.GetValueOrDefault());
             }
 
-            HiddenColumns = hiddenColumns;
+            if (HiddenColumns != null)
+                HiddenColumns = hiddenColumns;
 
             var columnWidths = new List<int>();
             // Every stored width moves to its mapped index, and the array grows to fit the largest
             // one. Example: with widths [50,70] and a map of 0→3, 1→null, the result is
             // [0,0,0,50].
-            for (int i = 0; i < ColumnWidths.Length; ++i)
+            for (int i = 0; i < (ColumnWidths?.Length ?? 0); ++i)
             {
                 int? newIndex = map(i);
 
@@ -174,7 +175,11 @@ namespace MELMELIA.Controls.Settings
                 }
             }
 
-            ColumnWidths = columnWidths.ToArray();
+            if (ColumnWidths != null)
+                ColumnWidths = columnWidths.ToArray();
+
+            if (SortOrder == null)
+                return;
 
             // Remap the sort order (either column could disappear).
             SortOrder.Column1 = map(SortOrder.Column1) ?? -1;
