@@ -87,8 +87,9 @@ namespace MELMELIA.Controls.StartScreen
                 m_contentStream = m_webClient.DownloadAsync(m_remoteUri);
             }
 
-            // Each Reload adds another subscription; the handler removes itself only after a
+            // Reload keeps a single subscription; the handler removes itself only after a
             // readable stream has been applied.
+            m_browser.DocumentCompleted -= Browser_DocumentCompleted;
             m_browser.DocumentCompleted += Browser_DocumentCompleted;
             // If the browser is still busy or not initialised, nothing is navigated here, and the
             // content is applied on the next DocumentCompleted.
