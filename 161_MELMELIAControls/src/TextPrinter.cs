@@ -94,11 +94,12 @@ namespace MELMELIA.Controls
                 for (; count < linesPerPage && ((nextString = m_str.ReadLine()) != null); count++)                
                 {
                     // If we encounter a "long" line, wrap it over multiple lines.
-                    while (e.Graphics.MeasureString(nextString, m_font).Width > e.MarginBounds.Width)
+                    while (count < linesPerPage && e.Graphics.MeasureString(nextString, m_font).Width > e.MarginBounds.Width)
                     {
-                        // Each match is a run of non-space characters together with the whitespace
-                        // after it. A last word with no whitespace after it is never matched.
-                        Regex r = new Regex("(\\S+)(\\s+)");
+                        // Each match is a run of non-space characters, with any whitespace before
+                        // it, together with the whitespace after it. A last word with no whitespace
+                        // after it is never matched.
+                        Regex r = new Regex("(\\s*\\S+)(\\s+)");
                         MatchCollection m = r.Matches(nextString);
                         string str = "";
 
@@ -134,6 +135,16 @@ namespace MELMELIA.Controls
                         yPos = e.MarginBounds.Top + (count * m_font.GetHeight(e.Graphics));
                         e.Graphics.DrawString(str, m_font, Brushes.Black, e.MarginBounds.Left, yPos);
                         count += 1;
+                    }
+
+                    // The page filled up while wrapping, so the rest of this line starts the next
+                    // page.
+                    if (count >= linesPerPage)
+                    {
+                        string rest = m_str.ReadToEnd();
+                        m_str.Close();
+                        m_str = new StringReader(nextString + Environment.NewLine + rest);
+                        break;
                     }
 
                     // This draws either the remainder of a wrapped line or a whole line that
