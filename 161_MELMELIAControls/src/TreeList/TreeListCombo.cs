@@ -391,7 +391,7 @@ namespace MELMELIA.Controls.TreeList
         /// </summary>
         public void SetSortData(string key, IComparer<string> sorter = null, bool clearAfterSorting = false)
         {
-            ExpandAndSortData sort = DataDisplayInformation.GetExpandAndSortData(key);
+            ExpandAndSortData sort = DataDisplayInformation?.GetExpandAndSortData(key);
             SetSortData(sort, sorter, clearAfterSorting);
         }
 
@@ -762,7 +762,7 @@ namespace MELMELIA.Controls.TreeList
         {
             // The new expanded state is stored in the display information, so it persists across
             // rebuilds of the model.
-            DataDisplayInformation.SetExpanded(e.Item.Name, e.Item.Expanded);
+            DataDisplayInformation?.SetExpanded(e.Item.Name, e.Item.Expanded);
             if (ExpandedStateChanged != null)
             {
                 ExpandedStateChanged(this, e);
