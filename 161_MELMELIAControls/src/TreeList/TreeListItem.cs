@@ -253,7 +253,8 @@ namespace MELMELIA.Controls.TreeList
         {
             // Must be read before m_subNodes is replaced, since it is the only record of how many
             // rows the old set occupied.
-            var totalSubNodesPreviouslyDisplayed = m_subNodesCurrentlyDisplayed;
+            var totalSubNodesPreviouslyDisplayed = m_subNodes.Take(m_subNodesCurrentlyDisplayed)
+                .Sum(n => n.Expanded ? 1 + n.TotalExpandedNodesCount : 1);
 
             m_subNodes = subNodesForThisNode;
             
@@ -261,12 +262,17 @@ namespace MELMELIA.Controls.TreeList
             {
                 var thisNodeIndex = TreeList.Items.IndexOf(this);
                 var startDeletionIndex = thisNodeIndex + 1;
-                // Only direct sub node rows are counted here, not rows of expanded grandchildren,
-                // so those would stay in place after the splice.
+                // Rows of expanded grandchildren are counted here as well, so they are dropped
+                // by the splice.
                 var endDeletionIndex = thisNodeIndex + totalSubNodesPreviouslyDisplayed + 1;
 
                 var allItemsInOriginalOrder = new TreeListItem[TreeList.Items.Count];
                 TreeList.Items.CopyTo(allItemsInOriginalOrder, 0);
+
+                for (var i = startDeletionIndex; i < endDeletionIndex; ++i)
+                {
+                    allItemsInOriginalOrder[i].NestedCollapse();
+                }
                 
                 var subNodesToDisplayCount = SubNodesToDisplayCount();
 
@@ -311,7 +317,10 @@ namespace MELMELIA.Controls.TreeList
                     ImageIndex = (int)FolderIconIndex.OpenFolder;
                     // The last displayed sub node gets the end-of-branch icon, which takes
                     // MaximumDisplayCount into account rather than the full sub node count.
-                    m_subNodes[m_subNodesCurrentlyDisplayed - 1].ImageIndex = (int)FolderIconIndex.LastInTree;
+                    if (m_subNodesCurrentlyDisplayed > 0)
+                    {
+                        m_subNodes[m_subNodesCurrentlyDisplayed - 1].ImageIndex = (int)FolderIconIndex.LastInTree;
+                    }
                 }
                 else
                 {
@@ -626,7 +635,7 @@ namespace MELMELIA.Controls.TreeList
 
             // Clears both click anchors when either one is being removed, so range selection
             // doesn't start from a row that is gone.
-            if (TreeList.FirstClickedItem != null && TreeList.LastClickedItem != null)
+            if (TreeList != null && TreeList.FirstClickedItem != null && TreeList.LastClickedItem != null)
             {
                 if (subNodesToRemove.Contains(TreeList.FirstClickedItem) || subNodesToRemove.Contains(TreeList.LastClickedItem))
                 {
