@@ -54,8 +54,8 @@ namespace MELMELIA.Controls.Validation
 
                     foreach (var memberName in listResult.MemberNames)
                     {
-                        // The owning list member's name goes in as the description.
-                        view.SetError(memberName, listResult.ErrorMessage, listResult.Context.MemberName);
+                        // The item member's name goes in as the description.
+                        view.SetError(listResult.Context.MemberName, listResult.ErrorMessage, memberName);
                     }
                 }
                 else
