@@ -88,6 +88,7 @@ namespace MELMELIA.Controls
             base.OnShown( e );
             if( m_finished )
             {
+                DialogResult = DialogResult.OK;
                 Hide();
             }
         }

@@ -87,6 +87,7 @@ namespace MELMELIA.Controls.Threading
 			// Finished may already have run before the dialog first appeared, so it hides at once.
 			if (m_finished)
 			{
+				DialogResult = DialogResult.OK;
 				Hide();
 			}
 		}
