@@ -368,11 +368,12 @@ namespace MELMELIA.Controls
 			{
 				// A null value falls back to the default layout, where the XJLink2 ID column
 				// starts hidden.
-				m_settings = value ?? Settings.Default;
+				Settings newSettings = value ?? Settings.Default;
 
-				// View is set before ApplyLayout, so the old Details layout is stored into the new
-				// settings object and then overwritten by its columns.
-				View = m_settings.View;
+				// View is set before the new settings are assigned, so any Details layout stored on
+				// leaving that view goes into the old settings object and not into the new one.
+				View = newSettings.View;
+				m_settings = newSettings;
 				ApplyLayout();
 			}
 		}
