@@ -788,9 +788,8 @@ namespace MELMELIA.DesignerPlugins.Common.PresentationLayer
 
                 using (SaveFileDialog saveDialog = m_fileDialogFactory.GetSaveProjectDialog("Export Project To", projectName, defaultPath))
                 {
-                    if (saveDialog.ShowDialog(this) == DialogResult.OK)
+                    if (saveDialog.ShowDialog(this) == DialogResult.OK && m_projectController.SaveProjectAs(saveDialog.FileName))
                     {
-                        m_projectController.SaveProjectAs(saveDialog.FileName);
                         MessageBox.Show(this, "XJDeveloper project exported successfully.", "Export Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }

@@ -645,8 +645,7 @@ namespace MELMELIA.Melnotro.PresentationLayer {
 
 			using (SaveFileDialog dialog = m_fileDialogFactory.GetSaveProjectDialog("Export Project To", filename,
 				startingDir)) {
-				if (dialog.ShowDialog(this) == DialogResult.OK) {
-					m_projectController.SaveProjectAs(dialog.FileName);
+				if (dialog.ShowDialog(this) == DialogResult.OK && m_projectController.SaveProjectAs(dialog.FileName)) {
 					MessageBox.Show(this, "XJDeveloper project exported successfully.",
 						"Export Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}

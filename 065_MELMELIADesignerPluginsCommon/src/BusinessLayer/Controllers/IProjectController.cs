@@ -21,7 +21,7 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
         /// </summary>
         void UpdateMelmeliaProject(bool updateDesigner, IProgress<Progress> progress);
         bool UpdateDesignerProject(IProgress<Progress> progress);
-        void SaveProjectAs(string newPath);
+        bool SaveProjectAs(string newPath);
         void SaveProject();
         void ClearTapPins();
         void CloseProject();

@@ -151,9 +151,9 @@ namespace MELMELIA.DesignerPlugins.Common.BusinessLayer.Controllers {
             return true;
         }
 
-        public void SaveProjectAs(string newPath) {
+        public bool SaveProjectAs(string newPath) {
             CopyProjectConfig copyProjPath = new DesignerPluginExportConfig(newPath);
-            m_projectSaveManager.SaveAs(ProjectState, copyProjPath, new SaveUi(m_messages.Parent));
+            return m_projectSaveManager.SaveAs(ProjectState, copyProjPath, new SaveUi(m_messages.Parent));
         }
 
         public void SaveProject() {

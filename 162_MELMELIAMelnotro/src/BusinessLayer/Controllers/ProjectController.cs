@@ -120,10 +120,10 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
            //consistency has been checked - it doesn't need checking later
         }
 
-        public void SaveProjectAs(string newPath)
+        public bool SaveProjectAs(string newPath)
         {
-            string errorString;
-            m_projectSaver.SaveAs(ProjectState, newPath, out errorString, null);
+            string fullNewPath;
+            return m_projectSaver.SaveAs(ProjectState, newPath, out fullNewPath, new ExportErrorUi());
         }
 
         /// <summary>
@@ -373,5 +373,16 @@ namespace MELMELIA.Melnotro.BusinessLayer.Controllers
             CloseProject();
         }
 
+        /// <summary>
+        /// Shows the errors of a failed export and abandons it.
+        /// </summary>
+        private class ExportErrorUi : ISaveUi
+        {
+            public bool OnSaveAsError(IEnumerable<Error> errors)
+            {
+                global::DXP.Utils.ShowError(string.Join(Environment.NewLine, errors.Select(e => e.Message)), "Save Project Error");
+                return false;
+            }
+        }
     }
 }
