@@ -225,8 +225,11 @@ namespace MELMELIA.Melnotro.BusinessLayer
                 {
                     // For a net, the sheet of the first directly connected pin's component is
                     // used. Net names are matched with ordinal, case-sensitive equality.
-                    var pin = net.DirectlyConnectedPins.First();
-                    reference = pin.Component.Reference;
+                    var pin = net.DirectlyConnectedPins.FirstOrDefault();
+                    if (pin != null)
+                    {
+                        reference = pin.Component.Reference;
+                    }
                 }
             }
 
