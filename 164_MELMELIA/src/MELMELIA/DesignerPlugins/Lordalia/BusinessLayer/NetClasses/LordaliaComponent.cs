@@ -37,7 +37,8 @@ namespace MELMELIA.DesignerPlugins.Lordalia.BusinessLayer.NetClasses
             {
                 foreach (IZDG_SchComponentPin cnxn in m_cmp.Pins)
                 {
-                    if (cnxn != null)
+                    // Pins without a pin number cannot be wrapped, so they are skipped.
+                    if (cnxn != null && !string.IsNullOrEmpty(cnxn["pinNumber"]))
                         yield return new LordaliaPin(cnxn);
                 }
             }
