@@ -54,6 +54,22 @@ namespace MelPrograms2.Tests
             Assert.Equal(new[] { "GND" }, board.GroundNets.Select(n => n.Name));
         }
 
+        /// <summary>A part's pin without a pin number is left out of its pins; the numbered ones are still found.</summary>
+        [Fact]
+        public void A_pin_without_a_number_is_skipped_when_a_parts_pins_are_read()
+        {
+            File.AppendAllText(m_design, "[R1]\nValue=10k\nPin.=\nPin.1=TMS\nPin.2=VCC\n");
+            var editor = new LordaliaEditor();
+            editor.Open(new DesignFile(m_design, TextWriter.Null));
+            var importer = new LordaliaImporter(editor, null);
+
+            importer.GenerateDesignerBoard(null);
+
+            var r1 = importer.DesignerBoard.GetComponentByReference("R1");
+            Assert.Equal(new[] { "1", "2" }, r1.Pins.Select(p => p.Number));
+            Assert.Equal("R1.2", r1.GetPin("2").ToString());
+        }
+
         /// <summary>The user opens the assistant from the editor's menu, opens the design and presses Generate.</summary>
         [Fact]
         public void Generate_lists_the_designs_JTAG_devices_with_their_BSDL_files()

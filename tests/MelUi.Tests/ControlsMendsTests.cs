@@ -1,16 +1,22 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using MELMELIA.AppsCommon;
 using MELMELIA.AppsCommon.BusinessLayer.Controllers;
+using MELMELIA.AppsCommon.PresentationLayer.Dialogs;
 using MELMELIA.AppsCommon.QueryProject;
 using MELMELIA.Common;
 using MELMELIA.Controls;
 using MELMELIA.Controls.Controllers;
+using MELMELIA.Controls.Lists;
+using MELMELIA.Controls.Validation;
 using Xunit;
 
 namespace MelUi.Tests
@@ -36,6 +42,22 @@ namespace MelUi.Tests
             var match = Assert.Single(controller.Search(10, "U1", out _, false));
 
             Assert.Same(device, match.Item);
+        }
+
+        /// <summary>
+        /// The constant pin dialog opened on several pins at once (no single pin) shows their shared
+        /// state.
+        /// </summary>
+        [Fact]
+        public void PinDialogOnSeveralPinsShowsTheirState()
+        {
+            var queryPin = Answers<IQueryPinController>.Create(("GetPinsInCircuit", _ => new PinDescriptor[0]));
+            using (var dialog = new PinStateDialog(queryPin))
+            {
+                dialog.SetPin(null, true, DriveValue.ONE, "held");
+
+                Assert.Equal(DriveValue.ONE, dialog.SelectedState);
+            }
         }
 
         /// <summary>
@@ -122,6 +144,152 @@ namespace MelUi.Tests
 
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal(expected, actual);
+        }
+
+        /// <summary>
+        /// Items added or inserted while a filter hides them come back when the filter is cleared
+        /// with null.
+        /// </summary>
+        [Fact]
+        public void ItemsHiddenByAFilterComeBackWhenTheFilterIsCleared()
+        {
+            var list = new XJBindingListView<Tuple<string>>(new[] { Tuple.Create("U1") });
+            list.Filter = "Item1 = U1";
+            list.Add(Tuple.Create("R1"));
+            list.Insert(0, Tuple.Create("C1"));
+
+            list.Filter = null;
+
+            Assert.Equal(new[] { "U1", "R1", "C1" }, list.Cast<Tuple<string>>().Select(t => t.Item1));
+        }
+
+        /// <summary>
+        /// Delete keeps read-only cells, and deletes every one of several selected rows.
+        /// </summary>
+        [Fact]
+        public void GridDeleteKeepsReadOnlyCellsAndRemovesAllSelectedRows()
+        {
+            OnGrid(grid =>
+            {
+                grid.Columns[0].ReadOnly = true;
+                grid[0, 0].Value = "U1";
+                grid[1, 0].Value = "10k";
+                grid.AllowCellDelete = true;
+                grid[0, 0].Selected = true;
+                grid[1, 0].Selected = true;
+                grid.Press(Keys.Delete);
+                Assert.Equal("U1", grid[0, 0].Value);
+                Assert.Null(grid[1, 0].Value);
+
+                grid[1, 3].Value = "4k7";
+                grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+                grid.AllowUserToDeleteRows = true;
+                for (int i = 0; i < 3; i++)
+                {
+                    grid.Rows[i].Selected = true;
+                }
+                grid.Press(Keys.Delete);
+                Assert.Equal("4k7", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells[1].Value);
+            });
+        }
+
+        /// <summary>
+        /// Pasting an HTML table keeps an empty (&amp;nbsp;) cell in its column, decodes entities,
+        /// and stops at a row left without its closing tag.
+        /// </summary>
+        [Fact]
+        public void GridPastesHtmlCellsInTheirColumnsDecoded()
+        {
+            OnGrid(grid =>
+            {
+                grid.CurrentCell = grid[0, 0];
+                var data = new DataObject();
+                data.SetData(DataFormats.Html, "<table><tr><td>U1</td><td>&nbsp;</td><td>A &amp; B</td></tr><tr><td>U2");
+                Clipboard.SetDataObject(data);
+
+                grid.Press(Keys.Control | Keys.V);
+
+                Assert.Equal(new object[] { "U1", "", "A & B" }, new[] { grid[0, 0].Value, grid[1, 0].Value, grid[2, 0].Value });
+            });
+        }
+
+        private class Grid : MultiEditDataGridView
+        {
+            public void Press(Keys keys) => OnPreviewKeyDown(new PreviewKeyDownEventArgs(keys));
+        }
+
+        /// <summary>
+        /// Runs the check on a shown grid of three text columns and four rows.
+        /// </summary>
+        private static void OnGrid(Action<Grid> check)
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    using (var form = new Form())
+                    {
+                        var grid = new Grid { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+                        grid.Columns.Add("Designator", "Designator");
+                        grid.Columns.Add("Value", "Value");
+                        grid.Columns.Add("Comment", "Comment");
+                        grid.Rows.Add(4);
+                        form.Controls.Add(grid);
+                        form.Show();
+                        ControlsOnScreenTests.Pump(200);
+                        check(grid);
+                        form.Close();
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+
+            Assert.True(failure == null, failure?.ToString());
+        }
+
+        /// <summary>
+        /// List view settings stored without widths, hidden columns or a sort order (both copies of
+        /// the class) remap, and those parts stay unset.
+        /// </summary>
+        [Fact]
+        public void ListViewSettingsStoredWithoutColumnsOrSortOrderRemap()
+        {
+            var settings = MELMELIA.Controls.Settings.ListViewSettings.FromXElement(new XElement("ListViewSettings"));
+            var older = ListViewSettings.FromXElement(new XElement("ListViewSettings"));
+
+            settings.Remap(i => i + 1);
+            older.Remap(i => i + 1);
+
+            Assert.Null(settings.SortOrder);
+            Assert.Null(older.SortOrder);
+        }
+
+        /// <summary>
+        /// An error about the items of a model's list shows on the list's control and names the
+        /// item member.
+        /// </summary>
+        [Fact]
+        public void ListItemErrorShowsOnTheListsControl()
+        {
+            var shown = new List<string>();
+            var view = Answers<IDisplayValidationErrors>.Create(("SetError", a => { shown.Add($"{a[0]}: {a[1]} ({a[2]})"); return null; }));
+
+            ModelValidator.ValidateModel(new PinTable(), view);
+
+            Assert.Equal(new[] { "Pins: Pin numbers repeat (Number)" }, shown);
+        }
+
+        private sealed class PinTable : IValidate
+        {
+            public void Validate(List<ValidationResult> results) =>
+                results.Add(new ListValidationResult("Pin numbers repeat", new[] { "Number" }, new ValidationContext(this) { MemberName = "Pins" }));
         }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using MELMELIA.Common;
 using MELMELIA.Errors;
 using MELMELIA.IO;
 using MELMELIA.Melnotro.BusinessLayer;
+using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
 using Xunit;
 
@@ -38,6 +40,40 @@ namespace MelnotroPlugin.Tests
                     checks.DoChecks(new List<ExtraChainInfo>(), project);
                     Assert.Empty(checks.ChainReport.ChainCheckErrors);
                     Assert.Empty(checks.ChainReport.TerminationWarnings);
+                }
+            }
+            finally
+            {
+                DXP.GlobalVars.Client = null;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>A result about a net that no pin joins is reported on the project's file, and so are the others.</summary>
+        [Fact]
+        public void ChainCheck_ReportsAResultAboutANetWithoutPins()
+        {
+            var output = new StringWriter();
+            var client = new Melnotro.HostStandIn.HostClient(new Melnotro.HostStandIn.IniFile(null), output);
+            DXP.GlobalVars.Client = client;
+            string dir = Path.Combine(Path.GetTempPath(), "melnotro-chain-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                client.Workspace.AddProject(Path.Combine(dir, "Board.PrjPcb"));
+                var io = new BaseIoContext(dir);
+                using (var project = new Project(io, "board.xjp"))
+                {
+                    Assert.Null(project.AddBoard(new Board("Main", io, new Netlist(io.CreateFile("board.net", MelmeliaFileType.Netlist)))));
+                    project.FirstBoard.NCBoard.AddNet(new NCNet("NC"));
+                    var checks = new MelnotroChainCheck();
+                    checks.ChainReport.TerminationWarnings.Add(new Warning($"Net {new NetDescriptor("Main", "NC")} is not terminated"));
+                    checks.ChainReport.ComplianceErrors.Add(new Error($"TCK is not connected"));
+
+                    checks.ReportErrorsToMelnotro(project);
+
+                    Assert.Contains("[message] [MELMELIA Warning]: Net Main.NC is not terminated (SellaTor, Board.PrjPcb)", output.ToString());
+                    Assert.Contains("[message] [MELMELIA Error]: TCK is not connected (SellaTor, Board.PrjPcb)", output.ToString());
                 }
             }
             finally
