@@ -130,7 +130,7 @@ namespace MELMELIA.AppsCommon.PresentationLayer
 			}
 			set
 			{
-				// Setting has no effect while the checkbox is hidden.
+				// Setting has no effect while the checkbox is disabled.
 				if (m_checkSubComponents.Enabled)
 				{
 					m_checkSubComponents.Checked = value;
