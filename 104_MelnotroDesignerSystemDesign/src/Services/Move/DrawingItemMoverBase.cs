@@ -40,7 +40,7 @@ namespace Melnotro.Designer.SystemDesign.Services.Move
                 {
                     entryMap.Value.NewState.Apply(entryMap.Key);
                 }
-                isInBounds = entryToStateMap.All(p => ValidateCollision(p.Key, p.Value.NewState, p.Value.NewState)) &&
+                isInBounds = entryToStateMap.Keys.All(ValidateCollision) &&
                              !CollisionService.HasCollisions(module, true);
             }
 
@@ -94,16 +94,12 @@ namespace Melnotro.Designer.SystemDesign.Services.Move
             }
         }
 
-        protected bool ValidateCollision(ModuleEntryDocumentItem entry, EntryState oldState, EntryState newState)
+        protected bool ValidateCollision(ModuleEntryDocumentItem entry)
         {
             if (entry.Parent is ModuleDocumentItem module)
             {
-                // This is a temporary trial placement; the entry is put back to its old state
-                // whichever result the collision check gives.
-                newState.Apply(entry);
-                var result = CollisionService.HasCollisions(module, false);
-                oldState.Apply(entry);
-                return !result;
+                // The entry is already in its new state, as are the other entries being changed.
+                return !CollisionService.HasCollisions(module, false);
             }
             // An entry whose parent is not a module is always treated as colliding.
             return false;
