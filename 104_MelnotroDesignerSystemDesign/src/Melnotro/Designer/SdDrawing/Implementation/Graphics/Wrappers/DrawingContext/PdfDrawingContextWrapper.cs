@@ -370,14 +370,7 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingCo
             }
             else
             {
-                if (dimension1 > dimension2)
-                {
-                    result = dimension2 / dimension1;
-                }
-                else
-                {
-                    result = dimension1 > 0 ? dimension2 / dimension1 : 0;
-                }
+                result = dimension1 > 0 ? dimension2 / dimension1 : 0;
             }
 
             return result;
