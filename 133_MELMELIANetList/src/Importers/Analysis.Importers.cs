@@ -27,16 +27,14 @@ namespace MELMELIA.NetList.Importers
 
 			while ((line = input.ReadLine()) != null)
 			{
-				if (nets)
+				// Any line starting with '*' ends the net section, so later sections are not read
+				// as pins; a *NET line starts one.
+				if (Regex.IsMatch(line, @"^\s*\*"))
 				{
-					// Any line starting with '*' ends the net section, so later sections are not
-					// read as pins.
-					if (Regex.IsMatch(line, @"^\s*\*"))
-					{
-						nets = Regex.IsMatch(line, @"^\s*\*NET\b");
-						continue;
-					}
-
+					nets = Regex.IsMatch(line, @"^\s*\*NET\b");
+				}
+				else if (nets)
+				{
 					string[] pinList = line.Split(fieldSeparator, StringSplitOptions.RemoveEmptyEntries);
 
 					if (pinList.Length == 0)
@@ -74,10 +72,6 @@ namespace MELMELIA.NetList.Importers
 						CreatePin(net, comp, pin);
 						++i;
 					}
-				}
-				else if (Regex.IsMatch(line, @"^\s*\*NET\b"))
-				{
-					nets = true;
 				}
 			}
 		}
