@@ -19,9 +19,9 @@ namespace CSharpPlugin.DocumentPanel
         public object Convert(object[] value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var mainText = (string)value[0];
-            // An unset second value means no highlight. Surrounding whitespace in the search text
-            // is ignored.
-            var highlightText = value[1] == DependencyProperty.UnsetValue ? string.Empty : (value[1] as string ?? string.Empty).Trim();
+            // An unset, null or non-text second value means no highlight. Surrounding whitespace
+            // in the search text is ignored.
+            var highlightText = (value[1] as string ?? string.Empty).Trim();
             var result = new ObservableCollection<Inline>();
 
             if (string.IsNullOrEmpty(highlightText))
