@@ -51,6 +51,13 @@ namespace MELMELIA.ProjectClasses
         /// </summary>
         private IEnumerable<NCPin> BothPins => new[] { m_connectFrom.NCPin, m_connectTo.NCPin };
 
+        /// <summary>
+        /// Resolve registers, and Detach unregisters, the connector with external hardware only
+        /// when the connection came from an external hardware file or touches an external hardware
+        /// board.
+        /// </summary>
+        private bool RegistersWithExternalHardware => FromExternalHardwareFile || BothPins.Any(p => p.Component.Board.IsExternalHardware);
+
         private void AddChecks()
         {
             m_allChecks.Add(m_checkFromResolved);
@@ -164,7 +171,7 @@ namespace MELMELIA.ProjectClasses
         {
             // Registration happens only when the connection came from an external hardware file or
             // touches an external hardware board.
-            if (!FromExternalHardwareFile  &&  !BothPins.Any(p => p.Component.Board.IsExternalHardware))
+            if (!RegistersWithExternalHardware)
                 return;
 
             foreach (var pin in BothPins)
@@ -198,7 +205,7 @@ namespace MELMELIA.ProjectClasses
         {
             // As in resolve, connections loaded from a file or touching an external hardware board
             // unregister here.
-            if (!FromExternalHardwareFile  &&  !BothPins.Any(p => p.Component.Board.IsExternalHardware))
+            if (!RegistersWithExternalHardware)
                 return;
 
             //Unregister this connector from the components (external hardware only)
