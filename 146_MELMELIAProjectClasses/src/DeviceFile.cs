@@ -581,13 +581,10 @@ namespace MELMELIA.ProjectClasses
             if (bnh.PinsContained.Count > 1)
             {
                 //only create the bus if pins.contain something
-                if (Busses[bnh.Name] == null) //bus already exists?
-                {
-                    AddBus(new Bus(bnh.Name));
-                }
+                var bus = GetOrAddBus(bnh.Name);
                 foreach (NCPin p in bnh.PinsContained)
                 {
-                    Busses[bnh.Name].AddPin(new PinRef(p.PinNum));
+                    bus.AddPin(new PinRef(p.PinNum));
                 }
             }
             else if (bnh.PinsContained.Count == 1)
@@ -601,14 +598,19 @@ namespace MELMELIA.ProjectClasses
                     s = bnh.Name;
                 }
 
-                var bus = Busses[s];
-                if (bus == null)
-                {
-                    bus = new Bus(s);
-                    AddBus(bus);
-                }
-                bus.AddPin(new PinRef(bnh.PinsContained[0].PinNum));
+                GetOrAddBus(s).AddPin(new PinRef(bnh.PinsContained[0].PinNum));
             }
+        }
+
+        private Bus GetOrAddBus(string name)
+        {
+            var bus = Busses[name];
+            if (bus == null) //bus already exists?
+            {
+                bus = new Bus(name);
+                AddBus(bus);
+            }
+            return bus;
         }
 
         private string GetBusNameBasedOnPin(NCPin pin)
