@@ -145,25 +145,17 @@ namespace MELMELIA.Controls
                 // OnDragDrop therefore run inside this call, and base.OnMouseDown runs only after
                 // the drag is over.
                 DoDragDrop(this[m_AutoFillColumnStartIndex, m_AutoFillRowStartIndex], DragDropEffects.Copy);
-                m_AutoFillMultipleCells = false;
-                m_AutoFillRowStartIndex = -1;
-                m_AutoFillColumnStartIndex = -1;
-                m_AutoFillRowEndIndex = -1;
-                m_AutoFillColumnEndIndex = -1;
-                m_AutoFillColumnStartIndex2 = -1;
-                m_AutoFillRowStartIndex2 = -1;
                 Invalidate();
             }
-            else
-            {
-                m_AutoFillMultipleCells = false;
-                m_AutoFillRowStartIndex = -1;
-                m_AutoFillColumnStartIndex = -1;
-                m_AutoFillRowEndIndex = -1;
-                m_AutoFillColumnEndIndex = -1;
-                m_AutoFillColumnStartIndex2 = -1;
-                m_AutoFillRowStartIndex2 = -1;
-            }
+
+            // The fill state is cleared once a drag is over, and on any other press.
+            m_AutoFillMultipleCells = false;
+            m_AutoFillRowStartIndex = -1;
+            m_AutoFillColumnStartIndex = -1;
+            m_AutoFillRowEndIndex = -1;
+            m_AutoFillColumnEndIndex = -1;
+            m_AutoFillColumnStartIndex2 = -1;
+            m_AutoFillRowStartIndex2 = -1;
 
             base.OnMouseDown(e);
         }
