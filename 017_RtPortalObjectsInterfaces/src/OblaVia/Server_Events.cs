@@ -27,10 +27,10 @@ namespace OblaVia {
         }
         
         public TAFSManagerConnectionEventMethod(TAFSManagerConnectionEvent method) {
-            MethodDelegate d = CreateMethodDelegate(method);
+            MethodDelegate methodDelegate = CreateMethodDelegate(method);
             // Kept alive for the process lifetime, since native code may call it at any time.
-            GCHandle.Alloc(d);
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
+            GCHandle.Alloc(methodDelegate);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(methodDelegate);
             // Data stays zero because the wrapped delegate needs no native context pointer.
             Data = IntPtr.Zero;
         }
@@ -85,10 +85,10 @@ namespace OblaVia {
         }
         
         public TProgressEventMethod(TProgressEvent method) {
-            MethodDelegate d = CreateMethodDelegate(method);
+            MethodDelegate methodDelegate = CreateMethodDelegate(method);
             // Kept alive for the process lifetime, since native code may call it at any time.
-            GCHandle.Alloc(d);
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
+            GCHandle.Alloc(methodDelegate);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(methodDelegate);
             Data = IntPtr.Zero;
         }
     
@@ -129,10 +129,10 @@ namespace OblaVia {
         }
         
         public TExporterProcessGridDataSourceHandlerMethod(TExporterProcessGridDataSourceHandler method) {
-            MethodDelegate d = CreateMethodDelegate(method);
+            MethodDelegate methodDelegate = CreateMethodDelegate(method);
             // Kept alive for the process lifetime, since native code may call it at any time.
-            GCHandle.Alloc(d);
-            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(d);
+            GCHandle.Alloc(methodDelegate);
+            Code = Marshal.GetFunctionPointerForDelegate<MethodDelegate>(methodDelegate);
             Data = IntPtr.Zero;
         }
     
