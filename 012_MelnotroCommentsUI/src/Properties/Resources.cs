@@ -1,4 +1,4 @@
-// Missing resources class of the part; its strings are written from their names.
+// Resources class of the part; its strings are written from their names.
 namespace Melnotro.Comments.UI.Properties
 {
     internal static class Resources
