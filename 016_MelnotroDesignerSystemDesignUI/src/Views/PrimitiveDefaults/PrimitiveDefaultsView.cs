@@ -4,8 +4,8 @@ using Melnotro.Designer.SystemDesign.UI.ViewModels.PrimitiveDefaults;
 
 namespace Melnotro.Designer.SystemDesign.UI.Views.PrimitiveDefaults
 {
-    // The view's XAML is not in the first commit: this is its code-behind, showing the shared
-    // primitive defaults view model (its data templates come with the theme's resources).
+    // The view is built in code: it shows the shared primitive defaults view model (its data
+    // templates come with the theme's resources).
     public class PrimitiveDefaultsView : UserControl
     {
         public PrimitiveDefaultsView()
