@@ -258,13 +258,13 @@ namespace Melnotro.BOM.ExpressionEvaluator
             if (!quoted)
             {
                 if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var intValue))
-                    return GetConstantExpression((object)intValue);
+                    return GetConstantExpression(intValue);
                 if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var doubleValue))
-                    return GetConstantExpression((object)doubleValue);
+                    return GetConstantExpression(doubleValue);
                 if (bool.TryParse(value, out var boolValue))
-                    return GetConstantExpression((object)boolValue);
+                    return GetConstantExpression(boolValue);
             }
-            return GetConstantExpression((object)value);
+            return GetConstantExpression(value);
         }
 
         public abstract PropertyExpression GetPropertyExpression(string name);
