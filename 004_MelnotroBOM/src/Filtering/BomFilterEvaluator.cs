@@ -1,8 +1,8 @@
 using Melnotro.BOM.ExpressionEvaluator;
 using Melnotro.BOM.ExpressionEvaluator.Functions;
 using Melnotro.BOM.Schema;
-// using Melnotro.Dxp.Classes; -- host SDK namespace, nothing from it is used here
-// using Melnotro.Dxp.Interfaces; -- host SDK namespace, nothing from it is used here
+using Melnotro.Dxp.Classes;
+using Melnotro.Dxp.Interfaces;
 
 namespace Melnotro.BOM.Filtering
 {

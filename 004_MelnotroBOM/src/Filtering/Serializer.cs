@@ -1,4 +1,4 @@
-// using Melnotro.Dxp.Classes; -- host SDK namespace, nothing from it is used here
+using Melnotro.Dxp.Classes;
 using System;
 using System.Collections.Generic;
 using System.IO;
