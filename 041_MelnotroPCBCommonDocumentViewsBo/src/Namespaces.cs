@@ -1,4 +1,4 @@
-// Namespaces the first commit imports but whose types are not in it; nothing from them is used.
+// Namespaces the code imports whose types are not in the code base; nothing from them is used.
 namespace Melnotro.PCB.Common.DocumentViews.Infra { internal class NsPlaceholder { } }
 namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Commands { internal class NsPlaceholder { } }
 namespace Melnotro.PCB.Common.ServiceLogic.ComponentLibrary { internal class NsPlaceholder { } }

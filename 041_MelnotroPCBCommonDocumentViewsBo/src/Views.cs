@@ -5,7 +5,7 @@ using Melnotro.Dxp.Classes.Wpf;
 using Melnotro.PCB.Common.DocumentViews.BoardConfiguration.ViewModels;
 using RT_ClientServerInterface;
 
-// The panels' XAML views are not in the first commit: each is a plain panel bound to its view model.
+// The panels' XAML views are not in the code base: each is a plain panel bound to its view model.
 namespace Melnotro.PCB.Common.DocumentViews.BoardConfiguration.Views
 {
     /// <summary>The board configuration (view configuration) panel.</summary>

@@ -1,4 +1,4 @@
-// Namespaces the first commit imports but whose types are not in it; nothing from them is used.
+// Namespaces the code imports whose types are not in the code base; nothing from them is used.
 namespace RT_PCBInterface { internal class NsPlaceholder { } }
 namespace RT_ServerSCHEngineInterface { internal class NsPlaceholder { } }
 namespace RT_ServerPanelInterface { internal class NsPlaceholder { } }

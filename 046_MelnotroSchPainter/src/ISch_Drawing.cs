@@ -114,7 +114,7 @@ namespace Melnotro.Sch.Painter
         public static readonly Dictionary<TLineStyle, DashStyleInfo> LineStyle = new Dictionary<TLineStyle, DashStyleInfo>
         {
             // GeometryMaker's dash styles are the named styles; the custom dash patterns of the
-            // first commit (3-3 dash, 1-3 dot, 4.8-3.2-1.6-3.2 dash-dot) map to the nearest one.
+            // original code (3-3 dash, 1-3 dot, 4.8-3.2-1.6-3.2 dash-dot) map to the nearest one.
             { TLineStyle._Solid, DashStyleInfo.Solid },
             { TLineStyle._Dashed, DashStyleInfo.Dash },
             { TLineStyle._Dotted, DashStyleInfo.Dot },

@@ -85,7 +85,7 @@ namespace Melnotro.Simulation.Common.DocumentViews.Helpers
 
 namespace Melnotro.Simulation.Common.DocumentViews.Views.Analysis
 {
-    /// <summary>The advanced analysis settings dialog (its XAML is not in the first commit).</summary>
+    /// <summary>The advanced analysis settings dialog (its XAML is not in the code base).</summary>
     public class AnalysisSettings : Window
     {
         public AnalysisSettings(AnalysisAdvancedSettingsViewModel viewModel)
@@ -98,7 +98,7 @@ namespace Melnotro.Simulation.Common.DocumentViews.Views.Analysis
 
 namespace Melnotro.Simulation.Common.DocumentViews.Views
 {
-    /// <summary>The simulation dashboard panel (its XAML is not in the first commit): a plain panel bound to its view model.</summary>
+    /// <summary>The simulation dashboard panel (its XAML is not in the code base): a plain panel bound to its view model.</summary>
     public class SimulationDashboardPanel : Melnotro.Views.Common.BasePanel
     {
         public SimulationDashboardPanel(ViewModels.SimulationDashboardViewModel viewModel)

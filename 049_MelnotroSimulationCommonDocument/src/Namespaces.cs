@@ -1,4 +1,4 @@
-// Namespaces the first commit imports but whose types are not in it; nothing from them is used.
+// Namespaces the code imports whose types are not in the code base; nothing from them is used.
 namespace Melnotro.Simulation.Common.DocumentViews.Controls { internal class NsPlaceholder { } }
 namespace Melnotro.Simulation.Common.DocumentViews.Controls.Messages { internal class NsPlaceholder { } }
 namespace Melnotro.Simulation.Common.DocumentViews.Controls.Results { internal class NsPlaceholder { } }

@@ -1,4 +1,4 @@
-// Namespaces the first commit imports but whose types are not in it; nothing from them is used.
+// Namespaces the code imports whose types are not in the code base; nothing from them is used.
 namespace EDP_Utilities { internal class NsPlaceholder { } }
 namespace TripleS.ViewModels { internal class NsPlaceholder { } }
 namespace TripleS.ViewModels.DataItems { internal class NsPlaceholder { } }

@@ -2,7 +2,7 @@ using System.Resources;
 
 namespace Melnotro.PCB.Common.DocumentViews.Properties
 {
-    /// <summary>The part's strings (its resource class is not in the first commit).</summary>
+    /// <summary>The part's strings (its resource class is not in the code base).</summary>
     public static class Resources
     {
         private static readonly ResourceManager ResourceManager =

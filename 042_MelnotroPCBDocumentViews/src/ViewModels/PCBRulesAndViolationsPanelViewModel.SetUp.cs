@@ -6,7 +6,7 @@ using Melnotro.Controls.Wpf;
 
 namespace Melnotro.PCB.DocumentViews.ViewModels
 {
-    /// <summary>The panel's set-up and the rule list (the other half of this class is in the first commit).</summary>
+    /// <summary>The panel's set-up and the rule list (the rest of the class is in PCBRulesAndViolationsPanelViewModel.cs).</summary>
     public partial class PCBRulesAndViolationsPanelViewModel
     {
         private const string SettingsSectionName = "PCBRulesAndViolationsPanel";

@@ -1,7 +1,7 @@
 using Melnotro.PCB.DocumentViews.ViewModels;
 using Melnotro.Views.Common;
 
-// The panels' XAML views are not in the first commit: each is a plain panel bound to its view model.
+// The panels' XAML views are not in the code base: each is a plain panel bound to its view model.
 namespace Melnotro.PCB.DocumentViews.Views
 {
     /// <summary>The 3D movie editor panel.</summary>

@@ -1,4 +1,4 @@
-// Stand-in: the sheet model migrations after import are not in the first commit; no migration step is known, so Fix changes nothing.
+// Stand-in: the sheet model migrations after import are not in the code base; no migration step is known, so Fix changes nothing.
 using Melnotro.Sch.DataModel.Objects;
 
 namespace Melnotro.Sch.DataModel

@@ -1,4 +1,4 @@
-// Stand-in: the cursor row class of the sim data panel, missing from the parts; members are
+// The cursor row class of the sim data panel; members are
 // those the view model uses (index, wave name, x and y as text, a copy for roll-back).
 namespace Melnotro.SimData.DocumentViews.Model
 {

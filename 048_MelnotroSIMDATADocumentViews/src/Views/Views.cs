@@ -1,4 +1,4 @@
-// Stand-in: the XAML view of the sim data panel is not among the parts; this plain panel takes
+// Stand-in: the XAML view of the sim data panel is not in the code base; this plain panel takes
 // its place (the view model is its DataContext).
 namespace Melnotro.SimData.DocumentViews.Views
 {

@@ -5,7 +5,7 @@ namespace Melnotro.TemplateManager.Views
 {
     /// <summary>
     /// The "Data Management - Templates" page of the host preferences. Its WPF view is not in the
-    /// first commit; the page drives the view model: loaded when shown, saved on OK/Apply.
+    /// code base; the page drives the view model: loaded when shown, saved on OK/Apply.
     /// </summary>
     public class TemplatesOptionsForm : DXP.OptionsForm
     {
