@@ -96,7 +96,7 @@ namespace Melnotro.ImpedanceCalculator
         public ElectricCapacitancePerUnitLengthValue? C { get; set; }
 
         /// <summary>The differential impedance of a pair: twice its odd mode impedance.</summary>
-        public ElectricResistanceValue? Zdif => Zo.HasValue ? Zo.Value * 2 : (ElectricResistanceValue?)null;
+        public ElectricResistanceValue? Zdif => Zo.HasValue ? Zo.Value * 2 : null;
 
         public TLElectricParameters Clone() => (TLElectricParameters)MemberwiseClone();
 

@@ -73,7 +73,7 @@ namespace Melnotro.Edp.ComponentSearch.View.ViewModels
                 ReferencesLoader = ReferencesView,
                 OpenReferenceCommand = new RelayCommand<ReferenceViewModel>(NavigateDefaultReference, CanNavigateDefaultReference)
             };
-            ComponentBrief = IsManaged ? (ComponentBriefViewModel)new ManagedComponentBriefViewModel(brief, isServerModel) : new UnmanagedComponentBriefViewModel(brief);
+            ComponentBrief = IsManaged ? new ManagedComponentBriefViewModel(brief, isServerModel) : new UnmanagedComponentBriefViewModel(brief);
 
             isInitialized = true;
         }

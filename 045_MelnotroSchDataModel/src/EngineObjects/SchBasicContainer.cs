@@ -70,7 +70,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
         protected bool IsInContainer() => DataObject.GetInContainer();
         public string GetState_Handle() => DataObject.GetHandle();
         public override string GetState_UniqueId() => DataObject.GetUniqueId();
-        public ISchDataContainer GetSchDataContainer() => DataObject as ISchDataContainer;
+        public ISchDataContainer GetSchDataContainer() => DataObject;
 
         public virtual bool GetState_IsEditable() => true;
 
@@ -181,7 +181,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
         public virtual ISchParameter GetState_ParameterByName(string name)
         {
-            return (DataObject as SchDataContainer)?.GetParameterByName(name)?.GetOwner() as ISchParameter;
+            return DataObject?.GetParameterByName(name)?.GetOwner() as ISchParameter;
         }
 
         public int GetState_ParameterCount() => GetParameters().Count();

@@ -114,7 +114,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 var evaluator = new FormulaEvaluator(false);
                 if (GetState_Container() is IParametrizedGroup group && !(group is ISchDocument))
                 {
-                    foreach (var parameter in SchIterator.GetObjects<ISchParameter>((ISchDataObject)group.GetSchDataContainer(), TLookupDepth.eLookupFirstLevel, TObjectId.eParameter))
+                    foreach (var parameter in SchIterator.GetObjects<ISchParameter>(group.GetSchDataContainer(), TLookupDepth.eLookupFirstLevel, TObjectId.eParameter))
                     {
                         evaluator.Add(parameter.GetState_Name(), parameter.GetState_Text());
                     }

@@ -38,7 +38,7 @@ namespace Melnotro.SupplyChain.Views.Dto.SupplierParts
             {
                 TotalAvailableQuantity = totalQuantity,
                 TotalAvailableQuantityStatus = new AttentionedValue(totalQuantity.FormatQuantityK(), level, $"Stock {totalQuantity.FormatQuantity()}"),
-                UnitPrice = hasPrice ? new MoneyValue(bestItem.OrderUnitPrice, bestItem.TargetCurrency) : (MoneyValue?)null,
+                UnitPrice = hasPrice ? new MoneyValue(bestItem.OrderUnitPrice, bestItem.TargetCurrency) : null,
                 UnitPriceStatus = bestItem.UnitPriceStatus,
                 MinimalOrderQuantityStatus = bestItem.MinimalOrderQuantity
             };
