@@ -1,212 +1,212 @@
 // Namespaces the System Design editor imports without using a type from them.
-namespace Melnotro.Designer.AD { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Geometry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Lib { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Native { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Preferences { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Grid { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Serialization { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Utils { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.Note { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.ParameterSets { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Placement { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Preferences { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Primitives { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Callouts { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Snaps { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Interfaces.SubServices { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Modules { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.AddinHost { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Commands.BaseCommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Commands.GraphicalCommands.Connections { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Commands.Implementation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Commands.ToolCommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Commands.UICommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.CompositionServices { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Compositions { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Data { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.External.DesignerObjects { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ExternalData.Cache.VersionControl { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ExternalData.Interfaces { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ExternalData.SdParser { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ExternalData.Visitors { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Features { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Generated { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Generics { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision.SnapPoints { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Tool { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Commands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingItemEditors { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers.PhysicalConnectionHelper { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers.Shortcuts { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Attributes { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Common { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Features { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry.Comparer { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Group { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Layout { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Maneuvering { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Matting { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Metadata { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Note { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Parameters { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Power { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Shapes { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Substitution { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Text { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Undo { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Data { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Editing { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Graphics { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Plugins { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Rendering { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Maneuvering { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.Common { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Services.Settings { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Types { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Utils { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Validation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.HardwareSoftware { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Helpers.RenderEngine { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.Editing.Snapping { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.Globals { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.GraphicalObjects { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.Graphics { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.Hosting.FileOperation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.UI.GUILocationService { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Commands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Composition { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Extensions { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Interfaces { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Services { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Commands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Calculated { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Geometry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Layout { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.LinkedProperty { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Primitives { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Domains { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Parametric { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Pin { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Properties { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Wiring { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.DesignChecker { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Document { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Documents { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Domain { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Extensions { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Factory { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.GraphicalObjects { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Graphics.Wrapping { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.LogicalServices { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Managers { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Metadata { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Placement { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.PropertyChange { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering.ControlItems { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Services { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Settings { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.SubServices { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Utils { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.ViewModels { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Widgets { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Layout { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Ldb { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Localization { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Logging { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Delegation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing.EntryEditing { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Extensions { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Cables { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Calculated { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.ConnectionEntries { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Connections.Connection { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Control { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Features { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.HistoryMessages { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Items { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Pins { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Project { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Sheets { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Messaging { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Properties { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ResourceCatalogs { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.RoundTripping { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Serialization { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Services.Serialization.Infrastructure { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Specifications { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.SystemDesignServices { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Template { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Types { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Validation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.Templates.Converters { internal class NsPlaceholder { } }
-namespace Melnotro.SystemDesign { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.UI.Graphics.Colors { internal class NsPlaceholder { } }
-namespace Infrastructure.Commands.PropertySets { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document.Parameters { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Geometry.Primitive { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Lib.Logic.Commands.Geometry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Preferences.UI { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Implementation.Utils.Geometry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SdDrawing.Modules.Drawing { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.AddinHost.Contract.Services.Internal.Serialization.ShareTools { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Compositions.Aspects { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Data.Document.Page.Items { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Data.Document.Schematic { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.ExternalData.SdParser.Entities { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Tool.Selection { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents.Connection { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents.Module { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Connection { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Module { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Module.Entry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Note { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.PowerPort { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Layout.Modules { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Plugins.HitTest { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Types.Geometry { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Helpers.RenderEngine.PrimitiveRenderers { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.IO.IntFiles.SerializableContainers { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Implementation.GraphicalObjects.Document.DrawingContext { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Commands.Document.Page { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables.Bom { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables.Struct { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.DesignChecker.Errors { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Domain.VariationManagement { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.GraphicalObjects.Document.Page { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.Managers.Parametric { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Interfaces.SubServices.Solids { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Layout.Implementation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.ConnectionCommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.NetCommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.PinCommands { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Delegation.ConnectionDelegation { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Items.Connection { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Serialization.Document { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Services.Serialization.Infrastructure.Json { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.SystemDesignServices.Document { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.UI.Graphics.Document.Border { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Validation.Validations.Document { internal class NsPlaceholder { } }
-namespace Melnotro.SystemDesign.Dxp.ExternalRefs { internal class NsPlaceholder { } }
-namespace RT_Workspace.EDPServerApi { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Features.GroupFeature.V1 { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Features.GroupFeature.V1.Serialization.V1 { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Data.Document.Page { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Groups { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Layout { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Infrastructure.Services.Serialization.V1 { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.Components { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.ConnectionEntries { internal class NsPlaceholder { } }
-namespace Melnotro.Designer.SystemDesign.Services.Serialization.V1 { internal class NsPlaceholder { } }
+namespace Melnotro.Designer.AD { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Geometry { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Lib { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Native { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Preferences { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Grid { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Serialization { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Utils { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.Note { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.ParameterSets { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Placement { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Preferences { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Primitives { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Callouts { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Snaps { }
+namespace Melnotro.Designer.SdDrawing.Interfaces.SubServices { }
+namespace Melnotro.Designer.SdDrawing.Modules { }
+namespace Melnotro.Designer.SystemDesign.AddinHost { }
+namespace Melnotro.Designer.SystemDesign.Commands.BaseCommands { }
+namespace Melnotro.Designer.SystemDesign.Commands.GraphicalCommands.Connections { }
+namespace Melnotro.Designer.SystemDesign.Commands.Implementation { }
+namespace Melnotro.Designer.SystemDesign.Commands.ToolCommands { }
+namespace Melnotro.Designer.SystemDesign.Commands.UICommands { }
+namespace Melnotro.Designer.SystemDesign.CompositionServices { }
+namespace Melnotro.Designer.SystemDesign.Compositions { }
+namespace Melnotro.Designer.SystemDesign.Data { }
+namespace Melnotro.Designer.SystemDesign.External.DesignerObjects { }
+namespace Melnotro.Designer.SystemDesign.ExternalData.Cache.VersionControl { }
+namespace Melnotro.Designer.SystemDesign.ExternalData.Interfaces { }
+namespace Melnotro.Designer.SystemDesign.ExternalData.SdParser { }
+namespace Melnotro.Designer.SystemDesign.ExternalData.Visitors { }
+namespace Melnotro.Designer.SystemDesign.Features { }
+namespace Melnotro.Designer.SystemDesign.Generated { }
+namespace Melnotro.Designer.SystemDesign.Generics { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision.SnapPoints { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Tool { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Commands { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingItemEditors { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers.PhysicalConnectionHelper { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers.Shortcuts { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Attributes { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Common { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Features { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry.Comparer { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Group { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Layout { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Maneuvering { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Matting { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Metadata { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Note { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Parameters { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Power { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Shapes { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Substitution { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Text { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Undo { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Data { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Editing { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Graphics { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Plugins { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Rendering { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Maneuvering { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.Common { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Services.Settings { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Types { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Utils { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Validation { }
+namespace Melnotro.Designer.SystemDesign.HardwareSoftware { }
+namespace Melnotro.Designer.SystemDesign.Helpers.RenderEngine { }
+namespace Melnotro.Designer.SystemDesign.Implementation.Editing.Snapping { }
+namespace Melnotro.Designer.SystemDesign.Implementation.Globals { }
+namespace Melnotro.Designer.SystemDesign.Implementation.GraphicalObjects { }
+namespace Melnotro.Designer.SystemDesign.Implementation.Graphics { }
+namespace Melnotro.Designer.SystemDesign.Implementation.Hosting.FileOperation { }
+namespace Melnotro.Designer.SystemDesign.Implementation.UI.GUILocationService { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Commands { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Composition { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Extensions { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Interfaces { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Services { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Commands { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Calculated { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Geometry { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.Layout { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.LinkedProperty { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Primitives { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Domains { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Parametric { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Pin { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Properties { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Wiring { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.DesignChecker { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Document { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Documents { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Domain { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Extensions { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Factory { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.GraphicalObjects { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Graphics.Wrapping { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.LogicalServices { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Managers { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Metadata { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Placement { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.PropertyChange { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Rendering.ControlItems { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Services { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Settings { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.SubServices { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Utils { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.ViewModels { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Widgets { }
+namespace Melnotro.Designer.SystemDesign.Layout { }
+namespace Melnotro.Designer.SystemDesign.Ldb { }
+namespace Melnotro.Designer.SystemDesign.Localization { }
+namespace Melnotro.Designer.SystemDesign.Logging { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Delegation { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Editing.EntryEditing { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Extensions { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Cables { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Calculated { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.ConnectionEntries { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Connections.Connection { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Control { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Features { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.HistoryMessages { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Items { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Pins { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Project { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Sheets { }
+namespace Melnotro.Designer.SystemDesign.Messaging { }
+namespace Melnotro.Designer.SystemDesign.Properties { }
+namespace Melnotro.Designer.SystemDesign.ResourceCatalogs { }
+namespace Melnotro.Designer.SystemDesign.RoundTripping { }
+namespace Melnotro.Designer.SystemDesign.Serialization { }
+namespace Melnotro.Designer.SystemDesign.Services.Serialization.Infrastructure { }
+namespace Melnotro.Designer.SystemDesign.Specifications { }
+namespace Melnotro.Designer.SystemDesign.SystemDesignServices { }
+namespace Melnotro.Designer.SystemDesign.Template { }
+namespace Melnotro.Designer.SystemDesign.Types { }
+namespace Melnotro.Designer.SystemDesign.Validation { }
+namespace Melnotro.Designer.Templates.Converters { }
+namespace Melnotro.SystemDesign { }
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.Colors { }
+namespace Infrastructure.Commands.PropertySets { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document.Parameters { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Geometry.Primitive { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Lib.Logic.Commands.Geometry { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Preferences.UI { }
+namespace Melnotro.Designer.SdDrawing.Implementation.Utils.Geometry { }
+namespace Melnotro.Designer.SdDrawing.Modules.Drawing { }
+namespace Melnotro.Designer.SystemDesign.AddinHost.Contract.Services.Internal.Serialization.ShareTools { }
+namespace Melnotro.Designer.SystemDesign.Compositions.Aspects { }
+namespace Melnotro.Designer.SystemDesign.Data.Document.Page.Items { }
+namespace Melnotro.Designer.SystemDesign.Data.Document.Schematic { }
+namespace Melnotro.Designer.SystemDesign.ExternalData.SdParser.Entities { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Tool.Selection { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents.Connection { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Documents.Module { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Connection { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Module { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Module.Entry { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.Note { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Items.Implementation.PowerPort { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Layout.Modules { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Interfaces.Plugins.HitTest { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Types.Geometry { }
+namespace Melnotro.Designer.SystemDesign.Helpers.RenderEngine.PrimitiveRenderers { }
+namespace Melnotro.Designer.SystemDesign.IO.IntFiles.SerializableContainers { }
+namespace Melnotro.Designer.SystemDesign.Implementation.GraphicalObjects.Document.DrawingContext { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Commands.Document.Page { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables.Bom { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Data.Tables.Struct { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.DesignChecker.Errors { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Domain.VariationManagement { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.GraphicalObjects.Document.Page { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.Managers.Parametric { }
+namespace Melnotro.Designer.SystemDesign.Interfaces.SubServices.Solids { }
+namespace Melnotro.Designer.SystemDesign.Layout.Implementation { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.ConnectionCommands { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.NetCommands { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Commands.PinCommands { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Delegation.ConnectionDelegation { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Items.Connection { }
+namespace Melnotro.Designer.SystemDesign.Serialization.Document { }
+namespace Melnotro.Designer.SystemDesign.Services.Serialization.Infrastructure.Json { }
+namespace Melnotro.Designer.SystemDesign.SystemDesignServices.Document { }
+namespace Melnotro.Designer.SystemDesign.UI.Graphics.Document.Border { }
+namespace Melnotro.Designer.SystemDesign.Validation.Validations.Document { }
+namespace Melnotro.SystemDesign.Dxp.ExternalRefs { }
+namespace RT_Workspace.EDPServerApi { }
+namespace Melnotro.Designer.SystemDesign.Features.GroupFeature.V1 { }
+namespace Melnotro.Designer.SystemDesign.Features.GroupFeature.V1.Serialization.V1 { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Data.Document.Page { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Groups { }
+namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Layout { }
+namespace Melnotro.Designer.SystemDesign.Infrastructure.Services.Serialization.V1 { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.Components { }
+namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.ConnectionEntries { }
+namespace Melnotro.Designer.SystemDesign.Services.Serialization.V1 { }
 // Host namespaces imported without using a type from them.
-namespace DXP.EDP { internal class NsPlaceholder { } }
-namespace DXP.Viewers { internal class NsPlaceholder { } }
-namespace RT_SysObjs { internal class NsPlaceholder { } }
-namespace RT_SchLib { internal class NsPlaceholder { } }
-namespace RT_Helper { internal class NsPlaceholder { } }
+namespace DXP.EDP { }
+namespace DXP.Viewers { }
+namespace RT_SysObjs { }
+namespace RT_SchLib { }
+namespace RT_Helper { }
