@@ -1,5 +1,4 @@
-// Declarations the System Design editor uses and no file of the first commit declares, in the namespaces the
-// callers import. Members are added from the callers (work in progress).
+// Declarations the System Design editor uses, in the namespaces the callers import.
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.Editing

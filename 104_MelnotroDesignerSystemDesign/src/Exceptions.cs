@@ -1,4 +1,4 @@
-// Exceptions and the file header data the System Design editor uses, written from their callers.
+// Exceptions and the file header data the System Design editor uses.
 using System;
 
 namespace Melnotro.Designer.SdDrawing.Implementation.UI

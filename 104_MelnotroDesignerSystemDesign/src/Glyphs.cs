@@ -1,4 +1,4 @@
-// Glyph sets, rotation helpers and built-in style ids the System Design renderers use, written from their callers.
+// Glyph sets, rotation helpers and built-in style ids the System Design renderers use.
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

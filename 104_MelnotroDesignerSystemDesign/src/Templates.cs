@@ -1,4 +1,4 @@
-// Sheet-template primitives and the converters from schematic (template document) values, written from their callers.
+// Sheet-template primitives and the converters from schematic (template document) values.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Interface of InvalidateVisualCommand (members as the implementation declares them).
+// Interface of InvalidateVisualCommand.
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;
 using Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SystemDesign.LogicalObjects.Implementation;

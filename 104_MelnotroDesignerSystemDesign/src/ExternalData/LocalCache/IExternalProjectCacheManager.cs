@@ -1,5 +1,5 @@
 using Melnotro.Designer.SystemDesign.ExternalData.Cache;
-// Interface of ExternalProjectCacheManager (members as the implementation declares them).
+// Interface of ExternalProjectCacheManager.
 using Melnotro.Designer.SystemDesign.Eco.Implementation;
 using Melnotro.Designer.SystemDesign.External.Edp;
 using Melnotro.Designer.SystemDesign.ExternalData.LocalCache;

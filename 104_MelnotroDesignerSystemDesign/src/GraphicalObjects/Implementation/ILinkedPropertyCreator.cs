@@ -1,4 +1,4 @@
-// Interface of LinkedPropertyCreator (members as the implementation declares them).
+// Interface of LinkedPropertyCreator.
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation;

@@ -1,4 +1,4 @@
-// Members of the linked property label the System Design editor calls (written from its callers).
+// Members of the linked property label the System Design editor calls.
 using System;
 using System.Windows;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.Board;

@@ -1,4 +1,4 @@
-// Interface of InvalidatorBase (members as the implementation declares them).
+// Interface of InvalidatorBase.
 using Infrastructure.Messaging.Interfaces;
 using Melnotro.Infrastructure.Commands.Messages;
 using Melnotro.Infrastructure.Implementation;

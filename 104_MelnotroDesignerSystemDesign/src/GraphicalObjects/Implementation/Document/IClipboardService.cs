@@ -1,4 +1,4 @@
-// Interface of ClipboardService (members as the implementation declares them).
+// Interface of ClipboardService.
 using Melnotro.Designer.SystemDesign.Commands.GraphicalCommands;
 using Melnotro.Designer.SystemDesign.Commands.LogicalCommands;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;

@@ -1,4 +1,4 @@
-// Interface of InteractivePropertiesAdaptersBuilder (members as the implementation declares them).
+// Interface of InteractivePropertiesAdaptersBuilder.
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Helpers;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;

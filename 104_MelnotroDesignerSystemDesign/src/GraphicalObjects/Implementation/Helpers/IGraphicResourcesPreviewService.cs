@@ -1,4 +1,4 @@
-// Interface of GraphicResourcesPreviewService (members as the implementation declares them).
+// Interface of GraphicResourcesPreviewService.
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SdDrawing.Interfaces.Graphics;

@@ -1,4 +1,4 @@
-// The page grid and grid cursor controls of the System Design editor, written from DocumentPageControl, their caller.
+// The page grid and grid cursor controls of the System Design editor's DocumentPageControl.
 using System.Windows;
 using System.Windows.Media;
 using Melnotro.Designer.SdDrawing.Implementation.Rendering;

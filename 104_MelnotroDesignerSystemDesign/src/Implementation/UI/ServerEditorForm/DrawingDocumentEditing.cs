@@ -1,4 +1,4 @@
-// Editing state of a document window (selection, highlighting, the running item editor), written from its callers.
+// Editing state of a document window (selection, highlighting, the running item editor).
 using System;
 using System.Collections.Generic;
 using System.Linq;

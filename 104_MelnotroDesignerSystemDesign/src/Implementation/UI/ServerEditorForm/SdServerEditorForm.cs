@@ -1,4 +1,4 @@
-// The document window of the System Design editor (host form holding the WPF drawing control), written from its callers.
+// The document window of the System Design editor (host form holding the WPF drawing control).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Creation of new system-design documents, written from its caller (SystemDesignServerDocument).
+// Creation of new system-design documents (called by SystemDesignServerDocument).
 using System.ComponentModel.Composition;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Document;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;

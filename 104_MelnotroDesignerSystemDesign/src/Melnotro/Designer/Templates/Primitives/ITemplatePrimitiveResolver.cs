@@ -1,4 +1,4 @@
-// Interface of TemplatePrimitiveResolverBase (members as the implementation declares them).
+// Interface of TemplatePrimitiveResolverBase.
 using Melnotro.Designer.SystemDesign.External;
 using Melnotro.Designer.Templates.Primitives;
 using Rt_Schematic;

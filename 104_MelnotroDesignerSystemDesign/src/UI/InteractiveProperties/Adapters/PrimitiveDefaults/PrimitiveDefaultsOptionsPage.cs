@@ -1,4 +1,4 @@
-// The entries of the primitive-defaults options page, written from its caller (PrimitiveDefaultsActions).
+// The entries of the primitive-defaults options page (used by PrimitiveDefaultsActions).
 using System.Collections.Generic;
 using Melnotro.Designer.SystemDesign.UI.Models.PrimitiveDefaults;
 using RT_ClientServerInterface;

@@ -1,4 +1,4 @@
-// The anchor service of the page items, written from its caller (the page control, on a change of the page size or margins).
+// The anchor service of the page items; the page control calls it on a change of the page size or margins.
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// The wait dialog the System Design editor shows while a long job (PDF export) runs, written from its callers.
+// The wait dialog the System Design editor shows while a long job (PDF export) runs.
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;

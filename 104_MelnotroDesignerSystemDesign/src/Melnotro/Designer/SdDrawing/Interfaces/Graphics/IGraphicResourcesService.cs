@@ -1,4 +1,4 @@
-// Interface of GraphicResourcesService (members as the implementation declares them).
+// Interface of GraphicResourcesService.
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.Text;
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items;

@@ -1,4 +1,4 @@
-// Interface of TextCachingService (members as the implementation declares them).
+// Interface of TextCachingService.
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.Text;
 using Melnotro.Designer.SdDrawing.Interfaces.Graphics;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment;

@@ -1,4 +1,4 @@
-// Interface of CalloutSnappingService (members as the implementation declares them).
+// Interface of CalloutSnappingService.
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items;
 using Melnotro.Designer.SdDrawing.Interfaces.Rendering.Callouts;
 using Melnotro.Designer.SdDrawing.Interfaces.Rendering.Snaps;

@@ -1,4 +1,4 @@
-// Interface of ArrowDrawingService (members as the implementation declares them).
+// Interface of ArrowDrawingService.
 using FillStyle = Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.FillStyle;
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext;
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.StreamGeometry;

@@ -1,4 +1,4 @@
-// Interface of BorderDrawingService (members as the implementation declares them).
+// Interface of BorderDrawingService.
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext;
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.StreamGeometry;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items;

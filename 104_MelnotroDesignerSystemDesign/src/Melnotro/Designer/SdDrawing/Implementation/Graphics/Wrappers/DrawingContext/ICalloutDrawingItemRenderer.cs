@@ -1,4 +1,4 @@
-// Interface of CalloutDrawingItemRenderer (members as the implementation declares them).
+// Interface of CalloutDrawingItemRenderer.
 using HorizontalAlignment = Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Alignment.HorizontalAlignment;
 using Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext;
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Page.Items.Note;

@@ -1,4 +1,4 @@
-// Numbering of note elements across a document, written from its callers (note and callout renderers).
+// Numbering of note elements across a document, for the note and callout renderers.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -1,4 +1,4 @@
-// The drawing context wrapper over a WPF DrawingContext (screen rendering), written from DrawingContextWrapper.Create, its caller.
+// The drawing context wrapper over a WPF DrawingContext (screen rendering), created by DrawingContextWrapper.Create.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-// Path geometry built for a drawing context (screen or PDF) and the screen drawing context, written from their callers.
+// Path geometry built for a drawing context (screen or PDF) and the screen drawing context.
 using System;
 using System.Collections.Generic;
 using System.Windows;

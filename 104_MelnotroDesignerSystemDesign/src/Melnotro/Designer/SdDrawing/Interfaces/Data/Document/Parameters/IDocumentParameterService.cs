@@ -1,4 +1,4 @@
-// Interface of DocumentParameterService (members as the implementation declares them).
+// Interface of DocumentParameterService.
 using Melnotro.Designer.SdDrawing.Interfaces.Data.Document.Parameters;
 using Melnotro.Designer.SystemDesign.External.Dxp;
 using Melnotro.Designer.SystemDesign.External.Edp;
