@@ -2,7 +2,7 @@ using System.Resources;
 
 namespace Melnotro.PCBLIB.DocumentViews.Properties
 {
-    /// <summary>The part's strings (its resource class is not in the first commit).</summary>
+    /// <summary>The part's strings.</summary>
     internal static class Resources
     {
         private static readonly ResourceManager ResourceManager =
