@@ -4,7 +4,7 @@ using System.Windows.Data;
 namespace MultiBoardAssembly.DocumentPanel.Views
 {
     /// <summary>
-    /// The View Configuration panel of an assembly document (its XAML is not in the first commit):
+    /// The View Configuration panel of an assembly document:
     /// shows the configuration view model it is given.
     /// </summary>
     public class MultiboardAssemblyViewConfigurationControl : UserControl

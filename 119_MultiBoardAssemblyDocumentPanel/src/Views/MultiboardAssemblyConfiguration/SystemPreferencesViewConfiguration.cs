@@ -4,8 +4,8 @@ using System.Windows.Data;
 namespace MultiBoardAssembly.DocumentPanel.Views.MultiboardAssemblyConfiguration
 {
     /// <summary>
-    /// Options page view the MBA server builds around a configuration view model (its XAML is not in
-    /// the first commit): shows the view model it is given.
+    /// Options page view the MBA server builds around a configuration view model: shows the view
+    /// model it is given.
     /// </summary>
     public class SystemPreferencesViewConfiguration : UserControl
     {
