@@ -25,10 +25,6 @@ namespace MELMELIA.Docking
         }
 
         /// <summary>
-        /// The id part of a persist string: the content's type name without its namespace, as the
-        /// default persist string of a content is its full type name.
-        /// </summary>
-        /// <summary>
         /// The id and the content's own data of a persist string "Id,data" (the id normalised).
         /// </summary>
         public static (string id, string data) SplitPersistString(string persistString)
@@ -55,6 +51,10 @@ namespace MELMELIA.Docking
             ActiveDocumentPane?.Invalidate(true);
         }
 
+        /// <summary>
+        /// The id part of a persist string: the content's type name without its namespace, as the
+        /// default persist string of a content is its full type name.
+        /// </summary>
         public static string NormalisePersistId(string persistId)
         {
             if (string.IsNullOrEmpty(persistId))
