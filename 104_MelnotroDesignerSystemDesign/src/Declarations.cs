@@ -10,11 +10,6 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Editing
     }
 }
 
-namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.DrawingContext
-{
-
-}
-
 namespace Melnotro.Designer.SdDrawing.Implementation.Graphics.Wrappers.Text
 {
     public enum XHatchMode
@@ -97,10 +92,6 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Styles
         public System.Collections.Generic.Dictionary<Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle, int> FontStylesIds { get; set; } = new System.Collections.Generic.Dictionary<Melnotro.Designer.SystemDesign.UI.Graphics.Font.FontStyle, int>();
         public System.Collections.Generic.Dictionary<Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.ArrowStyle, int> ArrowStylesIds { get; set; } = new System.Collections.Generic.Dictionary<Melnotro.Designer.SystemDesign.Interfaces.Data.Document.Page.Items.ArrowStyle, int>();
     }
-}
-
-namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.WrappedGraphics
-{
 }
 
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping
@@ -209,10 +200,6 @@ namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Masters
     public interface IConflictContainer
     {
     }
-}
-
-namespace Melnotro.Designer.SystemDesign.LogicalObjects.Implementation.Tabs
-{
 }
 
 namespace Melnotro.Designer.Templates

@@ -4,7 +4,6 @@ namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Geometry { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Lib { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Native { }
-namespace Melnotro.Designer.SdDrawing.Implementation.Preferences { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Rendering.Grid { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Serialization { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Utils { }
@@ -14,7 +13,6 @@ namespace Melnotro.Designer.SdDrawing.Interfaces.Placement { }
 namespace Melnotro.Designer.SdDrawing.Interfaces.Preferences { }
 namespace Melnotro.Designer.SdDrawing.Interfaces.Primitives { }
 namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Callouts { }
-namespace Melnotro.Designer.SdDrawing.Interfaces.Rendering.Snaps { }
 namespace Melnotro.Designer.SdDrawing.Interfaces.SubServices { }
 namespace Melnotro.Designer.SdDrawing.Modules { }
 namespace Melnotro.Designer.SystemDesign.AddinHost { }
@@ -139,19 +137,16 @@ namespace Melnotro.Designer.SystemDesign.ResourceCatalogs { }
 namespace Melnotro.Designer.SystemDesign.RoundTripping { }
 namespace Melnotro.Designer.SystemDesign.Serialization { }
 namespace Melnotro.Designer.SystemDesign.Services.Serialization.Infrastructure { }
-namespace Melnotro.Designer.SystemDesign.Specifications { }
 namespace Melnotro.Designer.SystemDesign.SystemDesignServices { }
 namespace Melnotro.Designer.SystemDesign.Template { }
 namespace Melnotro.Designer.SystemDesign.Types { }
 namespace Melnotro.Designer.SystemDesign.Validation { }
-namespace Melnotro.Designer.Templates.Converters { }
 namespace Melnotro.SystemDesign { }
 namespace Melnotro.Designer.SystemDesign.UI.Graphics.Colors { }
 namespace Infrastructure.Commands.PropertySets { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Data.Document.Parameters { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Geometry.Primitive { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Lib.Logic.Commands.Geometry { }
-namespace Melnotro.Designer.SdDrawing.Implementation.Preferences.UI { }
 namespace Melnotro.Designer.SdDrawing.Implementation.Utils.Geometry { }
 namespace Melnotro.Designer.SdDrawing.Modules.Drawing { }
 namespace Melnotro.Designer.SystemDesign.AddinHost.Contract.Services.Internal.Serialization.ShareTools { }
@@ -203,7 +198,6 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Serialization.V1.Layou
 namespace Melnotro.Designer.SystemDesign.Infrastructure.Services.Serialization.V1 { }
 namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.Components { }
 namespace Melnotro.Designer.SystemDesign.LogicalObjects.Serialization.V1.ConnectionEntries { }
-namespace Melnotro.Designer.SystemDesign.Services.Serialization.V1 { }
 // Host namespaces imported without using a type from them.
 namespace DXP.EDP { }
 namespace DXP.Viewers { }
