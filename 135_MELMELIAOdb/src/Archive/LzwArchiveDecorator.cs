@@ -23,20 +23,20 @@ namespace MELMELIA.Odb.Archive
             {
                 return null;
             }
-            string z = filename + ".Z";
-            return m_inner.FileExists(z) ? z : null;
+            string compressedName = filename + ".Z";
+            return m_inner.FileExists(compressedName) ? compressedName : null;
         }
 
         public bool FileExists(string filename) => m_inner.FileExists(filename) || m_inner.FileExists(filename + ".Z");
 
         public FileContents GetFileContents(string filename)
         {
-            string z = CompressedName(filename);
-            if (z == null)
+            string compressedName = CompressedName(filename);
+            if (compressedName == null)
             {
                 return m_inner.GetFileContents(filename);
             }
-            using (var compressed = m_inner.GetFileContents(z))
+            using (var compressed = m_inner.GetFileContents(compressedName))
             {
                 return new FileContents(Expand(compressed, filename));
             }
@@ -44,12 +44,12 @@ namespace MELMELIA.Odb.Archive
 
         public Stream OpenFile(string filename)
         {
-            string z = CompressedName(filename);
-            if (z == null)
+            string compressedName = CompressedName(filename);
+            if (compressedName == null)
             {
                 return m_inner.OpenFile(filename);
             }
-            using (var compressed = m_inner.GetFileContents(z))
+            using (var compressed = m_inner.GetFileContents(compressedName))
             {
                 return new MemoryStream(Expand(compressed, filename), false);
             }
