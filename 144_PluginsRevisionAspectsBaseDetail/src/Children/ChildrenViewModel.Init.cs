@@ -7,7 +7,7 @@ using VaultExplorer.Common.Wpf.Commands;
 
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.Children
 {
-    // The view model's construction (not in the first commit): its columns, rows, commands and the
+    // The view model's construction: its columns, rows, commands and the
     // dispatcher of the thread that builds it (the UI thread).
     public sealed partial class ChildrenViewModel
     {

@@ -7,7 +7,7 @@ using VaultExplorer.Common.Wpf.Commands;
 
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
 {
-    // The view model's construction (not in the first commit): its columns, rows, commands and the
+    // The view model's construction: its columns, rows, commands and the
     // where-used manager whose notifications it shows.
     public sealed partial class WhereUsedViewModel
     {
