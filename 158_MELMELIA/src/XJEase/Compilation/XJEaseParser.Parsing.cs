@@ -530,7 +530,7 @@ namespace MELMELIA.XJEase.Compilation
                 {
                     try
                     {
-                        includeFilenames = GetAllModuleZendaroFileCode(ioContext, includeFile);
+                        includeFilenames = GetAllModuleXJEaseFileCode(ioContext, includeFile);
                     }
                     catch (IOException ex)
                     {
@@ -566,7 +566,7 @@ namespace MELMELIA.XJEase.Compilation
             }
         }
 
-        private IEnumerable<string> GetAllModuleZendaroFileCode(IIoContext ioContext, string moduleFilename)
+        private IEnumerable<string> GetAllModuleXJEaseFileCode(IIoContext ioContext, string moduleFilename)
         {
             // The module is disposed on return, so the code files are copied into a list before
             // the reader closes.

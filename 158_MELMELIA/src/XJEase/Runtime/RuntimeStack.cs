@@ -35,17 +35,17 @@ namespace MELMELIA.XJEase.Runtime
       var frames = stackTrace.GetFrames();
       // Frames are ordered innermost first, so the deepest script frame wins; frames without file
       // info are skipped.
-      var zendaroFrame = frames.FirstOrDefault(f => IsXJEaseFrame(f));
-      if (zendaroFrame == null)
+      var xjeaseFrame = frames.FirstOrDefault(f => IsXJEaseFrame(f));
+      if (xjeaseFrame == null)
       {
         // No script frame at all, for instance when called without debug symbols, yields the empty
         // location.
         return FileLocation.Empty;
       }
-      var zendaroPath = zendaroFrame.GetSourceFileName();
-      var relativePath = m_ioContext.Value.GetPathRelativeToProject(zendaroPath);
+      var xjeasePath = xjeaseFrame.GetSourceFileName();
+      var relativePath = m_ioContext.Value.GetPathRelativeToProject(xjeasePath);
       // The line number is cast to uint; a frame with no line info gives 0.
-      return new FileLocation(relativePath, (uint)zendaroFrame.GetFileLineNumber());
+      return new FileLocation(relativePath, (uint)xjeaseFrame.GetFileLineNumber());
     }
 
     private static bool IsXJEaseFrame(StackFrame frame)
