@@ -5,7 +5,7 @@ using MELMELIA.XJEase.Compilation.Parser.DocTags;
 
 namespace MELMELIA.XJEase.Symbols
 {
-    // Members of the symbol classes that their built files use but declare in no file of the code base.
+    // Members of the symbol classes that their other files use.
 
     public partial class FunctionSymbol
     {

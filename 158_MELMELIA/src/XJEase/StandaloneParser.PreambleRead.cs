@@ -4,8 +4,8 @@ using MELMELIA.ProjectClasses;
 namespace MELMELIA.XJEase
 {
     /// <summary>
-    /// Reads a device file in isolation from a project (the library browser's preview). The first commit's parser
-    /// (src/XJEase/StandaloneParser.cs) stays out on the XJEase compiler; here the file is read through the engine's
+    /// Reads a device file in isolation from a project (the library browser's preview). The parser on the XJEase compiler
+    /// (StandaloneParser.cs) is left out of the build; here the file is read through the engine's
     /// preamble read, so XJEase source gets the missing grammar's parse error as a hard error of the device file, and
     /// reading the code block as well adds nothing.
     /// </summary>

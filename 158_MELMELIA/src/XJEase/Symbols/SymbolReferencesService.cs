@@ -89,7 +89,7 @@ namespace MELMELIA.XJEase.Symbols
 
 		private MultiValueDictionary<FunctionSymbol, ReferenceLocation> CreateFunctionIndex()
 		{
-			// Call sites whose resolution state is NoMatch are left out, so each indexed site has
+			// Call sites whose resolution state is Unresolved are left out, so each indexed site has
 			// a Target.
 			var callSites = m_symbols.Scopes
 				.SelectMany(sc => sc.FunctionCalls.Select(fc => (fc, new ReferenceLocation { Location = fc.Location, ScopeType = sc.Type })))
