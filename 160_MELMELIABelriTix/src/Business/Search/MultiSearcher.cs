@@ -24,8 +24,7 @@ namespace MELMELIA.BelriTix.Business.Search
             : base(reader)
         {
             m_reader = reader;
-            var subReaders = reader.Context.Children.Select(c => c.DocBaseInParent).ToArray();
-            m_starts = subReaders;
+            m_starts = reader.Context.Children.Select(c => c.DocBaseInParent).ToArray();
         }
 
         public int SubSearcher(int doc)
