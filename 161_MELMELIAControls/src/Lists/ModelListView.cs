@@ -51,7 +51,7 @@ namespace MELMELIA.Controls.Lists
                     Columns.Clear();
                     Columns.AddRange(m_model.Columns.Select(c => new ColumnHeader { Text = c.Name, Tag = c.Tag }).ToArray());
                 }
-                Items.AddRange(m_model.Rows.Select(r => (ListViewItem)new MELMELIAListViewItem(r.RowData.ToArray())
+                Items.AddRange(m_model.Rows.Select(r => new MELMELIAListViewItem(r.RowData.ToArray())
                 {
                     IsFlagged = r.FlagItem,
                     IsDimmed = r.DimItem,
