@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using MELMELIA.NetClasses;
 
-// Written from the callers in this part; the originals were not in the source.
 namespace MELMELIA.TestCoverage
 {
     /// <summary>Which devices a JTAG profile (a named chain set-up of the project) can use.</summary>

@@ -5,8 +5,6 @@ using MELMELIA.Common;
 using MELMELIA.NetClasses;
 using MELMELIA.NetClasses.TestCoverage;
 
-// Written from the callers in this part (ConnTestAnalyser.cs, TestCoverLogicBlock.cs,
-// TestCoverageAnalyser.cs, XJEaseLogicBlockTestCoverageAnalyser.cs), which import this namespace.
 namespace MELMELIA.TestCoverage.Extensions
 {
     internal static class NCLogicBlockExtensions

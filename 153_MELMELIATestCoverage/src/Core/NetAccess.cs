@@ -6,9 +6,8 @@ using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.NetClasses;
 
-// Written from the callers in this part (AccessLayer/AccessHelper.cs, TestCoverageCollator.cs,
-// TestCoverageStatsCalculator.cs). Access and NetAccess follow the older copies that 055 keeps in
-// MELMELIA.AppsCommon.QueryProject, with the members this part uses added (GroupedN, AC, ACGrouped).
+// Access and NetAccess follow the older copies that 055 keeps in MELMELIA.AppsCommon.QueryProject,
+// with the members this part uses besides (GroupedN, AC, ACGrouped).
 namespace MELMELIA.TestCoverage.AccessLayer
 {
     /// <summary>

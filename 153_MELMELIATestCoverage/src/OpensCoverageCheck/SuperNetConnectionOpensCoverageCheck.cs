@@ -236,7 +236,6 @@ namespace MELMELIA.TestCoverage.OpensCoverageCheck
 
 		/// <summary>
 		/// The pin's providers of this check's profile and source that carry open or stuck cover.
-		/// (Missing from the source; written from its caller.)
 		/// </summary>
 		private List<ITestCoverProvider> GetProvidersWithOpenStuckHighAndLow(NCPin pin)
 		{
