@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using MELMELIA.Win32;
 
 namespace MELMELIA.Controls
 {
@@ -12,8 +13,8 @@ namespace MELMELIA.Controls
     {
         // FILEDESCRIPTORW: flags, CLSID, SIZEL, POINTL, attributes, three FILETIMEs, the size and
         // a 260-character file name.
-        private const int DescriptorSize = 4 + 16 + 8 + 8 + 4 + 8 + 8 + 8 + 4 + 4 + 260 * 2;
-        private const int NameOffset = DescriptorSize - 260 * 2;
+        private const int DescriptorSize = 4 + 16 + 8 + 8 + 4 + 8 + 8 + 8 + 4 + 4 + Shell.MaxPath * 2;
+        private const int NameOffset = DescriptorSize - Shell.MaxPath * 2;
         private const int SizeHighOffset = NameOffset - 8;
 
         public uint cItems;
@@ -29,7 +30,7 @@ namespace MELMELIA.Controls
                 for (int i = 0; i < result.cItems; i++)
                 {
                     byte[] bytes = reader.ReadBytes(DescriptorSize);
-                    string name = Encoding.Unicode.GetString(bytes, NameOffset, 260 * 2);
+                    string name = Encoding.Unicode.GetString(bytes, NameOffset, Shell.MaxPath * 2);
                     int end = name.IndexOf('\0');
                     result.fgd[i] = new FileDescriptorW
                     {
