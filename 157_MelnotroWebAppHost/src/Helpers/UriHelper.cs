@@ -47,8 +47,8 @@ namespace Melnotro.WebAppHost.Helpers
 
         private static string WithoutWww(string address)
         {
-            var hostStart = address.IndexOf("://", StringComparison.Ordinal);
-            hostStart = hostStart < 0 ? 0 : hostStart + 3;
+            var hostStart = address.IndexOf(Uri.SchemeDelimiter, StringComparison.Ordinal);
+            hostStart = hostStart < 0 ? 0 : hostStart + Uri.SchemeDelimiter.Length;
             return string.Compare(address, hostStart, UriConsts.WwwPart, 0, UriConsts.WwwPart.Length, StringComparison.OrdinalIgnoreCase) == 0
                 ? address.Remove(hostStart, UriConsts.WwwPart.Length)
                 : address;
