@@ -18,7 +18,7 @@ namespace Migrate.Tests
     /// <summary>
     /// The component sync plug-in (061), the library migrator engine (076) and its plug-in (130)
     /// as the host stand-in runs them. Their editor views are WPF and the vault is reached only
-    /// through the host's native EDMS interface, so here the jobs run up to those points.
+    /// through the host's native EDMS interface, so here they run up to those points.
     /// </summary>
     public class MigrateTests
     {

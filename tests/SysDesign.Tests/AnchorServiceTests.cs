@@ -8,7 +8,7 @@ namespace SysDesign.Tests
 {
     public class AnchorServiceTests
     {
-        // Job "resize a page": the page control hands every item of the page to the anchor service with the change of the
+        // Resizing a page: the page control hands every item of the page to the anchor service with the change of the
         // size (width 800 -> 1000, height +100), then of the margins (left +10, right +10 given as -10).
         [Fact]
         public void PageChange_MovesItemsWithTheEdgesTheyAreAnchoredTo()

@@ -11,7 +11,7 @@ namespace SysDesign.Tests
     // assemblies' metadata, as the catalog reads them.
     public class CompositionTests
     {
-        // Job "start the module": SystemDesignServerModule composes its catalog (this assembly, the UI, Common,
+        // Starting the module: SystemDesignServerModule composes its catalog (this assembly, the UI, Common,
         // Composition and Infrastructure assemblies) and fills its imports; every required import of it, of the catalog's parts
         // and of a document page (which the document control composes from the catalog) needs exactly one export, or
         // composition rejects the part.

@@ -51,7 +51,7 @@ namespace SysDesign.Tests
             Assert.Equal(DrawingToolActionType.Remove, action.ActionType);
         }
 
-        // Job "select a connection": the connection renderer hit-tests its segment with LineHitTest and the
+        // Selecting a connection: the connection renderer hit-tests its segment with LineHitTest and the
         // selection thickness; a click just beside a steep segment, within the tolerance, selects it.
         [Fact]
         public void LineHitTest_SteepSegment_HitsPointBesideItWithinTolerance()
@@ -62,7 +62,7 @@ namespace SysDesign.Tests
             Assert.False(hitTest.HitTest(new Point(6, 50)));
         }
 
-        // Job "place a callout": a callout attached to a line snap sits at the line's middle point; a
+        // Placing a callout: a callout attached to a line snap sits at the line's middle point; a
         // zero-length line gives its own point.
         [Fact]
         public void GetLineMiddlePoint_ZeroLengthLine_GivesThePoint()

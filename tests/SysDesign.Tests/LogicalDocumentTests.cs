@@ -9,7 +9,7 @@ namespace SysDesign.Tests
     // model (modules, entries, connections) does.
     public class LogicalDocumentTests
     {
-        // Job "add modules": a module added to the logical document is listed and found by its id until removed.
+        // Adding modules: a module added to the logical document is listed and found by its id until removed.
         [Fact]
         public void AddModule_ListsAndRegistersIt_RemoveTakesItOut()
         {
