@@ -1,4 +1,4 @@
-// The explorer WPF library's user-interface texts (its resource table is not in the first commit).
+// The explorer WPF library's user-interface texts.
 namespace VaultExplorer.Common.Wpf.Properties
 {
     public static class Resources

@@ -1,4 +1,4 @@
-// The explorer library's user-interface texts (its resource table is not in the first commit).
+// The explorer library's user-interface texts.
 namespace VaultExplorer.Common.Properties
 {
     public static class Resources

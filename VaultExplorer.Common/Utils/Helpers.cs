@@ -20,7 +20,7 @@ namespace VaultExplorer.Common.Utils
 
         /// <summary>
         /// The vault's parameter types by GUID, with their readable names; the first is the text type.
-        /// Only the text type's GUID is in the first commit.
+        /// Only the text type's GUID is known.
         /// </summary>
         public static IDictionary<string, string> ParameterTypes { get; } = new Dictionary<string, string>
         {

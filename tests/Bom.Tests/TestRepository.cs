@@ -7,7 +7,7 @@ using Melnotro.BOM.Schema;
 
 namespace Bom.Tests
 {
-    // In-memory design data for the BOM engine (the first commit's repository needs a live host project).
+    // In-memory design data for the BOM engine (the engine's own repository needs a live host project).
     internal sealed class TestRepository : IBomRepository
     {
         public List<TestComponent> Parts { get; } = new List<TestComponent>();
@@ -79,7 +79,7 @@ namespace Bom.Tests
         public BomParameterSource Source => BomParameterSource.Schematic;
     }
 
-    // A placed part, on the first commit's own repository component base.
+    // A placed part, on the engine's own repository component base.
     internal sealed class TestComponent : BaseRepositoryComponent
     {
         private readonly List<IBomRepositoryParameter> parameters;

@@ -22,7 +22,7 @@ using Xunit;
 namespace MelUi.Tests
 {
     [Collection("On screen")]
-    public class ControlsMendsTests
+    public class ControlsBehaviourTests
     {
         /// <summary>
         /// The grid's pin-on-net search (devices and pins on nets) offers a device with the device

@@ -18,7 +18,7 @@ namespace Vcs.Tests
     /// The Version Control server with the Git provider, on a repository made with git.
     /// </summary>
     [Collection("VersionControl")]
-    public class VcsJobsTests
+    public class VersionControlTests
     {
         private static RT_VCSFileNames.IVcsFileNames Names(params string[] files)
         {
