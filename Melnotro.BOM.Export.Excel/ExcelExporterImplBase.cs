@@ -99,7 +99,7 @@ namespace Melnotro.BOM.Export.Excel
 
         private static object GetValue(IBomComponent line, string name)
         {
-            return ((IIndexableProperty<string, object>)line.Parameters.Value)[name];
+            return line.Parameters.Value[name];
         }
 
         private static void WriteTable(IExcel xl, List<Column> columns, List<IBomComponent> lines, IProgressCallback progress)

@@ -65,7 +65,7 @@ namespace Melnotro.Controls.Wpf
     public class SimpleCommand : RelayCommand<object>
     {
         public SimpleCommand(Action execute, Func<bool> canExecute = null, bool isExecutableWhenFormClosed = true)
-            : base(Ignore(execute ?? throw new ArgumentNullException(nameof(execute))), canExecute == null ? (Func<object, bool>)null : _ => canExecute(), isExecutableWhenFormClosed)
+            : base(Ignore(execute ?? throw new ArgumentNullException(nameof(execute))), canExecute == null ? null : _ => canExecute(), isExecutableWhenFormClosed)
         {
         }
 
@@ -189,7 +189,7 @@ namespace Melnotro.Controls.Wpf
     public class AsyncCommand : AsyncCommand<object>
     {
         public AsyncCommand(Func<Task> execute, Func<bool> canExecute = null, bool isExecutableWhenFormClosed = true, bool continueOnCallerContext = false)
-            : base(_ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute(), isExecutableWhenFormClosed, continueOnCallerContext)
+            : base(_ => execute(), canExecute == null ? null : _ => canExecute(), isExecutableWhenFormClosed, continueOnCallerContext)
         {
         }
 

@@ -43,7 +43,7 @@ namespace Melnotro.Controls.Wpf
             }
             if (searchText.Length == 0)
                 return true;
-            var columns = View?.VisibleColumns ?? (System.Collections.Generic.IList<ColumnBase>)Columns.Cast<ColumnBase>().ToList();
+            var columns = View?.VisibleColumns ?? Columns.Cast<ColumnBase>().ToList();
             for (var row = 0; row < VisibleRowCount; row++)
             {
                 foreach (var column in columns)

@@ -140,7 +140,7 @@ namespace Melnotro.Controls.Wpf.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is SolidColorBrush brush ? ConvertToUint(brush.Color) : (object)null;
+            return value is SolidColorBrush brush ? ConvertToUint(brush.Color) : null;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

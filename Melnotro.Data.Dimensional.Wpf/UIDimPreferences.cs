@@ -40,7 +40,7 @@ namespace Melnotro.Data.Dimensional.Wpf.Converters
             var text = value as string;
             if (string.IsNullOrWhiteSpace(text))
                 return DependencyProperty.UnsetValue;
-            return parameter is DimUnitId unit ? DimValue.Parse(text, unit) : (object)DimValue.Parse(text);
+            return parameter is DimUnitId unit ? DimValue.Parse(text, unit) : DimValue.Parse(text);
         }
     }
 }

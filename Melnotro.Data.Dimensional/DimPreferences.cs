@@ -149,9 +149,9 @@ namespace Melnotro.Data.Dimensional
             Dimension = (Dimension)Enum.Parse(typeof(Dimension), reader.GetAttribute("dimension"));
             AutoUnitSelection = XmlConvert.ToBoolean(reader.GetAttribute("auto") ?? "false");
             var unit = reader.GetAttribute("unit");
-            DimUnitId = unit == null ? (DimUnitId?)null : new DimUnitId(Dimension, XmlConvert.ToInt32(unit));
+            DimUnitId = unit == null ? null : new DimUnitId(Dimension, XmlConvert.ToInt32(unit));
             var system = reader.GetAttribute("system");
-            System = system == null ? (UnitSystem?)null : (UnitSystem)Enum.Parse(typeof(UnitSystem), system);
+            System = system == null ? null : (UnitSystem)Enum.Parse(typeof(UnitSystem), system);
             Format = reader.GetAttribute("format");
             if (reader.IsEmptyElement)
             {

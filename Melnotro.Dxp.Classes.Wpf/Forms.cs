@@ -53,7 +53,7 @@ namespace Melnotro.Dxp.Classes.Wpf
         {
             SetSize();
             var result = ShowDialog();
-            return result == System.Windows.Forms.DialogResult.OK ? true : result == System.Windows.Forms.DialogResult.Cancel ? false : (bool?)null;
+            return result == System.Windows.Forms.DialogResult.OK ? true : result == System.Windows.Forms.DialogResult.Cancel ? false : null;
         }
 
         /// <summary>Sets Size and MinimumSize before the dialog is shown.</summary>

@@ -124,8 +124,8 @@ namespace Melnotro.Infrastructure.Wpf.Dialogs
             var window = windowFactory.CreateDialogWindow(container, owner);
             var dialog = window as DialogWindow ?? throw new InvalidOperationException("The window factory must make dialog windows of this library.");
             dialog.Window.Title = title ?? string.Empty;
-            dialog.SetButtons(Split(buttons), defaultButton ?? (buttons.HasFlag(DialogButtons.OK) ? DialogButton.OK : (DialogButton?)null),
-                cancelButton ?? (buttons.HasFlag(DialogButtons.Cancel) ? DialogButton.Cancel : (DialogButton?)null));
+            dialog.SetButtons(Split(buttons), defaultButton ?? (buttons.HasFlag(DialogButtons.OK) ? DialogButton.OK : null),
+                cancelButton ?? (buttons.HasFlag(DialogButtons.Cancel) ? DialogButton.Cancel : null));
             if (content != null)
                 dialog.Content = content;
             onWindowCreated?.Invoke(dialog);

@@ -222,7 +222,7 @@ namespace Melnotro.Sdk.DxpAppServer.Vault.Cache
             if (!string.IsNullOrEmpty(sortField) && sortField != "<score>")
             {
                 Func<DtoScoredDocument, object> key = d => sortTyped
-                    ? (object)(double.TryParse(IndexFields.Value(d, sortField), NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : double.MinValue)
+                    ? (double.TryParse(IndexFields.Value(d, sortField), NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? number : double.MinValue)
                     : IndexFields.Value(d, sortField) ?? string.Empty;
                 found = sortAscending ? found.OrderBy(key) : found.OrderByDescending(key);
             }

@@ -209,8 +209,8 @@ namespace Melnotro.Infrastructure.Extensions
             SynchronizeDictionary(target, source.ToList(),
                 (key, src, dst) => match == null ? update != null || Equals(dst, src) : match(src, dst),
                 (key, src) => create != null ? create(src) : (TTarget)(object)src,
-                remove == null ? (Action<TKey, TTarget>)null : (key, dst) => remove(dst),
-                update == null ? (Action<TKey, TSource, TTarget>)null : (key, src, dst) => update(src, dst));
+                remove == null ? null : (key, dst) => remove(dst),
+                update == null ? null : (key, src, dst) => update(src, dst));
         }
 
         /// <summary>

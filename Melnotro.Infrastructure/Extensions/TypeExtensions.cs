@@ -9,14 +9,14 @@ namespace Melnotro.Infrastructure.Extensions
         public static Func<object, object> GetPropertyGetter(this Type type, string propertyName)
         {
             var property = type.GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
-            return property?.GetGetMethod() == null || property.GetIndexParameters().Length > 0 ? null : (Func<object, object>)property.GetValue;
+            return property?.GetGetMethod() == null || property.GetIndexParameters().Length > 0 ? null : property.GetValue;
         }
 
         /// <summary>Writes the public instance property of the name; null when the type has no writable one.</summary>
         public static Action<object, object> GetPropertySetter(this Type type, string propertyName)
         {
             var property = type.GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
-            return property?.GetSetMethod() == null || property.GetIndexParameters().Length > 0 ? null : (Action<object, object>)property.SetValue;
+            return property?.GetSetMethod() == null || property.GetIndexParameters().Length > 0 ? null : property.SetValue;
         }
     }
 }

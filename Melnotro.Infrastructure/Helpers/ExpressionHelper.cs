@@ -27,7 +27,7 @@ namespace Melnotro.Infrastructure.Helpers
         {
             var type = source != null ? source.GetType() : typeof(TSource);
             var parameter = Expression.Parameter(typeof(TSource), "source");
-            Expression body = type == typeof(TSource) ? (Expression)parameter : Expression.Convert(parameter, type);
+            Expression body = type == typeof(TSource) ? parameter : Expression.Convert(parameter, type);
             foreach (var name in path.Split('.'))
                 body = Expression.PropertyOrField(body, name);
             if (body.Type != typeof(TResult))

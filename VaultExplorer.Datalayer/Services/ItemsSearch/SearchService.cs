@@ -140,7 +140,7 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
                     ContentTypeGUID = revision.ContentTypeGUID ?? pair.Item.ContentTypeGUID,
                     FolderGUID = pair.Item.FolderGUID,
                     Folder = pair.Item.FolderGUID != null && folderNames.TryGetValue(pair.Item.FolderGUID, out var folderName) ? folderName : string.Empty,
-                    ReleaseDate = revision.ReleaseDate == default(DateTime) ? (DateTime?)null : revision.ReleaseDate,
+                    ReleaseDate = revision.ReleaseDate == default(DateTime) ? null : revision.ReleaseDate,
                 };
                 if (revision.LifeCycleStateGUID != null && states.TryGetValue(revision.LifeCycleStateGUID, out var lifeCycleState))
                 {
@@ -236,8 +236,8 @@ namespace VaultExplorer.Datalayer.Services.ItemsSearch
             }
             var property = typeof(ItemBase).GetProperty(sort.ColumnName);
             Func<ItemBase, object> key = property != null && property.PropertyType == typeof(string)
-                ? (Func<ItemBase, object>)(i => property.GetValue(i) ?? string.Empty)
-                : i => i.AllParameters.TryGetValue(sort.ColumnName, out var p) ? (p.IsRealValid ? (object)p.RealValue : p.Value) : string.Empty;
+                ? (i => property.GetValue(i) ?? string.Empty)
+                : i => i.AllParameters.TryGetValue(sort.ColumnName, out var p) ? (p.IsRealValid ? p.RealValue : p.Value) : string.Empty;
             var comparer = Comparer<object>.Create((a, b) => a is double x && b is double y ? x.CompareTo(y) : string.Compare(Convert.ToString(a, CultureInfo.InvariantCulture), Convert.ToString(b, CultureInfo.InvariantCulture), StringComparison.CurrentCultureIgnoreCase));
             return (string.Equals(sort.Order, "DESC", StringComparison.OrdinalIgnoreCase) ? items.OrderByDescending(key, comparer) : items.OrderBy(key, comparer)).ToList();
         }
