@@ -27,7 +27,7 @@ namespace HelixToolkit.Wpf
                 if (orthographic == value)
                     return;
                 orthographic = value;
-                ProjectionCamera camera = value ? new OrthographicCamera() : (ProjectionCamera)new PerspectiveCamera();
+                ProjectionCamera camera = value ? new OrthographicCamera() : new PerspectiveCamera();
                 camera.Position = Camera.Position;
                 camera.LookDirection = Camera.LookDirection;
                 camera.UpDirection = Camera.UpDirection;

@@ -152,8 +152,7 @@ namespace Melnotro.HostStandIn
 
         public bool ValueExists(string argSection, string argName)
         {
-            string value;
-            return file.TryGet(prefix + argSection, argName, out value);
+            return file.TryGet(prefix + argSection, argName, out _);
         }
     }
 
@@ -249,8 +248,7 @@ namespace Melnotro.HostStandIn
 
         public bool OptionExists(string argName)
         {
-            string value;
-            return hostOptions.TryGet(Section, argName, out value);
+            return hostOptions.TryGet(Section, argName, out _);
         }
 
         public bool ReadBoolean(string argName)

@@ -37,8 +37,8 @@ namespace ScintillaNet
         public void GotoPos(int position) => scintilla.CurrentPos = position;
         public void GotoLine(int line) => scintilla.CurrentPos = scintilla.Lines[line].StartPosition;
         public void EnsureVisibleEnforcePolicy(int line) => scintilla.Scrolling.FirstLine = Math.Min(scintilla.Scrolling.FirstLine, line);
-        public void SetSelBack(bool useSelectionBackColour, int colour) => SelectionBack = useSelectionBackColour ? ColorTranslator.FromWin32(colour) : (Color?)null;
-        public void SetSelFore(bool useSelectionForeColour, int colour) => SelectionFore = useSelectionForeColour ? ColorTranslator.FromWin32(colour) : (Color?)null;
+        public void SetSelBack(bool useSelectionBackColour, int colour) => SelectionBack = useSelectionBackColour ? ColorTranslator.FromWin32(colour) : null;
+        public void SetSelFore(bool useSelectionForeColour, int colour) => SelectionFore = useSelectionForeColour ? ColorTranslator.FromWin32(colour) : null;
 
         internal Color? SelectionBack { get; private set; }
         internal Color? SelectionFore { get; private set; }

@@ -172,7 +172,7 @@ namespace WorkspaceServer
         /// <summary>Text matches, best first (part number hits before others), narrowed by category, stock, RoHS and model filters.</summary>
         private List<JObject> Search(List<string> words, JObject args, JArray categoryIds = null)
         {
-            var categories = ((JArray)categoryIds ?? new JArray()).Select(i => (string)List("Categories").FirstOrDefault(c => (int)c["CategoryId"] == (int)i)?["CategoryName"]).Where(n => n != null).ToList();
+            var categories = (categoryIds ?? new JArray()).Select(i => (string)List("Categories").FirstOrDefault(c => (int)c["CategoryId"] == (int)i)?["CategoryName"]).Where(n => n != null).ToList();
             var mode = (int?)args["FilterMode"] ?? (int?)args["MelnotroFilterMode"];
             return Parts.Where(p => Matches(p, words))
                 .Where(p => categories.Count == 0 || Texts(p["Categories"]).Any(path => categories.Any(c => Like(path, c))))
@@ -288,7 +288,7 @@ namespace WorkspaceServer
 
         private JObject Faceted(List<string> words, JObject args, JArray categoryIds, JArray selections)
         {
-            var selected = ((JArray)selections ?? new JArray()).Cast<JObject>().ToList();
+            var selected = (selections ?? new JArray()).Cast<JObject>().ToList();
             var manufacturers = Ids(args["ManufacturerIds"]).ToList();
             var parts = Search(words, args, categoryIds).Where(p => selected.All(f => Selected(p, f))).ToList();
             if (manufacturers.Count > 0)

@@ -383,7 +383,7 @@ namespace WorkspaceServer
                 Func<List<KeyValuePair<string, string>>, IComparable> key = d =>
                 {
                     var v = Values(d, field.Key).FirstOrDefault() ?? string.Empty;
-                    return double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? (IComparable)Tuple.Create(0, n, string.Empty) : Tuple.Create(1, 0.0, v.ToUpperInvariant());
+                    return double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var n) ? Tuple.Create(0, n, string.Empty) : Tuple.Create(1, 0.0, v.ToUpperInvariant());
                 };
                 sorted = field.Value ? sorted.ThenBy(key) : sorted.ThenByDescending(key);
             }

@@ -64,7 +64,7 @@ namespace DevExpress.Data.Filtering
             {
                 case UnaryOperatorType.Not: return !Evaluator.ToBool(v);
                 case UnaryOperatorType.IsNull: return v == null;
-                default: return v == null ? null : (object)(-Convert.ToDecimal(v, CultureInfo.InvariantCulture));
+                default: return v == null ? null : -Convert.ToDecimal(v, CultureInfo.InvariantCulture);
             }
         }
     }
@@ -259,7 +259,7 @@ namespace DevExpress.Data.Filtering
                 bool not = TryKeyword("Not");
                 Expect(TryKeyword("Null"));
                 var isNull = new UnaryOperator(UnaryOperatorType.IsNull, left);
-                return not ? new UnaryOperator(UnaryOperatorType.Not, isNull) : (CriteriaOperator)isNull;
+                return not ? new UnaryOperator(UnaryOperatorType.Not, isNull) : isNull;
             }
             if (TryKeyword("Like")) return new FunctionOperator(FunctionOperatorType.Custom, new ConstantValue("Like"), left, ParsePrimary());
             if (TryKeyword("Between"))

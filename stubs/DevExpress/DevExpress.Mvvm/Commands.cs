@@ -69,7 +69,7 @@ namespace DevExpress.Mvvm
     {
         public DelegateCommand(Action executeMethod) : this(executeMethod, null) { }
         public DelegateCommand(Action executeMethod, Func<bool> canExecuteMethod)
-            : base(_ => executeMethod(), canExecuteMethod == null ? (Func<object, bool>)null : _ => canExecuteMethod()) { }
+            : base(_ => executeMethod(), canExecuteMethod == null ? null : _ => canExecuteMethod()) { }
 
         public void Execute() => Execute(null);
         public bool CanExecute() => CanExecute(null);
@@ -109,7 +109,7 @@ namespace DevExpress.Mvvm
     {
         public AsyncCommand(Func<Task> executeMethod) : this(executeMethod, null) { }
         public AsyncCommand(Func<Task> executeMethod, Func<bool> canExecuteMethod)
-            : base(_ => executeMethod(), canExecuteMethod == null ? (Func<object, bool>)null : _ => canExecuteMethod()) { }
+            : base(_ => executeMethod(), canExecuteMethod == null ? null : _ => canExecuteMethod()) { }
 
         public Task ExecuteAsync() => ExecuteAsync(null);
     }
