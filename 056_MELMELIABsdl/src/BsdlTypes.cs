@@ -377,35 +377,35 @@ namespace MELMELIA.Bsdl
         }
 
         // Indexer
-        public CellEntry this[int A_0]
+        public CellEntry this[int index]
         {
             get
             {
                 // Indices past the end read as null, so a missing cell number looks like an empty
                 // slot. A negative index is not guarded.
-                if (A_0 >= m_table.Count)
+                if (index >= m_table.Count)
                     return null;
-                return m_table[A_0];
+                return m_table[index];
             }
             set
             {
-                if (A_0 >= m_table.Count)
+                if (index >= m_table.Count)
                 {
                     // Capacity is doubled once up front to limit reallocation; the loop below pads
                     // with null slots until the index exists. With capacity 0 the doubling gives 0
                     // and List grows on its own in Add.
-                    if (A_0 >= m_table.Capacity)
+                    if (index >= m_table.Capacity)
                         m_table.Capacity = m_table.Capacity << 1;
-                    if (A_0 >= m_table.Count)
+                    if (index >= m_table.Count)
                     {
                         do
                         {
                             m_table.Add(null);
                         }
-                        while (A_0 >= m_table.Count);
+                        while (index >= m_table.Count);
                     }
                 }
-                m_table[A_0] = value;
+                m_table[index] = value;
             }
         }
         public int Count
