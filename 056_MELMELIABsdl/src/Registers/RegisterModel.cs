@@ -76,9 +76,9 @@ namespace MELMELIA.Bsdl.Registers
 
         public InstanceBase this[int index] => m_elements[index];
 
-        public override uint MinLength => (uint)m_elements.Values.Sum(e => (long)e.MinLength);
+        public override uint MinLength => (uint)m_elements.Values.Sum(e => e.MinLength);
 
-        public override uint MaxLength => (uint)m_elements.Values.Sum(e => (long)e.MaxLength);
+        public override uint MaxLength => (uint)m_elements.Values.Sum(e => e.MaxLength);
 
         /// <summary>Elements in the order of the range (downto ranges enumerate high to low).</summary>
         public IEnumerator<InstanceBase> GetEnumerator() => Range.Select(i => m_elements[i]).GetEnumerator();
