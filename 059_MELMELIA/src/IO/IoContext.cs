@@ -131,7 +131,7 @@ namespace MELMELIA.IO
         public IIoContext GetIoContext(string filename)
         {
             string directory = Path.GetDirectoryName(filename);
-            return string.IsNullOrEmpty(directory) ? (IIoContext)this : new DerivedIoContext(this, directory);
+            return string.IsNullOrEmpty(directory) ? this : new DerivedIoContext(this, directory);
         }
 
         public string GetMelmeliaFileFilePath()
