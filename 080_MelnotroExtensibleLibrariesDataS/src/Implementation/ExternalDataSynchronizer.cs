@@ -356,7 +356,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                 {
                     TypeMetadata type = DataContext.Types.Dictionary.GetOrDefault(typeId);
                     if (type != null)
-                        UpdateTypeFromSourceData(type, (TypeMetadataDto)null);
+                        UpdateTypeFromSourceData(type, null);
                 }
                 else
                     UpdateTypeFromSourceData(metadata.Data, metadata.Source);
@@ -462,7 +462,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                 {
                     TypeExtensionMetadata typeExtension = DataContext.TypeExtensions.Dictionary.GetOrDefault(typeExtensionId);
                     if (typeExtension != null)
-                        UpdateTypeExtensionFromSourceData(typeExtension, (TypeExtensionMetadataDto)null);
+                        UpdateTypeExtensionFromSourceData(typeExtension, null);
                 }
                 else
                     UpdateTypeExtensionFromSourceData(metadata.Data, metadata.Source);
@@ -537,7 +537,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                 {
                     Entity entity = DataContext.Entities.Dictionary.GetOrDefault(entityId);
                     if (entity != null)
-                        UpdateEntityFromSourceData(entity, (EntityDto)null);
+                        UpdateEntityFromSourceData(entity, null);
                 }
                 else
                     UpdateEntityFromSourceData(sourcedEntity.Data, sourcedEntity.Source);
@@ -660,7 +660,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                 {
                     EntityExtension entityExtension = DataContext.EntityExtensions.Dictionary.GetOrDefault(entityExtensionId);
                     if (entityExtension != null)
-                        UpdateEntityExtensionFromSourceData(entityExtension, (EntityExtensionDto)null);
+                        UpdateEntityExtensionFromSourceData(entityExtension, null);
                 }
                 else
                     UpdateEntityExtensionFromSourceData(sourceEntityExtension.Data, sourceEntityExtension.Source);
