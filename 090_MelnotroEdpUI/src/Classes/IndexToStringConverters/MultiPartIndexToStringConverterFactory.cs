@@ -12,7 +12,7 @@ namespace Melnotro.Edp.UI.Classes.IndexToStringConverters
         {
             var method = SCH.GlobalVars.SchServer?.GetState_SchPreferences()?.Get_MultiPartNamingMethod() ?? Consts.cMultiPartNameByAlpha;
             return method == Consts.cMultiPartNameByNumber
-                ? (IIndexToStringConverter)new NumericIndexToStringConverter()
+                ? new NumericIndexToStringConverter()
                 : new AlphaIndexToStringConverter();
         }
     }
