@@ -144,7 +144,7 @@ namespace Melnotro.ActiveBOM.Catalog
                 if (other is IActiveBomCatalogItem activeItem)
                     return CreateItem((IActiveBomCatalog)catalog, activeItem);
                 var item = CreateItem(catalog, other.LinkedToVault);
-                ((IBomCatalogItem)item).AsCopyable().Assign(other);
+                item.AsCopyable().Assign(other);
                 return item;
             }
 
@@ -269,7 +269,7 @@ namespace Melnotro.ActiveBOM.Catalog
                 switch (itemType)
                 {
                     case BomItemType.Automatic:
-                        item = databaseLinked ? (ActiveBomCatalogItem)new AutomaticDbLinkCatalogItem(catalog) : new AutomaticNonVaultCatalogItem(catalog);
+                        item = databaseLinked ? new AutomaticDbLinkCatalogItem(catalog) : new AutomaticNonVaultCatalogItem(catalog);
                         break;
                     case BomItemType.Vault:
                         item = new AutomaticVaultCatalogItem(catalog);

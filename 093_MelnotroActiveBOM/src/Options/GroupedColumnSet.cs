@@ -84,14 +84,14 @@ namespace Melnotro.ActiveBOM.Options
         /// <summary>A visible order as columns (a width of 0 or less is the default width: none set).</summary>
         public static IList<GridColumnInfo> ToColumns(this IEnumerable<Tuple<string, int>> visibleOrder)
         {
-            return visibleOrder.Select(v => new GridColumnInfo(v.Item1, v.Item2 > 0 ? v.Item2 : (int?)null)).ToList();
+            return visibleOrder.Select(v => new GridColumnInfo(v.Item1, v.Item2 > 0 ? v.Item2 : null)).ToList();
         }
 
         /// <summary>Columns written as parameters ("Name=Width" separated by the separator; see ToParameters).</summary>
         public static IList<GridColumnInfo> ToColumns(this string columns, char separator)
         {
             return ParameterList.FromString(columns ?? string.Empty, separator, false, '"')
-                .Select(p => new GridColumnInfo(p.Key, int.TryParse(p.Value, out var width) ? width : (int?)null))
+                .Select(p => new GridColumnInfo(p.Key, int.TryParse(p.Value, out var width) ? width : null))
                 .ToList();
         }
 
