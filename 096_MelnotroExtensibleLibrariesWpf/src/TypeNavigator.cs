@@ -54,7 +54,7 @@ namespace Melnotro.ExtensibleLibraries.Wpf
         {
             base.UpdateFromSourceCore();
             var root = DataSource.GetTypeMetadata(RootTypeId);
-            var types = root != null ? new[] { root } : (System.Collections.Generic.IEnumerable<ITypeMetadata>)DataSource.GetInheritedTypes(RootTypeId);
+            var types = root != null ? new[] { root } : DataSource.GetInheritedTypes(RootTypeId);
             Nodes.SynchronizeVMWith(types, (src, dst) => src.Id.Equals(dst.TypeId), src => new TreeNode(this, src));
         }
     }
