@@ -106,7 +106,7 @@ namespace Melnotro.Edp.Search.Common.Interfaces.Dto.Filters
         }
 
         public ParameterFilterValue(object id, string value, EqualityCondition equalityCondition = EqualityCondition.Equal)
-            : this(id, value, (long?)null)
+            : this(id, value, null)
         {
             EqualityCondition = equalityCondition;
         }
