@@ -10,8 +10,8 @@ namespace Melnotro.Controls.Interfaces
     }
 }
 
-namespace Melnotro.Controls.Tools { internal class NsPlaceholder { } }
-namespace Melnotro.Controls.Tools.Skins { internal class NsPlaceholder { } }
+namespace Melnotro.Controls.Tools { }
+namespace Melnotro.Controls.Tools.Skins { }
 
 namespace DevExpress.UserSkins
 {
