@@ -7,7 +7,7 @@ namespace MELMELIA.Bsdl
 {
     /// <summary>
     /// Stand-in for the row form of CellTypeBuilder that CellTypes' built-in tables use
-    /// (<c>new CellTypeBuilder("BC_1").Add(8 sources)...ToCellType()</c>). The first commit's
+    /// (<c>new CellTypeBuilder("BC_1").Add(8 sources)...ToCellType()</c>). The code base's
     /// CellTypeBuilder has only the capture-description indexer, and the meaning of the eight
     /// columns is not known (they do not match the 10 x 4 capture description), so the rows are
     /// kept but turning them into a cell type refuses: the first use of CellTypes throws.
@@ -41,7 +41,7 @@ namespace MELMELIA.Bsdl.Properties
     /// <summary>
     /// Stand-in for the generated resources of the part: the built-in cell libraries
     /// (GENERIC_CELL_LIBRARY, BSC_CELL_LIBRARY, STP_CELL_LIBRARY, COMMON_DEFS) are not in the
-    /// first commit, so looking one up throws MissingManifestResourceException.
+    /// code base, so looking one up throws MissingManifestResourceException.
     /// </summary>
     internal static class Resources
     {

@@ -1,7 +1,7 @@
 namespace Melnotro.EDITSCRIPT.ServerViews
 {
     /// <summary>
-    /// The watch list panel (its class is not in the first commit; only its constructor is called).
+    /// The watch list panel (its class is not in the code base; only its constructor is called).
     /// </summary>
     public class WatchListPanel : EditScriptPanelBase
     {

@@ -27,7 +27,7 @@ namespace Melnotro.Controls
     {
         private static Bitmap advancedSearchImage;
 
-        /// <summary>Blank placeholder: the image resources are not in the first commit.</summary>
+        /// <summary>Blank placeholder: the image resources are not in the code base.</summary>
         internal static Bitmap AdvancedSearchImage => advancedSearchImage ?? (advancedSearchImage = new Bitmap(16, 16));
     }
 }

@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
 
-// The layout viewer's tests in this tree (the first commit names its own test assembly, LayoutViewerTest, in Layer.cs).
+// The layout viewer's tests in this tree (the code base names its own test assembly, LayoutViewerTest, in Layer.cs).
 [assembly: InternalsVisibleTo("MelViewers.Tests")]
 [assembly: InternalsVisibleTo("MelUi.Tests")]

@@ -1,4 +1,4 @@
-// Namespaces the files import whose types are not in the first commit (nothing from them is used yet).
+// Namespaces the files import whose types are not in the code base (nothing from them is used yet).
 namespace CSharpPlugin.Symbols { }
 namespace CSharpPlugin.Graphics { }
 namespace CSharpPlugin.Network { }

@@ -132,7 +132,7 @@ namespace MELMELIA.Bsdl.Lexer
 
     /// <summary>
     /// Terminals of the BSDL grammar named by the parser. The grammar's own symbol table is not
-    /// in the first commit, so these codes follow the lexer's tokens.
+    /// in the code base, so these codes follow the lexer's tokens.
     /// </summary>
     internal enum BsdlCoreToken
     {

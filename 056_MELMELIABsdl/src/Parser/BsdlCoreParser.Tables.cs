@@ -4,7 +4,7 @@ namespace MELMELIA.Bsdl.Parser
     {
         /// <summary>
         /// The rule table of the generated description grammar (left-hand symbol and right-hand
-        /// length of each of its 538 rules). The first commit declares the other generated tables
+        /// length of each of its 538 rules). The code base declares the other generated tables
         /// (yyActionTable, yyStateTable, yyTokenName) but fills none of them and has no rule table
         /// at all, so it is declared here, equally unfilled: the description parser cannot run
         /// until the grammar's tables are regenerated.

@@ -3,7 +3,7 @@ using System.IO;
 namespace MELMELIA.BsdlLibrary.Properties
 {
     /// <summary>
-    /// Stand-in for the part's generated resources, which are not in the first commit.
+    /// Stand-in for the part's generated resources, which are not in the code base.
     /// SQLiteConnectionString is the plain form the connection code formats with the library path;
     /// DefaultManufacturer is the manufacturer list a new library starts with (CSV "web site,JEDEC
     /// id,name", no header), shipped as DefaultManufacturer.csv: the makers of common JTAG devices

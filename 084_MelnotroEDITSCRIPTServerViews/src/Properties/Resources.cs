@@ -1,4 +1,4 @@
-// The panels' user-interface texts (their resource table is not in the first commit).
+// The panels' user-interface texts (their resource table is not in the code base).
 namespace Melnotro.EDITSCRIPT.ServerViews.Properties
 {
     internal static class Resources

@@ -3,7 +3,7 @@ using System.IO;
 namespace CSharpPlugin.Properties
 {
     /// <summary>
-    /// The editor's embedded resources (the resource file is not in the first commit): the hand
+    /// The editor's embedded resources (the resource file is not in the code base): the hand
     /// cursor is a blank 32x32 placeholder cursor.
     /// </summary>
     public static class Resources

@@ -1,4 +1,4 @@
-// The plug-in's user-interface texts (its resource table is not in the first commit).
+// The plug-in's user-interface texts (its resource table is not in the code base).
 namespace Plugins.AdvancedSearch.Wpf.Properties
 {
     internal static class Resources

@@ -1,4 +1,4 @@
-// The aspects' user-interface texts (their resource table is not in the first commit).
+// The aspects' user-interface texts (their resource table is not in the code base).
 namespace Plugins.RevisionAspects.BaseDetails.Wpf.Properties
 {
     internal static class Resources

@@ -1,4 +1,4 @@
-// The aspect's user-interface texts (its resource table is not in the first commit).
+// The aspect's user-interface texts (its resource table is not in the code base).
 namespace Plugins.RevisionAspects.Details.Wpf.Properties
 {
     internal static class Resources
