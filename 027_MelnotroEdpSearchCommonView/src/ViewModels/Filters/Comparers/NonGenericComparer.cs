@@ -9,16 +9,16 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels.Filters.Comparers
     /// </summary>
     public class NonGenericComparer<T> : IComparer
     {
-        private IComparer<T> сomparer;
+        private IComparer<T> comparer;
 
-        public NonGenericComparer(IComparer<T> сomparer)
+        public NonGenericComparer(IComparer<T> comparer)
         {
-            this.сomparer = сomparer;
+            this.comparer = comparer;
         }
 
         public int Compare(object a, object b)
         {
-            return сomparer.Compare((T)a, (T)b);
+            return comparer.Compare((T)a, (T)b);
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 		private FolderItemsShowPageInfo showPageInfo;
 		private BaseItemWrapper focusedItem;
 		private BaseItemWrapper seletedItem;
-		private BaseItemWrapper savedSeleсtedItem;
+		private BaseItemWrapper savedSelectedItem;
 		private bool isLoading;
 		private int folderItemsAllCount;
 		private int lastRequestNumber;
@@ -206,9 +206,9 @@ namespace Plugins.FolderAspects.FolderBrowseItems.Wpf.Views
 			// The selection is kept only when the same folder is shown again. Moving to another
 			// folder clears it.
 			if (Folder != null  && Folder.GetGUID() == folder.GetGUID())
-				savedSeleсtedItem = seletedItem;
+				savedSelectedItem = seletedItem;
 			else
-				savedSeleсtedItem = null;
+				savedSelectedItem = null;
 			var vaultChanged = Vault != vault;
 			await base.SetState(vault, folder, context);
 
