@@ -85,7 +85,7 @@ namespace MELMELIA.Serialization
             {
                 while (true)
                 {
-                    var value = default(T);
+                    T value;
 
                     try
                     {
