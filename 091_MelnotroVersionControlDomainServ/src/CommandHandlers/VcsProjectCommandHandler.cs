@@ -352,9 +352,10 @@ namespace Melnotro.VersionControl.DomainServices.CommandHandlers
             var filesToRefresh = internalProject == null ? new List<string> { projectPath } : GetFilesToRefresh(internalProject, projectPath);
 
             var folders = filesToRefresh.Select(filePath => FileSystemService.GetParentFolder(filePath)).Distinct();
+            var projectGuid = internalProject?.DM_ManagedProjectGUID();
             foreach (var folder in folders)
             {
-                BackgroundService.InvalidateDirectoryTree(folder, project.GetProject()?.DM_ManagedProjectGUID());
+                BackgroundService.InvalidateDirectoryTree(folder, projectGuid);
             }
         }
 
