@@ -30,17 +30,15 @@ namespace MELMELIA.Hwif.XJLink2
             // and anything else queues nothing. Handlers go through BeginInvoke and are not run
             // here, so the peek does not advance and one handler is queued per call.
             int next = (int)RecPlay.PlaybackPeekNext2();
-            if (next != 51)
-            {
-                if (next != 52)
-                    return;
-                arguments = new object[0];
-                BeginInvoke(new Action(PlaybackCompletedRead), arguments);
-            }
-            else
+            if (next == 51)
             {
                 arguments = new object[0];
                 BeginInvoke(new Action(PlaybackCompletedWrite), arguments);
+            }
+            else if (next == 52)
+            {
+                arguments = new object[0];
+                BeginInvoke(new Action(PlaybackCompletedRead), arguments);
             }
         }
     }
