@@ -245,30 +245,22 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle
 		private void HandleGetItem(object sender, AsyncCallbackEventArgs e)
 		{
 			itemResult = e.Result as IULB_ItemsResult;
-			// A failed item request starts neither follow-up request, so the else branch below sets
-			// the message and summary.
-			if (itemResult.GetOutput().GetSuccess())
+			// Retrieve the item
+			// A failed item request, like one that found no item, starts neither follow-up request,
+			// so the else branch below sets the message and summary.
+			if (itemResult.GetOutput().GetSuccess() && itemResult.GetFirstItem() != null)
 			{
-				// Retrieve the item
-				if (itemResult.GetFirstItem() != null)
-				{
-					// Get LifecycleDefinition GUIDs
-					AsyncCallbackDXP callback = new AsyncCallbackDXP();
-					callback.OnRecieveResult += HandleGetDefinition;
-					// Both follow-up requests run concurrently, and whichever finishes second
-					// completes the retrieval.
-					Vault.GetLifeCycleDefinitionsByGUID(itemResult.GetFirstItem().GetLifeCycleDefinitionGUID(), new TEDMS_VaultFlagSet(), callback);
+				// Get LifecycleDefinition GUIDs
+				AsyncCallbackDXP callback = new AsyncCallbackDXP();
+				callback.OnRecieveResult += HandleGetDefinition;
+				// Both follow-up requests run concurrently, and whichever finishes second
+				// completes the retrieval.
+				Vault.GetLifeCycleDefinitionsByGUID(itemResult.GetFirstItem().GetLifeCycleDefinitionGUID(), new TEDMS_VaultFlagSet(), callback);
 
-					// Get RevisionScheme GUIDs
-					AsyncCallbackDXP callback1 = new AsyncCallbackDXP();
-					callback1.OnRecieveResult += HandleGetScheme;
-					Vault.GetRevisionNamingSchemesByGUID(itemResult.GetFirstItem().GetRevisionNamingSchemeGUID(), new TEDMS_VaultFlagSet(), callback1);
-				}
-				else
-				{
-					ShowMessage(Resources.Text_LifecycleInfNotAvailable);
-					RevisionDetailsFrame.SetOnSummaryFrame_UpdateAspectSummary("B7853954-5A76-40A1-A555-A89FFC228889");
-				}
+				// Get RevisionScheme GUIDs
+				AsyncCallbackDXP callback1 = new AsyncCallbackDXP();
+				callback1.OnRecieveResult += HandleGetScheme;
+				Vault.GetRevisionNamingSchemesByGUID(itemResult.GetFirstItem().GetRevisionNamingSchemeGUID(), new TEDMS_VaultFlagSet(), callback1);
 			}
 			else
 			{
