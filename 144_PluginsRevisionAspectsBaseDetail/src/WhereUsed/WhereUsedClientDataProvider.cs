@@ -386,8 +386,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
                 return;
             }
 
-            vaultCount--;
-            FinishedLoading();
+            ItemVaultAnswered();
         }
 
         private string GetItemRevisionGUIDs(IInterfaceList revisions)
@@ -404,8 +403,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
             // There is nothing to link when either side has no revisions, so no query is sent.
             if (string.IsNullOrEmpty(itemRevGuids) || string.IsNullOrEmpty(refDesItemRevGuids))
             {
-                vaultCount--;
-                FinishedLoading();
+                ItemVaultAnswered();
                 return;
             }
 
@@ -422,8 +420,7 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
         {
             if (!CheckQueryResult(e))
             {
-                vaultCount--;
-                FinishedLoading();
+                ItemVaultAnswered();
                 return;
             }
 
@@ -436,12 +433,17 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.WhereUsed
                 revisionGUIDsUsed.Add(key);
             }
 
-            // Only the callback that brings the item-vault count to 0 completes the load.
+            ItemVaultAnswered();
+        }
+
+        /// <summary>
+        /// Counts one item vault as done, whether its lookups answered or failed or it had nothing
+        /// to look up. Only the call that brings the item-vault count to 0 completes the load.
+        /// </summary>
+        private void ItemVaultAnswered()
+        {
             vaultCount--;
-            if (vaultCount == 0)
-            {
-                FinishedLoading();
-            }
+            FinishedLoading();
         }
 
         private IEDM_AsyncContext CreateAndInitContext(int currentPage)
