@@ -82,11 +82,9 @@ namespace MELMELIA.ProjectClasses
         {
             if (Resolved)
             {
-                // Disable runs before the pin is detached, so the disconnection is disposed while
-                // its pin is still valid.
-                bool wasEnabled = m_enabled;
-                Disable();
-                m_enabled = wasEnabled;
+                // The disconnection is removed before the pin is detached, so it is disposed while
+                // its pin is still valid. Enabled is kept for the next resolve.
+                RemoveDisconnection();
                 Pin.Detach();
                 Resolved = false;
             }
@@ -119,12 +117,17 @@ namespace MELMELIA.ProjectClasses
 
         public void Disable()
         {
+            RemoveDisconnection();
+
+            m_enabled = false;
+        }
+
+        private void RemoveDisconnection()
+        {
             // Remove the disconnection.
             m_disconnection?.Dispose();
             // Setting this to null lets a later Enable create a new disconnection.
             m_disconnection = null;
-
-            m_enabled = false;
         }
 
         private bool ResolvePinAndCheck(ConnectorResolveContext context)
