@@ -38,11 +38,10 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         private const double m_minZoomForComponentHighlight = 0.85;
 
         /// <summary>
-        /// Annotations added for the current highlight. ClearSearchResultHighlights removes each
-        /// from the page recorded at the same index in m_currentAnnotationPages.
+        /// Annotations added for the current highlight, each with the page it was added to.
+        /// ClearSearchResultHighlights removes each from that page.
         /// </summary>
-        private readonly List<pdftron.PDF.Annot> m_currentAnnotations = new List<pdftron.PDF.Annot>();
-        private readonly List<int> m_currentAnnotationPages = new List<int>();
+        private readonly List<(pdftron.PDF.Annot Annot, int Page)> m_currentAnnotations = new List<(pdftron.PDF.Annot Annot, int Page)>();
         SchematicSearchStatusWatcher m_searchWatcher;
 
         private PageDisplay m_pageDisplay;
@@ -654,12 +653,10 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
                 ClearSearchResultHighlights();
             }
 
-            m_currentAnnotations.Add(CreateAndInsertSearchResultAnnotation(result));
-            m_currentAnnotationPages.Add(result.Page);
+            m_currentAnnotations.Add((CreateAndInsertSearchResultAnnotation(result), result.Page));
             if(result.OwningDeviceResult != null)
             {
-                m_currentAnnotations.Add(CreateAndInsertSearchResultAnnotation(result.OwningDeviceResult));
-                m_currentAnnotationPages.Add(result.OwningDeviceResult.Page);
+                m_currentAnnotations.Add((CreateAndInsertSearchResultAnnotation(result.OwningDeviceResult), result.OwningDeviceResult.Page));
             }
 
             m_document.Unlock();
@@ -675,8 +672,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             ClearHighlightedText();
             ClearSearchResultHighlights();
 
-            m_currentAnnotations.Add(CreateAndInsertTextSearchResultAnnotation(result));
-            m_currentAnnotationPages.Add(result.Page);
+            m_currentAnnotations.Add((CreateAndInsertTextSearchResultAnnotation(result), result.Page));
             
             m_document.Unlock();
 
@@ -691,10 +687,8 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
         /// </summary>
         public void ClearSearchResultHighlights()
         {
-            int index = 0;
-            foreach (pdftron.PDF.Annot annot in m_currentAnnotations)
+            foreach (var (annot, pageNum) in m_currentAnnotations)
             {
-                int pageNum = m_currentAnnotationPages[index++];
                 pdftron.PDF.Page page = m_document.GetPage(pageNum);
                 if(page != null)
                 {
@@ -715,7 +709,6 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             }
 
             m_currentAnnotations.Clear();
-            m_currentAnnotationPages.Clear();
         }
 
         public void ClearHighlightedText()
@@ -1069,7 +1062,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             pdftron.PDF.Rect currentRectangle;
             if (m_currentAnnotations.Count > 1)
             {
-                var annotRects = m_currentAnnotations.Select(a => a.GetRect());
+                var annotRects = m_currentAnnotations.Select(a => a.Annot.GetRect());
                 var minX = annotRects.Min(r => r.x1);
                 var maxX = annotRects.Max(r => r.x2);
                 var minY = annotRects.Min(r => r.y1);
@@ -1081,7 +1074,7 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             }
             else
             {
-                currentRectangle = m_currentAnnotations[0].GetRect();
+                currentRectangle = m_currentAnnotations[0].Annot.GetRect();
 
                 // If only one result is found then the screen is zoomed to show that result.
             }
@@ -1318,7 +1311,6 @@ namespace MELMELIA.SchematicViewer.PresentationLayer
             m_document?.Close();
 
             m_currentAnnotations.Clear();
-            m_currentAnnotationPages.Clear();
 
             // Rotations and page link indexes from the previous load are reset here.
             m_defaultPageRotations.Clear();
