@@ -129,8 +129,7 @@ namespace MELMELIA.Library
                     // Each word is wrapped as %word% for a contains match. Words are bound as
                     // parameters, so LIKE wildcards such as % or _ typed by the user still act as
                     // wildcards.
-                    var value = searchTerms[i];
-                    value = $"%{value}%";
+                    var value = $"%{searchTerms[i]}%";
 
                     var fieldName = $"@Parameter{i.ToString()}";
                     filesListParameters.Add(new OleDbParameter(fieldName, value) { OleDbType = OleDbType.LongVarChar });

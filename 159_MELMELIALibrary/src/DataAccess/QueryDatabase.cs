@@ -126,8 +126,7 @@ namespace MELMELIA.Library.DataAccess
             {
                 for (var i = 0; i < words.Length; ++i)
                 {
-                    var word = words[i];
-                    word = "%" + word + "%";
+                    var word = "%" + words[i] + "%";
                     // Each word gets its own parameter. The same names are reused in both queries,
                     // so the two parameter sets hold identical values.
                     var paramName = "@Parameter" + i;

@@ -119,9 +119,7 @@ namespace MELMELIA.Library.Jet
 			{
 				for (int i = 0; i < parts.Count(); i++)
 				{
-					string clause = parts[i];
-
-					clause = $"%{clause}%";
+					string clause = $"%{parts[i]}%";
 					// The same names are reused in both queries because OLE DB binds parameters by
 					// position, not by name. Each list must therefore follow the order the names
 					// appear in its WHERE text.
