@@ -161,28 +161,15 @@ namespace MELMELIA.Controls.TreeList
         /// recursing into expanded sub nodes. For example, 3 shown children, one of them expanded
         /// with 2 shown rows, gives 5.
         /// </summary>
-        public int TotalExpandedNodesCount
+        public int TotalExpandedNodesCount => CountRowsOfFirstSubNodes(SubNodesToDisplayCount());
+
+        /// <summary>
+        /// Counts the rows of the first subNodesShown sub nodes, each one row for itself plus the
+        /// rows shown beneath it when it is expanded.
+        /// </summary>
+        private int CountRowsOfFirstSubNodes(int subNodesShown)
         {
-            get
-            {
-                var totalSubNodesCurrentlyDisplayed = 0;
-
-                var subNodesToDisplayCount = SubNodesToDisplayCount();
-
-                for (int i = 0; i < subNodesToDisplayCount; ++i)
-                {
-                    var subNode = m_subNodes[i];
-
-                    totalSubNodesCurrentlyDisplayed++; // for the node itself
-
-                    if (subNode.Expanded)
-                    {
-                        totalSubNodesCurrentlyDisplayed += subNode.TotalExpandedNodesCount;
-                    }
-                }
-
-                return totalSubNodesCurrentlyDisplayed;
-            }
+            return m_subNodes.Take(subNodesShown).Sum(n => n.Expanded ? 1 + n.TotalExpandedNodesCount : 1);
         }
 
         public TreeListCombo TreeList => this.ListView as TreeListCombo;
@@ -253,8 +240,7 @@ namespace MELMELIA.Controls.TreeList
         {
             // Must be read before m_subNodes is replaced, since it is the only record of how many
             // rows the old set occupied.
-            var totalSubNodesPreviouslyDisplayed = m_subNodes.Take(m_subNodesCurrentlyDisplayed)
-                .Sum(n => n.Expanded ? 1 + n.TotalExpandedNodesCount : 1);
+            var totalSubNodesPreviouslyDisplayed = CountRowsOfFirstSubNodes(m_subNodesCurrentlyDisplayed);
 
             m_subNodes = subNodesForThisNode;
             
