@@ -46,24 +46,12 @@ namespace MELMELIA.Controls
 
         private void Model_RowsAdded(object sender, RowsAddedEventArgs e)
         {
-            if (InvokeRequired)
-            {
-                this.BeginInvoke(() => Model_RowsAdded(sender, e));
-                return;
-            }
-
-            AddRows(e.Rows);
+            this.BeginInvokeIfRequired(() => AddRows(e.Rows));
         }
 
         private void Model_RowsRemoved(object sender, RowsRemovedEventArgs e)
         {
-            if (InvokeRequired)
-            {
-                this.BeginInvoke(() => Model_RowsRemoved(sender, e));
-                return;
-            }
-
-            RemoveRows(e.RowNames);
+            this.BeginInvokeIfRequired(() => RemoveRows(e.RowNames));
         }
 
         private void Model_RowsModified(object sender, RowsModifiedEventArgs e)
