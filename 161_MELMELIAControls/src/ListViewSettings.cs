@@ -134,28 +134,34 @@ namespace MELMELIA.Controls
         {
             // HiddenColumns, ColumnWidths or SortOrder that was not stored (null) stays null. Hidden
             // columns that the map drops are removed.
-            var newHiddenColumns = new SerializableList<int>();
-            foreach (var oldIndex in HiddenColumns ?? newHiddenColumns)
+            if (HiddenColumns != null)
             {
-                var newIndex = map(oldIndex);
-                if (newIndex != null) newHiddenColumns.Add((int) newIndex);
-            }
-            if (HiddenColumns != null) HiddenColumns = newHiddenColumns;
-
-            var newColumnWidths = new List<int>();
-            // Positions that no old column maps to are padded with 0, meaning no saved width. For
-            // example, widths [80] with map 0→2 give [0, 0, 80].
-            for (int oldIndex = 0; oldIndex < (ColumnWidths?.Length ?? 0); ++ oldIndex)
-            {
-                var newIndex = map(oldIndex);
-                if(newIndex != null)
+                var newHiddenColumns = new SerializableList<int>();
+                foreach (var oldIndex in HiddenColumns)
                 {
-                    int nnewIndex = (int)newIndex;
-                    while (newColumnWidths.Count <= nnewIndex) newColumnWidths.Add(0);
-                    newColumnWidths[nnewIndex] = ColumnWidths[oldIndex];
+                    var newIndex = map(oldIndex);
+                    if (newIndex != null) newHiddenColumns.Add((int) newIndex);
                 }
+                HiddenColumns = newHiddenColumns;
             }
-            if (ColumnWidths != null) ColumnWidths = newColumnWidths.ToArray();
+
+            if (ColumnWidths != null)
+            {
+                var newColumnWidths = new List<int>();
+                // Positions that no old column maps to are padded with 0, meaning no saved width.
+                // For example, widths [80] with map 0→2 give [0, 0, 80].
+                for (int oldIndex = 0; oldIndex < ColumnWidths.Length; ++ oldIndex)
+                {
+                    var newIndex = map(oldIndex);
+                    if(newIndex != null)
+                    {
+                        int nnewIndex = (int)newIndex;
+                        while (newColumnWidths.Count <= nnewIndex) newColumnWidths.Add(0);
+                        newColumnWidths[nnewIndex] = ColumnWidths[oldIndex];
+                    }
+                }
+                ColumnWidths = newColumnWidths.ToArray();
+            }
             if (SortOrder == null) return;
 
             // Sort columns the map drops become -1. If the primary is lost, the secondary is

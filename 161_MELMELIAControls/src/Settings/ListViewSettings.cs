@@ -143,40 +143,44 @@ namespace MELMELIA.Controls.Settings
         public void Remap(Func<int, int?> map)
         {
             // Hidden columns that the map drops (returns null for) are removed from the list.
-            var hiddenColumns = new SerializableList<int>();
-            foreach (int i in HiddenColumns ?? hiddenColumns)
-            {
-                int? val = map(i);
-                if (val.HasValue)
-                    hiddenColumns.Add(val.GetValueOrDefault());
-            }
-
             if (HiddenColumns != null)
-                HiddenColumns = hiddenColumns;
-
-            var columnWidths = new List<int>();
-            // Every stored width moves to its mapped index, and the array grows to fit the largest
-            // one. Example: with widths [50,70] and a map of 0→3, 1→null, the result is
-            // [0,0,0,50].
-            for (int i = 0; i < (ColumnWidths?.Length ?? 0); ++i)
             {
-                int? newIndex = map(i);
-
-                // Don't remap columns that were not in the model
-                if (newIndex.HasValue)
+                var hiddenColumns = new SerializableList<int>();
+                foreach (int i in HiddenColumns)
                 {
-                    int modelIndex = newIndex.GetValueOrDefault();
-
-                    // Pad out the array if it's not big enough.  But don't pad any more than this.
-                    while (columnWidths.Count <= modelIndex)
-                        columnWidths.Add(0);
-
-                    columnWidths[modelIndex] = ColumnWidths[i];
+                    int? val = map(i);
+                    if (val.HasValue)
+                        hiddenColumns.Add(val.GetValueOrDefault());
                 }
+
+                HiddenColumns = hiddenColumns;
             }
 
             if (ColumnWidths != null)
+            {
+                var columnWidths = new List<int>();
+                // Every stored width moves to its mapped index, and the array grows to fit the
+                // largest one. Example: with widths [50,70] and a map of 0→3, 1→null, the result
+                // is [0,0,0,50].
+                for (int i = 0; i < ColumnWidths.Length; ++i)
+                {
+                    int? newIndex = map(i);
+
+                    // Don't remap columns that were not in the model
+                    if (newIndex.HasValue)
+                    {
+                        int modelIndex = newIndex.GetValueOrDefault();
+
+                        // Pad out the array if it's not big enough.  But don't pad any more than this.
+                        while (columnWidths.Count <= modelIndex)
+                            columnWidths.Add(0);
+
+                        columnWidths[modelIndex] = ColumnWidths[i];
+                    }
+                }
+
                 ColumnWidths = columnWidths.ToArray();
+            }
 
             if (SortOrder == null)
                 return;
