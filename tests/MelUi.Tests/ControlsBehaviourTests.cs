@@ -107,42 +107,30 @@ namespace MelUi.Tests
         [Fact]
         public void DialogCentredOnAPanelInAFormSitsOverThePanel()
         {
-            Exception failure = null;
             Point expected = Point.Empty, actual = Point.Empty;
-            var thread = new Thread(() =>
+            OnStaThread(() =>
             {
-                try
+                using (var form = new Form { Size = new Size(500, 400), StartPosition = FormStartPosition.Manual, Location = new Point(100, 100) })
                 {
-                    using (var form = new Form { Size = new Size(500, 400), StartPosition = FormStartPosition.Manual, Location = new Point(100, 100) })
+                    var panel = new Panel { Location = new Point(120, 80), Size = new Size(200, 100) };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    ControlsOnScreenTests.Pump(300);
+
+                    using (var dialog = new Form { Size = new Size(120, 60), FormBorderStyle = FormBorderStyle.None })
                     {
-                        var panel = new Panel { Location = new Point(120, 80), Size = new Size(200, 100) };
-                        form.Controls.Add(panel);
-                        form.Show();
+                        dialog.ShowCenteredInParent(panel);
                         ControlsOnScreenTests.Pump(300);
 
-                        using (var dialog = new Form { Size = new Size(120, 60), FormBorderStyle = FormBorderStyle.None })
-                        {
-                            dialog.ShowCenteredInParent(panel);
-                            ControlsOnScreenTests.Pump(300);
-
-                            var panelOnScreen = panel.PointToScreen(Point.Empty);
-                            expected = new Point(panelOnScreen.X + 100 - 60, panelOnScreen.Y + 50 - 30);
-                            actual = dialog.Location;
-                            dialog.Close();
-                        }
-                        form.Close();
+                        var panelOnScreen = panel.PointToScreen(Point.Empty);
+                        expected = new Point(panelOnScreen.X + 100 - 60, panelOnScreen.Y + 50 - 30);
+                        actual = dialog.Location;
+                        dialog.Close();
                     }
-                }
-                catch (Exception e)
-                {
-                    failure = e;
+                    form.Close();
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
 
-            Assert.True(failure == null, failure?.ToString());
             Assert.Equal(expected, actual);
         }
 
@@ -223,24 +211,36 @@ namespace MelUi.Tests
         /// </summary>
         private static void OnGrid(Action<Grid> check)
         {
+            OnStaThread(() =>
+            {
+                using (var form = new Form())
+                {
+                    var grid = new Grid { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+                    grid.Columns.Add("Designator", "Designator");
+                    grid.Columns.Add("Value", "Value");
+                    grid.Columns.Add("Comment", "Comment");
+                    grid.Rows.Add(4);
+                    form.Controls.Add(grid);
+                    form.Show();
+                    ControlsOnScreenTests.Pump(200);
+                    check(grid);
+                    form.Close();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs the body on a thread of its own in a single-threaded apartment, as WinForms needs, and
+        /// fails with what it threw.
+        /// </summary>
+        private static void OnStaThread(Action body)
+        {
             Exception failure = null;
             var thread = new Thread(() =>
             {
                 try
                 {
-                    using (var form = new Form())
-                    {
-                        var grid = new Grid { Dock = DockStyle.Fill, AllowUserToAddRows = false };
-                        grid.Columns.Add("Designator", "Designator");
-                        grid.Columns.Add("Value", "Value");
-                        grid.Columns.Add("Comment", "Comment");
-                        grid.Rows.Add(4);
-                        form.Controls.Add(grid);
-                        form.Show();
-                        ControlsOnScreenTests.Pump(200);
-                        check(grid);
-                        form.Close();
-                    }
+                    body();
                 }
                 catch (Exception e)
                 {
