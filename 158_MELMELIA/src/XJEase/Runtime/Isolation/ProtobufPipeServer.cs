@@ -96,7 +96,7 @@ namespace MELMELIA.XJEase.Runtime.Isolation {
 			{
 				while (true)
 				{
-					var item = default(T);
+					T item;
 
 					try
 					{
