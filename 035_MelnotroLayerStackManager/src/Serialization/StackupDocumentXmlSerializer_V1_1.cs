@@ -1431,6 +1431,7 @@ namespace Melnotro.LayerStackManager.Serialization
                         using (var stream = new MemoryStream(Convert.FromBase64String(value)))
                         {
                             var serializer = new BinaryFormatter();
+                            serializer.Binder = new SerializationHelper.PropertyTypeBinder(propertyType);
                             var deserialized = serializer.Deserialize(stream);
                             return deserialized;
                         }

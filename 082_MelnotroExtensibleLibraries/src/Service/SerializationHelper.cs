@@ -248,7 +248,7 @@ namespace Melnotro.ExtensibleLibraries.Service
 			}
 		}
 
-		private sealed class PropertyTypeBinder : SerializationBinder
+		public sealed class PropertyTypeBinder : SerializationBinder
 		{
 			private readonly HashSet<Type> allowedTypes = new HashSet<Type>();
 

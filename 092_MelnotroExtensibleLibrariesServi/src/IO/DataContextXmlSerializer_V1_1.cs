@@ -951,6 +951,7 @@ namespace Melnotro.ExtensibleLibraries.Service.IO
 					using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(reader.ReadElementContentAsString())))
 					{
 						BinaryFormatter formatter = new BinaryFormatter();
+						formatter.Binder = new SerializationHelper.PropertyTypeBinder(propertyType);
 						propertyValue = formatter.Deserialize(stream);
 					}
 					break;
