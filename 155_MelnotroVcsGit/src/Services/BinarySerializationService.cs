@@ -20,10 +20,10 @@ namespace Melnotro.Vcs.Git.Services
                 using (var memoryStream = new MemoryStream(target))
                 {
                     // The binder resolves types against assemblies already loaded in this process,
-                    // matching by name and ignoring version.
+                    // matching by name and ignoring version, and binds only types of T's assembly.
                     var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter
                     {
-                        Binder = new BinarySerializationTypeBinder()
+                        Binder = new BinarySerializationTypeBinder(typeof(T).Assembly)
                     };
                     return (T)formatter.Deserialize(memoryStream);
                 }

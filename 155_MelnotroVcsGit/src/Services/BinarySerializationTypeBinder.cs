@@ -8,6 +8,16 @@ namespace Melnotro.Vcs.Git.Services
     {
         public const char Splitter = ',';
 
+        private readonly System.Reflection.Assembly allowedAssembly;
+
+        /// <summary>
+        /// Only types declared in allowedAssembly, the assembly of the type being read, are bound.
+        /// </summary>
+        public BinarySerializationTypeBinder(System.Reflection.Assembly allowedAssembly)
+        {
+            this.allowedAssembly = allowedAssembly;
+        }
+
         public override Type BindToType(string assemblyName, string typeName)
         {
             Type typeToDeserialize = null;
@@ -34,7 +44,12 @@ namespace Melnotro.Vcs.Git.Services
                 }
             }
 
-            // Null when no loaded assembly matches.
+            // A type that no loaded assembly holds, or one outside the allowed assembly, is refused
+            // rather than left to the formatter's own lookup.
+            if (typeToDeserialize == null || typeToDeserialize.Assembly != allowedAssembly)
+            {
+                throw new SerializationException(string.Format("Type {0} is not expected here", typeName));
+            }
             return typeToDeserialize;
         }
     }
