@@ -41,11 +41,11 @@ namespace Melnotro.ActiveBOM.Server.Common
         {
             updateCount++;
 
-            // Every Begin, nested ones included, discards changes noted earlier in the same batch.
-            needsUpdating = false;
-
             if (1 == updateCount)
             {
+                // Only the outermost Begin starts a new batch; a nested Begin keeps the changes
+                // noted earlier in the same batch.
+                needsUpdating = false;
                 StateChanged?.Invoke(this, new UpdatingEventArgs(UpdatingAction.Began));
             }
         }
