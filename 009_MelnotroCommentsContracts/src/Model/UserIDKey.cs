@@ -52,15 +52,12 @@ namespace Melnotro.Comments.Contracts.Model
         }
 
         /// <summary>
-        /// Hashes all three ids with the default case-sensitive comparer, so keys that Equals calls
-        /// equal can hash differently.
+        /// Keys that match on any one id, ignoring case, are equal, so no id can feed the hash: all
+        /// keys hash alike and Equals decides.
         /// </summary>
         public override int GetHashCode()
         {
             var hashCode = -102258539;
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(GlobalUserID);
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.TennantUserID);
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this.EmailAddress);
             return hashCode;
         }
 
