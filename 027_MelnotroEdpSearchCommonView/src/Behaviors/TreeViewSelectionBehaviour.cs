@@ -280,8 +280,11 @@ namespace Melnotro.Edp.Search.Common.View.Behaviors
                 ((ISelectable)item).IsSelected = false;
 
             // The flag is lowered before the clicked item is set, so that change's callback runs
-            // one full parent refresh and SelectedItems rebuild.
+            // one full parent refresh and SelectedItems rebuild. When the clicked item already has
+            // the value, no callback runs and the refresh is made here.
             SetIsSelectedItemsUpdating(AssociatedObject, false);
+            if (GetIsItemSelected(clickedItem) == isClickedItemSelected)
+                UpdateState(clickedItem);
             SetIsItemSelected(clickedItem, isClickedItemSelected);
         }
 
