@@ -7,7 +7,8 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 {
     public abstract class LoaderViewModelBase<TResult> : NotifyPropertyChangedBase
     {
-        private readonly Lazy<Task<TResult>> lazyResultTask;
+        private readonly Func<Task<TResult>> resultTaskCreator;
+        private Lazy<Task<TResult>> lazyResultTask;
         private LoaderState state;
         private bool hasResult;
         private string errorText;
@@ -26,6 +27,7 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 
         public LoaderViewModelBase(Func<Task<TResult>> resultTaskCreator) : this(new Lazy<Task<TResult>>(resultTaskCreator))
         {
+            this.resultTaskCreator = resultTaskCreator;
         }
 
         /// <summary>
@@ -94,8 +96,8 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 
         public async Task LoadAsync()
         {
-            // Loading again after success does nothing, but after an error it retries and awaits
-            // the same cached task.
+            // Loading again after success does nothing; after an error it retries with a new task
+            // when a creator was given, else it awaits the same cached task.
             if (IsReady)
             {
                 return;
@@ -113,6 +115,8 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
             {
                 State = LoaderState.Error;
                 ErrorText = ex.GetErrorMessage();
+                if (resultTaskCreator != null)
+                    lazyResultTask = new Lazy<Task<TResult>>(resultTaskCreator);
                 OnError(ex);
             }
             finally
