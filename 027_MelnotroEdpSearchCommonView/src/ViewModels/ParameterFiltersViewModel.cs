@@ -253,9 +253,9 @@ namespace Melnotro.Edp.Search.Common.View.ViewModels
 			{
 				if (!fieldFiltersById.TryGetValue(group.Id, out FilterGroup fieldFilter))
 				{
-					// Stops at the first group with no matching entry; any groups after it are
-					// left unchanged.
-					return;
+					// A group with no matching entry is left unchanged; the groups after it still
+					// get theirs.
+					continue;
 				}
 				group.SetSelected(fieldFilter);
 			}
