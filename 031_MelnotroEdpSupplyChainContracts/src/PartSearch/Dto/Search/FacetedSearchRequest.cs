@@ -8,8 +8,8 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
         public IReadOnlyCollection<SelectedAttributeFilter> AttributeFilters { get; set; }
 
         /// <summary>
-        /// Shallow copy: categories, attribute filters, filters and search context are shared with
-        /// the original.
+        /// Shallow copy: categories, attribute filters, filters, search context, options and
+        /// metadata are shared with the original.
         /// </summary>
         public override object Clone()
         {
@@ -21,7 +21,15 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
                 Categories = Categories,
                 AttributeFilters = AttributeFilters,
                 Filters = Filters,
-                SearchContext = SearchContext
+                SearchContext = SearchContext,
+                FacetsSearchMode = FacetsSearchMode,
+                AllowShadowComponents = AllowShadowComponents,
+                Subjects = Subjects,
+                Sort = Sort,
+                SortOrder = SortOrder,
+                Options = Options,
+                InStock = InStock,
+                Metadata = Metadata
             };
         }
     }

@@ -58,8 +58,8 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
         }
 
         /// <summary>
-        /// Shallow copy: Categories, Filters and SearchContext are shared, so changing Filters on
-        /// the copy also changes the original.
+        /// Shallow copy: Categories, Filters, SearchContext, Options and Metadata are shared, so
+        /// changing Filters on the copy also changes the original.
         /// </summary>
         public virtual object Clone()
         {
@@ -70,7 +70,15 @@ namespace Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search
                 Size = Size,
                 Categories = Categories,
                 Filters = Filters,
-                SearchContext = SearchContext
+                SearchContext = SearchContext,
+                FacetsSearchMode = FacetsSearchMode,
+                AllowShadowComponents = AllowShadowComponents,
+                Subjects = Subjects,
+                Sort = Sort,
+                SortOrder = SortOrder,
+                Options = Options,
+                InStock = InStock,
+                Metadata = Metadata
             };
         }
     }
