@@ -490,7 +490,9 @@ namespace Melnotro.LayerStackManager.Serialization
       if (impedanceValue != null)
       {
         var tlElectricParameters = new TLElectricParameters();
-        if (transmissionLine.IsDifferential)
+        transmissionLine.ElectricParameters = tlElectricParameters;
+        // A single-ended line stores Z; a pair stores its differential impedance, twice Zo.
+        if (!transmissionLine.IsDifferential)
         {
           tlElectricParameters.Z = new ElectricResistanceValue?(impedanceValue.Value);
           tlElectricParameters.TP = new PropagationDelayValue?(propagationDelayValue ?? PropagationDelayValue.Zero);
