@@ -503,8 +503,8 @@ namespace Melnotro.PCB.DocumentViews.ViewModels
                 if (movieManager.Delete3DMovie(SelectedMovie.Id))
                 {
                     Movies3D.Remove(SelectedMovie);
-                    SelectKeyFrame();
                     SelectMovie(movieManager.GetState_CurrentMovieID());
+                    SelectKeyFrame();
                 }
                 // Re-adds any board movies the list lacks, without clearing existing entries, so
                 // Movie instances and their bindings survive.
