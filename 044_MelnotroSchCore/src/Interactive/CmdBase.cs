@@ -866,9 +866,8 @@ namespace Melnotro.Sch.Core.Interactive
                 case Keys.Control:
                     {
                         CtrlDown = argDown;
-                        // Begin and end are swapped relative to the key: pressing Ctrl restores
-                        // the grid and releasing it begins the override.
-                        if (argDown)
+                        // Pressing Ctrl begins the override and releasing it restores the grid.
+                        if (!argDown)
                         {
                             EndOverrideSnapGrid();
                         }
@@ -917,9 +916,8 @@ namespace Melnotro.Sch.Core.Interactive
         /// </summary>
         private void BeginOverrideSnapGrid()
         {
-            // Requires isGridOverriden to be true already, but it starts false and only this
-            // branch sets it, so as written this branch cannot be entered.
-            if (isGridOverriden && SchDocument != null && CanOverrideSnapGrid())
+            // Does nothing while an override is already active, so the saved size is kept.
+            if (!isGridOverriden && SchDocument != null && CanOverrideSnapGrid())
             {
                 // The current size is saved so EndOverrideSnapGrid can restore it, and the grid is
                 // then set to 1 for fine placement.
