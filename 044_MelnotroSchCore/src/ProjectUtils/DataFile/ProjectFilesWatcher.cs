@@ -123,10 +123,9 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
             }
             catch (Exception exception)
             {
+                // Logged and not rethrown: this runs in a watcher event on a pool thread, where an
+                // escaping exception would end the application.
                 Logger.Error(exception);
-                // Rethrown after logging, so an error here escapes the watcher event handler
-                // rather than being swallowed.
-                throw;
             }
         }
 
@@ -161,7 +160,6 @@ namespace Melnotro.Sch.Core.ProjectUtils.DataFile
             catch (Exception exception)
             {
                 Logger.Error(exception);
-                throw;
             }
         }
 
