@@ -62,11 +62,11 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             var notePositionBounds = GetState_OwnBoundingRectangle();
 
             var collapseButtonRectangle = notePositionBounds;
-            collapseButtonRectangle.Left += 100000;
             // Bottom and Right are computed before Top and Left are moved, so the order of these
             // assignments sets the size.
             collapseButtonRectangle.Bottom = collapseButtonRectangle.Top - 100000 - 400000;
             collapseButtonRectangle.Right = collapseButtonRectangle.Left + 100000 + 400000;
+            collapseButtonRectangle.Left += 100000;
             collapseButtonRectangle.Top -= 100000;
             return collapseButtonRectangle;
         }
