@@ -249,8 +249,9 @@ namespace Melnotro.Sch.DataModel.EngineObjects
 
         public override void SetState_XSize(int value)
         {
-            // The side that carries the primary connection must fit both brace arcs, 2 ×
-            // arcRadius; the other side has a fixed minimum of 400000.
+            // The brace on the primary connection's side reaches 2 × arcRadius into the body, so
+            // the size across that side is at least that; along the side the minimum is 400000,
+            // and UpdateArcRadius fits the arcs to its length.
             var minVal = IsVertical() ? 400000 : arcRadius * 2;
             base.SetState_XSize(Math.Max(value, minVal));
             UpdateArcRadius();

@@ -536,8 +536,8 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 string inputModel = siPinModelCom.GetInputModel();
                 string outputModel = siPinModelCom.GetOutputModel();
 
-                // The count comes from the designator query, but the pins are fetched by plain
-                // index from 0. Pins are visited by position in the component's pin list.
+                // The count call fills the list that GetState_Pins_Pin reads, so the pins
+                // visited are those with the model's designator.
                 for (int i = 0; i < pinCount; ++i)
                 {
                     var schPin = component.GetState_Pins_Pin(i);
