@@ -10,13 +10,17 @@ using Melnotro.Edp.ComponentSearch.Interfaces.Dto;
 using Melnotro.Edp.ComponentSearch.Interfaces.Generics;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSourceProviders;
 using Melnotro.Edp.ComponentSearch.Interfaces.SearchSources;
+using Melnotro.Edp.ComponentSearch.Interfaces.WhereUsed;
 using Melnotro.Edp.ComponentSearch.ServerWrapper.Generics;
 using Melnotro.GenericComponents.Contracts.Filters;
 using Melnotro.Data.Dimensional;
+using Melnotro.Edp.ComponentSearch.View.ViewModels;
 using Melnotro.Edp.ComponentSearch.View.ViewModels.FindSimilarComponents;
 using Melnotro.Edp.Search.Common.Interfaces.Dto.Filters;
 using Melnotro.Edp.Search.Common.AFS;
 using Melnotro.Edp.Search.Common.Interfaces.Tasks;
+using Melnotro.Edp.Search.Common.View.Services;
+using Melnotro.Edp.Search.Common.View.ViewModels;
 using Melnotro.Edp.Search.Common.X2;
 using Melnotro.Sdk.DxpAppServer.VaultServiceProxy;
 using Xunit;
@@ -155,6 +159,42 @@ namespace EdpComponentSearch.Tests
 
             // The server holds no files for this revision, so its download is answered "not found".
             Assert.ThrowsAny<Exception>(() => cache.GetRevisionFolderPathAsync(fixture.Vault(), Guid.NewGuid().ToString().ToUpperInvariant()).GetAwaiter().GetResult());
+        }
+
+        [Fact]
+        public void WhereUsed_ALoadThatFailedIsRetriedWhenLoadedAgain()
+        {
+            var calls = 0;
+            var whereUsed = new WhereUsedViewModel(() => ++calls == 1
+                ? Task.FromException<List<IWhereUsedData>>(new InvalidOperationException("The server is not reachable."))
+                : Task.FromResult(new List<IWhereUsedData>()));
+
+            whereUsed.LoadAsync().Wait();
+            Assert.True(whereUsed.IsError);
+            whereUsed.LoadAsync().Wait();
+
+            Assert.True(whereUsed.IsReady, whereUsed.ErrorText);
+            Assert.Equal(2, calls);
+        }
+
+        [Fact]
+        public void ParameterFilters_TheRequestsSelectionReachesAGroupAfterOneTheRequestLacks()
+        {
+            FilterGroup Group(string name, params string[] values) =>
+                new FilterGroup(name, name, name, false, values.Select(v => new ParameterFilterValue(v, v)).ToList(), ValueDescriptor.Default);
+            var package = Group("Package", "0402", "0603");
+            var value = Group("Value", "10k", "4k7");
+            var filters = new ParameterFiltersViewModel();
+            var factory = new FilterGroupViewModelFactory(new EventManager(), filters, new FilterGroupViewModelFactoryConfig());
+            // Set also refreshes the WPF collection view, which Mono lacks; the groups are added as Set adds them.
+            filters.Groups.Add(factory.CreateFilterGroup(package, filters.SearchText));
+            filters.Groups.Add(factory.CreateFilterGroup(value, filters.SearchText));
+            var chosen = value.Copy();
+            chosen.Values = value.Values.Where(v => v.Value == "4k7").ToList();
+
+            filters.SetSelected(new Dictionary<string, FilterGroup> { [value.Id] = chosen });
+
+            Assert.Equal(new[] { "4k7" }, filters.GetSelected().SelectMany(g => g.Values).Select(v => v.Value));
         }
 
         [Fact]
