@@ -10,6 +10,7 @@ using Melnotro.Edp.SupplyChain.Contracts.PartSearch;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Alternatives;
 using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Batch;
+using Melnotro.Edp.SupplyChain.Contracts.PartSearch.Dto.Search;
 using Melnotro.Edp.PartSearch.Views.PartSearch.Converters;
 using Melnotro.Edp.SupplyChain.MelreRen;
 using Xunit;
@@ -112,6 +113,25 @@ namespace EdpSearch.Tests
             var grouping = (ParameterGrouping)groupingManager.GetMethod("CreateFromPart").Invoke(null, new object[] { part, sent });
 
             Assert.Equal(new[] { "Resistance", "Tolerance" }, grouping.Groups["Other"]);
+        }
+
+        [Fact]
+        public void FacetedSearchRequest_CloneKeepsTheFacetModeTheInStockFlagAndTheMetadata()
+        {
+            var request = new FacetedSearchRequest
+            {
+                FacetsSearchMode = FacetsSearchMode.CategorySearch,
+                Size = 0,
+                SearchData = "resistor 0603",
+                InStock = true,
+                Metadata = new Dictionary<string, string> { ["origin"] = "part search" }
+            };
+
+            var clone = (FacetedSearchRequest)request.Clone();
+
+            Assert.Equal(FacetsSearchMode.CategorySearch, clone.FacetsSearchMode);
+            Assert.True(clone.InStock);
+            Assert.Equal("part search", clone.Metadata["origin"]);
         }
 
         [Fact]
