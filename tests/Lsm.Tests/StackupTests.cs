@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Linq;
 using Melnotro.Data.Dimensional;
 using Melnotro.ExtensibleLibraries;
 using Melnotro.Infrastructure.Composition;
@@ -162,6 +165,85 @@ namespace Lsm.Tests
                         Assert.Equal(StandardLayerSchemaTypes.PrepregLayerTypeId, layers[3].TypeId);
                         Assert.Equal(1.5, layers[2].Thickness.ConvertTo(LengthUnit.Millimeter).Value, 3);
                     }
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void Version10DocumentKeepsTheCalculatedImpedanceOfItsTraces()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lsx");
+            var stackId = Guid.NewGuid();
+            var layerId = Guid.NewGuid();
+            var trace = $@"<Traces><Trace LayerId=""{layerId}"" StackId=""{stackId}"" CalcMode=""Manual"" CalculatedImpedance=""{{0}}"" /></Traces>";
+            File.WriteAllText(path, $@"<LayerStack Id=""{Guid.NewGuid()}"">
+  <Stacks>
+    <Stack Id=""{stackId}"">
+      <Layers><Layer LayerId=""{layerId}"" Type=""{StandardLayerSchemaTypes.SignalLayerTypeId}"" Name=""Top Layer"" /></Layers>
+    </Stack>
+  </Stacks>
+  <ImpedanceProfiles>
+    <ImpedanceProfile Id=""{Guid.NewGuid()}"" Type=""Single"">{string.Format(trace, 50)}</ImpedanceProfile>
+    <ImpedanceProfile Id=""{Guid.NewGuid()}"" Type=""Differential"">{string.Format(trace, 90)}</ImpedanceProfile>
+  </ImpedanceProfiles>
+</LayerStack>");
+            try
+            {
+                using (var host = new LsmHost())
+                using (var document = host.Lsm.OpenStackupDocument(path, true))
+                {
+                    var lines = document.Stackup.TransmissionLines;
+                    Assert.Equal(50, lines.Single(l => !l.IsDifferential).ElectricParameters.Z?.ConvertTo(ElectricResistanceUnit.Ohm).Value);
+                    Assert.Equal(90, lines.Single(l => l.IsDifferential).ElectricParameters.Zdif?.ConvertTo(ElectricResistanceUnit.Ohm).Value);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void BinaryLayerThicknessLoadsOnlyAsItsDeclaredType()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".stackupx");
+            XNamespace ns = "http://layerstack.example/ns/LayerStackManager";
+            // Stores the first layer thickness, still declared as LengthValue, as the binary form of the given value.
+            Action<object> saveAsBinaryThickness = value =>
+            {
+                var saved = XDocument.Load(path);
+                var thickness = saved.Descendants(ns + "Property").First(p => (string)p.Attribute("Name") == "Thickness");
+                using (var stream = new MemoryStream())
+                {
+                    new BinaryFormatter().Serialize(stream, value);
+                    thickness.SetAttributeValue("SerializationMethod", "BinarySerializer");
+                    thickness.Value = Convert.ToBase64String(stream.ToArray());
+                }
+                saved.Save(path);
+            };
+            try
+            {
+                using (var host = new LsmHost())
+                {
+                    using (var document = host.Lsm.CreateNewStackupDocument(path))
+                    {
+                        document.SaveSilentToFile(StackupDocumentFormats.Xml_1_1);
+                    }
+
+                    saveAsBinaryThickness(new LengthValue(0.05, LengthUnit.Millimeter));
+                    using (var reopened = host.Lsm.OpenStackupDocument(path, true))
+                    {
+                        Assert.Equal(0.05, reopened.Stackup.DefaultStack.Layers[0].Thickness.ConvertTo(LengthUnit.Millimeter).Value, 3);
+                    }
+
+                    // A value of another type than the declared LengthValue is refused.
+                    saveAsBinaryThickness(new List<string> { "0.05mm" });
+                    var error = Assert.ThrowsAny<Exception>(() => host.Lsm.OpenStackupDocument(path, true).Dispose());
+                    Assert.Equal("Can not deserialize stackup document", error.Message);
                 }
             }
             finally
