@@ -190,6 +190,16 @@ namespace Vcs.Tests
         }
 
         [Fact]
+        public void StoredCredentials_OfAnotherTypeReadAsNoSettings()
+        {
+            var session = new VcsSession();
+            var serialization = Melnotro.Vcs.Git.Contracts.IoC.Container.Resolve<Melnotro.Vcs.Git.Contracts.Interfaces.Services.ISerializationService<byte[]>>();
+            var stored = serialization.Serialize(new List<string> { "tester" });
+
+            Assert.Null(serialization.Deserialize<AuthSettings>(stored));
+        }
+
+        [Fact]
         public void CompareWithHead_OpensTheHeadRevisionOfTheFocusedSheetInTheSchematicEditor()
         {
             var session = new VcsSession();
