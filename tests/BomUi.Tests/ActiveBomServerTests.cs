@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Melnotro.ActiveBOM;
 using Melnotro.ActiveBOM.Server;
+using Melnotro.ActiveBOM.Server.Common;
 using Melnotro.ActiveBOM.Server.Dialogs;
 using Melnotro.HostStandIn;
 using Xunit;
@@ -86,6 +87,23 @@ namespace BomUi.Tests
             dialog.PriceBreaks.Add(dialog.CreatePriceBreak(10, 0.3, ""));
 
             Assert.Equal("Non unique quantity", ((IDataErrorInfo)dialog).Error);
+        }
+
+        [Fact]
+        public void Change_batch_notifies_its_end_once_after_a_nested_batch_with_no_change_of_its_own()
+        {
+            var ended = 0;
+            var changing = new BeginEndUpdate<object>(null, delegate { ended++; });
+
+            using (changing.BeginEnd())
+            {
+                changing.OnOccurred();
+                using (changing.BeginEnd())
+                {
+                }
+            }
+
+            Assert.Equal(1, ended);
         }
     }
 }
