@@ -235,6 +235,15 @@ namespace Comments.Tests
             Assert.Same(posted, ui.Shown[1].Thread);
         }
 
+        [Fact]
+        public void UserKeys_ASetFindsAUserByItsGlobalIdInAnyCaseOrWithAnotherTenantId()
+        {
+            var users = new HashSet<UserIDKey> { new UserIDKey("G1", "T1", "a@x.org") };
+
+            Assert.Contains(new UserIDKey("g1"), users);
+            Assert.Contains(new UserIDKey("G1", "T2", null), users);
+        }
+
         private sealed class RecordingUi : ICommentUIService
         {
             public List<(string Dialog, CommentThread Thread, int X, int Y)> Shown { get; } = new List<(string, CommentThread, int, int)>();
