@@ -182,5 +182,20 @@ namespace Sch.Tests
             Assert.Equal(SchematicFixture.Loc(2, 2).X, box.Right);
             Assert.Equal(SchematicFixture.Loc(2, 2).Y, box.Top);
         }
+
+        [Fact]
+        public void The_collapse_button_of_a_note_is_a_400000_square_inset_100000_from_its_top_left()
+        {
+            var note = (SchNote)ObjectsFactory.Instance.CreateObjectById(TObjectId.eNote);
+            note.SetState_Location(SchematicFixture.Loc(0, 0));
+            note.SetState_Corner(SchematicFixture.Loc(4, 2));
+
+            var button = note.GetState_CollapseButtonRectangle();
+
+            Assert.Equal(100000, button.Left);
+            Assert.Equal(500000, button.Right);
+            Assert.Equal(SchematicFixture.Loc(0, 2).Y - 100000, button.Top);
+            Assert.Equal(SchematicFixture.Loc(0, 2).Y - 500000, button.Bottom);
+        }
     }
 }
