@@ -867,13 +867,13 @@ namespace Melnotro.Sch.Core.Interactive
                     {
                         CtrlDown = argDown;
                         // Pressing Ctrl begins the override and releasing it restores the grid.
-                        if (!argDown)
+                        if (argDown)
                         {
-                            EndOverrideSnapGrid();
+                            BeginOverrideSnapGrid();
                         }
                         else
                         {
-                            BeginOverrideSnapGrid();
+                            EndOverrideSnapGrid();
                         }
                         break;
                     }
