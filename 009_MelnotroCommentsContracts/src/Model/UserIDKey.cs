@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace Melnotro.Comments.Contracts.Model
 {
@@ -57,8 +56,7 @@ namespace Melnotro.Comments.Contracts.Model
         /// </summary>
         public override int GetHashCode()
         {
-            var hashCode = -102258539;
-            return hashCode;
+            return -102258539;
         }
 
         public override string ToString()
