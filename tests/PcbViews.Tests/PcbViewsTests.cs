@@ -87,6 +87,16 @@ namespace PcbViews.Tests
             Assert.Contains("PCBPROJECT:SCH=" + template, File.ReadAllText(options));
         }
 
+        /// <summary>Choosing a server default for PCB documents offers no project templates; for projects it does.</summary>
+        [Fact]
+        public void TemplateManager_DefaultTemplateChoiceOffersProjectTemplatesOnlyForProjects()
+        {
+            const string projectTemplate = "FC1A77C8-015E-41BE-8C61-DDB93FE93299";
+
+            Assert.DoesNotContain(projectTemplate, Melnotro.TemplateManager.Common.Utils.GetChooseDefaultTemplateContentTypeFilter(RT_Workspace.TTemplateKind.PCB));
+            Assert.Contains(projectTemplate, Melnotro.TemplateManager.Common.Utils.GetChooseDefaultTemplateContentTypeFilter(RT_Workspace.TTemplateKind.PCBProject));
+        }
+
         /// <summary>A .SimModel file is read into the implementation data the model editor edits.</summary>
         [Fact]
         public void SimModelFile_IsReadIntoTheEditorsImplementationData()

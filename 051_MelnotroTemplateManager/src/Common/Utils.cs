@@ -874,7 +874,7 @@ namespace Melnotro.TemplateManager.Common
                 case TTemplateKind.Schematic:
                     return baseContentTypeFilter + "|" + "864DA83E-1A67-4025-B131-2693EB12AAC6";
 
-                case TTemplateKind.PCB:
+                case TTemplateKind.PCBProject:
                     return baseContentTypeFilter + "|" + "FC1A77C8-015E-41BE-8C61-DDB93FE93299";
 
                 case TTemplateKind.SchematicLibrary:
