@@ -55,21 +55,23 @@ namespace Melnotro.Sch.Base.Utils
         private void InitSpecialFolders()
         {
             //not a big deal to init them multiple times, but we'll need them only once on initialization
-            lock (Instance)
+            // The lock is taken on the main thread: a background thread holding it while it waits
+            // for the main thread would deadlock with a main thread waiting for the lock.
+            ContextSwitcher.MainContextSync(() =>
             {
-                // folderSystem is assigned last in the main-thread block, so a non-null value
-                // means the other two fields are already set.
-                if (folderSystem != null)
+                lock (Instance)
                 {
-                    return;
-                }
-                ContextSwitcher.MainContextSync(() =>
-                {
+                    // folderSystem is assigned last in this block, so a non-null value means the
+                    // other two fields are already set.
+                    if (folderSystem != null)
+                    {
+                        return;
+                    }
                     folderSystemTemplates = DXP.GlobalVars.ClientApi?.SpecialFolder_MelnotroSystemTemplates() ?? string.Empty;
                     folderDesignTemplates = DXP.GlobalVars.ClientApi?.SpecialFolder_DesignTemplates() ?? string.Empty;
                     folderSystem = DXP.GlobalVars.ClientApi?.SpecialFolder_MelnotroSystem() ?? string.Empty;
-                });
-            }
+                }
+            });
         }
 
         /// <summary>
