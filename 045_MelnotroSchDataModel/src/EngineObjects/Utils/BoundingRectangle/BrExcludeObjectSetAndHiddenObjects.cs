@@ -21,9 +21,9 @@ namespace Melnotro.Sch.DataModel.EngineObjects.Utils.BoundingRectangle
 
         protected override void GetRelevantObjects(IGraphicalObject graphicalObject)
         {
-            // The base pass already adds every non-excluded child, so children passing both
-            // filters appear twice in the list.
-            base.GetRelevantObjects(graphicalObject);
+            // Only the object itself is taken from the base classes: the exclusion pass would add
+            // every non-excluded child, designator-flagged ones too, before the pass below.
+            RelevantObjects.Add(graphicalObject);
             var iter = new SchIterator(
                                         graphicalObject.GetSchDataContainer(),
                                         TLookupDepth.eLD_Children,
