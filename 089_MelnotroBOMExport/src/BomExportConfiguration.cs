@@ -45,9 +45,9 @@ namespace Melnotro.BOM.Export
       OutputFile = other.OutputFile;
       TemplateFilePath = other.TemplateFilePath;
       Parameters.SetParameters(other.Parameters, true);
-      // Copies the reference, so both configurations then share and mutate the same page options
-      // instance.
-      PageOptions = other.PageOptions;
+      // Copies the values, so each configuration keeps its own page options instance.
+      foreach (var property in typeof(IBomPageOptions).GetProperties())
+        property.SetValue(PageOptions, property.GetValue(other.PageOptions));
       ApplyPageOptionsForTemplatedOutput = other.ApplyPageOptionsForTemplatedOutput;
       Encoding = other.Encoding;
     }

@@ -15,5 +15,19 @@ namespace Bom.Tests
             var error = Assert.Throws<BomException>(() => BomReportMode.Project.ToExporterName());
             Assert.Equal("Unknown report mode: Project.", error.Message);
         }
+
+        [Fact]
+        public void A_copied_configuration_has_its_own_page_options()
+        {
+            var manager = new BomExportManager();
+            var original = manager.CreateExportConfiguration("bom.xls");
+            var copy = manager.CreateExportConfiguration();
+            copy.AsCopyable().CopyFrom(original);
+
+            copy.PageOptions.Orientation = Orientation.Landscape;
+
+            Assert.Equal(Orientation.Portrait, original.PageOptions.Orientation);
+            Assert.Equal("bom.xls", copy.OutputFile);
+        }
     }
 }
