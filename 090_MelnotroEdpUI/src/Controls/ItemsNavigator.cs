@@ -27,12 +27,8 @@ namespace Melnotro.Edp.UI.Controls
             DependencyProperty.Register(nameof(ShowItemAsText), typeof(bool), typeof(ItemsNavigator),
                 new PropertyMetadata(false));
 
-        /// <summary>
-        /// This is registered under the name "ShowAlways" and not the CLR property name, so XAML
-        /// and bindings see that name.
-        /// </summary>
         public static readonly DependencyProperty AlwaysVisibleProperty =
-            DependencyProperty.Register("ShowAlways", typeof (bool), typeof (ItemsNavigator),
+            DependencyProperty.Register(nameof(AlwaysVisible), typeof (bool), typeof (ItemsNavigator),
                 new PropertyMetadata(false));
 
         static ItemsNavigator()
