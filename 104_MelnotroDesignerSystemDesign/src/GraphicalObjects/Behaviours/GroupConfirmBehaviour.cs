@@ -59,14 +59,14 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours
             var confirm = ConfirmAction(actions);
             if (confirm)
             {
-                // IsConfirming is cleared before the group flags are set.
-                IsConfirming = false;
+                // IsConfirming is cleared after the group flags are set, so a waiting peer reads the answer.
                 ConfirmGroup();
+                IsConfirming = false;
                 return true;
             }
 
-            IsConfirming = false;
             UnConfirmGroup();
+            IsConfirming = false;
             return false;
         }
 
