@@ -39,8 +39,8 @@ namespace MELMELIA.AppsCommon.BusinessLayer.Explorer
             if (m_coreNcPin != null)
             {
                 // The core pin is addressed on the multicore board under the core component's
-                // reference, keeping this pin's key.
-                var corePinDesc = new PinDescriptor(new DeviceDescriptor(ncBoard.Name, m_coreNcPin.Component.Reference), pin.PinKey);
+                // reference and its own pin number, which may differ from this pin's key.
+                var corePinDesc = new PinDescriptor(new DeviceDescriptor(ncBoard.Name, m_coreNcPin.Component.Reference), m_coreNcPin.PinNum);
 
                 m_corePin = pinFactory.Create(corePinDesc);
             }
