@@ -5,9 +5,10 @@ namespace MELMELIA.Bsdl
     internal static class ConformanceVersionExtensions
     {
         /// <summary>
-        /// Only the 2013 value counts; any other value, including a newer one, returns false.
+        /// 1149.1-2013 and 1149.6-2015, which stacks on it, count; any older edition or package
+        /// returns false.
         /// </summary>
-        public static bool Is2013OrLater(this SpecVersion version) => version == SpecVersion.Std_1149_1_2013;
+        public static bool Is2013OrLater(this SpecVersion version) => version == SpecVersion.Std_1149_1_2013 || version == SpecVersion.Std_1149_6_2015;
     }
 
     internal static class StringExtensions

@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using MELMELIA.Bsdl;
 using MELMELIA.Bsdl.Parser;
+using MELMELIA.Bsdl.Validation;
 using MELMELIA.NetClasses;
 using Xunit;
 
@@ -58,6 +60,23 @@ end MY_CELLS;
         public void ParseResultCarriesTheDisplayFileName()
         {
             Assert.Equal("my_cells.bsd", Parse(Package, strict: true).Filename);
+        }
+
+        [Fact]
+        public void PortInPiecesIsAcceptedInAn1149_6_2015File()
+        {
+            // 1149.6-2015 stacks on 1149.1-2013, which lets a bit_vector port be declared in pieces.
+            var data = new ParsedData { Spec = SpecVersion.Std_1149_6_2015 };
+            data.PortSpecs.AddRange(new[]
+            {
+                new PortSpec("D", PinType.InOut, new IntegerRange(0, 3), 10),
+                new PortSpec("D", PinType.InOut, new IntegerRange(4, 7), 11),
+            });
+            var errors = new ErrorCollection(true, null);
+
+            new PortSpecValidator(new State(data, errors, true, null)).Validate();
+
+            Assert.Empty(errors.Errors.Select(e => e.ToString()));
         }
     }
 }

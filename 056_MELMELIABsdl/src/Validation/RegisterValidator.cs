@@ -103,7 +103,7 @@ namespace MELMELIA.Bsdl.Validation
 					or TdrType.Bypass
 					or TdrType.DeviceId
 					=> true,
-				TdrType.TmpStatus when Data.Spec == SpecVersion.Std_1149_1_2013
+				TdrType.TmpStatus when Data.Spec.Is2013OrLater()
 					=> true,
 				_ => false,
 			};
