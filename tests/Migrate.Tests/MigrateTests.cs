@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using ComponentSync.Core.Configuration;
 using LibraryMigrator.Engine;
 using LibraryMigrator.Engine.CategoryRecognizer;
+using LibraryMigrator.Engine.Helpers;
 using LibraryMigrator.Engine.Interfaces;
 using LibraryMigrator.Infrastructure.InversionOfControl;
 using LibraryMigrator.Server;
@@ -11,6 +15,8 @@ using LibraryMigrator.Server.Services.Interfaces;
 using LibraryMigrator.Server.ViewModels;
 using LibraryMigrator.Server.ViewModels.Interfaces.Views;
 using Melnotro.HostStandIn;
+using Rt_EDMS;
+using Sch.Tests;
 using Xunit;
 
 namespace Migrate.Tests
@@ -64,6 +70,28 @@ namespace Migrate.Tests
 
             Assert.False(serverData.CheckLoginToServer(out var message));
             Assert.StartsWith("Please login to server", message);
+        }
+
+        private static T Stub<T>(params (string, Func<object[], object>)[] answers) where T : class
+            => Defaults<T>.Create(answers.ToDictionary(a => a.Item1, a => a.Item2));
+
+        private static IULB_Folder Folder(string guid, string hrid, string parentGuid)
+            => Stub<IULB_Folder>(("GetGUID", a => guid), ("GetHRID", a => hrid), ("GetParentFolderGUID", a => parentGuid), ("GetFolderTypeGUID", a => "T-LIB"));
+
+        // The vault holds a folder Capacitors under Symbols and one under Footprints; the migrator asks for the
+        // one under Footprints.
+        [Fact]
+        public async Task ServerHelper_GetOrCreateFolder_FindsTheFolderOfThatNameUnderTheGivenParent()
+        {
+            var folders = new object[] { Folder("F-SYM-CAP", "Capacitors", "F-SYM"), Folder("F-FP-CAP", "Capacitors", "F-FP") };
+            var list = Stub<rt_basic.IInterfaceList>(("GetCount", a => folders.Length), ("Get", a => folders[(int)a[0]]));
+            var result = Stub<IULB_FoldersResult>(("GetOutput", a => Stub<IEDM_Result>(("GetSuccess", b => true))), ("GetFolders", a => list));
+            var vault = Stub<IEDMS_Vault>(("GetAllFolders", a => result));
+
+            var folder = await ServerHelper.GetOrCreateFolder(vault, Folder("F-FP", "Footprints", null), "Capacitors", "T-LIB", 0);
+
+            Assert.Equal("F-FP-CAP", folder.Item.GetGUID());
+            Assert.False(folder.IsCreated);
         }
 
         [Fact]

@@ -548,8 +548,8 @@ namespace LibraryMigrator.Engine.Helpers
             HandleVaultResult(folderResult, "Finding folders");
 
             // The HRID search can return loose matches, so only a case-insensitive exact HRID
-            // match is accepted.
-            var folder = folderResult.GetFolders().Cast<IULB_Folder>().FirstOrDefault(i => Contracts.Utils.IsSameText(i.GetHRID(), folderHrid));
+            // match under the given parent is accepted.
+            var folder = folderResult.GetFolders().Cast<IULB_Folder>().FirstOrDefault(i => Contracts.Utils.IsSameText(i.GetHRID(), folderHrid) && Contracts.Utils.IsSameText(i.GetParentFolderGUID(), parentFolderGuid));
             if (folder != null)
             {
                 return folder;
@@ -564,8 +564,8 @@ namespace LibraryMigrator.Engine.Helpers
                 throw new Exception($"Error trying get folders");
             }
 
-            // Invisible folders are searched by HRID alone, ignoring the parent.
-            return subFolders.Cast<IULB_Folder>().FirstOrDefault(i => Contracts.Utils.IsSameText(i.GetHRID(), folderHrid));
+            // Invisible folders are searched by HRID under the given parent too.
+            return subFolders.Cast<IULB_Folder>().FirstOrDefault(i => Contracts.Utils.IsSameText(i.GetHRID(), folderHrid) && Contracts.Utils.IsSameText(i.GetParentFolderGUID(), parentFolderGuid));
         }
     }
 }
