@@ -44,7 +44,7 @@ namespace Melnotro.ExtensibleLibraries.DataSource.Implementation
                 result.Annotations.Add(new ValidationAnnotation(
                     ObjectToValidate,
                     "BaseTypeId",
-                    string.Format(Resources.Validation_TypeIdEmpty, ObjectToValidate.BaseTypeId),
+                    string.Format(Resources.Validation_TypeBaseTypeNotFound, ObjectToValidate.BaseTypeId),
                     ValidationSeverity.Error));
             }
 
