@@ -87,11 +87,11 @@ namespace Lordalia.DE
     public virtual extern void DoAction([In] int CmdID);
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(0x60020012)]
-    public virtual extern bool get_Enterprise();
+    [return: MarshalAs(UnmanagedType.BStr)]
+    public virtual extern string get_Enterprise();
     /// <summary>
     /// The getter and setter share DispId 0x60020012 because they are the two halves of one COM
-    /// property, yet the getter returns bool and the setter takes a string, so the two halves do
-    /// not carry the same type.
+    /// property, so both carry the same type, a string.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
     [DispId(0x60020012)]
