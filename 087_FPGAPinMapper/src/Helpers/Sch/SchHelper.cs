@@ -125,7 +125,7 @@ namespace FPGA.PinMapper.Helpers.Sch
         private static T GetWrapper<T>(this ISch_ServerInterface server, T sch_object)
             where T : ISch_BasicContainer
         {
-            return sch_object;
+            return ComObjectReleaser.AddRcwRef(sch_object);
         }
         #endregion
 
