@@ -129,11 +129,11 @@ namespace Lordalia.LE
         /// </summary>
         [DispId(1610743841)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        bool get_Enterprise();
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string get_Enterprise();
 
         /// <summary>
-        /// The setter takes a BStr while the getter returns bool; the declaration is kept as the
-        /// type library states it, so do not change either type on its own.
+        /// The setter takes a BStr, as the getter returns one; change neither type on its own.
         /// </summary>
         [DispId(1610743841)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]

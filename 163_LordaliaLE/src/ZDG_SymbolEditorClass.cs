@@ -105,11 +105,11 @@ namespace Lordalia.LE
 		public virtual extern IZDG_LcdbSaveParam GetLibSaveParam();
 		/// <summary>
 		/// get_Enterprise and set_Enterprise share DispId 0x60030021 as the get and put halves of
-		/// one property. The setter takes a BSTR while the getter returns bool, so both signatures
-		/// must stay as declared.
+		/// one property, so both carry the same type, a BSTR.
 		/// </summary>
 		[DispId(0x60030021), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-		public virtual extern bool get_Enterprise();
+		[return: MarshalAs(UnmanagedType.BStr)]
+		public virtual extern string get_Enterprise();
 		[DispId(0x60030021), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		public virtual extern void set_Enterprise([In(), MarshalAs(UnmanagedType.BStr)] string pbEnterprise);
 		/// <summary>
@@ -177,7 +177,8 @@ namespace Lordalia.LE
 		[return: MarshalAs(UnmanagedType.Interface)]
 		public virtual extern IZDG_LcdbSaveParam GetLibSaveParam();
 		[DispId(0x60030021), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-		public virtual extern bool get_Enterprise();
+		[return: MarshalAs(UnmanagedType.BStr)]
+		public virtual extern string get_Enterprise();
 		[DispId(0x60030021), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		public virtual extern void set_Enterprise([In(), MarshalAs(UnmanagedType.BStr)] string pbEnterprise);
 		[DispId(0x60030023), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
