@@ -152,6 +152,15 @@ namespace MelCore.Tests
         }
 
         [Fact]
+        public void ParsedFileKeepsTheBackslashesOfAWindowsPath()
+        {
+            var file = MelmeliaFile.Parse(@"(new.bsd,C:\boards\rev2,Device)", null);
+
+            Assert.Equal("new.bsd", file.FileName);
+            Assert.Equal(@"C:\boards\rev2", file.FilePath);
+        }
+
+        [Fact]
         public void FileDebugPlaysBackRecordedTimeStamps()
         {
             using (var temp = new TempFolder())

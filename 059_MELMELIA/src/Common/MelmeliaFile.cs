@@ -471,8 +471,8 @@ namespace MELMELIA.Common
         }
 
         /// <summary>
-        /// Removes one pair of surrounding quotes, trims, and turns the escape texts \r and \n into
-        /// real line breaks.
+        /// Removes one pair of surrounding quotes and trims; a backslash stays as it is, as
+        /// ParsableString writes it.
         /// </summary>
         private static void AddArgument(List<string> args, string arg)
         {
@@ -482,8 +482,6 @@ namespace MELMELIA.Common
             }
 
             arg = arg.Trim();
-            arg = arg.Replace("\\r", "\r");
-            arg = arg.Replace("\\n", "\n");
             args.Add(arg.Trim());
         }
 
