@@ -161,6 +161,18 @@ namespace MelCore.Tests
         }
 
         [Fact]
+        public void ListsWithoutASettingsFileTakeNewEntries()
+        {
+            var notes = new MruNoteList();
+            notes.Add("Chain check passed");
+            var files = new MruFileList();
+            files.Add("board.xjb");
+
+            Assert.Equal("Chain check passed", notes[0]);
+            Assert.Equal("board.xjb", files[0]);
+        }
+
+        [Fact]
         public void FileDebugPlaysBackRecordedTimeStamps()
         {
             using (var temp = new TempFolder())

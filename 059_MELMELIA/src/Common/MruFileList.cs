@@ -13,8 +13,7 @@ namespace MELMELIA.Common
         const int DefaultMaxEntries = 4;
 
         /// <summary>
-        /// This list has no settings file, so Add, Remove and Clear would fail when ListChanged
-        /// tries to save.
+        /// This list has no settings file, so Add, Remove and Clear change it in memory only.
         /// </summary>
         public MruFileList() :
             base(DefaultMaxEntries)

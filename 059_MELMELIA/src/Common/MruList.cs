@@ -11,8 +11,8 @@ using MELMELIA.Settings;
 namespace MELMELIA.Common
 {
     /// <summary>
-    /// Entries are kept newest first and capped at m_maxEntries. Every change is persisted and then
-    /// raises Changed.
+    /// Entries are kept newest first and capped at m_maxEntries. Every change is persisted (where
+    /// the list has a settings file) and then raises Changed.
     /// </summary>
     public abstract class MruList : IEnumerable<string>
     {
@@ -53,7 +53,7 @@ namespace MELMELIA.Common
             : this(maxEntries)
         {
             // Only the settings constructors set m_stateFile. An instance from the maxEntries-only
-            // constructor has it null, so any change reaching SaveSettings would throw.
+            // constructor has it null, so its changes are kept in memory only.
             m_stateFile = settingsFolder.OpenFile<string[]>(settingsFileId);
 
             // Loaded entries are not trimmed to maxEntries until the next change.
@@ -200,7 +200,7 @@ namespace MELMELIA.Common
             {
                 data[i] = m_entries[i];
             }
-            m_stateFile.Save(data);
+            m_stateFile?.Save(data);
         }
 
         public abstract string ShortenEntryName(string entryname, int maxLength);

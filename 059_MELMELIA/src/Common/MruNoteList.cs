@@ -8,8 +8,7 @@ namespace MELMELIA.Common
         const int DefaultMaxEntries = 5;
 
         /// <summary>
-        /// This list has no settings file, so Add, Remove and Clear would fail when ListChanged
-        /// tries to save.
+        /// This list has no settings file, so Add, Remove and Clear change it in memory only.
         /// </summary>
         public MruNoteList() :
             base(DefaultMaxEntries)
