@@ -1,4 +1,5 @@
 using System.Linq;
+using MELMELIA.Common;
 using MELMELIA.FileDebug;
 using MELMELIA.IO;
 using MELMELIA.NetClasses;
@@ -39,6 +40,20 @@ namespace MelCore.Tests
 
             Assert.Equal(NcTestCoverage.Open, provider.ValidCover(limited));
             Assert.Equal(NcTestCoverage.Open | NcTestCoverage.Short, provider.ValidCover(free));
+        }
+
+        [Fact]
+        public void TruthTableKeepsItsValuesWhenAPinIsAddedAgain()
+        {
+            var table = new NCTruthTable("AND");
+            table.Add("A");
+            table.Add("Y");
+            table.CreateTruthTableRow(TTPinVal.Lo, TTPinVal.Hi);
+
+            table.Add("Y");
+
+            Assert.Equal(2, table.NumPins);
+            Assert.Equal(TTPinVal.Hi, table.GetTTValue(0, 1));
         }
 
         [Fact]

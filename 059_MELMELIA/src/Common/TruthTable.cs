@@ -134,6 +134,7 @@ namespace MELMELIA.Common
             }
             else
             {
+                int oldNumPins = NumPins;
                 if (!m_pins.Contains(name)) //Can end up here by adding a spurious pin with unused test.
                 {
                     m_pins.Add(name);
@@ -142,13 +143,13 @@ namespace MELMELIA.Common
 				// a time, and they will not be producing vectors until this method has been called.
 				TruthTableValue[,] oldTable = m_table;
                 // The table is widened by one column; if the name was already present, the width
-                // stays the same and the last column is not copied.
+                // stays the same and every column is copied.
                 m_table = new TruthTableValue[RowCapacity, NumPins];
                 for (int row = 0; row < NumRows; row++)
                 {
                     // The new pin's column stays null for the existing rows until something fills
                     // it.
-                    for (int pin = 0; pin < (NumPins - 1); pin++) // last element not set.
+                    for (int pin = 0; pin < oldNumPins; pin++) // a new pin's element not set.
                     {
 						m_table[row, pin] = oldTable[row, pin];
 					}
