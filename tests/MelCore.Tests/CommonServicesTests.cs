@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using MELMELIA.Collections;
 using MELMELIA.Common;
@@ -52,6 +54,11 @@ namespace MelCore.Tests
 
     public class CommonServicesTests
     {
+        // A native function that returns a new UTF-8 string, joined to the marshaller as a native import of the program is.
+        [DllImport("libc", EntryPoint = "strdup")]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "MELMELIA.Common.UTF8ToUnicode, commoncs")]
+        private static extern string CopyUtf8(byte[] text);
+
         [Fact]
         public void SettingsFileSavesAndLoadsPerVersion()
         {
@@ -170,6 +177,12 @@ namespace MelCore.Tests
 
             Assert.Equal("Chain check passed", notes[0]);
             Assert.Equal("board.xjb", files[0]);
+        }
+
+        [Fact]
+        public void ReturnedUtf8StringIsReadAndItsBufferFreed()
+        {
+            Assert.Equal("Grüße", CopyUtf8(Encoding.UTF8.GetBytes("Grüße\0")));
         }
 
         [Fact]

@@ -22,7 +22,8 @@ namespace MELMELIA.Common
 
         public void CleanUpNativeData(IntPtr pNativeData)
         {
-            Marshal.Release(pNativeData);
+            // A returned buffer is freed as the marshaller frees a returned string.
+            Marshal.FreeCoTaskMem(pNativeData);
         }
 
         public int GetNativeDataSize()
