@@ -7,6 +7,7 @@ using System.Threading;
 using MELMELIA.Collections;
 using MELMELIA.Common;
 using MELMELIA.Common.XJInteger;
+using MELMELIA.Errors;
 using MELMELIA.FileDebug;
 using MELMELIA.IO;
 using MELMELIA.Serialization;
@@ -183,6 +184,17 @@ namespace MelCore.Tests
         public void ReturnedUtf8StringIsReadAndItsBufferFreed()
         {
             Assert.Equal("Grüße", CopyUtf8(Encoding.UTF8.GetBytes("Grüße\0")));
+        }
+
+        [Fact]
+        public void EventObserverReportsTheErrorsAlreadyThere()
+        {
+            var container = new ErrorContainer(new Error($"Chain 1 is broken"));
+            var added = new List<Error>();
+
+            new EventErrorAndWarningObserver(container, observer => observer.ErrorAdded += (_, error) => added.Add(error));
+
+            Assert.Equal(new[] { container.Value }, added);
         }
 
         [Fact]

@@ -19,10 +19,11 @@ namespace MELMELIA.Errors
 
 		public event EventHandler<UncategorisedDevice>? UncategorisedDeviceRemoved;
 
-		public EventErrorAndWarningObserver( IErrorAndWarningObservable observable )
+		public EventErrorAndWarningObserver( IErrorAndWarningObservable observable, Action<EventErrorAndWarningObserver>? subscribe = null )
 		{
-			// Subscribes during construction, so events raised during Attach fire before any
-			// handler can be added and are lost.
+			// Subscribes during construction, so the handlers are added by subscribe first: the
+			// errors and warnings Attach sends at once reach them.
+			subscribe?.Invoke( this );
 			observable.Attach( this );
 		}
 
