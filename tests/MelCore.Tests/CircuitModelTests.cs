@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MelCore.Tests
 {
+    [Collection("FileDebugSystem")]
     public class CircuitModelTests
     {
         [Fact]

@@ -53,6 +53,7 @@ namespace MelCore.Tests
         public void Dispose() => Directory.Delete(Path, true);
     }
 
+    [Collection("FileDebugSystem")]
     public class CommonServicesTests
     {
         // A native function that returns a new UTF-8 string, joined to the marshaller as a native import of the program is.
@@ -213,6 +214,25 @@ namespace MelCore.Tests
                     Assert.Equal(FDMode.Playback, FileDebugSystem.CurrentMode);
                     Assert.Equal(recorded, FileDebugSystem.GetTimeStamp());
                     Assert.Throws<FileDebugException>(() => FileDebugSystem.GetTimeStamp());
+                }
+                finally
+                {
+                    FileDebugSystem.Finish();
+                }
+            }
+        }
+
+        [Fact]
+        public void TidyFinishesARecordingStartedBeforeInitialisation()
+        {
+            using (var temp = new TempFolder())
+            {
+                FileDebugSystem.Initialise(new BaseIoContext(temp.Path), FileDebugConfig.GetRecording("tidy.dbg", false));
+                try
+                {
+                    Initialisation.FireOnTidy();
+
+                    Assert.Equal(FDMode.Normal, FileDebugSystem.CurrentMode);
                 }
                 finally
                 {

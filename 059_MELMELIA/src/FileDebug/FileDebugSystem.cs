@@ -62,10 +62,9 @@ namespace MELMELIA.FileDebug
 		/// </summary>
 		static FileDebugSystem()
 		{
-			// The tidy handler is attached only when common initialisation has already run, so a
-			// tidy then returns this system to normal mode.
-			if (Common.Initialisation.Initialised)
-				Common.Initialisation.OnTidy += (_, _) => { Initialise(null, FileDebugConfig.GetNormal()); };
+			// The tidy handler is attached whether or not common initialisation has run yet, so a
+			// tidy always returns this system to normal mode.
+			Common.Initialisation.OnTidy += (_, _) => { Initialise(null, FileDebugConfig.GetNormal()); };
 
 			// Ensure startup config is always initialised
 			m_config = FileDebugConfig.GetNormal();
