@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using MELMELIA.Common;
+using MELMELIA.Errors;
 using MELMELIA.FileDebug;
 using MELMELIA.IO;
 using MELMELIA.NetClasses;
@@ -11,6 +13,14 @@ namespace MelCore.Tests
     [Collection("FileDebugSystem")]
     public class CircuitModelTests
     {
+        private sealed class NetCheck : ICheckWithState<PendingChecksCollection<string>>
+        {
+            public bool Check(PendingChecksCollection<string> state) => true;
+            public bool Check() => true;
+            public void ClearCheck() { }
+            public bool Attach(IErrorAndWarningObserver observer) => true;
+        }
+
         [Fact]
         public void XjlinkBoardGetsTheConnectorPinsAndCountsAsExternalHardware()
         {
@@ -55,6 +65,27 @@ namespace MelCore.Tests
 
             Assert.Equal(2, table.NumPins);
             Assert.Equal(TTPinVal.Hi, table.GetTTValue(0, 1));
+        }
+
+        [Fact]
+        public void CheckQueuedForTheNetBeingCheckedRunsToo()
+        {
+            var first = new NetCheck();
+            var second = new NetCheck();
+            var ran = new List<NetCheck>();
+            var pending = new PendingChecksCollection<string>((net, check, state) =>
+            {
+                ran.Add((NetCheck)check);
+                if (check == first)
+                {
+                    state.Add(net, second);
+                }
+            });
+            pending.Add("TDI", first);
+
+            pending.RunAllChecks();
+
+            Assert.Equal(new[] { first, second }, ran);
         }
 
         [Fact]

@@ -50,9 +50,8 @@ namespace MELMELIA.NetClasses
         }
 
         /// <summary>
-        /// Runs every check of the first queued element and then drops that element. The runner
-        /// receives this collection, so a check may queue more work. Returns false once the queue
-        /// is empty.
+        /// Drops the first queued element and then runs every check of it. The runner receives this
+        /// collection, so a check may queue more work. Returns false once the queue is empty.
         /// </summary>
         public bool RunNextCheck()
         {
@@ -62,14 +61,13 @@ namespace MELMELIA.NetClasses
             }
 
             var nextCheckData = m_pendingChecks.First();
+            // The removal comes before the checks run. A check that re-adds the same element queues
+            // a new entry for it, which runs later.
+            m_pendingChecks.RemoveKey(nextCheckData.Element);
             foreach (var check in nextCheckData.Checks)
             {
                 m_runCheck(nextCheckData.Element, check, this);
             }
-
-            // The removal comes after the checks run. A check that re-adds the same element merges
-            // into the entry about to be removed.
-            m_pendingChecks.RemoveKey(nextCheckData.Element);
 
             return true;
         }
