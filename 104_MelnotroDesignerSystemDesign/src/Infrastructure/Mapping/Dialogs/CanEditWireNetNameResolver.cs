@@ -15,9 +15,9 @@ namespace Melnotro.Designer.SystemDesign.Infrastructure.Mapping.Dialogs
             // If either end already has an external net name, the result is false.
             if (!IsNetMissing(physicalConnectionToChange.FirstPin) || !IsNetMissing(physicalConnectionToChange.LastPin))
                 {
-                return source.New(true);
+                return source.New(false);
             }
-            return source.New(false);
+            return source.New(true);
         }
 
         /// <summary>
