@@ -5,6 +5,7 @@ using Melnotro.Designer.SdDrawing.Implementation.Math;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.Implementation.Editing;
 using Xunit;
 
@@ -49,6 +50,20 @@ namespace SysDesign.Tests
             var action = Assert.Single(watcher.Actions);
             Assert.Same(existing, action.Item);
             Assert.Equal(DrawingToolActionType.Remove, action.ActionType);
+        }
+
+        // Drawing tool result: an item the gesture deletes through the builder is reported as removed.
+        [Fact]
+        public void DrawingToolResult_ItemDeletedThroughTheBuilder_IsReportedAsRemoved()
+        {
+            var page = new DrawingDocumentPage(1);
+            var line = new LineDocumentItem(2);
+            page.Add(line);
+            var builder = new DrawingToolsBuilder(page);
+
+            builder.DeleteItem(line);
+
+            Assert.Same(line, Assert.Single(new DrawingToolResult(builder).RemovedItems));
         }
 
         // Selecting a connection: the connection renderer hit-tests its segment with LineHitTest and the

@@ -22,8 +22,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools
         public DrawingToolResult(DrawingToolsBuilder builder)
         {
             NewItems = builder.NewItems.ToList();
-            // Always empty here, since no removals are collected.
-            RemovedItems = new List<DrawingDocumentItem>();
+            RemovedItems = builder.DeleteItems.ToList();
 
             // Every saved item counts as changed, even if its value ended up the same as the saved
             // one.
