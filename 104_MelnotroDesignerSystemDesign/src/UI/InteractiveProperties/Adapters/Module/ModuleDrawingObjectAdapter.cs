@@ -365,14 +365,14 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Modul
                 try
                 {
                     SetProjectName(projectName);
-                    PropertyCommandService.SetProperty(Model.LogicalObject, projectGuid, m => m.Source.ProjectGuid, commandContext);
                     // The project GUID is passed on because SetRevisionImpl compares it with the
-                    // stored one. A new project then triggers a checkout even when the revision
-                    // GUID is unchanged, as it is for "(Latest)".
+                    // stored one, which is set only afterwards. A new project then triggers a
+                    // checkout even when the revision GUID is unchanged, as it is for "(Latest)".
                     if (assemblyRevisions.Count > 0)
                     {
 						SetRevisionImpl(assemblyRevisions[0], projectGuid);
 					}
+                    PropertyCommandService.SetProperty(Model.LogicalObject, projectGuid, m => m.Source.ProjectGuid, commandContext);
 
                     if (commandContext != null) commandContext.CommitTransaction();
                 }
@@ -519,8 +519,8 @@ namespace Melnotro.Designer.SystemDesign.UI.InteractiveProperties.Adapters.Modul
                 }
 
                 string sourceFilePath;
-                // projectGuid takes priority because SelectProject calls this before the stored
-                // GUID is read back. A failed checkout leaves the revision set but the source path
+                // projectGuid takes priority because SelectProject calls this before it stores
+                // the new GUID. A failed checkout leaves the revision set but the source path
                 // unchanged.
                 if (EdpHelper.CheckoutManagedProject(projectGuid ?? module.Source.ProjectGuid, value.Guid, out sourceFilePath))
                 {
