@@ -237,6 +237,11 @@ namespace CSharpPlugin.PCBLoad
                 
                 boardData.RegionMates = BoardUtils.CollectBoardRegionsMates(boardData);
                 
+                float Z_Top, Z_Bottom;
+                board.GetState_ZTopBottom(out Z_Top, out Z_Bottom);
+                boardData.ZTop = Z_Top;
+                boardData.ZBottom = Z_Bottom;
+
                 boardData.Holes = BoardUtils.CollectHoles(sortedList, board, boardNets, boardData, boardOffset);
                 BoardUtils.Collect2DGeometry(sortedList, board, pcbGeometryMaker, boardData, boardNets, boardOffset);
                 
