@@ -87,9 +87,9 @@ namespace Melnotro.LayerStackManager.Services
         event EventHandler DocumentServicesChanged;
 
         /// <summary>
-        /// Switches the document to read-only mode.
+        /// Switches the document to read-only mode, or back to edit mode when isReadOnly is false.
         /// </summary>
-        void SetReadOnlyMode();
+        void SetReadOnlyMode(bool isReadOnly = true);
 
         IExtensibleLibraryDataSource LayerSchemaDataSource { get; }
         IStackupIntegrationServicesProvider IntegrationServicesProvider { get; }

@@ -17,6 +17,7 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 	{
 		private IStackupDocumentInternal document;
 		private IDIContainer documentUIContainer;
+		private bool documentWasReadOnly;
 
 		public LayerStackPainterView(LayerStackPainterForm argForm)
 			: base(argForm)
@@ -98,7 +99,9 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 			documentUIContainer = UIHelper.CreateDocumentUIContainer(Document, new WindowReference(PainterForm.Handle));
 
 			// The painter only displays the stack. The document is put into read-only mode before
-			// the view is created.
+			// the view is created; the document may also be open for editing, so its own mode is
+			// given back on detach.
+			documentWasReadOnly = Document.IsReadOnly;
 			Document.SetReadOnlyMode();
 
 			var view = CreateView();
@@ -112,6 +115,11 @@ namespace Melnotro.LayerStackManager.Module.DxpIntegration
 		{
 			PainterForm.WpfHost.Child = null;
 
+			// Only an attached document was put into read-only mode.
+			if (documentUIContainer != null)
+			{
+				Document.SetReadOnlyMode(documentWasReadOnly);
+			}
 			documentUIContainer?.Dispose();
 			documentUIContainer = null;
 		}

@@ -106,8 +106,7 @@ namespace Melnotro.LayerStackManager.Implementation.Document
                 this.IntegrationServicesProvider = integrationServicesProvider;
                 this.DocumentDataProvider = documentDataProvider;
                 this.IntegrationEditor = integrationServicesProvider?.IntegrationEditor;
-                // Taken from the provider once. Afterwards only SetReadOnlyMode changes it, and
-                // only to true.
+                // Taken from the provider once. Afterwards only SetReadOnlyMode changes it.
                 this.IsReadOnly = this.DocumentDataProvider.IsReadOnly;
 
                 // 3. Create child services
@@ -684,11 +683,12 @@ namespace Melnotro.LayerStackManager.Implementation.Document
         #region document read-only mode
 
         /// <summary>
-        /// One-way. There is no counterpart that clears read-only mode.
+        /// Passing false gives back edit mode, for example when a painter that switched the
+        /// document to read-only mode lets it go.
         /// </summary>
-        public void SetReadOnlyMode()
+        public void SetReadOnlyMode(bool isReadOnly = true)
         {
-            this.IsReadOnly = true;
+            this.IsReadOnly = isReadOnly;
         }
 
         #endregion
