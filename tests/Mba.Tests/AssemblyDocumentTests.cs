@@ -170,5 +170,20 @@ namespace Mba.Tests
 
             Assert.Equal(new[] { 0, 1, 1, -1 }, new[] { helper.GetRegion(50, 50), helper.GetRegion(150, 20), helper.GetRegion(260, 50), helper.GetRegion(260, 50, false) });
         }
+
+        [Fact]
+        public void TrackOfABoardWithOneRegionIsTriangulatedInThatRegion()
+        {
+            var contour = new BoardRegion.BoardRegionContour();
+            contour.Points.AddRange(new[] { new BoardPoint(0, 0, 0), new BoardPoint(100, 0, 0), new BoardPoint(100, 100, 0), new BoardPoint(0, 100, 0) });
+            var helper = new RegionsHelper(new List<BoardRegion> { new BoardRegion { InternalUID = 4, Contours = { contour } } });
+            var track = new BoardGeometryItemPartTrack { PointFrom = new BoardPoint(20, 50, 0), PointTo = new BoardPoint(80, 50, 0), Width = 10 };
+
+            var polys = helper.FindPositiveTrackRegionsContour(track);
+
+            Assert.Equal(new[] { 4 }, polys.Keys);
+            Assert.NotEmpty(polys[4].Indices);
+            Assert.All(polys[4].Vertices, v => Assert.InRange(v.X, 14, 86));
+        }
     }
 }

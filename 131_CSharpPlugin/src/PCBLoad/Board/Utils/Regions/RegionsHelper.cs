@@ -484,6 +484,15 @@ namespace CSharpPlugin.PCBLoad.Board.Utils.Regions
             List<PCBLoad.Board.Items.BoardGeometryPointF> uniContour = MathUtilities.FindUniContour(MathUtilities.TrackToUni(track));
             uniIntContours.Add(PCBLoad.Board.Items.BoardGeometryPointF.ToIntVertices(uniContour));
             Dictionary<int, PCBLoad.Board.Items.BoardGeometryItemPartPoly> result = new Dictionary<int, PCBLoad.Board.Items.BoardGeometryItemPartPoly>();
+
+            // For single region the whole track lies in it, so its outline is clipped by itself
+            // only to be triangulated.
+            if (SingleRegion == true)
+            {
+                result.Add(this.singleRegionInternalUID, MathUtilities.CorrectBoardGeometryItemByRegion(uniIntContours, uniIntContours));
+                return result;
+            }
+
             foreach (var boardRegion in regions.Values)
             {
                 // Clipping the uni with the region.
