@@ -83,6 +83,7 @@ namespace MELMELIA.Runtime.Circuit
                     ConstrainedNumRows--;
                 }
                 AvailableRows.RemoveAt(c);
+                m_rowHash.Remove(GetRow(c));
             }
             base.RemoveTruthTableRows(indicesList);
         }
@@ -95,6 +96,7 @@ namespace MELMELIA.Runtime.Circuit
                 ConstrainedNumRows--;
             }
             AvailableRows.RemoveAt(index);
+            m_rowHash.Remove(GetRow(index));
             base.RemoveTruthTableRow(index);
         }
 
