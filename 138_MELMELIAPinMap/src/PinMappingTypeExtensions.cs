@@ -14,9 +14,8 @@ namespace MELMELIA.PinMap
     /// <returns>Is XJLink1 supported by this pinmapping type</returns>
     public static bool SupportsXJLink1(this PinMappingType type)
     {
-      // Support is given only by an attribute on the enum value, so a new type without it is left
-      // out of XJLink 1 lists and conversions.
-      return type.HasAttribute<SupportsXJLink1Attribute>();
+      // Support is given by the type's own flag, which is set unless the instance clears it.
+      return type.SupportsXJLink1;
     }
 
     /// <summary>
@@ -26,7 +25,7 @@ namespace MELMELIA.PinMap
     /// <returns>Is XJLink2 supported by this pinmapping type</returns>
     public static bool SupportsXJLink2(this PinMappingType type)
     {
-      return type.HasAttribute<SupportsXJLink2Attribute>();
+      return type.SupportsXJLink2;
     }
   }
 }
