@@ -12,7 +12,7 @@ namespace MELMELIA.LayoutViewer.Shapes
                         Pad pad)
             : base(pad,pad.Centre, strokeStyleFactory)
         {
-            // An ellipse is symmetric about its centre, so no orientation transform is applied.
+            // The ellipse is built unrotated and then transformed to the pad orientation.
             var geometry = new SharpDX.Direct2D1.Ellipse();
             geometry.Point = new Vector2(Centre.X, Centre.Y);
 
@@ -22,7 +22,10 @@ namespace MELMELIA.LayoutViewer.Shapes
             geometry.RadiusX = symbol.DiameterX / 2f;
             geometry.RadiusY = symbol.DiameterY / 2f;
 
-            Geometry = new EllipseGeometry(factory, geometry);
+            using (var ellipse = new EllipseGeometry(factory, geometry))
+            {
+                Geometry = Transform(factory, ellipse, pad.Orientation, Centre);
+            }
         }
     }
 }
