@@ -101,6 +101,21 @@ TOP 1 10.9 20 0 N 1 0 R1-2
         }
 
         [Fact]
+        public void AnOpenRoundedRectangleThermalIsNamedWithItsCornerRadiusAndCorners()
+        {
+            using (var folder = new TempFolder())
+            {
+                WriteJob(folder);
+                folder.Write("job/steps/pcb/layers/top/features", "UNITS=MM\n$0 rc_tho2000x1000x45x4x100x200xr300x12\nP 9.1 20 0 P 0 0\nP 10.9 20 0 P 0 0\n");
+                using (var project = new OdbProject(ArchiveFactory.Get(new BaseIoContext(folder.Path), "job")))
+                {
+                    var pad = project.GetRootStepAsync().Result.Layers["top"].GetFeaturesAsync().Result.OfType<Pad>().First();
+                    Assert.Equal("rc_tho2x1x45x4x0.1x0.2xr0.3x12", pad.Symbol.ToString());
+                }
+            }
+        }
+
+        [Fact]
         public void PackingAJobWithoutStepsFailsInsteadOfWaiting()
         {
             using (var folder = new TempFolder())
