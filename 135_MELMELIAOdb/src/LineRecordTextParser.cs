@@ -500,6 +500,9 @@ namespace MELMELIA.Odb
         /// </summary>
         private LineRecordType GetLineRecordType(int start, int length)
         {
+            // An ID= line is no record, however short its value.
+            if (m_data.Matches("ID=", start)) return LineRecordType.Null;
+
             // Record names of up to four characters fit into LineRecordType's packed value; longer
             // ones are handled below.
             switch (length)

@@ -132,5 +132,20 @@ TOP 1 10.9 20 0 N 1 0 R1-2
                 }
             }
         }
+
+        [Fact]
+        public void PackingAJobTakesTheUserDefinedSymbolsOfALayerWithAShortId()
+        {
+            using (var folder = new TempFolder())
+            {
+                WriteJob(folder);
+                folder.Write("job/steps/pcb/layers/top/features", "UNITS=MM\nID=2\nF 2\n$0 r500\n$1 pad_a\nP 9.1 20 0 P 0 0\nP 10.9 20 1 P 0 0\n");
+                folder.Write("job/symbols/pad_a/features", "UNITS=MM\n$0 r100\nP 0 0 0 P 0 0\n");
+                using (var project = new OdbProject(ArchiveFactory.Get(new BaseIoContext(folder.Path), "job")))
+                {
+                    Assert.Contains(@"symbols\pad_a\features", project.GetPackEntries(CancellationToken.None).Select(e => e.StoredName));
+                }
+            }
+        }
     }
 }
