@@ -178,5 +178,22 @@ END;
             var bus = Assert.Single(reloaded.Single().Functions.Single().SelectedBusses);
             Assert.Equal(("Main", "U1", "DATA"), (bus.Board, bus.Device, bus.Bus));
         }
+
+        [Fact]
+        public void ReloadsACircuitTestWhoseBusOverrideBothReadsAndWrites()
+        {
+            var busOverride = new BusAccessOverride(new DeviceRef("Main", "U1"), "DATA", 0,
+                reader: new ExternalPinSource(new PinRef(new DeviceRef("Main", "R1"), "1")),
+                writer: new ExternalPinSource(new PinRef(new DeviceRef("Main", "R2"), "1")));
+            var function = new CircuitTestFunction("Flash", new RunnerTestFunctionProperties { PinAccessOverrides = new[] { busOverride } });
+            var settings = new MelmeliaProject(Path.Combine(m_dir, "test.xjd"));
+            settings.RunnerInfo.TestListInfo = new TestListInfo(new TestList(new[] { new RunnerTestGroup("Program", function) }, Enumerable.Empty<RunnerCondition>()));
+            settings.Write(settings.ProjectPath);
+
+            var reloaded = new TestList(MelmeliaProject.Read(settings.ProjectPath).RunnerInfo.TestListInfo);
+
+            var reloadedOverride = Assert.Single(reloaded.Single().Functions.Single().PinAccessOverrides);
+            Assert.Equal(("R1", "R2"), (reloadedOverride.Reader.Device?.Reference, reloadedOverride.Writer.Device?.Reference));
+        }
     }
 }

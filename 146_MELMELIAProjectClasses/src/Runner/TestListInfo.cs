@@ -230,12 +230,12 @@ namespace MELMELIA.ProjectClasses.Runner
                             busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, reader: source);
                     }
                     // This is evaluated after the read source, so when both are present the
-                    // override built here replaces the read-only one.
+                    // override built here keeps the read source beside the write source.
                     if (info.WriteSource != null)
                     {
                         BusAccessSource source = GetBusAccessSource(info.WriteSource);
                         if (source != null)
-                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, writer: source);
+                            busOverride = new BusAccessOverride(device, info.BusName, info.BusIndex, reader: busOverride?.Reader, writer: source);
                     }
 
                     if (busOverride != null)
