@@ -5,6 +5,7 @@ using MELMELIA.Common;
 using MELMELIA.IO;
 using MELMELIA.NetClasses;
 using MELMELIA.ProjectClasses;
+using MELMELIA.ProjectClasses.Config;
 using MELMELIA.ProjectClasses.Logic;
 using MELMELIA.ProjectClasses.Runner;
 using Xunit;
@@ -162,6 +163,16 @@ END;
 
                 Assert.False(project.LDDFiles.ContainsKey(ldd.Key));
             }
+        }
+
+        [Fact]
+        public void ARejectedDefaultLeavesAVariablesDefaultAsItWas()
+        {
+            var variable = new Variable("Main.Mode", VariableType.String) { Default = new StringConfigValue("", "Main.Mode", "fast") };
+
+            Assert.Throws<ArgumentException>(() => variable.Default = new StringConfigValue("", "Main.Other", "slow"));
+
+            Assert.Equal("fast", Assert.IsType<StringConfigValue>(variable.Default).Value);
         }
 
         [Fact]

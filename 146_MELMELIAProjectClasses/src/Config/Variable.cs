@@ -129,9 +129,7 @@ namespace MELMELIA.ProjectClasses.Config
                 }
                 if (!goodValue)
                 {
-                    // A rejected assignment also discards the previous default, so HasDefault is
-                    // false after the throw.
-                    m_default = null;
+                    // A rejected assignment keeps the previous default.
                     throw new System.ArgumentException(string.Format("Default value of {0} is invalid", Name));
                 }
                 m_default = value;
