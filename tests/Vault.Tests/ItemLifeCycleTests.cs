@@ -34,5 +34,24 @@ namespace Vault.Tests
             Assert.Equal("113", r112.GetNextRevision(VaultExplorer.Common.Enums.TRevisionLevel.RevisionLevelBase));
             Assert.Equal("131", r112.GetNextRevision(VaultExplorer.Common.Enums.TRevisionLevel.RevisionLevelOne));
         }
+
+        [Fact]
+        public void NumberedGroupsSortByTheirNumbers()
+        {
+            // The default scheme numbers its levels: group 10 comes after group 9 and is the latest, so the next group is 11.
+            var planned = Stub<IULB_LifeCycleState>(("GetGUID", a => "S-PLN"), ("GetIsInitialState", a => true));
+            var stage = Stub<Rt_EDMS.IULB_LifeCycleStage>(("GetStateCount", a => 1), ("GetState", a => planned));
+            var definition = new LifecycleDefinition();
+            Assert.True(definition.SetStateFromObject(Stub<Rt_EDMS.IULB_LifeCycleDefinition>(("GetStageCount", a => 1), ("GetStage", a => stage)), false));
+            var item = new ReleasedItem();
+
+            Assert.True(item.SetStateItem(Stub<IEDMS_Vault>(), new RevisionScheme(), definition, Stub<IULB_Item>(("GetHRID", a => "CAP-100")),
+                List(Revision("R-191", "9", "1", "S-PLN"), Revision("R-1101", "10", "1", "S-PLN")), List()));
+
+            var top = item.RevisionGroups.Single();
+            Assert.Equal(new[] { "9", "10" }, top.RevisionGroups.Select(g => g.Id));
+            Assert.Equal("10", top.LatestGroup.Id);
+            Assert.Equal("1111", item.FindRevisionByGuid("R-191").GetNextRevision(VaultExplorer.Common.Enums.TRevisionLevel.RevisionLevelOne));
+        }
     }
 }

@@ -269,12 +269,11 @@ namespace Plugins.RevisionAspects.BaseDetails.Wpf.ItemLifeCycle.Classes
         throw new ArgumentNullException();
       }
 
-      // Alphanumeric and numerical sequences compare as text, case-insensitively, so "10" sorts
-      // before "9"; others compare as parsed integers, with unparsable ids as 0.
+      // Alphanumeric sequences compare as text, case-insensitively; numerical ones compare as
+      // parsed integers, so "9" sorts before "10", with unparsable ids as 0.
       RevisionSequence sequence = x.RevisionScheme.Levels[(int)x.Level].Sequence;
       switch (sequence)
       {
-        case RevisionSequence.RevisionNumerical:
         case RevisionSequence.RevisionAlphaNumericUpperCase:
         case RevisionSequence.RevisionAlphaNumericLowerCase:
           return string.Compare(x.Id, y.Id, StringComparison.InvariantCultureIgnoreCase);
