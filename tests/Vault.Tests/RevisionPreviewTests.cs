@@ -46,5 +46,22 @@ namespace Vault.Tests
                 Directory.Delete(cacheRoot, true);
             }
         }
+
+        [Fact]
+        public void SymbolPreviewShowsThePinsSelectedInAnotherView()
+        {
+            // The selection manager reports pins 1 and 3 selected in the footprint view: the symbol painter highlights them.
+            string shownPins = null;
+            var painter = Stub<Rt_Schematic.IComponentPainterView>(("ShowPinsAsSelected", a => { shownPins = (string)a[0]; return null; }));
+            using (var preview = new PreviewSchLib("SCH", null))
+            {
+                typeof(PreviewSchLib).GetField("componentPainter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(preview, painter);
+
+                typeof(PreviewSchLib).GetMethod("ModelPinSelectionChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(preview, new object[] { null, new VaultExplorer.Common.RevisionAspects.Classes.Args.PinSelectionChangedArgs { SelectedPins = "1,3" } });
+
+                Assert.Equal("1,3", shownPins);
+            }
+        }
     }
 }

@@ -73,7 +73,7 @@ namespace VaultExplorer.Common.RevisionAspects.Classes.BasicPreviews
 
         private void ModelPinSelectionChanged(object sender, PinSelectionChangedArgs e)
         {
-            this.componentPainter?.ShowPinsAsSelected(string.Empty);
+            this.componentPainter?.ShowPinsAsSelected(e?.SelectedPins ?? string.Empty);
         }
 
         /// <summary>
