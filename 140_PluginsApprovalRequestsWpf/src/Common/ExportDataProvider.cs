@@ -57,11 +57,10 @@ namespace Plugins.ApprovalRequests.Wpf.Common
                 return component.ItemHrid;
             }
 
-            // The item revision column returns the status value, so both columns export the same
-            // text.
+            // The item revision column exports the HRID of the revision the task is about.
             if (string.Equals(columnName, Resources.GridColumn_ItemRevision, StringComparison.CurrentCulture))
             {
-                return component.Status;
+                return component.Task.GetObjectHRID();
             }
 
             if (string.Equals(columnName, Resources.GridColumn_ProcessedAt, StringComparison.CurrentCulture))
