@@ -531,7 +531,7 @@ namespace MELMELIA.Odb
                         // UNITS= is applied here and yields Null, so no callback runs for it.
                         ParseUnits();
                     }
-                    else if (!m_data.Matches("ID=", start) && !m_data.Matches("VPL_", start))
+                    else if (!m_data.Matches("VPL_", start))
                      {
                         ReportWarning($"Invalid record type of length {length}: '{m_data.GetString(start, length)}'");
                     }
