@@ -82,6 +82,20 @@ namespace MelXjease.Tests
             Assert.NotNull(reported);
         }
 
+        [Fact]
+        public void TheBuiltinFunctionsAreCreatedInTheGlobalScope()
+        {
+            var io = new BaseIoContext(m_dir);
+            using (var project = new Project(io, "builtins.xjp"))
+            using (var apis = new ExternalApis(project))
+            using (var unit = new CompileUnit(io, "builtins.xjp", apis))
+            {
+                var symbols = new SymbolTable(project);
+                symbols.CreateBuiltins(new CircuitCodeGenerator(symbols, unit, "builtins.xj"));
+                Assert.Equal(Visibility.Global, symbols.FindFunction("FCLOSE").Single().Visibility);
+            }
+        }
+
         private void BuildLibrary(string name, string source, params string[] references)
         {
             var library = CSharpCompilation.Create(name, new[] { CSharpSyntaxTree.ParseText(source) },

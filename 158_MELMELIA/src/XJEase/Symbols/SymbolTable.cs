@@ -169,9 +169,9 @@ namespace MELMELIA.XJEase.Symbols
         /// <param name="function">The symbol</param>
         public void AddFunctionDeclaration(FunctionSymbol function)
         {
-            // Only levels strictly below Global and no deeper than Device are accepted here.
-            // Global-level and LOCAL-level function declarations throw.
-            if (function.Visibility == Visibility.Global || function.Visibility > Visibility.Internal)
+            // Only Global and Device (Internal) levels are accepted here. None and LOCAL-level
+            // function declarations throw.
+            if (function.Visibility < Visibility.Global || function.Visibility > Visibility.Internal)
             {
                 throw new ArgumentException($"Invalid function visibility: {function.Visibility}");
             }
