@@ -129,10 +129,12 @@ namespace MELMELIA.XJEase.Compilation.ExternalApi
 			foreach (string filename in filenames)
 			{
 				string extractPath = ExtractedDllDir.GetPath(Path.GetFileName(filename));
-				// A file whose name is already loaded is skipped and not extracted again.
+				// A file already loaded from this path is not extracted again. One whose name is
+				// loaded from elsewhere is extracted so its version can be compared, then skipped.
+				if (!DllList.Any(dll => dll.IsLoaded && PathUtils.PathsEqual(dll.FullSpecifiedPath, extractPath)))
+					reader.Extract(filename, extractPath);
 				if (CheckDllAlreadyLoaded(extractPath) == null)
 				{
-					reader.Extract(filename, extractPath);
 					extractPaths.Add(extractPath);
 				}
 			}
