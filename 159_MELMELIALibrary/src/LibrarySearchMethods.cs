@@ -92,9 +92,13 @@ namespace MELMELIA.Library
 			while (partNumberAtoms.Count > 0)
 			{
 				string searchString = string.Concat(partNumberAtoms.ToArray());
-				//stop once the search string is shorter than 2 characters; single characters aren't valid search strings.
+				//stop once the search string is shorter than 2 characters; single characters aren't valid search strings, but still follow the start, eg AB+1.
 				if (searchString.Length < 2)
 				{
+					if (searchWithStart)
+					{
+						results.Add(startSearchString + searchString);
+					}
 					break;
 				}
 				if (searchWithStart)

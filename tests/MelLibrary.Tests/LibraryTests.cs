@@ -49,5 +49,11 @@ namespace MelLibrary.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void APartNumberOfLettersAndOneDigitIsSearchedForWhole()
+        {
+            Assert.Equal(new[] { "AB1" }, LibrarySearchMethods.GetPartNumberSearchStrings("AB1"));
+        }
     }
 }
