@@ -71,6 +71,41 @@ namespace MelXjease.Tests
             }
         }
 
+        private class Board : CircuitBase
+        {
+            public Board(CircuitBaseArgs args) : base(args) { }
+        }
+
+        [Fact]
+        public void AnSwdBlockRefusedInsideHoldoffLeavesNoSwdBlockOpen()
+        {
+            var controller = new SimulatedController(Serial, "Sim");
+            ControllerBus.Plug(controller);
+            try
+            {
+                var io = new BaseIoContext(m_dir);
+                using (var project = new Project(io, "swd.xjp"))
+                {
+                    project.DoChecks = true;
+                    var config = new HardwareConfig { PinMap = new PinmapParser(BoardPinMap).Parse() };
+                    var circuit = new RTCircuit(project.NCCircuit);
+                    using (var hwif = XJLink.Find(Serial).GetHandle(config))
+                    using (var board = new Board(new CircuitBaseArgs(new Lazy<RootIoContext>(() => io), circuit: circuit,
+                        chainDesc: new RuntimeChainDescription(circuit, project.Chain), jtagConfig: new JtagConfiguration(true, true, false, false),
+                        hardwareConfig: config, hardwareHandle: hwif, startupPinMap: config.PinMap)))
+                    {
+                        board.JtagState.Chain.Holdoff(true);
+                        Assert.Throws<XJEaseRuntimeException>(() => board.Swd.StartSwdBlock());
+                        Assert.False(board.JtagState.InSwdBlock);
+                    }
+                }
+            }
+            finally
+            {
+                ControllerBus.Unplug(controller);
+            }
+        }
+
         [Fact]
         public void ASetArgumentForAOneLetterDeviceIsNotAppliedToTheBoardGlobalOfThatName()
         {

@@ -17,13 +17,13 @@ namespace MELMELIA.XJEase.Runtime
 
         public void StartSwdBlock()
         {
-            // Only the outermost SWD block switches SWD mode on; when EnterSwdBlock reports a
-            // nested entry, the method returns before the HOLDOFF check runs.
+            // Only the outermost SWD block switches SWD mode on, and only it is checked against
+            // HOLDOFF, before the nesting is raised so that a refused block leaves no depth behind.
+            if (!m_jtag.InSwdBlock && m_jtag.Chain.InHoldOff)
+                throw new XJEaseRuntimeException("Cannot initialise an SWD block inside a HOLDOFF block.");
+
             if (!m_jtag.EnterSwdBlock())
                 return;
-
-            if (m_jtag.Chain.InHoldOff)
-                throw new XJEaseRuntimeException("Cannot initialise an SWD block inside a HOLDOFF block.");
 
             m_jtag.EnableSwdMode();
         }
