@@ -26,10 +26,10 @@ namespace MELMELIA.XJEase.Compilation
                 return JtagState.RTI;
             }
             string jtagStateName = stateExpr.UnwrapConstString().Value;
-            // RTI is rejected along with UNKNOWN, so RTI can also serve as the fallback value
-            // after an error is reported. Parsing ignores case, so "shift-dr" style names only
-            // need to match an enum member.
-            if (!Enum.TryParse(jtagStateName, true, out JtagState jtagState) || jtagState == JtagState.UNKNOWN || jtagState == JtagState.RTI)
+            // UNKNOWN is rejected; RTI is a valid state and is also the fallback value after an
+            // error is reported. Parsing ignores case, so "shift-dr" style names only need to
+            // match an enum member.
+            if (!Enum.TryParse(jtagStateName, true, out JtagState jtagState) || jtagState == JtagState.UNKNOWN)
             {
                 SyntaxError(MakeLocation(lineNo), $"Invalid JTAG state: '{jtagStateName}'.");
                 return JtagState.RTI;
