@@ -114,6 +114,18 @@ namespace Sch.Tests
             Assert.Equal("NET1", sheet.GetNet(sheet.GetMatchingObjectOccurrence(label).GlobalSignal.Id)?.DM_FullNetName());
         }
 
+        // A net item's full net name is its owner net's name as it is.
+        [Fact]
+        public void A_pin_of_a_net_has_the_net_name_as_its_full_net_name()
+        {
+            var compiledData = CompileProject(SignalsTests.BuildProject(new SchematicFixture()));
+            var label = compiledData.GetSignals().Single(signal => signal.FullNameInfo.FullName == "NET1").Objects.First(o => o.Value is NetLabel);
+            var sheet = (DocumentLogicalAdapter)new ProjectAdapter(compiledData).GetDocumentByPath(@"C:\P\Sheet1.SchDoc");
+            var pin = sheet.GetNet(sheet.GetMatchingObjectOccurrence(label).GlobalSignal.Id).DM_Pins(0);
+
+            Assert.Equal("NET1", new DMObjectHelperAdapter().NetItem_FullNetName(pin));
+        }
+
         // The compiler takes the host project's mode (ApplicationUtils) and builds the structure and signals in it, as the
         // background compiler does: two sheets, each a pin on a wire with label NET1 and a port (IN1, IN2). The host's
         // global mode joins the labels across the sheets; its flat mode joins only ports, so the two nets stay apart.

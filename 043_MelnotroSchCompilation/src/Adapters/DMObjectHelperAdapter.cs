@@ -918,11 +918,11 @@ namespace Melnotro.Sch.Compilation.Adapters
                 var net = item.DM_OwnerNetLogical();
                 if (net == null)
                 {
-                    // An item with no logical owner net yields the single "?" prefix; otherwise
-                    // the prefix is joined to the full net name, so "GND" becomes "?GND".
+                    // An item with no logical owner net yields "?"; otherwise the owner net's full
+                    // name is returned as it is.
                     return '?'.ToString();
                 }
-                return '?' + net.DM_FullNetName();
+                return net.DM_FullNetName();
             }
             return origHelper.NetItem_FullNetName(netItem);
         }
