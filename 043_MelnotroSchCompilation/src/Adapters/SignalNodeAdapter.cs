@@ -165,11 +165,9 @@ namespace Melnotro.Sch.Compilation.Adapters
 			var electrical = NetItem.DM_Electrical();
 			switch (NetItem.DM_ObjectKind())
 			{
-				// A pin drives when it is an input or IO, while ports and power objects drive when
-				// they are an output or IO. The two lists differ on purpose, so keep each as
-				// written.
+				// Pins, ports and power objects drive when they are an output or IO.
 				case TWorkspaceObjectId.ePin:
-					return electrical.OneOf(TPinElectrical.eElectricalInput, TPinElectrical.eElectricalIO);
+					return electrical.OneOf(TPinElectrical.eElectricalOutput, TPinElectrical.eElectricalIO);
 				case TWorkspaceObjectId.ePort:
 				case TWorkspaceObjectId.ePowerObject:
 					return electrical.OneOf(TPinElectrical.eElectricalOutput, TPinElectrical.eElectricalIO);
