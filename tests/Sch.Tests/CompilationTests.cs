@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Melnotro.Sch.Compilation.Adapters;
 using Melnotro.Sch.Compilation.Compiler;
@@ -8,6 +9,7 @@ using Melnotro.Sch.Compilation.Model;
 using Melnotro.Sch.Core;
 using Melnotro.Sch.Core.Design;
 using Melnotro.Sch.Core.DesignUtils;
+using Melnotro.Sch.Core.Interactive;
 using Melnotro.Sch.Core.Model;
 using Melnotro.Sch.Core.Utils;
 using Melnotro.Sch.DataModel;
@@ -124,6 +126,31 @@ namespace Sch.Tests
             var pin = sheet.GetNet(sheet.GetMatchingObjectOccurrence(label).GlobalSignal.Id).DM_Pins(0);
 
             Assert.Equal("NET1", new DMObjectHelperAdapter().NetItem_FullNetName(pin));
+        }
+
+        // A project file that cannot be read when its project is first opened is read again on the next open.
+        [Fact]
+        public void A_project_that_could_not_be_read_opens_on_the_next_try()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".PrjPcb");
+            File.WriteAllText(file, "[Design]\n");
+            try
+            {
+                // The host's schematic server sets up the compiler's services.
+                new Melnotro.HostStandIn.SchServer(new Melnotro.HostStandIn.HostClient(new Melnotro.HostStandIn.IniFile(null), new StringWriter()),
+                    typeof(CmdBase).Assembly.Location);
+                var watcher = new DynamicCompilerChangesWatcher();
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.ThrowsAny<IOException>(() => watcher.GetOrAddProjectWatcher(file));
+                }
+
+                Assert.NotNull(watcher.GetOrAddProjectWatcher(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         // The compiler takes the host project's mode (ApplicationUtils) and builds the structure and signals in it, as the

@@ -169,9 +169,10 @@ namespace Melnotro.Sch.Compilation.Compiler
 
             var globalSettings = IoCProvider.Resolve<IGlobalSettings>();
 
-            // The factory runs at most once per key. The options closure is used only by the call
-            // that actually creates the container, so options passed on later calls are ignored.
-            var projectContainer = projects.GetOrAdd(projectPath, projectPath2 => new Lazy<ProjectContainer>(() =>
+            // The factory runs once per key, and again only after a failed run. The options closure
+            // is used only by the call that actually creates the container, so options passed on
+            // later calls are ignored.
+            var lazyContainer = projects.GetOrAdd(projectPath, projectPath2 => new Lazy<ProjectContainer>(() =>
             {
                 List<ProjectVariant> projectVariants;
                 Dictionary<string, string> sheetIdsMap;
@@ -221,7 +222,19 @@ namespace Melnotro.Sch.Compilation.Compiler
                 }
 
                 return project;
-            })).Value;
+            }));
+
+            ProjectContainer projectContainer;
+            try
+            {
+                projectContainer = lazyContainer.Value;
+            }
+            catch
+            {
+                // A failed creation is not kept under the path, so a later call builds it again.
+                ((ICollection<KeyValuePair<string, Lazy<ProjectContainer>>>)projects).Remove(new KeyValuePair<string, Lazy<ProjectContainer>>(projectPath, lazyContainer));
+                throw;
+            }
 
             // Content loads here only when delayed loading is off or the caller forces it.
             // Otherwise it loads when the project is activated.
