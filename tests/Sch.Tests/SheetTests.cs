@@ -197,5 +197,16 @@ namespace Sch.Tests
             Assert.Equal(SchematicFixture.Loc(0, 2).Y - 100000, button.Top);
             Assert.Equal(SchematicFixture.Loc(0, 2).Y - 500000, button.Bottom);
         }
+
+        // A new connector is 2000000 high with its connection in the middle, 1000000 from either
+        // end, so its arcs have half that radius.
+        [Fact]
+        public void A_new_harness_connector_fits_its_arcs_to_the_centred_connection()
+        {
+            var connector = (SchHarnessConnector)ObjectsFactory.Instance.CreateObjectById(TObjectId.eHarnessConnector);
+
+            Assert.Equal(1000000, connector.GetState_PrimaryConnectionPosition());
+            Assert.Equal(500000, connector.GetState_ArcRadius());
+        }
     }
 }

@@ -217,6 +217,7 @@ namespace Melnotro.Sch.DataModel.EngineObjects
             SetState_YSize(GetState_YSize() + gridSnapping);
             // The primary position snaps to the grid point nearest half the height.
             DataObject.SetPrimaryConnectionPosition(schDocument.GridCoordinateClosest(GetState_YSize() / 2));
+            UpdateArcRadius();
         }
 
         public void SetState_ArcRadius(int value)
@@ -366,9 +367,10 @@ namespace Melnotro.Sch.DataModel.EngineObjects
                 // use default values
                 arcRadius = 1000000;
                 // arcRadius is set before SetState_YSize because that setter's minimum uses it,
-                // and the setter then recomputes it.
+                // and it is recomputed once the connection is centred.
                 SetState_YSize(2000000);
                 DataObject.SetPrimaryConnectionPosition(GetState_YSize() / 2);
+                UpdateArcRadius();
                 harnessConnectorType.MoveToXY(GetState_Location().X, GetState_Location().Y);
             }
 
