@@ -73,7 +73,7 @@ namespace Melnotro.Designer.SystemDesign.UI.Extensions.Behaviors
             return (Line)obj.GetValue(LinePattern);
         }
 
-        public static void SetLinePattern(DependencyObject obj, bool value)
+        public static void SetLinePattern(DependencyObject obj, Line value)
         {
             obj.SetValue(LinePattern, value);
         }
