@@ -2,11 +2,14 @@ using System;
 using System.Linq;
 using System.Windows;
 using Melnotro.Designer.SdDrawing.Implementation.Math;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.Implementation.Editing;
+using Melnotro.Designer.SystemDesign.Interfaces.Graphics;
 using Xunit;
 
 namespace SysDesign.Tests
@@ -86,6 +89,32 @@ namespace SysDesign.Tests
 
             Assert.Equal(new Point(10, 20), mathService.GetLineMiddlePoint(new Point(10, 20), new Point(10, 20)));
             Assert.Equal(new Point(10, 25), mathService.GetLineMiddlePoint(new Point(10, 20), new Point(10, 30)));
+        }
+
+        private sealed class Block : LineDocumentItem
+        {
+            public Block(int id, Point start, Point end, params CollisionRule[] rules) : base(id)
+            {
+                StartPoint = start;
+                EndPoint = end;
+                RegisterBehaviour(new ColliderBehaviour(rules.Concat(new[] { new CollisionRuleContainerBounds() }).ToArray()));
+            }
+        }
+
+        // Collision check with a rule switched off: the overlap that rule hides is found, also when
+        // the cache was just built with every rule on.
+        [Fact]
+        public void CollisionService_RuleSwitchedOffAfterACachedQuery_FindsTheOverlapItHides()
+        {
+            var page = new DrawingDocumentPage(1);
+            var block = new Block(2, new Point(0, 0), new Point(10, 10));
+            page.Add(block);
+            page.Add(new Block(3, new Point(5, 5), new Point(15, 15), new CollisionRuleIgnoreTypePredicate<Block, Block>("IgnoreBlocks", (a, b) => true)));
+            ICollisionService service = new CollisionService();
+            service.InvalidateCollisions();
+
+            Assert.False(service.HasCollisions(block));
+            Assert.True(service.HasCollisions(block, false, new[] { "IgnoreBlocks" }));
         }
     }
 }

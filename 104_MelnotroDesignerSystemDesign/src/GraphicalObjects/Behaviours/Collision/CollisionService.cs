@@ -13,13 +13,13 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
 {
     /// <summary>
     /// Caches collision points per page and per item. Results are rebuilt lazily on the next query
-    /// after InvalidateCollisions.
+    /// after InvalidateCollisions, or by a query with other excludeRules than the cache was built with.
     /// </summary>
     [Export(typeof(ICollisionService))]
     public class CollisionService : ICollisionService
     {
         private bool isInvalid;
-        private readonly HashSet<DrawingDocumentPage> validPages = new HashSet<DrawingDocumentPage>();
+        private readonly Dictionary<DrawingDocumentPage, string[]> validPages = new Dictionary<DrawingDocumentPage, string[]>();
         /// <summary>
         /// Points are stored only under the item whose collider found them. An item with no entry
         /// is treated as having no collisions.
@@ -50,9 +50,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 return false;
             }
 
-            // Rebuilding uses the excludeRules of whichever query comes first after invalidation.
-            // Later queries with different rules read that cached result.
-            if (isInvalid && !validPages.Contains(item.Page))
+            // The cached result is used only if it was built with the same excludeRules.
+            if (isInvalid && !(validPages.TryGetValue(item.Page, out var rules) && rules.SequenceEqual(excludeRules)))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
@@ -85,7 +84,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 return EmptyCollisionPoints;
             }
 
-            if (isInvalid && !validPages.Contains(item.Page))
+            if (isInvalid && !(validPages.TryGetValue(item.Page, out var rules) && rules.SequenceEqual(excludeRules)))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
@@ -229,7 +228,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 }
             });
             // Marked valid only after a full pass over a non-empty page.
-            validPages.Add(page);
+            validPages[page] = excludeRules;
         }
 
         private bool CalculateCollisions(DrawingDocumentPage page, ColliderBehaviour collider1, ColliderBehaviour collider2, string[] excludeRules)
