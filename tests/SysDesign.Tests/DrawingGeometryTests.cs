@@ -6,6 +6,7 @@ using Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Editing.DrawingTools;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Extensions;
+using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connection;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Geometry;
 using Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Page;
 using Melnotro.Designer.SystemDesign.Implementation.Editing;
@@ -115,6 +116,22 @@ namespace SysDesign.Tests
 
             Assert.False(service.HasCollisions(block));
             Assert.True(service.HasCollisions(block, false, new[] { "IgnoreBlocks" }));
+        }
+
+        // Routing a connection: a cell walkable only horizontally (here the goal) is entered from
+        // the side, never by a vertical step from the row above it.
+        [Fact]
+        public void JumpPointSearch_GoalWalkableOnlyHorizontally_IsEnteredFromTheSide()
+        {
+            var search = new JumpPointSearch();
+            search.Field.Create(4, 2);
+            search.Field.SetNode(0, 1, false, false);
+            search.Field.SetNode(1, 1, false, false);
+            search.Field.SetNode(2, 1, true, false);
+
+            var route = search.StartSearch(2, 1, 0, 0).Select(p => (p.X, p.Y));
+
+            Assert.Equal(new[] { (0, 0), (3, 0), (3, 1), (2, 1) }, route);
         }
     }
 }

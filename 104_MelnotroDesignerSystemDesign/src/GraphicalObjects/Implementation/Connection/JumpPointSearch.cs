@@ -103,15 +103,15 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
                 var dx = (x - px) / Math.Max(Math.Abs(x - px), 1);
                 var dy = (y - py) / Math.Max(Math.Abs(y - py), 1);
 
-                // search horizontally
+                // search horizontally; a step up or down needs the cell's vertical walkability
                 if (dx != 0)
                 {
-                    if (grid.IsWalkableHorizontal(x, y - 1))
+                    if (grid.IsWalkableVertical(x, y - 1))
                     {
                         yield return GetPoint(x, y - 1);
                     }
 
-                    if (grid.IsWalkableHorizontal(x, y + 1))
+                    if (grid.IsWalkableVertical(x, y + 1))
                     {
                         yield return GetPoint(x, y + 1);
                     }
@@ -121,15 +121,15 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
                         yield return GetPoint(x + dx, y);
                     }
                 }
-                // search vertically
+                // search vertically; a step left or right needs the cell's horizontal walkability
                 else if (dy != 0)
                 {
-                    if (grid.IsWalkableVertical(x - 1, y))
+                    if (grid.IsWalkableHorizontal(x - 1, y))
                     {
                         yield return GetPoint(x - 1, y);
                     }
 
-                    if (grid.IsWalkableVertical(x + 1, y))
+                    if (grid.IsWalkableHorizontal(x + 1, y))
                     {
                         yield return GetPoint(x + 1, y);
                     }
@@ -270,9 +270,8 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
             var dx = x - px;
             var dy = y - py;
 
-            // A cell blocked in both directions stops the jump; one open direction is enough to
-            // continue.
-            if (!grid.IsWalkableHorizontal(x, y) && !grid.IsWalkableVertical(x, y))
+            // A cell not walkable along the direction of travel stops the jump.
+            if (dx != 0 ? !grid.IsWalkableHorizontal(x, y) : !grid.IsWalkableVertical(x, y))
             {
                 return null;
             }
@@ -287,16 +286,16 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Implementation.Connect
             // check for forced neighbors
             if (dx != 0) // moving along x
             {
-                if ((grid.IsWalkableHorizontal(x, y - 1) && !grid.IsWalkableHorizontal(x - dx, y - 1)) ||
-                    (grid.IsWalkableHorizontal(x, y + 1) && !grid.IsWalkableHorizontal(x - dx, y + 1)))
+                if ((grid.IsWalkableVertical(x, y - 1) && !grid.IsWalkableVertical(x - dx, y - 1)) ||
+                    (grid.IsWalkableVertical(x, y + 1) && !grid.IsWalkableVertical(x - dx, y + 1)))
                 {
                     return GetPoint(x, y);
                 }
             }
             else if (dy != 0) // moving along y
             {
-                if ((grid.IsWalkableVertical(x - 1, y) && !grid.IsWalkableVertical(x - 1, y - dy)) ||
-                    (grid.IsWalkableVertical(x + 1, y) && !grid.IsWalkableVertical(x + 1, y - dy)))
+                if ((grid.IsWalkableHorizontal(x - 1, y) && !grid.IsWalkableHorizontal(x - 1, y - dy)) ||
+                    (grid.IsWalkableHorizontal(x + 1, y) && !grid.IsWalkableHorizontal(x + 1, y - dy)))
                 {
                     return GetPoint(x, y);
                 }
