@@ -174,8 +174,8 @@ namespace Melnotro.Designer.Templates
 				case TUnit.eUnit_None:
 				case TUnit.eUnit_IMPERIAL:
 				case TUnit.eUnit_SI_TENTHS:
-					return TemplateMeasurementSystem.Imperial;
 				case TUnit.eUnit_MIL:
+					return TemplateMeasurementSystem.Imperial;
 				case TUnit.eUnit_MM:
 				case TUnit.eUnit_METRIC:
 				case TUnit.eUnit_SI_MILS:
