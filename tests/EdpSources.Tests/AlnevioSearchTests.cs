@@ -153,5 +153,20 @@ namespace EdpSources.Tests
             Assert.IsType<InvalidRequestException>(error.InnerException);
             Assert.Contains("No component 999", error.InnerException.Message);
         }
+
+        // Paging a search from a copy of its request: the copy searches with the same in-stock flag,
+        // metadata and options.
+        [Fact]
+        public void SearchRequest_CloneKeepsTheInStockFlagMetadataAndOptions()
+        {
+            var request = new SearchRequest { SearchData = "resistor 0603", InStock = true, Metadata = new Dictionary<string, string> { ["origin"] = "part search" } };
+            request.Options.Add("custom");
+
+            var clone = (SearchRequest)request.Clone();
+
+            Assert.True(clone.InStock);
+            Assert.Equal("part search", clone.Metadata["origin"]);
+            Assert.Contains("custom", clone.Options);
+        }
     }
 }
