@@ -128,8 +128,9 @@ namespace MELMELIA.IO
 					case FileAccessMode.Read:
 						return FileAccess.Read;
 					case FileAccessMode.Write:
-					case FileAccessMode.Append:
 						return FileAccess.Write;
+					// Append keeps the entry's content, so it opens a copy seeded with it.
+					case FileAccessMode.Append:
 					case FileAccessMode.ReadWrite:
 						return FileAccess.ReadWrite;
 					default:
