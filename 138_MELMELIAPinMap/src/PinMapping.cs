@@ -411,7 +411,7 @@ namespace MELMELIA.PinMap
 			}
 
 			// pin 1 & 2 are fixed on xjl1, assuming the check run before have passed
-			if(m_pins[0].Usage != PinUsage.VCC && m_pins[0].Usage != PinUsage.VCC_UNRESERVE) {
+			if(m_pins[0].Usage != PinUsage.VCC && m_pins[0].Usage != PinUsage.VCC_UNRESERVE && m_pins[0].Usage != PinUsage.Input) {
 				conversionErrors.Add("Pin 1 not set as power or input");
 			}
 

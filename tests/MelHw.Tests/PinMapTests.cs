@@ -60,5 +60,15 @@ END;
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AnXJLink1MapConvertedToXJLink2ConvertsBackWithoutMessages()
+        {
+            // The XJLink2 map has pin 1 as the tag-select input.
+            var converted = new PinMapping(false).ConvertToXJLink2(out _).ConvertToXJLink1(out var errors);
+
+            Assert.NotNull(converted);
+            Assert.Empty(errors);
+        }
     }
 }
