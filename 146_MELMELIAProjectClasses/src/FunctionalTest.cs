@@ -153,7 +153,9 @@ namespace MELMELIA.ProjectClasses
 
 		public FunctionalTest Clone()
 		{
-			return new FunctionalTest(Name, Members.Select(m => m.Clone()).ToList()) { Resolved = Resolved };
+			// A pin member's clone starts unresolved, so the clone is resolved only if all its members are.
+			var members = Members.Select(m => m.Clone()).ToList();
+			return new FunctionalTest(Name, members) { Resolved = Resolved && members.All(m => m.Resolved) };
 		}
 
 		public int CompareTo(object obj)

@@ -176,6 +176,18 @@ END;
         }
 
         [Fact]
+        public void TheCloneOfAResolvedFunctionalTestResolvesItsPinMembers()
+        {
+            var test = new FunctionalTest("Power", new FunctionallyTestedPin(new PinRef("U1", "1") { Resolved = true }));
+            Assert.True(test.Resolve(null, null));
+
+            var clone = test.Clone();
+            clone.Resolve(null, null);
+
+            Assert.True(clone.Members.Single().Resolved);
+        }
+
+        [Fact]
         public void ReloadsACircuitTestThatSelectsBussesButNoDevices()
         {
             var function = new CircuitTestFunction("Flash", new RunnerTestFunctionProperties { SelectedBusses = new[] { new DeviceBusInfo("Main", "U1", "DATA") } });
