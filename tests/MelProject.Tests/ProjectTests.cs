@@ -188,6 +188,18 @@ END;
         }
 
         [Fact]
+        public void DetachingALogicGatesCloneLeavesTheOriginalsError()
+        {
+            var gate = new LogicGate("NAND");
+            gate.Resolve("74HC00", new MELMELIA.Collections.StringKeyCollection<NCTruthTable>().AsReadOnly());
+            var tracker = new MELMELIA.Errors.Tracker(gate);
+
+            gate.Clone().Detach();
+
+            Assert.Single(tracker.Errors);
+        }
+
+        [Fact]
         public void ReloadsACircuitTestThatSelectsBussesButNoDevices()
         {
             var function = new CircuitTestFunction("Flash", new RunnerTestFunctionProperties { SelectedBusses = new[] { new DeviceBusInfo("Main", "U1", "DATA") } });

@@ -151,8 +151,8 @@ namespace MELMELIA.ProjectClasses.Logic
         HashSet<string> m_nodes = new HashSet<string>();
 
         /// <summary>
-        /// The clone shares the error containers with the original rather than getting its own, so
-        /// resolving either one sets or clears errors seen through both.
+        /// The clone gets its own error containers holding the original's current errors, so
+        /// resolving either one leaves the other's errors alone.
         /// </summary>
         public LogicGate Clone()
         {
@@ -160,8 +160,8 @@ namespace MELMELIA.ProjectClasses.Logic
             {
                 Resolved = Resolved,
                 IsMultiDeviceLogic = IsMultiDeviceLogic,
-                m_nodeMisMatchError = m_nodeMisMatchError,
-                m_truthTableNotFoundError = m_truthTableNotFoundError,
+                m_nodeMisMatchError = new ErrorContainer(m_nodeMisMatchError.Value),
+                m_truthTableNotFoundError = new ErrorContainer(m_truthTableNotFoundError.Value),
             };
             clone.m_nodes.AddRange(m_nodes);
             return clone;

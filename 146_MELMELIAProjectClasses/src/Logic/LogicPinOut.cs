@@ -279,8 +279,7 @@ namespace MELMELIA.ProjectClasses.Logic
         }
 
         /// <summary>
-        /// Observers are not copied; gates are cloned, so they share error containers with the
-        /// originals.
+        /// Observers are not copied; gates are cloned with their own error containers.
         /// </summary>
         public LogicPinOut Clone()
         {
