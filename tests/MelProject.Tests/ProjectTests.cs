@@ -200,6 +200,17 @@ END;
         }
 
         [Fact]
+        public void AClonedTestListKeepsItsConditions()
+        {
+            var info = new TestListInfo();
+            info.Conditions.Add(new ConditionInfo("Fast", "MODE == 1"));
+
+            var condition = Assert.Single(info.Clone().Conditions);
+
+            Assert.Equal(("Fast", "MODE == 1"), (condition.Name, (string)condition.Text));
+        }
+
+        [Fact]
         public void ReloadsACircuitTestThatSelectsBussesButNoDevices()
         {
             var function = new CircuitTestFunction("Flash", new RunnerTestFunctionProperties { SelectedBusses = new[] { new DeviceBusInfo("Main", "U1", "DATA") } });

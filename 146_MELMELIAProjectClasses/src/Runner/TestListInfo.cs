@@ -685,8 +685,7 @@ namespace MELMELIA.ProjectClasses.Runner
             // A manual deep copy is much faster and concise, but as each object is structurally almost immutable, then having
             // shared substructure is also a valid strategy.
             var result = new TestListInfo();
-            // Conditions are not copied: the result keeps the empty list that its constructor
-            // creates.
+            result.Conditions.AddRange(Conditions.Select(c => new ConditionInfo { Name = c.Name, Text = c.Text?.Value, IsCollapsed = c.IsCollapsed }));
             foreach (TestGroupInfo group in Groups)
             {
                 result.Groups.Add(group.Clone());
