@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Linq.Expressions;
 using Melnotro.BOM;
 using Melnotro.BOM.ExpressionEvaluator;
 using Melnotro.BOM.Filtering;
@@ -49,6 +51,42 @@ namespace Bom.Tests
         public void Unknown_operator_is_a_parser_error()
         {
             Assert.Throws<ExpressionParserException>(() => ConvertFilter.FromStringToExpression("[Quantity] <> 5"));
+        }
+
+        [Fact]
+        public void Three_ascending_priorities_group_the_tightest_first()
+        {
+            var evaluator = new ArithmeticEvaluator();
+
+            var expression = new StringExpressionSerializer(evaluator).Deserialize("7 = 1 Plus 2 Times 3");
+
+            Assert.Equal(true, evaluator.Evaluate(expression, null));
+        }
+
+        private sealed class ArithmeticEvaluator : AbstractExpressionEvaluator
+        {
+            public ArithmeticEvaluator()
+            {
+                AddOperator(new BinaryOperator("=", 3, ExpressionType.Equal));
+                AddOperator(new BinaryOperator("Plus", 2, ExpressionType.Add));
+                AddOperator(new BinaryOperator("Times", 1, ExpressionType.Multiply));
+            }
+
+            public override PropertyExpression GetPropertyExpression(string name) => throw new NotSupportedException();
+        }
+
+        private sealed class BinaryOperator : Operator
+        {
+            private readonly ExpressionType type;
+
+            public BinaryOperator(string name, int priority, ExpressionType type)
+                : base(name, new OperatorAritySet(OperatorArity.Binary), priority)
+            {
+                this.type = type;
+            }
+
+            public override Expression CompileExpression(Expression leftExpr, Expression rightExpr, ParameterExpression context)
+                => Expression.MakeBinary(type, leftExpr, rightExpr);
         }
     }
 }

@@ -103,6 +103,11 @@ namespace Melnotro.BOM.ExpressionEvaluator
     private string oper2;
 
     /// <summary>
+    /// Looser operators with their left-side expressions, held until their right side is complete.
+    /// </summary>
+    private Stack<KeyValuePair<string, AbstractExpression>> heldOpers = new Stack<KeyValuePair<string, AbstractExpression>>();
+
+    /// <summary>
     /// Unary operator.
     /// </summary>
     private string unaryOper;
@@ -665,17 +670,22 @@ namespace Melnotro.BOM.ExpressionEvaluator
 
       if (!string.IsNullOrEmpty(oper2))
       {
-        // With a <= b, a b c becomes (a b) c, so equal priorities group left-to-right; otherwise b
-        // c is grouped first. At most two operators are held at once.
+        // With a <= b, a b c becomes (a b) c, so equal priorities group left-to-right, and held
+        // operators not looser than b are folded in too; otherwise a is held until b c is complete.
         if (Evaluator.CompareOperatorPriority(oper1, oper2) <= 0)
         {
           expr1 = GetOperatorExpression(oper1, OperatorArity.Binary, expr1, expr2);
           oper1 = oper2;
           expr2 = expr3;
+          while ((heldOpers.Count > 0) && (Evaluator.CompareOperatorPriority(heldOpers.Peek().Key, oper1) <= 0))
+            expr1 = GetOperatorExpression(heldOpers.Peek().Key, OperatorArity.Binary, heldOpers.Pop().Value, expr1);
         }
         else
         {
-          expr2 = GetOperatorExpression(oper2, OperatorArity.Binary, expr2, expr3);
+          heldOpers.Push(new KeyValuePair<string, AbstractExpression>(oper1, expr1));
+          expr1 = expr2;
+          oper1 = oper2;
+          expr2 = expr3;
         }
 
         oper2 = null;
@@ -688,7 +698,7 @@ namespace Melnotro.BOM.ExpressionEvaluator
     /// </summary>
     private void MergeExpressions()
     {
-      // Folds the remaining held operator; called at the end of input and before each function
+      // Folds the remaining held operators; called at the end of input and before each function
       // argument is stored.
       if (string.IsNullOrEmpty(oper1))
         return;
@@ -696,6 +706,8 @@ namespace Melnotro.BOM.ExpressionEvaluator
       expr1 = GetOperatorExpression(oper1, OperatorArity.Binary, expr1, expr2);
       oper1 = null;
       expr2 = null;
+      while (heldOpers.Count > 0)
+        expr1 = GetOperatorExpression(heldOpers.Peek().Key, OperatorArity.Binary, heldOpers.Pop().Value, expr1);
     }
     #endregion
   }
