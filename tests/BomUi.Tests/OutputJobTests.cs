@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using Melnotro.BOM.Output.OutputJob;
+using Melnotro.HostStandIn;
+using RT_Outputs;
 using Xunit;
 
 namespace BomUi.Tests
@@ -60,6 +63,31 @@ namespace BomUi.Tests
             var file = Path.Combine(folder, "Out", "Bill of Materials-Board.html");
             Assert.Contains("[output] " + file, output);
             Assert.Contains("0 violation(s)", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void Bom_output_runs_with_default_settings_for_a_generator_without_outputer_info()
+        {
+            var client = new HostClient(new IniFile(null), TextWriter.Null);
+            client.Workspace.AddProject(project);
+            DXP.GlobalVars.Client = client;
+            var factory = new OutputFactory();
+            factory.Initialize(client);
+            var job = new PlainOutputJob(client);
+
+            var settings = factory.CreateSettings(HostObject.Wrap<IOutputGenerator>(job));
+            settings.ImportFromParameters("General=\"BatchMode=0\"", '|');
+            factory.CreateHost(settings, folder).GenerateOutput();
+
+            Assert.Contains("R3", File.ReadAllText(job.Generated.Single()));
+        }
+
+        /// <summary>An output whose generator has no extra info, so no outputer.</summary>
+        private sealed class PlainOutputJob : OutputJob, IHostObject
+        {
+            public PlainOutputJob(HostClient client) : base(client, "") { }
+
+            public Type[] HostInterfaces => new[] { typeof(IOutputGenerator) };
         }
     }
 }

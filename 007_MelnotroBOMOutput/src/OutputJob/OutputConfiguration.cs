@@ -59,9 +59,9 @@ namespace Melnotro.BOM.Output.OutputJob
         }
 
         // Output parameters
-        public IEnumerable<IParameter> Parameters => Outputer.Parameters();
+        public IEnumerable<IParameter> Parameters => Outputer?.Parameters() ?? Enumerable.Empty<IParameter>();
 
-        public bool ForceUpdateSettings => Outputer.Parameters().Get<bool>("ForceUpdateSettings");
+        public bool ForceUpdateSettings => Parameters.Get<bool>("ForceUpdateSettings");
 
         // Output target
         public string DocumentPath
@@ -80,13 +80,13 @@ namespace Melnotro.BOM.Output.OutputJob
 
         public string TargetFileNameWithoutExtension { get; }
 
-        public string OutputName => Outputer.DM_ViewName();
+        public string OutputName => Outputer?.DM_ViewName();
 
         public string OutputType => settings.OutputType;
 
-        public string GeneratorName => Outputer.DM_GeneratorName();
+        public string GeneratorName => Outputer?.DM_GeneratorName();
 
-        public string GeneratorDescription => Outputer.DM_GetDescription();
+        public string GeneratorDescription => Outputer?.DM_GetDescription();
 
         public TPageOptionsRecord? PageOptions => settings.PageOptions;
 

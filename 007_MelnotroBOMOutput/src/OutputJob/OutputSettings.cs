@@ -25,7 +25,8 @@ namespace Melnotro.BOM.Output.OutputJob
         public OutputSettings(IOutputGenerator outputGenerator)
         {
             OutputGenerator = outputGenerator;
-            // Without the extra-info interface, Outputer stays null and OutputType would throw.
+            // Without the extra-info interface Outputer stays null, and the settings get the
+            // defaults with no predefined output.
             if (outputGenerator is IOutputGeneratorWithExtraInfo outputGeneratorWithExtraInfo)
             {
                 OutputerExtraInfo = outputGeneratorWithExtraInfo.GetExtraInfo() as IOutputerExtraInfo_Outputer;
@@ -38,7 +39,7 @@ namespace Melnotro.BOM.Output.OutputJob
 
         private IOutputerExtraInfo_Outputer OutputerExtraInfo { get; }
 
-        internal string OutputType => Outputer.DM_PredefinedOutput().DM_SetName();
+        internal string OutputType => Outputer?.DM_PredefinedOutput().DM_SetName();
 
         internal TPageOptionsRecord? PageOptions => OutputerExtraInfo?.GetPageOptions();
 
@@ -56,17 +57,17 @@ namespace Melnotro.BOM.Output.OutputJob
             var config = new OutputConfiguration(this);
             var document = config.Document;
 
-            var sortOrder = Outputer.DM_PredefinedOutput().DM_SortOrder();
+            var sortOrder = Outputer?.DM_PredefinedOutput().DM_SortOrder();
             // Orders defined by the predefined output replace the defaults only when they are not
             // empty.
             if (!string.IsNullOrEmpty(sortOrder))
                 staticConfiguration.SortOrder.Set(sortOrder);
 
-            var groupOrder = Outputer.DM_PredefinedOutput().DM_GroupOrder();
+            var groupOrder = Outputer?.DM_PredefinedOutput().DM_GroupOrder();
             if (!string.IsNullOrEmpty(groupOrder))
                 staticConfiguration.GroupOrder.Set(groupOrder);
 
-            var visibleOrder = Outputer.DM_PredefinedOutput().DM_VisibleOrder();
+            var visibleOrder = Outputer?.DM_PredefinedOutput().DM_VisibleOrder();
             if (!string.IsNullOrEmpty(visibleOrder))
                 staticConfiguration.VisibleOrder.Set(visibleOrder);
 
