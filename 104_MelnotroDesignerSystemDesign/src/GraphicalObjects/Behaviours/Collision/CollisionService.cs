@@ -50,8 +50,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 return false;
             }
 
-            // The cached result is used only if it was built with the same excludeRules.
-            if (isInvalid && !(validPages.TryGetValue(item.Page, out var rules) && rules.SequenceEqual(excludeRules)))
+            if (isInvalid && !IsCached(item.Page, excludeRules))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
@@ -77,6 +76,14 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
             return collisionDictionary[item.Page][item].Count > 0;
         }
 
+        /// <summary>
+        /// The cached result of a page is used only if it was built with the same excludeRules.
+        /// </summary>
+        private bool IsCached(DrawingDocumentPage page, string[] excludeRules)
+        {
+            return validPages.TryGetValue(page, out var rules) && rules.SequenceEqual(excludeRules);
+        }
+
         public CollisionPoint[] GetCollisions(DrawingDocumentItem item, string[] excludeRules)
         {
             if (item?.Page == null)
@@ -84,7 +91,7 @@ namespace Melnotro.Designer.SystemDesign.GraphicalObjects.Behaviours.Collision
                 return EmptyCollisionPoints;
             }
 
-            if (isInvalid && !(validPages.TryGetValue(item.Page, out var rules) && rules.SequenceEqual(excludeRules)))
+            if (isInvalid && !IsCached(item.Page, excludeRules))
             {
                 CalculateCollisions(item.Page, excludeRules);
             }
