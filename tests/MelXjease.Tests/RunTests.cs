@@ -32,42 +32,50 @@ namespace MelXjease.Tests
             Directory.Delete(m_dir, true);
         }
 
-        [Fact]
-        public void ACompiledTestOnTheSimulatedControllerIsStoppedByTheLicenceCheck()
+        // Runs on the simulated controller, with a board's arguments set up as the runner sets them up.
+        private void OnSimulatedBoard(string projectFile, Action<CircuitBaseArgs> run)
         {
             var controller = new SimulatedController(Serial, "Sim");
             ControllerBus.Plug(controller);
             try
             {
-                // The test reads the PIO pins, as the code generator emits a PIO read statement.
-                var circuitClass = CompileTests.GeneratedCircuit("return Jtag.PioAccessReadWrite(new PioDriveValues(), true);");
-                using (var compiled = CompileTests.Compile(m_dir, "pio.xjp", circuitClass))
+                var io = new BaseIoContext(m_dir);
+                using (var project = new Project(io, projectFile))
                 {
-                    var io = new BaseIoContext(m_dir);
-                    using (var project = new Project(io, "test.xjp"))
+                    project.DoChecks = true;
+                    var config = new HardwareConfig { PinMap = new PinmapParser(BoardPinMap).Parse() };
+                    var circuit = new RTCircuit(project.NCCircuit);
+                    using (var hwif = XJLink.Find(Serial).GetHandle(config))
                     {
-                        project.DoChecks = true;
-                        var config = new HardwareConfig { PinMap = new PinmapParser(BoardPinMap).Parse() };
-                        var circuit = new RTCircuit(project.NCCircuit);
-                        using (var hwif = XJLink.Find(Serial).GetHandle(config))
-                        {
-                            var args = new CircuitBaseArgs(new Lazy<RootIoContext>(() => io), circuit: circuit,
-                                chainDesc: new RuntimeChainDescription(circuit, project.Chain), jtagConfig: new JtagConfiguration(true, true, false, false),
-                                hardwareConfig: config, hardwareHandle: hwif, startupPinMap: config.PinMap);
-                            var type = Assembly.LoadFrom(compiled.AssemblyPath).GetType("Generated.Circuit");
-                            using (var target = (CircuitBase)Activator.CreateInstance(type, args))
-                            {
-                                var e = Assert.Throws<TargetInvocationException>(() => type.GetMethod("Sum").Invoke(target, null));
-                                Assert.IsType<LicensingException>(e.InnerException);
-                                Assert.Equal("You do not have a licence to run XJEase code.", e.InnerException.Message);
-                            }
-                        }
+                        run(new CircuitBaseArgs(new Lazy<RootIoContext>(() => io), circuit: circuit,
+                            chainDesc: new RuntimeChainDescription(circuit, project.Chain), jtagConfig: new JtagConfiguration(true, true, false, false),
+                            hardwareConfig: config, hardwareHandle: hwif, startupPinMap: config.PinMap));
                     }
                 }
             }
             finally
             {
                 ControllerBus.Unplug(controller);
+            }
+        }
+
+        [Fact]
+        public void ACompiledTestOnTheSimulatedControllerIsStoppedByTheLicenceCheck()
+        {
+            // The test reads the PIO pins, as the code generator emits a PIO read statement.
+            var circuitClass = CompileTests.GeneratedCircuit("return Jtag.PioAccessReadWrite(new PioDriveValues(), true);");
+            using (var compiled = CompileTests.Compile(m_dir, "pio.xjp", circuitClass))
+            {
+                OnSimulatedBoard("test.xjp", args =>
+                {
+                    var type = Assembly.LoadFrom(compiled.AssemblyPath).GetType("Generated.Circuit");
+                    using (var target = (CircuitBase)Activator.CreateInstance(type, args))
+                    {
+                        var e = Assert.Throws<TargetInvocationException>(() => type.GetMethod("Sum").Invoke(target, null));
+                        Assert.IsType<LicensingException>(e.InnerException);
+                        Assert.Equal("You do not have a licence to run XJEase code.", e.InnerException.Message);
+                    }
+                });
             }
         }
 
@@ -79,31 +87,15 @@ namespace MelXjease.Tests
         [Fact]
         public void AnSwdBlockRefusedInsideHoldoffLeavesNoSwdBlockOpen()
         {
-            var controller = new SimulatedController(Serial, "Sim");
-            ControllerBus.Plug(controller);
-            try
+            OnSimulatedBoard("swd.xjp", args =>
             {
-                var io = new BaseIoContext(m_dir);
-                using (var project = new Project(io, "swd.xjp"))
+                using (var board = new Board(args))
                 {
-                    project.DoChecks = true;
-                    var config = new HardwareConfig { PinMap = new PinmapParser(BoardPinMap).Parse() };
-                    var circuit = new RTCircuit(project.NCCircuit);
-                    using (var hwif = XJLink.Find(Serial).GetHandle(config))
-                    using (var board = new Board(new CircuitBaseArgs(new Lazy<RootIoContext>(() => io), circuit: circuit,
-                        chainDesc: new RuntimeChainDescription(circuit, project.Chain), jtagConfig: new JtagConfiguration(true, true, false, false),
-                        hardwareConfig: config, hardwareHandle: hwif, startupPinMap: config.PinMap)))
-                    {
-                        board.JtagState.Chain.Holdoff(true);
-                        Assert.Throws<XJEaseRuntimeException>(() => board.Swd.StartSwdBlock());
-                        Assert.False(board.JtagState.InSwdBlock);
-                    }
+                    board.JtagState.Chain.Holdoff(true);
+                    Assert.Throws<XJEaseRuntimeException>(() => board.Swd.StartSwdBlock());
+                    Assert.False(board.JtagState.InSwdBlock);
                 }
-            }
-            finally
-            {
-                ControllerBus.Unplug(controller);
-            }
+            });
         }
 
         [Fact]
